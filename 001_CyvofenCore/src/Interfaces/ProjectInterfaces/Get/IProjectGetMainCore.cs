@@ -1,0 +1,14 @@
+using Cyvofen.Core.General.ConfigData;
+using Cyvofen.Core.ProjectData;
+using Cyvofen.Core.DataSet;
+
+namespace Cyvofen.Core.Interfaces.ProjectInterfaces.Get
+{
+    public interface IProjectGetMainCore : IProjectGetCore
+    {
+        /// <summary>
+        /// Adds combination project access on top of the per-table getters.
+        /// </summary>
+        iProjectGetCombinationProject CombinationProject { get; }
+    }
+}

@@ -1,0 +1,9 @@
+using LibModExec;
+
+namespace Cyvofen.Fmsc.BaseObjects
+{
+    public interface IBaseAppSimulation
+    {
+        AppModExec Simulation { get; }
+    }
+}

@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using Cyvofen.Core.Interfaces;
+using Cyvofen.Core.Graphic;
+
+
+using Cyvofen.Fmsc.Projects.Get;
+
+namespace Cyvofen.Fmsc.Projects
+{
+    internal interface ICallPosition
+    {
+        void Sort(iProject project);
+    }
+}
+
+namespace Cyvofen.Fmsc.Projects.Interfaces
+{
+    public interface IHaveVerificationMain : IHaveVerificationCombinations
+    {
+
+    }
+
+    public interface IHaveVerificationCombination
+    {
+        byte[] VerificationHash { get; set; }
+    }
+
+    public interface IHaveVerificationCombinations
+    {
+        Dictionary<string, byte[]> Verifications { get; set; }
+    }
+
+    public interface IProjectWithVerification
+    {
+        bool IsVerified { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Cyvofen.Fmsc.Simulator
+{
+    /// <summary>
+    /// Interprets PAP byte arrays received from simulator build manager.
+    /// </summary>
+    public partial class SimulatorPapInterpreterStubTemplate : ISimulatorPapInterpreter
+    {
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using Cyvofen.Core.Interfaces.DataSets;
+using Cyvofen.Melvoza.Exceptions;
+using Cyvofen.Exceptions;
+using Cyvofen.Core.Interfaces;
+using Cyvofen.Melvoza.Projects;
+using Cyvofen.Melvoza.Simulator.Managers;
+using Cyvofen.Melvoza.Simulator.Memory;
+using Cyvofen.Tools;
+
+namespace Cyvofen.Melvoza.Simulator
+{
+    /// <summary>
+    /// Schnittstelle für Modul-Runner.
+    /// </summary>
+    public interface ISimulatorModuleRunner
+    {
+        /// <summary>
+        /// Runs one module of the given project with its input parameters and returns its output
+        /// values.
+        /// </summary>
+        List<UInt32> Run(ProjectType projType, int moduleNumber, List<UInt32> inputParams);
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+using Cyvofen.Melvoza.Projects;
+using Cyvofen.Melvoza.Simulator.Managers;
+
+namespace Cyvofen.Melvoza.Simulator
+{
+    /// <summary>
+    /// Schnittstelle für die Simulations-Runtime.
+    /// </summary>
+    public interface ISimulatorRuntime
+    {
+        /// <summary>
+        /// Startet die Simulations-Runtime.
+        /// Interner Verwendung.
+        /// </summary>
+        void Start();
+
+        /// <summary>
+        /// Stoppt die Simulations-Runtime.
+        /// </summary>
+        void Stop();
+
+        /// <summary>
+        /// Schaltet die Simulations-Engines auf Debug.
+        /// </summary>
+        /// <param name="debugTarget"></param>
+        void SwitchMainProjectDebugTarget(IProjectDebug debugTarget);
+
+        /// <summary>
+        /// Gibt an, ob die Runtime läuft.
+        /// </summary>
+        bool IsRunning { get; }
+
+        /// <summary>
+        /// Event abonnieren, um Nachrichten vom Simulator zu empfangen.
+        /// </summary>
+        event Action<string> EventSimulatorHasMessage;
+
+        /// <summary>
+        /// Event abonnieren, wenn auf Grund eines Fehlers der Simulator abgebrochen wurde.
+        /// </summary>
+        event Action<string, Core.Interfaces.BuildErrorList, Core.Interfaces.BuildErrorList> EventSimulatorStoppedWithMessage;
+        /// <summary>
+        /// Event abonnieren, wenn eine veränderung im Busy Status ist, für zb www
+        /// </summary>
+        event Action<bool> EventIsRunningChanged;
+    }
+}
