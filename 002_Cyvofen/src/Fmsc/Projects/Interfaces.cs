@@ -15,23 +15,8 @@ namespace Cyvofen.Fmsc.Projects
 
 namespace Cyvofen.Fmsc.Projects.Interfaces
 {
-    public interface IHaveVerificationMain : IHaveVerificationCombinations
-    {
-
-    }
-
-    public interface IHaveVerificationCombination
-    {
-        byte[] VerificationHash { get; set; }
-    }
-
     public interface IHaveVerificationCombinations
     {
         Dictionary<string, byte[]> Verifications { get; set; }
-    }
-
-    public interface IProjectWithVerification
-    {
-        bool IsVerified { get; set; }
     }
 }

@@ -36,43 +36,9 @@ namespace Cyvofen.Fmsc.Projects
     using Cyvofen.Core.GlobalData;
     using Cyvofen.Fmsc.BaseObjects.MultifunctionalElements;
 
-    public delegate void DelegateProjectIsChanged(object sender);
-
-    public delegate void DelegateProjectNameChanged(object sender, string nameOld, string nameNew);
-
-    public delegate void DelegateFieldSizeChanged(Size newFieldSize);
-
-    public delegate void DelegateProjectRepaint(object sender);
-
-    public delegate void DelegatePointBottomRightChanged();
-
-    public delegate void DelegateAppModuleListChanged(object sender);
-
-    public delegate void DelegateCombinationInputListChanged(object sender, iPassiveBaseContent[] input);
-
-    public delegate void DelegateCombinationOutputListChanged(object sender, iPassiveBaseContent[] output);
-
-    public delegate void DelegateDeviceNumberChanged(object sender, int oldNr, int newNr);
-
-    public delegate void DelegateNewItemAdded(object sender, iDataItem newItem);
-
-    public delegate void DelegateItemDeleted(object sender, iDataItem newItem);
-
-    public delegate void DelegateValueChanged(object sender);
-
-    public delegate void DelegateRouterStatusChanged(bool running);
-
     [Serializable]
     public abstract partial class Project : iProject, IProjectCore, iUpdateData, IDisposable
     {
-        public delegate void DelegateCombinationsChanged(object sender);
-
-        public delegate void DelegateCombinationInOutTextChanged(object sender, Id_Item combinationInOut, string text);
-
-        public delegate void DelegateShowConnectionsChanged(object sender);
-
-        public delegate void DelegateUndoStatusChanged();
-
         #region Member
 
         private Project.ParallelTextRender _ParallelRender;

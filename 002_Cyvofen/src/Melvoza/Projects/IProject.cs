@@ -5,91 +5,26 @@ using System.Data;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using Cyvofen.Melvoza.BaseObjects;
-using Cyvofen.Melvoza.Projects.Data.Active;
-using Cyvofen.Melvoza.Projects.Data.Items;
-using Cyvofen.Melvoza.Projects.Data.Items.IndependentItems;
-using Cyvofen.Melvoza.Projects.Data.Passive;
-using Cyvofen.Melvoza.Projects.Get;
-using Cyvofen.Melvoza.Projects.InitData;
+using Cyvofen.Fmsc.BaseObjects;
+using Cyvofen.Fmsc.Projects.Data.Active;
+using Cyvofen.Fmsc.Projects.Data.Items;
+using Cyvofen.Fmsc.Projects.Data.Items.IndependentItems;
+using Cyvofen.Fmsc.Projects.Data.Passive;
+using Cyvofen.Fmsc.Projects.Get;
+using Cyvofen.Fmsc.Projects.InitData;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
 using index = Cyvofen.Core.Interfaces.Constants.index;
-using Cyvofen.Melvoza.Rules;
-using Cyvofen.Melvoza.Simulator;
-using Cyvofen.Melvoza.Simulator.Managers;
+using Cyvofen.Fmsc.Rules;
+using Cyvofen.Fmsc.Simulator;
+using Cyvofen.Fmsc.Simulator.Managers;
 using Cyvofen.Core.Interfaces.VerificationProjectInterfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Logging;
 using Cyvofen.Core.Graphic;
 
-namespace Cyvofen.Melvoza.Projects
+namespace Cyvofen.Fmsc.Projects
 {
-    /// <summary>
-    /// Delegate, um informieren zu können dass sich die Anzahl Geräte Nummer geändert hat
-    /// </summary>
-    /// <param name="sender">gibt den aufrufer an</param>
-    /// <param name="DeviceNumber">die aktuelle Gerätenummer</param>
-    public delegate void DelegateDeviceNumberChanged(object sender, ushort DeviceNumber);
-
-    /// <summary>
-    /// Delegate, um über erfolgreiche Updates informieren zu können
-    /// </summary>
-    /// <param name="sender"></param>
-    /// <param name="updateResult"></param>
-    /// <param name="addressConvert"></param>
-    public delegate void EventHandlerProjectResourceChangedDelegate(object sender, IUpdateResult updateResult, IConvertVerificationResult addressConvert);
-
-    /// <summary>
-    /// Eine neue Kombi ist zum Projekt hinzugefügt worden
-    /// </summary>
-    /// <param name="sender"></param>
-    /// <param name="combination"></param>
-    /// <param name="communicationModule"></param>
-    /// <param name="communicationPort"></param>
-    public delegate void DelegateNewItemAdded(object sender, iDataItem combination, string communicationModule, string communicationPort);
-
-    /// <summary>
-    /// etwas ist gelöscht worden
-    /// </summary>
-    /// <param name="sender"></param>
-    /// <param name="itemsToWorkWith"></param>
-    public delegate void DelegateItemDeleted(object sender, BaseObject.ItemsToWorkWith itemsToWorkWith);
-
-    /// <summary>
-    /// Eine neue Combination-InputItem ist zum Projekt hinzugefügt worden
-    /// </summary>
-    /// <param name="combinationTypeId"></param>
-    /// <param name="ioNumber"></param>
-    /// <param name="combinationInput"></param>
-    public delegate void DelegateCombinationInputListChanged(Guid combinationTypeId, int ioNumber, PassiveCombinationInput combinationInput);
-
-    /// <summary>
-    /// Eine neue Combination-OutputItem ist zum Projekt hinzugefügt worden
-    /// </summary>
-    /// <param name="combinationTypeId"></param>
-    /// <param name="ioNumber"></param>
-    /// <param name="combinationOutput"></param>
-    public delegate void DelegateCombinationOutputListChanged(Guid combinationTypeId, int ioNumber, PassiveCombinationOutput combinationOutput);
-
-    /// <summary>
-    /// Sobald ein PassiveAppModule hinzugefügt wird
-    /// Trigger , der  IUpdate ruft / verarbeitet
-    /// Ausführung von Update(PassiveAppModule passiveAppModule)
-    /// </summary>
-    /// <param name="passiveAppModule"></param>
-    public delegate void DelegateAppModuleListChanged(iBaseActive passiveAppModule);
-
-    /// <summary>
-    /// Ein Wert ist verändert worden
-    /// <para>
-    /// in BaseObject und im Typdatensatz
-    /// </para>
-    /// </summary>
-    /// <param name="ChangedObject"></param>
-    public delegate void DelegateValueChanged(BaseObject ChangedObject);
-
-
     public static class ProjectConsts
     {
         /// <summary>

@@ -9,25 +9,25 @@ using Cyvofen.Core;
 using System.Data;
 using System.Windows;
 using System.IO;
-using Cyvofen.Melvoza.Sim;
+using Cyvofen.Fmsc.Sim;
 using Cyvofen.Core.Message;
-using Cyvofen.Melvoza.Projects.Data.Active;
+using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.Core.Graphic;
-using Cyvofen.Melvoza.Projects.Get;
+using Cyvofen.Fmsc.Projects.Get;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Melvoza.Projects.Data.Passive;
+using Cyvofen.Fmsc.Projects.Data.Passive;
 using ModExec_Microtronic_Net;
-using Cyvofen.Melvoza.Projects.Data;
-using Cyvofen.Melvoza.Projects.Data.Items;
+using Cyvofen.Fmsc.Projects.Data;
+using Cyvofen.Fmsc.Projects.Data.Items;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Melvoza.BaseObjects;
-using Cyvofen.Melvoza.Communication;
+using Cyvofen.Fmsc.BaseObjects;
+using Cyvofen.Fmsc.Communication;
 using System.Windows.Controls;
-using Cyvofen.Melvoza.Projects.Data.Items.IndependentItems;
+using Cyvofen.Fmsc.Projects.Data.Items.IndependentItems;
 using System.Collections.Concurrent;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 
-namespace Cyvofen.Melvoza.Projects
+namespace Cyvofen.Fmsc.Projects
 {
     /// <summary>
     /// Abstraktes MELVOZA-Projekt mit nach außen bereit gestellten Methoden für eine Anwendung

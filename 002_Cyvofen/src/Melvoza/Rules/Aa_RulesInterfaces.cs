@@ -1,6 +1,6 @@
 using System;
 
-namespace Cyvofen.Melvoza.Rules
+namespace Cyvofen.Fmsc.Rules
 {
     /// <summary>
     /// General rules for the given device type.

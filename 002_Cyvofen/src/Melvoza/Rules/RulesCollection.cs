@@ -7,7 +7,7 @@ using Cyvofen.Core.Errorhandling;
 using System.IO;
 using System.Reflection;
 
-namespace Cyvofen.Melvoza.Rules
+namespace Cyvofen.Fmsc.Rules
 {
     public class RulesCollection : IRulesCollection
     {

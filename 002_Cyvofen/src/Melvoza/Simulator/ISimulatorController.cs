@@ -1,8 +1,8 @@
 using System;
-using Cyvofen.Melvoza.Projects;
-using Cyvofen.Melvoza.Simulator.Managers;
+using Cyvofen.Fmsc.Projects;
+using Cyvofen.Fmsc.Simulator.Managers;
 
-namespace Cyvofen.Melvoza.Simulator
+namespace Cyvofen.Fmsc.Simulator
 {
     /// <summary>
     /// Schnittstelle für die Ansteuerung des Simulators.

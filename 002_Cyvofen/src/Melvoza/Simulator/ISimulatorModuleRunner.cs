@@ -1,15 +1,15 @@
 using System;
 using System.Collections.Generic;
 using Cyvofen.Core.Interfaces.DataSets;
-using Cyvofen.Melvoza.Exceptions;
+using Cyvofen.Fmsc.Exceptions;
 using Cyvofen.Exceptions;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Melvoza.Projects;
-using Cyvofen.Melvoza.Simulator.Managers;
-using Cyvofen.Melvoza.Simulator.Memory;
+using Cyvofen.Fmsc.Projects;
+using Cyvofen.Fmsc.Simulator.Managers;
+using Cyvofen.Fmsc.Simulator.Memory;
 using Cyvofen.Tools;
 
-namespace Cyvofen.Melvoza.Simulator
+namespace Cyvofen.Fmsc.Simulator
 {
     /// <summary>
     /// Schnittstelle für Modul-Runner.

@@ -1,9 +1,9 @@
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Melvoza.Simulator.Managers;
-using Cyvofen.Melvoza.Simulator.Memory;
-using Cyvofen.Melvoza.Projects;
+using Cyvofen.Fmsc.Simulator.Managers;
+using Cyvofen.Fmsc.Simulator.Memory;
+using Cyvofen.Fmsc.Projects;
 
-namespace Cyvofen.Melvoza.Simulator
+namespace Cyvofen.Fmsc.Simulator
 {
     /// <summary>
     /// Schnittstelle für Pap-Interpreter.

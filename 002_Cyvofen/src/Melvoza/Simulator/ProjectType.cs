@@ -1,4 +1,4 @@
-namespace Cyvofen.Melvoza.Simulator
+namespace Cyvofen.Fmsc.Simulator
 {
     /// <summary>
     /// Projekt-Variante, Main oder Simulation.

@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Melvoza.Projects.Data.Active;
-using Cyvofen.Melvoza.Projects.Data.Items;
-using Cyvofen.Melvoza.Projects.Data.Items.IndependentItems;
+using Cyvofen.Fmsc.Projects.Data.Active;
+using Cyvofen.Fmsc.Projects.Data.Items;
+using Cyvofen.Fmsc.Projects.Data.Items.IndependentItems;
 using Cyvofen.Core.Graphic;
 
-namespace Cyvofen.Melvoza.Projects.Get
+namespace Cyvofen.Fmsc.Projects.Get
 {
     /// <summary>
     /// Get-Schnittstelle für Aktive-Netz-Segmente.

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Get;
-using Cyvofen.Melvoza.Projects.Data.Items;
+using Cyvofen.Fmsc.Projects.Data.Items;
 
-namespace Cyvofen.Melvoza.Projects.Get
+namespace Cyvofen.Fmsc.Projects.Get
 {
     /// <summary>
     /// Get-Schnittstelle für Simulation-Projekt.

@@ -1,6 +1,6 @@
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Get;
 
-namespace Cyvofen.Melvoza.Projects.Get
+namespace Cyvofen.Fmsc.Projects.Get
 {
     /// <summary>
     /// Get-Schnittstelle für das Projekt.

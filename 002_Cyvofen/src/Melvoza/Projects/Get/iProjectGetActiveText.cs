@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Melvoza.Projects.Data.Active;
-using Cyvofen.Melvoza.Projects.Data.Items;
+using Cyvofen.Fmsc.Projects.Data.Active;
+using Cyvofen.Fmsc.Projects.Data.Items;
 using Cyvofen.Core.Graphic;
 
-namespace Cyvofen.Melvoza.Projects.Get
+namespace Cyvofen.Fmsc.Projects.Get
 {
     /// <summary>
     /// Get-Schnittstelle für Aktiv-Text.

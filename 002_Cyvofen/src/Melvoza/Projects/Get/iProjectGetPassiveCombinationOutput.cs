@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Melvoza.Projects.Data.Items;
-using Cyvofen.Melvoza.BaseObjects;
-using Cyvofen.Melvoza.Projects.Data.Passive;
+using Cyvofen.Fmsc.Projects.Data.Items;
+using Cyvofen.Fmsc.BaseObjects;
+using Cyvofen.Fmsc.Projects.Data.Passive;
 
-namespace Cyvofen.Melvoza.Projects.Get
+namespace Cyvofen.Fmsc.Projects.Get
 {
     /// <summary>
     /// Schnittstelle für Combination-Output.

@@ -1,9 +1,9 @@
 using System;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Melvoza.Projects.Data.Items;
+using Cyvofen.Fmsc.Projects.Data.Items;
 using System.Data;
 
-namespace Cyvofen.Melvoza.Projects.Get
+namespace Cyvofen.Fmsc.Projects.Get
 {
     /// <summary>
     /// Get-Schnittstelle für Projekt-Daten.

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Cyvofen.Core.Interfaces;
 
-namespace Cyvofen.Melvoza.Projects.Get
+namespace Cyvofen.Fmsc.Projects.Get
 {
     /// <summary>
     /// Projekt-Objekt-Schnittstelle.

@@ -1,4 +1,4 @@
-namespace Cyvofen.Melvoza.Projects.InitData
+namespace Cyvofen.Fmsc.Projects.InitData
 {
     /// <summary>
     /// Interface, zur Auslieferung von Raw-Daten.

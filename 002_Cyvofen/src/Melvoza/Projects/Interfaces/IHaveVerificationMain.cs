@@ -1,6 +1,6 @@
 using Cyvofen.Core.Interfaces.VerificationProjectInterfaces;
 
-namespace Cyvofen.Melvoza.Projects.Interfaces
+namespace Cyvofen.Fmsc.Projects.Interfaces
 {
     /// <summary>
     /// Schnittstelle für den Zugriff auf die Verifikations-Instanz der Hauptapplikation.

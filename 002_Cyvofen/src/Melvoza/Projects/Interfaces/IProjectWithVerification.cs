@@ -1,6 +1,6 @@
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 
-namespace Cyvofen.Melvoza.Projects.Interfaces
+namespace Cyvofen.Fmsc.Projects.Interfaces
 {
     /// <summary>
     /// Schnittstelle für Projekt mit Verifikations-Instanz

@@ -2,14 +2,14 @@ using System;
 using Cyvofen.Core.Interfaces.BaseDevices;
 using Cyvofen.Core.Interfaces.DataSets;
 using Cyvofen.Core.Interfaces.Verification;
-using Cyvofen.Melvoza.BaseObjects;
-using Cyvofen.Melvoza.Communication;
-using Cyvofen.Melvoza.Communication.EventArguments;
-using Cyvofen.Melvoza.Rules;
-using Cyvofen.Melvoza.Simulator;
+using Cyvofen.Fmsc.BaseObjects;
+using Cyvofen.Fmsc.Communication;
+using Cyvofen.Fmsc.Communication.EventArguments;
+using Cyvofen.Fmsc.Rules;
+using Cyvofen.Fmsc.Simulator;
 using Cyvofen.Core.Interfaces;
 
-namespace Cyvofen.Melvoza.Projects.Interfaces
+namespace Cyvofen.Fmsc.Projects.Interfaces
 {
     /// <summary>
     /// Interface: Simulations-Projekt.

@@ -1,6 +1,6 @@
 using Cyvofen.Core.Interfaces;
 
-namespace Cyvofen.Melvoza.Simulator.Managers
+namespace Cyvofen.Fmsc.Simulator.Managers
 {
     /// <summary>
     /// Schnittstelle für Simulations-Build-Manager.

@@ -1,6 +1,6 @@
-using Cyvofen.Melvoza.Communication;
+using Cyvofen.Fmsc.Communication;
 
-namespace Cyvofen.Melvoza.Simulator.Managers
+namespace Cyvofen.Fmsc.Simulator.Managers
 {
     /// <summary>
     /// Schnittstelle für Debug-Daten.

@@ -1,7 +1,7 @@
 using System;
-using Cyvofen.Melvoza.Projects;
+using Cyvofen.Fmsc.Projects;
 
-namespace Cyvofen.Melvoza.Simulator.Managers
+namespace Cyvofen.Fmsc.Simulator.Managers
 {
     /// <summary>
     /// Schnittstelle für Zeitsteuerung.

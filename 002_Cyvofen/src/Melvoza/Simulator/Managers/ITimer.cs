@@ -1,4 +1,4 @@
-namespace Cyvofen.Melvoza.Simulator.Managers
+namespace Cyvofen.Fmsc.Simulator.Managers
 {
     /// <summary>
     /// Schnittstelle für Zeitsteuerung.

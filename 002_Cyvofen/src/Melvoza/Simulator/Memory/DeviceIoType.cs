@@ -1,8 +1,8 @@
 using System;
-using Cyvofen.Melvoza.Simulator.Memory;
+using Cyvofen.Fmsc.Simulator.Memory;
 using Cyvofen.Core.Interfaces.Enums;
 
-namespace Cyvofen.Melvoza.Simulator.Memory
+namespace Cyvofen.Fmsc.Simulator.Memory
 {
     /// <summary>
     /// DeviceIo-Type.

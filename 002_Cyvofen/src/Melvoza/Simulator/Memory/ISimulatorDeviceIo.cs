@@ -1,7 +1,7 @@
 using System;
-using Cyvofen.Melvoza.Projects;
+using Cyvofen.Fmsc.Projects;
 
-namespace Cyvofen.Melvoza.Simulator.Memory
+namespace Cyvofen.Fmsc.Simulator.Memory
 {
     /// <summary>
     /// Schnittstelle für SimulatorDeviceIO.

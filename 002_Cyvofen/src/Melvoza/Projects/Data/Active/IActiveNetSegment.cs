@@ -1,10 +1,10 @@
 using System.Collections.Generic;
-using Cyvofen.Melvoza.BaseObjects;
-using Cyvofen.Melvoza.Projects.Data.Items.IndependentItems;
+using Cyvofen.Fmsc.BaseObjects;
+using Cyvofen.Fmsc.Projects.Data.Items.IndependentItems;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Graphic;
 
-namespace Cyvofen.Melvoza.Projects.Data.Active
+namespace Cyvofen.Fmsc.Projects.Data.Active
 {
     /// <summary>
     /// Netzsegment, BaseClass für Net, NetSegment und ActiveNetSegment

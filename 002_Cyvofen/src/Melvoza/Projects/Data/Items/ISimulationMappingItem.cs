@@ -1,8 +1,8 @@
 using System;
-using Cyvofen.Melvoza.BaseObjects;
+using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Core.Interfaces;
 
-namespace Cyvofen.Melvoza.Projects.Data.Items
+namespace Cyvofen.Fmsc.Projects.Data.Items
 {
     /// <summary>
     /// Mapping-Schnittstelle.

@@ -1,7 +1,7 @@
 using System;
 using Cyvofen.Core.Interfaces;
 
-namespace Cyvofen.Melvoza.Projects.Data.Passive
+namespace Cyvofen.Fmsc.Projects.Data.Passive
 {
     /// <summary>
     /// Passive Flag.

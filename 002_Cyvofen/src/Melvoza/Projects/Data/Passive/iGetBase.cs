@@ -1,6 +1,6 @@
 using Cyvofen.Core.Interfaces;
 
-namespace Cyvofen.Melvoza.Projects.Data.Passive
+namespace Cyvofen.Fmsc.Projects.Data.Passive
 {
     /// <summary>
     /// Schnittstelle für die Abfrage der Basis-Klasse.

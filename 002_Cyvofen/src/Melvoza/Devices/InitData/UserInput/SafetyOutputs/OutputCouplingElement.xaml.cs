@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Message;
 
-namespace Cyvofen.Melvoza.Devices.InitData.UserInput.SafetyOutputs
+namespace Cyvofen.Fmsc.Devices.InitData.UserInput.SafetyOutputs
 {
     public partial class OutputCouplingElement
     {

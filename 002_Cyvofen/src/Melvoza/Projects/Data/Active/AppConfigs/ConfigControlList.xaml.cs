@@ -10,11 +10,11 @@ using Cyvofen.Core;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Message;
-using Cyvofen.Melvoza.Projects.Data.Items;
-using Cyvofen.Melvoza.Projects.Get;
+using Cyvofen.Fmsc.Projects.Data.Items;
+using Cyvofen.Fmsc.Projects.Get;
 using NUnit.Framework;
 
-namespace Cyvofen.Melvoza.Projects.Data.Active.AppConfigs
+namespace Cyvofen.Fmsc.Projects.Data.Active.AppConfigs
 {
     /// <summary>
     /// Interaction-Logik für ConfigControlList.xaml

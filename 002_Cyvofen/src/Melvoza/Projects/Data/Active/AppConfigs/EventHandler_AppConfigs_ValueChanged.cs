@@ -1,9 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Melvoza.Projects.Data.Active;
+using Cyvofen.Fmsc.Projects.Data.Active;
 
-namespace Cyvofen.Melvoza.Projects.Data.Active.AppConfigs
+namespace Cyvofen.Fmsc.Projects.Data.Active.AppConfigs
 {
     /// <summary>
     /// Reports a new configuration value for an address.

@@ -1,6 +1,6 @@
 using Cyvofen.Core.Interfaces;
 
-namespace Cyvofen.Melvoza.Projects.Data.Items.IndependentItems
+namespace Cyvofen.Fmsc.Projects.Data.Items.IndependentItems
 {
     /// <summary>
     /// Ein Netz-Item, enthält Angaben zur Netznummer

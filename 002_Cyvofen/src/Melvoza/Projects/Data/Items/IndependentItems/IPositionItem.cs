@@ -1,9 +1,9 @@
-using Cyvofen.Melvoza.Projects.Data.Items;
-using Cyvofen.Melvoza.Exceptions;
-using Cyvofen.Melvoza.Projects.Data.Items.IndependentItems;
+using Cyvofen.Fmsc.Projects.Data.Items;
+using Cyvofen.Fmsc.Exceptions;
+using Cyvofen.Fmsc.Projects.Data.Items.IndependentItems;
 using Cyvofen.Core.Graphic;
 
-namespace Cyvofen.Melvoza.Projects.Data.Items.IndependentItems
+namespace Cyvofen.Fmsc.Projects.Data.Items.IndependentItems
 {
     /// <summary>
     /// Item, mit Positions-Daten.

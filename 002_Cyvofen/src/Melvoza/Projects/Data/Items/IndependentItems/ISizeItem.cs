@@ -1,7 +1,7 @@
-using Cyvofen.Melvoza.Projects.Data.Items;
-using Cyvofen.Melvoza.Projects.Data.Items.IndependentItems;
+using Cyvofen.Fmsc.Projects.Data.Items;
+using Cyvofen.Fmsc.Projects.Data.Items.IndependentItems;
 
-namespace Cyvofen.Melvoza.Projects.Data.Items.IndependentItems
+namespace Cyvofen.Fmsc.Projects.Data.Items.IndependentItems
 {
     /// <summary>
     /// Item, welches Eigenschaften zur Größe hat
