@@ -13,7 +13,6 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Globalization;
 using System.Data;
-using Cyvofen.Core.FEEditor;
 using Cyvofen.Core.Errorhandling;
 using NUnit.Framework;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using System.Collections.ObjectModel;
-using Cyvofen.Core.Interfaces.Domains;
 
 namespace Cyvofen.Core.Interfaces
 {

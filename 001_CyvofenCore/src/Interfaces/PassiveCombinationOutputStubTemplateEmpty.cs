@@ -5,11 +5,8 @@ namespace Cyvofen.Core.Interfaces {
     using Cyvofen.Core;
     using System.Windows;
 
-    using Cyvofen.Core.Enumeration;
-    using Cyvofen.Core.Exceptions;
     using Cyvofen.Core.Graphic;
     using Cyvofen.Core.Interfaces.ProjectInterfaces;
-    using Cyvofen.Core.Project;
 
  
     

@@ -4,11 +4,8 @@ namespace Cyvofen.Core.Interfaces {
     using System.Collections.ObjectModel;
     using System.Windows;
     
-    using Cyvofen.Core.Enumeration;
-    using Cyvofen.Core.Exceptions;
     using Cyvofen.Core.Graphic;
     using Cyvofen.Core.Interfaces.ProjectInterfaces;
-    using Cyvofen.Core.Project;
 
     /// <summary>
     /// Template zur schnellen Erstellung einer neuen Klasse. zudem ist diese klasse zu testzwecken hilfreich

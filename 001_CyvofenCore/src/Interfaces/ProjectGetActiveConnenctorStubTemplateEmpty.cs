@@ -3,7 +3,6 @@ namespace Cyvofen.Core.Interfaces {
     using System.Collections.Generic;
     
     using Cyvofen.Core.Graphic;
-    using Cyvofen.Core.Project;
     
     
     /// <summary>

@@ -2,7 +2,6 @@ namespace Cyvofen.Core.Interfaces {
     using System;
     using System.Collections.Generic;
     
-    using Cyvofen.Core.Project;
     
     
     /// <summary>

@@ -1,9 +1,7 @@
 namespace Cyvofen.Core.Interfaces {
     using System;
     
-    using Cyvofen.Core.Exceptions;
     using Cyvofen.Core.Interfaces.ProjectInterfaces;
-    using Cyvofen.Core.Project;
     
     
     /// <summary>

@@ -3,7 +3,6 @@ namespace Cyvofen.Core.Interfaces
     /// <summary>
     /// Signature of the event raised when the set of allowed objects changes.
     /// </summary>
-    public delegate void DelegateBaseObjectProviderAllowedBaseObjectsChanged();
 
     /// <summary>
     /// Holds all library objects and tells which ones the current master device allows.

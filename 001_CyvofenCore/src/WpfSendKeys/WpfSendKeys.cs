@@ -41,14 +41,14 @@ namespace Cyvofen.Core.WpfSendKeys
 
             // Without an active presentation source no key event can be built, so the call
             // silently does nothing, for example when no window has focus.
-            if (Keyboard.PrimaryDevice != null && Keyboard.PrimaryDevice.ActiveSource != null)
+            if (System.Windows.Input.Keyboard.PrimaryDevice != null && System.Windows.Input.Keyboard.PrimaryDevice.ActiveSource != null)
             {
                 ModKeyboardDevice keyboardDevice = ModKeyboardDevice.Instance;
                 // The singleton is shared, so this setting stays in effect for later key-state
                 // queries until the next SendKeys call.
                 keyboardDevice.Modifiers = modifierKeys;
                 //Modifier keys are passed in from ModKeyboardDevice declared above.
-                KeyEventArgs keyEventArgs = new KeyEventArgs(keyboardDevice, Keyboard.PrimaryDevice.ActiveSource, 0, key)
+                KeyEventArgs keyEventArgs = new KeyEventArgs(keyboardDevice, System.Windows.Input.Keyboard.PrimaryDevice.ActiveSource, 0, key)
                 {
                     RoutedEvent = routedEvent
                 };

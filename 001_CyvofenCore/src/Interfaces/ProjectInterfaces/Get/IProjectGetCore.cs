@@ -1,5 +1,3 @@
-using Cyvofen.Core.ProjectData;
-using Cyvofen.Core.DataSet;
 
 namespace Cyvofen.Core.Interfaces.ProjectInterfaces.Get
 {

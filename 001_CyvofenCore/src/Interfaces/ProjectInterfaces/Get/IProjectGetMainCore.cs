@@ -1,6 +1,3 @@
-using Cyvofen.Core.General.ConfigData;
-using Cyvofen.Core.ProjectData;
-using Cyvofen.Core.DataSet;
 
 namespace Cyvofen.Core.Interfaces.ProjectInterfaces.Get
 {

@@ -2,7 +2,6 @@ namespace Cyvofen.Core.Interfaces.ProjectInterfaces.Get {
     using System;
     
     using Cyvofen.Core.Interfaces;
-    using Cyvofen.Core.Project;
     
     
     /// <summary>

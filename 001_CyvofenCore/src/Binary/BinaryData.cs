@@ -8,7 +8,7 @@ using Cyvofen.Core.Errorhandling;
 
 using NUnit.Framework;
 
-namespace Cyvofen.CyraBex.Modules
+namespace Cyvofen.Core.Binary
 {
 	/// <summary>
 	/// Enthält die Datenbits die zum Flashen des SCs benoetigt werden.
