@@ -8,8 +8,6 @@ using System.IO;
 using Cyvofen.Core.Interfaces;
 using NUnit.Framework;
 using Cyvofen.Fmsc.Projects.Get;
-using Cyvofen.Core.Types;
-using Cyvofen.Fmsc.Projects.Data.Path;
 
 namespace Cyvofen.Fmsc.Projects
 {

@@ -6,28 +6,19 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using Cyvofen.Core;
-using Cyvofen.Core.DataSetExtensions;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Interfaces.BaseItemInterfaces;
-using Cyvofen.Core.Interfaces.ConnectionInterfaces;
-using Cyvofen.Core.Interfaces.Events;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Core.Interfaces.TemplateInterfaces;
 using Cyvofen.Core.Interfaces.VerificationProjectInterfaces;
 using Cyvofen.Core.Logging;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Projects.Data.Active;
-using Cyvofen.Fmsc.Projects.Data.DesignItems;
 using Cyvofen.Fmsc.Projects.Data.Items.IndependentItems;
 using Cyvofen.Fmsc.Projects.Data.Passive;
-using Cyvofen.Fmsc.Projects.Getter;
 using Cyvofen.Fmsc.Projects.Interfaces;
-using Cyvofen.Fmsc.Projects.Worker.Modification;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Fmsc.Projects.Get;
-using Cyvofen.Fmsc.Projects.Data.Settings;
 
 namespace Cyvofen.Fmsc.Projects
 {

@@ -1,17 +1,13 @@
 using System;
 using System.Windows;
 using Cyvofen.Core.Graphic;
-using Cyvofen.Core.Graphic.Text;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Core.Interfaces.ProjectInterfaces.FMSC_Data_Items;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Get;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Undo;
 using Cyvofen.Core.Interfaces.VerificationProjectInterfaces;
 using Cyvofen.Core.Logging;
-using Cyvofen.Core.Masks;
 using Cyvofen.Fmsc.BaseObjects;
-using Cyvofen.Fmsc.BaseObjects.Device;
 using Cyvofen.Fmsc.Modules.Security;
 using Cyvofen.Fmsc.Projects.Data;
 using Cyvofen.Fmsc.Projects.Data.Active;
@@ -19,15 +15,6 @@ using Cyvofen.Fmsc.Projects.Data.Items;
 using Cyvofen.Fmsc.Projects.Data.Passive;
 using Cyvofen.Fmsc.Projects.Get;
 using Cyvofen.Fmsc.Projects.Interfaces;
-using Cyvofen.Fmsc.Projects.Points;
-using Cyvofen.Fmsc.Projects.Projects;
-using Cyvofen.Fmsc.Protocol.ReportModule;
-using Cyvofen.Fmsc.Protocol.ReportModule.Page;
-using Cyvofen.Fmsc.Router;
-using Cyvofen.Fmsc.Router.Graphic;
-using Cyvofen.Fmsc.Router.Solver;
-using Cyvofen.Fmsc.Selftest;
-using Cyvofen.Fmsc.Type;
 using LibModExec;
 
 namespace Cyvofen.Fmsc.Projects

@@ -10,7 +10,6 @@ using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Logging;
-using Cyvofen.Core.Loop;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.BaseObjects.Resources;
 using Cyvofen.Fmsc.Modules.ProjectData;

@@ -14,13 +14,9 @@ using Cyvofen.Fmsc.Projects.Data.Items;
 using Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Fmsc.SimpleData;
 using Cyvofen.Core;
 using System.Windows.Forms;
 using Cyvofen.Fmsc.Devices.InitData.UserInput.SafetyOutputs;
-using Cyvofen.Core.Interfaces.Region_CFG_XY_Mapping;
-using Cyvofen.Fmsc.Devices.InitData.Evaluation;
-using Cyvofen.Fmsc.Projects.Data.Items.ButtonPlus;
 using Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff;
 
 namespace Cyvofen.Fmsc.Projects

@@ -1,8 +1,6 @@
 using System;
-using Cyvofen.Core.Zuken.DesignGatewayGraphics;
 using System.Windows;
 using System.Windows.Media;
-using Cyvofen.Core.Attributes.BaseObjectsInterfaces;
 
 namespace Cyvofen.Fmsc.Projects
 {

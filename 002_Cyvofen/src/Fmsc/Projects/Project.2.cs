@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Find.BasicData;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
@@ -19,8 +18,6 @@ using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Undo;
 using Cyvofen.Fmsc.Projects.Get;
 using System.Configuration;
-using Cyvofen.Fmsc.Projects.Data.Combinations;
-using Cyvofen.Core.ValueTools;
 using Cyvofen.Core.Interfaces.Enums;
 
 namespace Cyvofen.Fmsc.Projects

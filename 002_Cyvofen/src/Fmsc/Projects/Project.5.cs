@@ -4,30 +4,17 @@ using System.Drawing.Printing;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
-using Cyvofen.Core.BaseObjects;
-using Cyvofen.Core.Converter;
 using Cyvofen.Core.Graphic;
-using Cyvofen.Core.Hardware;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Logging;
 using Cyvofen.Core.Message;
 using Cyvofen.Core.Testing;
-using Cyvofen.Core.Type;
 using Cyvofen.Fmsc.BaseObjects;
-using Cyvofen.Fmsc.BaseObjects.Convert;
-using Cyvofen.Fmsc.BaseObjects.Convert.GeneralType;
-using Cyvofen.Fmsc.Hardware;
-using Cyvofen.Fmsc.Language;
-using Cyvofen.Fmsc.Projects.Convert;
 using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.Fmsc.Projects.Data.Passive;
-using Cyvofen.Fmsc.Projects.Debug;
 using Cyvofen.Fmsc.Projects.Get;
-using Cyvofen.Fmsc.Projects.NetVerification;
-using Cyvofen.Fmsc.Projects.NetVerification.MarkerItem;
-using Cyvofen.Fmsc.Setting;
 
 namespace Cyvofen.Fmsc.Projects
 {

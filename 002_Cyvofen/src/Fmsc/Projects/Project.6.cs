@@ -5,16 +5,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Cyvofen.Core.System;
 using System.Xml.Serialization;
-using Cyvofen.Core.Database;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Core.ProjectBase;
-using Cyvofen.Core.System.Debug;
-using Cyvofen.Core.Validation;
-using Cyvofen.Core.WPFCustomClasses;
-using Cyvofen.Fmsc.Observable;
-using Cyvofen.Fmsc.UserInterface;
 using NUnit.Framework;
 
 namespace Cyvofen.Fmsc.Projects {

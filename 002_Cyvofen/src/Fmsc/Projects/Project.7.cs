@@ -12,23 +12,13 @@ using System.Security.Cryptography;
 using System.Windows.Controls;
 using System.Runtime.Serialization.Formatters;
 using Cyvofen.Core.Graphic;
-using Cyvofen.Core.Pinvokes;
-using Cyvofen.Core.Undo.UndoData;
-using Cyvofen.Core.Undo;
-using Cyvofen.Core.Extensions;
 
 
 using System.Net.Sockets;
 using System.Windows.Threading;
-using Cyvofen.Core.Helpers;
 using Cyvofen.Core.Logging;
 using Cyvofen.Fmsc.BaseObjects;
-using Cyvofen.Fmsc.Helpers;
-using Cyvofen.Fmsc.Projects.Hardware;
-using Cyvofen.Fmsc.Projects.Hardware.HardwareParameter;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Fmsc.Configuration;
-using Cyvofen.Fmsc.BaseObjects.Symbols;
 using Application = Cyvofen.Core.Helpers.ApplicationHelper;
 using NUnit.Framework;
 using CyraBex;

@@ -6,35 +6,22 @@ using System.Diagnostics;
 using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Media;
-using CallaTia.UI.MVC.View.WPF;
 using Cyvofen;
 using Cyvofen.Core;
 using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Logging;
-using Cyvofen.Fmsc.Action_Commands;
 using Cyvofen.Fmsc.BaseObjects;
-using Cyvofen.Fmsc.BaseObjects.FieldPOs;
-using Cyvofen.Fmsc.BaseObjects.SpecificPO;
-using Cyvofen.Fmsc.DataSetRenewal;
-using Cyvofen.Fmsc.DataSetRenewal.Get;
-using Cyvofen.Fmsc.Projects.Args;
 using Cyvofen.Fmsc.Projects.Data.Items;
 using Cyvofen.Fmsc.Projects.Get;
-using Cyvofen.Fmsc.Projects.Renew;
-using CyvofenCoreLib;
 using LibModExec;
 
-using Cyvofen.BaseObjects.Network;
-using Cyvofen.Fmsc.Projects.FasteningElements;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Undo;
 using Cyvofen.Core.ApplicationConfiguration;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 
 namespace Cyvofen.Fmsc.Projects
 {
-    using Cyvofen.Core.GlobalData;
-    using Cyvofen.Fmsc.BaseObjects.MultifunctionalElements;
 
     [Serializable]
     public abstract partial class Project : iProject, IProjectCore, iUpdateData, IDisposable

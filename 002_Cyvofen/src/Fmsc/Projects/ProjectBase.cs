@@ -11,12 +11,9 @@ using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Graphic;
 using Cyvofen.Fmsc.Graphic;
-using Cyvofen.Fmsc.Devices.DataItems;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Projects.Data.Items;
 using System.Linq;
-using Cyvofen.Fmsc.Outputs;
-using Cyvofen.Fmsc.Inputs;
 using Cyvofen.Fmsc.Communication;
 
 namespace Cyvofen.Fmsc.Projects

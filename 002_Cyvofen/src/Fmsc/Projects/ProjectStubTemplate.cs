@@ -17,10 +17,8 @@ namespace Cyvofen.Fmsc.Projects
     using Cyvofen.Fmsc.Modules.Security;
     using Cyvofen.Fmsc.Projects.Data;
     using Cyvofen.Fmsc.Projects.Data.Active;
-    using Cyvofen.Fmsc.Projects.Debug;
     using Cyvofen.Fmsc.Projects.Data.Items;
     using Cyvofen.Fmsc.Projects.Get;
-    using Cyvofen.Fmsc.Projects.GUI.ViewModels;
 
     public class ProjectStubTemplate : iProject
     {

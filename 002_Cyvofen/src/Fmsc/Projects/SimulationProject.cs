@@ -5,7 +5,6 @@ using Cyvofen.Fmsc.Projects.Data.Items;
 using Cyvofen.Fmsc.Projects.Data.Passive;
 using Cyvofen.Fmsc.Projects.Get;
 using Cyvofen.Fmsc.Projects.Interfaces;
-using Cyvofen.Fmsc.Projects.Router;
 using Cyvofen.Fmsc.Simulator;
 using System;
 using System.Collections.ObjectModel;
@@ -23,7 +22,6 @@ using System.IO;
 using SevenZip;
 using Cyvofen.Core.Wrappers;
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.Fmsc.Standardizations;
 #if DEBUG
 using Cyvofen.Core.Testing;
 using System.Reflection;

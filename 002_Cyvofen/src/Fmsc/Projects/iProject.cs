@@ -1,8 +1,6 @@
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Fmsc.Projects.Interfaces;
-using Cyvofen.Communication;
 using Cyvofen.Fmsc.Projects.Get;
-using Cyvofen.Fmsc.Builder;
 using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Errorhandling;
 using System.Windows;

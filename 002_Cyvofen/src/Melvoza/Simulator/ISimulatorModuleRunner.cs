@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Cyvofen.Core.Interfaces.DataSets;
-using Cyvofen.Fmsc.Exceptions;
-using Cyvofen.Exceptions;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Simulator.Managers;
 using Cyvofen.Fmsc.Simulator.Memory;
-using Cyvofen.Tools;
 
 namespace Cyvofen.Fmsc.Simulator
 {

@@ -4,7 +4,6 @@ using NUnit.Framework;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.Core.Collections;
 
 using Cyvofen.Fmsc.BaseObjects;
 

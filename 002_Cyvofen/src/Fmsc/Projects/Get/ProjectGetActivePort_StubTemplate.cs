@@ -3,7 +3,6 @@ using Cyvofen.Core.Interfaces;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.Fmsc.Projects.Data.Items;
-using Cyvofen.Fmsc.Utilities;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media.Imaging;

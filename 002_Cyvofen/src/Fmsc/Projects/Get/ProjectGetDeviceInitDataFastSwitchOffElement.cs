@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Fmsc.Devices.Interfaces;
 using Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs;
-using Cyvofen.Fmsc.Global;
 using Cyvofen.Core;
-using Cyvofen.Fmsc.Devices.InitData.UserInput.EncoderCounters;
 using Cyvofen.Fmsc.Projects.Data.Items;
 using Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Fmsc.Devices.InitData.Sma.Wave.UserControls;
 
 namespace Cyvofen.Fmsc.Projects.Get
 {

@@ -3,14 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.Interfaces.Basic;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using WpfApplication1;
 using Cyvofen.Fmsc.Projects.Data.Items;
 using NUnit.Framework;
 using System.Windows.Forms;
-using Cyvofen.Core.Interfaces.LibInfo;
-using Cyvofen.Core.Meta;
 
 
 namespace Cyvofen.Fmsc.Projects.Get{

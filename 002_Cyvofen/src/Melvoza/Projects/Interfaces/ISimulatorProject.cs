@@ -1,10 +1,6 @@
 using System;
-using Cyvofen.Core.Interfaces.BaseDevices;
-using Cyvofen.Core.Interfaces.DataSets;
-using Cyvofen.Core.Interfaces.Verification;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Communication;
-using Cyvofen.Fmsc.Communication.EventArguments;
 using Cyvofen.Fmsc.Rules;
 using Cyvofen.Fmsc.Simulator;
 using Cyvofen.Core.Interfaces;

@@ -20,7 +20,6 @@ using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Projects.Data.Items.IndependentItems;
 using Cyvofen.Fmsc.Projects.Data.Passive;
-using Cyvofen.Core.Utils;
 
 namespace Cyvofen.Fmsc.Projects.Data.Active
 {

@@ -9,7 +9,6 @@ using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Fmsc.Projects.Data.Items;
 using Cyvofen.Fmsc.Projects.Data.Items.IndependentItems;
-using CyraBex.Visitors;
 using NUnit.Framework;
 
 namespace Cyvofen.Fmsc.Projects.Data.Active

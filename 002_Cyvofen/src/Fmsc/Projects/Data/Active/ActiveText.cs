@@ -7,7 +7,6 @@ using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Logging;
-using Cyvofen.Core.Object;
 using Cyvofen.Fmsc.Projects.Data.Items;
 
 using System.Windows;

@@ -2,11 +2,9 @@ using System;
 using System.Linq;
 using System.Reflection;
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.Core.Extensions;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Testing;
-using Cyvofen.Fmsc.Projects.Data.Enums;
 using NUnit.Framework;
 namespace Cyvofen.Fmsc.Projects.Data.Items {
     /// <summary>

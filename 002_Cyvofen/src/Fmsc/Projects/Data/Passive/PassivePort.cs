@@ -10,14 +10,12 @@ using System.Collections.ObjectModel;
 using NUnit.Framework;
 using Cyvofen.Core;
 using Cyvofen.Fmsc.Projects.Data.Active;
-using Cyvofen.Fmsc.Projects.Data.Passive.AppConfigs;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Projects.Data.Active.AppConfigs;
 using Cyvofen.Fmsc.Projects.Data.Items;
 using Cyvofen.Fmsc.Projects.Data;
 using Cyvofen.Fmsc.Projects.Get;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Core.Helper;
 
 namespace Cyvofen.Fmsc.Projects.Data.Passive
 {

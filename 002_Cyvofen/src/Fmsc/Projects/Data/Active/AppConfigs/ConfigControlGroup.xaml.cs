@@ -5,12 +5,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.ExceptionTrace;
 
 using ProjectInterfaces = Cyvofen.Core.Interfaces.ProjectInterfaces;
 using System.ComponentModel;
 using NUnit.Framework;
-using Cyvofen.Core.Constants;
 
 using Cyvofen.Fmsc.Projects.Get;
 using Cyvofen.Core.Message;

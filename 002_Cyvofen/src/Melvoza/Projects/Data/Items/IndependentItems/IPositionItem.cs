@@ -1,5 +1,4 @@
 using Cyvofen.Fmsc.Projects.Data.Items;
-using Cyvofen.Fmsc.Exceptions;
 using Cyvofen.Fmsc.Projects.Data.Items.IndependentItems;
 using Cyvofen.Core.Graphic;
 
