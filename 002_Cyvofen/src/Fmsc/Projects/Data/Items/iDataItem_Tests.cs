@@ -135,7 +135,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Items {
         /// <param name="NameDataItemElement">Name des Dataitemelements das mittels Accessor bearbeitet wird, zb "name_projekt"</param>
         /// <param name="startvalue">Startwert, der vor jedem Testwert gesetzt wird</param>
         /// <param name="testvalues">array von objecten die als Wert testweise für den accessor geeignet sind, muss dementsprechend auch für das DataItemElement mit der Value möglich sein das die Type getyped ist.</param>
-        public static void TestDataItemElement(iDataItem ClassUnderTest,string NameAccessor,string NameDataItemElement,object startvalue,object[] testvalues) {
+        public static void TestDataItemElement(iDataItem ClassUnderTest,string NameAccessor,string NameDataItemElement,object startvalue,params object[] testvalues) {
 
             // The cast yields null for elements without a verification value; those checks are
             // then skipped, not failed.
