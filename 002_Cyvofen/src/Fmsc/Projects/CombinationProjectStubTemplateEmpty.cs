@@ -33,7 +33,7 @@ namespace Cyvofen.Fmsc.Projects
 
         public event DelegateAppModuleListChanged EventAppModuleListChanged;
 
-        public iProjectGet Get => _Get;
+        public virtual iProjectGet Get => _Get;
 
         /// <summary>
         /// Returns the same instance as Get, typed as IProjectGetCore. Any assignment to _Get
@@ -45,9 +45,9 @@ namespace Cyvofen.Fmsc.Projects
 
         public event DelegateItemDeleted EventItemDeleted;
 
-        public event DelegateCombinationInputListChanged EventCombinationInputListChanged;
+        public virtual event DelegateCombinationInputListChanged EventCombinationInputListChanged;
 
-        public event DelegateCombinationOutputListChanged EventCombinationOutputListChanged;
+        public virtual event DelegateCombinationOutputListChanged EventCombinationOutputListChanged;
 
         public event DelegateValueChanged EventValueChanged;
 
@@ -67,7 +67,7 @@ namespace Cyvofen.Fmsc.Projects
 
         public event Project.DelegateUndoStatusChanged EventUndoStatusChanged;
 
-        public event DelegateProjectIsChanged EventProjectIsChanged;
+        public virtual event DelegateProjectIsChanged EventProjectIsChanged;
 
         public event DelegateDeviceNumberChanged EventDeviceNumberChanged;
 

@@ -30,6 +30,11 @@ namespace Cyvofen.Fmsc.Projects
         /// </summary>
         private System.Diagnostics.Stopwatch _Watch = new System.Diagnostics.Stopwatch();
 
+        /// <summary>
+        /// The columns the texts show through placeholders; rebuilt by RecoverData.
+        /// </summary>
+        private List<TextPlaceholderTarget> _TextRenderingSourceTriggers = new List<TextPlaceholderTarget>();
+
         #endregion
 
         #region Events
