@@ -23,6 +23,11 @@ namespace Cyvofen.Fmsc.Projects
         /// </summary>
         private List<GridPoint> _CrossingPoints = new List<GridPoint>();
 
+        /// <summary>
+        /// Connections drawn without a route, e.g. while a line is being moved.
+        /// </summary>
+        private List<ConnectionWithoutRoute> _NoRouteList = new List<ConnectionWithoutRoute>();
+
         private ObservableCollection<DragDropContent> _CombinationsToDrop = new ObservableCollection<DragDropContent>();
 
         /// <summary>
