@@ -741,7 +741,7 @@ namespace Cyvofen.Fmsc.Projects
                 this.Columns.Add("BIND_TABLE_NAME", typeof(string));
                 this.Columns.Add("BIND_INDEX", typeof(int));
                 this.Columns.Add("ADDRESS", typeof(int));
-                this.Columns.Add("VALUE", typeof(int));
+                this.Columns.Add("VALUE", typeof(uint));
             }
 
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new AppConfigItemRow(builder); }
@@ -759,7 +759,7 @@ namespace Cyvofen.Fmsc.Projects
             public bool IsBIND_INDEXNull() { return this.IsNull("BIND_INDEX"); }
             public int ADDRESS { get { return Get<int>("ADDRESS"); } set { this["ADDRESS"] = (object)value ?? DBNull.Value; } }
             public bool IsADDRESSNull() { return this.IsNull("ADDRESS"); }
-            public int VALUE { get { return Get<int>("VALUE"); } set { this["VALUE"] = (object)value ?? DBNull.Value; } }
+            public uint VALUE { get { return Get<uint>("VALUE"); } set { this["VALUE"] = (object)value ?? DBNull.Value; } }
             public bool IsVALUENull() { return this.IsNull("VALUE"); }
         }
 
