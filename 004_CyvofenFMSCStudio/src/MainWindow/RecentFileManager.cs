@@ -59,17 +59,16 @@ namespace Cyvofen.FMSCStudio.MainWindow
 
         public void SaveEntries()
         {
-            ApplicationConfig config = ApplicationConfig.Instanz;
             for (int i = 1; i <= MaxEntries; i++)
             {
                 string value = i <= _Files.Count ? _Files[i - 1] : string.Empty;
-                Entry entry = config.Entrys.Find(e => e.Key == "RecentFile" + i);
+                Entry entry = ApplicationConfig.Instanz.Entrys.Find(e => e.Key == "RecentFile" + i);
                 if (entry == null)
-                    config.Entrys.Add(new Entry("RecentFile" + i, value));
+                    ApplicationConfig.Instanz.Entrys.Add(new Entry("RecentFile" + i, value));
                 else
                     entry.Value = value;
             }
-            config.Save();
+            ApplicationConfig.Instanz.Save();
         }
     }
 }
