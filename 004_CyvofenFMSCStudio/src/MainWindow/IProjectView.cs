@@ -3,7 +3,6 @@ using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.WPF_Binding;
 using Cyvofen.Fmsc.Projects;
-using Cyvofen.Fmsc.Messages;
 using System.Windows.Media;
 
 namespace Cyvofen.FMSCStudio.MainWindow

@@ -1,10 +1,8 @@
 using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Interfaces.ProjectInterfaces.Set;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.Fmsc.Projects.Get;
-using Cyvofen.FmscVerification.Checks;
 using NUnit.Framework;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using Cyvofen.Fmsc.Modules.History;
 using System.Windows.Input;
-using Cyvofen.Fmsc.Messages;
 
 namespace Cyvofen.FMSCStudio.MainWindow.DeviceHistoryGui
 {

@@ -5,7 +5,6 @@ using System.Reflection;
 using System.IO;
 using Cyvofen.Core.Message;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Fmsc.Modules.BmkSys;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Fmsc.Projects;
 

@@ -17,8 +17,6 @@ using Cyvofen.FMSCStudio.EingabeFenster.TextInput;
 using Cyvofen.FMSCStudio.EingabeFenster.TextInput.ViewModels;
 using System.ComponentModel;
 using System.Windows;
-using Cyvofen.Fmsc.Projects.AppModules.Passive;
-using Cyvofen.Fmsc.Projects.Layout;
 
 namespace Cyvofen.FMSCStudio.MainWindow.ProjectContentView
 {

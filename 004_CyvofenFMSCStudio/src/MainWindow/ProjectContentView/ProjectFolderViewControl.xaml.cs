@@ -1,9 +1,7 @@
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Message;
-using Cyvofen.Core.Message.Localized;
 using Cyvofen.Core.MVVM;
 using Cyvofen.Fmsc.Projects;
-using Cyvofen.FMSCLib.DecodingEncoding;
 using System;
 using System.Collections.Generic;
 using System.Linq;

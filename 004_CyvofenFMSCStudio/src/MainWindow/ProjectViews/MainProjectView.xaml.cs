@@ -6,13 +6,8 @@ using System.Windows.Media;
 using Cyvofen.FMSCStudio.MainWindow.NewObjectSelectionView;
 using Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.FlagView;
 using Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.CombinationView;
-using Cyvofen.FMSCStudio.Help;
-using Cyvofen.FMSCStudio.Dialogs;
-using Cyvofen.Contract.FMSCExchangeable;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.Core.Helper;
-using Cyvofen.Simulation;
 using Cyvofen.Core.Logging;
 using Cyvofen.Core.Message;
 using Cyvofen.Core.Graphic;
@@ -24,14 +19,11 @@ using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Items;
 using System.Windows.Documents;
 using System.Reflection;
-using Cyvofen.Contract.UsbEnumMapping.Actions;
 using System.Runtime.CompilerServices;
-using Cyvofen.Contract.Logging.OperationResult;
 using Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.DeviceView;
 using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.Fmsc.Projects.Data.Passive;
 using Cyvofen.Fmsc.Projects.Data;
-using Cyvofen.Fmsc.Projects.Data.Basic;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Get;
 using System.Linq;
 
@@ -106,11 +98,11 @@ namespace Cyvofen.FMSCStudio.MainWindow.ProjectViews
             try
             {
                 // This window is shown once the project already has a master.
-                _DeviceSelection = new NewObjectSelectionWindow(new string[] { typeof(BaseDevice).Name }, project.BaseObjectProvider, canContainMaster: true, canContainSlave: false);
+                _DeviceSelection = new NewObjectSelectionWindow(new string[] { typeof(BaseDevice).Name }, project.BaseObjectProvider, AllowedObjectsOnly: true, SingleObjectCloseAfterSelection: false);
                 _DeviceSelection.Event_NewObjectsSelected += handler_AvailableObjectsWindow_NewObjectsSelected;
 
                 // This window is shown while the project has no master yet.
-                _DeviceSelectionMaster = new NewObjectSelectionWindow(new string[] { typeof(BaseDeviceMaster).Name }, project.BaseObjectProvider, canContainMaster: false, canContainSlave: true);
+                _DeviceSelectionMaster = new NewObjectSelectionWindow(new string[] { typeof(BaseDeviceMaster).Name }, project.BaseObjectProvider, AllowedObjectsOnly: false, SingleObjectCloseAfterSelection: true);
                 _DeviceSelectionMaster.Event_NewObjectsSelected += handler_AvailableObjectsWindow_NewObjectsSelected;
 
             }

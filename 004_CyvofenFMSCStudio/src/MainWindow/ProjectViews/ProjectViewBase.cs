@@ -7,7 +7,6 @@ using System.Windows.Media;
 using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Core.StudioControlFramework;
 using Cyvofen.Core.WPF_Binding;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.FMSCStudio.MainWindow.ActiveViewControls;

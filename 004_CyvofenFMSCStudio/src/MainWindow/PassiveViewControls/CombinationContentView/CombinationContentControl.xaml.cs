@@ -10,17 +10,13 @@ using System.Windows.Media;
 using System.Windows.Media.Effects;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Logging;
-using Cyvofen.Core.Validator;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.Fmsc.Projects.Data.Passive;
-using Cyvofen.Fmsc.Projects.MessageProcessing.MessageTags;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Message;
 using Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.DeviceView;
-using Cyvofen.Core.ExtendetLocalizer;
 using System.Timers;
-using Cyvofen.Core.Path;
 using System.ComponentModel;
 
 

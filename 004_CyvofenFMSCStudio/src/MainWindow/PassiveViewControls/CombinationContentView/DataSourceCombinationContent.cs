@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Xceed.Wpf.Toolkit.PropertyGrid.Commands;
-using Cyvofen.Fmsc.CrossProjectConstants;
 using Cyvofen.Fmsc.Projects;
 using System.Windows.Controls;
 using System.Collections.ObjectModel;
@@ -135,8 +133,8 @@ namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.CombinationContentVi
                             NewObjectSelectionWindow newObjSelView = new NewObjectSelectionWindow(new string[] { bBase.GetType().Name }, bop, false, false);
                             newObjSelView.Event_NewObjectsSelected += new NewObjectSelectionWindow.EventHandler_NewObjectsSelected(
                                 handler_NewObjectSelectionWindow_NewObjectsSelected);
-                            sourceCategory = new DataSourceCategory(combination, category: cat, imgSrc: bIcon.Icon,
-                                Window: newObjSelView, backColor: normalColor, selectedColor: selectedColor);
+                            sourceCategory = new DataSourceCategory(combination, category: cat, categoryIcon: bIcon.Icon,
+                                uiWindow: newObjSelView, bckgrnNormal: normalColor, bckgrnSelect: selectedColor);
                         }
                         catch (Exception e)
                         {

@@ -10,8 +10,6 @@ using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.FMSCStudio.EingabeFenster.TextInput;
 using Cyvofen.FMSCStudio.EingabeFenster.TextInput.ViewModels;
-using Cyvofen.Core.Layout;
-using Cyvofen.FMSCStudio.Main;
 
 namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.CombinationView
 {

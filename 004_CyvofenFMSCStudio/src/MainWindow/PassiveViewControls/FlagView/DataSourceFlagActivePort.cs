@@ -6,7 +6,6 @@ using Cyvofen.Core.WPF_Binding;
 using Cyvofen.Core.Interfaces;
 using System.Windows;
 using System.Windows.Media;
-using Cyvofen.Core.ErrorMsg;
 using System.Windows.Markup;
 using Cyvofen.Fmsc.Projects.Data.Items;
 
