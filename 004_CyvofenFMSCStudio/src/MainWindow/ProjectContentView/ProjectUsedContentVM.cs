@@ -405,7 +405,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.ProjectContentView
         /// </summary>
         private void createAppModuleCategories()
         {
-            IBaseObjectProvider bop = _Project.BaseObjectProvider;  //creates an error if requested from _Project.Rules
+            iBaseObjectProvider bop = _Project.BaseObjectProvider;  //creates an error if requested from _Project.Rules
             IRulesCollection rules = bop as IRulesCollection;    //does NOT create an error
                                                                  //create borderColors
             SolidColorBrush borderNormalColor;

@@ -199,7 +199,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.DeviceView
 			if (selDev != null)
 			{
 				// basdevice is never read.
-				iBasePassiveDevice basdevice = selDev.MyPassiveDevice.GetBase();
+				var basdevice = selDev.MyPassiveDevice.GetBase();
 				// Confirm only if active ports reference this DeviceNr. A device with no
 				// connections is deleted without asking.
 				if (_Project.Get.ActivePort.ByDeviceNumber(selDev.MyPassiveDevice.DeviceNr).Count > 0)
