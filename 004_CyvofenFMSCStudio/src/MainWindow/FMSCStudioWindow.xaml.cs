@@ -98,6 +98,7 @@ namespace Cyvofen.FMSCStudio.MainWindow
                 DemoUseText.Text = Messages.Global.Get(kID.InfoMessages.Overlay_DemoUse);
             setRecentFileMenuItems();
             setLanguageMenuItems();
+            setPageFormatMenuItems();
             Cyvofen_Id_Gui_MainWindow_Menu_Edit_ShowConnections.IsChecked = _ProjectFolder.ShowConnections;
             Cyvofen_Id_Gui_MainWindow_Menu_Edit_ShowGridLines.IsChecked = _ProjectFolder.ShowGridLines;
             handler_NewMainProjectAttached();
@@ -395,6 +396,24 @@ namespace Cyvofen.FMSCStudio.MainWindow
             runJob(_ProjectFolder.ExportCombination);
         }
 
+        /// <summary>
+        /// One checkable entry per page format the project prints on.
+        /// </summary>
+        private void setPageFormatMenuItems()
+        {
+            foreach (Project.PageFormats format in Enum.GetValues(typeof(Project.PageFormats)))
+            {
+                var mi = new MenuItem { Header = Messages.Global.Get("Cyvofen_Id_Gui_MainWindow_Menu_File_PageFormat_" + format), Tag = format };
+                mi.Click += (s, e) => runJob(() => _ProjectFolder.SetPageFormat((Project.PageFormats)((MenuItem)s).Tag));
+                Cyvofen_Id_Gui_MainWindow_Menu_File_PageFormat.Items.Add(mi);
+            }
+            Cyvofen_Id_Gui_MainWindow_Menu_File_PageFormat.SubmenuOpened += (s, e) =>
+            {
+                foreach (MenuItem mi in Cyvofen_Id_Gui_MainWindow_Menu_File_PageFormat.Items)
+                    mi.IsChecked = (Project.PageFormats)mi.Tag == _ProjectFolder.GetCurrentPageFormatEnum();
+            };
+        }
+
         private void Menu_PrintPreview_Click(object sender, RoutedEventArgs e)
         {
             runJob(() =>
@@ -431,6 +450,11 @@ namespace Cyvofen.FMSCStudio.MainWindow
         private void Menu_ShowGridLines_Click(object sender, RoutedEventArgs e)
         {
             _ProjectFolder.ShowGridLines = Cyvofen_Id_Gui_MainWindow_Menu_Edit_ShowGridLines.IsChecked;
+        }
+
+        private void Menu_CancelHighlight_Click(object sender, RoutedEventArgs e)
+        {
+            runJob(_ProjectFolder.CancelAllHighlight);
         }
 
         private void Menu_Build_Click(object sender, RoutedEventArgs e)

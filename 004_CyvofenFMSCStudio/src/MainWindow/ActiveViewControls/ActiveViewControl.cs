@@ -12,6 +12,7 @@ using Cyvofen.Core.Logging;
 using Cyvofen.Core.Message;
 using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.Projects;
+using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.FMSCStudio.EingabeFenster.TextInput;
 using Cyvofen.FMSCStudio.EingabeFenster.TextInput.ViewModels;
 
@@ -419,7 +420,8 @@ namespace Cyvofen.FMSCStudio.MainWindow.ActiveViewControls
 
         /// <summary>
         /// The right click offers a free text on empty space, a bound text on a port or connector,
-        /// and editing on a text.
+        /// and editing on a text; on a connection line it (un)highlights its net or subnet, on a
+        /// port the texts of the port.
         /// </summary>
         protected override void OnMouseRightButtonUp(MouseButtonEventArgs e)
         {
@@ -437,9 +439,46 @@ namespace Cyvofen.FMSCStudio.MainWindow.ActiveViewControls
                 addMenuItem(menu, kID.kGUI_TEXTE.ContextMenu_ActiveView_CreateBindedText, () => showTextInput(new ViewModel_BoundText(_Project, null, bindTarget)));
             else
                 addMenuItem(menu, kID.kGUI_TEXTE.ContextMenu_ActiveView_CreateFreeText, () => showTextInput(new ViewModel_FreeText(_Project, null)));
+
+            IActiveNetSegment segment = _Project.Get.ActiveNetSegment.AtGridPoint(gp).FirstOrDefault();
+            if (segment != null)
+            {
+                addMenuItem(menu, kID.kGUI_TEXTE.ContextMenu_ActiveView_HighlightNet, () =>
+                    toggleHighlight(_Project.Get.ActiveNetSegment.OfNet(segment.Net), LogicDecision.IsNetHighlighted(_Project, segment.Net)));
+                addMenuItem(menu, kID.kGUI_TEXTE.ContextMenu_ActiveView_HighlightSubNet, () =>
+                    toggleHighlight(_Project.Get.ActiveNetSegment.OfSubnet(segment), LogicDecision.IsSubNetHighlighted(_Project, segment)));
+            }
+            iActivePort port = _Project.Get.ActivePort.AtGridPoint(gp);
+            if (port != null)
+            {
+                addMenuItem(menu, kID.kGUI_TEXTE.ContextMenu_ActiveView_HighlightTexts, () =>
+                {
+                    var texts = _Project.Get.ActiveConnector.ByBinding(port.TableName, port.Index)
+                        .SelectMany(c => _Project.Get.ActiveText.ByBinding(c.TableName, c.Index)).ToList();
+                    texts.AddRange(_Project.Get.ActiveText.ByBinding(port.TableName, port.Index));
+                    toggleHighlight(texts, LogicDecision.AreTextsOfObjectHighlighted(_Project, port));
+                });
+            }
             menu.PlacementTarget = this;
             menu.IsOpen = true;
             e.Handled = true;
+        }
+
+        /// <summary>
+        /// Highlighted items go back to normal, others are highlighted.
+        /// </summary>
+        private void toggleHighlight<T>(IEnumerable<T> items, bool highlighted) where T : iStatusItem
+        {
+            var changed = new List<iDataItem>();
+            foreach (T item in items)
+            {
+                if (highlighted)
+                    item.Status.Status_Normal = true;
+                else
+                    item.Status.Status_Highlight = true;
+                changed.Add(item);
+            }
+            _Project.Update(changed.ToArray());
         }
 
         private void addMenuItem(ContextMenu menu, string messageId, Action action)
