@@ -13,7 +13,10 @@ namespace Cyvofen.Core.Interfaces {
         None   = 0,
         Useable    = 1,
         Outdated   = 2,
-        Blocked    = 3
+        Blocked    = 3,
+        enabled = Useable, available = Useable, Verfuegbar = Useable,
+        Veraltet = Outdated, OutDated = Outdated,
+        reserved = Blocked, disabled = Blocked
     }
 
     /// <summary>
@@ -22,7 +25,9 @@ namespace Cyvofen.Core.Interfaces {
     /// </summary>
     public enum DataDirection {
         In,
-        Out
+        Out,
+        Input = In, IN = In, INPUT = In, Read = In, Readable = In, Receive = In, inbound = In, HardwareToApp = In, DownStream = In, from = In,
+        Output = Out, OUT = Out, OUTPUT = Out, Write = Out, Transmit = Out, outbound = Out, AppToHardware = Out, Upstream = Out, to = Out
     }
 #endregion
 

@@ -77,7 +77,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Hardware_A,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                     Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new PassiveDeviceStub(0)))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP1_C1);
@@ -98,7 +98,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.undefinded_SourceIsOK,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP2_C1);
@@ -123,7 +123,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Hardware_B,
+                    TestHardwareType = ConnectorHardwareTyp.B_HARDWARE,
                     Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new PassiveDeviceStub(0)))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP3_C1);
@@ -149,7 +149,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.undefinded_SourceIsOK,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new IdItemStub()))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP4_C1);
@@ -180,7 +180,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.undefinded_SourceIsOK,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub(7, new PassivePortStub(7, new IdItemStub()))
                 };
                 Combination.Test_Get.Test_ActiveConnector.TestAll.Add(iAP_CintoS_Hardware_A);
@@ -201,7 +201,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.hasNoSource_ButNeedHardware,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                     Test_MyOwner = new ActivePortStub(8, new PassivePortStub(8, new IdItemStub()))
                 };
                 Combination.Test_Get.Test_ActiveConnector.TestAll.Add(iAP_C_K_H);
@@ -272,7 +272,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Hardware_A,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                     Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new PassiveDeviceStub(0)))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP1_C1);
@@ -293,7 +293,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.undefinded_SourceIsOK,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP2_C1);
@@ -315,7 +315,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Hardware_A,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                     Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new PassiveDeviceStub(0)))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP3_C1);
@@ -339,7 +339,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.undefinded_SourceIsOK,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub(4, new PassivePortStub(4, new IdItemStub()))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP4_C2);
@@ -363,7 +363,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Hardware_B,
+                    TestHardwareType = ConnectorHardwareTyp.B_HARDWARE,
                     Test_MyOwner = new ActivePortStub(5, new PassivePortStub(5, new PassiveDeviceStub(0)))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP5_C1);
@@ -384,7 +384,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.undefinded_SourceIsOK,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub(6, new PassivePortStub(6, new IdItemStub()))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP6_C1);
@@ -408,7 +408,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Hardware_A,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                     Test_MyOwner = new ActivePortStub(7, new PassivePortStub(7, new PassiveDeviceStub(0)))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP7_C1);
@@ -431,7 +431,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.undefinded_SourceIsOK,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub(8, new PassivePortStub(8, new IdItemStub()))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP8_C1);
@@ -464,7 +464,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.undefinded_SourceIsOK,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub(7, new PassivePortStub(7, new IdItemStub()))
                 };
                 Combination.Test_Get.Test_ActiveConnector.TestAll.Add(iAP_CintoS_Hardware_A);
@@ -483,7 +483,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.hasNoSource_ButNeedHardware,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                     Test_MyOwner = new ActivePortStub(8, new PassivePortStub(8, new IdItemStub()))
                 };
                 Combination.Test_Get.Test_ActiveConnector.TestAll.Add(iAP_Need_HardwareSink);
@@ -508,7 +508,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.hasNoSource_ButNeedHardware,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                     Test_MyOwner = new ActivePortStub(10, new PassivePortStub(10, new IdItemStub()))
                 };
                 Combination.Test_Get.Test_ActiveConnector.TestAll.Add(iAP_Need_HardwareSink_Pair);
@@ -534,7 +534,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.undefinded_SourceIsOK,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub(9, new PassivePortStub(9, new IdItemStub()))
                     
                 };

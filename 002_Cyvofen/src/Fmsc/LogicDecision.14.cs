@@ -64,7 +64,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.source
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE
                 };
                 // Source connectors are owned through a passive device, while the other connectors
                 // use a plain IdItemStub owner.
@@ -91,7 +91,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.normal
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 connectorAppModul1.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()));
                 mainStub.Test_Get.Test_ActiveConnector.TestAll.Add(connectorAppModul1);
@@ -117,7 +117,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.normal
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 connectorAppModulCon2.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new IdItemStub()));
                 mainStub.Test_Get.Test_ActiveConnector.TestAll.Add(connectorAppModulCon2);
@@ -140,7 +140,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.source
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE
                 };
                 connectorAppSource2.Test_MyOwner = new ActivePortStub(4, new PassivePortStub(4, new PassiveDeviceStub(0)));
                 mainStub.Test_Get.Test_ActiveConnector.TestAll.Add(connectorAppSource2);
@@ -163,7 +163,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.normal
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 connectorApp2Modul1.Test_MyOwner = new ActivePortStub(5, new PassivePortStub(5, new IdItemStub()));
                 mainStub.Test_Get.Test_ActiveConnector.TestAll.Add(connectorApp2Modul1);
@@ -188,7 +188,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.normal
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 connectorAppModul2Con2.Test_MyOwner = new ActivePortStub(6, new PassivePortStub(6, new IdItemStub()));
                 mainStub.Test_Get.Test_ActiveConnector.TestAll.Add(connectorAppModul2Con2);
@@ -214,7 +214,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.connector
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 connectorAppCombiPortCons.Test_MyOwner = new ActivePortStub(7, new PassivePortStub(7, new IdItemStub()));
                 mainStub.Test_Get.Test_ActiveConnector.TestAll.Add(connectorAppCombiPortCons);
@@ -238,7 +238,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.connector
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 connectorAppCombiPortCons2.Test_MyOwner = new ActivePortStub(8, new PassivePortStub(8, new IdItemStub()));
                 mainStub.Test_Get.Test_ActiveConnector.TestAll.Add(connectorAppCombiPortCons2);
@@ -268,7 +268,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.connector
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 // This uses the same owner port index 7 as the first instance connector's
                 // ConnectorLink in the main project.
@@ -292,7 +292,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.normal
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 connectorInCombiSink.Test_MyOwner = new ActivePortStub(6, new PassivePortStub(6, new IdItemStub()));
                 combinationProject.Test_Get.Test_ActiveConnector.TestAll.Add(connectorInCombiSink);
@@ -318,7 +318,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.normal
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 connectorInCombiSinkPair.Test_MyOwner = new ActivePortStub(5, new PassivePortStub(5, new IdItemStub()));
                 combinationProject.Test_Get.Test_ActiveConnector.TestAll.Add(connectorInCombiSinkPair);
@@ -341,7 +341,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.connector
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 // The owner port indices 7 and 9 match the ConnectorLink values 7 and 9 of the two
                 // combination instance connectors in the main project. This ties each inner

@@ -144,7 +144,7 @@ namespace Cyvofen.Fmsc
                     ConnectorLink = -1;
                     Net = -1;
                     BindTableName = ActivePort.Table_Name;
-                    Data_Direction = BaseConnectorDataDirection.TX;
+                    Data_Direction = BaseConnectorDataDirection.Quelle;
                 }
                 public iActivePort Test_MyOwner;
                 public override iActivePort MyOwner { get { return Test_MyOwner; } }

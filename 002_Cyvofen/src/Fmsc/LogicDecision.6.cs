@@ -54,7 +54,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.DEVICE
+                    TestHardwareType = ConnectorHardwareTyp.B_HARDWARE
 
 
 
@@ -84,7 +84,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.HARDWARE,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
 
                 };
                 TestAPCFirstSink.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub())
@@ -111,7 +111,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.HARDWARE,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
 
                 };
                 TestAPCFirstNeedHardwarePair.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub())
@@ -134,7 +134,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.INTERN,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
 
                 };
                 TestAPCFirstinstanz2.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new IdItemStub())
@@ -156,7 +156,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.INTERN,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
 
                 };
                 AcFirstinstanz3.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new IdItemStub())
@@ -178,7 +178,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.HARDWARE,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
 
                 };
                 TestAPCFirstinstanz3.Test_MyOwner = new ActivePortStub(4, new PassivePortStub(4, new IdItemStub())
@@ -203,7 +203,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.HARDWARE,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
 
                 };
                 TestAPCFirstinstanz4.Test_MyOwner = new ActivePortStub(5, new PassivePortStub(5, new IdItemStub())
@@ -226,7 +226,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.INTERN,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
 
                 };
                 AcFirstinstanz4.Test_MyOwner = new ActivePortStub(6, new PassivePortStub(6, new IdItemStub())
@@ -250,7 +250,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.INTERN,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
 
                 };
                 AcFirstinstanz5.Test_MyOwner = new ActivePortStub(7, new PassivePortStub(7, new IdItemStub())
@@ -273,7 +273,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.EXTERN,
+                    TestHardwareType = ConnectorHardwareTyp.B_HARDWARE,
                 };
                 AcFirstinstanz5b.Test_MyOwner = new ActivePortStub(8, new PassivePortStub(8, new PassiveDeviceStub(0))
                 {
@@ -298,7 +298,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.INTERN,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
 
                 };
                 AcInCombinationToConnectorInstanz1Sb.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(7, new IdItemStub())
@@ -328,7 +328,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.HARDWARE,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
 
                 };
                 // The active port index 16 does not match any port registered by binding or in the
@@ -356,7 +356,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.HARDWARE,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
 
                 };
                 AcInCombinationThatNeedPairToConnectorInstanz2.Test_MyOwner = new ActivePortStub(12, new PassivePortStub(5, new IdItemStub())
@@ -381,7 +381,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.INTERN,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
 
                 };
                 AcInCombinationToConnectorInstanz2Sb.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(9, new IdItemStub())
@@ -451,7 +451,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.INTERN,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new IdItemStub()))
 
                 };
@@ -473,7 +473,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.INTERN,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
 
                 };
                 ObjDummy.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub())
@@ -506,7 +506,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.INTERN,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub
                     {
                         Test_Owner = new PassivePortStub(34, new IdItemStub())
@@ -530,7 +530,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.INTERN,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
 
                 };
                 ObjSource.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new IdItemStub())

@@ -79,7 +79,7 @@ namespace Cyvofen.Fmsc
                         Data_Type = "testType",
                         TestIsSource = true,
                         Has_Source = true,
-                        TestHardwareType = ConnectorHardwareTyp.A,
+                        TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                     };
 
                 // AP01 sits on a passive device, which makes it a hardware-bound connector; its
@@ -107,7 +107,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.None,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
 
                 // AP02.C1 shares Net 1 with AP01.C1, so it is the main-project end connected to
@@ -133,7 +133,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.None,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
 
                 stubActiveConnector3.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new IdItemStub()));
@@ -158,7 +158,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.B,
+                    TestHardwareType = ConnectorHardwareTyp.B_HARDWARE,
                 };
 
                 // This connector reuses the Id of AP02.CombiCon2 while its base entry below is
@@ -196,7 +196,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.None,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
 
                 // AP03.C1 is the combination connector under test: it is not connected yet and
@@ -225,7 +225,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.AB,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                 };
 
                 stubActiveConnector6.Test_MyOwner = new ActivePortStub(8, new PassivePortStub(8, new IdItemStub()));
@@ -250,7 +250,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.AB,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                 };
 
                 stubActiveConnector7.Test_MyOwner = new ActivePortStub(10, new PassivePortStub(10, new IdItemStub()));
@@ -274,7 +274,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.None,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
 
                 // AP05.C2 is a combination connector as well, so it is the second boundary point
@@ -356,7 +356,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.B,
+                    TestHardwareType = ConnectorHardwareTyp.B_HARDWARE,
                 };
 
                 // AP01 is now type B; together with type A on the main-project AP04 below, both
@@ -382,7 +382,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.None,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
 
                 stubActiveConnector2.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()));
@@ -406,7 +406,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.None,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
 
                 stubActiveConnector3.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new IdItemStub()));
@@ -429,7 +429,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.A,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                 };
 
                 // Type A here is the counterpart of type B on AP01 in this test; the summary says
@@ -463,7 +463,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.None,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
 
                 stubActiveConnector5.Test_MyOwner = new ActivePortStub(7, new PassivePortStub(7, new IdItemStub()));
@@ -484,7 +484,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.AB,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                 };
 
                 // The owner ports of AP04.C1 and AP04.C2 use 6 and 5 here instead of 8 and 10; the
@@ -510,7 +510,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.AB,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                 };
 
                 stubActiveConnector7.Test_MyOwner = new ActivePortStub(5, new PassivePortStub(5, new IdItemStub()));
@@ -534,7 +534,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.None,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
 
                 stubActiveConnector8.Test_MyOwner = new ActivePortStub(9, new PassivePortStub(9, new IdItemStub()));

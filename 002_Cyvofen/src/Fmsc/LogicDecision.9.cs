@@ -88,7 +88,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NONE,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
 
                 };
                 // The owner chain ends in a PassiveDeviceStub, unlike the IdItemStub owners of
@@ -116,7 +116,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NONE,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                                        
                 };
                 Apc2.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()));
@@ -143,7 +143,7 @@ namespace Cyvofen.Fmsc
                     Data_Type="testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NONE,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 Apc3.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new IdItemStub()));
                 pro.Test_Get.Test_ActiveConnector.TestAll.Add(Apc3);
@@ -170,7 +170,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.OUTPUT,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                 };
                 // Of the four outer connectors, only this source both owns real hardware (OUTPUT)
                 // and resolves to a passive device.
@@ -204,7 +204,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NONE,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub()
                     {
                         Test_Owner = new PassivePortStub(7),
@@ -233,7 +233,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.INPUT,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                 };
                 proCom.Test_Get.Test_ActiveConnector.TestAll.Add(Acp2);
                 // Acp2 and Acp3 name each other as pairing partners, so both halves of the pair
@@ -258,7 +258,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.INPUT,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                 };
                 proCom.Test_Get.Test_ActiveConnector.TestAll.Add(Acp3);
                 proCom.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub()
@@ -281,7 +281,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NONE,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub()
                     {
                         Test_Owner = new PassivePortStub(9),
@@ -361,7 +361,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NONE,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 Asc1.Test_MyOwner =  new ActivePortStub(1, new PassivePortStub(1, new IdItemStub()));
                 pro.Test_Get.Test_ActiveConnector.TestAll.Add(Asc1);
@@ -385,7 +385,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NONE,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 Asc2.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()));
                 pro.Test_Get.Test_ActiveConnector.TestAll.Add(Asc2);
@@ -409,7 +409,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.OUTPUT,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                 };
                 Asc3.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new PassiveDeviceStub(0)));
                 pro.Test_Get.Test_ActiveConnector.TestAll.Add(Asc3);
@@ -436,7 +436,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NONE,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 Asc4.Test_MyOwner = new ActivePortStub(4, new PassivePortStub(4, new IdItemStub()));
                 pro.Test_Get.Test_ActiveConnector.TestAll.Add(Asc4);
@@ -464,7 +464,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NONE,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 // Passive port 7 ties Acc1 to the outer ConnectorLink 7 that both Asc2 and Asc4
                 // use.
@@ -489,7 +489,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.INPUT,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                 };
                 Acc2.Test_MyOwner = new ActivePortStub(8, new PassivePortStub(8, new IdItemStub()));
                 proCom.Test_Get.Test_ActiveConnector.TestAll.Add(Acc2);

@@ -399,13 +399,13 @@ namespace Cyvofen.Fmsc
                     }
                     switch (connector.HardwareType)
                     {
-                        case ConnectorHardwareTyp.A:
+                        case ConnectorHardwareTyp.A_HARDWARE:
                             ret[0].Source = SourceType.A_Hardware;
                             break;
-                        case ConnectorHardwareTyp.B:
+                        case ConnectorHardwareTyp.B_HARDWARE:
                             ret[0].Source = SourceType.B_Hardware;
                             break;
-                        case ConnectorHardwareTyp.NONE:
+                        case ConnectorHardwareTyp.NO_HARDWARE:
                             ret[0].Source = SourceType.Normal;
                             break;
                     }
@@ -438,7 +438,7 @@ namespace Cyvofen.Fmsc
 
                                 // A NORMALHARDWARE connector on such a net always requires
                                 // hardware, whatever the outer source is.
-                                if (connector.HardwareType == ConnectorHardwareTyp.NORMALHARDWARE)
+                                if (connector.HardwareType == ConnectorHardwareTyp.NEED_HARDWARE)
                                 {
                                     r.HardwareNeed = true;
                                 }
@@ -514,13 +514,13 @@ namespace Cyvofen.Fmsc
                         }
                         switch (sourceCon.HardwareType)
                         {
-                            case ConnectorHardwareTyp.A:
+                            case ConnectorHardwareTyp.A_HARDWARE:
                                 ret[0].Source = SourceType.A_Hardware;
                                 break;
-                            case ConnectorHardwareTyp.B:
+                            case ConnectorHardwareTyp.B_HARDWARE:
                                 ret[0].Source = SourceType.B_Hardware;
                                 break;
-                            case ConnectorHardwareTyp.NONE:
+                            case ConnectorHardwareTyp.NO_HARDWARE:
                                 ret[0].Source = SourceType.Normal;
                                 break;
                         }
@@ -539,7 +539,7 @@ namespace Cyvofen.Fmsc
                 // A NORMALHARDWARE connector without a pairing id requires hardware outright. With
                 // a pairing id, its partner on the same binding is walked instead, and hardware is
                 // required only if that walk cannot proceed.
-                if (connector.HardwareType == ConnectorHardwareTyp.NORMALHARDWARE && !wasPaired)//Paarung wird immer überprüft. Bei Normalen Steckern nur wenn diese "NICHT" aus einem vorgeleberten Kürzel kommen.
+                if (connector.HardwareType == ConnectorHardwareTyp.NEED_HARDWARE && !wasPaired)//Paarung wird immer überprüft. Bei Normalen Steckern nur wenn diese "NICHT" aus einem vorgeleberten Kürzel kommen.
                 {
                     iBaseConnector bE = connector.Project.BaseObjectProvider.Find(connector.Id) as iBaseConnector;
                     if (bE != null && bE.Pairing != null && bE.Pairing != string.Empty)
@@ -575,7 +575,7 @@ namespace Cyvofen.Fmsc
             }
             foreach (iActiveConnector connectorFromList in l)
             {
-                if (connectorFromList.HardwareType == ConnectorHardwareTyp.NORMALHARDWARE)
+                if (connectorFromList.HardwareType == ConnectorHardwareTyp.NEED_HARDWARE)
                 {
                     iBaseConnector bE = connectorFromList.Project.BaseObjectProvider.Find(connectorFromList.Id) as iBaseConnector;
                     if (bE != null && bE.Pairing != null && bE.Pairing != string.Empty)

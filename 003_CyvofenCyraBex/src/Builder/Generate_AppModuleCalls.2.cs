@@ -396,7 +396,7 @@ namespace Cyvofen.CyraBex.Builder
                 List<IBaseResourceRequest> reqList = new List<IBaseResourceRequest>();
                 foreach (IBaseResourceRequest res in baseAppModule.Resources)
                 {
-                    if (res.Typ == ResourceType.BLT)
+                    if (res.Typ == ResourceType.Timer)
                     {
                         find = true;
                         reqList.Add(res);
@@ -410,7 +410,7 @@ namespace Cyvofen.CyraBex.Builder
                 // Request vom Baustein aufteilen...
                 if (requests != null)
                 {
-                    IResourceItem[] resources = project.GetCore.Resources.ByBindingAndType(port.TableName, port.Index, ResourceType.BLT);
+                    IResourceItem[] resources = project.GetCore.Resources.ByBindingAndType(port.TableName, port.Index, ResourceType.Timer);
 
                     // Timer requests follow the same positional pairing as RAM: a count mismatch
                     // reports an error and hands over no timer entries.
@@ -637,8 +637,8 @@ namespace Cyvofen.CyraBex.Builder
 						// an error.
 						if (baseConnector.Pairing != null)
 						{
-							if (type == ConnectorHardwareTyp.DI ||
-								type == ConnectorHardwareTyp.AI)
+							if (type == ConnectorHardwareTyp.A_HARDWARE ||
+								type == ConnectorHardwareTyp.B_HARDWARE)
 							{
 								// finde den connector in der Konfiguration über die ID vom Pairing
 								iActiveConnector pairConnector = pabList.Where(c => c.Id == baseConnector.Pairing).FirstOrDefault();

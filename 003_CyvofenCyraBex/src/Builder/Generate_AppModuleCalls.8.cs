@@ -363,7 +363,7 @@ namespace Cyvofen.CyraBex.Builder
 				/// A constant has no data direction, so this stub always reports noDirection
 				/// whatever address or value it was given.
 				/// </summary>
-				public DataDirection Direction { get { return DataDirection.noDirection; } }
+				public DataDirection Direction { get { return DataDirection.In; } }
 
 				public uint ValueRaw { get; set; }
 			}
@@ -765,27 +765,27 @@ namespace Cyvofen.CyraBex.Builder
 				module.PortsStubList[0].ConnectorsList.Add(new BaseConnectorStub(would, wouldCon));
 				// The first connector of the pair has no net (-1). Its partner below sits on net
 				// 8.
-				ActiveConnectorStub acon1 = new ActiveConnectorStub(would, -1, ConnectorHardwareTyp.notApplicable, 1, "ActiveConnectors");
+				ActiveConnectorStub acon1 = new ActiveConnectorStub(would, -1, ConnectorHardwareTyp.NO_HARDWARE, 1, "ActiveConnectors");
 				Project.GetStub.ActiveConnectorMock.OfActivePortStubList.Add(acon1);
 
 				module.PortsStubList[0].ConnectorsList.Add(new BaseConnectorStub(wouldCon, would));
-				ActiveConnectorStub acon2 = new ActiveConnectorStub(wouldCon, 8, ConnectorHardwareTyp.notApplicable, 3, "ActiveConnectors");
+				ActiveConnectorStub acon2 = new ActiveConnectorStub(wouldCon, 8, ConnectorHardwareTyp.NO_HARDWARE, 3, "ActiveConnectors");
 				Project.GetStub.ActiveConnectorMock.OfActivePortStubList.Add(acon2);
 
 				// A source on the same net as connector 2 makes the pair count as connected, so it
 				// must not be reported as open.
-				Project.GetStub.ActiveConnectorMock.NetSourceStubList.Add(new ActiveConnectorStub("Cyvofen_Id_Source2", acon2.Net, ConnectorHardwareTyp.iDoNotTransmit, 4, "ActiveConnectors"));
+				Project.GetStub.ActiveConnectorMock.NetSourceStubList.Add(new ActiveConnectorStub("Cyvofen_Id_Source2", acon2.Net, ConnectorHardwareTyp.A_HARDWARE, 4, "ActiveConnectors"));
 
 				// A second pair in which neither connector has a net.
 				would = "Fiesler_AppModule1-Port-Connector7";
 				wouldCon = "Fiesler_AppModule1-Port-Connector8";
 
 				module.PortsStubList[0].ConnectorsList.Add(new BaseConnectorStub(would, wouldCon));
-				acon1 = new ActiveConnectorStub(would, -1, ConnectorHardwareTyp.notApplicable, 13, "ActiveConnectors");
+				acon1 = new ActiveConnectorStub(would, -1, ConnectorHardwareTyp.NO_HARDWARE, 13, "ActiveConnectors");
 				Project.GetStub.ActiveConnectorMock.OfActivePortStubList.Add(acon1);
 
 				module.PortsStubList[0].ConnectorsList.Add(new BaseConnectorStub(wouldCon, would));
-				acon2 = new ActiveConnectorStub(wouldCon, -1, ConnectorHardwareTyp.notApplicable, 15, "ActiveConnectors");
+				acon2 = new ActiveConnectorStub(wouldCon, -1, ConnectorHardwareTyp.NO_HARDWARE, 15, "ActiveConnectors");
 				Project.GetStub.ActiveConnectorMock.OfActivePortStubList.Add(acon2);
 
 				// checkConnectors writes into Output2, which is compared with the empty Output1

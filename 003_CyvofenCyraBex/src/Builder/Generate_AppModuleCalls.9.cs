@@ -342,7 +342,7 @@ namespace Cyvofen.CyraBex.Builder
                 // expected errors carry Index, this keeps each expected error unique to one
                 // connector.
                 exampleActiveConnector = new ActiveConnectorStub(connectorName1,3,
-                                                                Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.Send,
+                                                                Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                                                                 1,
                                                                 "ActiveConnectors");
                 project.GetStub.ActiveConnectorMock.OfActivePortStubList.Add(exampleActiveConnector);
@@ -353,7 +353,7 @@ namespace Cyvofen.CyraBex.Builder
                     new ActiveConnectorStub(
                         "Cyvofen_Id_SC1",
                         exampleActiveConnector.Net,
-                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.Receive,
+                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE,
                         2,
                         "ActiveConnectors"
                     )
@@ -363,7 +363,7 @@ namespace Cyvofen.CyraBex.Builder
                 moduleBase.PortsStubList[0].ConnectorsList.Add(new BaseConnectorStub(connectorName2, connectorName1));
                 exampleActiveConnector = new ActiveConnectorStub(connectorName2,
                                                                  8,
-                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.Send,
+                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                                                                  3,
                                                                  "ActiveConnectors");
                 project.GetStub.ActiveConnectorMock.OfActivePortStubList.Add(exampleActiveConnector);
@@ -371,7 +371,7 @@ namespace Cyvofen.CyraBex.Builder
                     new ActiveConnectorStub(
                         "Cyvofen_Id_Source2",
                         exampleActiveConnector.Net,
-                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.FrontPanelMount,
+                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.B_HARDWARE,
                         4,
                         "ActiveConnectors"
                     )
@@ -385,7 +385,7 @@ namespace Cyvofen.CyraBex.Builder
                 moduleBase.PortsStubList[0].ConnectorsList.Add(new BaseConnectorStub(connectorName1, connectorName2));
                 exampleActiveConnector = new ActiveConnectorStub(connectorName1,
                                                                  2,
-                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.Send,
+                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                                                                  13,
                                                                  "ActiveConnectors");
                 project.GetStub.ActiveConnectorMock.OfActivePortStubList.Add(exampleActiveConnector);
@@ -393,7 +393,7 @@ namespace Cyvofen.CyraBex.Builder
                     new ActiveConnectorStub(
                         "Cyvofen_Id_SC2",
                         exampleActiveConnector.Net,
-                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.FrontPanelMount,
+                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.B_HARDWARE,
                         14,
                         "ActiveConnectors"
                     )
@@ -401,7 +401,7 @@ namespace Cyvofen.CyraBex.Builder
                 moduleBase.PortsStubList[0].ConnectorsList.Add(new BaseConnectorStub(connectorName2, connectorName1));
                 exampleActiveConnector = new ActiveConnectorStub(connectorName2,
                                                                  7,
-                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.Send,
+                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                                                                  15,
                                                                  "ActiveConnectors");
                 project.GetStub.ActiveConnectorMock.OfActivePortStubList.Add(exampleActiveConnector);
@@ -409,7 +409,7 @@ namespace Cyvofen.CyraBex.Builder
                     new ActiveConnectorStub(
                         "Cyvofen_Id_Source3",
                         exampleActiveConnector.Net,
-                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.Receive,
+                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE,
                         16,
                         "ActiveConnectors"
                     )
@@ -423,7 +423,7 @@ namespace Cyvofen.CyraBex.Builder
                 moduleBase.PortsStubList[0].ConnectorsList.Add(new BaseConnectorStub(connectorName1, connectorName2));
                 exampleActiveConnector = new ActiveConnectorStub(connectorName1,
                                                                  1,
-                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.Send,
+                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                                                                  5,
                                                                  "ActiveConnectors");
                 project.GetStub.ActiveConnectorMock.OfActivePortStubList.Add(exampleActiveConnector);
@@ -431,7 +431,7 @@ namespace Cyvofen.CyraBex.Builder
                     new ActiveConnectorStub(
                         "Cyvofen_Id_aASource",
                         exampleActiveConnector.Net,
-                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.Receive,
+                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE,
                         6,
                         "ActiveConnectors"
                     )
@@ -439,7 +439,7 @@ namespace Cyvofen.CyraBex.Builder
                 moduleBase.PortsStubList[0].ConnectorsList.Add(new BaseConnectorStub(connectorName2, connectorName1));
                 exampleActiveConnector = new ActiveConnectorStub(connectorName2,
                                                                  6,
-                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.Send,
+                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                                                                  7,
                                                                  "ActiveConnectors");
                 project.GetStub.ActiveConnectorMock.OfActivePortStubList.Add(exampleActiveConnector);
@@ -447,7 +447,7 @@ namespace Cyvofen.CyraBex.Builder
                     new ActiveConnectorStub(
                         "Cyvofen_Id_anotherASource",
                         exampleActiveConnector.Net,
-                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.Receive,
+                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE,
                         8,
                         "ActiveConnectors"
                     )
@@ -472,7 +472,7 @@ namespace Cyvofen.CyraBex.Builder
                 moduleBase.PortsStubList[0].ConnectorsList.Add(new BaseConnectorStub(connectorName1, connectorName2));
                 exampleActiveConnector = new ActiveConnectorStub(connectorName1,
                                                                  4,
-                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.Send,
+                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                                                                  9,
                                                                  "ActiveConnectors");
                 project.GetStub.ActiveConnectorMock.OfActivePortStubList.Add(exampleActiveConnector);
@@ -480,7 +480,7 @@ namespace Cyvofen.CyraBex.Builder
                     new ActiveConnectorStub(
                         "Cyvofen_Id_S1",
                         exampleActiveConnector.Net,
-                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.FrontPanelMount,
+                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.B_HARDWARE,
                         10,
                         "ActiveConnectors"
                     )
@@ -488,7 +488,7 @@ namespace Cyvofen.CyraBex.Builder
                 moduleBase.PortsStubList[0].ConnectorsList.Add(new BaseConnectorStub(connectorName2, connectorName1));
                 exampleActiveConnector = new ActiveConnectorStub(connectorName2,
                                                                  9,
-                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.Send,
+                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                                                                  11,
                                                                  "ActiveConnectors");
                 project.GetStub.ActiveConnectorMock.OfActivePortStubList.Add(exampleActiveConnector);
@@ -496,7 +496,7 @@ namespace Cyvofen.CyraBex.Builder
                     new ActiveConnectorStub(
                         "Cyvofen_Id_S2",
                         exampleActiveConnector.Net,
-                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.FrontPanelMount,
+                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.B_HARDWARE,
                         12,
                         "AC"
                     )
@@ -519,7 +519,7 @@ namespace Cyvofen.CyraBex.Builder
                 moduleBase.PortsStubList[0].ConnectorsList.Add(new BaseConnectorStub(connectorName1, connectorName2));
                 exampleActiveConnector = new ActiveConnectorStub(connectorName1,
                                                                  5,
-                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.Send,
+                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                                                                  17,
                                                                  "ActiveConnectors");
                 project.GetStub.ActiveConnectorMock.OfActivePortStubList.Add(exampleActiveConnector);
@@ -527,7 +527,7 @@ namespace Cyvofen.CyraBex.Builder
                     new ActiveConnectorStub(
                         "Cyvofen_Id_S3",
                         exampleActiveConnector.Net,
-                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.FrontPanelMount,
+                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.B_HARDWARE,
                         18,
                         "ActiveConnectors"
                     )
@@ -535,7 +535,7 @@ namespace Cyvofen.CyraBex.Builder
                 moduleBase.PortsStubList[0].ConnectorsList.Add(new BaseConnectorStub(connectorName2, connectorName1));
                 exampleActiveConnector = new ActiveConnectorStub(connectorName2,
                                                                  10,
-                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.Send,
+                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                                                                  19,
                                                                  "ActiveConnectors");
                 project.GetStub.ActiveConnectorMock.OfActivePortStubList.Add(exampleActiveConnector);
@@ -543,7 +543,7 @@ namespace Cyvofen.CyraBex.Builder
                     new ActiveConnectorStub(
                         "Cyvofen_Id_S4",
                         exampleActiveConnector.Net,
-                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.Send,
+                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                         20,
                         "ActiveConnectors"
                     )
@@ -568,7 +568,7 @@ namespace Cyvofen.CyraBex.Builder
                 moduleBase.PortsStubList[0].ConnectorsList.Add(new BaseConnectorStub(connectorName1, connectorName2));
                 exampleActiveConnector = new ActiveConnectorStub(connectorName1,
                                                                  12,
-                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.Send,
+                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                                                                  21,
                                                                  "ActiveConnectors");
                 project.GetStub.ActiveConnectorMock.OfActivePortStubList.Add(exampleActiveConnector);
@@ -576,7 +576,7 @@ namespace Cyvofen.CyraBex.Builder
                     new ActiveConnectorStub(
                         "Cyvofen_Id_S5",
                         exampleActiveConnector.Net,
-                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.Send,
+                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                         22,
                         "ActiveConnectors"
                     )
@@ -597,7 +597,7 @@ namespace Cyvofen.CyraBex.Builder
 
                 exampleActiveConnector = new ActiveConnectorStub(connectorName2,
                                                                  20,
-                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.Send,
+                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                                                                  23,
                                                                  "ActiveConnectors");
                 project.GetStub.ActiveConnectorMock.OfActivePortStubList.Add(exampleActiveConnector);
@@ -605,7 +605,7 @@ namespace Cyvofen.CyraBex.Builder
                     new ActiveConnectorStub(
                         "Cyvofen_Id_S6",
                         exampleActiveConnector.Net,
-                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.Receive,
+                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE,
                         24,
                         "ActiveConnectors"
                     )
@@ -618,7 +618,7 @@ namespace Cyvofen.CyraBex.Builder
                 moduleBase.PortsStubList[0].ConnectorsList.Add(new BaseConnectorStub(connectorName1, null));
                 exampleActiveConnector = new ActiveConnectorStub(connectorName1,
                                                                  21,
-                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.Send,
+                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                                                                  25,
                                                                  "ActiveConnectors");
                 project.GetStub.ActiveConnectorMock.OfActivePortStubList.Add(exampleActiveConnector);
@@ -626,7 +626,7 @@ namespace Cyvofen.CyraBex.Builder
                                                                  new ActiveConnectorStub(
                                                                      "Cyvofen_Id_S7",
                                                                      exampleActiveConnector.Net,
-                                                                     Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.Send,
+                                                                     Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                                                                      26,
                                                                      "ActiveConnectors"
                                                                  )
@@ -638,7 +638,7 @@ namespace Cyvofen.CyraBex.Builder
                 moduleBase.PortsStubList[0].ConnectorsList.Add(new BaseConnectorStub(connectorName1, null));
                 exampleActiveConnector = new ActiveConnectorStub(connectorName1,
                                                                  22,
-                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.Send,
+                                                                 Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                                                                  27,
                                                                  "ActiveConnectors");
                 project.GetStub.ActiveConnectorMock.OfActivePortStubList.Add(exampleActiveConnector);
@@ -646,7 +646,7 @@ namespace Cyvofen.CyraBex.Builder
                     new ActiveConnectorStub(
                         "Cyvofen_Id_S8",
                         exampleActiveConnector.Net,
-                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.Send,
+                        Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                         28,
                         "ActiveConnectors"
                     )

@@ -315,7 +315,7 @@ namespace Cyvofen.CyraBex.Builder
                     // Im Combination auf alle Fälle nur dann wenn PORTA im Main mit PORTB in der Kombination verbunden ist und der gleiche Port in der Kombination vorhanden ist
                     // Alternativ muß PORTA im Main mit CONNA verbunden sein und CONNA ist mit CONNB im Main verbunden und im Combination darf CONNB im Main nicht vorhanden sein
                     // Alternativ muß PORTA im Main mit CONNA verbunden sein und CONNA ist mit CONNB im Main verbunden und im Combination darf CONNB im Main auch vorhanden sein
-                    if (acBase.DataDirection == BaseConnectorDataDirection.Output)
+                    if (acBase.DataDirection == BaseConnectorDataDirection.Senke)
                     {
                         iActiveConnector mainConn = null;
                         iPassivePort psPortCom = cPrj.GetCore.PassivePort.ByIndex(activeConnector.ConnectorLink);
@@ -344,7 +344,7 @@ namespace Cyvofen.CyraBex.Builder
                                     if (acBaseCom.Pairing != null)
                                     {
                                         iActiveConnector hwSource = mPrj.GetCore.ActiveConnector.NetSource(activeConnector.Net);
-                                        if ((hwSource == null) || ((hwSource.HardwareType != ConnectorHardwareTyp.Input) && (hwSource.HardwareType != ConnectorHardwareTyp.Output)))
+                                        if ((hwSource == null) || ((hwSource.HardwareType != ConnectorHardwareTyp.B_HARDWARE) && (hwSource.HardwareType != ConnectorHardwareTyp.A_HARDWARE)))
                                         {
                                             BuildError biErr = new BuildError(activeConnector.Id, Build_Error_checkConnectors_PairABConnectionMissing, activeConnector.TableName, activeConnector.Index, mPrj);
                                             // Pair errors can be found again from either side of
@@ -367,7 +367,7 @@ namespace Cyvofen.CyraBex.Builder
                                             if (activeConnector2.Connected)
                                             {
                                                 iActiveConnector hwSourcePair = mPrj.GetCore.ActiveConnector.NetSource(activeConnector2.Net);
-                                                if ((hwSourcePair == null) || ((hwSourcePair.HardwareType != ConnectorHardwareTyp.Input) && (hwSourcePair.HardwareType != ConnectorHardwareTyp.Output)))
+                                                if ((hwSourcePair == null) || ((hwSourcePair.HardwareType != ConnectorHardwareTyp.B_HARDWARE) && (hwSourcePair.HardwareType != ConnectorHardwareTyp.A_HARDWARE)))
                                                 {
                                                     BuildError biErr = new BuildError(activeConnector2.Id, Build_Error_checkConnectors_PairABConnectionMissing, activeConnector2.TableName, activeConnector2.Index, mPrj);
                                                     if (!buildErrorListe.Contains(biErr))
@@ -387,10 +387,10 @@ namespace Cyvofen.CyraBex.Builder
                                         }
                                     }
                                     // Logikverbindung
-                                    else if (acBaseCom.HardwareType == ConnectorHardwareTyp.Logical)
+                                    else if (acBaseCom.HardwareType == ConnectorHardwareTyp.NEED_HARDWARE)
                                     {
                                         iActiveConnector hwSource = mPrj.GetCore.ActiveConnector.NetSource(activeConnector.Net);
-                                        if ((hwSource == null) || ((hwSource.HardwareType != ConnectorHardwareTyp.Input) && (hwSource.HardwareType != ConnectorHardwareTyp.Output)))
+                                        if ((hwSource == null) || ((hwSource.HardwareType != ConnectorHardwareTyp.B_HARDWARE) && (hwSource.HardwareType != ConnectorHardwareTyp.A_HARDWARE)))
                                         {
                                             buildErrorListe.Add(new BuildError(activeConnector.Id, Build_Error_checkConnectors_HardwareConnectionMissing, activeConnector.TableName, activeConnector.Index, mPrj));
                                         }

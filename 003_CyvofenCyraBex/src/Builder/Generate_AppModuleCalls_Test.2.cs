@@ -55,7 +55,7 @@ namespace Cyvofen.CyraBex.Builder
                 // The reset sets the stub's lookup to answer for type HAL, so the Memory query
                 // made by determineMemory finds no matching resource and the error path is forced.
                 // Without this line the prepared resource list would satisfy the request.
-                projectStub.GetStub.ResourcesStub.ByBindingAndType_Reset(ResourceType.HAL);//Treffer provozieren
+                projectStub.GetStub.ResourcesStub.ByBindingAndType_Reset(ResourceType.Timer);//Treffer provozieren
 
                 IHandoverData[] result = determineMemory(projectStub, appModStub, activeportStub, bErrList);
 

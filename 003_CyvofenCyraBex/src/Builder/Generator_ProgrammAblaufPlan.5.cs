@@ -189,7 +189,7 @@ namespace Cyvofen.CyraBex.Builder
                 // Net 5 and the other non-negative nets index into the five resource items added
                 // above.
                 port1.ActiveConnectors_test.Add(new ActiveConnectorStub(5, "Cyvofen_Id_D0-P1-C1"));
-                ((ProjectGetBaseObjectStub)stub.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D0-P1-C1", 1, 4, BaseConnectorDataDirection.Input, BaseConnectorProcessType.Simple));
+                ((ProjectGetBaseObjectStub)stub.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D0-P1-C1", 1, 4, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
                 #endregion
 
                 #region device3port2
@@ -199,13 +199,13 @@ namespace Cyvofen.CyraBex.Builder
                 port2.ActiveConnectors_test.Add(new ActiveConnectorStub(-1, "Cyvofen_Id_D0-P2-C1"));
                 port2.ActiveConnectors_test[0].Index = 10;
                 port2.ActiveConnectors_test[0].TableName = "ActiveConnector";
-                ((ProjectGetBaseObjectStub)stub.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D0-P2-C1", 1, 2, BaseConnectorDataDirection.Input, BaseConnectorProcessType.Simple));
+                ((ProjectGetBaseObjectStub)stub.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D0-P2-C1", 1, 2, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
                 #endregion
 
                 #region device3port3
                 var port3 = new ActivePortStub();
                 port3.ActiveConnectors_test.Add(new ActiveConnectorStub(4, "Cyvofen_Id_D0-P3-C1"));
-                ((ProjectGetBaseObjectStub)stub.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D0-P3-C1", 1, 1, BaseConnectorDataDirection.Output, BaseConnectorProcessType.Simple));
+                ((ProjectGetBaseObjectStub)stub.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D0-P3-C1", 1, 1, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
                 #endregion
 
                 
@@ -223,8 +223,8 @@ namespace Cyvofen.CyraBex.Builder
                 port4.ActiveConnectors_test.Add(new ActiveConnectorStub(-1, "Cyvofen_Id_D2-P1-C2"));
                 port4.ActiveConnectors_test[1].Index = 554;
                 port4.ActiveConnectors_test[1].TableName = "AnotherActiveConnectorTable";
-                ((ProjectGetBaseObjectStub)stub.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D2-P1-C1", 8, 1, BaseConnectorDataDirection.Input, BaseConnectorProcessType.Simple));
-                ((ProjectGetBaseObjectStub)stub.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D2-P1-C2", 8, 2, BaseConnectorDataDirection.Input, BaseConnectorProcessType.Simple));
+                ((ProjectGetBaseObjectStub)stub.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D2-P1-C1", 8, 1, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
+                ((ProjectGetBaseObjectStub)stub.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D2-P1-C2", 8, 2, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
                 #endregion
 
                 #region device5port2
@@ -232,7 +232,7 @@ namespace Cyvofen.CyraBex.Builder
                 // Output connector with Net -1. The output pass must report it, and the input pass
                 // must skip it.
                 port5.ActiveConnectors_test.Add(new ActiveConnectorStub(-1, "Cyvofen_Id_D2-P2-C1"));
-                ((ProjectGetBaseObjectStub)stub.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D2-P2-C1", 7, 1, BaseConnectorDataDirection.Output, BaseConnectorProcessType.Simple));
+                ((ProjectGetBaseObjectStub)stub.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D2-P2-C1", 7, 1, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
                 port5.ActiveConnectors_test[0].Index = 2;
                 port5.ActiveConnectors_test[0].TableName = "ActiveConnector";
                 #endregion
@@ -240,7 +240,7 @@ namespace Cyvofen.CyraBex.Builder
                 #region device5port3
                 var port6 = new ActivePortStub();
                 port6.ActiveConnectors_test.Add(new ActiveConnectorStub(2, "Cyvofen_Id_D2-P3-C1    "));
-                ((ProjectGetBaseObjectStub)stub.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D2-P3-C1", 7, 2, BaseConnectorDataDirection.Output, BaseConnectorProcessType.Simple));
+                ((ProjectGetBaseObjectStub)stub.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D2-P3-C1", 7, 2, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
                 #endregion
 
                 
@@ -254,7 +254,7 @@ namespace Cyvofen.CyraBex.Builder
                 var port7 = new ActivePortStub();
                 port7.ActiveConnectors_test.Add(new ActiveConnectorStub(1, "Cyvofen_Id_D3-P1-C1"));
 
-                ((ProjectGetBaseObjectStub)stub.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D3-P1-C1", 5, 0, BaseConnectorDataDirection.Input, BaseConnectorProcessType.Simple));
+                ((ProjectGetBaseObjectStub)stub.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D3-P1-C1", 5, 0, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
                 #endregion
 
                 #region device6port2
@@ -264,7 +264,7 @@ namespace Cyvofen.CyraBex.Builder
                 port8.ActiveConnectors_test.Add(new ActiveConnectorStub(-1, "Cyvofen_Id_D3-P2-C1"));
                 port8.ActiveConnectors_test[0].Index = 9;
                 port8.ActiveConnectors_test[0].TableName = "ActiveConnectorTable";
-                ((ProjectGetBaseObjectStub)stub.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D3-P2-C1", 5, 0, BaseConnectorDataDirection.Output, BaseConnectorProcessType.Simple));
+                ((ProjectGetBaseObjectStub)stub.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D3-P2-C1", 5, 0, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
                 #endregion
 
                 ((ProjectGetActivePortStub)stub.GetCore.ActivePort).ByDeviceNumber_Test.Add(4, new List<iActivePort> { port7, port8 });
@@ -316,7 +316,7 @@ namespace Cyvofen.CyraBex.Builder
                             var baseconn = project.GetCore.BaseObject.ById(item.Id) as iBaseConnector;
                             // Connectors whose id does not resolve to a base connector, or whose
                             // direction is output, must produce no bytes in the input pass.
-                            if (baseconn != null && baseconn.DataDirection == BaseConnectorDataDirection.Input)
+                            if (baseconn != null && baseconn.DataDirection == BaseConnectorDataDirection.Quelle)
                             {
                                 // The connector's Net selects the resource whose Mapping becomes
                                 // the target memory.
@@ -413,7 +413,7 @@ namespace Cyvofen.CyraBex.Builder
                             var baseconn = project.GetCore.BaseObject.ById(item.Id) as iBaseConnector;
                             // Only output connectors produce bytes here. Inputs and unresolved ids
                             // are skipped but still count for progress.
-                            if (baseconn != null && baseconn.DataDirection == BaseConnectorDataDirection.Output)
+                            if (baseconn != null && baseconn.DataDirection == BaseConnectorDataDirection.Senke)
                             {
                                 // The connector's Net selects the resource whose Mapping is the
                                 // target memory.
@@ -430,7 +430,7 @@ namespace Cyvofen.CyraBex.Builder
                                 }
                                 else
                                 {
-                                    if (baseconn.ProcessType == BaseConnectorProcessType.Simple)
+                                    if (baseconn.ProcessType == BaseConnectorProcessType.Normal)
                                     {
                                         NUnit.Framework.Assert.AreEqual(19, (int)bindata[i], "Falscher Befehl für decimal Operation bei ActiveConnector " + item.Id);
                                     }

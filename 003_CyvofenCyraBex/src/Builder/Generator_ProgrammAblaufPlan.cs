@@ -134,12 +134,12 @@ namespace Cyvofen.CyraBex.Builder
 
         private static void Process_DevicePortsInput(IProjectCore project, List<byte> bindata, BuildErrorList buildErrorList, BuildJobProgressChanged sendChanged)
         {
-            process_DevicePorts(project, bindata, buildErrorList, sendChanged, BaseConnectorDataDirection.Input);
+            process_DevicePorts(project, bindata, buildErrorList, sendChanged, BaseConnectorDataDirection.Quelle);
         }
 
         private static void Process_DevicePortsOutput(IProjectCore project, List<byte> bindata, BuildErrorList buildErrorList, BuildJobProgressChanged sendChanged)
         {
-            process_DevicePorts(project, bindata, buildErrorList, sendChanged, BaseConnectorDataDirection.Output);
+            process_DevicePorts(project, bindata, buildErrorList, sendChanged, BaseConnectorDataDirection.Senke);
         }
 
         private static void process_DevicePorts(IProjectCore project, List<byte> bindata, BuildErrorList buildErrorList, BuildJobProgressChanged sendChanged, BaseConnectorDataDirection direction)
@@ -162,7 +162,7 @@ namespace Cyvofen.CyraBex.Builder
                 int deviceNrValue = usedDeviceNrs[deviceNrIndex];
                 // Only input passes wrap each device in a 29 ... 30 pair carrying the device
                 // index. Output records are written without this bracket.
-                if (direction == BaseConnectorDataDirection.Input) //Dependency 1 Pport Device
+                if (direction == BaseConnectorDataDirection.Quelle) //Dependency 1 Pport Device
                 {
                     bindata.Add((byte)29);
                     bindata.Add((byte)deviceNrIndex);
@@ -189,7 +189,7 @@ namespace Cyvofen.CyraBex.Builder
                                 // Level process type or 18 for anything else.
                                 if (baseConnectorIOMask > 0)
                                 {
-                                    if (direction == BaseConnectorDataDirection.Input)
+                                    if (direction == BaseConnectorDataDirection.Quelle)
                                     {
                                         bindata.Add((byte)1); //206 DIO bitZuordnung
                                     }
@@ -200,13 +200,13 @@ namespace Cyvofen.CyraBex.Builder
                                 }
                                 else
                                 {
-                                    if (direction == BaseConnectorDataDirection.Input)
+                                    if (direction == BaseConnectorDataDirection.Quelle)
                                     {
                                         bindata.Add((byte)7); //2.0.1: 203(<=200) //2.0.2: 201 Ressource Input //206 resourcenMapping
                                     }
                                     else
                                     {
-                                        if (baseConnector.ProcessType == BaseConnectorProcessType.Level)
+                                        if (baseConnector.ProcessType == BaseConnectorProcessType.Normal)
                                         {
                                             bindata.Add((byte)19); //206 resourcenMapping
                                         }
@@ -245,7 +245,7 @@ namespace Cyvofen.CyraBex.Builder
                         }
                     }
                 }
-                if (direction == BaseConnectorDataDirection.Input) //Dependency 1 Pport Device
+                if (direction == BaseConnectorDataDirection.Quelle) //Dependency 1 Pport Device
                 {
                     bindata.Add((byte)30);
                     bindata.Add((byte)deviceNrIndex);
@@ -264,12 +264,12 @@ namespace Cyvofen.CyraBex.Builder
             // mappings 0, 0, 1.
             foreach (IResourceItem resItem in resources)
             {
-                if (resItem.Type == ResourceType.Enabled)
+                if (resItem.Type == ResourceType.Memory)
                 {
                     project.SetResourceMapping(resItem.Index, outputIndex);
                     outputIndex++;
                 }
-                else if (resItem.Type == ResourceType.Input)
+                else if (resItem.Type == ResourceType.Timer)
                 {
                     project.SetResourceMapping(resItem.Index, enableIndex);
                     enableIndex++;

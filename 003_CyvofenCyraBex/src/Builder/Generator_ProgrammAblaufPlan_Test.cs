@@ -386,15 +386,15 @@ namespace Cyvofen.CyraBex.Builder
             public void Generate_ResourceMapping_Test_OK1()
             {
                 List<MappingTestData> mappingTestData = new List<MappingTestData>();
-                ResourceItemsStubList.Add(new ResourceItemStub(1, ResourceType.Input));
+                ResourceItemsStubList.Add(new ResourceItemStub(1, ResourceType.Timer));
                 mappingTestData.Add(new MappingTestData(1, 0));
-                ResourceItemsStubList.Add(new ResourceItemStub(2, ResourceType.Output));
+                ResourceItemsStubList.Add(new ResourceItemStub(2, ResourceType.Memory));
                 mappingTestData.Add(new MappingTestData(2, 0));
-                ResourceItemsStubList.Add(new ResourceItemStub(3, ResourceType.Input));
+                ResourceItemsStubList.Add(new ResourceItemStub(3, ResourceType.Timer));
                 mappingTestData.Add(new MappingTestData(3, 1));
-                ResourceItemsStubList.Add(new ResourceItemStub(4, ResourceType.Input));
+                ResourceItemsStubList.Add(new ResourceItemStub(4, ResourceType.Timer));
                 mappingTestData.Add(new MappingTestData(4, 2));
-                ResourceItemsStubList.Add(new ResourceItemStub(5, ResourceType.Output));
+                ResourceItemsStubList.Add(new ResourceItemStub(5, ResourceType.Memory));
                 mappingTestData.Add(new MappingTestData(5, 1));
 
                 // Inputs and outputs are numbered separately, each starting at 0 and counting up
@@ -412,19 +412,19 @@ namespace Cyvofen.CyraBex.Builder
                 List<MappingTestData> mappingTestData = new List<MappingTestData>();
                 // Starting with two outputs checks that the output counter runs on its own: Output
                 // 1→0, Output 2→1, then Input 3→0, Input 4→1, Output 5→2, Input 6→2, Input 7→3.
-                ResourceItemsStubList.Add(new ResourceItemStub(1, ResourceType.Output));
+                ResourceItemsStubList.Add(new ResourceItemStub(1, ResourceType.Memory));
                 mappingTestData.Add(new MappingTestData(1, 0));
-                ResourceItemsStubList.Add(new ResourceItemStub(2, ResourceType.Output));
+                ResourceItemsStubList.Add(new ResourceItemStub(2, ResourceType.Memory));
                 mappingTestData.Add(new MappingTestData(2, 1));
-                ResourceItemsStubList.Add(new ResourceItemStub(3, ResourceType.Input));
+                ResourceItemsStubList.Add(new ResourceItemStub(3, ResourceType.Timer));
                 mappingTestData.Add(new MappingTestData(3, 0));
-                ResourceItemsStubList.Add(new ResourceItemStub(4, ResourceType.Input));
+                ResourceItemsStubList.Add(new ResourceItemStub(4, ResourceType.Timer));
                 mappingTestData.Add(new MappingTestData(4, 1));
-                ResourceItemsStubList.Add(new ResourceItemStub(5, ResourceType.Output));
+                ResourceItemsStubList.Add(new ResourceItemStub(5, ResourceType.Memory));
                 mappingTestData.Add(new MappingTestData(5, 2));
-                ResourceItemsStubList.Add(new ResourceItemStub(6, ResourceType.Input));
+                ResourceItemsStubList.Add(new ResourceItemStub(6, ResourceType.Timer));
                 mappingTestData.Add(new MappingTestData(6, 2));
-                ResourceItemsStubList.Add(new ResourceItemStub(7, ResourceType.Input));
+                ResourceItemsStubList.Add(new ResourceItemStub(7, ResourceType.Timer));
                 mappingTestData.Add(new MappingTestData(7, 3));
 
                 Generator_ProgrammAblaufPlan.Generate_ResourceMapping(project);

@@ -87,7 +87,7 @@ namespace Cyvofen.CyraBex.Data
             get 
             { 
                 iBaseConnector temp = this._Get.BaseObject.ById(this.Id) as iBaseConnector; 
-                if(temp != null) return temp.DataDirection == BaseConnectorDataDirection.Source ? true : false;
+                if(temp != null) return temp.DataDirection == BaseConnectorDataDirection.Quelle ? true : false;
                 return false;
             }
         }

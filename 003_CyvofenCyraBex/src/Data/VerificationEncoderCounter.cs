@@ -105,11 +105,11 @@ namespace Cyvofen.CyraBex.Data
 
             // Limits are derived only for the encoder modes. In counter mode all three ranges keep
             // the 1..1 set above.
-            if (CurrentMode != eEC_Mode.USE_AS_COUNTER)
+            if (CurrentMode != eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3)
             {
                 // A_B mode divides by 1; every other encoder mode divides by 4. For example, a
                 // speed base of 8000 gives a limit four times lower outside A_B.
-                int usage = CurrentMode == eEC_Mode.USE_AS_ENCODER_A_B ? 1 : 4;
+                int usage = CurrentMode == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2 ? 1 : 4;
 
                 if (_MovementType.Value == eEC_MovementType.LINEAR)
                 {

@@ -90,7 +90,7 @@ namespace Cyvofen.FMSCStudio.CrashReportView
 
                 // A full report writes errors, warnings and info messages; otherwise it writes
                 // only errors.
-                File.WriteAllLines(tempFolder + "\\log.txt", _log.Messages(_isFullReport.Value ? LoggingLevel.Error | LoggingLevel.Warning | LoggingLevel.Info : LoggingLevel.Error));
+                File.WriteAllLines(tempFolder + "\\log.txt", _log.Messages(_isFullReport.Value ? LoggingLevel.EXCEPTIONS | LoggingLevel.EXCEPTIONS | LoggingLevel.USER_ACTIONS : LoggingLevel.EXCEPTIONS));
 
                 // The user can toggle IsFullReport through the binding, so the dump also needs an
                 // open project folder.

@@ -169,7 +169,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
 
         public void LoadFromDevice()
         {
-            Logbook.Add(this, "Load project from device", LoggingLevel.Information);
+            Logbook.Add(this, "Load project from device", LoggingLevel.USER_ACTIONS);
 
             IUsbDeviceSelectionGui usbSelectionWindow = CreateUsbDeviceSelectionGui(UsbActions.Change_Application, BaseObjectProviderMain.AllBaseObjects.OfType<IBaseDevice>().ToArray(), ConnectedDeviceManager, this);
             usbSelectionWindow.ShowDialog();
@@ -254,7 +254,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
 
             try
             {
-                Logbook.Add(this, "Load project: " + fileName, LoggingLevel.Debug);
+                Logbook.Add(this, "Load project: " + fileName, LoggingLevel.APP_FLOW);
                 stream = _fileStreamWrapper.Open(fileName, FileMode.Open, FileAccess.Read);
             }
             catch (Exception ex)
@@ -395,7 +395,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
 
             try
             {
-                Logbook.Add(this, "Import combination: " + fileName, LoggingLevel.Debug);
+                Logbook.Add(this, "Import combination: " + fileName, LoggingLevel.APP_FLOW);
                 stream = _fileStreamWrapper.Open(fileName, FileMode.Open, FileAccess.Read);
             }
             catch (Exception ex)
@@ -571,7 +571,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
 
         public void NewSimulator()
         {
-            Logbook.Add(this, "Create new Simulator", LoggingLevel.Debug);
+            Logbook.Add(this, "Create new Simulator", LoggingLevel.APP_FLOW);
             var emptySimulator = new SimulationProject(
                 _baseObjectsSimulator,
                 _layout,
@@ -627,7 +627,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                 return;
             }
 
-            Logbook.Add(this, "Copy Simulator: " + simulatorProjectToCopy.Name, LoggingLevel.Debug);
+            Logbook.Add(this, "Copy Simulator: " + simulatorProjectToCopy.Name, LoggingLevel.APP_FLOW);
             // The copy is made from the serialized data set, compressed into a new
             // SimulatorDataModul. The new project therefore shares no objects with the source.
             var data = simulatorProjectToCopy.GetDataSetAsByteArray();
@@ -664,7 +664,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
             }
 
             var simulatorProjectToDelete = (ISimulatorProject)projectSelectionVM.SelectedProject;
-            Logbook.Add(this, "Delete Simulator: " + simulatorProjectToDelete.Name, LoggingLevel.Debug);
+            Logbook.Add(this, "Delete Simulator: " + simulatorProjectToDelete.Name, LoggingLevel.APP_FLOW);
 
             // A running simulation is stopped before its data is deleted and before it leaves the
             // list.

@@ -47,7 +47,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
         public Boolean SaveToDevice()
         {
 
-            Logbook.Add(this, "Save to device", LoggingLevel.device);
+            Logbook.Add(this, "Save to device", LoggingLevel.USER_ACTIONS);
             // An unsaved project is written to a file first, so that the file and the upload come
             // from the same state. A save the user cancels leaves IsSaved false, and the method
             // then returns false.
@@ -430,7 +430,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                     try
                     {
                         //try to log export operation
-                        Logbook.Add(this, "Export combination: " + combiToExport.Name + " as " + fullPath, LoggingLevel.device);
+                        Logbook.Add(this, "Export combination: " + combiToExport.Name + " as " + fullPath, LoggingLevel.USER_ACTIONS);
 
                         //open given path as filestream
                         stream = _fileStreamWrapper.Open(fullPath, FileMode.Create, FileAccess.Write);
@@ -509,7 +509,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
         {
             // A new project resets the password protection to its default and checks access before
             // the project is attached, so the attach uses the reset module.
-            Logbook.Add(this, "New project", LoggingLevel.device);
+            Logbook.Add(this, "New project", LoggingLevel.USER_ACTIONS);
             deleteAutoSaveFiles();
             // set default password
             PasswortSchutzModule.Reset();

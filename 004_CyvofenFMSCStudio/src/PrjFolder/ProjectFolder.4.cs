@@ -134,7 +134,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
 
                 if (mainDevice != null)
                 {
-                    var programmblock = mainDevice.Resources.FirstOrDefault(res => res.Type == ResourceType.Programmblock);
+                    var programmblock = mainDevice.Resources.FirstOrDefault(res => res.Type == ResourceType.FlashMemory);
                     if (programmblock != null)
                     {
                         int flashTotal = programmblock.Quantity;
@@ -176,7 +176,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                         freigabeManduell = true;
                         // Both figures are passed in whole KiB and the integer division truncates,
                         // so 2047 bytes is shown as 1. Math.Abs keeps the values non-negative.
-                        OnEventProjectResourceChanged(this, ResourceType.Programmblock, Math.Abs(flashTotal/1024),
+                        OnEventProjectResourceChanged(this, ResourceType.FlashMemory, Math.Abs(flashTotal/1024),
                                                       Math.Abs(used/1024));
                     }
                 }
@@ -187,7 +187,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
             // errors, a missing provider, no master device or no program block resource.
             if (freigabeManduell == false)
             {
-                OnEventProjectResourceChanged(this, ResourceType.Programmblock, 0, 0);
+                OnEventProjectResourceChanged(this, ResourceType.FlashMemory, 0, 0);
             }
         }
 

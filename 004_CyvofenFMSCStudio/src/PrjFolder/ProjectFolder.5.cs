@@ -127,7 +127,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
             public void Test_ShowConnections()
             {
                 // Arrange
-                ProjectFolder testee = new ProjectFolder(_BopMain, _BopCombi, _BopSimu, null, new Log(LoggingLevel.Verbose), new Size(10, 10), false, _FdServiceStub, _FsServiceStub);
+                ProjectFolder testee = new ProjectFolder(_BopMain, _BopCombi, _BopSimu, null, new Log(LoggingLevel.ALL), new Size(10, 10), false, _FdServiceStub, _FsServiceStub);
 
                 // Act
                 testee.ShowConnections = false;
@@ -173,7 +173,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
             public void Test_ShowGridLines()
             {
                 // Arrange
-                ProjectFolder testee = new ProjectFolder(_BopMain, _BopCombi, _BopSimu, null, new Log(LoggingLevel.Verbose), new Size(10, 10), false, _FdServiceStub, _FsServiceStub);
+                ProjectFolder testee = new ProjectFolder(_BopMain, _BopCombi, _BopSimu, null, new Log(LoggingLevel.ALL), new Size(10, 10), false, _FdServiceStub, _FsServiceStub);
 
                 // Act
                 testee.ShowGridLines = false;
@@ -288,7 +288,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                 // Prepare stream operation
                 MemoryStream stream = new MemoryStream(setupBlocksData);
 
-                ProjectFolder testee = new ProjectFolder(_BopMain, _BopCombi, _BopSimu, null, new Log(LoggingLevel.Verbose), new Size(10, 10), false, _FdServiceStub, _FsServiceStub);
+                ProjectFolder testee = new ProjectFolder(_BopMain, _BopCombi, _BopSimu, null, new Log(LoggingLevel.ALL), new Size(10, 10), false, _FdServiceStub, _FsServiceStub);
                 try
                 {
                     List<IModul> module0;
@@ -360,7 +360,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                 // The module lists are created by StreamRead through its out parameters, so no
                 // list is preallocated here.
                 List<IModul> module1Result, module2Result;
-                ProjectFolder testee = new ProjectFolder(_BopMain, _BopCombi, _BopSimu, null, new Log(LoggingLevel.Verbose), new Size(10, 10), false, _FdServiceStub, _FsServiceStub);
+                ProjectFolder testee = new ProjectFolder(_BopMain, _BopCombi, _BopSimu, null, new Log(LoggingLevel.ALL), new Size(10, 10), false, _FdServiceStub, _FsServiceStub);
 
                 // Action
                 SimulatorDataModul[] efmSimuDataMod;

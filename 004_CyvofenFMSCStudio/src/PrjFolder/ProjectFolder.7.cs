@@ -261,15 +261,15 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                 // The project must hand out the same provider that holds the base apps, otherwise
                 // the ports cannot be resolved to their owning apps.
                 _ProjectStub.BaseObjectProvider = _BopMain;
-                BaseAppStub bapp1 = new BaseAppStub() { Test_ModuleNumber = 500, Test_Id = "Cyvofen_Test1", Test_GenerateModul_Return = new ModulStub() { ModulNumber = 500 }, Test_Availability = eBaseAvailability.used };
+                BaseAppStub bapp1 = new BaseAppStub() { Test_ModuleNumber = 500, Test_Id = "Cyvofen_Test1", Test_GenerateModul_Return = new ModulStub() { ModulNumber = 500 }, Test_Availability = eBaseAvailability.Outdated };
                 BasePortStub baPort1 = new BasePortStub() { Test_Id = "Cyvofen_Test1-Port", Test_Owner = bapp1 };
                 bapp1.Test_Ports.Add(baPort1);
                 _BopMain.Test_BaseObjects.Add(bapp1);
-                BaseAppStub bapp2 = new BaseAppStub() { Test_ModuleNumber = 501, Test_Id = "Cyvofen_Test2", Test_GenerateModul_Return = new ModulStub() { ModulNumber = 501 }, Test_Availability = eBaseAvailability.used };
+                BaseAppStub bapp2 = new BaseAppStub() { Test_ModuleNumber = 501, Test_Id = "Cyvofen_Test2", Test_GenerateModul_Return = new ModulStub() { ModulNumber = 501 }, Test_Availability = eBaseAvailability.Outdated };
                 BasePortStub baPort2 = new BasePortStub() { Test_Id = "Cyvofen_Test2-Port", Test_Owner = bapp2 };
                 bapp2.Test_Ports.Add(baPort2);
                 _BopMain.Test_BaseObjects.Add(bapp2);
-                BaseAppStub bapp3 = new BaseAppStub() { Test_ModuleNumber = 502, Test_Id = "Cyvofen_Test3", Test_GenerateModul_Return = new ModulStub() { ModulNumber = 502 }, Test_Availability = eBaseAvailability.used };
+                BaseAppStub bapp3 = new BaseAppStub() { Test_ModuleNumber = 502, Test_Id = "Cyvofen_Test3", Test_GenerateModul_Return = new ModulStub() { ModulNumber = 502 }, Test_Availability = eBaseAvailability.Outdated };
                 BasePortStub baPort3 = new BasePortStub() { Test_Id = "Cyvofen_Test3-Port", Test_Owner = bapp2 };
                 bapp3.Test_Ports.Add(baPort3);
                 _BopMain.Test_BaseObjects.Add(bapp3);
@@ -295,8 +295,8 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                 // the second call must evaluate the current state again and not reuse earlier
                 // results.
                 bapp1.Test_Availability = eBaseAvailability.disabled;
-                bapp2.Test_Availability = eBaseAvailability.failure;
-                bapp3.Test_Availability = eBaseAvailability.used;
+                bapp2.Test_Availability = eBaseAvailability.Blocked;
+                bapp3.Test_Availability = eBaseAvailability.Outdated;
 
                 errList = _testPrjFolder.CheckAppModules();
                 // With one app disabled and one in failure, the check is expected to report two

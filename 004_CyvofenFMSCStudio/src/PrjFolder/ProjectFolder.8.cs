@@ -252,7 +252,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                     _BopCombi,
                     _BopSimu,
                     null,
-                    new Log(LoggingLevel.All),
+                    new Log(LoggingLevel.ALL),
                     new Size(10, 10),
                     false,
                     _FdServiceStub,

@@ -45,7 +45,7 @@ namespace Cyvofen.FMSCStudio.SplashScreen
         /// </summary>
         private ErrorConfig _EC = new ErrorConfig(Assembly.GetExecutingAssembly().GetManifestResourceStream("Cyvofen.FMSCStudio.ErrTxt_FMSCStudio.xml"), "FMSCStudio", 146);
         private string _filename = "";
-        private KeyType _pKeyType = KeyType.unknown;
+        private KeyType _pKeyType = KeyType.Invalid;
         private FMSCStudioApp _TheFMSCStudioApp;
         private Dispatcher _Dispatcher = System.Windows.Application.Current.Dispatcher;
         private FMSCStudioWindow _MainWindow = null;
@@ -75,7 +75,7 @@ namespace Cyvofen.FMSCStudio.SplashScreen
 
             // Init Message and Logging
             Messages.Global = new Messages();
-            Log.Global = new Log(LoggingLevel.Debug);
+            Log.Global = new Log(LoggingLevel.APP_FLOW);
 
             AppSettingsReaderWrap cr = null;
             String fileConfig;
@@ -134,7 +134,7 @@ namespace Cyvofen.FMSCStudio.SplashScreen
 
             //Authentification
             #region Check Key
-            _pKeyType = KeyType.unknown;
+            _pKeyType = KeyType.Invalid;
 
             if (String.IsNullOrEmpty(key)) // kein key per Parameter übergeben
             {
@@ -155,7 +155,7 @@ namespace Cyvofen.FMSCStudio.SplashScreen
                 _pKeyType = pkg.VerifyKey(key);
                 // A key of type FMSCStudio is accepted by VerifyKey but still opens the dialog,
                 // just like an unknown key. Only the other key types continue without asking.
-                if (_pKeyType == KeyType.unknown || _pKeyType == KeyType.FMSCStudio)
+                if (_pKeyType == KeyType.Invalid || _pKeyType == KeyType.DemoUse)
                 {
                     // Dialog
                     ProductKey_VM vm = new ProductKey_VM(null, Messages.Global);
@@ -164,7 +164,7 @@ namespace Cyvofen.FMSCStudio.SplashScreen
                     if (result == true)
                     {
                         _pKeyType = pkg.VerifyKey(vm.Key);
-                        if (_pKeyType == KeyType.unknown)
+                        if (_pKeyType == KeyType.Invalid)
                         {
                             // Exit code 22 is used for every key rejection: the dialog is
                             // cancelled, the entered key is unknown, or the key passed as a
@@ -192,7 +192,7 @@ namespace Cyvofen.FMSCStudio.SplashScreen
                 // FMSCStudio key given this way continues without the dialog.
                 ProductKeyValidation pkg = new ProductKeyValidation();
                 _pKeyType = pkg.VerifyKey(key);
-                if (_pKeyType == KeyType.unknown)
+                if (_pKeyType == KeyType.Invalid)
                 {
                     Environment.Exit(22);
                 }
@@ -278,7 +278,7 @@ namespace Cyvofen.FMSCStudio.SplashScreen
             // For the transfer tool, the layout, app modules, combinations, simulator devices,
             // flags and combination inputs and outputs are all skipped. In that case belayout
             // stays null and provider only receives the master devices and devices.
-            if (this._pKeyType != KeyType.transfertool)
+            if (this._pKeyType != KeyType.Transfer)
             {
                 #region BaseLayout
                 try
@@ -385,10 +385,10 @@ namespace Cyvofen.FMSCStudio.SplashScreen
 
                 // For FMSCStudioInitial only the single eco master device is added, with no port
                 // devices. Any key type not listed here adds no devices.
-                if (this._pKeyType == KeyType.FMSCStudioSimulator ||
-                    this._pKeyType == KeyType.ToolDevice ||
-                    this._pKeyType == KeyType.FMSCStudio ||
-                    this._pKeyType == KeyType.transfertool)
+                if (this._pKeyType == KeyType.Full ||
+                    this._pKeyType == KeyType.Admin ||
+                    this._pKeyType == KeyType.DemoUse ||
+                    this._pKeyType == KeyType.Transfer)
                 {
                     foreach (iBaseDeviceMaster baseobject in baseobjects)
                     {
@@ -406,7 +406,7 @@ namespace Cyvofen.FMSCStudio.SplashScreen
                     }
 
                 }
-                else if (_pKeyType == KeyType.FMSCStudioInitial)
+                else if (_pKeyType == KeyType.StarterKit)
                 {
                     // This cast assumes every loaded master also implements IBaseDevice. If the
                     // cast fails, the exception ends up in the catch below as error 3.
@@ -431,7 +431,7 @@ namespace Cyvofen.FMSCStudio.SplashScreen
             #endregion
 
             #region Simulator Devices
-            if (this._pKeyType != KeyType.transfertool)
+            if (this._pKeyType != KeyType.Transfer)
             {
                 // In build-only mode the simulator devices are not loaded.
                 // provider_toolDevices_Simulator then holds only the app modules.
@@ -585,7 +585,7 @@ namespace Cyvofen.FMSCStudio.SplashScreen
                     BaseObjectProvider provider_toolDevices_Simulator = olist[2] as BaseObjectProvider;
                     BaseLayout baseLayout = olist[3] as BaseLayout;
 
-                    if (_pKeyType == KeyType.transfertool)
+                    if (_pKeyType == KeyType.Transfer)
                     {
                         TransferToolVM vm = new TransferToolVM(this._pKeyType, provider);
                         TransferToolGui window = new TransferToolGui(vm);

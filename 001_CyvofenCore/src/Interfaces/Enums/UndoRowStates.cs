@@ -8,6 +8,9 @@ namespace Cyvofen.Core.Interfaces.Enums
         empty = 1,
         added = 2,
         removed = 3,
-        changed = 4
+        changed = 4,
+        DataRowState_Added = added, Insert = added,
+        DataRowState_Deleted = removed, Delete = removed,
+        DataRowState_Modified = changed, Update = changed
     }
 }

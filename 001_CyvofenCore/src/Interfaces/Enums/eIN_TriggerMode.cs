@@ -7,6 +7,7 @@ namespace Cyvofen.Core.Interfaces.Enums
     {
         NotActive = 0,
         RisingEdge = 3,
-        FallingEdge = 4
+        FallingEdge = 4,
+        None = NotActive
     }
 }

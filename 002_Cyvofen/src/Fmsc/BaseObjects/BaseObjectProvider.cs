@@ -953,7 +953,7 @@ namespace Cyvofen.Fmsc.BaseObjects
                     liste_alleBaseObjects.Add(app);
                 }
                 {
-                    BaseAppModuleStub app = new BaseAppModuleStub{ TestModuleNumber = 502, _Availability = eBaseAvailability.displayed };
+                    BaseAppModuleStub app = new BaseAppModuleStub{ TestModuleNumber = 502, _Availability = eBaseAvailability.Outdated };
                     liste_alleBaseObjects.Add(app);
                 }
                 {
@@ -1198,7 +1198,7 @@ namespace Cyvofen.Fmsc.BaseObjects
                 liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 501, _Availability = eBaseAvailability.reserved });
 
                 liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 502, _Availability = eBaseAvailability.enabled });
-                liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 502, _Availability = eBaseAvailability.displayed });
+                liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 502, _Availability = eBaseAvailability.Outdated });
                 liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 503, _Availability = eBaseAvailability.enabled });
                 liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 504, _Availability = eBaseAvailability.enabled });
                 liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 505, _Availability = eBaseAvailability.enabled });

@@ -571,7 +571,7 @@ namespace Cyvofen.Fmsc.BaseObjects
 						bool connectorDataDirectionIsInput =
 							_OwnerBaseObject is IBaseAppModule &&
 							_Connectors.Count == 1 &&
-							_Connectors[0].DataDirection == BaseConnectorDataDirection.Input;
+							_Connectors[0].DataDirection == BaseConnectorDataDirection.Quelle;
 
 						foreach (DataRow rowImage in tableImage.Rows)
 						{

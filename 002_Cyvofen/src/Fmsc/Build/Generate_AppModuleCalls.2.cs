@@ -303,7 +303,7 @@ namespace Cyvofen.Fmsc.Build
                 var normalResourceRequests = new List<IBaseResourceRequest>();
                 foreach (var rq in baseAppModule.Resources)
                 {
-                    if (rq.Typ == Enums.ResourceType.registerInOut)
+                    if (rq.Typ == Enums.ResourceType.Memory)
                     {
                         moduleHasMemory = true;
                         normalResourceRequests.Add(rq);
@@ -315,7 +315,7 @@ namespace Cyvofen.Fmsc.Build
 
             if (moduleHasMemory)
             {
-                var resources = project.GetCore.Resources.ByBindingAndType(port.TableName, port.Index, Enums.ResourceType.registerInOut);
+                var resources = project.GetCore.Resources.ByBindingAndType(port.TableName, port.Index, Enums.ResourceType.Memory);
                 // A count mismatch reports one error and hands over no memory at all for the
                 // module.
                 if (validResourceRequests.Count() != resources.Count())
@@ -572,7 +572,7 @@ namespace Cyvofen.Fmsc.Build
                         if (bConnector.Pairing != null)
                         {
                             //ist eine AB-Paarung notwendig
-                            if (type == Enums.ConnectorHardwareTyp.A || type == Enums.ConnectorHardwareTyp.B)
+                            if (type == Enums.ConnectorHardwareTyp.A_HARDWARE || type == Enums.ConnectorHardwareTyp.B_HARDWARE)
                             {
                                 //paring vorhanden
                                 iActiveConnector paring = abPairedNeeded.Where(c => c.Id == bConnector.Pairing).FirstOrDefault();
@@ -616,10 +616,10 @@ namespace Cyvofen.Fmsc.Build
                         }
                         #endregion
                         #region Channel Connection
-                        else if (bConnector.HardwareType == Enums.ConnectorHardwareTyp.Channel)
+                        else if (bConnector.HardwareType == Enums.ConnectorHardwareTyp.NEED_HARDWARE)
                         {
                             //ist ein An/Auslang notwendig
-                            if (type != Enums.ConnectorHardwareTyp.A && type != Enums.ConnectorHardwareTyp.B)
+                            if (type != Enums.ConnectorHardwareTyp.A_HARDWARE && type != Enums.ConnectorHardwareTyp.B_HARDWARE)
                             {
                                 // A Channel connector must likewise be driven by A or B hardware.
                                 buildErrorListe.Add(new BuildError(

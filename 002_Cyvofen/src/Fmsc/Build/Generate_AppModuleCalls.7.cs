@@ -33,7 +33,7 @@ namespace Cyvofen.Fmsc.Build
                 ResourceItemStub Test_Resource = new ResourceItemStub(Test_ActiveConnector.Net, 8);
                 Test_Project.GetStub.ResourcesStub.ResourceItemList_ByIndex_Test.Add(Test_Resource);
 
-                Test_Expected.Add(new HandoverDataConnector(Test_ActiveConnector.Address, (uint)Test_Resource.Mapping, Test_ActiveConnector.Is_Source ? DataDirection.TARGET : DataDirection.SRC, true));
+                Test_Expected.Add(new HandoverDataConnector(Test_ActiveConnector.Address, (uint)Test_Resource.Mapping, Test_ActiveConnector.Is_Source ? DataDirection.Out : DataDirection.In, true));
 
 
 
@@ -51,7 +51,7 @@ namespace Cyvofen.Fmsc.Build
                 Test_Resource = new ResourceItemStub(Test_ActiveConnector.Net, 1);
                 Test_Project.GetStub.ResourcesStub.ResourceItemList_ByIndex_Test.Add(Test_Resource);
 
-                Test_Expected.Add(new HandoverDataConnector(Test_ActiveConnector.Address, (uint)Test_Resource.Mapping, Test_ActiveConnector.Is_Source ? DataDirection.TARGET : DataDirection.SRC, true));
+                Test_Expected.Add(new HandoverDataConnector(Test_ActiveConnector.Address, (uint)Test_Resource.Mapping, Test_ActiveConnector.Is_Source ? DataDirection.Out : DataDirection.In, true));
 
 
 
@@ -86,25 +86,25 @@ namespace Cyvofen.Fmsc.Build
                 Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.TIMER, 8, 5));
 
                 Test_Resources.Add(new ResourceItemStub(6, 8, 5, 1, ResourceType.TIMER, Test_ActivePort.TableName, Test_ActivePort.Index));
-                Test_Expected.Add(new HandoverDataTimerStub(8, 1, DataDirection.SRC));
-                Test_Expected.Add(new HandoverDataTimerStub(5, 1, DataDirection.TARGET));
+                Test_Expected.Add(new HandoverDataTimerStub(8, 1, DataDirection.In));
+                Test_Expected.Add(new HandoverDataTimerStub(5, 1, DataDirection.Out));
 
 
                 Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.TIMER, 12, 1));
 
                 Test_Resources.Add(new ResourceItemStub(4, 12, 1, 16, ResourceType.TIMER, Test_ActivePort.TableName, Test_ActivePort.Index));
-                Test_Expected.Add(new HandoverDataTimerStub(12, 16, DataDirection.SRC));
-                Test_Expected.Add(new HandoverDataTimerStub(1, 16, DataDirection.TARGET));
+                Test_Expected.Add(new HandoverDataTimerStub(12, 16, DataDirection.In));
+                Test_Expected.Add(new HandoverDataTimerStub(1, 16, DataDirection.Out));
 
 
                 Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.TIMER, 5, 5));
 
                 Test_Resources.Add(new ResourceItemStub(7, 5, 5, 2, ResourceType.TIMER, Test_ActivePort.TableName, Test_ActivePort.Index));
-                Test_Expected.Add(new HandoverDataTimerStub(5, 2, DataDirection.SRC));
-                Test_Expected.Add(new HandoverDataTimerStub(5, 2, DataDirection.TARGET));
+                Test_Expected.Add(new HandoverDataTimerStub(5, 2, DataDirection.In));
+                Test_Expected.Add(new HandoverDataTimerStub(5, 2, DataDirection.Out));
 
 
-                Test_Project.GetStub.ResourcesStub.ByBindingAndType_Reset(ResourceType.INT);
+                Test_Project.GetStub.ResourcesStub.ByBindingAndType_Reset(ResourceType.Memory);
                 IHandoverData[] Test_Result = determineTimer(Test_Project, Test_AppModule, Test_ActivePort, Test_ErrorList);
 
 
@@ -130,19 +130,19 @@ namespace Cyvofen.Fmsc.Build
                 Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.TIMER, 4, 1));
 
                 Test_Resources.Add(new ResourceItemStub(1, 4, 1, 11, ResourceType.TIMER, Test_ActivePort.TableName, Test_ActivePort.Index));
-                Test_Expected.Add(new HandoverDataTimerStub(4, 11, DataDirection.SRC));
-                Test_Expected.Add(new HandoverDataTimerStub(1, 11, DataDirection.TARGET));
+                Test_Expected.Add(new HandoverDataTimerStub(4, 11, DataDirection.In));
+                Test_Expected.Add(new HandoverDataTimerStub(1, 11, DataDirection.Out));
 
 
                 Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.TIMER, 3, 16));
 
                 Test_Resources.Add(new ResourceItemStub(5, 3, 16, 8, ResourceType.TIMER, Test_ActivePort.TableName, Test_ActivePort.Index));
-                Test_Expected.Add(new HandoverDataTimerStub(3, 8, DataDirection.SRC));
-                Test_Expected.Add(new HandoverDataTimerStub(16, 8, DataDirection.TARGET));
+                Test_Expected.Add(new HandoverDataTimerStub(3, 8, DataDirection.In));
+                Test_Expected.Add(new HandoverDataTimerStub(16, 8, DataDirection.Out));
 
 
  
-                Test_Project.GetStub.ResourcesStub.ByBindingAndType_Reset(ResourceType.INT);
+                Test_Project.GetStub.ResourcesStub.ByBindingAndType_Reset(ResourceType.Memory);
                 IHandoverData[] Test_Result = determineTimer(Test_Project, Test_AppModule, Test_ActivePort, Test_ErrorList);
 
 
@@ -169,23 +169,23 @@ namespace Cyvofen.Fmsc.Build
                 Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.TIMER, 8, 5));
 
                 Test_Resources.Add(new ResourceItemStub(6, 8, 5, 1, ResourceType.TIMER, Test_ActivePort.TableName, Test_ActivePort.Index));
-                Test_Expected.Add(new HandoverDataTimerStub(8, 1, DataDirection.SRC));
-                Test_Expected.Add(new HandoverDataTimerStub(5, 1, DataDirection.TARGET));
+                Test_Expected.Add(new HandoverDataTimerStub(8, 1, DataDirection.In));
+                Test_Expected.Add(new HandoverDataTimerStub(5, 1, DataDirection.Out));
 
 
                 Test_Resources.Add(new ResourceItemStub(4, 12, 1, 16, ResourceType.TIMER, Test_ActivePort.TableName, Test_ActivePort.Index));
-                Test_Expected.Add(new HandoverDataTimerStub(12, 16, DataDirection.SRC));
-                Test_Expected.Add(new HandoverDataTimerStub(1, 16, DataDirection.TARGET));
+                Test_Expected.Add(new HandoverDataTimerStub(12, 16, DataDirection.In));
+                Test_Expected.Add(new HandoverDataTimerStub(1, 16, DataDirection.Out));
 
 
                 Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.TIMER, 5, 5));
 
                 Test_Resources.Add(new ResourceItemStub(7, 5, 5, 2, ResourceType.TIMER, Test_ActivePort.TableName, Test_ActivePort.Index));
-                Test_Expected.Add(new HandoverDataTimerStub(5, 2, DataDirection.SRC));
-                Test_Expected.Add(new HandoverDataTimerStub(5, 2, DataDirection.TARGET));
+                Test_Expected.Add(new HandoverDataTimerStub(5, 2, DataDirection.In));
+                Test_Expected.Add(new HandoverDataTimerStub(5, 2, DataDirection.Out));
 
 
-                Test_Project.GetStub.ResourcesStub.ByBindingAndType_Reset(ResourceType.INT);
+                Test_Project.GetStub.ResourcesStub.ByBindingAndType_Reset(ResourceType.Memory);
                 IHandoverData[] Test_Result = determineTimer(Test_Project, Test_AppModule, Test_ActivePort, Test_ErrorList);
 
 
@@ -231,25 +231,25 @@ namespace Cyvofen.Fmsc.Build
                 Test_ActivePort.Index = 3;
                 Test_ActivePort.TableName = "ActivePorts";
                 BaseAppModuleStub Test_AppModule = new BaseAppModuleStub();
-                Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.INT, 10, 6));
+                Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.Memory, 10, 6));
 
-                Test_Resources.Add(new ResourceItemStub(1, 10, 6, 100, ResourceType.INT, Test_ActivePort.TableName, Test_ActivePort.Index));
-                Test_Expected.Add(new HandoverDataMemoryStub(10, 100, DataDirection.SRC));
-                Test_Expected.Add(new HandoverDataMemoryStub(6, 100, DataDirection.TARGET));
-
-
-                Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.INT, 2, 1));
-
-                Test_Resources.Add(new ResourceItemStub(2, 2, 1, 1, ResourceType.INT, Test_ActivePort.TableName, Test_ActivePort.Index));
-                Test_Expected.Add(new HandoverDataMemoryStub(2, 1, DataDirection.SRC));
-                Test_Expected.Add(new HandoverDataMemoryStub(1, 1, DataDirection.TARGET));
+                Test_Resources.Add(new ResourceItemStub(1, 10, 6, 100, ResourceType.Memory, Test_ActivePort.TableName, Test_ActivePort.Index));
+                Test_Expected.Add(new HandoverDataMemoryStub(10, 100, DataDirection.In));
+                Test_Expected.Add(new HandoverDataMemoryStub(6, 100, DataDirection.Out));
 
 
-                Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.INT, 6, 9));
+                Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.Memory, 2, 1));
 
-                Test_Resources.Add(new ResourceItemStub(3, 6, 9, 5, ResourceType.INT, Test_ActivePort.TableName, Test_ActivePort.Index));
-                Test_Expected.Add(new HandoverDataMemoryStub(6, 5, DataDirection.SRC));
-                Test_Expected.Add(new HandoverDataMemoryStub(9, 5, DataDirection.TARGET));
+                Test_Resources.Add(new ResourceItemStub(2, 2, 1, 1, ResourceType.Memory, Test_ActivePort.TableName, Test_ActivePort.Index));
+                Test_Expected.Add(new HandoverDataMemoryStub(2, 1, DataDirection.In));
+                Test_Expected.Add(new HandoverDataMemoryStub(1, 1, DataDirection.Out));
+
+
+                Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.Memory, 6, 9));
+
+                Test_Resources.Add(new ResourceItemStub(3, 6, 9, 5, ResourceType.Memory, Test_ActivePort.TableName, Test_ActivePort.Index));
+                Test_Expected.Add(new HandoverDataMemoryStub(6, 5, DataDirection.In));
+                Test_Expected.Add(new HandoverDataMemoryStub(9, 5, DataDirection.Out));
 
 
                 Test_Project.GetStub.ResourcesStub.ByBindingAndType_Reset(ResourceType.TIMER);
@@ -262,7 +262,7 @@ namespace Cyvofen.Fmsc.Build
                 NUnit.Framework.Assert.AreEqual(1, Test_Project.GetStub.ResourcesStub.ByBindingAndType_CallCount, "ByBindingAndType wurde nicht genau 1mal aufgerufen");
                 NUnit.Framework.Assert.AreEqual(Test_ActivePort.Index, Test_Project.GetStub.ResourcesStub.ByBindingAndType_BindIndex, "Es wurde er falsche BindIndex bei ByBindingAndType abgerufen");
                 NUnit.Framework.Assert.AreEqual(Test_ActivePort.TableName, Test_Project.GetStub.ResourcesStub.ByBindingAndType_BindTableName, "Es wurde er falsche BindTableName bei ByBindingAndType abgerufen");
-                NUnit.Framework.Assert.AreEqual(ResourceType.INT, Test_Project.GetStub.ResourcesStub.ByBindingAndType_Type, "Es wurde er falsche ResourceType bei ByBindingAndType abgerufen");
+                NUnit.Framework.Assert.AreEqual(ResourceType.Memory, Test_Project.GetStub.ResourcesStub.ByBindingAndType_Type, "Es wurde er falsche ResourceType bei ByBindingAndType abgerufen");
             }
 
 

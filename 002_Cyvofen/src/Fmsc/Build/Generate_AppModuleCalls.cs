@@ -344,7 +344,7 @@ namespace Cyvofen.Fmsc.Build
                             // In der Kombination muss eine Verbindung zum Fmsc bestehen
                             // OUT 1 PIN -> [Kombination] -> INTERN -> INTERN-ACTIVE-PORT-> [EXTERN]
                             // IN 1 PIN <- [Kombination] <- INTERN <- INTERN-ACTIVE-PORT<- [EXTERN]                            
-                            if (connector.Data_Direction == BaseConnectorDataDirection.Write)
+                            if (connector.Data_Direction == BaseConnectorDataDirection.Senke)
                             {
                                 iActiveConnector acIm = cPorts.ActivePorts[0].ActiveConnectors[0];
                                 if (acIm.Connected)
@@ -365,7 +365,7 @@ namespace Cyvofen.Fmsc.Build
                                                 iActiveConnector myMasterConnector = mPrj.GetCore.ActiveConnector.NetSource(connector.Net);
                                                 // Nicht verbunden
                                                 // Ausgang oder Eingang
-                                                    if ((myMasterConnector==null) || ((myMasterConnector.HardwareType != ConnectorHardwareTyp.Output) && (myMasterConnector.HardwareType != ConnectorHardwareTyp.Input)))
+                                                    if ((myMasterConnector==null) || ((myMasterConnector.HardwareType != ConnectorHardwareTyp.A_HARDWARE) && (myMasterConnector.HardwareType != ConnectorHardwareTyp.B_HARDWARE)))
                                                     {
                                                         // BuildError is checked with Contains before adding,
                                                         // because several paired members of the same net can
@@ -402,7 +402,7 @@ namespace Cyvofen.Fmsc.Build
                                                                 iActiveConnector myMasterIntern =
                                                                     mPrj.GetCore.ActiveConnector.NetSource(myIntern.Net);
                                                                 // nicht verbunden
-                                                                if ((myMasterIntern==null) || ((myMasterIntern.HardwareType != ConnectorHardwareTyp.Output) && (myMasterIntern.HardwareType != ConnectorHardwareTyp.Input)))
+                                                                if ((myMasterIntern==null) || ((myMasterIntern.HardwareType != ConnectorHardwareTyp.A_HARDWARE) && (myMasterIntern.HardwareType != ConnectorHardwareTyp.B_HARDWARE)))
                                                                 {
                                                                     BuildError be = new BuildError(myIntern.Id,
                                                                         Build_Error_checkConnectors_PairABConnectionMissing,
@@ -433,12 +433,12 @@ namespace Cyvofen.Fmsc.Build
                                             }
                                             else
                                             {
-                                                if (acBase.HardwareType == ConnectorHardwareTyp.Hardware)
+                                                if (acBase.HardwareType == ConnectorHardwareTyp.NEED_HARDWARE)
                                                 {
                                                     iActiveConnector myHW =
                                                         mPrj.GetCore.ActiveConnector.NetSource(connector.Net);
 
-                                                    if ((myHW==null) || ((myHW.HardwareType != ConnectorHardwareTyp.Output) && (myHW.HardwareType != ConnectorHardwareTyp.Input)))
+                                                    if ((myHW==null) || ((myHW.HardwareType != ConnectorHardwareTyp.A_HARDWARE) && (myHW.HardwareType != ConnectorHardwareTyp.B_HARDWARE)))
                                                     {
                                                         buildErrorListe.Add(new BuildError(connector.Id,
                                                             Build_Error_checkConnectors_HardwareConnectionMissing,

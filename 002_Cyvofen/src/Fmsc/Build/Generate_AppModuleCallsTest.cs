@@ -148,7 +148,7 @@ namespace Cyvofen.Fmsc.Build
 				activeConnectorStub = new ActiveConnectorStub (
 					connectorOutputName,
 					-1,
-					ConnectorHardwareTyp.Conti,
+					ConnectorHardwareTyp.NO_HARDWARE,
 					1,
 					"ActiveConnectors"
 				);
@@ -165,7 +165,7 @@ namespace Cyvofen.Fmsc.Build
 				activeConnectorStub = new ActiveConnectorStub (
 					connectorInputName,
 					8,
-					ConnectorHardwareTyp.Conti,
+					ConnectorHardwareTyp.NO_HARDWARE,
 					3,
 					"ActiveConnectors"
 				);
@@ -176,7 +176,7 @@ namespace Cyvofen.Fmsc.Build
 				projectStub.GetStub.ActiveConnectorMock.NetSourceStubList.Add (new ActiveConnectorStub (
 					"Cyvofen_Id_Source2",
 					activeConnectorStub.Net,
-					ConnectorHardwareTyp.ProfiNet,
+					ConnectorHardwareTyp.A_HARDWARE,
 					4,
 					"ActiveConnectors"
 				));
@@ -195,7 +195,7 @@ namespace Cyvofen.Fmsc.Build
 				activeConnectorStub = new ActiveConnectorStub (
 					connectorOutputName,
 					-1,
-					ConnectorHardwareTyp.Conti,
+					ConnectorHardwareTyp.NO_HARDWARE,
 					13,
 					"ActiveConnectors"
 				);
@@ -210,7 +210,7 @@ namespace Cyvofen.Fmsc.Build
 				activeConnectorStub = new ActiveConnectorStub (
 					connectorInputName,
 					-1,
-					ConnectorHardwareTyp.Conti,
+					ConnectorHardwareTyp.NO_HARDWARE,
 					15,
 					"ActiveConnectors"
 				);

@@ -25,7 +25,7 @@ namespace Cyvofen.Fmsc.Build {
 				ap0_1.ActiveConnectors_test.Add(
 					new ActiveConnectorStub(5, "Cyvofen_Id_D0-P1-C1"));
 				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add(
-					new BaseConnectorStub("Cyvofen_Id_D0-P1-C1", 1, 4, BaseConnectorDataDirection.Output, BaseConnectorProcessType.Circulation));
+					new BaseConnectorStub("Cyvofen_Id_D0-P1-C1", 1, 4, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
 
 				// Port 2
 				var ap0_2 = new ActivePortStub();
@@ -33,14 +33,14 @@ namespace Cyvofen.Fmsc.Build {
 				ap0_2.ActiveConnectors_test.Add(
 					new ActiveConnectorStub(4, "Cyvofen_Id_D0-P2-C1"));
 				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add(
-					new BaseConnectorStub("Cyvofen_Id_D0-P2-C1", 1, 2, BaseConnectorDataDirection.Output, BaseConnectorProcessType.Circulation));
+					new BaseConnectorStub("Cyvofen_Id_D0-P2-C1", 1, 2, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
 
 				// Port 3
 				var ap0_3 = new ActivePortStub();
 				ap0_3.ActiveConnectors_test.Add(
 					new ActiveConnectorStub(3, "Cyvofen_Id_D0-P3-C1"));
 				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add(
-					new BaseConnectorStub("Cyvofen_Id_D0-P3-C1", 1, 1, BaseConnectorDataDirection.Input, BaseConnectorProcessType.Circulation));
+					new BaseConnectorStub("Cyvofen_Id_D0-P3-C1", 1, 1, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
 
 				// Port 4
 				var ap0_4 = new ActivePortStub();
@@ -49,7 +49,7 @@ namespace Cyvofen.Fmsc.Build {
 				ap0_4.ActiveConnectors_test.Add(
 					new ActiveConnectorStub(12, "Cyvofen_Id_D0-P4-C1"));
 				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add(
-					new BaseConnectorStub("Cyvofen_Id_D0-P4-C1", 2, 0, BaseConnectorDataDirection.Input, BaseConnectorProcessType.Setup));
+					new BaseConnectorStub("Cyvofen_Id_D0-P4-C1", 2, 0, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Reset));
 
 				((ProjectGetActivePortStub) proj.GetCore.ActivePort).ByDeviceNumber_Test.Add(0,
 					new System.Collections.Generic.List<iActivePort>() {ap0_1, ap0_2, ap0_3, ap0_4});
@@ -61,21 +61,21 @@ namespace Cyvofen.Fmsc.Build {
 				ap2_1.ActiveConnectors_test.Add(
 					new ActiveConnectorStub(2, "Cyvofen_Id_D2-P1-C1"));
 				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add(
-					new BaseConnectorStub("Cyvofen_Id_D2-P1-C1", 8, 0, BaseConnectorDataDirection.Output, BaseConnectorProcessType.Circulation));
+					new BaseConnectorStub("Cyvofen_Id_D2-P1-C1", 8, 0, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
 
 				// Port 2
 				var ap2_2 = new ActivePortStub();
 				ap2_2.ActiveConnectors_test.Add(
 					new ActiveConnectorStub(1, "Cyvofen_Id_D2-P2-C1"));
 				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add(
-					new BaseConnectorStub("Cyvofen_Id_D2-P2-C1", 7, 0, BaseConnectorDataDirection.Input, BaseConnectorProcessType.Circulation));
+					new BaseConnectorStub("Cyvofen_Id_D2-P2-C1", 7, 0, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
 
 				// Port 3
 				var ap2_3 = new ActivePortStub();
 				ap2_1.ActiveConnectors_test.Add(
 					new ActiveConnectorStub(6, "Cyvofen_Id_D2-P3-C1"));
 				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add(
-					new BaseConnectorStub("Cyvofen_Id_D2-P3-C1", 8, 0, BaseConnectorDataDirection.Output, BaseConnectorProcessType.Circulation));
+					new BaseConnectorStub("Cyvofen_Id_D2-P3-C1", 8, 0, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
 
 				((ProjectGetActivePortStub) proj.GetCore.ActivePort).ByDeviceNumber_Test.Add(2,
 					new System.Collections.Generic.List<iActivePort>() {ap2_1, ap2_2, ap2_3});
@@ -86,14 +86,14 @@ namespace Cyvofen.Fmsc.Build {
 				ap3_1.ActiveConnectors_test.Add(
 					new ActiveConnectorStub(8, "Cyvofen_Id_D3-P1-C1"));
 				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add(
-					new BaseConnectorStub("Cyvofen_Id_D3-P1-C1", 5, 0, BaseConnectorDataDirection.Output, BaseConnectorProcessType.Circulation));
+					new BaseConnectorStub("Cyvofen_Id_D3-P1-C1", 5, 0, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
 
 				// Port 2
 				var ap3_2 = new ActivePortStub();
 				ap3_1.ActiveConnectors_test.Add(
 					new ActiveConnectorStub(9, "Cyvofen_Id_D3-P2-C1"));
 				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add(
-					new BaseConnectorStub("Cyvofen_Id_D3-P2-C1", 5, 0, BaseConnectorDataDirection.Input, BaseConnectorProcessType.Circulation));
+					new BaseConnectorStub("Cyvofen_Id_D3-P2-C1", 5, 0, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
 
 				((ProjectGetActivePortStub) proj.GetCore.ActivePort).ByDeviceNumber_Test.Add(4,
 					new System.Collections.Generic.List<iActivePort>() {ap3_1, ap3_2});
@@ -130,37 +130,37 @@ namespace Cyvofen.Fmsc.Build {
 				// DEV0 - P1 = O
 				// DEV0 - P2 = I 
 				var dev0Port1 = new ActivePortStub { ActiveConnectors_test = {new ActiveConnectorStub(5, "Cyvofen_Id_Dev0-Po1-C1")}};
-				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add( new BaseConnectorStub("Cyvofen_Id_Dev0-Po1-Ko1", 6, 0, BaseConnectorDataDirection.Output, BaseConnectorProcessType.Circulation));
+				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add( new BaseConnectorStub("Cyvofen_Id_Dev0-Po1-Ko1", 6, 0, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
 				var dev0Port2 = new ActivePortStub { ActiveConnectors_test = {new ActiveConnectorStub(4, "Cyvofen_Id_Dev0-Po2-Ko1")} };
-				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add( new BaseConnectorStub("Cyvofen_Id_Dev0-Po2-Ko1", 2, 0, BaseConnectorDataDirection.Input, BaseConnectorProcessType.Circulation));
+				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add( new BaseConnectorStub("Cyvofen_Id_Dev0-Po2-Ko1", 2, 0, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
 				((ProjectGetActivePortStub) proj.GetCore.ActivePort).ByDeviceNumber_Test.Add(0, new System.Collections.Generic.List<iActivePort> { dev0Port1, dev0Port2 });
 
 				// DEV1 - P1 = O
 				// DEV1 - P2 = I 
 				var dev1Port1 = new ActivePortStub {ActiveConnectors_test = {new ActiveConnectorStub(3, "Cyvofen_Id_Dev1-Po1-Ko1")}};
-				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add( new BaseConnectorStub("Cyvofen_Id_Dev1-Po1-Ko1", 8, 1, BaseConnectorDataDirection.Output, BaseConnectorProcessType.Circulation));
+				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add( new BaseConnectorStub("Cyvofen_Id_Dev1-Po1-Ko1", 8, 1, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
 				// This input connector is the only one in either sample built with 0xff as its
 				// fourth argument; the other connectors use 0, 1, 2 or 4 there.
 				var dev1Port2 = new ActivePortStub {ActiveConnectors_test = {new ActiveConnectorStub(2, "Cyvofen_Id_Dev1-Po2-Ko1")}};
-				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add( new BaseConnectorStub("Cyvofen_Id_Dev1-Po2-Ko1", 7, 0xff, BaseConnectorDataDirection.Input, BaseConnectorProcessType.Circulation));
+				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add( new BaseConnectorStub("Cyvofen_Id_Dev1-Po2-Ko1", 7, 0xff, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
 				((ProjectGetActivePortStub) proj.GetCore.ActivePort).ByDeviceNumber_Test.Add(1, new System.Collections.Generic.List<iActivePort> { dev1Port1, dev1Port2 });
 
 				// DEV3 - P1 = O
 				// DEV3 - P2 = I 
 				var dev3Port1 = new ActivePortStub {ActiveConnectors_test = {new ActiveConnectorStub(1, "Cyvofen_Id_Dev3-Po1-Ko1")}};
-				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add( new BaseConnectorStub("Cyvofen_Id_Dev3-Po1-Ko1", 5, 0, BaseConnectorDataDirection.Output, BaseConnectorProcessType.Circulation));
+				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add( new BaseConnectorStub("Cyvofen_Id_Dev3-Po1-Ko1", 5, 0, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
 				var dev3Port2 = new ActivePortStub {ActiveConnectors_test = {new ActiveConnectorStub(24, "Cyvofen_Id_Dev3-Po2-Ko1")}};
-				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add( new BaseConnectorStub("Cyvofen_Id_Dev3-Po2-Ko1", 5, 0, BaseConnectorDataDirection.Input, BaseConnectorProcessType.Circulation));
+				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add( new BaseConnectorStub("Cyvofen_Id_Dev3-Po2-Ko1", 5, 0, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
 				((ProjectGetActivePortStub) proj.GetCore.ActivePort).ByDeviceNumber_Test.Add(3, new System.Collections.Generic.List<iActivePort> { dev3Port1, dev3Port2 });
 
 				// DEV16 - P1 = O
 				// DEV16 - P2 = I 
 				var dev16Port1 = new ActivePortStub {ActiveConnectors_test = {new ActiveConnectorStub(326, "Cyvofen_Id_Dev16-Po1-Ko1")}};
-				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add( new BaseConnectorStub("Cyvofen_Id_Dev16-Po1-Ko1", 5, 0, BaseConnectorDataDirection.Output, BaseConnectorProcessType.Circulation));
+				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add( new BaseConnectorStub("Cyvofen_Id_Dev16-Po1-Ko1", 5, 0, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
 				// Device 16 uses connector numbers 326 and 35, so connector numbers are not
 				// contiguous and do not follow the device order.
 				var dev16Port2 = new ActivePortStub { ActiveConnectors_test = {new ActiveConnectorStub(35, "Cyvofen_Id_Dev16-Po2-Ko1")}};
-				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add( new BaseConnectorStub("Cyvofen_Id_Dev16-Po2-Ko1", 5, 0, BaseConnectorDataDirection.Input, BaseConnectorProcessType.Circulation));
+				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add( new BaseConnectorStub("Cyvofen_Id_Dev16-Po2-Ko1", 5, 0, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
 				((ProjectGetActivePortStub) proj.GetCore.ActivePort).ByDeviceNumber_Test.Add(16, new System.Collections.Generic.List<iActivePort> { dev16Port1, dev16Port2 });
 
 				((ProjectGetResourcesStub) proj.GetCore.Resources).ResourceItems.Add(new ResourceItemStub(1, 100));

@@ -49,17 +49,17 @@ namespace Cyvofen.Fmsc.Build
                 // tests expect to be reported as not connected. Only those get an Index and a
                 // TableName, so the tests can check that an error carries them.
                 activeport0.ActiveConnectors_test.Add(new ActiveConnectorStub(5, "Cyvofen_Id_D0-P1-C1"));
-                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D0-P1-C1", new BaseConnectorStub("Cyvofen_Id_D0-P1-C1", 1, 4, BaseConnectorDataDirection.DATA_SINK, BaseConnectorProcessType.PROCESS_VARIABLE));
+                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D0-P1-C1", new BaseConnectorStub("Cyvofen_Id_D0-P1-C1", 1, 4, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
 
                 ActivePortStub activeport1 = new ActivePortStub();
                 activeport1.ActiveConnectors_test.Add(new ActiveConnectorStub(-1, "Cyvofen_Id_D0-P2-C1"));
                 activeport1.ActiveConnectors_test[0].Index = 10;
                 activeport1.ActiveConnectors_test[0].TableName = "ActiveConnector";
-                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D0-P2-C1", new BaseConnectorStub("Cyvofen_Id_D0-P2-C1", 1, 2, BaseConnectorDataDirection.DATA_SINK, BaseConnectorProcessType.PROCESS_VARIABLE));
+                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D0-P2-C1", new BaseConnectorStub("Cyvofen_Id_D0-P2-C1", 1, 2, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
 
                 ActivePortStub activeport2 = new ActivePortStub();
                 activeport2.ActiveConnectors_test.Add(new ActiveConnectorStub(4, "Cyvofen_Id_D0-P3-C1"));
-                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D0-P3-C1", new BaseConnectorStub("Cyvofen_Id_D0-P3-C1", 1, 1, BaseConnectorDataDirection.DATA_SOURCE, BaseConnectorProcessType.PROCESS_VARIABLE));
+                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D0-P3-C1", new BaseConnectorStub("Cyvofen_Id_D0-P3-C1", 1, 1, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
 
                 ((ProjectGetActivePortStub)project.GetCore.ActivePort).ByDeviceNumber_Test.Add(0, new List<iActivePort>() { activeport0, activeport1, activeport2 });
 
@@ -70,29 +70,29 @@ namespace Cyvofen.Fmsc.Build
                 activeport3.ActiveConnectors_test.Add(new ActiveConnectorStub(-1, "Cyvofen_Id_D2-P1-C2"));
                 activeport3.ActiveConnectors_test[1].Index = 554;
                 activeport3.ActiveConnectors_test[1].TableName = "AnotherActiveConnectorTable";
-                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D2-P1-C1", new BaseConnectorStub("Cyvofen_Id_D2-P1-C1", 8, 1, BaseConnectorDataDirection.DATA_SINK, BaseConnectorProcessType.PROCESS_VARIABLE));
-                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D2-P1-C2", new BaseConnectorStub("Cyvofen_Id_D2-P1-C2", 8, 2, BaseConnectorDataDirection.DATA_SINK, BaseConnectorProcessType.PROCESS_VARIABLE));
+                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D2-P1-C1", new BaseConnectorStub("Cyvofen_Id_D2-P1-C1", 8, 1, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
+                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D2-P1-C2", new BaseConnectorStub("Cyvofen_Id_D2-P1-C2", 8, 2, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
 
                 ActivePortStub activeport4 = new ActivePortStub();
                 activeport4.ActiveConnectors_test.Add(new ActiveConnectorStub(-1, "Cyvofen_Id_D2-P2-C1"));
-                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D2-P2-C1", new BaseConnectorStub("Cyvofen_Id_D2-P2-C1", 7, 1, BaseConnectorDataDirection.DATA_SOURCE, BaseConnectorProcessType.PROCESS_VARIABLE));
+                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D2-P2-C1", new BaseConnectorStub("Cyvofen_Id_D2-P2-C1", 7, 1, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
                 activeport4.ActiveConnectors_test[0].Index = 2;
                 activeport4.ActiveConnectors_test[0].TableName = "ActiveConnector";
 
                 ActivePortStub activeport5 = new ActivePortStub();
                 activeport5.ActiveConnectors_test.Add(new ActiveConnectorStub(2, "Cyvofen_Id_D2-P3-C1    "));
-                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D2-P3-C1", new BaseConnectorStub("Cyvofen_Id_D2-P3-C1", 7, 2, BaseConnectorDataDirection.DATA_SOURCE, BaseConnectorProcessType.PROCESS_VARIABLE));
+                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D2-P3-C1", new BaseConnectorStub("Cyvofen_Id_D2-P3-C1", 7, 2, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
 
 
                 ((ProjectGetActivePortStub)project.GetCore.ActivePort).ByDeviceNumber_Test.Add(2, new List<iActivePort>() { activeport3, activeport4, activeport5 });
 
                 ActivePortStub activeport6 = new ActivePortStub();
                 activeport6.ActiveConnectors_test.Add(new ActiveConnectorStub(1, "Cyvofen_Id_D3-P1-C1"));
-                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D3-P1-C1", new BaseConnectorStub("Cyvofen_Id_D3-P1-C1", 5, 0, BaseConnectorDataDirection.DATA_SINK, BaseConnectorProcessType.PROCESS_VARIABLE));
+                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D3-P1-C1", new BaseConnectorStub("Cyvofen_Id_D3-P1-C1", 5, 0, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
 
                 ActivePortStub activeport7 = new ActivePortStub();
                 activeport7.ActiveConnectors_test.Add(new ActiveConnectorStub(-1, "Cyvofen_Id_D3-P2-C1"));
-                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D3-P2-C1", new BaseConnectorStub("Cyvofen_Id_D3-P2-C1", 5, 0, BaseConnectorDataDirection.DATA_SOURCE, BaseConnectorProcessType.PROCESS_VARIABLE));
+                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D3-P2-C1", new BaseConnectorStub("Cyvofen_Id_D3-P2-C1", 5, 0, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
                 activeport7.ActiveConnectors_test[0].Index = 9;
                 activeport7.ActiveConnectors_test[0].TableName = "ActiveConnectorTable";
 
@@ -256,7 +256,7 @@ namespace Cyvofen.Fmsc.Build
                             // Only sink connectors produce bytes here. Sources, and ids the lookup
                             // does not resolve to an iBaseConnector, are skipped but still counted
                             // for progress.
-                            if (myBaseObject != null && myBaseObject.DataDirection == BaseConnectorDataDirection.DATA_SINK)
+                            if (myBaseObject != null && myBaseObject.DataDirection == BaseConnectorDataDirection.Senke)
                             {
                                 // A resource must exist for the net of every sink, otherwise
                                 // reading Mapping fails.
@@ -345,7 +345,7 @@ namespace Cyvofen.Fmsc.Build
                         {
                             //get base object
                             iBaseConnector myBaseObject = project.GetCore.BaseObject.ById(conn.Id) as iBaseConnector;
-                            if (myBaseObject != null && myBaseObject.DataDirection == BaseConnectorDataDirection.DATA_SOURCE)
+                            if (myBaseObject != null && myBaseObject.DataDirection == BaseConnectorDataDirection.Quelle)
                             {
                                 int myNetMapping = project.GetCore.Resources.ByIndex(conn.Net).Mapping;
                                 uint address = myBaseObject.Address;
@@ -360,7 +360,7 @@ namespace Cyvofen.Fmsc.Build
                                 }
                                 else
                                 {
-                                    if (myBaseObject.ProcessType == BaseConnectorProcessType.PROCESS_VARIABLE)
+                                    if (myBaseObject.ProcessType == BaseConnectorProcessType.Normal)
                                     {
                                         Assert.AreEqual(19, bindata[byteindex], "Falscher Befehl für decimal Operation bei ActiveConnector " + conn.Id);
                                     }

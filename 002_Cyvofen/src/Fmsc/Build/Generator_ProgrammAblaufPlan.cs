@@ -195,14 +195,14 @@ namespace Cyvofen.Fmsc.Build
       , BuildErrorList buildErrorList, BuildJobProgressChanged sendChanged)
     {
       process_DevicePorts(project, bindata, buildErrorList
-        , sendChanged, Cyvofen.Core.Interfaces.Enums.BaseConnectorDataDirection.BaseConnectorDataDirection_Input);
+        , sendChanged, Cyvofen.Core.Interfaces.Enums.BaseConnectorDataDirection.Quelle);
     }
 
     static void Process_DevicePortsOutput(IProjectCore project, List<byte> bindata
       , BuildErrorList buildErrorList, BuildJobProgressChanged sendChanged)
     {
       process_DevicePorts(project, bindata, buildErrorList
-        , sendChanged, Cyvofen.Core.Interfaces.Enums.BaseConnectorDataDirection.BaseConnectorDataDirection_Output);
+        , sendChanged, Cyvofen.Core.Interfaces.Enums.BaseConnectorDataDirection.Senke);
     }
 
     private static void process_DevicePorts(IProjectCore project, List<byte> bindata
@@ -233,7 +233,7 @@ namespace Cyvofen.Fmsc.Build
 
         // Only inputs are framed per device with FlowStart_Input and FlowEnd_Input, each followed
         // by the device index.
-        if (direction == BaseConnectorDataDirection.BaseConnectorDataDirection_Input)
+        if (direction == BaseConnectorDataDirection.Quelle)
         {
           bindata.Add((byte)BuildStatus.FlowStart_Input);
           bindata.Add((byte)index);
@@ -266,7 +266,7 @@ namespace Cyvofen.Fmsc.Build
                 if (bitnr > 0)
                 {
                   //Bitzugriff
-                  if (direction == BaseConnectorDataDirection.BaseConnectorDataDirection_Input)
+                  if (direction == BaseConnectorDataDirection.Quelle)
                   {
                     bindata.Add((byte)BuildStatus.LoadMasked);
                   }
@@ -277,13 +277,13 @@ namespace Cyvofen.Fmsc.Build
                 }
                 else
                 {
-                  if (direction == BaseConnectorDataDirection.BaseConnectorDataDirection_Input)
+                  if (direction == BaseConnectorDataDirection.Quelle)
                   {
                     bindata.Add((byte)BuildStatus.Load);
                   }
                   else
                   {
-                    if (baseConn.ProcessType == BaseConnectorProcessType.Standard)
+                    if (baseConn.ProcessType == BaseConnectorProcessType.Normal)
                     {
                       bindata.Add((byte)BuildStatus.Set);
                     }
@@ -330,7 +330,7 @@ namespace Cyvofen.Fmsc.Build
           }
         }
 
-        if (direction == BaseConnectorDataDirection.BaseConnectorDataDirection_Input)
+        if (direction == BaseConnectorDataDirection.Quelle)
         {
           bindata.Add((byte)BuildStatus.FlowEnd_Input);
           bindata.Add((byte)index);
@@ -350,12 +350,12 @@ namespace Cyvofen.Fmsc.Build
 
       foreach (Cyvofen.Core.Interfaces.IResourceItem item in res)
       {
-        if (item.Type == ResourceType.Virtual)
+        if (item.Type == ResourceType.Memory)
         {
           project.SetResourceMapping(item.Index, counterExternel);
           counterExternel = counterExternel + 1;
         }
-        else if (item.Type == ResourceType.Physical)
+        else if (item.Type == ResourceType.Timer)
         {
           project.SetResourceMapping(item.Index, counterVirtual);
           counterVirtual = counterVirtual + 1;

@@ -430,16 +430,16 @@ namespace Cyvofen.Fmsc.Build
             {
                 List<MappingTestData> soll = new List<MappingTestData>();
 
-                ResourceItemsStubList.Add(new ResourceItemStub(1, ResourceType.Input));
+                ResourceItemsStubList.Add(new ResourceItemStub(1, ResourceType.Timer));
                 soll.Add(new MappingTestData(1, 0));
-                ResourceItemsStubList.Add(new ResourceItemStub(2, ResourceType.Output));
+                ResourceItemsStubList.Add(new ResourceItemStub(2, ResourceType.Memory));
                 soll.Add(new MappingTestData(2, 0));
 
-                ResourceItemsStubList.Add(new ResourceItemStub(3, ResourceType.Input));
+                ResourceItemsStubList.Add(new ResourceItemStub(3, ResourceType.Timer));
                 soll.Add(new MappingTestData(3, 1));
-                ResourceItemsStubList.Add(new ResourceItemStub(4, ResourceType.Input));
+                ResourceItemsStubList.Add(new ResourceItemStub(4, ResourceType.Timer));
                 soll.Add(new MappingTestData(4, 2));
-                ResourceItemsStubList.Add(new ResourceItemStub(5, ResourceType.Output));
+                ResourceItemsStubList.Add(new ResourceItemStub(5, ResourceType.Memory));
                 soll.Add(new MappingTestData(5, 1));
 
                 // Generate_ResourceMapping numbers inputs and outputs separately, each counting
@@ -454,21 +454,21 @@ namespace Cyvofen.Fmsc.Build
             {
                 List<MappingTestData> soll = new List<MappingTestData>();
 
-                ResourceItemsStubList.Add(new ResourceItemStub(1, ResourceType.Output));
+                ResourceItemsStubList.Add(new ResourceItemStub(1, ResourceType.Memory));
                 soll.Add(new MappingTestData(1, 0));
-                ResourceItemsStubList.Add(new ResourceItemStub(2, ResourceType.Output));
+                ResourceItemsStubList.Add(new ResourceItemStub(2, ResourceType.Memory));
                 soll.Add(new MappingTestData(2, 1));
 
-                ResourceItemsStubList.Add(new ResourceItemStub(3, ResourceType.Input));
+                ResourceItemsStubList.Add(new ResourceItemStub(3, ResourceType.Timer));
                 soll.Add(new MappingTestData(3, 0));
-                ResourceItemsStubList.Add(new ResourceItemStub(4, ResourceType.Input));
+                ResourceItemsStubList.Add(new ResourceItemStub(4, ResourceType.Timer));
                 soll.Add(new MappingTestData(4, 1));
 
-                ResourceItemsStubList.Add(new ResourceItemStub(5, ResourceType.Output));
+                ResourceItemsStubList.Add(new ResourceItemStub(5, ResourceType.Memory));
                 soll.Add(new MappingTestData(5, 2));
-                ResourceItemsStubList.Add(new ResourceItemStub(6, ResourceType.Input));
+                ResourceItemsStubList.Add(new ResourceItemStub(6, ResourceType.Timer));
                 soll.Add(new MappingTestData(6, 2));
-                ResourceItemsStubList.Add(new ResourceItemStub(7, ResourceType.Input));
+                ResourceItemsStubList.Add(new ResourceItemStub(7, ResourceType.Timer));
                 soll.Add(new MappingTestData(7, 3));
 
                 // Outputs are listed first here, so the test also shows that list position, not

@@ -67,10 +67,10 @@ namespace Cyvofen.Fmsc.Build
                 Assert.AreEqual(DataDirection.Readable, hdc.Direction, "Falsche Direction");
                 Assert.AreEqual(true, hdc.Inverted, "Inverted falsch gesetzt");
 
-                hdc = new HandoverDataConnector(6, 1, DataDirection.ReadOnly, false);
+                hdc = new HandoverDataConnector(6, 1, DataDirection.Out, false);
                 Assert.AreEqual(6, hdc.Address, "Falsche Address");
                 Assert.AreEqual(1, hdc.Memory, "Falsche Memory");
-                Assert.AreEqual(DataDirection.ReadOnly, hdc.Direction, "Falsche Direction");
+                Assert.AreEqual(DataDirection.Out, hdc.Direction, "Falsche Direction");
                 Assert.AreEqual(false, hdc.Inverted, "Inverted falsch gesetzt");
             }
         }

@@ -28,7 +28,7 @@ namespace Cyvofen.Fmsc.Build
                                    "Falsche Address");
                 Assert.AreEqual(100u, HandoverDataConstant.ValueRaw,
                                     "Falsche ValueRaw");
-                Assert.AreEqual(DataDirection.Send, HandoverDataConstant.Direction,
+                Assert.AreEqual(DataDirection.In, HandoverDataConstant.Direction,
                                     "Falsche Direction");
 
 
@@ -39,7 +39,7 @@ namespace Cyvofen.Fmsc.Build
                                    "Falsche Address");
                 Assert.AreEqual(1u, HandoverDataConstant.ValueRaw,
                                     "Falsche ValueRaw");
-                Assert.AreEqual(DataDirection.Send, HandoverDataConstant.Direction,
+                Assert.AreEqual(DataDirection.In, HandoverDataConstant.Direction,
                                     "Falsche Direction");
 
             }
@@ -80,7 +80,7 @@ namespace Cyvofen.Fmsc.Build
             this.Address = Address;
             // Fixed to Send for every instance. The constructor has no parameter that could change
             // it.
-            this.Direction = DataDirection.Send;
+            this.Direction = DataDirection.In;
         }
         #endregion
 

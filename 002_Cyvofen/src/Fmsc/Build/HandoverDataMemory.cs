@@ -60,10 +60,10 @@ namespace Cyvofen.Fmsc.Build
                 Assert.AreEqual(DataDirection.Readable, hdm.Direction, "Falsche Direction");
 
                 // A value of 1 next to address 6 shows that Address and Memory are not mixed up.
-                hdm = new HandoverDataMemory(6, 1, DataDirection.ReadOnly);
+                hdm = new HandoverDataMemory(6, 1, DataDirection.Out);
                 Assert.AreEqual(6, hdm.Address, "Falsche Address");
                 Assert.AreEqual(1, hdm.Memory, "Falsche Memory");
-                Assert.AreEqual(DataDirection.ReadOnly, hdm.Direction, "Falsche Direction");
+                Assert.AreEqual(DataDirection.Out, hdm.Direction, "Falsche Direction");
             }
         }
     }

@@ -41,9 +41,9 @@ namespace Cyvofen.Fmsc.Build
                 Assert.AreEqual(1, hdn.Address, "Falsche Address");
                 Assert.AreEqual(DataDirection.Readable, hdn.Direction, "Falsche Direction");
 
-                hdn = new HandoverDataNoop(6, DataDirection.ReadOnly);
+                hdn = new HandoverDataNoop(6, DataDirection.Out);
                 Assert.AreEqual(6, hdn.Address, "Falsche Address");
-                Assert.AreEqual(DataDirection.ReadOnly, hdn.Direction, "Falsche Direction");
+                Assert.AreEqual(DataDirection.Out, hdn.Direction, "Falsche Direction");
             }
         }
     }

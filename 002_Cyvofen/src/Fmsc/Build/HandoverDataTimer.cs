@@ -60,10 +60,10 @@ namespace Cyvofen.Fmsc.Build
                 Assert.AreEqual(DataDirection.Readable, hdt.Direction, "Falsche Direction");
 
                 // A value of 1 next to address 6 shows that Address and Timer are not mixed up.
-                hdt = new HandoverDataTimer(6, 1, DataDirection.ReadOnly);
+                hdt = new HandoverDataTimer(6, 1, DataDirection.Out);
                 Assert.AreEqual(6, hdt.Address, "Falsche Address");
                 Assert.AreEqual(1, hdt.Timer, "Falsche Timer");
-                Assert.AreEqual(DataDirection.ReadOnly, hdt.Direction, "Falsche Direction");
+                Assert.AreEqual(DataDirection.Out, hdt.Direction, "Falsche Direction");
             }
         }
     }

@@ -97,7 +97,7 @@ namespace Cyvofen.Fmsc.Communication
             // device found twice is filtered by IsInList.
             _DeviceNotifier.Enabled = true;
 
-            _Log.Add(this,"Scan for devices",LoggingLevel.INFO);
+            _Log.Add(this,"Scan for devices",LoggingLevel.USB);
             deviceScan();
         }
 
@@ -120,12 +120,12 @@ namespace Cyvofen.Fmsc.Communication
                     {
                         // Convert.ToString with base 16 writes lowercase without leading zeros, so
                         // 0x3EB logs as "3eb".
-                        _Log.Add(this, "USB-DeviceArrival:PID:0x" + Convert.ToString(_PID, 16) + " VID:0x" + Convert.ToString(_VID, 16), LoggingLevel.INFO);
+                        _Log.Add(this, "USB-DeviceArrival:PID:0x" + Convert.ToString(_PID, 16) + " VID:0x" + Convert.ToString(_VID, 16), LoggingLevel.USB);
                         deviceScan();
                     }
                     if (e.EventType == EventType.DeviceRemoveComplete)
                     {
-                        _Log.Add(this, "USB-DeviceRemoveComplete:PID:0x" + Convert.ToString(_PID, 16) + " VID:0x" + Convert.ToString(_VID, 16), LoggingLevel.INFO);
+                        _Log.Add(this, "USB-DeviceRemoveComplete:PID:0x" + Convert.ToString(_PID, 16) + " VID:0x" + Convert.ToString(_VID, 16), LoggingLevel.USB);
                         deviceRemove();
                     }
                 }
@@ -190,7 +190,7 @@ namespace Cyvofen.Fmsc.Communication
                 }
             }
 
-            _Log.Add(this, "DeviceScan: End ; ConnectedDevicesCount => " + _ConnectedDevices.Count.ToString(), LoggingLevel.INFO);
+            _Log.Add(this, "DeviceScan: End ; ConnectedDevicesCount => " + _ConnectedDevices.Count.ToString(), LoggingLevel.USB);
         }
 
         private void createDevice(IUsbDevice udev)
@@ -202,7 +202,7 @@ namespace Cyvofen.Fmsc.Communication
 
                 sortDeviceListByUDID();
 
-                _Log.Add(this,"Create new Usb Device: " + cDev.SymbolicName, LoggingLevel.INFO);
+                _Log.Add(this,"Create new Usb Device: " + cDev.SymbolicName, LoggingLevel.USB);
                 OnEventConnectedDevicesChanged(this, ConnectedDevices.ToArray());
             }
             catch (Exception wEx)

@@ -347,11 +347,11 @@ namespace Cyvofen.Fmsc.Projects
 
                         if (internResource)
                         {
-                            newNet = Resources.GetNew(ResourceType.Net);
+                            newNet = Resources.GetNew(ResourceType.Memory);
                         }
                         else
                         {
-                            newNet = Resources.GetNewInternal(ResourceType.Net);
+                            newNet = Resources.GetNewInternal(ResourceType.Memory);
                         }
                     }
 

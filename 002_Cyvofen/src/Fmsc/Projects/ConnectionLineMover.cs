@@ -633,7 +633,7 @@ namespace Cyvofen.Fmsc.Projects
 			if (_MoveAllowed)
 			{
 				#region Debug Kurznachricht
-				_Project.Log.Add(this, String.Concat("Moving net segment: ", _LineMoving.ConnetionIndex, " start: ", _LineMoving.StartPoint, " end: ", _LineMoving.EndPoint), LoggingLevel.Debug);
+				_Project.Log.Add(this, String.Concat("Moving net segment: ", _LineMoving.ConnetionIndex, " start: ", _LineMoving.StartPoint, " end: ", _LineMoving.EndPoint), LoggingLevel.APP_FLOW);
 				#endregion
 
 				// The pen brush is the only record of the final collision result, so only a green

@@ -677,7 +677,7 @@ namespace Cyvofen.Fmsc.Projects
                 bope.TEST_zuLieferndesBaseList.Add(baseMaster);
 
                 BaseLayoutStub layout = new BaseLayoutStub();
-                var EUT = new MainProject(bope, bope, layout, new System.Windows.Size(10, 10), new Log(LoggingLevel.All));
+                var EUT = new MainProject(bope, bope, layout, new System.Windows.Size(10, 10), new Log(LoggingLevel.ALL));
 
                 ProjectDataSet pds = new ProjectDataSet();
                 int devicenr = 0;

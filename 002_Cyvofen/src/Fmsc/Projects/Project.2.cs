@@ -740,9 +740,9 @@ namespace Cyvofen.Fmsc.Projects
                 // below the ones already placed.
                 foreach (iActiveConnector con in activeConnectors)
                 {
-                    if (con.Data_Direction == BaseConnectorDataDirection.Input)
+                    if (con.Data_Direction == BaseConnectorDataDirection.Quelle)
                         counterInput++;
-                    if (con.Data_Direction == BaseConnectorDataDirection.Output)
+                    if (con.Data_Direction == BaseConnectorDataDirection.Senke)
                         counterOutput++;                  
                 }
 
@@ -786,12 +786,12 @@ namespace Cyvofen.Fmsc.Projects
                                     // the first base connector of the opposite direction, offset
                                     // by the block's Y; for example the third source sits 6 grids
                                     // below the first.
-                                    point.Y = counterOutputPosition * 3 + commontPort.Connectors.First(bcon => bcon.DataDirection == BaseConnectorDataDirection.Input).Position.Value.Y + activeCombination.Y;
+                                    point.Y = counterOutputPosition * 3 + commontPort.Connectors.First(bcon => bcon.DataDirection == BaseConnectorDataDirection.Quelle).Position.Value.Y + activeCombination.Y;
                                     counterOutputPosition++;
                                 }
                                 else
                                 {
-                                    point.Y = counterInputPosition * 3 + commontPort.Connectors.First(bcon => bcon.DataDirection == BaseConnectorDataDirection.Output).Position.Value.Y + activeCombination.Y;
+                                    point.Y = counterInputPosition * 3 + commontPort.Connectors.First(bcon => bcon.DataDirection == BaseConnectorDataDirection.Senke).Position.Value.Y + activeCombination.Y;
                                     counterInputPosition++;
                                 }
                                 con.Position = point;

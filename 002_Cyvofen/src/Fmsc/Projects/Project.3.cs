@@ -549,7 +549,7 @@ namespace Cyvofen.Fmsc.Projects
                     var listPassivePort = Get.ActivePort.OfCombinationProject(project.Name);
                     if (listPassivePort != null && listPassivePort.Count != 0)
                     {
-                        var resourceList = Get.Resources.ByBindingAndType(listPassivePort[0].TableName, listPassivePort[0].Index, Core.Interfaces.Enums.ResourceType.BlinkingControl);
+                        var resourceList = Get.Resources.ByBindingAndType(listPassivePort[0].TableName, listPassivePort[0].Index, Core.Interfaces.Enums.ResourceType.Memory);
                         var foundRows = _pProjectDataSet.Resources.Where(resource => listPassivePort[0].TableName == resource.BIND_TABLE_NAME && listPassivePort[0].Index == resource.BIND_INDEX);
                         foreach (var row in foundRows)
                         {

@@ -66,7 +66,7 @@ namespace Cyvofen.Fmsc.Projects
                 //Constructor
                 //+++++++++++++++++++++++++++++++++++++++++++
 
-                Project obj = new MainProject(BaseObjectProviderStubMock, BaseObjectProviderStubMock, iBaseLayoutStubMock, new Size(10, 10), new Log(LoggingLevel.WARN));
+                Project obj = new MainProject(BaseObjectProviderStubMock, BaseObjectProviderStubMock, iBaseLayoutStubMock, new Size(10, 10), new Log(LoggingLevel.EXCEPTIONS));
 
                 //+++++++++++++++++++++++++++++++++++++++++++
                 //Transfer the events subsriptions to the iProjectDebug mock
@@ -204,7 +204,7 @@ namespace Cyvofen.Fmsc.Projects
             public void Test_IsChanged_SetTrue()
             {
                 // Setting IsChanged to true must raise EventProjectIsChanged.
-                Project obj = new ProjectTestStub(new BaseObjectProviderStub(), new BaseLayoutStub(), new Size(10, 10), new Log(LoggingLevel.WARN));
+                Project obj = new ProjectTestStub(new BaseObjectProviderStub(), new BaseLayoutStub(), new Size(10, 10), new Log(LoggingLevel.EXCEPTIONS));
 
                 // This forces the starting value to false, so the assignment below is a real
                 // change from false to true.
@@ -232,7 +232,7 @@ namespace Cyvofen.Fmsc.Projects
             [NUnit.Framework.Test]
             public void Test_IsChanged_SetFalse()
             {
-                Project obj = new ProjectTestStub(new BaseObjectProviderStub(), new BaseLayoutStub(), new Size(10, 10), new Log(LoggingLevel.WARN));
+                Project obj = new ProjectTestStub(new BaseObjectProviderStub(), new BaseLayoutStub(), new Size(10, 10), new Log(LoggingLevel.EXCEPTIONS));
 
                 // This forces the starting value to true, so the assignment below is a real change
                 // from true to false.
@@ -260,7 +260,7 @@ namespace Cyvofen.Fmsc.Projects
             [NUnit.Framework.Test]
             public void Test_IsChanged_NoValueChange()
             {
-                Project obj = new ProjectTestStub(new BaseObjectProviderStub(), new BaseLayoutStub(), new Size(10, 10), new Log(LoggingLevel.WARN));
+                Project obj = new ProjectTestStub(new BaseObjectProviderStub(), new BaseLayoutStub(), new Size(10, 10), new Log(LoggingLevel.EXCEPTIONS));
 
                 bool isRaised = false;
                 obj.EventProjectIsChanged += delegate
@@ -360,7 +360,7 @@ namespace Cyvofen.Fmsc.Projects
                 var baseLayout = new BaseLayoutStub();
 
                 //--------------------Project
-                var project = new ProjectTestStub(baseObjProvider, baseLayout, new Size(10, 10), new Log(LoggingLevel.WARN));
+                var project = new ProjectTestStub(baseObjProvider, baseLayout, new Size(10, 10), new Log(LoggingLevel.EXCEPTIONS));
 
                 //-------------------- pProjectDataSet
                 //---------- Fill the data after the initilizition of the project
@@ -578,7 +578,7 @@ namespace Cyvofen.Fmsc.Projects
                 //+++++++++++++++++++++++++++++++++++++++++++
                 //Construction
                 //+++++++++++++++++++++++++++++++++++++++++++
-                var project = new ProjectTestStub(baseObjProvider, baseLayout, new Size(10, 10), new Log(LoggingLevel.WARN));
+                var project = new ProjectTestStub(baseObjProvider, baseLayout, new Size(10, 10), new Log(LoggingLevel.EXCEPTIONS));
 
                 // The page size is set in grids before printing, so the background is drawn for a
                 // non-empty page.

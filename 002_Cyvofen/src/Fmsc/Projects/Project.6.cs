@@ -40,7 +40,7 @@ namespace Cyvofen.Fmsc.Projects {
 				BaseLayoutStub layout = new BaseLayoutStub();
 				// The expected coordinates match the 10 by 10 field size given here: the page is
 				// 60 * 10 = 600 wide and 90 * 10 = 900 high.
-				ProjectTestStub project = new ProjectTestStub(provider,layout,new Size(10,10),new Cyvofen.Core.Logging.Log(Cyvofen.Core.Logging.LoggingLevel.Finest));
+				ProjectTestStub project = new ProjectTestStub(provider,layout,new Size(10,10),new Cyvofen.Core.Logging.Log(Cyvofen.Core.Logging.LoggingLevel.ALL));
 				project.CurrentPageWidthGrids = 60;
 				project.CurrentPageHeightGrids = 90;
 				Size size = project.FieldSize;
@@ -97,7 +97,7 @@ namespace Cyvofen.Fmsc.Projects {
 			{
 				BaseObjectProviderStub provider = new BaseObjectProviderStub();
 				BaseLayoutStub layout = new BaseLayoutStub();
-				ProjectTestStub project = new ProjectTestStub(provider,layout,new Size(10,10),new Cyvofen.Core.Logging.Log(Cyvofen.Core.Logging.LoggingLevel.Finest));
+				ProjectTestStub project = new ProjectTestStub(provider,layout,new Size(10,10),new Cyvofen.Core.Logging.Log(Cyvofen.Core.Logging.LoggingLevel.ALL));
 				project.CurrentPageWidthGrids = 60;
 				project.CurrentPageHeightGrids = 90;
 				Size size = project.FieldSize;
@@ -148,7 +148,7 @@ namespace Cyvofen.Fmsc.Projects {
 			{
 				BaseObjectProviderStub provider = new BaseObjectProviderStub();
 				BaseLayoutStub layout = new BaseLayoutStub();
-				ProjectTestStub project = new ProjectTestStub(provider,layout,new Size(10,10),new Cyvofen.Core.Logging.Log(Cyvofen.Core.Logging.LoggingLevel.Finest));
+				ProjectTestStub project = new ProjectTestStub(provider,layout,new Size(10,10),new Cyvofen.Core.Logging.Log(Cyvofen.Core.Logging.LoggingLevel.ALL));
 				project.CurrentPageWidthGrids = 60;
 				project.CurrentPageHeightGrids = 90;
 				// The expected coordinates still follow the 10 by 10 field from the constructor
@@ -206,7 +206,7 @@ namespace Cyvofen.Fmsc.Projects {
 			{
 				BaseObjectProviderStub provider = new BaseObjectProviderStub();
 				BaseLayoutStub layout = new BaseLayoutStub();
-				ProjectTestStub project = new ProjectTestStub(provider,layout,new Size(10,10),new Cyvofen.Core.Logging.Log(Cyvofen.Core.Logging.LoggingLevel.Finest));
+				ProjectTestStub project = new ProjectTestStub(provider,layout,new Size(10,10),new Cyvofen.Core.Logging.Log(Cyvofen.Core.Logging.LoggingLevel.ALL));
 				project.CurrentPageWidthGrids = 60;
 				project.CurrentPageHeightGrids = 90;
 				Size size = project.FieldSize;

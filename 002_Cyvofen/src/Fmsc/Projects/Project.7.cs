@@ -68,7 +68,7 @@ namespace Cyvofen.Fmsc.Projects
                 int fieldY = 5;
                 // Each grid field is 5 x 5 pixels, so a port 5 grids wide and 4 grids high is
                 // expected as a 25 x 20 pixel rectangle.
-                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.All));
+                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.ALL));
 
                 // Add Active port which is an page 0 / 0 and one which is not
                 DrawImageParams inter1 = prepareActivePortForTest(testP, 100, 141, fieldX, fieldY, 10, 20, 5, 4);
@@ -107,7 +107,7 @@ namespace Cyvofen.Fmsc.Projects
                 BaseLayoutStub BL = new BaseLayoutStub();
                 int fieldX = 5;
                 int fieldY = 5;
-                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.All));
+                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.ALL));
 
                 // Add Active port which is an page 1 / 1 and one which is not
                 DrawImageParams inter1 = prepareActivePortForTest(testP, 100, 141, fieldX, fieldY, 131, 182, 5, 4);
@@ -140,7 +140,7 @@ namespace Cyvofen.Fmsc.Projects
                 BaseLayoutStub BL = new BaseLayoutStub();
                 int fieldX = 5;
                 int fieldY = 5;
-                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.All));
+                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.ALL));
 
                 // Add Active port which is an page 2 / 3 and one which is not
                 DrawImageParams inter1 = prepareActivePortForTest(testP, 100, 141, fieldX, fieldY, 337, 327, 5, 4);
@@ -230,7 +230,7 @@ namespace Cyvofen.Fmsc.Projects
                 BaseLayoutStub BL = new BaseLayoutStub();
                 int fieldX = 5;
                 int fieldY = 5;
-                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.All));
+                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.ALL));
 
                 // Add Active connector which is an page 0 / 0 and one which is not
                 DrawImageParams inter1 = prepareActiveConnectorsForTest(testP, 100, 141, fieldX, fieldY, 10, 20, 5, 4);
@@ -262,7 +262,7 @@ namespace Cyvofen.Fmsc.Projects
                 BaseLayoutStub BL = new BaseLayoutStub();
                 int fieldX = 5;
                 int fieldY = 5;
-                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.All));
+                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.ALL));
 
                 // Add Active connector which is an page 1 / 1 and one which is not
                 DrawImageParams inter1 = prepareActiveConnectorsForTest(testP, 100, 141, fieldX, fieldY, 131, 182, 5, 4);
@@ -291,7 +291,7 @@ namespace Cyvofen.Fmsc.Projects
                 BaseLayoutStub BL = new BaseLayoutStub();
                 int fieldX = 5;
                 int fieldY = 5;
-                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.All));
+                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.ALL));
 
                 // Add Active connector which is an page 2 / 3 and one which is not
                 DrawImageParams inter1 = prepareActiveConnectorsForTest(testP, 100, 141, fieldX, fieldY, 337, 327, 5, 4);
@@ -571,7 +571,7 @@ namespace Cyvofen.Fmsc.Projects
                 BaseLayoutStub BL = new BaseLayoutStub();
                 var ctx = new PrintDrawingContext();
                 ctx.IsDrawLineAllowed = true;
-                var testP = new ProjectTestStub(BT, BL, new Size(10, 10), new Log(LoggingLevel.All));
+                var testP = new ProjectTestStub(BT, BL, new Size(10, 10), new Log(LoggingLevel.ALL));
                 // The stub returns the pen built from this colour and size, so the pen used for
                 // the expectations matches the one the printer uses.
                 BL.Test_PenReturnColor = Colors.Red;
@@ -619,7 +619,7 @@ namespace Cyvofen.Fmsc.Projects
                 BaseLayoutStub BL = new BaseLayoutStub();
                 var ctx = new PrintDrawingContext();
                 ctx.IsDrawLineAllowed = true;
-                var testP = new ProjectTestStub(BT, BL, new Size(10, 10), new Log(LoggingLevel.All));
+                var testP = new ProjectTestStub(BT, BL, new Size(10, 10), new Log(LoggingLevel.ALL));
                 var pen = BL.PenWithRatio(BaseLayout.PenWithRatioStatus.Standard,
                     testP.FieldSize.Height);
 
@@ -743,7 +743,7 @@ namespace Cyvofen.Fmsc.Projects
                 BaseLayoutStub BL = new BaseLayoutStub();
                 var ctx = new PrintDrawingContext();
                 ctx.IsDrawTextAllowed = true;
-                var testP = new ProjectTestStub(BT, BL, new Size(10, 10), new Log(LoggingLevel.All));
+                var testP = new ProjectTestStub(BT, BL, new Size(10, 10), new Log(LoggingLevel.ALL));
                 testP.CurrentPageWidthGrids = 100;
                 testP.CurrentPageHeightGrids = 80;
 
@@ -788,7 +788,7 @@ namespace Cyvofen.Fmsc.Projects
                 BaseLayoutStub BL = new BaseLayoutStub();
                 var ctx = new PrintDrawingContext();
                 ctx.IsDrawTextAllowed = true;
-                var testP = new ProjectTestStub(BT, BL, new Size(10, 10), new Log(LoggingLevel.All));
+                var testP = new ProjectTestStub(BT, BL, new Size(10, 10), new Log(LoggingLevel.ALL));
                 testP.CurrentPageWidthGrids = 100;
                 testP.CurrentPageHeightGrids = 80;
 
@@ -832,7 +832,7 @@ namespace Cyvofen.Fmsc.Projects
                 BaseObjectProviderStub BT = new BaseObjectProviderStub();
                 BaseLayoutStub BL = new BaseLayoutStub();
                 var ctx = new PrintDrawingContext() { IsDrawTextAllowed = true };
-                var testP = new ProjectTestStub(BT, BL, new Size(10, 10), new Log(LoggingLevel.All));
+                var testP = new ProjectTestStub(BT, BL, new Size(10, 10), new Log(LoggingLevel.ALL));
                 testP.CurrentPageWidthGrids = 100;
                 testP.CurrentPageHeightGrids = 80;
 

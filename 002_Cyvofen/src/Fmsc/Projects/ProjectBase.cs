@@ -363,7 +363,7 @@ namespace Cyvofen.Fmsc.Projects
                 PrintDrawingContext printDrawingContext = new PrintDrawingContext();
                 // Without this flag the stub context fails the test on the first DrawEllipse call.
                 printDrawingContext.IsDrawEllipseAllowed = true;
-                ProjectTestStub cut = new ProjectTestStub(baseObjectProvider, baseLayout, new Size(10, 10), new Log(LoggingLevel.full));
+                ProjectTestStub cut = new ProjectTestStub(baseObjectProvider, baseLayout, new Size(10, 10), new Log(LoggingLevel.ALL));
                 // Page size in grids. Together with the points below, it puts two points on page
                 // (0,0) and one on page (1,1).
                 cut.CurrentPageWidthGrids = 100;
@@ -417,7 +417,7 @@ namespace Cyvofen.Fmsc.Projects
                 //setup
                 BaseObjectProviderStub baseObjectProvider = new BaseObjectProviderStub();
                 BaseLayoutStub baseLayout = new BaseLayoutStub();
-                ProjectTestStub cut = new ProjectTestStub(baseObjectProvider, baseLayout, new Size(10, 10), new Log(LoggingLevel.full));
+                ProjectTestStub cut = new ProjectTestStub(baseObjectProvider, baseLayout, new Size(10, 10), new Log(LoggingLevel.ALL));
                 cut.CurrentPageWidthGrids = 60;
                 cut.CurrentPageHeightGrids = 90;
                 // Size is a struct, so this is a copy. Changing it leaves cut.FieldSize at 10x10.
@@ -457,7 +457,7 @@ namespace Cyvofen.Fmsc.Projects
                 //setup
                 BaseObjectProviderStub baseObjectProvider = new BaseObjectProviderStub();
                 BaseLayoutStub baseLayout = new BaseLayoutStub();
-                ProjectTestStub cut = new ProjectTestStub(baseObjectProvider, baseLayout, new Size(10, 10), new Log(LoggingLevel.full));
+                ProjectTestStub cut = new ProjectTestStub(baseObjectProvider, baseLayout, new Size(10, 10), new Log(LoggingLevel.ALL));
                 cut.CurrentPageWidthGrids = 60;
                 cut.CurrentPageHeightGrids = 90;
 

@@ -459,7 +459,7 @@ namespace Cyvofen.Fmsc.Projects
                                     boolRow.MAPPING = resource.Mapping;
                                     _ProjectDebugDataSet.TableBool.AddTableBoolRow(boolRow);
                                 }
-                                else if (connector.Data_Type == BaseConnectorDataType.DecimalSigned.ToString())
+                                else if (connector.Data_Type == BaseConnectorDataType.SignedDecimal.ToString())
                                 {
                                     List<iActiveConnector> connectors = _Project.Get.ActiveConnector.WithNet(resource.Index);
                                     // The cast assumes that the owner of the source connector's
@@ -483,7 +483,7 @@ namespace Cyvofen.Fmsc.Projects
                                         _ProjectDebugDataSet.TableTextMemory.AddTableTextMemoryRow(ttR);
                                     }
                                 }
-                                else if (connector.Data_Type == BaseConnectorDataType.DecimalUnSigned.ToString())
+                                else if (connector.Data_Type == BaseConnectorDataType.Decimal.ToString())
                                 {
                                     List<iActiveConnector> connectors = _Project.Get.ActiveConnector.WithNet(resource.Index);
                                     PassivePort port = (PassivePort)connector.MyOwner.Owner;
@@ -988,9 +988,9 @@ namespace Cyvofen.Fmsc.Projects
 
                             NUnit.Framework.Assert.IsTrue(row.TEXTCREATEDELEGATE is DelegateTextCreate, "falsches Delegat");
                             string refMethodName = string.Empty;
-                            if (ac.Data_Type == BaseConnectorDataType.DecimalUnSigned.ToString())
+                            if (ac.Data_Type == BaseConnectorDataType.Decimal.ToString())
                                 refMethodName = ac.Is_Source ? "TextCreateUnsignedDecimal" : "TextCreateUnsignedDecimalRightAlign";
-                            else if (ac.Data_Type == BaseConnectorDataType.DecimalSigned.ToString())
+                            else if (ac.Data_Type == BaseConnectorDataType.SignedDecimal.ToString())
                                 refMethodName = ac.Is_Source ? "TextCreateSignedDecimal" : "TextCreateSignedDecimalRightAlign";
                             else if (ac.Data_Type == BaseConnectorDataType.Message.ToString())
                                 refMethodName = ac.Is_Source ? "TextCreateMessage" : "TextCreateMessageRightAlign";
@@ -1732,7 +1732,7 @@ namespace Cyvofen.Fmsc.Projects
                 ac3aRow.BIND_TABLE_NAME = ActivePort.Table_Name;
                 ac3aRow.BIND_INDEX = ap1Row.INDEX;
                 ac3aRow.ID = "Cyvofen_Id_TestAppModule_Connector_Output1";
-                ac3aRow.DATA_TYPE = BaseConnectorDataType.DecimalUnSigned.ToString();
+                ac3aRow.DATA_TYPE = BaseConnectorDataType.Decimal.ToString();
                 ac3aRow.DATA_DIRECTION = "Quelle";
                 ac3aRow.IS_SOURCE = true;
                 ac3aRow.NET = resRow.INDEX;
@@ -1760,7 +1760,7 @@ namespace Cyvofen.Fmsc.Projects
                 ac3bRow.BIND_TABLE_NAME = ActivePort.Table_Name;
                 ac3bRow.BIND_INDEX = ap2Row.INDEX;
                 ac3bRow.ID = "Cyvofen_Id_TestAppModule_Connector_Input1";
-                ac3bRow.DATA_TYPE = BaseConnectorDataType.DecimalUnSigned.ToString();
+                ac3bRow.DATA_TYPE = BaseConnectorDataType.Decimal.ToString();
                 ac3bRow.DATA_DIRECTION = "Quelle";
                 ac3bRow.CONNECTED = true;
                 ac3bRow.NET = resRow.INDEX;
@@ -1965,7 +1965,7 @@ namespace Cyvofen.Fmsc.Projects
                 ac7aRow.BIND_TABLE_NAME = ActivePort.Table_Name;
                 ac7aRow.BIND_INDEX = ap7Row.INDEX;
                 ac7aRow.ID = "Cyvofen_Id_Dev_0_Master-AEncoderCounter-C1";
-                ac7aRow.DATA_TYPE = BaseConnectorDataType.DecimalSigned.ToString();
+                ac7aRow.DATA_TYPE = BaseConnectorDataType.SignedDecimal.ToString();
                 ac7aRow.DATA_DIRECTION = "Quelle";
                 ac7aRow.IS_SOURCE = true;
                 ac7aRow.NET = resRow.INDEX;
@@ -2001,7 +2001,7 @@ namespace Cyvofen.Fmsc.Projects
                 ac8aRow.BIND_TABLE_NAME = ActivePort.Table_Name;
                 ac8aRow.BIND_INDEX = ap8Row.INDEX;
                 ac8aRow.ID = "Cyvofen_Id_Dev_0_Master-AEncoderCounter-C2";
-                ac8aRow.DATA_TYPE = BaseConnectorDataType.DecimalSigned.ToString();
+                ac8aRow.DATA_TYPE = BaseConnectorDataType.SignedDecimal.ToString();
                 ac8aRow.DATA_DIRECTION = "Quelle";
                 ac8aRow.IS_SOURCE = true;
                 ac8aRow.NET = resRow.INDEX;

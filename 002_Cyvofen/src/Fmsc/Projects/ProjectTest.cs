@@ -69,7 +69,7 @@ namespace Cyvofen.Fmsc.Projects
 
                 BaseObjectProviderStub bpo = new BaseObjectProviderStub();
                 BaseLayoutStub blayout = new BaseLayoutStub();
-                ProjectTestStub p = new ProjectTestStub(bpo, blayout, new Size(10, 10), new Log(LoggingLevel.Debug));
+                ProjectTestStub p = new ProjectTestStub(bpo, blayout, new Size(10, 10), new Log(LoggingLevel.APP_FLOW));
                 ProjectDataSet pds = new ProjectDataSet();
 
                 //da pds null ist müssen wir erst einen regeln einfügen
@@ -192,7 +192,7 @@ namespace Cyvofen.Fmsc.Projects
                     bpo.TEST_zuLieferndesBase = basestub;
                     // A fresh stub project per case resets the TEST_ call flags from the previous
                     // iteration.
-                    p = new ProjectTestStub(bpo, blayout, new Size(10, 10), new Log(LoggingLevel.Debug));
+                    p = new ProjectTestStub(bpo, blayout, new Size(10, 10), new Log(LoggingLevel.APP_FLOW));
 
                     //Test
                     p.recoverTextRow(atr, basestub);
@@ -218,14 +218,14 @@ namespace Cyvofen.Fmsc.Projects
                 Messages.Global = new MessagesStub("m");
                 BaseObjectProviderStub bpo = new BaseObjectProviderStub();
                 BaseLayoutStub blayout = new BaseLayoutStub();
-                Project project = new MainProject(bpo, bpo, blayout, new Size(10, 10), new Log(LoggingLevel.Debug));
+                Project project = new MainProject(bpo, bpo, blayout, new Size(10, 10), new Log(LoggingLevel.APP_FLOW));
 
                 // Creates five internal resources; each must start with INTERNAL set.
-                project.Resources.GetNewInternal(ResourceType.ResourceWithIpAdresseAndMac);
-                project.Resources.GetNewInternal(ResourceType.ResourceWithIpAdresseAndMac);
-                project.Resources.GetNewInternal(ResourceType.ResourceWithIpAdresseAndMac);
-                project.Resources.GetNewInternal(ResourceType.ResourceWithIpAdresseAndMac);
-                project.Resources.GetNewInternal(ResourceType.ResourceWithIpAdresseAndMac);
+                project.Resources.GetNewInternal(ResourceType.Memory);
+                project.Resources.GetNewInternal(ResourceType.Memory);
+                project.Resources.GetNewInternal(ResourceType.Memory);
+                project.Resources.GetNewInternal(ResourceType.Memory);
+                project.Resources.GetNewInternal(ResourceType.Memory);
 
 
                 foreach (ProjectDataSet.ResourcesRow resR in project._pProjectDataSet.Resources)
@@ -251,13 +251,13 @@ namespace Cyvofen.Fmsc.Projects
                 Messages.Global = new MessagesStub("m");
                 BaseObjectProviderStub bpo = new BaseObjectProviderStub();
                 BaseLayoutStub blayout = new BaseLayoutStub();
-                Project project = new MainProject(bpo, bpo, blayout, new Size(10, 10), new Log(LoggingLevel.Debug));
+                Project project = new MainProject(bpo, bpo, blayout, new Size(10, 10), new Log(LoggingLevel.APP_FLOW));
 
-                project.Resources.GetNewInternal(ResourceType.ResourceWithIpAdresseAndMac);
-                project.Resources.GetNewInternal(ResourceType.ResourceWithIpAdresseAndMac);
-                project.Resources.GetNewInternal(ResourceType.ResourceWithIpAdresseAndMac);
-                project.Resources.GetNewInternal(ResourceType.ResourceWithIpAdresseAndMac);
-                project.Resources.GetNewInternal(ResourceType.ResourceWithIpAdresseAndMac);
+                project.Resources.GetNewInternal(ResourceType.Memory);
+                project.Resources.GetNewInternal(ResourceType.Memory);
+                project.Resources.GetNewInternal(ResourceType.Memory);
+                project.Resources.GetNewInternal(ResourceType.Memory);
+                project.Resources.GetNewInternal(ResourceType.Memory);
 
                 // Each row receives a distinct mapping (4, 5, 6, ...) so a write to the wrong row
                 // would show up.
@@ -286,7 +286,7 @@ namespace Cyvofen.Fmsc.Projects
                 Messages.Global = new MessagesStub("m");
                 BaseObjectProviderStub bpo = new BaseObjectProviderStub();
                 BaseLayoutStub blayout = new BaseLayoutStub();
-                Project project = new MainProject(bpo, bpo, blayout, new Size(10, 10), new Log(LoggingLevel.Debug));
+                Project project = new MainProject(bpo, bpo, blayout, new Size(10, 10), new Log(LoggingLevel.APP_FLOW));
 
                 // Checks by name that the constructor wires both debug events of _ProjectDebug to
                 // the project's handlers; renaming a handler or event breaks these strings.

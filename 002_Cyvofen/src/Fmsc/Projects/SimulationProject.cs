@@ -402,7 +402,7 @@ namespace Cyvofen.Fmsc.Projects
                             netConnectors.AddRange(connectors2Net);
                     }
                     if(createNewNet)    // Ein komplett neues Net soll erstellt werden. hierbei nicht auf existierendes eingehen (keine source hinzufügen!)
-                        resultNet = Resources.GetNewInternal(ResourceType.NetSignal);
+                        resultNet = Resources.GetNewInternal(ResourceType.Memory);
                     #endregion
 
 
@@ -629,7 +629,7 @@ namespace Cyvofen.Fmsc.Projects
                 // null Tests
                 try
                 {
-                    simu = new SimulationProject(null, layout, new Size(10, 10), new Log(LoggingLevel.ALERT), mainProject);
+                    simu = new SimulationProject(null, layout, new Size(10, 10), new Log(LoggingLevel.EXCEPTIONS), mainProject);
                     Assert.Fail("FE_ErrorException erwartet: null-Pointer auf Übergabe-Parameter-1");
                 }
                 catch (System.Exception e)
@@ -639,7 +639,7 @@ namespace Cyvofen.Fmsc.Projects
                 }
                 try
                 {
-                    simu = new SimulationProject(baseObjectProvider, null, new Size(10, 10), new Log(LoggingLevel.ALERT), mainProject);
+                    simu = new SimulationProject(baseObjectProvider, null, new Size(10, 10), new Log(LoggingLevel.EXCEPTIONS), mainProject);
                     Assert.Fail("FE_ErrorException erwartet: null-Pointer auf Übergabe-Parameter-2");
                 }
                 catch (System.Exception e)
@@ -659,7 +659,7 @@ namespace Cyvofen.Fmsc.Projects
                 }
                 try
                 {
-                    simu = new SimulationProject(baseObjectProvider, layout, new Size(10, 10), new Log(LoggingLevel.ALERT), null);
+                    simu = new SimulationProject(baseObjectProvider, layout, new Size(10, 10), new Log(LoggingLevel.EXCEPTIONS), null);
                     Assert.Fail("FE_ErrorException erwartet: null-Pointer auf Übergabe-Parameter-5");
                 }
                 catch (System.Exception e)
@@ -668,7 +668,7 @@ namespace Cyvofen.Fmsc.Projects
                     ErrorTestFramework.TestError(exception, new Error(4, 1, 195));
                 }
                 // Create Simulator test no need for mainProject.Get.ActivePort.All().Count
-                simu = new SimulationProject(baseObjectProvider, layout, new Size(10, 10), new Log(LoggingLevel.ALERT), mainProject);
+                simu = new SimulationProject(baseObjectProvider, layout, new Size(10, 10), new Log(LoggingLevel.EXCEPTIONS), mainProject);
 
                 //test simulatorController creation
                 Assert.IsNotNull(simu.SimuController, "SimulatorController soll erstellt werden");
@@ -715,7 +715,7 @@ namespace Cyvofen.Fmsc.Projects
                 // std test data
                 generateTestData(mainProject, baseObjectProvider);
 
-                SimulationProject simu = new SimulationProject(baseObjectProvider, layout, new Size(10, 10), new Log(LoggingLevel.ALERT), mainProject);
+                SimulationProject simu = new SimulationProject(baseObjectProvider, layout, new Size(10, 10), new Log(LoggingLevel.EXCEPTIONS), mainProject);
 
                 string changeVal = "fancyPort";
                 iPassiveDevice changedPasDevMain = mainProject.ProjectGet_Test.PassiveDevice_Test.PassiveDevicesAll_Test.First();
@@ -746,7 +746,7 @@ namespace Cyvofen.Fmsc.Projects
                 generateTestData(mainProject, baseObjectProvider);
 
 
-                SimulationProject simu = new SimulationProject(baseObjectProvider, layout, new Size(10, 10), new Log(LoggingLevel.ALERT), mainProject);
+                SimulationProject simu = new SimulationProject(baseObjectProvider, layout, new Size(10, 10), new Log(LoggingLevel.EXCEPTIONS), mainProject);
 
                 // füge neuen ActivePort eines AppModules im Hauptprojekt ein
                 generateActivePortOfAppModule(mainProject);
@@ -791,7 +791,7 @@ namespace Cyvofen.Fmsc.Projects
                 generateTestData(mainProject, baseObjectProvider);
 
 
-                SimulationProject simu = new SimulationProject(baseObjectProvider, layout, new Size(10, 10), new Log(LoggingLevel.ALERT), mainProject);
+                SimulationProject simu = new SimulationProject(baseObjectProvider, layout, new Size(10, 10), new Log(LoggingLevel.EXCEPTIONS), mainProject);
 
                 // füge neuen ActivePort eines AppModules im Hauptprojekt ein
                 iActivePort newActivePortOfAppModule = generateActivePortOfAppModule(mainProject);
@@ -1234,7 +1234,7 @@ namespace Cyvofen.Fmsc.Projects
                 apconn1.BIND_TABLE_NAME = Data.Active.ActivePort.Table_Name;
                 apconn1.BIND_INDEX = row.INDEX;
                 apconn1.ID = "Cyvofen_Id_TestAppModule_Connector_Input1";
-                apconn1.DATA_TYPE = BaseConnectorDataType.SINGLE.ToString();
+                apconn1.DATA_TYPE = BaseConnectorDataType.Decimal.ToString();
                 apconn1.DATA_DIRECTION = "Quelle";
                 apconn1.CONNECTED = false;
                 apconn1.NET = 0;

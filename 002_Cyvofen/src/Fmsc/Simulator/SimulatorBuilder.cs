@@ -392,7 +392,7 @@ namespace Cyvofen.Fmsc.Simulator
                 this.bti(sender, DateTime.Now.ToLongTimeString() + ": " + message);
 
             if (this._log != null)
-                this._log.Add(this, message, LoggingLevel.Debug);
+                this._log.Add(this, message, LoggingLevel.APP_FLOW);
         }
 
         #endregion

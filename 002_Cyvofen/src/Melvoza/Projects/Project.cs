@@ -422,13 +422,13 @@ namespace Cyvofen.Melvoza.Projects
                     // Input connectors get left-aligned text starting at the connector. Output
                     // connectors get right-aligned text one unit further right. Both are placed
                     // two rows above. A connector with any other direction keeps position (0,0).
-                    if (ac.Data_Direction == BaseConnectorDataDirection.IsInput)
+                    if (ac.Data_Direction == BaseConnectorDataDirection.Quelle)
                     {
                         pos.X = ((SizeItem)clickedObjectItem).Position.X;
                         pos.Y = ((SizeItem)clickedObjectItem).Position.Y - 2 + offsetY;
                         textAlignment = TextAlignment.Left;
                     }
-                    else if (ac.Data_Direction == BaseConnectorDataDirection.IsOutput)
+                    else if (ac.Data_Direction == BaseConnectorDataDirection.Senke)
                     {
                         pos.X = ((SizeItem)clickedObjectItem).Position.X + 1;
                         pos.Y = ((SizeItem)clickedObjectItem).Position.Y - 2 + offsetY;
@@ -453,7 +453,7 @@ namespace Cyvofen.Melvoza.Projects
                         pos.Y = ap.Y + ap.Bounds_Y + 1 + offsetY;
                         foreach (var io in ap.ActiveConnectors)
                         {
-                            if (io.Data_Direction == BaseConnectorDataDirection.IsInput)
+                            if (io.Data_Direction == BaseConnectorDataDirection.Quelle)
                             {
                                 if (pos.Y < io.Position.Y)
                                     pos.Y = io.Position.Y + 2;

@@ -114,13 +114,13 @@ namespace Cyvofen.CyraBex.Builder.DeviceInitData
 			IProjectCore projectCore = ((iDataItem)passiveDevice).Project;
             IResourceItem[] resources = projectCore.GetCore.Resources.All;
 
-            int inputs = resources.Count(res => res.Type == ResourceType.DigitalInput);
+            int inputs = resources.Count(res => res.Type == ResourceType.Timer);
 
             // The counts are cast to ushort and written by BitConverter in machine byte order, two
             // bytes each; a count above 65535 wraps.
             data.AddRange(BitConverter.GetBytes((ushort)inputs));
 
-            int outputs = resources.Count(res => res.Type == ResourceType.DigitalOutput);
+            int outputs = resources.Count(res => res.Type == ResourceType.Memory);
 
             data.AddRange(BitConverter.GetBytes((ushort)outputs));
 

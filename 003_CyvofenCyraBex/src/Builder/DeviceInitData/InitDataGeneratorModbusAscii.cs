@@ -322,7 +322,7 @@ namespace Cyvofen.CyraBex.Builder.DeviceInitData
                     // type.
                     var connector = bPort.Connectors[0];
                     // nur Connector aus Port mit Data-Obj
-                    var dataMapMod = connector.DataType == BaseConnectorDataType.Bool &&
+                    var dataMapMod = connector.DataType == BaseConnectorDataType.Boolean &&
                                     (!bPort.Id.Equals("Cyvofen_Id_Dev_FMxC_ModbusAscii-BLVT", StringComparison.InvariantCultureIgnoreCase) &&
                                      !bPort.Id.Equals("Cyvofen_Id_Dev_FMxC_ModbusAscii-BLVTREADBACK", StringComparison.InvariantCultureIgnoreCase))
                                         ? 2
@@ -345,7 +345,7 @@ namespace Cyvofen.CyraBex.Builder.DeviceInitData
                         if (dataMapMod == 2)
                         {
                             // IOx_FMxA_ModbusAscii_BaseClass mit ihren Gerätetypen IOx_FMxA_ModbusAscii_FMSC BackplaneClass auf dem Bus mit Input und Output Ports
-                            var signal = connector.DataDirection == BaseConnectorDataDirection.Output;
+                            var signal = connector.DataDirection == BaseConnectorDataDirection.Senke;
                             if (signal)
                             {
                                 // Output PortSymbole/Signale

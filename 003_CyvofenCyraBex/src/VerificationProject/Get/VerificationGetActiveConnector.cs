@@ -187,7 +187,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get {
                 // Test_OfActivePortWithDataDirection the In connector is returned for true and the
                 // Out connector for false.
                 BaseConnectorDataDirection dir = (isSource) ?
-                    BaseConnectorDataDirection.In : BaseConnectorDataDirection.Out;
+                    BaseConnectorDataDirection.Quelle : BaseConnectorDataDirection.Senke;
 
                 // Removals are collected first and applied after the foreach. Removing from retval
                 // while enumerating it would make the enumerator throw InvalidOperationException.
@@ -587,7 +587,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get {
                 this.insertActiveConnector(conn, 1, "TestId", 2, 3, actPort.TableName, 1, true, true);
 
                 BasePortStub basePort = new BasePortStub() { Id = "TestIdActPort" };
-                BaseConStub conIn = new BaseConStub("TestId", BaseConnectorDataDirection.In);
+                BaseConStub conIn = new BaseConStub("TestId", BaseConnectorDataDirection.Quelle);
                 basePort._Connectors.Add(conIn);
                 getBaseObject._BaseObjectToReturn.Add(basePort);
 
@@ -611,10 +611,10 @@ namespace Cyvofen.CyraBex.VerificationProject.Get {
                 this.insertActiveConnector(conn, 2, "TestId1", 7, 5, actPort.TableName, 2, false, true);
                 // This stub has In direction, so at index 2 it is the connector returned for
                 // isSource true. The Out stub added next is returned for false.
-                BaseConStub conOut = new BaseConStub("TestId1",BaseConnectorDataDirection.In);
+                BaseConStub conOut = new BaseConStub("TestId1",BaseConnectorDataDirection.Quelle);
                 basePort._Connectors.Add(conOut);
                 this.insertActiveConnector(conn, 5, "TestId2", 9, 19, actPort.TableName, 2, true, true);
-                BaseConStub conIn2 = new BaseConStub("TestId2", BaseConnectorDataDirection.Out);
+                BaseConStub conIn2 = new BaseConStub("TestId2", BaseConnectorDataDirection.Senke);
                 basePort._Connectors.Add(conIn2);
 
                 actPort.Index = 2;
@@ -764,7 +764,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get {
                 Assert.IsNull(tester.NetSource(1), "Keine Daten, Null erwartet");
 
                 this.insertActiveConnector(conn, 1, "TestId", 2, 3, "TestTable", 1, false, true);
-                getBaseObject._BaseObjectToReturn.Add(new BaseConStub("TestId", BaseConnectorDataDirection.In));
+                getBaseObject._BaseObjectToReturn.Add(new BaseConStub("TestId", BaseConnectorDataDirection.Quelle));
                 // NetSource(1) looks at net 1, where there are no rows. The connector just added
                 // is on net 2.
                 Assert.IsNull(tester.NetSource(1), "Keine Daten, Null erwartet");
@@ -778,7 +778,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get {
                 // This connector has Out direction, so net 2 keeps exactly one source and
                 // NetSource still returns the first connector.
                 this.insertActiveConnector(conn, 2, "TestId1", 2, 4, "TestTable", 2, false, true);
-                getBaseObject._BaseObjectToReturn.Add(new BaseConStub("TestId1", BaseConnectorDataDirection.Out));
+                getBaseObject._BaseObjectToReturn.Add(new BaseConStub("TestId1", BaseConnectorDataDirection.Senke));
                 act = tester.NetSource(2);
                 Assert.IsNotNull(act, "Es wurde ein Connector erwartet");
                 Assert.AreEqual(1, act.Index, "Falscher Index");
@@ -786,7 +786,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get {
                 Assert.AreEqual(2, act.Net, "Falsches Netz");
 
                 this.insertActiveConnector(conn, 3, "TestId2", 3, 5, "TestTable", 3, false, true);
-                getBaseObject._BaseObjectToReturn.Add(new BaseConStub("TestId2", BaseConnectorDataDirection.In));
+                getBaseObject._BaseObjectToReturn.Add(new BaseConStub("TestId2", BaseConnectorDataDirection.Quelle));
                 act = tester.NetSource(3);
                 Assert.IsNotNull(act, "Es wurde ein Connector erwartet");
                 Assert.AreEqual(3, act.Index, "Falscher Index");
@@ -794,7 +794,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get {
                 Assert.AreEqual(3, act.Net, "Falsches Netz");
 
                 this.insertActiveConnector(conn, 4, "TestId3", 3, 6, "TestTable", 4, false, true);
-                getBaseObject._BaseObjectToReturn.Add(new BaseConStub("TestId3", BaseConnectorDataDirection.In));
+                getBaseObject._BaseObjectToReturn.Add(new BaseConStub("TestId3", BaseConnectorDataDirection.Quelle));
 
                 // test becomes false only when NetSource returns normally. The assertion after the
                 // catch then fails, showing that the expected exception was not thrown.

@@ -222,10 +222,10 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                 Assert.AreEqual("testId1", ecObj.Id,
                     "Daten nicht korrekt");
                 // Stored mode 2 is expected to read back as Pulse.
-                Assert.AreEqual(eEC_Mode.Pulse, ecObj.CurrentMode,
+                Assert.AreEqual(eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3, ecObj.CurrentMode,
                     "Daten nicht korrekt");
                 // Stored counting direction 0 is expected as Both, and movement type 1 as Linear.
-                Assert.AreEqual(eEC_CountingDirection.Both,
+                Assert.AreEqual(eEC_CountingDirection.Normal,
                     (ecObj.CountingDirection as ITwoWayBindingItem<eEC_CountingDirection>).Value,
                     "Daten nicht korrekt");
                 Assert.AreEqual(eEC_MovementType.Linear,
@@ -256,7 +256,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                     "Daten nicht korrekt");
                 // Stored mode 0 is expected as Impulse, counting direction 1 as Fwd, and movement
                 // type 0 as Rotational.
-                Assert.AreEqual(eEC_Mode.Impulse, ecObj.CurrentMode,
+                Assert.AreEqual(eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive, ecObj.CurrentMode,
                     "Daten nicht korrekt");
                 Assert.AreEqual(eEC_CountingDirection.Fwd,
                     (ecObj.CountingDirection as ITwoWayBindingItem<eEC_CountingDirection>).Value,

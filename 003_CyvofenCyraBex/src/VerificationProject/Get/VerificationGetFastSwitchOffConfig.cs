@@ -235,18 +235,18 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                 // Output 4 was stored as 1, so it must read back true while outputs 1 to 3 read
                 // false.
                 Assert.IsTrue(obj.SafetyOutput4.Value, "Falscher Wert");
-                Assert.AreEqual(eFS_InputUsage.AND, obj.Input1A.Mode, "Falscher Wert");
-                Assert.AreEqual(eFS_InputUsage.AND, obj.Input1B.Mode, "Falscher Wert");
-                Assert.AreEqual(eFS_InputUsage.AND, obj.Input2A.Mode, "Falscher Wert");
-                Assert.AreEqual(eFS_InputUsage.AND, obj.Input2B.Mode, "Falscher Wert");
-                Assert.AreEqual(eFS_InputUsage.AND, obj.Input3A.Mode, "Falscher Wert");
-                Assert.AreEqual(eFS_InputUsage.AND, obj.Input3B.Mode, "Falscher Wert");
-                Assert.AreEqual(eFS_InputUsage.AND, obj.Input4A.Mode, "Falscher Wert");
-                Assert.AreEqual(eFS_InputUsage.AND, obj.Input4B.Mode, "Falscher Wert");
-                Assert.AreEqual(eFS_InputUsage.AND, obj.Input5A.Mode, "Falscher Wert");
-                Assert.AreEqual(eFS_InputUsage.AND, obj.Input5B.Mode, "Falscher Wert");
-                Assert.AreEqual(eFS_InputUsage.reset, obj.Input6A.Mode, "Falscher Wert");
-                Assert.AreEqual(eFS_InputUsage.EDM, obj.Input6B.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NotUsed, obj.Input1A.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NotUsed, obj.Input1B.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NotUsed, obj.Input2A.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NotUsed, obj.Input2B.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NotUsed, obj.Input3A.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NotUsed, obj.Input3B.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NotUsed, obj.Input4A.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NotUsed, obj.Input4B.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NotUsed, obj.Input5A.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NotUsed, obj.Input5B.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NormalCondition_High, obj.Input6A.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NormalCondition_Low, obj.Input6B.Mode, "Falscher Wert");
                 // A changed table name or a changed index must each exclude row 1.
                 Assert.AreEqual(0, proj.ByBinding(bindTableName + "falsch", bindIndex).Count, "Ergebnis falsch");
                 Assert.AreEqual(0, proj.ByBinding(bindTableName, bindIndex + 2).Count, "Ergebnis falsch");
@@ -262,26 +262,26 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                 Assert.AreEqual(1, lResult.Count, "Ergebnis falsch");
                 obj = lResult[0];
                 // Stored deactivation 4 is expected as ConfirmationNOTactive.
-                Assert.AreEqual(eFS_Deactivation.ConfirmationNOTactive, obj.Deactivation, "Falscher Wert");
+                Assert.AreEqual(eFS_Deactivation.Deactivation_In4, obj.Deactivation, "Falscher Wert");
                 Assert.IsTrue(obj.SafetyOutput1.Value, "Falscher Wert");
                 Assert.IsFalse(obj.SafetyOutput2.Value, "Falscher Wert");
                 Assert.IsTrue(obj.SafetyOutput3.Value, "Falscher Wert");
                 Assert.IsFalse(obj.SafetyOutput4.Value, "Falscher Wert");
                 // Input 1A stores 3 and is expected as EDM. Input 1B stores 2 and is expected as
                 // reset.
-                Assert.AreEqual(eFS_InputUsage.EDM, obj.Input1A.Mode, "Falscher Wert");
-                Assert.AreEqual(eFS_InputUsage.reset, obj.Input1B.Mode, "Falscher Wert");
-                Assert.AreEqual(eFS_InputUsage.AND, obj.Input2A.Mode, "Falscher Wert");
-                Assert.AreEqual(eFS_InputUsage.AND, obj.Input2B.Mode, "Falscher Wert");
-                Assert.AreEqual(eFS_InputUsage.AND, obj.Input3A.Mode, "Falscher Wert");
-                Assert.AreEqual(eFS_InputUsage.AND, obj.Input3B.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NormalCondition_Low, obj.Input1A.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NormalCondition_High, obj.Input1B.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NotUsed, obj.Input2A.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NotUsed, obj.Input2B.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NotUsed, obj.Input3A.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NotUsed, obj.Input3B.Mode, "Falscher Wert");
                 // Input 4A stores 0 and is expected as OR.
-                Assert.AreEqual(eFS_InputUsage.OR, obj.Input4A.Mode, "Falscher Wert");
-                Assert.AreEqual(eFS_InputUsage.AND, obj.Input4B.Mode, "Falscher Wert");
-                Assert.AreEqual(eFS_InputUsage.AND, obj.Input5A.Mode, "Falscher Wert");
-                Assert.AreEqual(eFS_InputUsage.AND, obj.Input5B.Mode, "Falscher Wert");
-                Assert.AreEqual(eFS_InputUsage.AND, obj.Input6A.Mode, "Falscher Wert");
-                Assert.AreEqual(eFS_InputUsage.AND, obj.Input6B.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NotAvailable, obj.Input4A.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NotUsed, obj.Input4B.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NotUsed, obj.Input5A.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NotUsed, obj.Input5B.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NotUsed, obj.Input6A.Mode, "Falscher Wert");
+                Assert.AreEqual(eFS_InputUsage.NotUsed, obj.Input6B.Mode, "Falscher Wert");
                 // Row 3 shares row 2's binding, so the next query must return both rows.
                 insertDataRow(conn, 3, bindTableName, bindIndex,
                     2, Convert.ToInt32(true), Convert.ToInt32(true),

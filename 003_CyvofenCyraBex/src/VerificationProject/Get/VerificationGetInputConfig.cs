@@ -137,17 +137,17 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                 int testBindId = 4;
                 string inputId = "Dev_M+C+I+A+1";
 
-                insertDataRow(conn, 1, testBindTName, testBindId, inputId, (int)eIN_Voltage.direct, 10, 20, (int)eIN_ExternalTestMode.OFF, (int)eIN_TriggerMode.RISING);
+                insertDataRow(conn, 1, testBindTName, testBindId, inputId, (int)eIN_Voltage.Digital_24V, 10, 20, (int)eIN_ExternalTestMode.ExternalTestNotActive, (int)eIN_TriggerMode.RisingEdge);
                 List<iInput> inputs = gtInput.ByBinding(testBindTName, testBindId);
 
                 NUnit.Framework.Assert.AreEqual(1, inputs.Count, "Ergebnis falsch");
                 iInput system = inputs[0];
                 NUnit.Framework.Assert.AreEqual(inputId, system.Id);
-                NUnit.Framework.Assert.AreEqual(eIN_Voltage.direct, system.InputVoltage.Value);
+                NUnit.Framework.Assert.AreEqual(eIN_Voltage.Digital_24V, system.InputVoltage.Value);
                 NUnit.Framework.Assert.AreEqual(10, system.OnFilter.Value);
                 NUnit.Framework.Assert.AreEqual(20, system.OffFilter.Value);
-                NUnit.Framework.Assert.AreEqual(eIN_ExternalTestMode.OFF, system.ExternalTestMode.Value);
-                NUnit.Framework.Assert.AreEqual(eIN_TriggerMode.RISING, system.TriggerMode.Value);
+                NUnit.Framework.Assert.AreEqual(eIN_ExternalTestMode.ExternalTestNotActive, system.ExternalTestMode.Value);
+                NUnit.Framework.Assert.AreEqual(eIN_TriggerMode.RisingEdge, system.TriggerMode.Value);
                 NUnit.Framework.Assert.AreEqual(0, gtInput.ByBinding(testBindTName + "falsch", testBindId).Count, "Ergebnis falsch");
                 NUnit.Framework.Assert.AreEqual(0, gtInput.ByBinding(testBindTName, testBindId + 2).Count, "Ergebnis falsch");
 
@@ -158,36 +158,36 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                 testBindId = 5;
                 string input2Id = "Dev_M+C+I+B+1";
 
-                insertDataRow(conn, 2, testBindTName, testBindId, inputId, (int)eIN_Voltage.notSet, 22, 100, (int)eIN_ExternalTestMode.Inverted, (int)eIN_TriggerMode.notSet);
+                insertDataRow(conn, 2, testBindTName, testBindId, inputId, (int)eIN_Voltage.Digital_5V, 22, 100, (int)eIN_ExternalTestMode.TestWithOutput1, (int)eIN_TriggerMode.NotActive);
                 inputs = gtInput.ByBinding(testBindTName, testBindId);
 
                 NUnit.Framework.Assert.AreEqual(1, inputs.Count, "Ergebnis falsch");
                 system = inputs[0];
                 NUnit.Framework.Assert.AreEqual(inputId, system.Id);
-                NUnit.Framework.Assert.AreEqual(eIN_Voltage.notSet, system.InputVoltage.Value);
+                NUnit.Framework.Assert.AreEqual(eIN_Voltage.Digital_5V, system.InputVoltage.Value);
                 NUnit.Framework.Assert.AreEqual(22, system.OnFilter.Value);
                 NUnit.Framework.Assert.AreEqual(100, system.OffFilter.Value);
-                NUnit.Framework.Assert.AreEqual(eIN_ExternalTestMode.Inverted, system.ExternalTestMode.Value);
-                NUnit.Framework.Assert.AreEqual(eIN_TriggerMode.notSet, system.TriggerMode.Value);
+                NUnit.Framework.Assert.AreEqual(eIN_ExternalTestMode.TestWithOutput1, system.ExternalTestMode.Value);
+                NUnit.Framework.Assert.AreEqual(eIN_TriggerMode.NotActive, system.TriggerMode.Value);
 
-                insertDataRow(conn, 3, testBindTName, testBindId, input2Id, (int)eIN_Voltage.notSet, 122, 1100, (int)eIN_ExternalTestMode.Blocked, (int)eIN_TriggerMode.BOTH);
+                insertDataRow(conn, 3, testBindTName, testBindId, input2Id, (int)eIN_Voltage.Digital_5V, 122, 1100, (int)eIN_ExternalTestMode.TestWithOutput2, (int)eIN_TriggerMode.FallingEdge);
                 inputs = gtInput.ByBinding(testBindTName, testBindId);
 
                 NUnit.Framework.Assert.AreEqual(2, inputs.Count, "Ergebnis falsch");
 
                 system = inputs.FirstOrDefault(item => item.Id == inputId);
-                NUnit.Framework.Assert.AreEqual(eIN_Voltage.notSet, system.InputVoltage.Value);
+                NUnit.Framework.Assert.AreEqual(eIN_Voltage.Digital_5V, system.InputVoltage.Value);
                 NUnit.Framework.Assert.AreEqual(22, system.OnFilter.Value);
                 NUnit.Framework.Assert.AreEqual(100, system.OffFilter.Value);
-                NUnit.Framework.Assert.AreEqual(eIN_ExternalTestMode.Inverted, system.ExternalTestMode.Value);
-                NUnit.Framework.Assert.AreEqual(eIN_TriggerMode.notSet, system.TriggerMode.Value);
+                NUnit.Framework.Assert.AreEqual(eIN_ExternalTestMode.TestWithOutput1, system.ExternalTestMode.Value);
+                NUnit.Framework.Assert.AreEqual(eIN_TriggerMode.NotActive, system.TriggerMode.Value);
 
                 system = inputs.FirstOrDefault(item => item.Id == input2Id);
-                NUnit.Framework.Assert.AreEqual(eIN_Voltage.notSet, system.InputVoltage.Value);
+                NUnit.Framework.Assert.AreEqual(eIN_Voltage.Digital_5V, system.InputVoltage.Value);
                 NUnit.Framework.Assert.AreEqual(122, system.OnFilter.Value);
                 NUnit.Framework.Assert.AreEqual(1100, system.OffFilter.Value);
-                NUnit.Framework.Assert.AreEqual(eIN_ExternalTestMode.Blocked, system.ExternalTestMode.Value);
-                NUnit.Framework.Assert.AreEqual(eIN_TriggerMode.BOTH, system.TriggerMode.Value);
+                NUnit.Framework.Assert.AreEqual(eIN_ExternalTestMode.TestWithOutput2, system.ExternalTestMode.Value);
+                NUnit.Framework.Assert.AreEqual(eIN_TriggerMode.FallingEdge, system.TriggerMode.Value);
             }
 
 

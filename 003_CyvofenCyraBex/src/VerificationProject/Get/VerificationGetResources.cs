@@ -239,7 +239,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                 IResourceItem item = getRes.ByIndex(4);                
                 Assert.IsNotNull(item, "Resource erwartet");
                 Assert.AreEqual(4, item.Index, "Falscher Index");
-                Assert.AreEqual(ResourceType.IN, item.Type, "Falscher Typ");
+                Assert.AreEqual(ResourceType.Timer, item.Type, "Falscher Typ");
                 Assert.AreEqual(1, item.Mapping, "Mapping ist falsch");
                 Assert.AreEqual(-1, item.Address, "Addresse falsch");
                 Assert.AreEqual(-1, item.AddressOut, "AddresseOut falsch");
@@ -249,7 +249,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                 item = getRes.ByIndex(8);
                 Assert.IsNotNull(item, "Resource erwartet");
                 Assert.AreEqual(8, item.Index, "Falscher Index");
-                Assert.AreEqual(ResourceType.OUT, item.Type, "Falscher Typ");
+                Assert.AreEqual(ResourceType.Memory, item.Type, "Falscher Typ");
                 Assert.AreEqual(3, item.Mapping, "Mapping ist falsch");
                 Assert.AreEqual(2, item.Address, "Addresse falsch");
                 Assert.AreEqual(3, item.AddressOut, "AddresseOut falsch");
@@ -281,11 +281,11 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                 Assert.AreEqual(5, resources.Length, "Falsche Anzahl an Ressourcen gefunden");
                 List<IResourceItem> resList = new List<IResourceItem>();
                 resList.AddRange(resources);
-                Assert.IsTrue(resList.Exists(r => r.Index == 2 && r.Type == ResourceType.OUT && r.Mapping == 0 && r.Address == -1 && r.AddressOut == -1 && r.BindTableName == "" && r.BindIndex == -1));
-                Assert.IsTrue(resList.Exists(r => r.Index == 3 && r.Type == ResourceType.IN && r.Mapping == 1 && r.Address == -1 && r.AddressOut == -1 && r.BindTableName == "" && r.BindIndex == -1));
-                Assert.IsTrue(resList.Exists(r => r.Index == 7 && r.Type == ResourceType.IN && r.Mapping == 2 && r.Address == 1 && r.AddressOut == 1 && r.BindTableName == "TestPort1" && r.BindIndex == 1));
-                Assert.IsTrue(resList.Exists(r => r.Index == 9 && r.Type == ResourceType.OUT && r.Mapping == 3 && r.Address == 2 && r.AddressOut == 3 && r.BindTableName == "TestPort2" && r.BindIndex == 2));
-                Assert.IsTrue(resList.Exists(r => r.Index == 15 && r.Type == ResourceType.OUT && r.Mapping == 4 && r.Address == -1 && r.AddressOut == -1 && r.BindTableName == "" && r.BindIndex == -1));
+                Assert.IsTrue(resList.Exists(r => r.Index == 2 && r.Type == ResourceType.Memory && r.Mapping == 0 && r.Address == -1 && r.AddressOut == -1 && r.BindTableName == "" && r.BindIndex == -1));
+                Assert.IsTrue(resList.Exists(r => r.Index == 3 && r.Type == ResourceType.Timer && r.Mapping == 1 && r.Address == -1 && r.AddressOut == -1 && r.BindTableName == "" && r.BindIndex == -1));
+                Assert.IsTrue(resList.Exists(r => r.Index == 7 && r.Type == ResourceType.Timer && r.Mapping == 2 && r.Address == 1 && r.AddressOut == 1 && r.BindTableName == "TestPort1" && r.BindIndex == 1));
+                Assert.IsTrue(resList.Exists(r => r.Index == 9 && r.Type == ResourceType.Memory && r.Mapping == 3 && r.Address == 2 && r.AddressOut == 3 && r.BindTableName == "TestPort2" && r.BindIndex == 2));
+                Assert.IsTrue(resList.Exists(r => r.Index == 15 && r.Type == ResourceType.Memory && r.Mapping == 4 && r.Address == -1 && r.AddressOut == -1 && r.BindTableName == "" && r.BindIndex == -1));
             }
 
             [Test]
@@ -315,7 +315,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                 IResourceItem item = getRes.ByBindingAndAddress("TestPort", 1, 1); ;
                 Assert.IsNotNull(item, "Resource erwartet");
                 Assert.AreEqual(7, item.Index, "Falscher Index");
-                Assert.AreEqual(ResourceType.IN, item.Type, "Falscher Typ");
+                Assert.AreEqual(ResourceType.Timer, item.Type, "Falscher Typ");
                 Assert.AreEqual(2, item.Mapping, "Mapping ist falsch");
                 Assert.AreEqual(1, item.Address, "Addresse falsch");
                 Assert.AreEqual(1, item.AddressOut, "AddresseOut falsch");
@@ -325,7 +325,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                 item = getRes.ByBindingAndAddress("TestPort1", 2, 2);
                 Assert.IsNotNull(item, "Resource erwartet");
                 Assert.AreEqual(8, item.Index, "Falscher Index");
-                Assert.AreEqual(ResourceType.OUT, item.Type, "Falscher Typ");
+                Assert.AreEqual(ResourceType.Memory, item.Type, "Falscher Typ");
                 Assert.AreEqual(3, item.Mapping, "Mapping ist falsch");
                 Assert.AreEqual(2, item.Address, "Addresse falsch");
                 Assert.AreEqual(3, item.AddressOut, "AddresseOut falsch");
@@ -335,7 +335,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                 item = getRes.ByBindingAndAddress("TestPort1", 2, 3);
                 Assert.IsNotNull(item, "Resource erwartet");
                 Assert.AreEqual(12, item.Index, "Falscher Index");
-                Assert.AreEqual(ResourceType.OUT, item.Type, "Falscher Typ");
+                Assert.AreEqual(ResourceType.Memory, item.Type, "Falscher Typ");
                 Assert.AreEqual(4, item.Mapping, "Mapping ist falsch");
                 Assert.AreEqual(3, item.Address, "Addresse falsch");
                 Assert.AreEqual(4, item.AddressOut, "AddresseOut falsch");
@@ -351,10 +351,10 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                 VerificationGetResources getRes = new VerificationGetResources(conn);
                 // Unlike All, this lookup returns null when there is no data, so the test expects
                 // null rather than an empty array.
-                Assert.IsNull(getRes.ByBindingAndType("1", 1, ResourceType.OUT), "Keine Daten, Null erwartet");
+                Assert.IsNull(getRes.ByBindingAndType("1", 1, ResourceType.Memory), "Keine Daten, Null erwartet");
 
                 creatResourcesTable(conn);
-                Assert.IsNull(getRes.ByBindingAndType("1", 1, ResourceType.OUT), "Keine Daten, Null erwartet");
+                Assert.IsNull(getRes.ByBindingAndType("1", 1, ResourceType.Memory), "Keine Daten, Null erwartet");
 
                 insertResource(conn, 3, 0, 0, -1, -1, "", -1);
                 insertResource(conn, 4, 1, 1, -1, -1, "", -1);
@@ -362,28 +362,28 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                 insertResource(conn, 8, 0, 3, 2, 3, "TestPort1", 2);
                 insertResource(conn, 12, 0, 4, 3, 4, "TestPort1", 2);
 
-                Assert.IsNull(getRes.ByBindingAndType("TestPort", 1, ResourceType.OUT), "Ressource nicht vorhanden, Null erwartet");
-                Assert.IsNull(getRes.ByBindingAndType("TestPor", 1, ResourceType.IN), "Ressource nicht vorhanden, Null erwartet");
-                Assert.IsNull(getRes.ByBindingAndType("TestPort", 2, ResourceType.IN), "Ressource nicht vorhanden, Null erwartet");
+                Assert.IsNull(getRes.ByBindingAndType("TestPort", 1, ResourceType.Memory), "Ressource nicht vorhanden, Null erwartet");
+                Assert.IsNull(getRes.ByBindingAndType("TestPor", 1, ResourceType.Timer), "Ressource nicht vorhanden, Null erwartet");
+                Assert.IsNull(getRes.ByBindingAndType("TestPort", 2, ResourceType.Timer), "Ressource nicht vorhanden, Null erwartet");
 
-                IResourceItem[] items = getRes.ByBindingAndType("TestPort", 1, ResourceType.IN);
+                IResourceItem[] items = getRes.ByBindingAndType("TestPort", 1, ResourceType.Timer);
                 Assert.IsNotNull(items, "Resource erwartet");
                 Assert.AreEqual(1, items.Length, "Falsche Anzahl Ressourcen gefunden");
                 //1 resource expected above
                 List<IResourceItem> list = new List<IResourceItem>();
                 list.AddRange(items);
-                Assert.IsTrue(list.Exists(r => r.Index == 7 && r.Type == ResourceType.IN && r.Mapping == 2 && r.Address == 1 && r.AddressOut == 1 && r.BindTableName == "TestPort" && r.BindIndex == 1));
+                Assert.IsTrue(list.Exists(r => r.Index == 7 && r.Type == ResourceType.Timer && r.Mapping == 2 && r.Address == 1 && r.AddressOut == 1 && r.BindTableName == "TestPort" && r.BindIndex == 1));
 
                 // Both OUT rows on TestPort1/2 must come back, which shows that the lookup returns
                 // every match and not only the last one.
-                items = getRes.ByBindingAndType("TestPort1", 2, ResourceType.OUT);
+                items = getRes.ByBindingAndType("TestPort1", 2, ResourceType.Memory);
                 Assert.IsNotNull(items, "Resource erwartet");
                 Assert.AreEqual(2, items.Length, "Falsche Anzahl Ressourcen gefunden");
                 //2 Ressourcen expected above
                 list = new List<IResourceItem>();
                 list.AddRange(items);
-                Assert.IsTrue(list.Exists(r => r.Index == 8 && r.Type == ResourceType.OUT && r.Mapping == 3 && r.Address == 2 && r.AddressOut == 3 && r.BindTableName == "TestPort1" && r.BindIndex == 2));
-                Assert.IsTrue(list.Exists(r => r.Index == 12 && r.Type == ResourceType.OUT && r.Mapping == 4 && r.Address == 3 && r.AddressOut == 4 && r.BindTableName == "TestPort1" && r.BindIndex == 2));
+                Assert.IsTrue(list.Exists(r => r.Index == 8 && r.Type == ResourceType.Memory && r.Mapping == 3 && r.Address == 2 && r.AddressOut == 3 && r.BindTableName == "TestPort1" && r.BindIndex == 2));
+                Assert.IsTrue(list.Exists(r => r.Index == 12 && r.Type == ResourceType.Memory && r.Mapping == 4 && r.Address == 3 && r.AddressOut == 4 && r.BindTableName == "TestPort1" && r.BindIndex == 2));
             }
         }
     }

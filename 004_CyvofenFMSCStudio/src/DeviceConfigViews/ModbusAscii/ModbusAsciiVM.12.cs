@@ -137,9 +137,9 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
 
                     A.CallTo(() => BasePort.Id).Returns(inputPort.Id); //
                     iBaseConnector BaseConnector = A.Fake<iBaseConnector>();
-                    A.CallTo(() => BaseConnector.DataDirection).Returns(BaseConnectorDataDirection.In);
-                    A.CallTo(() => BaseConnector.DataType).Returns(BaseConnectorDataType.PositiveFlowCountingInteger);
-                    A.CallTo(() => BaseConnector.HardwareType).Returns(ConnectorHardwareTyp.Channel);
+                    A.CallTo(() => BaseConnector.DataDirection).Returns(BaseConnectorDataDirection.Quelle);
+                    A.CallTo(() => BaseConnector.DataType).Returns(BaseConnectorDataType.Boolean);
+                    A.CallTo(() => BaseConnector.HardwareType).Returns(ConnectorHardwareTyp.NO_HARDWARE);
                     A.CallTo(() => BaseConnector.Address).Returns((uint)i);
                     A.CallTo(() => BasePort.Connectors).Returns(new iBaseConnector[] { BaseConnector });
                     A.CallTo(() => Test_Project.BaseObjectProvider.Find(inputPort.Id)).Returns((IBaseIdObject)BasePort);

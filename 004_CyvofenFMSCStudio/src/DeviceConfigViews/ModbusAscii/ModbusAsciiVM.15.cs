@@ -46,9 +46,9 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
                          var basePort = A.Fake<iBasePort>();
                          A.CallTo (() => basePort.Id).Returns (port.Id);
                          var baseConnector = A.Fake<iBaseConnector>();
-                         A.CallTo (() => baseConnector.DataDirection).Returns (BaseConnectorDataDirection.WriteOnly);
-                         A.CallTo (() => baseConnector.DataType).Returns (BaseConnectorDataType.Word);
-                         A.CallTo (() => baseConnector.HardwareType).Returns (ConnectorHardwareTyp.Analog_420_mA);
+                         A.CallTo (() => baseConnector.DataDirection).Returns (BaseConnectorDataDirection.Senke);
+                         A.CallTo (() => baseConnector.DataType).Returns (BaseConnectorDataType.Boolean);
+                         A.CallTo (() => baseConnector.HardwareType).Returns (ConnectorHardwareTyp.HARDWARE_OUT);
                          A.CallTo (() => baseConnector.Address).Returns ((uint)i);
                          A.CallTo (() => basePort.Connectors).Returns (new[] { baseConnector });
                          // Each port's Id must resolve to a base port whose single connector is a

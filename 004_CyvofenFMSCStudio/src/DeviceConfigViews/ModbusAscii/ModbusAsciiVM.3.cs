@@ -86,9 +86,9 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
 							var bC = A.Fake<iBaseConnector>();
 
 
-							A.CallTo(() => bC.DataDirection).Returns(BaseConnectorDataDirection.INPUT);
-							A.CallTo(() => bC.DataType).Returns(BaseConnectorDataType.FLOAT);
-							A.CallTo(() => bC.HardwareType).Returns(ConnectorHardwareTyp.MODBUS_ASCII);
+							A.CallTo(() => bC.DataDirection).Returns(BaseConnectorDataDirection.Quelle);
+							A.CallTo(() => bC.DataType).Returns(BaseConnectorDataType.Boolean);
+							A.CallTo(() => bC.HardwareType).Returns(ConnectorHardwareTyp.NO_HARDWARE);
 							A.CallTo(() => bC.Address).Returns(i);
 
 							A.CallTo(() => bP.Connectors).Returns(new iBaseConnector[] { bC });
@@ -125,9 +125,9 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
 							var bC = A.Fake<iBaseConnector>();
 
 
-							A.CallTo(() => bC.DataDirection).Returns(BaseConnectorDataDirection.OUTPUT);
-							A.CallTo(() => bC.DataType).Returns(BaseConnectorDataType.FLOAT);
-							A.CallTo(() => bC.HardwareType).Returns(ConnectorHardwareTyp.STARTWORD_45);
+							A.CallTo(() => bC.DataDirection).Returns(BaseConnectorDataDirection.Senke);
+							A.CallTo(() => bC.DataType).Returns(BaseConnectorDataType.Boolean);
+							A.CallTo(() => bC.HardwareType).Returns(ConnectorHardwareTyp.HARDWARE_OUT);
 							A.CallTo(() => bC.Address).Returns(i);
 
 							A.CallTo(() => bP.Connectors).Returns(new iBaseConnector[] { bC });
@@ -156,9 +156,9 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
 						A.CallTo(() => bP2.Id).Returns(TestBlvtPort.Id);
 						var bC2 = A.Fake<iBaseConnector>();
 
-						A.CallTo(() => bC2.DataDirection).Returns(BaseConnectorDataDirection.OUTPUT);
-						A.CallTo(() => bC2.DataType).Returns(BaseConnectorDataType.FLOAT);
-						A.CallTo(() => bC2.HardwareType).Returns(ConnectorHardwareTyp.STARTWORD_45);
+						A.CallTo(() => bC2.DataDirection).Returns(BaseConnectorDataDirection.Senke);
+						A.CallTo(() => bC2.DataType).Returns(BaseConnectorDataType.Boolean);
+						A.CallTo(() => bC2.HardwareType).Returns(ConnectorHardwareTyp.HARDWARE_OUT);
 						// Address 29 is shared by the BLVT, BLVT readback and O1 connectors; they
 						// differ only in direction, data type and hardware type.
 						A.CallTo(() => bC2.Address).Returns(29u);
@@ -186,11 +186,11 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
 						A.CallTo(() => bP3.Id).Returns(TestBlvtReadbackPort.Id);
 						var bC3 = A.Fake<iBaseConnector>();
 
-						A.CallTo(() => bC3.DataDirection).Returns(BaseConnectorDataDirection.INPUT);
-						A.CallTo(() => bC3.DataType).Returns(BaseConnectorDataType.FLOAT);
+						A.CallTo(() => bC3.DataDirection).Returns(BaseConnectorDataDirection.Quelle);
+						A.CallTo(() => bC3.DataType).Returns(BaseConnectorDataType.Boolean);
 						// The readback is an input with MODBUS_ASCII hardware, like the regular
 						// inputs, while the BLVT channel it pairs with is a STARTWORD_45 output.
-						A.CallTo(() => bC3.HardwareType).Returns(ConnectorHardwareTyp.MODBUS_ASCII);
+						A.CallTo(() => bC3.HardwareType).Returns(ConnectorHardwareTyp.NO_HARDWARE);
 						A.CallTo(() => bC3.Address).Returns(29u);
 
 						A.CallTo(() => bP3.Connectors).Returns(new iBaseConnector[] { bC3 });
@@ -218,9 +218,9 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
 						A.CallTo(() => bP4.Id).Returns(TestOut1.Id);
 						var bC4 = A.Fake<iBaseConnector>();
 
-						A.CallTo(() => bC4.DataDirection).Returns(BaseConnectorDataDirection.OUTPUT);
-						A.CallTo(() => bC4.DataType).Returns(BaseConnectorDataType.BOOL);
-						A.CallTo(() => bC4.HardwareType).Returns(ConnectorHardwareTyp.MODBUS_ASCII);
+						A.CallTo(() => bC4.DataDirection).Returns(BaseConnectorDataDirection.Senke);
+						A.CallTo(() => bC4.DataType).Returns(BaseConnectorDataType.Boolean);
+						A.CallTo(() => bC4.HardwareType).Returns(ConnectorHardwareTyp.NO_HARDWARE);
 						A.CallTo(() => bC4.Address).Returns(29u);
 
 						A.CallTo(() => bP4.Connectors).Returns(new iBaseConnector[] { bC4 });

@@ -106,7 +106,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
                     // Only the first connector of the base port decides whether the passive port
                     // is affected; non-float ports are left as they are.
                     var cC = cPp.Connectors[0];
-                    if (cC.DataType != Core.Interfaces.Enums.BaseConnectorDataType.Float || cC.Address == 29)// exclude BLVT
+                    if (cC.DataType != Core.Interfaces.Enums.BaseConnectorDataType.Boolean || cC.Address == 29)// exclude BLVT
                     {
                         continue;
                     }

@@ -165,7 +165,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.ActiveViewControls
             }
 
 
-            _Project.Log.Add(this, "Object/s moved:" + logPositions, Cyvofen.Core.Logging.LoggingLevel.Info);
+            _Project.Log.Add(this, "Object/s moved:" + logPositions, Cyvofen.Core.Logging.LoggingLevel.USER_ACTIONS);
             return retVal;
         }
 

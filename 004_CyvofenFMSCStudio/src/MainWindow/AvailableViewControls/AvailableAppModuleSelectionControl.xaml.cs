@@ -188,15 +188,15 @@ namespace Cyvofen.FMSCStudio.MainWindow.AvailableViewControls
                                 // counts must be available in the project.
                                 int analogOutNeeded =
                                     ((IBaseAppModule) dataSourceAvailableApp.MyBaseObject).Resources.Count(
-                                        res => res.Typ == ResourceType.OutputAnalog);
+                                        res => res.Typ == ResourceType.Timer);
                                 int digitalOutNeeded =
                                     ((IBaseAppModule) dataSourceAvailableApp.MyBaseObject).Resources.Count(
-                                        res => res.Typ == ResourceType.OutputDigital);
+                                        res => res.Typ == ResourceType.Memory);
                                 
                                 bool canCreateAnalogOut =
-                                    _Project.Resources.IsResourceAvailable(ResourceType.OutputAnalog, analogOutNeeded);
+                                    _Project.Resources.IsResourceAvailable(ResourceType.Timer, analogOutNeeded);
                                 bool canCreateDigitalOut =
-                                    _Project.Resources.IsResourceAvailable(ResourceType.OutputDigital, digitalOutNeeded);
+                                    _Project.Resources.IsResourceAvailable(ResourceType.Memory, digitalOutNeeded);
                                 var result = canCreateAnalogOut&&canCreateDigitalOut;
                                 if (!result)
                                 {

@@ -193,7 +193,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.ProjectContentView
                             {
                                 // Raised once per Delete press, before the project is updated.
                                 On_NewUserAction();
-                                _Project.Log.Add(this, "Delete all selected objects", Cyvofen.Core.Logging.LoggingLevel.Trace);
+                                _Project.Log.Add(this, "Delete all selected objects", Cyvofen.Core.Logging.LoggingLevel.USER_ACTIONS);
                                 _Project.Update(updateEventList.ToArray());
                                 _Project.SortCallPositions();
                             }

@@ -356,7 +356,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.ProjectViews
                     this.OnEvent_NewUserAction();  
 
                     // start new log entry
-                    _MainProject.Log.Add(this, "New Device added: " + obj.Id, LoggingLevel.Normal);
+                    _MainProject.Log.Add(this, "New Device added: " + obj.Id, LoggingLevel.USER_ACTIONS);
 
                     // store the new device in database
                     try

@@ -196,7 +196,7 @@ namespace Cyvofen.Fmsc.Modules.Security
         {
             PasswortProtectionLevel ppl;
             Enum.TryParse(ComboBoxProtectionLevel.SelectedIndex.ToString(), out ppl);
-            Cyvofen.Core.Logging.Log.Global.Add(this, "Password protection level changed", Cyvofen.Core.Logging.LoggingLevel.Trace);
+            Cyvofen.Core.Logging.Log.Global.Add(this, "Password protection level changed", Cyvofen.Core.Logging.LoggingLevel.USER_ACTIONS);
 
             if (ppl != PasswortProtectionLevel.Level_0)
             {

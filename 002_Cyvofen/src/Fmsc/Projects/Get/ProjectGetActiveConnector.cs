@@ -487,7 +487,7 @@ namespace Cyvofen.Fmsc.Projects.Get
                         ac => ac["NET"] != DBNull.Value &&
                         ac.NET == net &&
                         !ac.IsDATA_DIRECTIONNull() &&
-                        ac.DATA_DIRECTION == Core.Interfaces.Enums.BaseConnectorDataDirection.Source.ToString());
+                        ac.DATA_DIRECTION == Core.Interfaces.Enums.BaseConnectorDataDirection.Quelle.ToString());
                 ProjectDataSet.ActiveConnectorsRow source = withSameNET.FirstOrDefault();
                 if (source != null)
                 {

@@ -236,7 +236,7 @@ namespace Cyvofen.Fmsc.Projects.Get{
             {
                 ProjectDataSet ret = new ProjectDataSet();
                 ProjectDataSet.ResourcesRow row = ret.Resources.NewResourcesRow();
-                row.TYP = ResourceType.Input;
+                row.TYP = ResourceType.Timer;
                 row.ADDRESS = 5;
                 row.ADDRESS_OUT = 10;
                 row.BIND_INDEX = 4;
@@ -246,7 +246,7 @@ namespace Cyvofen.Fmsc.Projects.Get{
 
 
                 row = ret.Resources.NewResourcesRow();
-                row.TYP = ResourceType.Output;
+                row.TYP = ResourceType.Memory;
                 row.ADDRESS = 9;
                 row.ADDRESS_OUT = 1;
                 row.BIND_INDEX = 6;
@@ -255,7 +255,7 @@ namespace Cyvofen.Fmsc.Projects.Get{
                 ret.Resources.AddResourcesRow(row);
 
                 row = ret.Resources.NewResourcesRow();
-                row.TYP = ResourceType.Input;
+                row.TYP = ResourceType.Timer;
                 row.ADDRESS = 5;
                 row.BIND_INDEX = 4;
                 row.BIND_TABLE_NAME = "Connector";
@@ -264,12 +264,12 @@ namespace Cyvofen.Fmsc.Projects.Get{
                 row = ret.Resources.NewResourcesRow();
                 // This row sets neither binding name nor index, so it must not match any binding
                 // query.
-                row.TYP = ResourceType.Output;
+                row.TYP = ResourceType.Memory;
                 row.ADDRESS = 9;
                 ret.Resources.AddResourcesRow(row);
    
                 row = ret.Resources.NewResourcesRow();
-                row.TYP = ResourceType.Input;
+                row.TYP = ResourceType.Timer;
                 row.ADDRESS = 1;
                 row.ADDRESS_OUT = 2;
                 row.BIND_INDEX = 10;
@@ -277,7 +277,7 @@ namespace Cyvofen.Fmsc.Projects.Get{
                 ret.Resources.AddResourcesRow(row);
 
                 row = ret.Resources.NewResourcesRow();
-                row.TYP = ResourceType.Input;
+                row.TYP = ResourceType.Timer;
                 row.ADDRESS = 3;
                 row.ADDRESS_OUT = 4;
                 row.BIND_INDEX = 10;
@@ -285,7 +285,7 @@ namespace Cyvofen.Fmsc.Projects.Get{
                 ret.Resources.AddResourcesRow(row);
 
                 row = ret.Resources.NewResourcesRow();
-                row.TYP = ResourceType.Output;
+                row.TYP = ResourceType.Memory;
                 row.ADDRESS = 5;
                 row.ADDRESS_OUT = 6;
                 row.BIND_INDEX = 10;
@@ -294,7 +294,7 @@ namespace Cyvofen.Fmsc.Projects.Get{
                 ret.Resources.AddResourcesRow(row);
 
                 row = ret.Resources.NewResourcesRow();
-                row.TYP = ResourceType.Output;
+                row.TYP = ResourceType.Memory;
                 row.ADDRESS = 7;
                 row.ADDRESS_OUT = 8;
                 row.BIND_INDEX = 10;
@@ -343,14 +343,14 @@ namespace Cyvofen.Fmsc.Projects.Get{
                 ProjectDataSet dataSet      = generateDataSet();
                 ProjectGetResources test    = new ProjectGetResources(dataSet, project);
 
-                IResourceItem [] itemArray  = test.ByBindingAndType(bindtablename, bindindex, ResourceType.Input);
+                IResourceItem [] itemArray  = test.ByBindingAndType(bindtablename, bindindex, ResourceType.Timer);
 
                 int found = 0;
                 foreach (ProjectDataSet.ResourcesRow row in dataSet.Resources)
                 {
                     if( row.BIND_TABLE_NAME == bindtablename &&
                         row.BIND_INDEX == bindindex &&
-                        (int)row.TYP == (int)ResourceType.Input
+                        (int)row.TYP == (int)ResourceType.Timer
                         )
                     {
                         foreach (IResourceItem item in itemArray)
@@ -367,13 +367,13 @@ namespace Cyvofen.Fmsc.Projects.Get{
                 // Input at ActivePort/10 it is 2.
                 Assert.AreEqual(found, itemArray.Length, "Falsche Anzahl von ergebnissen gefunden");
 
-                itemArray = test.ByBindingAndType(bindtablename, bindindex, ResourceType.Output);
+                itemArray = test.ByBindingAndType(bindtablename, bindindex, ResourceType.Memory);
                 found = 0;
                 foreach (ProjectDataSet.ResourcesRow row in dataSet.Resources)
                 {
                     if( row.BIND_TABLE_NAME == bindtablename &&
                         row.BIND_INDEX == bindindex &&
-                        (int)row.TYP == (int)ResourceType.Output
+                        (int)row.TYP == (int)ResourceType.Memory
                         )
                     {
                         foreach (IResourceItem item in itemArray)

@@ -477,7 +477,7 @@ namespace Cyvofen.Fmsc.Simulator.Managers
                 SimulatorBuildMan testObj = new SimulatorBuildMan(mainPrj, simuPrj);
 
 
-                Log log = new Log(LoggingLevel.All);
+                Log log = new Log(LoggingLevel.ALL);
                 BuilderStub mainBuilder = new BuilderStub(mainPrj, log);
                 BuilderStub simuBuilder = new BuilderStub(simuPrj, log);
 
@@ -524,7 +524,7 @@ namespace Cyvofen.Fmsc.Simulator.Managers
                 ProjectStub simuPrj = new ProjectStub("Cyvofen_Id_Dev_0");
                 SimulatorBuildMan testObj = new SimulatorBuildMan(mainPrj, simuPrj);
 
-                Log log = new Log(LoggingLevel.All);
+                Log log = new Log(LoggingLevel.ALL);
                 BuilderStub simuBuilder = new BuilderStub(simuPrj, log);
 
                 copyRegisteredHandlers(testObj._SimuBuilder, simuBuilder);

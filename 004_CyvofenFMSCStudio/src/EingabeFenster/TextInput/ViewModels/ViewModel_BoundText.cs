@@ -57,13 +57,13 @@ namespace Cyvofen.FMSCStudio.EingabeFenster.TextInput.ViewModels
             {
                 // _GebundenesObjekt is dereferenced here, so creating a new note needs a bound
                 // item.
-                _Project.Log.Add(this, "Create new bound active text: " + TextInput + " bound to: " + _GebundenesObjekt.TableName + " " + _GebundenesObjekt.Index, LoggingLevel.Info);
+                _Project.Log.Add(this, "Create new bound active text: " + TextInput + " bound to: " + _GebundenesObjekt.TableName + " " + _GebundenesObjekt.Index, LoggingLevel.USER_ACTIONS);
                 _Project.CreateUserText(TextInput, _GebundenesObjekt, 0, false, false);
             }
             // Ändern eines AktivenTextes
             else
             {
-                _Project.Log.Add(this, "Change bound active text to: " + TextInput + " with index: " + _ActiveText.Index, LoggingLevel.Info);
+                _Project.Log.Add(this, "Change bound active text to: " + TextInput + " with index: " + _ActiveText.Index, LoggingLevel.USER_ACTIONS);
                 // Text and Text_Original both get the new value, and the dialog reloads from
                 // Text_Original next time.
                 _ActiveText.Text = TextInput;

@@ -114,7 +114,7 @@ namespace Cyvofen.FMSCStudio.EingabeFenster.TextInput.ViewModels
                 // Namen der PassiveCombination
                 List<Core.Interfaces.IPassiveCombination> PassiveCombination = _MainProject.Get.PassiveCombination.ByName(_Project.Name);
 
-                Log.Global.Add(this, "Rename combination: " + CurrentName + " to: " + TextInput, Core.Logging.LoggingLevel.Info);
+                Log.Global.Add(this, "Rename combination: " + CurrentName + " to: " + TextInput, Core.Logging.LoggingLevel.USER_ACTIONS);
                 // CurrentName and the passive combinations were taken from the old name above, so
                 // they must be read before this rename.
                 _Project.Name = TextInput;

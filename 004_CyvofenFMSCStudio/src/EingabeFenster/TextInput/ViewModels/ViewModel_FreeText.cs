@@ -46,14 +46,14 @@ namespace Cyvofen.FMSCStudio.EingabeFenster.TextInput.ViewModels
             // Erstellt einen neuen AktivenText der Keine bindung hat (freistehend, 300Kann Buchstaben lang)
             if (_ActiveText == null)
             {
-                _Project.Log.Add(this, "Create new unbound active text: " + TextInput, LoggingLevel.Info);
+                _Project.Log.Add(this, "Create new unbound active text: " + TextInput, LoggingLevel.USER_ACTIONS);
                 // Passing null as the bound item makes the created note free-standing.
                 _Project.CreateUserText(TextInput, null, 0, false, false);
             }
             // Ändern eines AktivenTextes
             else
             {
-                _Project.Log.Add(this, "Change unbound active text to: " + TextInput + " with index: " + _ActiveText.Index, LoggingLevel.Info);
+                _Project.Log.Add(this, "Change unbound active text to: " + TextInput + " with index: " + _ActiveText.Index, LoggingLevel.USER_ACTIONS);
                 _ActiveText.Text = TextInput;
                 _ActiveText.Text_Original = TextInput;
                 ((IProjectCore)_Project).Update(_ActiveText);

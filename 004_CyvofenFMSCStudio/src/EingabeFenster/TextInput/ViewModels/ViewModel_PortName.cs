@@ -98,7 +98,7 @@ namespace Cyvofen.FMSCStudio.EingabeFenster.TextInput.ViewModels
 
         public override void Click_OK(object sender, RoutedEventArgs e)
         {
-            _Project.Log.Add(this, "Passive Port index: " + _Port.Index + " name changed to: " + TextInput, LoggingLevel.Info);
+            _Project.Log.Add(this, "Passive Port index: " + _Port.Index + " name changed to: " + TextInput, LoggingLevel.USER_ACTIONS);
             _Port.Name = TextInput;
             ((IProjectCore)_Project).Update(_Port);
         }

@@ -91,7 +91,7 @@ namespace Cyvofen.FMSCStudio.EingabeFenster.TextInput.ViewModels
         public override void Click_OK(object sender, RoutedEventArgs e)
         {
             // _SimuProject is dereferenced here, so the dialog must be opened with a simulator.
-            Log.Global.Add(this, "Rename simulator: " + _SimuProject.Name + " to: " + TextInput, LoggingLevel.Info);
+            Log.Global.Add(this, "Rename simulator: " + _SimuProject.Name + " to: " + TextInput, LoggingLevel.USER_ACTIONS);
             _SimuProject.Name = TextInput;
         }
     }

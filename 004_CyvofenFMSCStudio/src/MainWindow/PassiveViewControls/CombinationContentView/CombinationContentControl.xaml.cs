@@ -158,7 +158,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.CombinationContentVi
 				        // Listeners are told before the change so they can act on the data before
 				        // it is modified.
 				        On_NewUserAction();
-				        _Project.Log.Add(this, "Delete Combination I/O with index: " + passiveItem.Index, LoggingLevel.Information);
+				        _Project.Log.Add(this, "Delete Combination I/O with index: " + passiveItem.Index, LoggingLevel.USER_ACTIONS);
 				        
 				        //mark for delete
 				        passiveItem.ToDelete = true;

@@ -333,7 +333,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.CombinationContentVi
                                 // Raised before the project is changed, so listeners see the state
                                 // from before this input.
                                 OnEvent_NewUserAction();
-                                _Combination.Log.Add(this, "New Combination input added: " + newBaseObj.Id, Core.Logging.LoggingLevel.Debug);
+                                _Combination.Log.Add(this, "New Combination input added: " + newBaseObj.Id, Core.Logging.LoggingLevel.APP_FLOW);
                                 PassiveCombinationInput pInput = new PassiveCombinationInput(
                                     newBaseObj as Fmsc.BaseObjects.BaseCombinationInput);
                                 // The view is not changed here. The new port reaches the tree
@@ -396,7 +396,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.CombinationContentVi
                             {
                                 // Raised before Update, as in the input branch.
                                 OnEvent_NewUserAction();
-                                _Combination.Log.Add(this, "New Combination output added: " + newBaseObj.Id, Core.Logging.LoggingLevel.Debug);
+                                _Combination.Log.Add(this, "New Combination output added: " + newBaseObj.Id, Core.Logging.LoggingLevel.APP_FLOW);
                                 PassiveCombinationOutput pOutput = new PassiveCombinationOutput(newBaseObj);
                                 _Combination.Update(pOutput);
                             }

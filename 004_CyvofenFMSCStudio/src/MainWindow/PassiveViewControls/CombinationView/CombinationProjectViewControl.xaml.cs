@@ -253,11 +253,11 @@ namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.CombinationView
                 var combiIO = source.Get.Resources.AllGlobalOfCombination(_DragDropCombination.Name);
                 foreach (var item in combiIO)
                 {
-                    if (item.Type == ResourceType.Sender)
+                    if (item.Type == ResourceType.Memory)
                     {
                         countSenders++;
                     }
-                    else if (item.Type == ResourceType.Port)
+                    else if (item.Type == ResourceType.Timer)
                     {
                         countPorts++;
                     }
@@ -265,7 +265,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.CombinationView
 
 
 
-                if (!source.Resources.IsResourceAvailable(ResourceType.Sender, countSenders) || !source.Resources.IsResourceAvailable(ResourceType.Port, countPorts))
+                if (!source.Resources.IsResourceAvailable(ResourceType.Memory, countSenders) || !source.Resources.IsResourceAvailable(ResourceType.Timer, countPorts))
                 {
                     MessageBox.Show(Messages.Global.Get("Cyvofen_Id_Gui_Warning_NotEnoughResources_Text"), Messages.Global.Get("Cyvofen_Id_Gui_Warning_NotEnoughResources_Caption"), MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 }
@@ -362,7 +362,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.CombinationView
                                 else
                                 {
                                     On_NewUserAction();
-                                    _MainProject.Log.Add(this, "Combination deleted: " + com.MyCombination.Name, LoggingLevel.Info);
+                                    _MainProject.Log.Add(this, "Combination deleted: " + com.MyCombination.Name, LoggingLevel.USER_ACTIONS);
                                     _MainProject.RemoveCombinationProject(com.MyCombination);
                                     Delete_Combi_Active = false;
                                     // Only one combination is removed per key press. Removing it
@@ -388,7 +388,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.CombinationView
             if (result != null && (bool) result)
             {
                 On_NewUserAction();
-                _MainProject.Log.Add(this, "New Combination: " + myViewModel.TextInput, LoggingLevel.Info);
+                _MainProject.Log.Add(this, "New Combination: " + myViewModel.TextInput, LoggingLevel.USER_ACTIONS);
                 _MainProject.NewCombination(myViewModel.TextInput);
             }
         }

@@ -216,7 +216,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.DeviceView
 				// expected to raise EventItemDeleted and so remove the tree node.
 				selDev.MyPassiveDevice.ToDelete = true;
                 On_NewUserAction();
-				_Project.Log.Add(this, "Delete PassiveDevice with index: " + selDev.MyPassiveDevice.Index, Cyvofen.Core.Logging.LoggingLevel.Info);
+				_Project.Log.Add(this, "Delete PassiveDevice with index: " + selDev.MyPassiveDevice.Index, Cyvofen.Core.Logging.LoggingLevel.USER_ACTIONS);
 				_Project.Update(selDev.MyPassiveDevice);
 				return;
 			}
@@ -233,7 +233,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.DeviceView
 					aPort.ToDelete = true;
 				}
                 On_NewUserAction();
-				_Project.Log.Add(this, "Delete ActivePorts from PassiveDevice Port with index: " + selPort.MyPassivePort.Index, Cyvofen.Core.Logging.LoggingLevel.Info);
+				_Project.Log.Add(this, "Delete ActivePorts from PassiveDevice Port with index: " + selPort.MyPassivePort.Index, Cyvofen.Core.Logging.LoggingLevel.USER_ACTIONS);
 				_Project.Update(activePorts.ToArray());
 			}
 		}

@@ -184,7 +184,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.Generators
             // Port count comes first and memory count second, each as an unsigned 16-bit value in
             // machine byte order. On little-endian hardware, 4 ports and 123 memory give the bytes
             // 04 00 7B 00. Counts above 65535 wrap.
-            int count = resources.Count(res => res.Type == Core.Interfaces.Enums.ResourceType.Port);
+            int count = resources.Count(res => res.Type == Core.Interfaces.Enums.ResourceType.Timer);
             data.AddRange(BitConverter.GetBytes((UInt16)count));
 
             count = resources.Count(res => res.Type == Core.Interfaces.Enums.ResourceType.Memory);
@@ -279,7 +279,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.Generators
                 }
                 for (int i = 0; i < 4; i++)
                 {
-                    getRes._All.Add(new ResourceItemStub(Core.Interfaces.Enums.ResourceType.Port));
+                    getRes._All.Add(new ResourceItemStub(Core.Interfaces.Enums.ResourceType.Timer));
                 }
 
                 //Busteilnehmerliste
@@ -368,7 +368,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.Generators
                 }
                 for (int i = 0; i < 1234; i++)
                 {
-                    getRes._All.Add(new ResourceItemStub(Core.Interfaces.Enums.ResourceType.Port));
+                    getRes._All.Add(new ResourceItemStub(Core.Interfaces.Enums.ResourceType.Timer));
                 }
 
                 // Bus address 0 checks that the blocks are stamped with the address given, even

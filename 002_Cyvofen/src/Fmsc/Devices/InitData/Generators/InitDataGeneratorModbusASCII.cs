@@ -290,7 +290,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.Generators
                     // A PPD connector counts as a regular input or output port, except for the two
                     // BLVT ports. Those go to specialPorts together with every non-PPD port, such
                     // as O1.
-                    bool isOutput = connector.DataType == BaseConnectorDataType.PPD 
+                    bool isOutput = connector.DataType == BaseConnectorDataType.Boolean 
                         && !bPort.Id.Equals("Cyvofen_Id_Dev_FMxC_ModbusAscii-BLVT", StringComparison.InvariantCultureIgnoreCase)
                         && !bPort.Id.Equals("Cyvofen_Id_Dev_FMxC_ModbusAscii-BLVTREADBACK", StringComparison.InvariantCultureIgnoreCase);
                     // A regular PPD port is expected to carry two config items and any other port
@@ -306,7 +306,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.Generators
 
                         if (isOutput)
                         {
-                            bool directionOutput = connector.DataDirection == BaseConnectorDataDirection.Output;
+                            bool directionOutput = connector.DataDirection == BaseConnectorDataDirection.Senke;
 
                             if (directionOutput)
                             {
@@ -1013,9 +1013,9 @@ namespace Cyvofen.Fmsc.Devices.InitData.Generators
 
                     baseConnectorStub bConn = new baseConnectorStub();
                     bConn.Address = (uint)i;
-                    bConn.DataType = BaseConnectorDataType.PPD;
-                    bConn.DataDirection = BaseConnectorDataDirection.Undefined;
-                    bConn.HardwareType = ConnectorHardwareTyp.DigitalInput;
+                    bConn.DataType = BaseConnectorDataType.Boolean;
+                    bConn.DataDirection = BaseConnectorDataDirection.Quelle;
+                    bConn.HardwareType = ConnectorHardwareTyp.NO_HARDWARE;
                     bPort.Test_Connectors.Add(bConn);
 
 
@@ -1056,9 +1056,9 @@ namespace Cyvofen.Fmsc.Devices.InitData.Generators
 
                     baseConnectorStub bConn = new baseConnectorStub();
                     bConn.Address = (uint)i;
-                    bConn.DataType = BaseConnectorDataType.PPD;
-                    bConn.DataDirection = BaseConnectorDataDirection.Output;
-                    bConn.HardwareType = ConnectorHardwareTyp.DigitalOutput;
+                    bConn.DataType = BaseConnectorDataType.Boolean;
+                    bConn.DataDirection = BaseConnectorDataDirection.Senke;
+                    bConn.HardwareType = ConnectorHardwareTyp.HARDWARE_OUT;
                     bPort.Test_Connectors.Add(bConn);
 
 
@@ -1084,9 +1084,9 @@ namespace Cyvofen.Fmsc.Devices.InitData.Generators
 
                 baseConnectorStub bConnSpec = new baseConnectorStub();
                 bConnSpec.Address = 29;
-                bConnSpec.DataType = BaseConnectorDataType.PPD;
-                bConnSpec.DataDirection = BaseConnectorDataDirection.Output;
-                bConnSpec.HardwareType = ConnectorHardwareTyp.DigitalOutput;
+                bConnSpec.DataType = BaseConnectorDataType.Boolean;
+                bConnSpec.DataDirection = BaseConnectorDataDirection.Senke;
+                bConnSpec.HardwareType = ConnectorHardwareTyp.HARDWARE_OUT;
                 bPortSpec.Test_Connectors.Add(bConnSpec);
 
                 lAllPorts.Add(bPortSpec);
@@ -1110,9 +1110,9 @@ namespace Cyvofen.Fmsc.Devices.InitData.Generators
 
                 bConnSpec = new baseConnectorStub();
                 bConnSpec.Address = 29;
-                bConnSpec.DataType = BaseConnectorDataType.PPD;
-                bConnSpec.DataDirection = BaseConnectorDataDirection.Undefined;
-                bConnSpec.HardwareType = ConnectorHardwareTyp.DigitalInput;
+                bConnSpec.DataType = BaseConnectorDataType.Boolean;
+                bConnSpec.DataDirection = BaseConnectorDataDirection.Quelle;
+                bConnSpec.HardwareType = ConnectorHardwareTyp.NO_HARDWARE;
                 bPortSpec.Test_Connectors.Add(bConnSpec);
 
                 lAllPorts.Add(bPortSpec);
@@ -1137,9 +1137,9 @@ namespace Cyvofen.Fmsc.Devices.InitData.Generators
                 // The address is 4*29 so that the division by 4 in the generator gives slot 29,
                 // the same slot as the BLVT ports.
                 bConnSpec.Address = 4*29;
-                bConnSpec.DataType = BaseConnectorDataType.BPD;
-                bConnSpec.DataDirection = BaseConnectorDataDirection.Output;
-                bConnSpec.HardwareType = ConnectorHardwareTyp.DigitalOutput;
+                bConnSpec.DataType = BaseConnectorDataType.Decimal;
+                bConnSpec.DataDirection = BaseConnectorDataDirection.Senke;
+                bConnSpec.HardwareType = ConnectorHardwareTyp.HARDWARE_OUT;
                 bPortSpec.Test_Connectors.Add(bConnSpec);
 
                 lAllPorts.Add(bPortSpec);

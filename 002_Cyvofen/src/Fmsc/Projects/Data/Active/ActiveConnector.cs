@@ -76,7 +76,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
             _ItemDataDirection = new DataItemElement(ColumnName_DataDirection, myBaseConnector.DataDirection);
             _ItemIoLayId = new DataItemElement(ColumnName_IoLayId, String.Empty);
             _ItemHardwareType = new DataItemElement(ColumnName_HardwareType, myBaseConnector.HardwareType.ToString());
-            if (myBaseConnector.DataDirection == BaseConnectorDataDirection.IsSource)
+            if (myBaseConnector.DataDirection == BaseConnectorDataDirection.Quelle)
             {
                 _ItemIsSource = new DataItemElement(ColumnName_IsSource, true);
                 _ItemHasSource = new DataItemElement(ColumnName_HasSource, true);
@@ -624,7 +624,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
                     else
                     {
                         // dies erzeugt ein neues, einzigartiges Net
-                        int newNetNr = ((iProject)Project).Resources.GetNew(ResourceType.Net);
+                        int newNetNr = ((iProject)Project).Resources.GetNew(ResourceType.Memory);
                         this.Net = newNetNr;
                         foreach (iActiveConnector ac in myConnectors)
                         {
@@ -686,12 +686,12 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
         {
             String ImageName = String.Empty;
             String layoutBackground = String.Empty;
-            if (Data_Type == BaseConnectorDataType.Bool.ToString())
+            if (Data_Type == BaseConnectorDataType.Boolean.ToString())
             {
                 ImageName = "Cyvofen_Id_Layout_ActiveConnector_Bool";
                 layoutBackground = Inverted == false ? "Background" : "BackgroundInverted";
             }
-            else if (Data_Type == BaseConnectorDataType.Signed_Decimal.ToString())
+            else if (Data_Type == BaseConnectorDataType.SignedDecimal.ToString())
             {
                 ImageName = "Cyvofen_Id_Layout_ActiveConnector_Signed_Decimal";
                 layoutBackground = "Background";
@@ -905,9 +905,9 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
 			get { return (bool)_ItemIsSource.Value; }
             set 
             {
-                if ((BaseConnectorDataDirection)_ItemDataDirection.Value == BaseConnectorDataDirection.IsSource && value == true)
+                if ((BaseConnectorDataDirection)_ItemDataDirection.Value == BaseConnectorDataDirection.Quelle && value == true)
                     _ItemIsSource.Value = true;
-                else if ((BaseConnectorDataDirection)_ItemDataDirection.Value == BaseConnectorDataDirection.HasSource && value == false)
+                else if ((BaseConnectorDataDirection)_ItemDataDirection.Value == BaseConnectorDataDirection.Senke && value == false)
                     _ItemIsSource.Value = false;
             }
         }
@@ -1119,7 +1119,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
             {
                 ActivePortStub aps = new ActivePortStub();
                 BaseConnectorStub bcs = new BaseConnectorStub();
-                bcs.DataDirection = BaseConnectorDataDirection.IsSource;
+                bcs.DataDirection = BaseConnectorDataDirection.Quelle;
                 ActiveConnector ac = new ActiveConnector(aps, bcs);
                 // VerificationValue-Item neu angelegt
                 ac.Id = "TestString";
@@ -1142,7 +1142,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
             {
                 ActivePortStub aps = new ActivePortStub();
                 BaseConnectorStub bcs = new BaseConnectorStub();
-                bcs.DataDirection = BaseConnectorDataDirection.IsSource;
+                bcs.DataDirection = BaseConnectorDataDirection.Quelle;
                 ActiveConnector ac = new ActiveConnector(aps, bcs);
                 // VerificationValue-Item gefunden
                 ac.Connected = true;
@@ -1166,7 +1166,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
             {
                 ActivePortStub aps = new ActivePortStub();
                 BaseConnectorStub bcs = new BaseConnectorStub();
-                bcs.DataDirection = BaseConnectorDataDirection.IsSource;
+                bcs.DataDirection = BaseConnectorDataDirection.Quelle;
                 ActiveConnector ac = new ActiveConnector(aps, bcs);
                 // VerificationValue-Item neu angelegt
                 ac.Inverted = true;
@@ -1189,7 +1189,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
             {
                 ActivePortStub aps = new ActivePortStub();
                 BaseConnectorStub bcs = new BaseConnectorStub();
-                bcs.DataDirection = BaseConnectorDataDirection.IsSource;
+                bcs.DataDirection = BaseConnectorDataDirection.Quelle;
                 ActiveConnector ac = new ActiveConnector(aps, bcs);
                 // VerificationValue-Item neu angelegt
                 ac.Net = 1;
@@ -1212,7 +1212,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
             {
                 ActivePortStub aps = new ActivePortStub();
                 BaseConnectorStub bcs = new BaseConnectorStub();
-                bcs.DataDirection = BaseConnectorDataDirection.IsSource;
+                bcs.DataDirection = BaseConnectorDataDirection.Quelle;
                 ActiveConnector ac = new ActiveConnector(aps, bcs);
                 // VerificationValue-Item neu angelegt
                 ac.ConnectorLink = 5;
@@ -1235,7 +1235,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
             {
                 ActivePortStub aps = new ActivePortStub();
                 BaseConnectorStub bcs = new BaseConnectorStub();
-                bcs.DataDirection = BaseConnectorDataDirection.IsSource;
+                bcs.DataDirection = BaseConnectorDataDirection.Quelle;
                 ActiveConnector ac = new ActiveConnector(aps, bcs);
                 // im Konstr wird HasSource im Falle Basis IsSource auf 1 gesetzt
                 Assert.IsTrue(ac.Has_Source,
@@ -1245,7 +1245,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
                     "Has_Source lässt sich false setzen obwohl der ActiveConnector eine Quelle darstellt");
 
                 // erzeuge eine Senke
-                bcs.DataDirection = BaseConnectorDataDirection.HasSource;
+                bcs.DataDirection = BaseConnectorDataDirection.Senke;
                 ac = new ActiveConnector(aps, bcs);
                 // full-Construct von _ItemHasSource wird auf false gesetzt
                 Assert.IsFalse(ac.Has_Source,
@@ -1263,19 +1263,19 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
             {
                 ActivePortStub aps = new ActivePortStub();
                 BaseConnectorStub bcs = new BaseConnectorStub();
-                bcs.HardwareType = ConnectorHardwareTyp.Channel;
+                bcs.HardwareType = ConnectorHardwareTyp.NEED_HARDWARE;
 
                 ActiveConnector ac = new ActiveConnector(aps, bcs);
-                Assert.AreEqual(ConnectorHardwareTyp.Channel, ac.HardwareType);
-                testDataItem(ac.Items, ColumnName_HardwareType, ConnectorHardwareTyp.Channel.ToString(), ConnectorHardwareTyp.Program.ToString());
-                Assert.AreEqual(ConnectorHardwareTyp.Program, ac.HardwareType);
+                Assert.AreEqual(ConnectorHardwareTyp.NEED_HARDWARE, ac.HardwareType);
+                testDataItem(ac.Items, ColumnName_HardwareType, ConnectorHardwareTyp.NEED_HARDWARE.ToString(), ConnectorHardwareTyp.A_HARDWARE.ToString());
+                Assert.AreEqual(ConnectorHardwareTyp.A_HARDWARE, ac.HardwareType);
 
 
-                bcs.HardwareType = ConnectorHardwareTyp.Bus;
+                bcs.HardwareType = ConnectorHardwareTyp.NO_HARDWARE;
                 ac = new ActiveConnector(aps, bcs);
-                Assert.AreEqual(ConnectorHardwareTyp.Bus, ac.HardwareType);
-                testDataItem(ac.Items, ColumnName_HardwareType, ConnectorHardwareTyp.Bus.ToString(), ConnectorHardwareTyp.Channel.ToString());
-                Assert.AreEqual(ConnectorHardwareTyp.Channel, ac.HardwareType);
+                Assert.AreEqual(ConnectorHardwareTyp.NO_HARDWARE, ac.HardwareType);
+                testDataItem(ac.Items, ColumnName_HardwareType, ConnectorHardwareTyp.NO_HARDWARE.ToString(), ConnectorHardwareTyp.NEED_HARDWARE.ToString());
+                Assert.AreEqual(ConnectorHardwareTyp.NEED_HARDWARE, ac.HardwareType);
             }
 
             [Test]
@@ -1283,7 +1283,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
             {
                 ActivePortStub aps = new ActivePortStub();
                 BaseConnectorStub bcs = new BaseConnectorStub();
-                bcs.HardwareType = ConnectorHardwareTyp.Bus;
+                bcs.HardwareType = ConnectorHardwareTyp.NO_HARDWARE;
                 ActiveConnector ac;
 
                 #region nullrefexception tests
@@ -1308,8 +1308,8 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
                 #endregion
 
                 ac = new ActiveConnector(aps, bcs);
-                ac.Data_Direction = BaseConnectorDataDirection.HasSource;
-                if (ac.Is_Source) ac.Data_Direction = BaseConnectorDataDirection.IsSource;
+                ac.Data_Direction = BaseConnectorDataDirection.Senke;
+                if (ac.Is_Source) ac.Data_Direction = BaseConnectorDataDirection.Quelle;
 
                 #region _ItemsX initialisieren
                 Assert.IsNotNull(ac._MyOwner,
@@ -1423,7 +1423,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
                 Assert.IsNotNull(ac._ItemHardwareType, "Attribute _ItemHardwareType > darf nicht null sein");
                 Assert.AreEqual(ColumnName_HardwareType, ac._ItemHardwareType.Name,
                     "Attribute _ItemHardwareType > DataItemElement-Constructor Übergabe-Parameter-1 > falsch");
-                Assert.AreEqual(ConnectorHardwareTyp.Bus.ToString(), (string)ac._ItemHardwareType.Value,
+                Assert.AreEqual(ConnectorHardwareTyp.NO_HARDWARE.ToString(), (string)ac._ItemHardwareType.Value,
                     "Attribute _ItemHardwareType > DataItemElement-Constructor Übergabe-Parameter-2 > falsch");
                 Assert.Contains(ac._ItemHardwareType, ac._pItemsList, "Attribute _ItemValue > muss in der Liste _pItemsList vorhanden sein");
                 #endregion
@@ -1433,23 +1433,23 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
                 ac = new ActiveConnector(aps, bcs);
                 Assert.AreEqual(bcs.Id, ac.Id, "ActiveConnector.Id != BaseConnector.Id");
 
-                bcs.DataDirection = BaseConnectorDataDirection.IsSource;
+                bcs.DataDirection = BaseConnectorDataDirection.Quelle;
                 ac = new ActiveConnector(aps, bcs);
                 Assert.AreEqual(bcs.DataDirection, ac.Data_Direction, "ActiveConnector != BaseConnector.DataDirection");
 
-                bcs.DataType = BaseConnectorDataType.Bool;
+                bcs.DataType = BaseConnectorDataType.Boolean;
                 ac = new ActiveConnector(aps, bcs);
                 Assert.AreEqual(bcs.DataType.ToString(), ac.Data_Type, "ActiveConnector.DataType != BaseConnector.DataType");
 
                 //DataDirection=True
-                bcs.DataDirection = BaseConnectorDataDirection.IsSource;
+                bcs.DataDirection = BaseConnectorDataDirection.Quelle;
                 ac = new ActiveConnector(aps, bcs);
                 Assert.AreEqual(bcs.DataDirection, ac.Data_Direction, "ActiveConnector != BaseConnector.DataDirection");
                 Assert.AreEqual(true, ac.Is_Source, "Die Eigenschaft-IsSource liefert falschen Wert");
                 Assert.AreEqual(true, ac.Has_Source, "Die Eigenschaft-HasSource liefert falschen Wert");
 
                 //DataDirection=False
-                bcs.DataDirection = BaseConnectorDataDirection.HasSource;
+                bcs.DataDirection = BaseConnectorDataDirection.Senke;
                 ac = new ActiveConnector(aps, bcs);
                 Assert.AreEqual(bcs.DataDirection, ac.Data_Direction, "ActiveConnector != BaseConnector.DataDirection");
                 Assert.AreEqual(false, ac.Is_Source, "Die Eigenschaft-IsSource liefert falschen Wert");
@@ -1499,7 +1499,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
             {
                 ActivePortStub aps = new ActivePortStub();
                 BaseConnectorStub bcs = new BaseConnectorStub();
-                bcs.HardwareType = ConnectorHardwareTyp.Bus;
+                bcs.HardwareType = ConnectorHardwareTyp.NO_HARDWARE;
 
                 ActiveConnector ac = new ActiveConnector(aps, bcs);
                 BindItemTest.TestBindIndex(ac);
@@ -1518,8 +1518,8 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
                     new DataItemElement(ColumnName_Address, 25),
                     new DataItemElement(ColumnName_ConnectorLink, 0),
                     new DataItemElement(ColumnName_Connected, false),
-                    new DataItemElement(ColumnName_DataDirection, BaseConnectorDataDirection.IsSource),
-                    new DataItemElement(ColumnName_DataType, BaseConnectorDataType.Bool),
+                    new DataItemElement(ColumnName_DataDirection, BaseConnectorDataDirection.Quelle),
+                    new DataItemElement(ColumnName_DataType, BaseConnectorDataType.Boolean),
                     new DataItemElement(ColumnName_ForceConnect, false),
                     new DataItemElement(ColumnName_HasSource, true),
                     new DataItemElement(ColumnName_ID, "Cyvofen_Id_Main"),
@@ -1540,7 +1540,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
                     new DataItemElement(BindItem.ColumnName_BindTableName, String.Empty),
                     new DataItemElement(StatusItem.ColumnName_Status, String.Empty),
                     new DataItemElement(iDataItem_statics.ColumnName_Index, 1),
-                    new DataItemElement(ColumnName_HardwareType, ConnectorHardwareTyp.Bus.ToString())
+                    new DataItemElement(ColumnName_HardwareType, ConnectorHardwareTyp.NO_HARDWARE.ToString())
                 };
                 #endregion
                 // Konstruktor darf noch nicht auf die Daten zugreifen

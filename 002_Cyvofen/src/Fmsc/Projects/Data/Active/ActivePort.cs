@@ -53,13 +53,13 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
 
                 public BaseConnectorDataDirection DataDirection
                 {
-                    get { return BaseConnectorDataDirection.Input; }
+                    get { return BaseConnectorDataDirection.Quelle; }
                     set { }
                 }
 
                 public BaseConnectorDataType DataType
                 {
-                    get { return BaseConnectorDataType.Logic; }
+                    get { return BaseConnectorDataType.Boolean; }
                     set { }
                 }
 
@@ -89,7 +89,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
 
                 public ConnectorHardwareTyp HardwareType
                 {
-                    get { return ConnectorHardwareTyp.DeviceConnector; }
+                    get { return ConnectorHardwareTyp.NO_HARDWARE; }
                 }
 
                 public string Id
@@ -2379,13 +2379,13 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
             }
 
             // Remove the resources
-            var reads = this.Project.GetCore.Resources.ByBindingAndType(TableName, Index, ResourceType.Read);
+            var reads = this.Project.GetCore.Resources.ByBindingAndType(TableName, Index, ResourceType.Timer);
             foreach (var read in reads)
             {
                 this._GebundenesProject.Resources.Return(read.Index);
             }
 
-            var writes = this.Project.GetCore.Resources.ByBindingAndType(TableName, Index, ResourceType.Write);
+            var writes = this.Project.GetCore.Resources.ByBindingAndType(TableName, Index, ResourceType.Memory);
             foreach (var write in writes)
             {
                 this._GebundenesProject.Resources.Return(write.Index);
@@ -2560,8 +2560,8 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
                     // und einen aktiven output, wenn nein dann duchfallen der test
                     List<iActiveConnector> allConnectors = this.ActiveConnectors;
 
-                    IEnumerable<iActiveConnector> inputConn = allConnectors.Where(aCon => aCon.Data_Direction == BaseConnectorDataDirection.Input);
-                    IEnumerable<iActiveConnector> outputConn = allConnectors.Where(aCon => aCon.Data_Direction == BaseConnectorDataDirection.Output);
+                    IEnumerable<iActiveConnector> inputConn = allConnectors.Where(aCon => aCon.Data_Direction == BaseConnectorDataDirection.Quelle);
+                    IEnumerable<iActiveConnector> outputConn = allConnectors.Where(aCon => aCon.Data_Direction == BaseConnectorDataDirection.Senke);
 
                     // Per direction, the check fails when a forced connector is not connected, or
                     // when every connector of that direction is unconnected. A direction with no

@@ -117,7 +117,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Items
             IdItemStub idItemStub = new IdItemStub(objectStub);
             // The same stub serves as both provider arguments, so the lookup can only resolve
             // against objectStub.
-            idItemStub.Project = new MainProject( baseObjectProviderStub, baseObjectProviderStub, null , new Size(), new Log(LoggingLevel.All) );
+            idItemStub.Project = new MainProject( baseObjectProviderStub, baseObjectProviderStub, null , new Size(), new Log(LoggingLevel.ALL) );
 
             // GetBase must return the very instance handed in, not a copy with the same Id.
             Assert.AreSame(objectStub, idItemStub.GetBase(), "Die beiden übergebenen Objekt-Zeiger schauen nicht auf das gleiche Objekt");           

@@ -292,7 +292,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Passive
             {
                 public BaseConnectorStub()
                 {
-                    DataType = BaseConnectorDataType.Audio;
+                    DataType = BaseConnectorDataType.Message;
                 }
             }
 

@@ -246,19 +246,19 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
         /// </summary>
         private bool encoderModeChangeDependency(eEC_Mode mode)
         {
-            if (mode == eEC_Mode.Speed)
+            if (mode == eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3)
             {
                 return _I3.IsDisableAllowed();
             }
-            else if (mode == eEC_Mode.Position)
+            else if (mode == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2)
             {
                 return _I1.IsDisableAllowed() && _I2.IsDisableAllowed();
             }
-            else if (mode == eEC_Mode.Separate)
+            else if (mode == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3)
             {
                 return _I1.IsDisableAllowed() && _I2.IsDisableAllowed() && _I3.IsDisableAllowed();
             }
-            else if (mode == eEC_Mode.Off)
+            else if (mode == eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive)
             {
                 return true;
             }
@@ -322,7 +322,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
         /// </summary>
         public void handler_EncoderCounterModeChanged(object sender, eEC_Mode oldMode, eEC_Mode mode)
         {
-            if (mode == eEC_Mode.Speed)
+            if (mode == eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3)
             {
                 _I1.Mode = eIN_Mode.Normal;
                 _I2.Mode = eIN_Mode.Normal;
@@ -331,7 +331,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                 _I5.Mode = eIN_Mode.Normal;
                 _I6.Mode = eIN_Mode.Normal;
             }
-            else if (mode == eEC_Mode.Position)
+            else if (mode == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2)
             {
                 _I1.Mode = eIN_Mode.Encoder;
                 _I2.Mode = eIN_Mode.Encoder;
@@ -340,7 +340,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                 _I5.Mode = eIN_Mode.Normal;
                 _I6.Mode = eIN_Mode.Normal;
             }
-            else if (mode == eEC_Mode.Separate)
+            else if (mode == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3)
             {
                 _I1.Mode = eIN_Mode.Encoder;
                 _I2.Mode = eIN_Mode.Encoder;
@@ -350,7 +350,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                 _I6.Mode = eIN_Mode.Normal;
 
             }
-            else if (mode == eEC_Mode.Off)
+            else if (mode == eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive)
             {
                 _I1.Mode = eIN_Mode.Normal;
                 _I2.Mode = eIN_Mode.Normal;
@@ -513,19 +513,19 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                 // Tag with exactly these names.
                 foreach (System.Windows.Controls.ComboBoxItem cbi in cut.EncoderCounter.AllModes)
                 {
-                    if ((string)cbi.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Off))
+                    if ((string)cbi.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive))
                     {
                         CBI_Off = cbi;
                     }
-                    else if ((string)cbi.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Speed))
+                    else if ((string)cbi.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3))
                     {
                         CBI_Speed = cbi;
                     }
-                    else if ((string)cbi.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Position))
+                    else if ((string)cbi.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2))
                     {
                         CBI_Position = cbi;
                     }
-                    else if ((string)cbi.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Separate))
+                    else if ((string)cbi.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3))
                     {
                         CBI_Separate = cbi;
                     }
@@ -584,7 +584,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                 public EncoderCounterStub()
                     : base()
                 {
-                    var testItem = new Projects.Data.Items.DataItemElement("test", eEC_Mode.Off);
+                    var testItem = new Projects.Data.Items.DataItemElement("test", eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive);
 
                     _AllModes = new System.Collections.ObjectModel.ObservableCollection<System.Windows.Controls.ComboBoxItem>();
                     foreach (string name in Enum.GetNames(typeof(eEC_Mode)))
@@ -593,7 +593,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                         cbi.Tag = name;
                         cbi.HorizontalContentAlignment = System.Windows.HorizontalAlignment.Left;
                         AllModes.Add(cbi);
-                        if (name == eEC_Mode.Off.ToString())
+                        if (name == eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive.ToString())
                         {
                             // The binding value is created when the loop reaches Off. Any use of
                             // SelectedMode before that point would find null.
@@ -601,7 +601,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                             _SelectedMode.Value = cbi;
                             _SelectedMode.PropertyChanged += _Mode_PropertyChanged;
                         }
-                        else if (name == eEC_Mode.Separate.ToString())
+                        else if (name == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3.ToString())
                         {
                             // Separate is hidden in the list but can still be selected through
                             // code, as the tests do.
@@ -634,7 +634,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                 {
                     get
                     {
-                        eEC_Mode mode = eEC_Mode.Off;
+                        eEC_Mode mode = eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive;
                         // If the Tag does not parse as an eEC_Mode name, the result stays Off.
                         Enum.TryParse((string)_SelectedMode.Value.Tag, out mode);
                         return mode;
@@ -645,7 +645,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                 {
                     // Always reports Off as the old mode. The group handler ignores oldMode, so
                     // this does not affect the tests.
-                    OnEvent_ModeChanged(eEC_Mode.Off, _SelectedMode.Value);
+                    OnEvent_ModeChanged(eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive, _SelectedMode.Value);
                 }
             }
 
@@ -821,15 +821,15 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                                 _BaseObject_v.Test_InitValues.Add(new BaseInitValueStubTemplate() { Id = id + io + InputConfig_VM.Id_Extensions.OnFilter, Default = (int)10, MinValue = 2, MaxValue = 250 });
                                 _BaseObject_v.Test_InitValues.Add(new BaseInitValueStubTemplate() { Id = id + io + InputConfig_VM.Id_Extensions.OffFilter, Default = (int)20, MinValue = 5, MaxValue = 200 });
                                 _BaseObject_v.Test_InitValues.Add(new BaseInitValueStubTemplate() { Id = id + io + InputConfig_VM.Id_Extensions.ExternalTestMode, Default = (int)eIN_ExternTest.Off });
-                                _BaseObject_v.Test_InitValues.Add(new BaseInitValueStubTemplate() { Id = id + io + InputConfig_VM.Id_Extensions.TriggerMode, Default = (int)eIN_TriggerMode.NotInverted });
+                                _BaseObject_v.Test_InitValues.Add(new BaseInitValueStubTemplate() { Id = id + io + InputConfig_VM.Id_Extensions.TriggerMode, Default = (int)eIN_TriggerMode.RisingEdge });
                                 break;
                             case eTestMode.InitValues2:
                                 _BaseObject_v.Test_InitValues.Add(new BaseInitValueStubTemplate() { Id = id + io + InputConfig_VM.Id_Extensions.Mode, Default = (int)eIN_Mode.Encoder });
-                                _BaseObject_v.Test_InitValues.Add(new BaseInitValueStubTemplate() { Id = id + io + InputConfig_VM.Id_Extensions.InputVoltage, Default = (int)eIN_Voltage.V12 });
+                                _BaseObject_v.Test_InitValues.Add(new BaseInitValueStubTemplate() { Id = id + io + InputConfig_VM.Id_Extensions.InputVoltage, Default = (int)eIN_Voltage.Digital_5V });
                                 _BaseObject_v.Test_InitValues.Add(new BaseInitValueStubTemplate() { Id = id + io + InputConfig_VM.Id_Extensions.OnFilter, Default = (int)20, MinValue = 5, MaxValue = 200 });
                                 _BaseObject_v.Test_InitValues.Add(new BaseInitValueStubTemplate() { Id = id + io + InputConfig_VM.Id_Extensions.OffFilter, Default = (int)60, MinValue = 50, MaxValue = 0x000000D2 });
                                 _BaseObject_v.Test_InitValues.Add(new BaseInitValueStubTemplate() { Id = id + io + InputConfig_VM.Id_Extensions.ExternalTestMode, Default = (int)eIN_ExternTest.C3T_Inverted });
-                                _BaseObject_v.Test_InitValues.Add(new BaseInitValueStubTemplate() { Id = id + io + InputConfig_VM.Id_Extensions.TriggerMode, Default = (int)eIN_TriggerMode.Inverted });
+                                _BaseObject_v.Test_InitValues.Add(new BaseInitValueStubTemplate() { Id = id + io + InputConfig_VM.Id_Extensions.TriggerMode, Default = (int)eIN_TriggerMode.FallingEdge });
                                 break;
                             case eTestMode.InitValueNotFound:
                                 break;

@@ -475,15 +475,15 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                 {
                     // 1/2 and 3 both used: every mode needs at least one of these inputs, so all
                     // modes except the selected one are locked.
-                    if (Inputs.A.EncoderCounter.CounterModeAvailable == true && Inputs.A.EncoderCounter.CurrentMode != eEC_Mode.Counter)
+                    if (Inputs.A.EncoderCounter.CounterModeAvailable == true && Inputs.A.EncoderCounter.CurrentMode != eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3)
                     {
                         Inputs.A.EncoderCounter.CounterModeAvailable = false;
                     }
-                    if (Inputs.A.EncoderCounter.Encoder_A_B_ModeAvailable == true && Inputs.A.EncoderCounter.CurrentMode != eEC_Mode.Encoder_A_B)
+                    if (Inputs.A.EncoderCounter.Encoder_A_B_ModeAvailable == true && Inputs.A.EncoderCounter.CurrentMode != eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2)
                     {
                         Inputs.A.EncoderCounter.Encoder_A_B_ModeAvailable  = false;
                     }
-                    if (Inputs.A.EncoderCounter.Encoder_A_B_0_ModeAvailable == true && Inputs.A.EncoderCounter.CurrentMode != eEC_Mode.Encoder_A_B_R)
+                    if (Inputs.A.EncoderCounter.Encoder_A_B_0_ModeAvailable == true && Inputs.A.EncoderCounter.CurrentMode != eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3)
                     {
                          Inputs.A.EncoderCounter.Encoder_A_B_0_ModeAvailable = false;
                     }
@@ -503,11 +503,11 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                          // two encoder modes stay locked unless selected.
                          Inputs.A.EncoderCounter.CounterModeAvailable = true;
                     }
-                    if (Inputs.A.EncoderCounter.Encoder_A_B_ModeAvailable == true && Inputs.A.EncoderCounter.CurrentMode != eEC_Mode.Encoder_A_B)
+                    if (Inputs.A.EncoderCounter.Encoder_A_B_ModeAvailable == true && Inputs.A.EncoderCounter.CurrentMode != eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2)
                     {
                          Inputs.A.EncoderCounter.Encoder_A_B_ModeAvailable = false;
                     }
-                    if (Inputs.A.EncoderCounter.Encoder_A_B_0_ModeAvailable == true && Inputs.A.EncoderCounter.CurrentMode != eEC_Mode.Encoder_A_B_R)
+                    if (Inputs.A.EncoderCounter.Encoder_A_B_0_ModeAvailable == true && Inputs.A.EncoderCounter.CurrentMode != eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3)
                     {
                          Inputs.A.EncoderCounter.Encoder_A_B_0_ModeAvailable = false;
                     }
@@ -527,7 +527,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                 {
                     // 1 and 2 free, 3 used: A/B needs only inputs 1 and 2 and is released. Counter
                     // and A/B/R stay locked unless selected.
-                    if (Inputs.A.EncoderCounter.CounterModeAvailable == true && Inputs.A.EncoderCounter.CurrentMode != eEC_Mode.Counter)
+                    if (Inputs.A.EncoderCounter.CounterModeAvailable == true && Inputs.A.EncoderCounter.CurrentMode != eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3)
                     {
                          Inputs.A.EncoderCounter.CounterModeAvailable = false;
                     }
@@ -535,7 +535,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                     {
                          Inputs.A.EncoderCounter.Encoder_A_B_ModeAvailable = true;
                     }
-                    if (Inputs.A.EncoderCounter.Encoder_A_B_0_ModeAvailable == true && Inputs.A.EncoderCounter.CurrentMode != eEC_Mode.Encoder_A_B_R)
+                    if (Inputs.A.EncoderCounter.Encoder_A_B_0_ModeAvailable == true && Inputs.A.EncoderCounter.CurrentMode != eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3)
                     {
                          Inputs.A.EncoderCounter.Encoder_A_B_0_ModeAvailable = false;
                     }
@@ -573,15 +573,15 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                 if (inputUsage.I3b == eInputStates.IsUsed) //I3b
                 {
                     // Group B repeats the group A rules, using inputs 1b, 2b and 3b.
-                    if (Inputs.B.EncoderCounter.CounterModeAvailable == true && Inputs.B.EncoderCounter.CurrentMode != eEC_Mode.Counter)
+                    if (Inputs.B.EncoderCounter.CounterModeAvailable == true && Inputs.B.EncoderCounter.CurrentMode != eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3)
                     {
                         Inputs.B.EncoderCounter.CounterModeAvailable = false;
                     }
-                    if (Inputs.B.EncoderCounter.Encoder_A_B_ModeAvailable == true && Inputs.B.EncoderCounter.CurrentMode != eEC_Mode.Encoder_A_B)
+                    if (Inputs.B.EncoderCounter.Encoder_A_B_ModeAvailable == true && Inputs.B.EncoderCounter.CurrentMode != eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2)
                     {
                         Inputs.B.EncoderCounter.Encoder_A_B_ModeAvailable = false;
                     }
-                    if (Inputs.B.EncoderCounter.Encoder_A_B_0_ModeAvailable == true && Inputs.B.EncoderCounter.CurrentMode != eEC_Mode.Encoder_A_B_R)
+                    if (Inputs.B.EncoderCounter.Encoder_A_B_0_ModeAvailable == true && Inputs.B.EncoderCounter.CurrentMode != eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3)
                     {
                          Inputs.B.EncoderCounter.Encoder_A_B_0_ModeAvailable =false;
                     }
@@ -597,11 +597,11 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                     {
                          Inputs.B.EncoderCounter.CounterModeAvailable = true;
                     }
-                    if (Inputs.B.EncoderCounter.Encoder_A_B_ModeAvailable == true && Inputs.B.EncoderCounter.CurrentMode != eEC_Mode.Encoder_A_B)
+                    if (Inputs.B.EncoderCounter.Encoder_A_B_ModeAvailable == true && Inputs.B.EncoderCounter.CurrentMode != eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2)
                     {
                          Inputs.B.EncoderCounter.Encoder_A_B_ModeAvailable= false;
                     }
-                    if (Inputs.B.EncoderCounter.Encoder_A_B_0_ModeAvailable == true && Inputs.B.EncoderCounter.CurrentMode != eEC_Mode.Encoder_A_B_R)
+                    if (Inputs.B.EncoderCounter.Encoder_A_B_0_ModeAvailable == true && Inputs.B.EncoderCounter.CurrentMode != eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3)
                     {
                          Inputs.B.EncoderCounter.Encoder_A_B_0_ModeAvailable = false;
                     }
@@ -617,7 +617,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                 //FSO 3A!=?  3B!=?   SC 3A=?  3B=?
                 if (inputUsage.I3b == eInputStates.IsUsed)
                 {
-                    if (Inputs.B.EncoderCounter.CounterModeAvailable == true && Inputs.B.EncoderCounter.CurrentMode != eEC_Mode.Counter)
+                    if (Inputs.B.EncoderCounter.CounterModeAvailable == true && Inputs.B.EncoderCounter.CurrentMode != eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3)
                     {
                          Inputs.B.EncoderCounter.CounterModeAvailable = false;
                     }
@@ -625,7 +625,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                     {
                          Inputs.B.EncoderCounter.Encoder_A_B_ModeAvailable = true;
                     }
-                    if (Inputs.B.EncoderCounter.Encoder_A_B_0_ModeAvailable == true && Inputs.B.EncoderCounter.CurrentMode != eEC_Mode.Encoder_A_B_R)
+                    if (Inputs.B.EncoderCounter.Encoder_A_B_0_ModeAvailable == true && Inputs.B.EncoderCounter.CurrentMode != eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3)
                     {
                         Inputs.B.EncoderCounter.Encoder_A_B_0_ModeAvailable = false;
                     }
@@ -823,19 +823,19 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
         private void handler_Inputs_A_EncoderCounter_ModeChanged(object sender, eEC_Mode oldMode, eEC_Mode mode) 
         {
             // Mode None claims nothing. Only the inputs of the old mode are released.
-            if (mode == eEC_Mode.None)
+            if (mode == eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive)
             {
                 InputUsage inputUsage = new InputUsage() {I1a = eInputStates.Ignore, I1b = eInputStates.Ignore, I2a = eInputStates.Ignore, I2b  = eInputStates.Ignore, I3a = eInputStates.Ignore, I3b = eInputStates.Ignore, I4a = eInputStates.Ignore, I4b = eInputStates.Ignore, I5a = eInputStates.Ignore, I5b = eInputStates.Ignore, I6a = eInputStates.Ignore, I6b = eInputStates.Ignore };
-                if (oldMode == eEC_Mode.Counter)
+                if (oldMode == eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3)
                 {
                     inputUsage.I3a = eInputStates.NotUsed;
                 }
-                else if(oldMode == eEC_Mode.Encoder_A_B)
+                else if(oldMode == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2)
                 {
                     inputUsage.I1a = eInputStates.NotUsed;
                     inputUsage.I2a = eInputStates.NotUsed;
                 }
-                else if (oldMode == eEC_Mode.Encoder_A_B_R)
+                else if (oldMode == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3)
                 {
                     inputUsage.I1a = eInputStates.NotUsed;
                     inputUsage.I2a = eInputStates.NotUsed;
@@ -844,12 +844,12 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                 _FastSwitchOffControl.ChangeInputUsages(inputUsage);
                 
             } 
-            else if (mode == eEC_Mode.Counter) 
+            else if (mode == eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3) 
             {
                 InputUsage inputUsage = new InputUsage() { I1a = eInputStates.Ignore, I1b = eInputStates.Ignore, I2a = eInputStates.Ignore, I2b = eInputStates.Ignore, I3a = eInputStates.IsUsed, I3b = eInputStates.Ignore, I4a = eInputStates.Ignore, I4b = eInputStates.Ignore, I5a = eInputStates.Ignore, I5b = eInputStates.Ignore, I6a = eInputStates.Ignore, I6b = eInputStates.Ignore };
                 // Switching from an encoder mode to Counter releases 1a and 2a. 3a is claimed
                 // above, so it is not released even when coming from A/B/R.
-                if (oldMode == eEC_Mode.Encoder_A_B || oldMode == eEC_Mode.Encoder_A_B_R)
+                if (oldMode == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2 || oldMode == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3)
                 {
                     inputUsage.I1a = eInputStates.NotUsed;
                     inputUsage.I2a = eInputStates.NotUsed;
@@ -857,11 +857,11 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                 resetInputConfig(_Inputs.A.I3);
                 _FastSwitchOffControl.ChangeInputUsages(inputUsage);  
             }
-            else if (mode == eEC_Mode.Encoder_A_B) 
+            else if (mode == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2) 
             {
                 InputUsage inputUsage = new InputUsage() { I1a = eInputStates.IsUsed, I1b = eInputStates.Ignore, I2a = eInputStates.IsUsed, I2b = eInputStates.Ignore, I3a = eInputStates.Ignore, I3b = eInputStates.Ignore, I4a = eInputStates.Ignore, I4b = eInputStates.Ignore, I5a = eInputStates.Ignore, I5b = eInputStates.Ignore, I6a = eInputStates.Ignore, I6b = eInputStates.Ignore };
                 // Switching to A/B from a mode that used 3a releases 3a.
-                if (oldMode == eEC_Mode.Counter || oldMode == eEC_Mode.Encoder_A_B_R)
+                if (oldMode == eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3 || oldMode == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3)
                 {
                     inputUsage.I3a = eInputStates.NotUsed;
                 }
@@ -869,7 +869,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                 resetInputConfig(_Inputs.A.I2);
                 _FastSwitchOffControl.ChangeInputUsages(inputUsage);
             }
-            else if(mode == eEC_Mode.Encoder_A_B_R) 
+            else if(mode == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3) 
             {
                 // A/B/R claims all three inputs, so no input of the old mode is released.
                 InputUsage inputUsage = new InputUsage() { I1a = eInputStates.IsUsed, I1b = eInputStates.Ignore, I2a = eInputStates.IsUsed, I2b = eInputStates.Ignore, I3a = eInputStates.IsUsed, I3b = eInputStates.Ignore, I4a = eInputStates.Ignore, I4b = eInputStates.Ignore, I5a = eInputStates.Ignore, I5b = eInputStates.Ignore, I6a = eInputStates.Ignore, I6b = eInputStates.Ignore };
@@ -884,19 +884,19 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
         /// </summary>
         private void handler_Inputs_B_EncoderCounter_ModeChanged(object sender, eEC_Mode oldMode, eEC_Mode mode)
         {
-            if (mode == eEC_Mode.None )
+            if (mode == eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive )
             {
                 InputUsage inputUsage = new InputUsage() { I1a = eInputStates.Ignore, I1b = eInputStates.Ignore, I2a = eInputStates.Ignore, I2b = eInputStates.Ignore, I3a = eInputStates.Ignore, I3b = eInputStates.Ignore, I4a = eInputStates.Ignore, I4b = eInputStates.Ignore, I5a = eInputStates.Ignore, I5b = eInputStates.Ignore, I6a = eInputStates.Ignore, I6b = eInputStates.Ignore };
-                if (oldMode == eEC_Mode.Counter)
+                if (oldMode == eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3)
                 {
                     inputUsage.I3b = eInputStates.NotUsed;
                 }
-                else if(oldMode == eEC_Mode.Encoder_A_B)
+                else if(oldMode == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2)
                 {
                     inputUsage.I1b = eInputStates.NotUsed;
                     inputUsage.I2b = eInputStates.NotUsed;
                 }
-                else if (oldMode == eEC_Mode.Encoder_A_B_R)
+                else if (oldMode == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3)
                 {
                     inputUsage.I1b = eInputStates.NotUsed;
                     inputUsage.I2b = eInputStates.NotUsed;
@@ -905,10 +905,10 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                 _FastSwitchOffControl.ChangeInputUsages(inputUsage);
                 
             } 
-            else if (mode == eEC_Mode.Counter) 
+            else if (mode == eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3) 
             {
                 InputUsage inputUsage = new InputUsage() { I1a = eInputStates.Ignore, I1b = eInputStates.Ignore, I2a = eInputStates.Ignore, I2b = eInputStates.Ignore, I3a = eInputStates.Ignore, I3b = eInputStates.IsUsed, I4a = eInputStates.Ignore, I4b = eInputStates.Ignore, I5a = eInputStates.Ignore, I5b = eInputStates.Ignore, I6a = eInputStates.Ignore, I6b = eInputStates.Ignore };
-                if (oldMode == eEC_Mode.Encoder_A_B || oldMode == eEC_Mode.Encoder_A_B_R)
+                if (oldMode == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2 || oldMode == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3)
                 {
                     inputUsage.I1b = eInputStates.NotUsed;
                     inputUsage.I2b = eInputStates.NotUsed;
@@ -916,10 +916,10 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                 resetInputConfig(_Inputs.B.I3);
                 _FastSwitchOffControl.ChangeInputUsages(inputUsage);
             }
-            else if (mode == eEC_Mode.Encoder_A_B) 
+            else if (mode == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2) 
             {
                 InputUsage inputUsage = new InputUsage() { I1a = eInputStates.Ignore, I1b = eInputStates.IsUsed, I2a = eInputStates.Ignore, I2b = eInputStates.IsUsed, I3a = eInputStates.Ignore, I3b = eInputStates.Ignore, I4a = eInputStates.Ignore, I4b = eInputStates.Ignore, I5a = eInputStates.Ignore, I5b = eInputStates.Ignore, I6a = eInputStates.Ignore, I6b = eInputStates.Ignore };
-                if (oldMode == eEC_Mode.Counter || oldMode == eEC_Mode.Encoder_A_B_R)
+                if (oldMode == eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3 || oldMode == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3)
                 {
                     inputUsage.I3b = eInputStates.NotUsed;
                 }
@@ -927,7 +927,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                 resetInputConfig(_Inputs.B.I2);
                 _FastSwitchOffControl.ChangeInputUsages(inputUsage);
             }
-            else if(mode== eEC_Mode.Encoder_A_B_R) 
+            else if(mode== eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3) 
             {
                 InputUsage inputUsage = new InputUsage() { I1a = eInputStates.Ignore, I1b = eInputStates.IsUsed, I2a = eInputStates.Ignore, I2b = eInputStates.IsUsed, I3a = eInputStates.Ignore, I3b = eInputStates.IsUsed, I4a = eInputStates.Ignore, I4b = eInputStates.Ignore, I5a = eInputStates.Ignore, I5b = eInputStates.Ignore, I6a = eInputStates.Ignore, I6b = eInputStates.Ignore };
                 resetInputConfig(_Inputs.B.I1);
@@ -1402,7 +1402,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                 ComboBoxItem autoCounterMode = null ;
                 foreach (ComboBoxItem mode in cut.Inputs.A.EncoderCounter.AllModes)
                 {
-                    if ((string)mode.Tag == Enum.GetName(typeof(eEC_Mode),eEC_Mode.None))
+                    if ((string)mode.Tag == Enum.GetName(typeof(eEC_Mode),eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive))
                     {
                         autoCounterMode = mode;
                         break;
@@ -1551,19 +1551,19 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                 ComboBoxItem encoderMode_R = null;
                 foreach (ComboBoxItem mode in dut.Inputs.A.EncoderCounter.AllModes)
                 {
-                    if ((string)mode.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.None))
+                    if ((string)mode.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive))
                     {
                         autoCounterMode = mode;
                     }
-                    else if ((string)mode.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Counter))
+                    else if ((string)mode.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3))
                     {
                         counterMode = mode;
                     }
-                    else if ((string)mode.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Encoder_A_B))
+                    else if ((string)mode.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2))
                     {
                         encoderMode = mode;
                     }
-                    else if ((string)mode.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Encoder_A_B_R))
+                    else if ((string)mode.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3))
                     {
                         encoderMode_R = mode;
                     }

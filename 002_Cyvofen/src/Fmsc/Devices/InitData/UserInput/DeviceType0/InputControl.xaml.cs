@@ -145,14 +145,14 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
             for (int i = 1; i <= 6; i++)
             {
                 //Gruppe A
-                if (_InputGroupA[i].Mode == eIN_Mode.ext_testing && _InputGroupA[i].ExternalTestMode.Value != eIN_ExternalTestMode.none)
+                if (_InputGroupA[i].Mode == eIN_Mode.Normal && _InputGroupA[i].ExternalTestMode.Value != eIN_ExternalTestMode.none)
                 {
                     // The list keeps each pulse once, no matter how many inputs share it.
                     if (ActivExtTestModes.Contains(_InputGroupA[i].ExternalTestMode.Value) == false) ActivExtTestModes.Add(_InputGroupA[i].ExternalTestMode.Value);
                 }
 
                 //Gruppe B
-                if (_InputGroupB[i].Mode == eIN_Mode.ext_testing && _InputGroupB[i].ExternalTestMode.Value != eIN_ExternalTestMode.none)
+                if (_InputGroupB[i].Mode == eIN_Mode.Normal && _InputGroupB[i].ExternalTestMode.Value != eIN_ExternalTestMode.none)
                 {
                     // Group B inputs add to the same list, so a pulse used only in B still
                     // disables its output.

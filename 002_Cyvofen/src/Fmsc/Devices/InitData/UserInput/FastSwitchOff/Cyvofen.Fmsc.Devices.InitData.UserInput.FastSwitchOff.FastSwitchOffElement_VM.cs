@@ -363,14 +363,14 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
 					eDeactivationPort deactiovationAnswear =
 						_IsDeactivationPortDeleteAllowed(this, true);
 
-					if (deactiovationAnswear != eDeactivationPort.undefined)
+					if (deactiovationAnswear != eDeactivationPort.DeleteForbidden)
 					{
 						if (Event_DeleteElement != null)
 						{
 							Event_DeleteElement(this);
 						}
 
-						if (deactiovationAnswear == eDeactivationPort.deleteFSOD)
+						if (deactiovationAnswear == eDeactivationPort.DeleteAllowed)
 						{
 							// The port is disabled and written back to the project rather than
 							// removed.
@@ -390,7 +390,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
 
 					eDeactivationPort deactiovationAnswear = _IsDeactivationPortDeleteAllowed(this, false);
 
-					if (deactiovationAnswear != eDeactivationPort.sweapnSignal)
+					if (deactiovationAnswear != eDeactivationPort.StillUsed)
 					{
 						mutingPort.Enable = false;
 						_GebundenesProject.Update(mutingPort);
@@ -464,104 +464,104 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
 			int calc = 0;
 
 			#region calculate filter
-			if (Input1A.Mode == eFS_InputUsage.onFilter && calc < inputs.A.I1.OnFilter.Value)
+			if (Input1A.Mode == eFS_InputUsage.NormalCondition_Low && calc < inputs.A.I1.OnFilter.Value)
 			{
 				calc = inputs.A.I1.OnFilter.Value;
 			}
-			if (Input2A.Mode == eFS_InputUsage.onFilter && calc < inputs.A.I2.OnFilter.Value)
+			if (Input2A.Mode == eFS_InputUsage.NormalCondition_Low && calc < inputs.A.I2.OnFilter.Value)
 			{
 				calc = inputs.A.I2.OnFilter.Value;
 			}
-			if (Input3A.Mode == eFS_InputUsage.onFilter && calc < inputs.A.I3.OnFilter.Value)
+			if (Input3A.Mode == eFS_InputUsage.NormalCondition_Low && calc < inputs.A.I3.OnFilter.Value)
 			{
 				calc = inputs.A.I3.OnFilter.Value;
 			}
-			if (Input4A.Mode == eFS_InputUsage.onFilter && calc < inputs.A.I4.OnFilter.Value)
+			if (Input4A.Mode == eFS_InputUsage.NormalCondition_Low && calc < inputs.A.I4.OnFilter.Value)
 			{
 				calc = inputs.A.I4.OnFilter.Value;
 			}
-			if (Input5A.Mode == eFS_InputUsage.onFilter && calc < inputs.A.I5.OnFilter.Value)
+			if (Input5A.Mode == eFS_InputUsage.NormalCondition_Low && calc < inputs.A.I5.OnFilter.Value)
 			{
 				calc = inputs.A.I5.OnFilter.Value;
 			}
-			if (Input6A.Mode == eFS_InputUsage.onFilter && calc < inputs.A.I6.OnFilter.Value)
+			if (Input6A.Mode == eFS_InputUsage.NormalCondition_Low && calc < inputs.A.I6.OnFilter.Value)
 			{
 				calc = inputs.A.I6.OnFilter.Value;
 			}
 
-			if (Input1B.Mode == eFS_InputUsage.onFilter && calc < inputs.B.I1.OnFilter.Value)
+			if (Input1B.Mode == eFS_InputUsage.NormalCondition_Low && calc < inputs.B.I1.OnFilter.Value)
 			{
 				calc = inputs.B.I1.OnFilter.Value;
 			}
-			if (Input2B.Mode == eFS_InputUsage.onFilter && calc < inputs.B.I2.OnFilter.Value)
+			if (Input2B.Mode == eFS_InputUsage.NormalCondition_Low && calc < inputs.B.I2.OnFilter.Value)
 			{
 				calc = inputs.B.I2.OnFilter.Value;
 			}
-			if (Input3B.Mode == eFS_InputUsage.onFilter && calc < inputs.B.I3.OnFilter.Value)
+			if (Input3B.Mode == eFS_InputUsage.NormalCondition_Low && calc < inputs.B.I3.OnFilter.Value)
 			{
 				calc = inputs.B.I3.OnFilter.Value;
 			}
-			if (Input4B.Mode == eFS_InputUsage.onFilter && calc < inputs.B.I4.OnFilter.Value)
+			if (Input4B.Mode == eFS_InputUsage.NormalCondition_Low && calc < inputs.B.I4.OnFilter.Value)
 			{
 				calc = inputs.B.I4.OnFilter.Value;
 			}
-			if (Input5B.Mode == eFS_InputUsage.onFilter && calc < inputs.B.I5.OnFilter.Value)
+			if (Input5B.Mode == eFS_InputUsage.NormalCondition_Low && calc < inputs.B.I5.OnFilter.Value)
 			{
 				calc = inputs.B.I5.OnFilter.Value;
 			}
-			if (Input6B.Mode == eFS_InputUsage.onFilter && calc < inputs.B.I6.OnFilter.Value)
+			if (Input6B.Mode == eFS_InputUsage.NormalCondition_Low && calc < inputs.B.I6.OnFilter.Value)
 			{
 				calc = inputs.B.I6.OnFilter.Value;
 			}
 
 			// On and off filters share the same running maximum, so the order of these checks does
 			// not change the result.
-			if (Input1A.Mode == eFS_InputUsage.offFilter && calc < inputs.A.I1.OffFilter.Value)
+			if (Input1A.Mode == eFS_InputUsage.NormalCondition_High && calc < inputs.A.I1.OffFilter.Value)
 			{
 				calc = inputs.A.I1.OffFilter.Value;
 			}
-			if (Input2A.Mode == eFS_InputUsage.offFilter && calc < inputs.A.I2.OffFilter.Value)
+			if (Input2A.Mode == eFS_InputUsage.NormalCondition_High && calc < inputs.A.I2.OffFilter.Value)
 			{
 				calc = inputs.A.I2.OffFilter.Value;
 			}
-			if (Input3A.Mode == eFS_InputUsage.offFilter && calc < inputs.A.I3.OffFilter.Value)
+			if (Input3A.Mode == eFS_InputUsage.NormalCondition_High && calc < inputs.A.I3.OffFilter.Value)
 			{
 				calc = inputs.A.I3.OffFilter.Value;
 			}
-			if (Input4A.Mode == eFS_InputUsage.offFilter && calc < inputs.A.I4.OffFilter.Value)
+			if (Input4A.Mode == eFS_InputUsage.NormalCondition_High && calc < inputs.A.I4.OffFilter.Value)
 			{
 				calc = inputs.A.I4.OffFilter.Value;
 			}
-			if (Input5A.Mode == eFS_InputUsage.offFilter && calc < inputs.A.I5.OffFilter.Value)
+			if (Input5A.Mode == eFS_InputUsage.NormalCondition_High && calc < inputs.A.I5.OffFilter.Value)
 			{
 				calc = inputs.A.I5.OffFilter.Value;
 			}
-			if (Input6A.Mode == eFS_InputUsage.offFilter && calc < inputs.A.I6.OffFilter.Value)
+			if (Input6A.Mode == eFS_InputUsage.NormalCondition_High && calc < inputs.A.I6.OffFilter.Value)
 			{
 				calc = inputs.A.I6.OffFilter.Value;
 			}
 
-			if (Input1B.Mode == eFS_InputUsage.offFilter && calc < inputs.B.I1.OffFilter.Value)
+			if (Input1B.Mode == eFS_InputUsage.NormalCondition_High && calc < inputs.B.I1.OffFilter.Value)
 			{
 				calc = inputs.B.I1.OffFilter.Value;
 			}
-			if (Input2B.Mode == eFS_InputUsage.offFilter && calc < inputs.B.I2.OffFilter.Value)
+			if (Input2B.Mode == eFS_InputUsage.NormalCondition_High && calc < inputs.B.I2.OffFilter.Value)
 			{
 				calc = inputs.B.I2.OffFilter.Value;
 			}
-			if (Input3B.Mode == eFS_InputUsage.offFilter && calc < inputs.B.I3.OffFilter.Value)
+			if (Input3B.Mode == eFS_InputUsage.NormalCondition_High && calc < inputs.B.I3.OffFilter.Value)
 			{
 				calc = inputs.B.I3.OffFilter.Value;
 			}
-			if (Input4B.Mode == eFS_InputUsage.offFilter && calc < inputs.B.I4.OffFilter.Value)
+			if (Input4B.Mode == eFS_InputUsage.NormalCondition_High && calc < inputs.B.I4.OffFilter.Value)
 			{
 				calc = inputs.B.I4.OffFilter.Value;
 			}
-			if (Input5B.Mode == eFS_InputUsage.offFilter && calc < inputs.B.I5.OffFilter.Value)
+			if (Input5B.Mode == eFS_InputUsage.NormalCondition_High && calc < inputs.B.I5.OffFilter.Value)
 			{
 				calc = inputs.B.I5.OffFilter.Value;
 			}
-			if (Input6B.Mode == eFS_InputUsage.offFilter && calc < inputs.B.I6.OffFilter.Value)
+			if (Input6B.Mode == eFS_InputUsage.NormalCondition_High && calc < inputs.B.I6.OffFilter.Value)
 			{
 				calc = inputs.B.I6.OffFilter.Value;
 			}

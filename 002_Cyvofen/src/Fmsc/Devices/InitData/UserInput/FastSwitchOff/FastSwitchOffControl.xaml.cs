@@ -233,7 +233,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
         /// </summary>
         private eDeactivationPort checkDeactivationModeChangeRequest(iFastSwitchOffElement sender, bool userConfirm)
         {
-            if (sender.Deactivation == eDeactivationPort.I0) return eDeactivationPort.Ignore;
+            if (sender.Deactivation == eFS_Deactivation.NoDeactivation) return eDeactivationPort.NotUsed;
             // Excludes the asking rule itself, so only other rules count as sharing the port.
             bool multipleUsed = _Elements.Any(x => (iFastSwitchOffElement)(x.DataContext) != sender && ((iFastSwitchOffElement)(x.DataContext)).Deactivation == sender.Deactivation);
             if (!multipleUsed)
@@ -243,13 +243,13 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                     // _DialogService is only dereferenced on this path. A control built with a
                     // null dialog service must never ask for confirmation.
                     MessageBoxResult res = _DialogService.ShowMessageBox(Core.Message.Messages.Global.Get("Cyvofen_Id_Gui_Warning_UsedActivePortWillBeDeleted_Text"), Core.Message.Messages.Global.Get("Cyvofen_Id_Gui_Warning_UsedActivePortWillBeDeleted_Header"), MessageBoxButton.YesNo, MessageBoxImage.Warning);
-                    if (res != MessageBoxResult.Yes) return eDeactivationPort.DontChange;
-                    return eDeactivationPort.PortWillBeDeleted;
+                    if (res != MessageBoxResult.Yes) return eDeactivationPort.DeleteForbidden;
+                    return eDeactivationPort.DeleteAllowed;
                 }
-                return eDeactivationPort.PortWillBeDeleted;
+                return eDeactivationPort.DeleteAllowed;
             }
 
-            return eDeactivationPort.MultipleUseIsAllowed;
+            return eDeactivationPort.StillUsed;
         }
 
         /// <summary>

@@ -280,7 +280,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 var elements = new IDataItemElement[]
                     {
                         new DataItemElement(iDataItem_statics.ColumnName_Index, 20),
-                        new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Deactivation,eFS_Deactivation.AutomaticStarted),
+                        new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Deactivation,eFS_Deactivation.NoDeactivation),
                         new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Id, "CyvofenID_cut"+DeviceType0_Config.Id_Extensions.FastSwitchOffControl+FastSwitchOffControl.Id_Extensions.FastSwitchOffElement),
                         new DataItemElement(iFastSwitchOffElement_statics.ColumnName_SafetyOuput1, false),
                         new DataItemElement(iFastSwitchOffElement_statics.ColumnName_SafetyOuput2, true),
@@ -290,17 +290,17 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                         new DataItemElement(iFastSwitchOffElement_statics.ColumnName_ViewPosition, 0),
                         new DataItemElement(BindItem.ColumnName_BindIndex,0),
                         new DataItemElement(BindItem.ColumnName_BindTableName,PassiveDevice.Table_Name),
-                        new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input1a, eFS_InputUsage.InputModulReset),
+                        new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input1a, eFS_InputUsage.NormalCondition_High),
                         new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input1b, eFS_InputUsage.NotUsed),
-                        new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input2a, eFS_InputUsage.InputModulReset),
+                        new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input2a, eFS_InputUsage.NormalCondition_High),
                         new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input2b, eFS_InputUsage.NotUsed),
-                        new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input3a, eFS_InputUsage.InputModulReset),
+                        new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input3a, eFS_InputUsage.NormalCondition_High),
                         new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input3b, eFS_InputUsage.NotUsed),
-                        new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input4a, eFS_InputUsage.InputModulReset),
+                        new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input4a, eFS_InputUsage.NormalCondition_High),
                         new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input4b, eFS_InputUsage.NotUsed),
-                        new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input5a, eFS_InputUsage.InputModulReset),
+                        new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input5a, eFS_InputUsage.NormalCondition_High),
                         new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input5b, eFS_InputUsage.NotUsed),
-                        new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input6a, eFS_InputUsage.InputModulReset),
+                        new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input6a, eFS_InputUsage.NormalCondition_High),
                         new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input6b, eFS_InputUsage.NotUsed),
                     };
                 return elements;
@@ -403,7 +403,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
            
             private eDeactivationPort isAllowed(iFastSwitchOffElement sender, bool confirm)
         {
-            return eDeactivationPort.Allowed;
+            return eDeactivationPort.DeleteAllowed;
         }
         }
 #endregion

@@ -179,22 +179,22 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                         // This lets the mapping asserts below tell the two input modes apart.
                         cut = new FastSwitchOffElement_VM(new DataItemElement[] {
                             new DataItemElement(iDataItem_statics.ColumnName_Index, 20),
-                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Deactivation, eFS_Deactivation.Forbidden),
+                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Deactivation, eFS_Deactivation.NoDeactivation),
                             new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Id, "CyvofenID_cut" +
                                 DeviceType0_Config.Id_Extensions.FastSwitchOffControl +
                                 FastSwitchOffControl.Id_Extensions.FastSwitchOffElement),
-                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input1a, eFS_InputUsage.ContactA_DelayOff),
-                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input1b, eFS_InputUsage.Safety_OPEN),
-                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input2a, eFS_InputUsage.ContactA_DelayOff),
-                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input2b, eFS_InputUsage.ContactA_DelayOff),
-                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input3a, eFS_InputUsage.ContactA_DelayOff),
-                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input3b, eFS_InputUsage.ContactA_DelayOff),
-                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input4a, eFS_InputUsage.ContactA_DelayOff),
-                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input4b, eFS_InputUsage.ContactA_DelayOff),
-                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input5a, eFS_InputUsage.ContactA_DelayOff),
-                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input5b, eFS_InputUsage.ContactA_DelayOff),
-                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input6a, eFS_InputUsage.ContactA_DelayOff),
-                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input6b, eFS_InputUsage.ContactA_DelayOff),
+                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input1a, eFS_InputUsage.NotUsed),
+                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input1b, eFS_InputUsage.NormalCondition_Low),
+                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input2a, eFS_InputUsage.NotUsed),
+                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input2b, eFS_InputUsage.NotUsed),
+                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input3a, eFS_InputUsage.NotUsed),
+                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input3b, eFS_InputUsage.NotUsed),
+                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input4a, eFS_InputUsage.NotUsed),
+                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input4b, eFS_InputUsage.NotUsed),
+                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input5a, eFS_InputUsage.NotUsed),
+                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input5b, eFS_InputUsage.NotUsed),
+                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input6a, eFS_InputUsage.NotUsed),
+                            new DataItemElement(iFastSwitchOffElement_statics.ColumnName_Input6b, eFS_InputUsage.NotUsed),
                             new DataItemElement(iFastSwitchOffElement_statics.ColumnName_SafetyOuput1, false),
                             new DataItemElement(iFastSwitchOffElement_statics.ColumnName_SafetyOuput2, true),
                             new DataItemElement(iFastSwitchOffElement_statics.ColumnName_SafetyOuput3, false),
@@ -204,7 +204,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                             new DataItemElement(BindItem.ColumnName_BindIndex, 0),
                             new DataItemElement(BindItem.ColumnName_BindTableName, PassiveDevice.Table_Name) }, pro);
                         // The stored mode must be taken over unchanged from the row.
-                        Assert.AreEqual(eFS_InputUsage.ContactA_DelayOff, cut._Input1A.Mode, "Mode nicht übernommen");
+                        Assert.AreEqual(eFS_InputUsage.NotUsed, cut._Input1A.Mode, "Mode nicht übernommen");
                         // Reading ContactA_DelayOff gives these flags: not used true, available
                         // true, high false, low false.
                         Assert.IsTrue(cut.Input1A.InputNotUsed.Value, "falsch gesetzt");
@@ -213,7 +213,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                         Assert.IsFalse(cut.Input1A.InputLow.Value, "falsch gesetzt");
                         // Reading Safety_OPEN gives these flags: not used false, available true,
                         // high false, low true.
-                        Assert.AreEqual(eFS_InputUsage.Safety_OPEN, cut._Input1B.Mode, "Mode nicht übernommen");
+                        Assert.AreEqual(eFS_InputUsage.NormalCondition_Low, cut._Input1B.Mode, "Mode nicht übernommen");
                         Assert.IsFalse(cut._Input1B.InputNotUsed.Value, "falsch gesetzt");
                         Assert.IsTrue(cut._Input1B.InputAvailable.Value, "falsch gesetzt");
                         Assert.IsFalse(cut._Input1B.InputHigh.Value, "falsch gesetzt");

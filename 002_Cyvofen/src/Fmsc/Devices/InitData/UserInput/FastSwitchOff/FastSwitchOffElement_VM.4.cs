@@ -203,8 +203,8 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 // that proves the mode is passed through.
                 modeItem.Value = eFS_InputUsage.NotUsed;
                 Assert.AreEqual(eFS_InputUsage.NotUsed, test.Input1A.Mode, "Mode würde nicht im DataItemElement übernommen");
-                modeItem.Value = eFS_InputUsage.SafetyRelevant;
-                Assert.AreEqual(eFS_InputUsage.SafetyRelevant, test.Input1A.Mode, "Mode würde nicht im DataItemElement übernommen");
+                modeItem.Value = eFS_InputUsage.NormalCondition_High;
+                Assert.AreEqual(eFS_InputUsage.NormalCondition_High, test.Input1A.Mode, "Mode würde nicht im DataItemElement übernommen");
             }
 
             [Test]
@@ -240,8 +240,8 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 }
                 modeItem.Value = eFS_InputUsage.NotUsed;
                 Assert.AreEqual(eFS_InputUsage.NotUsed, test.Input1B.Mode, "Mode würde nicht im DataItemElement übernommen");
-                modeItem.Value = eFS_InputUsage.SafetyRelevant;
-                Assert.AreEqual(eFS_InputUsage.SafetyRelevant, test.Input1B.Mode, "Mode würde nicht im DataItemElement übernommen");
+                modeItem.Value = eFS_InputUsage.NormalCondition_High;
+                Assert.AreEqual(eFS_InputUsage.NormalCondition_High, test.Input1B.Mode, "Mode würde nicht im DataItemElement übernommen");
             }
 
             [Test]
@@ -274,8 +274,8 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 }
                 modeItem.Value = eFS_InputUsage.NotUsed;
                 Assert.AreEqual(eFS_InputUsage.NotUsed, test.Input2A.Mode, "Mode würde nicht im DataItemElement übernommen");
-                modeItem.Value = eFS_InputUsage.SafetyRelevant;
-                Assert.AreEqual(eFS_InputUsage.SafetyRelevant, test.Input2A.Mode, "Mode würde nicht im DataItemElement übernommen");
+                modeItem.Value = eFS_InputUsage.NormalCondition_High;
+                Assert.AreEqual(eFS_InputUsage.NormalCondition_High, test.Input2A.Mode, "Mode würde nicht im DataItemElement übernommen");
             }
 
             [Test]
@@ -312,8 +312,8 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 }
                 modeItem.Value = eFS_InputUsage.NotUsed;
                 Assert.AreEqual(eFS_InputUsage.NotUsed, test.Input2B.Mode, "Mode würde nicht im DataItemElement übernommen");
-                modeItem.Value = eFS_InputUsage.SafetyRelevant;
-                Assert.AreEqual(eFS_InputUsage.SafetyRelevant, test.Input2B.Mode, "Mode würde nicht im DataItemElement übernommen");
+                modeItem.Value = eFS_InputUsage.NormalCondition_High;
+                Assert.AreEqual(eFS_InputUsage.NormalCondition_High, test.Input2B.Mode, "Mode würde nicht im DataItemElement übernommen");
             }
 
             [Test]
@@ -350,8 +350,8 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 }
                 modeItem.Value = eFS_InputUsage.NotUsed;
                 Assert.AreEqual(eFS_InputUsage.NotUsed, test.Input3A.Mode, "Mode würde nicht im DataItemElement übernommen");
-                modeItem.Value = eFS_InputUsage.SafetyRelevant;
-                Assert.AreEqual(eFS_InputUsage.SafetyRelevant, test.Input3A.Mode, "Mode würde nicht im DataItemElement übernommen");
+                modeItem.Value = eFS_InputUsage.NormalCondition_High;
+                Assert.AreEqual(eFS_InputUsage.NormalCondition_High, test.Input3A.Mode, "Mode würde nicht im DataItemElement übernommen");
             }
         }
 

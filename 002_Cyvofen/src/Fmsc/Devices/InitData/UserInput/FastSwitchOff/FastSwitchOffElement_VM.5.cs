@@ -41,7 +41,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 NUnit.Framework.Assert.AreNotEqual(null, FSOE.Input3B, "Property darf nicht null sein");
                 // The expected default is Used, although the assertion message names NotUsed; the
                 // assertion value is what the test checks.
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.Used, FSOE.Input3B.Mode, "Muss nach der Instanzierung eFS_InputUsage.NotUsed entsprechen");
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotUsed, FSOE.Input3B.Mode, "Muss nach der Instanzierung eFS_InputUsage.NotUsed entsprechen");
                 NUnit.Framework.Assert.AreEqual("5f", FSOE.Input3B.TextHeader.Value, "Die als Parameter erhaltene id wurde nicht an den input weitergegeben");
 
                 // The item is looked up by the literal "INPUT3B", while the later loop uses the
@@ -72,11 +72,11 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 }
                 // Writing the column value has to set the input's Mode; Used is also the default,
                 // so only the later Alarm step shows that the value really goes through.
-                selected.Value = eFS_InputUsage.Used;
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.Used, FSOE.Input3B.Mode, "Mode würde nicht im DataItemElement übernommen");
+                selected.Value = eFS_InputUsage.NotUsed;
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotUsed, FSOE.Input3B.Mode, "Mode würde nicht im DataItemElement übernommen");
 
-                selected.Value = eFS_InputUsage.Alarm;
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.Alarm, FSOE.Input3B.Mode, "Mode würde nicht im DataItemElement übernommen");
+                selected.Value = eFS_InputUsage.NormalCondition_High;
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NormalCondition_High, FSOE.Input3B.Mode, "Mode würde nicht im DataItemElement übernommen");
             }
 
             [NUnit.Framework.Test]
@@ -91,7 +91,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 TestMessageStub.IdAndMsgPairs.Add(new KeyValuePair<string, string>("Cyvofen_Id_Dev_0+FastSwitchOffControl+FastSwitchOffElement+I4a+TextHeader", "4a"));
                 FastSwitchOffElement_VM FSOE = new FastSwitchOffElement_VM(Pd.Id + DeviceType0_Config.Id_Extensions.FastSwitchOffControl + FastSwitchOffControl.Id_Extensions.FastSwitchOffElement, Pd);
                 NUnit.Framework.Assert.AreNotEqual(null, FSOE.Input4A, "Property darf nicht null sein");
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.Used, FSOE.Input4A.Mode, "Muss nach der Instanzierung eFS_InputUsage.NotUsed entsprechen");
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotUsed, FSOE.Input4A.Mode, "Muss nach der Instanzierung eFS_InputUsage.NotUsed entsprechen");
                 NUnit.Framework.Assert.AreEqual("4a", FSOE.Input4A.TextHeader.Value, "Die als Parameter erhaltene id wurde nicht an den input weitergegeben");
 
                 // "INPUT4A" and ColumnName_Input4a have to name the same column.
@@ -111,13 +111,13 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                         break;
                     }
                 }
-                selected.Value = eFS_InputUsage.Used;
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.Used, FSOE.Input4A.Mode, "Mode würde nicht im DataItemElement übernommen");
+                selected.Value = eFS_InputUsage.NotUsed;
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotUsed, FSOE.Input4A.Mode, "Mode würde nicht im DataItemElement übernommen");
 
                 // Alarm differs from the default Used, so this step is the one that proves the
                 // column value reaches Input4A.Mode.
-                selected.Value = eFS_InputUsage.Alarm;
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.Alarm, FSOE.Input4A.Mode, "Mode würde nicht im DataItemElement übernommen");
+                selected.Value = eFS_InputUsage.NormalCondition_High;
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NormalCondition_High, FSOE.Input4A.Mode, "Mode würde nicht im DataItemElement übernommen");
             }
 
             [NUnit.Framework.Test]
@@ -130,7 +130,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 TestMessageStub.IdAndMsgPairs.Add(new KeyValuePair<string, string>("Cyvofen_Id_Dev_0+FastSwitchOffControl+FastSwitchOffElement+I4b+TextHeader", "g"));
                 FastSwitchOffElement_VM FSOE = new FastSwitchOffElement_VM(Pd.Id + DeviceType0_Config.Id_Extensions.FastSwitchOffControl + FastSwitchOffControl.Id_Extensions.FastSwitchOffElement, Pd);
                 NUnit.Framework.Assert.AreNotEqual(null, FSOE.Input4B, "Property darf nicht null sein");
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.Used, FSOE.Input4B.Mode, "Muss nach der Instanzierung eFS_InputUsage.NotUsed entsprechen");
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotUsed, FSOE.Input4B.Mode, "Muss nach der Instanzierung eFS_InputUsage.NotUsed entsprechen");
                 NUnit.Framework.Assert.AreEqual("g", FSOE.Input4B.TextHeader.Value, "Die als Parameter erhaltene id wurde nicht an den input weitergegeben");
 
                 // "INPUT4B" and ColumnName_Input4b have to name the same column.
@@ -149,11 +149,11 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                         break;
                     }
                 }
-                selected.Value = eFS_InputUsage.Used;
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.Used, FSOE.Input4B.Mode, "Mode würde nicht im DataItemElement übernommen");
+                selected.Value = eFS_InputUsage.NotUsed;
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotUsed, FSOE.Input4B.Mode, "Mode würde nicht im DataItemElement übernommen");
 
-                selected.Value = eFS_InputUsage.Alarm;
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.Alarm, FSOE.Input4B.Mode, "Mode würde nicht im DataItemElement übernommen");
+                selected.Value = eFS_InputUsage.NormalCondition_High;
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NormalCondition_High, FSOE.Input4B.Mode, "Mode würde nicht im DataItemElement übernommen");
             }
 
             [NUnit.Framework.Test]
@@ -166,7 +166,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 TestMessageStub.IdAndMsgPairs.Add(new KeyValuePair<string, string>("Cyvofen_Id_Dev_0+FastSwitchOffControl+FastSwitchOffElement+I5a+TextHeader", "5"));
                 FastSwitchOffElement_VM FSOE = new FastSwitchOffElement_VM(Pd.Id + DeviceType0_Config.Id_Extensions.FastSwitchOffControl + FastSwitchOffControl.Id_Extensions.FastSwitchOffElement, Pd);
                 NUnit.Framework.Assert.AreNotEqual(null, FSOE.Input5A, "Property darf nicht null sein");
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.Used, FSOE.Input5A.Mode, "Muss nach der Instanzierung eFS_InputUsage.NotUsed entsprechen");
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotUsed, FSOE.Input5A.Mode, "Muss nach der Instanzierung eFS_InputUsage.NotUsed entsprechen");
                 NUnit.Framework.Assert.AreEqual("5", FSOE.Input5A.TextHeader.Value, "Die als Parameter erhaltene id wurde nicht an den input weitergegeben");
 
                 // "INPUT5A" and ColumnName_Input5a have to name the same column.
@@ -185,11 +185,11 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                         break;
                     }
                 }
-                selected.Value = eFS_InputUsage.Used;
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.Used, FSOE.Input5A.Mode, "Mode würde nicht im DataItemElement übernommen");
+                selected.Value = eFS_InputUsage.NotUsed;
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotUsed, FSOE.Input5A.Mode, "Mode würde nicht im DataItemElement übernommen");
 
-                selected.Value = eFS_InputUsage.Alarm;
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.Alarm, FSOE.Input5A.Mode, "Mode würde nicht im DataItemElement übernommen");
+                selected.Value = eFS_InputUsage.NormalCondition_High;
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NormalCondition_High, FSOE.Input5A.Mode, "Mode würde nicht im DataItemElement übernommen");
             }
 
             [NUnit.Framework.Test]
@@ -202,7 +202,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 TestMessageStub.IdAndMsgPairs.Add(new KeyValuePair<string, string>("Cyvofen_Id_Dev_0+FastSwitchOffControl+FastSwitchOffElement+I5b+TextHeader", "g5"));
                 FastSwitchOffElement_VM FSOE = new FastSwitchOffElement_VM(Pd.Id + DeviceType0_Config.Id_Extensions.FastSwitchOffControl + FastSwitchOffControl.Id_Extensions.FastSwitchOffElement, Pd);
                 NUnit.Framework.Assert.AreNotEqual(null, FSOE.Input5B, "Property darf nicht null sein");
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.Used, FSOE.Input5B.Mode, "Muss nach der Instanzierung eFS_InputUsage.NotUsed entsprechen");
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotUsed, FSOE.Input5B.Mode, "Muss nach der Instanzierung eFS_InputUsage.NotUsed entsprechen");
                 NUnit.Framework.Assert.AreEqual("g5", FSOE.Input5B.TextHeader.Value, "Die als Parameter erhaltene id wurde nicht an den input weitergegeben");
 
                 // "INPUT5B" and ColumnName_Input5b have to name the same column.
@@ -221,11 +221,11 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                         break;
                     }
                 }
-                selected.Value = eFS_InputUsage.Used;
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.Used, FSOE.Input5B.Mode, "Mode würde nicht im DataItemElement übernommen");
+                selected.Value = eFS_InputUsage.NotUsed;
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotUsed, FSOE.Input5B.Mode, "Mode würde nicht im DataItemElement übernommen");
 
-                selected.Value = eFS_InputUsage.Alarm;
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.Alarm, FSOE.Input5B.Mode, "Mode würde nicht im DataItemElement übernommen");
+                selected.Value = eFS_InputUsage.NormalCondition_High;
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NormalCondition_High, FSOE.Input5B.Mode, "Mode würde nicht im DataItemElement übernommen");
             }
 
             [NUnit.Framework.Test]
@@ -238,7 +238,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 TestMessageStub.IdAndMsgPairs.Add(new KeyValuePair<string, string>("Cyvofen_Id_Dev_0+FastSwitchOffControl+FastSwitchOffElement+I6a+TextHeader", "6a"));
                 FastSwitchOffElement_VM FSOE = new FastSwitchOffElement_VM(Pd.Id + DeviceType0_Config.Id_Extensions.FastSwitchOffControl + FastSwitchOffControl.Id_Extensions.FastSwitchOffElement, Pd);
                 NUnit.Framework.Assert.AreNotEqual(null, FSOE.Input6A, "Property darf nicht null sein");
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.Used, FSOE.Input6A.Mode, "Muss nach der Instanzierung eFS_InputUsage.NotUsed entsprechen");
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotUsed, FSOE.Input6A.Mode, "Muss nach der Instanzierung eFS_InputUsage.NotUsed entsprechen");
                 NUnit.Framework.Assert.AreEqual("6a", FSOE.Input6A.TextHeader.Value, "Die als Parameter erhaltene id wurde nicht an den input weitergegeben");
 
                 // "INPUT6A" and ColumnName_Input6a have to name the same column.
@@ -257,11 +257,11 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                         break;
                     }
                 }
-                selected.Value = eFS_InputUsage.Used;
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.Used, FSOE.Input6A.Mode, "Mode würde nicht im DataItemElement übernommen");
+                selected.Value = eFS_InputUsage.NotUsed;
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotUsed, FSOE.Input6A.Mode, "Mode würde nicht im DataItemElement übernommen");
 
-                selected.Value = eFS_InputUsage.Alarm;
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.Alarm, FSOE.Input6A.Mode, "Mode würde nicht im DataItemElement übernommen");
+                selected.Value = eFS_InputUsage.NormalCondition_High;
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NormalCondition_High, FSOE.Input6A.Mode, "Mode würde nicht im DataItemElement übernommen");
             }
 
             [NUnit.Framework.Test]
@@ -274,7 +274,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 TestMessageStub.IdAndMsgPairs.Add(new KeyValuePair<string, string>("Cyvofen_Id_Dev_0+FastSwitchOffControl+FastSwitchOffElement+I6b+TextHeader", "6b"));
                 FastSwitchOffElement_VM FSOE = new FastSwitchOffElement_VM(Pd.Id + DeviceType0_Config.Id_Extensions.FastSwitchOffControl + FastSwitchOffControl.Id_Extensions.FastSwitchOffElement, Pd);
                 NUnit.Framework.Assert.AreNotEqual(null, FSOE.Input6B, "Property darf nicht null sein");
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.Used, FSOE.Input6B.Mode, "Muss nach der Instanzierung eFS_InputUsage.NotUsed entsprechen");
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotUsed, FSOE.Input6B.Mode, "Muss nach der Instanzierung eFS_InputUsage.NotUsed entsprechen");
                 NUnit.Framework.Assert.AreEqual("6b", FSOE.Input6B.TextHeader.Value, "Die als Parameter erhaltene id wurde nicht an den input weitergegeben");
 
                 // "INPUT6B" and ColumnName_Input6b have to name the same column.
@@ -293,11 +293,11 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                         break;
                     }
                 }
-                selected.Value = eFS_InputUsage.Used;
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.Used, FSOE.Input6B.Mode, "Mode würde nicht im DataItemElement übernommen");
+                selected.Value = eFS_InputUsage.NotUsed;
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotUsed, FSOE.Input6B.Mode, "Mode würde nicht im DataItemElement übernommen");
 
-                selected.Value = eFS_InputUsage.Alarm;
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.Alarm, FSOE.Input6B.Mode, "Mode würde nicht im DataItemElement übernommen");
+                selected.Value = eFS_InputUsage.NormalCondition_High;
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NormalCondition_High, FSOE.Input6B.Mode, "Mode würde nicht im DataItemElement übernommen");
             }
 
             /// <summary>
@@ -326,10 +326,10 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 // The deactivation is changed through SelectedDeactivation, not the Deactivation
                 // property, so this test also covers the step from the selector to the property
                 // and to the column's change flag.
-                FSOE.SelectedDeactivation.Value = eFS_Deactivation.VDCS_Line1_4_11_14_17;
+                FSOE.SelectedDeactivation.Value = eFS_Deactivation.Deactivation_In1;
                 NUnit.Framework.Assert.IsTrue(item_VV.VerificationValueIsChanged, "Muss nach änderung = true sein");
                 NUnit.Framework.Assert.AreEqual(((IDataItemElement)item_VV).Value, item_VV.VerificationValue, "Daten falsch");
-                NUnit.Framework.Assert.AreEqual(eFS_Deactivation.VDCS_Line1_4_11_14_17, FSOE.Deactivation, "Mode nicht übernommen");
+                NUnit.Framework.Assert.AreEqual(eFS_Deactivation.Deactivation_In1, FSOE.Deactivation, "Mode nicht übernommen");
             }
             /// <summary>
             /// Checks that ReactionTime keeps a written value; the test first makes sure the start

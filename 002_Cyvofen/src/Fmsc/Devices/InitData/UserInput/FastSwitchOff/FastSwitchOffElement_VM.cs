@@ -211,51 +211,51 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
             #endregion // Standarditems
             
             #region Inputs
-            DataItemElementVerificationValue input1a = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input1a, eFS_InputUsage.UNDEF);
+            DataItemElementVerificationValue input1a = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input1a, eFS_InputUsage.NotUsed);
             _pItemsList.Add(input1a);
             _Input1A = new FastSwitchOffInput_VM( id + Id_Extensions.I1a, input1a );
             _Input1A.Event_ModeChanged += handler_FastSwitchOffInputElement_ModeChanged;
-            DataItemElementVerificationValue input1b = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input1b, eFS_InputUsage.UNDEF);
+            DataItemElementVerificationValue input1b = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input1b, eFS_InputUsage.NotUsed);
             _pItemsList.Add(input1b);
             _Input1B = new FastSwitchOffInput_VM( id + Id_Extensions.I1b, input1b );
             _Input1B.Event_ModeChanged += handler_FastSwitchOffInputElement_ModeChanged;
-            DataItemElementVerificationValue input2a = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input2a, eFS_InputUsage.UNDEF);
+            DataItemElementVerificationValue input2a = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input2a, eFS_InputUsage.NotUsed);
             _pItemsList.Add(input2a);
             _Input2A = new FastSwitchOffInput_VM( id + Id_Extensions.I2a, input2a );
             _Input2A.Event_ModeChanged += handler_FastSwitchOffInputElement_ModeChanged;
-            DataItemElementVerificationValue input2b = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input2b, eFS_InputUsage.UNDEF);
+            DataItemElementVerificationValue input2b = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input2b, eFS_InputUsage.NotUsed);
             _pItemsList.Add(input2b);
             _Input2B = new FastSwitchOffInput_VM( id + Id_Extensions.I2b, input2b );
             _Input2B.Event_ModeChanged += handler_FastSwitchOffInputElement_ModeChanged;
-            DataItemElementVerificationValue input3a = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input3a, eFS_InputUsage.UNDEF);
+            DataItemElementVerificationValue input3a = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input3a, eFS_InputUsage.NotUsed);
             _pItemsList.Add(input3a);
             _Input3A = new FastSwitchOffInput_VM( id + Id_Extensions.I3a, input3a );
             _Input3A.Event_ModeChanged += handler_FastSwitchOffInputElement_ModeChanged;
-            DataItemElementVerificationValue input3b = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input3b, eFS_InputUsage.UNDEF);
+            DataItemElementVerificationValue input3b = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input3b, eFS_InputUsage.NotUsed);
             _pItemsList.Add(input3b);
             _Input3B = new FastSwitchOffInput_VM( id + Id_Extensions.I3b, input3b );
             _Input3B.Event_ModeChanged += handler_FastSwitchOffInputElement_ModeChanged;
-            DataItemElementVerificationValue input4a = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input4a, eFS_InputUsage.UNDEF);
+            DataItemElementVerificationValue input4a = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input4a, eFS_InputUsage.NotUsed);
             _pItemsList.Add(input4a);
             _Input4A = new FastSwitchOffInput_VM( id + Id_Extensions.I4a, input4a );
             _Input4A.Event_ModeChanged += handler_FastSwitchOffInputElement_ModeChanged;
-            DataItemElementVerificationValue input4b = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input4b, eFS_InputUsage.UNDEF);
+            DataItemElementVerificationValue input4b = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input4b, eFS_InputUsage.NotUsed);
             _pItemsList.Add(input4b);
             _Input4B = new FastSwitchOffInput_VM( id + Id_Extensions.I4b, input4b );
             _Input4B.Event_ModeChanged += handler_FastSwitchOffInputElement_ModeChanged;
-            DataItemElementVerificationValue input5a = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input5a, eFS_InputUsage.UNDEF);
+            DataItemElementVerificationValue input5a = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input5a, eFS_InputUsage.NotUsed);
             _pItemsList.Add(input5a);
             _Input5A = new FastSwitchOffInput_VM( id + Id_Extensions.I5a, input5a );
             _Input5A.Event_ModeChanged += handler_FastSwitchOffInputElement_ModeChanged;
-            DataItemElementVerificationValue input5b = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input5b, eFS_InputUsage.UNDEF);
+            DataItemElementVerificationValue input5b = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input5b, eFS_InputUsage.NotUsed);
             _pItemsList.Add(input5b);
             _Input5B = new FastSwitchOffInput_VM( id + Id_Extensions.I5b, input5b );
             _Input5B.Event_ModeChanged += handler_FastSwitchOffInputElement_ModeChanged;
-            DataItemElementVerificationValue input6a = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input6a, eFS_InputUsage.UNDEF);
+            DataItemElementVerificationValue input6a = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input6a, eFS_InputUsage.NotUsed);
             _pItemsList.Add(input6a);
             _Input6A = new FastSwitchOffInput_VM( id + Id_Extensions.I6a, input6a );
             _Input6A.Event_ModeChanged += handler_FastSwitchOffInputElement_ModeChanged;
-            DataItemElementVerificationValue input6b = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input6b, eFS_InputUsage.UNDEF);
+            DataItemElementVerificationValue input6b = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Input6b, eFS_InputUsage.NotUsed);
             _pItemsList.Add(input6b);
             _Input6B = new FastSwitchOffInput_VM( id + Id_Extensions.I6b, input6b );
             _Input6B.Event_ModeChanged += handler_FastSwitchOffInputElement_ModeChanged;
@@ -322,13 +322,13 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                     if (mutingPort.ActivePorts.Count != 0)
                     {
                         eDeactivationPort result = _IsDeactivationPortDeleteAllowed(this, true);
-                        if (result == eDeactivationPort.DELETE)
+                        if (result == eDeactivationPort.DeleteAllowed)
                         {
                             mutingPort.Enable = false;
                             _GebundenesProject.Update(mutingPort);
 
                         }
-                        else if (result == eDeactivationPort.DONOTHING)
+                        else if (result == eDeactivationPort.DeleteForbidden)
                         {
                             // Without a running WPF application there is no dispatcher to restore
                             // the selection, so rollbackNeeded stays false and the new value is
@@ -346,7 +346,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                             }
                         }
                     }
-                    else if ( _IsDeactivationPortDeleteAllowed(this, false) != eDeactivationPort.NODELETEREQUIRED )
+                    else if ( _IsDeactivationPortDeleteAllowed(this, false) != eDeactivationPort.StillUsed )
                     {
                         mutingPort.Enable = false;
                         _GebundenesProject.Update(mutingPort);

@@ -108,7 +108,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
                 {
                 // Fallback when the entry's Tag matches no enum name: the event then reports
                 // Counter as the new mode.
-                eEC_Mode newMode = eEC_Mode.Counter;
+                eEC_Mode newMode = eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3;
                 foreach (String item in Enum.GetNames(typeof(eEC_Mode)))
                     {
                     // The match is exact and case-sensitive on the Tag string; a Tag that is not a

@@ -145,7 +145,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
                                 
                     new DataItemElement("INDEX", 20),
                     new DataItemElement("ID", "Cyvofen_Id_cut+Inputs+A+EncoderCounter"),
-                    new DataItemElement("MODE", eEC_Mode.counting), 
+                    new DataItemElement("MODE", eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3), 
                     new DataItemElement("MOVEMENT_TYPE", eEC_MovementType.linear),
                     new DataItemElement("COUNTING_DIRECTION", eEC_CountingDirection.normal), 
                     new DataItemElement("RESOLUTION", 2),

@@ -58,7 +58,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
 
                 /////////////////////////////////////////////////////////
                 //Kein InputMode
-                Assert.AreEqual(eEC_Mode.Off, cut.CurrentMode, "ExternalTestMode bei Instanzierung != NotActive");
+                Assert.AreEqual(eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive, cut.CurrentMode, "ExternalTestMode bei Instanzierung != NotActive");
 
                 // Construction must already report the device and all four encoder ports to the
                 // project update. In Off mode each port is reported with enable false.
@@ -86,10 +86,10 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
 
                 /////////////////////////////////////////////////////////
                 //Encoder A0/A1/A2
-                ComboBoxItem item = cut.AllModes.FirstOrDefault(item_ => (string)item_.Tag == eEC_Mode.EncoderAB_In1_In2.ToString());
+                ComboBoxItem item = cut.AllModes.FirstOrDefault(item_ => (string)item_.Tag == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2.ToString());
                 // FirstOrDefault yields null if no combo item carries this tag.
                 cut.SelectedMode.Value = item;
-                Assert.AreEqual(eEC_Mode.EncoderAB_In1_In2, cut.CurrentMode, "ExternalTestMode bei Instanzierung != EncoderAB_In1_In2");
+                Assert.AreEqual(eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2, cut.CurrentMode, "ExternalTestMode bei Instanzierung != EncoderAB_In1_In2");
 
                 Assert.IsTrue(pjt.Test_UpdatedItems.Keys.Contains(cut), "Element nicht im Update");
                 Assert.IsTrue(pjt.Test_UpdatedItems.Keys.Contains(encoderCounterSpeed), "Element nicht im Update");
@@ -110,9 +110,9 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
 
                 /////////////////////////////////////////////////////////
                 //Encoder A0/A1/A2/A3
-                item = cut.AllModes.FirstOrDefault(item_ => (string)item_.Tag == eEC_Mode.EncoderAB0_In1_In2_In3.ToString());
+                item = cut.AllModes.FirstOrDefault(item_ => (string)item_.Tag == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3.ToString());
                 cut.SelectedMode.Value = item;
-                Assert.AreEqual(eEC_Mode.EncoderAB0_In1_In2_In3, cut.CurrentMode, "ExternalTestMode bei Instanzierung != EncoderAB_In1_In2");
+                Assert.AreEqual(eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3, cut.CurrentMode, "ExternalTestMode bei Instanzierung != EncoderAB_In1_In2");
 
                 Assert.IsTrue(pjt.Test_UpdatedItems.Keys.Contains(cut), "Element nicht im Update");
                 Assert.IsTrue(pjt.Test_UpdatedItems.Keys.Contains(encoderCounterSpeed), "Element nicht im Update");
@@ -137,15 +137,15 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
                 //Änderung via Set prüfen
                 IDataItemElement modeElement = iDataItem_Tests.FindDataItemElement("MODE", cut);
 
-                ComboBoxItem comboItem = cut.AllModes.FirstOrDefault(item_ => (string)item_.Tag == eEC_Mode.Off.ToString());
+                ComboBoxItem comboItem = cut.AllModes.FirstOrDefault(item_ => (string)item_.Tag == eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive.ToString());
                 // Putting the stored element on DifferentialCounter first makes the following
                 // selection of Off a real change. Otherwise the element would already be Off and
                 // the sync and changed-flag checks would prove nothing.
-                modeElement.Value = eEC_Mode.DifferentialCounter;
+                modeElement.Value = eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3;
                 cut.SelectedMode.Value = comboItem;
                 // Selecting a combo item must write the matching enum into the MODE data item
                 // element, overwriting the value set directly above.
-                Assert.AreEqual(eEC_Mode.Off, modeElement.Value, "Der enum in dem DataItemElement wurde nicht duch den neuen Mode geändert");
+                Assert.AreEqual(eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive, modeElement.Value, "Der enum in dem DataItemElement wurde nicht duch den neuen Mode geändert");
                 // The combo item Tag holds the enum name as a string, so it is compared with
                 // CurrentMode.ToString() rather than with the enum value.
                 Assert.AreEqual(comboItem.Tag, cut.CurrentMode.ToString(), "Get liefert nicht das gesetzte ComboBoxItem");
@@ -158,11 +158,11 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
                 Assert.IsTrue(verVal.VerificationValueIsChanged, "Changed eigenschaft nicht gesetzt");
 
                 pjt.Test_UpdatedItems.Clear();
-                comboItem = comboItem = cut.AllModes.FirstOrDefault(item_ => (string)item_.Tag == eEC_Mode.DifferentialCounter.ToString());
+                comboItem = comboItem = cut.AllModes.FirstOrDefault(item_ => (string)item_.Tag == eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3.ToString());
                 cut.SelectedMode.Value = comboItem;
                 // Selecting DifferentialCounter through the combo must also reach the element,
                 // proving the sync works in both directions of change.
-                Assert.AreEqual(eEC_Mode.DifferentialCounter, modeElement.Value, "Der enum in dem DataItemElement wurde nicht duch den neuen Mode geändert");
+                Assert.AreEqual(eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3, modeElement.Value, "Der enum in dem DataItemElement wurde nicht duch den neuen Mode geändert");
                 Assert.AreEqual(comboItem.Tag, cut.CurrentMode.ToString(), "Get liefert nicht das gesetzte ComboBoxItem");
                 Assert.AreEqual(verVal.Value, verVal.VerificationValue, "Verification Value wurde nicht gesetzt");
                 Assert.IsTrue(verVal.VerificationValueIsChanged, "Changed eigenschaft nicht gesetzt");
@@ -172,7 +172,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
                 {
                     // For a defined enum value, Enum.GetName returns the same string as
                     // ToString(), so this finds the same Off item as above.
-                    if ((String)item_.Tag == Enum.GetName(typeof(Cyvofen.Core.Interfaces.Enums.eEC_Mode), eEC_Mode.Off))
+                    if ((String)item_.Tag == Enum.GetName(typeof(Cyvofen.Core.Interfaces.Enums.eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive))
                     {
                         pjt.Test_UpdatedItems.Clear();
                         // The mode is reset to Off before the handler is attached, so this reset
@@ -190,7 +190,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
                 cut.Event_ModeChanged += new EventHandler_iEncoderCounter_ModeChanged(cut_Event_ModeChanged);
                 foreach (ComboBoxItem item_ in cut.AllModes)
                 {
-                    if ((String)item_.Tag == Enum.GetName(typeof(Cyvofen.Core.Interfaces.Enums.eEC_Mode), eEC_Mode.EncoderAB_In1_In2))
+                    if ((String)item_.Tag == Enum.GetName(typeof(Cyvofen.Core.Interfaces.Enums.eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2))
                     {
                         pjt.Test_UpdatedItems.Clear();
                         // Off to EncoderAB_In1_In2 is a genuine mode change, which must raise
@@ -275,7 +275,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
 
                 // ModVM erzeugen zur InputType Änderung
                 EncoderCounter_VM cut = new EncoderCounter_VM(passiveDevice.Id + "+Inputs+B+EncoderCounter", passiveDevice, new dialogStub());
-                Assert.AreEqual(eEC_Mode.Off, cut.CurrentMode, "Mode nach instanzierung falsch");
+                Assert.AreEqual(eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive, cut.CurrentMode, "Mode nach instanzierung falsch");
 
                 // Mode is Off after construction, so the linear parameters start hidden whatever
                 // the movement type.
@@ -288,13 +288,13 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
 
                 foreach (ComboBoxItem item in cut.AllModes)
                 {
-                    if ((String)item.Tag == Enum.GetName(typeof(Cyvofen.Core.Interfaces.Enums.eEC_Mode), eEC_Mode.Off))
+                    if ((String)item.Tag == Enum.GetName(typeof(Cyvofen.Core.Interfaces.Enums.eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive))
                     { itemOff = item; }
-                    else if ((String)item.Tag == Enum.GetName(typeof(Cyvofen.Core.Interfaces.Enums.eEC_Mode), eEC_Mode.DifferentialCounter))
+                    else if ((String)item.Tag == Enum.GetName(typeof(Cyvofen.Core.Interfaces.Enums.eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3))
                     { itemCount = item; }
-                    else if ((String)item.Tag == Enum.GetName(typeof(Cyvofen.Core.Interfaces.Enums.eEC_Mode), eEC_Mode.EncoderAB_In1_In2))
+                    else if ((String)item.Tag == Enum.GetName(typeof(Cyvofen.Core.Interfaces.Enums.eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2))
                     { itemEnc = item; }
-                    else if ((String)item.Tag == Enum.GetName(typeof(Cyvofen.Core.Interfaces.Enums.eEC_Mode), eEC_Mode.EncoderAB0_In1_In2_In3))
+                    else if ((String)item.Tag == Enum.GetName(typeof(Cyvofen.Core.Interfaces.Enums.eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3))
                     { itemAB = item; }
                 }
 
@@ -378,13 +378,13 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
 
                 foreach (ComboBoxItem item in cut.AllModes)
                 {
-                    if ((String)item.Tag == Enum.GetName(typeof(Cyvofen.Core.Interfaces.Enums.eEC_Mode), eEC_Mode.Off))
+                    if ((String)item.Tag == Enum.GetName(typeof(Cyvofen.Core.Interfaces.Enums.eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive))
                     { itemOff = item; }
-                    else if ((String)item.Tag == Enum.GetName(typeof(Cyvofen.Core.Interfaces.Enums.eEC_Mode), eEC_Mode.DifferentialCounter))
+                    else if ((String)item.Tag == Enum.GetName(typeof(Cyvofen.Core.Interfaces.Enums.eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3))
                     { itemCount = item; }
-                    else if ((String)item.Tag == Enum.GetName(typeof(Cyvofen.Core.Interfaces.Enums.eEC_Mode), eEC_Mode.EncoderAB_In1_In2))
+                    else if ((String)item.Tag == Enum.GetName(typeof(Cyvofen.Core.Interfaces.Enums.eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2))
                     { itemEnc = item; }
-                    else if ((String)item.Tag == Enum.GetName(typeof(Cyvofen.Core.Interfaces.Enums.eEC_Mode), eEC_Mode.EncoderAB0_In1_In2_In3))
+                    else if ((String)item.Tag == Enum.GetName(typeof(Cyvofen.Core.Interfaces.Enums.eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3))
                     { itemAB = item; }
                 }
 

@@ -45,13 +45,13 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
                 // assignments below then set SelectedMode to null.
                 foreach (ComboBoxItem i in t.AllModes)
                 {
-                    if ((string)i.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_0))
+                    if ((string)i.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive))
                         item_counter = i;
-                    else if ((string)i.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_2))
+                    else if ((string)i.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3))
                         item_encoder1 = i;
-                    else if ((string)i.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_1))
+                    else if ((string)i.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2))
                         item_encoder2 = i;
-                    else if ((string)i.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_3))
+                    else if ((string)i.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3))
                         item_encoder3 = i;
                 }
 
@@ -103,13 +103,13 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
                 ComboBoxItem item_encoder3 = null;
                 foreach (ComboBoxItem i in t.AllModes)
                 {
-                    if ((string)i.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_0))
+                    if ((string)i.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive))
                         item_counter = i;
-                    else if ((string)i.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_2))
+                    else if ((string)i.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3))
                         item_encoder1 = i;
-                    else if ((string)i.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_1))
+                    else if ((string)i.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2))
                         item_encoder2 = i;
-                    else if ((string)i.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_3))
+                    else if ((string)i.Tag == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3))
                         item_encoder3 = i;
                 }
 
@@ -184,7 +184,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
 
                 // The lookup uses ToString() on the enum member, which gives the same name that
                 // Enum.GetName returns above.
-                ComboBoxItem encoder_simple = t.AllModes.FirstOrDefault(item => (string)item.Tag == eEC_Mode.Mode_1.ToString());
+                ComboBoxItem encoder_simple = t.AllModes.FirstOrDefault(item => (string)item.Tag == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2.ToString());
                 t.SelectedMode.Value = encoder_simple;
                 // After the switch the text is still "1", even though that is below the new
                 // minimum of 2. Changing the mode must not change the stored value or its
@@ -222,7 +222,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
                 Assert.AreSame(data.Value, data.VerificationValue, "Verification Value wurde nicht gesetzt");
                 Assert.IsFalse(data.VerificationValueIsChanged, "Changed eigenschaft nicht gesetzt");
 
-                ComboBoxItem encoder_simple = t.AllModes.FirstOrDefault(item => (string)item.Tag == eEC_Mode.Mode_1.ToString());
+                ComboBoxItem encoder_simple = t.AllModes.FirstOrDefault(item => (string)item.Tag == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2.ToString());
                 t.SelectedMode.Value = encoder_simple;
                 // MaximumSpeed is set through its text. The StandstillSpeed upper bound is
                 // expected to come from the parsed text.
@@ -255,7 +255,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
                 Assert.AreSame(data.Value, data.VerificationValue, "Verification Value wurde nicht gesetzt");
                 Assert.IsFalse(data.VerificationValueIsChanged, "Changed eigenschaft nicht gesetzt");
 
-                ComboBoxItem encoder_2 = t.AllModes.FirstOrDefault(item => (string)item.Tag == eEC_Mode.Mode_2.ToString());
+                ComboBoxItem encoder_2 = t.AllModes.FirstOrDefault(item => (string)item.Tag == eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3.ToString());
                 t.SelectedMode.Value = encoder_2;
                 Assert.AreEqual("1", t.MaximumSpeed.TextValue, "MaximumSpeed nach umschaltung nicht korrekt ermittelt");
                 Assert.AreEqual(1, t.MaximumSpeed.Min, "MaximumSpeed Min nach umschaltung nicht korrekt ermittelt");
@@ -295,26 +295,26 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
                 {
                     // Items are matched here by Name, while the visibility tests match by Tag.
                     // Both must carry the enum member name.
-                    if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_0))
+                    if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive))
                         Assert.IsTrue(item.IsEnabled, "Muss immer Aktiv sein");
-                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_2))
+                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3))
                         Assert.IsTrue(item.IsEnabled, "Muss Aktiv sein");
-                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_1))
+                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2))
                         Assert.IsTrue(item.IsEnabled, "Muss Aktiv sein");
-                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_3))
+                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3))
                         Assert.IsTrue(item.IsEnabled, "Muss Aktiv sein");
                 }
 
                 t.CounterModeAvailable = false;
                 foreach (ComboBoxItem item in t.AllModes)
                 {
-                    if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_0))
+                    if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive))
                         Assert.IsTrue(item.IsEnabled, "Muss immer Aktiv sein");
-                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_2))
+                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3))
                         Assert.IsFalse(item.IsEnabled, "Muss Deaktiviert sein");
-                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_1))
+                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2))
                         Assert.IsTrue(item.IsEnabled, "Muss Aktiv sein");
-                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_3))
+                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3))
                         Assert.IsTrue(item.IsEnabled, "Muss Aktiv sein");
                 }
                 // The flag is restored before the next flag is tested, so each block checks a
@@ -324,13 +324,13 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
                 t.Encoder_A_B_ModeAvailable = false;
                 foreach (ComboBoxItem item in t.AllModes)
                 {
-                    if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_0))
+                    if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive))
                         Assert.IsTrue(item.IsEnabled, "Muss immer Aktiv sein");
-                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_2))
+                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3))
                         Assert.IsTrue(item.IsEnabled, "Muss Aktiv sein");
-                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_1))
+                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2))
                         Assert.IsFalse(item.IsEnabled, "Muss Deaktiviert sein");
-                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_3))
+                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3))
                         Assert.IsTrue(item.IsEnabled, "Muss Aktiv sein");
                 }
                 t.Encoder_A_B_ModeAvailable = true;
@@ -338,13 +338,13 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
                 t.Encoder_A_B_0_ModeAvailable = false;
                 foreach (ComboBoxItem item in t.AllModes)
                 {
-                    if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_0))
+                    if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive))
                         Assert.IsTrue(item.IsEnabled, "Muss immer Aktiv sein");
-                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_2))
+                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3))
                         Assert.IsTrue(item.IsEnabled, "Muss Aktiv sein");
-                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_1))
+                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2))
                         Assert.IsTrue(item.IsEnabled, "Muss Aktiv sein");
-                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Mode_3))
+                    else if (item.Name == Enum.GetName(typeof(eEC_Mode), eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3))
                         Assert.IsFalse(item.IsEnabled, "Muss Deaktiviert sein");
                 }
             }

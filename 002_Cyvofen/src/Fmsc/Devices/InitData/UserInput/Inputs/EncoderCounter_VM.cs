@@ -222,7 +222,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
 
             // Mode has no binding wrapper of its own; the view reaches it through SelectedMode and
             // AllModes, which createBindItems sets up.
-            _Mode = new DataItemElementVerificationValue(ColumnName_Mode, eEC_Mode.Mode_Counter);
+            _Mode = new DataItemElementVerificationValue(ColumnName_Mode, eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3);
             _pItemsList.Add(_Mode);
 
             DataItemElementVerificationValue item_movementtype = new DataItemElementVerificationValue(ColumnName_MovementType, eEC_MovementType.MovementType_Linear);
@@ -575,7 +575,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
 
             // Loaded values can fall outside limits that were worked out again from the current
             // device defaults; in counter mode each value that fails is reset to its lower limit.
-            if (CurrentMode == eEC_Mode.Mode_Counter)
+            if (CurrentMode == eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3)
             {
                 if (!_Resolution.IsValueValid)
                 {

@@ -321,7 +321,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.SafetyOutputs {
       // A new element starts at view position 0. The test expects Index 0 as well.
       _Item_ViewPosition = new DataItemElement(OutputCouplingElement_statics.ColumnName_ViewPosition, 0);
       Items.Add(_Item_ViewPosition);
-      eOC_MasterOutputs oUTPUT1INITIALVALUE = eOC_MasterOutputs.NotUsed;
+      eOC_MasterOutputs oUTPUT1INITIALVALUE = eOC_MasterOutputs.Master_Safety_Output_1;
       // Master output and the four safety outputs are verification values, so
       // VerificationValueIsChanged starts false and becomes true after the first edit. The tests
       // check both states.
@@ -1265,7 +1265,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.SafetyOutputs {
                   new DataItemElement(OutputCouplingElement_statics.ColumnName_SafetyOuput2,true),
                   new DataItemElement(OutputCouplingElement_statics.ColumnName_SafetyOuput3,false),
                   new DataItemElement(OutputCouplingElement_statics.ColumnName_SafetyOuput4,true),
-                  new DataItemElement(OutputCouplingElement_statics.ColumnName_MasterOutput,eOC_MasterOutputs.NotUsed),
+                  new DataItemElement(OutputCouplingElement_statics.ColumnName_MasterOutput,eOC_MasterOutputs.Master_Safety_Output_1),
                   new DataItemElement(OutputCouplingElement_statics.ColumnName_TextName,string.Empty),
                   new DataItemElement(OutputCouplingElement_statics.ColumnName_ViewPosition, 0),
                   new DataItemElement(BindItem.ColumnName_BindIndex,0),
@@ -1317,7 +1317,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.SafetyOutputs {
         cut = new OutputCoupling_VM(passiveDevice.Id + DeviceType0.DeviceType0_Config.Id_Extensions.OutputCouplingControl + OutputCouplingControl.Id_Extensions.OutputCouplingElement, passiveDevice);
 
         Assert.AreEqual(0, cut.Index, "Index des neuen Objekts nicht 0");
-        Assert.AreEqual(cut.MasterOutput.Value, eOC_MasterOutputs.NotUsed, "Falscher Masteroutput nach Instanzierung");
+        Assert.AreEqual(cut.MasterOutput.Value, eOC_MasterOutputs.Master_Safety_Output_1, "Falscher Masteroutput nach Instanzierung");
         Assert.IsFalse(cut.SafetyOutput1.Value, "Safety Output aktiv");
         Assert.IsFalse(cut.SafetyOutput2.Value, "Safety Output aktiv");
         Assert.IsFalse(cut.SafetyOutput3.Value, "Safety Output aktiv");
@@ -1345,7 +1345,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.SafetyOutputs {
                   new DataItemElement(OutputCouplingElement_statics.ColumnName_SafetyOuput2,true),
                   new DataItemElement(OutputCouplingElement_statics.ColumnName_SafetyOuput3,false),
                   new DataItemElement(OutputCouplingElement_statics.ColumnName_SafetyOuput4,true),
-                  new DataItemElement(OutputCouplingElement_statics.ColumnName_MasterOutput,eOC_MasterOutputs.FilteredSafetyOutput),
+                  new DataItemElement(OutputCouplingElement_statics.ColumnName_MasterOutput,eOC_MasterOutputs.Master_Safety_Output_3),
                   new DataItemElement(OutputCouplingElement_statics.ColumnName_TextName,"Hallo"),
                   new DataItemElement(OutputCouplingElement_statics.ColumnName_ViewPosition, 88),
                   new DataItemElement(BindItem.ColumnName_BindIndex,12),
@@ -1384,7 +1384,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.SafetyOutputs {
         Assert.IsTrue(cut.SafetyOutput2.Value, "Falscher Wert geladen");
         Assert.IsFalse(cut.SafetyOutput3.Value, "Falscher Wert geladen");
         Assert.IsTrue(cut.SafetyOutput4.Value, "Falscher Wert geladen");
-        Assert.AreEqual(cut.MasterOutput.Value, eOC_MasterOutputs.FilteredSafetyOutput, "Falscher Wet geladen");
+        Assert.AreEqual(cut.MasterOutput.Value, eOC_MasterOutputs.Master_Safety_Output_3, "Falscher Wet geladen");
         Assert.AreEqual((cut.TextName as TwoWayBindingItem<string>).Value, "Hallo", "Falscher Wert geladen");
         Assert.AreEqual(cut.ViewPosition, 88, "Falscher Wert geladen");
         Assert.AreEqual(cut.BindIndex, 12, "Falscher Wert geladen");
@@ -1399,7 +1399,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.SafetyOutputs {
                   new DataItemElement(OutputCouplingElement_statics.ColumnName_SafetyOuput2,false),
                   new DataItemElement(OutputCouplingElement_statics.ColumnName_SafetyOuput3,true),
                   new DataItemElement(OutputCouplingElement_statics.ColumnName_SafetyOuput4,false),
-                  new DataItemElement(OutputCouplingElement_statics.ColumnName_MasterOutput,eOC_MasterOutputs.NotUsed),
+                  new DataItemElement(OutputCouplingElement_statics.ColumnName_MasterOutput,eOC_MasterOutputs.Master_Safety_Output_1),
                   new DataItemElement(OutputCouplingElement_statics.ColumnName_TextName,"Hallo2"),
                   new DataItemElement(OutputCouplingElement_statics.ColumnName_ViewPosition, 28),
                   new DataItemElement(BindItem.ColumnName_BindIndex,22),
@@ -1416,7 +1416,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.SafetyOutputs {
         Assert.IsFalse(cut.SafetyOutput2.Value, "Falscher Wert geladen");
         Assert.IsTrue(cut.SafetyOutput3.Value, "Falscher Wert geladen");
         Assert.IsFalse(cut.SafetyOutput4.Value, "Falscher Wert geladen");
-        Assert.AreEqual(cut.MasterOutput.Value, eOC_MasterOutputs.NotUsed, "Falscher Wert geladen");
+        Assert.AreEqual(cut.MasterOutput.Value, eOC_MasterOutputs.Master_Safety_Output_1, "Falscher Wert geladen");
         Assert.AreEqual(cut.TextName.Value, "Hallo2", "Falscher Wert geladen");
         Assert.AreEqual(cut.ViewPosition, 28, "Falscher Wert geladen");
         Assert.AreEqual(cut.BindIndex, 22, "Falscher Wert geladen");
@@ -1611,13 +1611,13 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.SafetyOutputs {
         OutputCoupling_VM cut = new OutputCoupling_VM(passiveDevice.Id + DeviceType0.DeviceType0_Config.Id_Extensions.OutputCouplingControl + OutputCouplingControl.Id_Extensions.OutputCouplingElement, passiveDevice);
 
         Assert.AreNotEqual(null, cut.MasterOutput, "Property darf nicht null sein");
-        Assert.AreEqual(eOC_MasterOutputs.NotUsed, cut.MasterOutput.Value, "Wert nach instanzierung falsch");
+        Assert.AreEqual(eOC_MasterOutputs.Master_Safety_Output_1, cut.MasterOutput.Value, "Wert nach instanzierung falsch");
         var vv = cut._MyDataItem.Items.FirstOrDefault(item => item.Name == OutputCouplingElement_statics.ColumnName_MasterOutput) as IVerificationValue;
         Assert.IsFalse(vv.VerificationValueIsChanged, "Muss nach der Instanzierung = false sein");
         Assert.AreEqual(vv.Value, vv.VerificationValue, "Daten falsch");
 
-        iDataItem_Tests.TestDataItemElementTwoWayBinding(cut, "MasterOutput", OutputCouplingElement_statics.ColumnName_MasterOutput, eOC_MasterOutputs.NotUsed, eOC_MasterOutputs.PLCOutput, eOC_MasterOutputs.FilteredSafetyOutput);
-        cut.MasterOutput.Value = eOC_MasterOutputs.UnfilteredSafetyOutput;
+        iDataItem_Tests.TestDataItemElementTwoWayBinding(cut, "MasterOutput", OutputCouplingElement_statics.ColumnName_MasterOutput, eOC_MasterOutputs.Master_Safety_Output_1, eOC_MasterOutputs.Master_Safety_Output_2, eOC_MasterOutputs.Master_Safety_Output_3);
+        cut.MasterOutput.Value = eOC_MasterOutputs.Master_Safety_Output_4;
         Assert.IsTrue(vv.VerificationValueIsChanged, "Muss nach änderung = true sein");
         Assert.AreEqual(vv.Value, vv.VerificationValue, "Daten falsch");
       }

@@ -166,7 +166,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Active.AppConfigs
                 // valid switch value.
                 if (!_OwnerPort.AppConfigCompleted)
                     _OwnerPort.AppConfigCompleted = true;
-                _Project.Log.Add(this, "Switch config set to : " + newState.Key, Core.Logging.LoggingLevel.ActionDiagnostics);
+                _Project.Log.Add(this, "Switch config set to : " + newState.Key, Core.Logging.LoggingLevel.USER_ACTIONS);
                 // The port is handed to Update after its overlay and completion flag are set, so
                 // the update carries the new state. In the tests each step adds two items: the
                 // written value and the port.
