@@ -323,7 +323,7 @@ namespace Cyvofen.CyraBex.Builder
                 List<IBaseResourceRequest> reqList = new List<IBaseResourceRequest>();
                 foreach (IBaseResourceRequest res in baseAppModule.Resources)
                 {
-                    if (res.Typ == ResourceType.RAM)
+                    if (res.Typ == ResourceType.Memory)
                     {
                         find = true;
                         reqList.Add(res);
@@ -337,7 +337,7 @@ namespace Cyvofen.CyraBex.Builder
                 // Request vom Baustein aufteilen...
                 if (requests != null)
                 {
-                    IResourceItem[] resources = project.GetCore.Resources.ByBindingAndType(port.TableName, port.Index, ResourceType.RAM);
+                    IResourceItem[] resources = project.GetCore.Resources.ByBindingAndType(port.TableName, port.Index, ResourceType.Memory);
 
                     // Requests and bound resources are paired by position, so both lists must have
                     // the same length and the same order; on a mismatch nothing is handed over for

@@ -111,7 +111,7 @@ namespace Cyvofen.CyraBex.Data
                 // speed base of 8000 gives a limit four times lower outside A_B.
                 int usage = CurrentMode == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2 ? 1 : 4;
 
-                if (_MovementType.Value == eEC_MovementType.LINEAR)
+                if (_MovementType.Value == eEC_MovementType.Linear)
                 {
                     _Resolution.Min = linResMin;
                     _Resolution.Max = linResMax;
@@ -125,7 +125,7 @@ namespace Cyvofen.CyraBex.Data
                     // rather than truncating.
                     _MaximumSpeed.Max = Convert.ToInt32(Math.Abs(linSpeedCounterInit * res_one_rad_sec/usage));
                 }
-                else if (_MovementType.Value == eEC_MovementType.ROTATIVE)
+                else if (_MovementType.Value == eEC_MovementType.Rotary)
                 {
                     _Resolution.Min = rotResMin;
                     _Resolution.Max = rotResMax;

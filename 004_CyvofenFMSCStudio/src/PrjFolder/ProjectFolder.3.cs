@@ -862,8 +862,8 @@ namespace Cyvofen.FMSCStudio.PrjFolder
             // The resource and combination events are raised by hand so that the listeners show
             // the new project's state at once.
             ResourceStatus rs = project.Resources.GetResourceStatus;
-            OnEventProjectResourceChanged(project.Resources, ResourceType.memory, rs.MemoryQuantity, rs.MemoryUsage);
-            OnEventProjectResourceChanged(project.Resources, ResourceType.timer, rs.TimerQuantity, rs.TimerUsage);
+            OnEventProjectResourceChanged(project.Resources, ResourceType.Memory, rs.MemoryQuantity, rs.MemoryUsage);
+            OnEventProjectResourceChanged(project.Resources, ResourceType.Timer, rs.TimerQuantity, rs.TimerUsage);
 
             OnEventNewMainProjectAttached();
 

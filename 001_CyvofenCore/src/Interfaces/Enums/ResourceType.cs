@@ -7,8 +7,6 @@ namespace Cyvofen.Core.Interfaces.Enums
     {
         Memory = 0,
         Timer = 1,
-        FlashMemory = 2,
-        RAM = Memory, MEMORY = Memory, memory = Memory, M = Memory,
-        TIMER = Timer, timer = Timer, ST = Timer
+        FlashMemory = 2
     }
 }

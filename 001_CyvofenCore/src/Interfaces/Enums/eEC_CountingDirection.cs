@@ -6,8 +6,6 @@ namespace Cyvofen.Core.Interfaces.Enums
     public enum eEC_CountingDirection
     {
         Normal = 0,
-        Inverse = 1,
-        normal = Normal, NormalDirection = Normal, Fwd = Normal, CW = Normal, Increment = Normal, plus = Normal,
-        InversDirection = Inverse, CCW = Inverse, minus = Inverse
+        Inverse = 1
     }
 }

@@ -6,8 +6,6 @@ namespace Cyvofen.Core.Interfaces.Enums
     public enum eEC_MovementType
     {
         Linear = 0,
-        Rotary = 1,
-        LINEAR = Linear, LinearMovement = Linear, MovementType_Linear = Linear, linear = Linear,
-        ROTATIVE = Rotary, RotaryMovement = Rotary, Rotational = Rotary
+        Rotary = 1
     }
 }

@@ -8,9 +8,6 @@ namespace Cyvofen.Core.Interfaces.Enums
         NotAvailable = 0,
         NotUsed = 1,
         NormalCondition_High = 2,
-        NormalCondition_Low = 3,
-        Nothing = NotAvailable,
-        High = NormalCondition_High, NValueUsed_High = NormalCondition_High, High_State_Necessary = NormalCondition_High,
-        Low = NormalCondition_Low, NValueUsed_Low = NormalCondition_Low, High_State_Possible = NormalCondition_Low
+        NormalCondition_Low = 3
     }
 }

@@ -7,7 +7,6 @@ namespace Cyvofen.Core.Interfaces.Enums
     {
         NotActive = 0,
         RisingEdge = 3,
-        FallingEdge = 4,
-        None = NotActive
+        FallingEdge = 4
     }
 }

@@ -75,9 +75,9 @@ namespace Cyvofen.Fmsc.BaseObjects
 
                 Assert.AreEqual(2, bdm.Resources.Count(), "Es wurden nicht so viele Resourcen wie erwartet zurückgegeben");
                 Assert.AreEqual(201, bdm.Resources[0].Quantity, "Quantity der Resource 0 stimmt nicht");
-                Assert.AreEqual(ResourceType.MEMORY, bdm.Resources[0].Type, "Type der Resource 0 stimmt nicht");
+                Assert.AreEqual(ResourceType.Memory, bdm.Resources[0].Type, "Type der Resource 0 stimmt nicht");
                 Assert.AreEqual(60, bdm.Resources[1].Quantity, "Quantity der Resource 1 stimmt nicht");
-                Assert.AreEqual(ResourceType.TIMER, bdm.Resources[1].Type, "Type der Resource 1 stimmt nicht");
+                Assert.AreEqual(ResourceType.Timer, bdm.Resources[1].Type, "Type der Resource 1 stimmt nicht");
             }
             #endregion
         }

@@ -369,7 +369,7 @@ namespace Cyvofen.Fmsc.Build
                 var timerResourceRequests = new List<IBaseResourceRequest>();
                 foreach (var rq in baseAppModule.Resources)
                 {
-                    if (rq.Typ == Cyvofen.Core.Interfaces.Enums.ResourceType.timer)
+                    if (rq.Typ == Cyvofen.Core.Interfaces.Enums.ResourceType.Timer)
                     {
                         moduleHasTimer = true;
                         timerResourceRequests.Add(rq);
@@ -381,7 +381,7 @@ namespace Cyvofen.Fmsc.Build
 
             if (moduleHasTimer)
             {
-                var resources = project.GetCore.Resources.ByBindingAndType(port.TableName, port.Index, Cyvofen.Core.Interfaces.Enums.ResourceType.timer);
+                var resources = project.GetCore.Resources.ByBindingAndType(port.TableName, port.Index, Cyvofen.Core.Interfaces.Enums.ResourceType.Timer);
                 if (validResourceRequests.Count() != resources.Count())
                 {
                     buildErrorListe.Add(new BuildError(port.Id, Build_Error_determineTimer, port.TableName, port.Index, project));

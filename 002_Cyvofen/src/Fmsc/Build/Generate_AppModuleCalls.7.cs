@@ -83,23 +83,23 @@ namespace Cyvofen.Fmsc.Build
                 Test_ActivePort.Index = 5;
                 Test_ActivePort.TableName = "ActivePorts";
                 BaseAppModuleStub Test_AppModule = new BaseAppModuleStub();
-                Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.TIMER, 8, 5));
+                Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.Timer, 8, 5));
 
-                Test_Resources.Add(new ResourceItemStub(6, 8, 5, 1, ResourceType.TIMER, Test_ActivePort.TableName, Test_ActivePort.Index));
+                Test_Resources.Add(new ResourceItemStub(6, 8, 5, 1, ResourceType.Timer, Test_ActivePort.TableName, Test_ActivePort.Index));
                 Test_Expected.Add(new HandoverDataTimerStub(8, 1, DataDirection.In));
                 Test_Expected.Add(new HandoverDataTimerStub(5, 1, DataDirection.Out));
 
 
-                Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.TIMER, 12, 1));
+                Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.Timer, 12, 1));
 
-                Test_Resources.Add(new ResourceItemStub(4, 12, 1, 16, ResourceType.TIMER, Test_ActivePort.TableName, Test_ActivePort.Index));
+                Test_Resources.Add(new ResourceItemStub(4, 12, 1, 16, ResourceType.Timer, Test_ActivePort.TableName, Test_ActivePort.Index));
                 Test_Expected.Add(new HandoverDataTimerStub(12, 16, DataDirection.In));
                 Test_Expected.Add(new HandoverDataTimerStub(1, 16, DataDirection.Out));
 
 
-                Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.TIMER, 5, 5));
+                Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.Timer, 5, 5));
 
-                Test_Resources.Add(new ResourceItemStub(7, 5, 5, 2, ResourceType.TIMER, Test_ActivePort.TableName, Test_ActivePort.Index));
+                Test_Resources.Add(new ResourceItemStub(7, 5, 5, 2, ResourceType.Timer, Test_ActivePort.TableName, Test_ActivePort.Index));
                 Test_Expected.Add(new HandoverDataTimerStub(5, 2, DataDirection.In));
                 Test_Expected.Add(new HandoverDataTimerStub(5, 2, DataDirection.Out));
 
@@ -114,7 +114,7 @@ namespace Cyvofen.Fmsc.Build
                 NUnit.Framework.Assert.AreEqual(1, Test_Project.GetStub.ResourcesStub.ByBindingAndType_CallCount, "ByBindingAndType wurde nicht genau 1mal aufgerufen");
                 NUnit.Framework.Assert.AreEqual(Test_ActivePort.Index, Test_Project.GetStub.ResourcesStub.ByBindingAndType_BindIndex, "Es wurde er falsche BindIndex bei ByBindingAndType abgerufen");
                 NUnit.Framework.Assert.AreEqual(Test_ActivePort.TableName, Test_Project.GetStub.ResourcesStub.ByBindingAndType_BindTableName, "Es wurde er falsche BindTableName bei ByBindingAndType abgerufen");
-                NUnit.Framework.Assert.AreEqual(ResourceType.TIMER, Test_Project.GetStub.ResourcesStub.ByBindingAndType_Type, "Es wurde er falsche ResourceType bei ByBindingAndType abgerufen");
+                NUnit.Framework.Assert.AreEqual(ResourceType.Timer, Test_Project.GetStub.ResourcesStub.ByBindingAndType_Type, "Es wurde er falsche ResourceType bei ByBindingAndType abgerufen");
             }
             [NUnit.Framework.Test]
             public void Test_determine_timer_OK2()
@@ -127,16 +127,16 @@ namespace Cyvofen.Fmsc.Build
                 Test_ActivePort.Index = 5;
                 Test_ActivePort.TableName = "ActivePorts";
                 BaseAppModuleStub Test_AppModule = new BaseAppModuleStub();
-                Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.TIMER, 4, 1));
+                Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.Timer, 4, 1));
 
-                Test_Resources.Add(new ResourceItemStub(1, 4, 1, 11, ResourceType.TIMER, Test_ActivePort.TableName, Test_ActivePort.Index));
+                Test_Resources.Add(new ResourceItemStub(1, 4, 1, 11, ResourceType.Timer, Test_ActivePort.TableName, Test_ActivePort.Index));
                 Test_Expected.Add(new HandoverDataTimerStub(4, 11, DataDirection.In));
                 Test_Expected.Add(new HandoverDataTimerStub(1, 11, DataDirection.Out));
 
 
-                Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.TIMER, 3, 16));
+                Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.Timer, 3, 16));
 
-                Test_Resources.Add(new ResourceItemStub(5, 3, 16, 8, ResourceType.TIMER, Test_ActivePort.TableName, Test_ActivePort.Index));
+                Test_Resources.Add(new ResourceItemStub(5, 3, 16, 8, ResourceType.Timer, Test_ActivePort.TableName, Test_ActivePort.Index));
                 Test_Expected.Add(new HandoverDataTimerStub(3, 8, DataDirection.In));
                 Test_Expected.Add(new HandoverDataTimerStub(16, 8, DataDirection.Out));
 
@@ -152,7 +152,7 @@ namespace Cyvofen.Fmsc.Build
                 NUnit.Framework.Assert.AreEqual(1, Test_Project.GetStub.ResourcesStub.ByBindingAndType_CallCount, "ByBindingAndType wurde nicht genau 1mal aufgerufen");
                 NUnit.Framework.Assert.AreEqual(Test_ActivePort.Index, Test_Project.GetStub.ResourcesStub.ByBindingAndType_BindIndex, "Es wurde er falsche BindIndex bei ByBindingAndType abgerufen");
                 NUnit.Framework.Assert.AreEqual(Test_ActivePort.TableName, Test_Project.GetStub.ResourcesStub.ByBindingAndType_BindTableName, "Es wurde er falsche BindTableName bei ByBindingAndType abgerufen");
-                NUnit.Framework.Assert.AreEqual(ResourceType.TIMER, Test_Project.GetStub.ResourcesStub.ByBindingAndType_Type, "Es wurde er falsche ResourceType bei ByBindingAndType abgerufen");
+                NUnit.Framework.Assert.AreEqual(ResourceType.Timer, Test_Project.GetStub.ResourcesStub.ByBindingAndType_Type, "Es wurde er falsche ResourceType bei ByBindingAndType abgerufen");
             }
 
             [NUnit.Framework.Test]
@@ -166,21 +166,21 @@ namespace Cyvofen.Fmsc.Build
                 Test_ActivePort.Index = 5;
                 Test_ActivePort.TableName = "ActivePorts";
                 BaseAppModuleStub Test_AppModule = new BaseAppModuleStub();
-                Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.TIMER, 8, 5));
+                Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.Timer, 8, 5));
 
-                Test_Resources.Add(new ResourceItemStub(6, 8, 5, 1, ResourceType.TIMER, Test_ActivePort.TableName, Test_ActivePort.Index));
+                Test_Resources.Add(new ResourceItemStub(6, 8, 5, 1, ResourceType.Timer, Test_ActivePort.TableName, Test_ActivePort.Index));
                 Test_Expected.Add(new HandoverDataTimerStub(8, 1, DataDirection.In));
                 Test_Expected.Add(new HandoverDataTimerStub(5, 1, DataDirection.Out));
 
 
-                Test_Resources.Add(new ResourceItemStub(4, 12, 1, 16, ResourceType.TIMER, Test_ActivePort.TableName, Test_ActivePort.Index));
+                Test_Resources.Add(new ResourceItemStub(4, 12, 1, 16, ResourceType.Timer, Test_ActivePort.TableName, Test_ActivePort.Index));
                 Test_Expected.Add(new HandoverDataTimerStub(12, 16, DataDirection.In));
                 Test_Expected.Add(new HandoverDataTimerStub(1, 16, DataDirection.Out));
 
 
-                Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.TIMER, 5, 5));
+                Test_AppModule.ResourcesListTest.Add(new ResourceRequestStub(ResourceType.Timer, 5, 5));
 
-                Test_Resources.Add(new ResourceItemStub(7, 5, 5, 2, ResourceType.TIMER, Test_ActivePort.TableName, Test_ActivePort.Index));
+                Test_Resources.Add(new ResourceItemStub(7, 5, 5, 2, ResourceType.Timer, Test_ActivePort.TableName, Test_ActivePort.Index));
                 Test_Expected.Add(new HandoverDataTimerStub(5, 2, DataDirection.In));
                 Test_Expected.Add(new HandoverDataTimerStub(5, 2, DataDirection.Out));
 
@@ -195,7 +195,7 @@ namespace Cyvofen.Fmsc.Build
                 NUnit.Framework.Assert.AreEqual(1, Test_Project.GetStub.ResourcesStub.ByBindingAndType_CallCount, "ByBindingAndType wurde nicht genau 1mal aufgerufen");
                 NUnit.Framework.Assert.AreEqual(Test_ActivePort.Index, Test_Project.GetStub.ResourcesStub.ByBindingAndType_BindIndex, "Es wurde er falsche BindIndex bei ByBindingAndType abgerufen");
                 NUnit.Framework.Assert.AreEqual(Test_ActivePort.TableName, Test_Project.GetStub.ResourcesStub.ByBindingAndType_BindTableName, "Es wurde er falsche BindTableName bei ByBindingAndType abgerufen");
-                NUnit.Framework.Assert.AreEqual(ResourceType.TIMER, Test_Project.GetStub.ResourcesStub.ByBindingAndType_Type, "Es wurde er falsche ResourceType bei ByBindingAndType abgerufen");
+                NUnit.Framework.Assert.AreEqual(ResourceType.Timer, Test_Project.GetStub.ResourcesStub.ByBindingAndType_Type, "Es wurde er falsche ResourceType bei ByBindingAndType abgerufen");
                 NUnit.Framework.Assert.NotNull(Test_Result);
             }
 
@@ -252,7 +252,7 @@ namespace Cyvofen.Fmsc.Build
                 Test_Expected.Add(new HandoverDataMemoryStub(9, 5, DataDirection.Out));
 
 
-                Test_Project.GetStub.ResourcesStub.ByBindingAndType_Reset(ResourceType.TIMER);
+                Test_Project.GetStub.ResourcesStub.ByBindingAndType_Reset(ResourceType.Timer);
                 IHandoverData[] Test_Result = determineMemory(Test_Project, Test_AppModule, Test_ActivePort, Test_ErrorList);
 
 

@@ -347,11 +347,11 @@ namespace Cyvofen.Fmsc.Projects
                 // end compare against rows in Resources, not against these quantities.
                 devMaster.Id = "Cyvofen_Id_Dev_0_Master";
                 var testBaseRessource = new BaseResourceStub();
-                testBaseRessource.TestType = ResourceType.MEMORY;
+                testBaseRessource.TestType = ResourceType.Memory;
                 testBaseRessource.TestQuantity = 25;
                 devMaster.Test_BaseResources.Add(testBaseRessource);
                 testBaseRessource = new BaseResourceStub();
-                testBaseRessource.TestType = ResourceType.TIMER;
+                testBaseRessource.TestType = ResourceType.Timer;
                 testBaseRessource.TestQuantity = 18;
                 devMaster.Test_BaseResources.Add(testBaseRessource);
                 baseObjProvider.TEST_zuLieferndesBaseList.Add(devMaster);
@@ -426,11 +426,11 @@ namespace Cyvofen.Fmsc.Projects
                 pProjectDataSet.Settings.AddSettingsRow("");
                  
                 // Resources
-                pProjectDataSet.Resources.AddResourcesRow(ResourceType.MEMORY, -1, 2, 2, "ActivePorts", 1, true); //master memory
+                pProjectDataSet.Resources.AddResourcesRow(ResourceType.Memory, -1, 2, 2, "ActivePorts", 1, true); //master memory
                 // There are two MEMORY rows and one TIMER row, so the expected usage is 2 memory
                 // and 1 timer.
-                pProjectDataSet.Resources.AddResourcesRow(ResourceType.TIMER, -1, 3, 2, "ActivePorts", 1, true); //master timer
-                pProjectDataSet.Resources.AddResourcesRow(ResourceType.MEMORY, -1, 2, 2, "ActivePorts", 2, true); //AND memory
+                pProjectDataSet.Resources.AddResourcesRow(ResourceType.Timer, -1, 3, 2, "ActivePorts", 1, true); //master timer
+                pProjectDataSet.Resources.AddResourcesRow(ResourceType.Memory, -1, 2, 2, "ActivePorts", 2, true); //AND memory
                 // ---------------
 
                 //----take care of placeholder names in Texts

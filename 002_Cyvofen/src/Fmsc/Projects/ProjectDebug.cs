@@ -429,7 +429,7 @@ namespace Cyvofen.Fmsc.Projects
                     switch (resource.Type)
                     {
                         #region Merkerressource
-                        case ResourceType.M:
+                        case ResourceType.Memory:
                             #region Resource braucht ausgang
                             // An M resource without a binding table is a net flag. Its display is
                             // decided by the data type of the net's source connector, so that
@@ -564,7 +564,7 @@ namespace Cyvofen.Fmsc.Projects
                         #region Softwaretimerressource
                         // Software timers are always treated as bound. Their port is looked up by
                         // BindIndex, and no check is made that a binding exists.
-                        case ResourceType.ST:
+                        case ResourceType.Timer:
                             #region Resource braucht NICHT ausgang
                             {
                                 iActivePort port = _Project.Get.ActivePort.ByIndex(resource.BindIndex);
@@ -1032,7 +1032,7 @@ namespace Cyvofen.Fmsc.Projects
                         if (Req != null && Req.HasText)
                         {
                             #region Ressourcetype ist Memory
-                            if (resource.Type == ResourceType.M)
+                            if (resource.Type == ResourceType.Memory)
                             {
                                 ProjectDebugDataSet.TableTextMemoryRow row = fDebugTestObjekt._ProjectDebugDataSet.TableTextMemory.Where(dr => dr.MAPPING == resource.Mapping).FirstOrDefault();
                                 NUnit.Framework.Assert.NotNull(row, "Zeile mit Mapping-Wert = {0} wurde nicht in ProjectDebug.TableTextMemory gefunden", resource.Mapping);
@@ -1047,7 +1047,7 @@ namespace Cyvofen.Fmsc.Projects
                             }
                             #endregion
                             #region Resourcetype ist timer
-                            else if (resource.Type == ResourceType.ST)
+                            else if (resource.Type == ResourceType.Timer)
                             {
                                 ProjectDebugDataSet.TableTextTimerRow row = fDebugTestObjekt._ProjectDebugDataSet.TableTextTimer.Where(dr => dr.MAPPING == resource.Mapping).FirstOrDefault();
                                 NUnit.Framework.Assert.NotNull(row, "Zeile mit Mapping-Wert = {0} wurde nicht in ProjectDebug.TableTextTimer gefunden", resource.Mapping);
@@ -1634,7 +1634,7 @@ namespace Cyvofen.Fmsc.Projects
                 #region Resource 1
                 // Resource 1
                 ProjectDataSet.ResourcesRow resRow = pdSDataSet.Resources.NewResourcesRow();
-                resRow.TYP = ResourceType.M;
+                resRow.TYP = ResourceType.Memory;
                 resRow.ADDRESS = -1;
                 resRow.MAPPING = 1;
                 pdSDataSet.Resources.AddResourcesRow(resRow);
@@ -1674,7 +1674,7 @@ namespace Cyvofen.Fmsc.Projects
                 #region Resource 2
                 // Resource 2
                 resRow = pdSDataSet.Resources.NewResourcesRow();
-                resRow.TYP = ResourceType.M;
+                resRow.TYP = ResourceType.Memory;
                 resRow.ADDRESS = -1;
                 resRow.MAPPING = 2;
                 pdSDataSet.Resources.AddResourcesRow(resRow);
@@ -1708,7 +1708,7 @@ namespace Cyvofen.Fmsc.Projects
                 #region Resource 3
                 // Resource 3
                 resRow = pdSDataSet.Resources.NewResourcesRow();
-                resRow.TYP = ResourceType.M;
+                resRow.TYP = ResourceType.Memory;
                 resRow.ADDRESS = -1;
                 resRow.MAPPING = 3;
                 pdSDataSet.Resources.AddResourcesRow(resRow);
@@ -1791,7 +1791,7 @@ namespace Cyvofen.Fmsc.Projects
 
                 // Resource3
                 resRow = pdSDataSet.Resources.NewResourcesRow();
-                resRow.TYP = ResourceType.M;
+                resRow.TYP = ResourceType.Memory;
                 resRow.ADDRESS = 1;
                 resRow.ADDRESS_OUT = 2;
                 resRow.MAPPING = 4;
@@ -1801,7 +1801,7 @@ namespace Cyvofen.Fmsc.Projects
 
                 // Resource4
                 resRow = pdSDataSet.Resources.NewResourcesRow();
-                resRow.TYP = ResourceType.ST;
+                resRow.TYP = ResourceType.Timer;
                 resRow.ADDRESS = 3;
                 resRow.ADDRESS_OUT = 4;
                 resRow.MAPPING = 5;
@@ -1830,7 +1830,7 @@ namespace Cyvofen.Fmsc.Projects
 
                 // Resource5
                 resRow = pdSDataSet.Resources.NewResourcesRow();
-                resRow.TYP = ResourceType.M;
+                resRow.TYP = ResourceType.Memory;
                 resRow.ADDRESS = 1;
                 resRow.ADDRESS_OUT = 2;
                 resRow.MAPPING = 6;
@@ -1840,7 +1840,7 @@ namespace Cyvofen.Fmsc.Projects
 
                 // Resource6
                 resRow = pdSDataSet.Resources.NewResourcesRow();
-                resRow.TYP = ResourceType.M;
+                resRow.TYP = ResourceType.Memory;
                 resRow.ADDRESS = 3;
                 resRow.ADDRESS_OUT = 4;
                 resRow.MAPPING = 7;
@@ -1850,7 +1850,7 @@ namespace Cyvofen.Fmsc.Projects
 
                 // Resource7
                 resRow = pdSDataSet.Resources.NewResourcesRow();
-                resRow.TYP = ResourceType.ST;
+                resRow.TYP = ResourceType.Timer;
                 resRow.ADDRESS = 5;
                 resRow.ADDRESS_OUT = 6;
                 resRow.MAPPING = 8;
@@ -1860,7 +1860,7 @@ namespace Cyvofen.Fmsc.Projects
 
                 // Resource8
                 resRow = pdSDataSet.Resources.NewResourcesRow();
-                resRow.TYP = ResourceType.ST;
+                resRow.TYP = ResourceType.Timer;
                 resRow.ADDRESS = 7;
                 resRow.ADDRESS_OUT = 8;
                 resRow.MAPPING = 9;
@@ -1890,7 +1890,7 @@ namespace Cyvofen.Fmsc.Projects
 
                 // Resource9
                 resRow = pdSDataSet.Resources.NewResourcesRow();
-                resRow.TYP = ResourceType.M;
+                resRow.TYP = ResourceType.Memory;
                 resRow.ADDRESS = 1;
                 resRow.ADDRESS_OUT = 2;
                 resRow.MAPPING = 10;
@@ -1900,7 +1900,7 @@ namespace Cyvofen.Fmsc.Projects
 
                 // Resource10
                 resRow = pdSDataSet.Resources.NewResourcesRow();
-                resRow.TYP = ResourceType.ST;
+                resRow.TYP = ResourceType.Timer;
                 resRow.ADDRESS = 5;
                 resRow.ADDRESS_OUT = 6;
                 resRow.MAPPING = 11;
@@ -1929,7 +1929,7 @@ namespace Cyvofen.Fmsc.Projects
 
                 // Resource11
                 resRow = pdSDataSet.Resources.NewResourcesRow();
-                resRow.TYP = ResourceType.M;
+                resRow.TYP = ResourceType.Memory;
                 resRow.ADDRESS = 1;
                 resRow.ADDRESS_OUT = 2;
                 resRow.MAPPING = 12;
@@ -1939,7 +1939,7 @@ namespace Cyvofen.Fmsc.Projects
 
                 // Resource12
                 resRow = pdSDataSet.Resources.NewResourcesRow();
-                resRow.TYP = ResourceType.M;
+                resRow.TYP = ResourceType.Memory;
                 resRow.ADDRESS = -1;
                 resRow.MAPPING = 13;
                 pdSDataSet.Resources.AddResourcesRow(resRow);
@@ -1975,7 +1975,7 @@ namespace Cyvofen.Fmsc.Projects
 
                 // Resource13
                 resRow = pdSDataSet.Resources.NewResourcesRow();
-                resRow.TYP = ResourceType.M;
+                resRow.TYP = ResourceType.Memory;
                 resRow.ADDRESS = -1;
                 resRow.MAPPING = 14;
                 pdSDataSet.Resources.AddResourcesRow(resRow);
@@ -2011,7 +2011,7 @@ namespace Cyvofen.Fmsc.Projects
 
                 // Resource14
                 resRow = pdSDataSet.Resources.NewResourcesRow();
-                resRow.TYP = ResourceType.M;
+                resRow.TYP = ResourceType.Memory;
                 resRow.ADDRESS = -1;
                 resRow.MAPPING = 15;
                 pdSDataSet.Resources.AddResourcesRow(resRow);

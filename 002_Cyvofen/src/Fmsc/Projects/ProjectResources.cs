@@ -110,8 +110,8 @@ namespace Cyvofen.Fmsc.Projects
 			// The project is replaced before the counts are read, so both counts come from the new
 			// project's data.
 			_Project = project;
-			int iRam = _Project.Get.Resources.CountOfType(ResourceType.RAM);
-			int iTimer = _Project.Get.Resources.CountOfType(ResourceType.TIMER);
+			int iRam = _Project.Get.Resources.CountOfType(ResourceType.Memory);
+			int iTimer = _Project.Get.Resources.CountOfType(ResourceType.Timer);
 			// Usage is recounted from the data, and Quantity goes back to count + 10000, which
 			// replaces any limit set earlier by SetResources. _SetResourcesCalled keeps its value.
 			// For example, 10 RAM rows and 4 TIMER rows give 10010/10 and 10004/4.
@@ -151,14 +151,14 @@ namespace Cyvofen.Fmsc.Projects
 				oldQuantity = 0;
 				switch (res.Type)
 				{
-					case ResourceType.RAM:			// Speicher
+					case ResourceType.Memory:			// Speicher
 						oldQuantity = _ResourceStatus.MemoryUsage;
 						// Usage is not touched, so resources handed out earlier still count. For
 						// example, 10 used with a master limit of 10 leaves 0 free, while 4 used
 						// with a limit of 90 leaves 86 free.
 						_ResourceStatus.MemoryQuantity = res.Quantity;
 						break;
-					case ResourceType.TIMER:		// Timer
+					case ResourceType.Timer:		// Timer
 						oldQuantity = _ResourceStatus.TimerUsage;
 						_ResourceStatus.TimerQuantity = res.Quantity;
 						break;
@@ -191,10 +191,10 @@ namespace Cyvofen.Fmsc.Projects
 			if (EventProjectResourceChanged != null)
 			{
 				// Events feuern (für Maske)
-				EventProjectResourceChanged(this, ResourceType.TIMER, this._ResourceStatus.TimerQuantity, this._ResourceStatus.TimerUsage);
+				EventProjectResourceChanged(this, ResourceType.Timer, this._ResourceStatus.TimerQuantity, this._ResourceStatus.TimerUsage);
 				// TIMER is reported before RAM. Each event carries the new limit and the unchanged
 				// usage.
-				EventProjectResourceChanged(this, ResourceType.RAM, this._ResourceStatus.MemoryQuantity, this._ResourceStatus.MemoryUsage);
+				EventProjectResourceChanged(this, ResourceType.Memory, this._ResourceStatus.MemoryQuantity, this._ResourceStatus.MemoryUsage);
 			}
 		}
 
@@ -246,13 +246,13 @@ namespace Cyvofen.Fmsc.Projects
 				// Es ist ein Hauptprojekt -> direkte Abfrage
 				switch (resourceType)
 				{
-					case ResourceType.RAM:	// Speicher
+					case ResourceType.Memory:	// Speicher
 						// True when free >= amount. For example, with a limit of 20 and 0 used, 20
 						// gives true and 21 gives false. A limit below usage makes free negative,
 						// and the result is false.
 						temp = (_ResourceStatus.MemoryQuantity - _ResourceStatus.MemoryUsage<amount)?false:true;
 						break;
-					case ResourceType.TIMER:	// Timer
+					case ResourceType.Timer:	// Timer
 						temp = (_ResourceStatus.TimerQuantity - _ResourceStatus.TimerUsage < amount) ? false : true;
 						break;
 				}
@@ -275,7 +275,7 @@ namespace Cyvofen.Fmsc.Projects
 			int newQuantity = 0;
 			switch (resourceType)
 			{
-				case ResourceType.RAM:		// Speicher
+				case ResourceType.Memory:		// Speicher
 					// This checks only this project's own limit. It does not go through
 					// IsResourceAvailable, so a combination project does not consult its owner
 					// here.
@@ -295,7 +295,7 @@ namespace Cyvofen.Fmsc.Projects
 						continueProcess = true;
 					}
 					break;
-				case ResourceType.TIMER:	// Timer
+				case ResourceType.Timer:	// Timer
 					if (_ResourceStatus.TimerQuantity > _ResourceStatus.TimerUsage)
 					{
 						_ResourceStatus.TimerUsage++;
@@ -634,7 +634,7 @@ namespace Cyvofen.Fmsc.Projects
 
 			switch (resType)
 			{
-				case ResourceType.RAM:		// Speicher
+				case ResourceType.Memory:		// Speicher
 					// No floor is applied; usage goes down by one for every row removed.
 					_ResourceStatus.MemoryUsage--;
 					if (!_SetResourcesCalled)
@@ -646,7 +646,7 @@ namespace Cyvofen.Fmsc.Projects
 					tempNewQuantity = _ResourceStatus.MemoryQuantity;
 					tempNewUsage = _ResourceStatus.MemoryUsage;
 					break;
-				case ResourceType.TIMER:	// Timer
+				case ResourceType.Timer:	// Timer
 					_ResourceStatus.TimerUsage--;
 					if (!_SetResourcesCalled)
 					{
@@ -1061,13 +1061,13 @@ namespace Cyvofen.Fmsc.Projects
 
                 if (quantityMemory > 0)
                 {
-                    var res = new testBaseResources() { _Type = ResourceType.RAM, _Quantity = quantityMemory };
+                    var res = new testBaseResources() { _Type = ResourceType.Memory, _Quantity = quantityMemory };
                     masterDevice._Resources.Add(res);
                 }
 
                 if (quantityTimer > 0)
                 {
-                    var resTimer = new testBaseResources() { _Type = ResourceType.TIMER, _Quantity = quantityTimer };
+                    var resTimer = new testBaseResources() { _Type = ResourceType.Timer, _Quantity = quantityTimer };
                     masterDevice._Resources.Add(resTimer);
                 }
 
@@ -1105,14 +1105,14 @@ namespace Cyvofen.Fmsc.Projects
                 for (int j = 0; j < 10; j++)
                 {
                     ProjectDataSet.ResourcesRow row = resources.NewResourcesRow();
-                    row.TYP = ResourceType.RAM;
+                    row.TYP = ResourceType.Memory;
                     resources.Rows.Add(row);
                 }
 
                 for (int j = 0; j < 4; j++)
                 {
                     ProjectDataSet.ResourcesRow row = resources.NewResourcesRow();
-                    row.TYP = ResourceType.TIMER;
+                    row.TYP = ResourceType.Timer;
                     resources.Rows.Add(row);
                 }
                 testMainProject testProject = new testMainProject(resources);
@@ -1139,14 +1139,14 @@ namespace Cyvofen.Fmsc.Projects
                 for (int j = 0; j < 10; j++)
                 {
                     ProjectDataSet.ResourcesRow row = resources.NewResourcesRow();
-                    row.TYP = ResourceType.RAM;
+                    row.TYP = ResourceType.Memory;
                     resources.Rows.Add(row);
                 }
 
                 for (int j = 0; j < 4; j++)
                 {
                     ProjectDataSet.ResourcesRow row = resources.NewResourcesRow();
-                    row.TYP = ResourceType.TIMER;
+                    row.TYP = ResourceType.Timer;
                     resources.Rows.Add(row);
                 }
 
@@ -1174,13 +1174,13 @@ namespace Cyvofen.Fmsc.Projects
                 Assert.AreEqual(10000, _cut.GetResourceStatus.TimerQuantity, "Noch keine Ressourcen gesetzt, immer max (10000)");
                 Assert.AreEqual(0, _cut.GetResourceStatus.TimerUsage, "Noch keine Ressourcen angefordert, 0 erwartet");
 
-                _cut.GetNew(ResourceType.RAM);
+                _cut.GetNew(ResourceType.Memory);
                 // Before any limit is set, free stays 10000 while usage grows, because the limit
                 // grows along with it.
                 Assert.AreEqual(10000, _cut.GetResourceStatus.MemoryQuantity - _cut.GetResourceStatus.MemoryUsage, "Noch keine Ressourcen gesetzt, immer max (10000)");
                 Assert.AreEqual(1, _cut.GetResourceStatus.MemoryUsage, "Eine Ressource angefordert, 1 erwartet");
                 Assert.AreEqual(0, _cut.GetResourceStatus.TimerUsage, "Noch keine Ressourcen angefordert, 0 erwartet");
-                _cut.GetNew(ResourceType.TIMER);
+                _cut.GetNew(ResourceType.Timer);
                 Assert.AreEqual(10000, _cut.GetResourceStatus.TimerQuantity - _cut.GetResourceStatus.TimerUsage, "Noch keine Ressourcen gesetzt, immer max (10000)");
                 Assert.AreEqual(1, _cut.GetResourceStatus.TimerUsage, "Eine Ressource angefordert, 1 erwartet");
                 Assert.AreEqual(1, _cut.GetResourceStatus.MemoryUsage, "Eine Ressource angefordert, 1 erwartet");
@@ -1198,10 +1198,10 @@ namespace Cyvofen.Fmsc.Projects
                 List<int> timerIndex = new List<int>();
                 for (int j = 1; j < 11; j++)
                 {
-                    ramIndex.Add(_cut.GetNew(ResourceType.RAM));
+                    ramIndex.Add(_cut.GetNew(ResourceType.Memory));
                     Assert.AreEqual(99 - j, _cut.GetResourceStatus.MemoryQuantity - _cut.GetResourceStatus.MemoryUsage, "Falsche Ressourcenanzahl");
                     Assert.AreEqual(j + 1, _cut.GetResourceStatus.MemoryUsage, "Falsche Ressourcenanzahl");
-                    timerIndex.Add(_cut.GetNew(ResourceType.TIMER));
+                    timerIndex.Add(_cut.GetNew(ResourceType.Timer));
                     Assert.AreEqual(89 - j, _cut.GetResourceStatus.TimerQuantity - _cut.GetResourceStatus.TimerUsage, "Falsche Ressourcenanzahl");
                     Assert.AreEqual(j + 1, _cut.GetResourceStatus.TimerUsage, "Falsche Ressourcenanzahl");
                 }
@@ -1286,14 +1286,14 @@ namespace Cyvofen.Fmsc.Projects
                 for (int j = 0; j < 10; j++)
                 {
                     ProjectDataSet.ResourcesRow row = resources.NewResourcesRow();
-                    row.TYP = ResourceType.RAM;
+                    row.TYP = ResourceType.Memory;
                     resources.Rows.Add(row);
                 }
 
                 for (int j = 0; j < 4; j++)
                 {
                     ProjectDataSet.ResourcesRow row = resources.NewResourcesRow();
-                    row.TYP = ResourceType.TIMER;
+                    row.TYP = ResourceType.Timer;
                     resources.Rows.Add(row);
                 }
                 // This constructor gets an empty table, so the usage comes only from the
@@ -1326,14 +1326,14 @@ namespace Cyvofen.Fmsc.Projects
                 {
                     Assert.Fail("Falscher Sender");
                 }
-                if (resourceType == ResourceType.RAM)
+                if (resourceType == ResourceType.Memory)
                 {
                     this._eventCounterMemoryChanged++;
                     this._quantityMemory = quantity;
                     this._usedMemory = used;
                     return;
                 }
-                if (resourceType == ResourceType.TIMER)
+                if (resourceType == ResourceType.Timer)
                 {
                     this._eventCounterTimerChanged++;
                     this._quantityTimer = quantity;
@@ -1360,21 +1360,21 @@ namespace Cyvofen.Fmsc.Projects
                 combi.Owner = main;
 
                 // The main project is checked directly against the master: 20 RAM and 10 timers.
-                Assert.IsTrue(main.Resources.IsResourceAvailable(ResourceType.RAM, 2));
-                Assert.IsTrue(main.Resources.IsResourceAvailable(ResourceType.TIMER, 3));
-                Assert.IsTrue(main.Resources.IsResourceAvailable(ResourceType.RAM, 20));
-                Assert.IsTrue(main.Resources.IsResourceAvailable(ResourceType.TIMER, 10));
+                Assert.IsTrue(main.Resources.IsResourceAvailable(ResourceType.Memory, 2));
+                Assert.IsTrue(main.Resources.IsResourceAvailable(ResourceType.Timer, 3));
+                Assert.IsTrue(main.Resources.IsResourceAvailable(ResourceType.Memory, 20));
+                Assert.IsTrue(main.Resources.IsResourceAvailable(ResourceType.Timer, 10));
 
-                Assert.IsFalse(main.Resources.IsResourceAvailable(ResourceType.RAM, 21));
-                Assert.IsFalse(main.Resources.IsResourceAvailable(ResourceType.TIMER, 11));
+                Assert.IsFalse(main.Resources.IsResourceAvailable(ResourceType.Memory, 21));
+                Assert.IsFalse(main.Resources.IsResourceAvailable(ResourceType.Timer, 11));
 
                 // The combination has an Owner but no passive copies exist yet, so any amount is
                 // accepted.
-                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.RAM, 100));
-                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.TIMER, 100));
+                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.Memory, 100));
+                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.Timer, 100));
 
-                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.RAM, 100));
-                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.TIMER, 100));
+                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.Memory, 100));
+                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.Timer, 100));
 
                 List<IPassiveCombination> combis = ((ProjectGetPassiveCombinationStubTemplate)((testGet)((testMainProject)main).Get)._PassiveCombination)._PassiveCombinations;
                 for (int j = 1; j < 5; j++)
@@ -1390,13 +1390,13 @@ namespace Cyvofen.Fmsc.Projects
 
                 // One copy: the combination's request passes through 1:1, so the main project's
                 // 20/10 limits apply.
-                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.RAM, 2));
-                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.TIMER, 4));
-                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.RAM, 20));
-                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.TIMER, 10));
+                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.Memory, 2));
+                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.Timer, 4));
+                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.Memory, 20));
+                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.Timer, 10));
 
-                Assert.IsFalse(combi.Resources.IsResourceAvailable(ResourceType.RAM, 21));
-                Assert.IsFalse(combi.Resources.IsResourceAvailable(ResourceType.TIMER, 11));
+                Assert.IsFalse(combi.Resources.IsResourceAvailable(ResourceType.Memory, 21));
+                Assert.IsFalse(combi.Resources.IsResourceAvailable(ResourceType.Timer, 11));
 
                 newCombi = new Data.Passive.PassiveCombinationStubTemplate();
                 newCombi.Name = combi.Name;
@@ -1404,13 +1404,13 @@ namespace Cyvofen.Fmsc.Projects
 
                 // Two copies double each request, so the usable limit halves to 10 RAM and 5
                 // timers.
-                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.RAM, 2));
-                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.TIMER, 3));
-                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.RAM, 10));
-                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.TIMER, 5));
+                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.Memory, 2));
+                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.Timer, 3));
+                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.Memory, 10));
+                Assert.IsTrue(combi.Resources.IsResourceAvailable(ResourceType.Timer, 5));
 
-                Assert.IsFalse(combi.Resources.IsResourceAvailable(ResourceType.RAM, 11));
-                Assert.IsFalse(combi.Resources.IsResourceAvailable(ResourceType.TIMER, 6));
+                Assert.IsFalse(combi.Resources.IsResourceAvailable(ResourceType.Memory, 11));
+                Assert.IsFalse(combi.Resources.IsResourceAvailable(ResourceType.Timer, 6));
             }
 
             #endregion
@@ -1444,21 +1444,21 @@ namespace Cyvofen.Fmsc.Projects
 
                 for (int j = 0; j < 20; j++)
                 {
-                    Assert.AreNotEqual(-1, main.Resources.GetNewInternal(ResourceType.RAM), "Keine Resource erhalten");
+                    Assert.AreNotEqual(-1, main.Resources.GetNewInternal(ResourceType.Memory), "Keine Resource erhalten");
                 }
                 Assert.AreEqual(20, resMain.Rows.Count, "Falsche Anzahl Tabelleneinträge");
 
                 // The 21st RAM request fails and adds no row.
-                Assert.AreEqual(-1, main.Resources.GetNewInternal(ResourceType.RAM), "Resource erhalten");
+                Assert.AreEqual(-1, main.Resources.GetNewInternal(ResourceType.Memory), "Resource erhalten");
                 Assert.AreEqual(20, resMain.Rows.Count, "Falsche Anzahl Tabelleneinträge");
 
                 for (int j = 0; j < 10; j++)
                 {
-                    Assert.AreNotEqual(-1, main.Resources.GetNewInternal(ResourceType.TIMER), "Keine Resource erhalten");
+                    Assert.AreNotEqual(-1, main.Resources.GetNewInternal(ResourceType.Timer), "Keine Resource erhalten");
                 }
                 Assert.AreEqual(30, resMain.Rows.Count, "Falsche Anzahl Tabelleneinträge");
 
-                Assert.AreEqual(-1, main.Resources.GetNewInternal(ResourceType.TIMER), "Resource erhalten");
+                Assert.AreEqual(-1, main.Resources.GetNewInternal(ResourceType.Timer), "Resource erhalten");
                 Assert.AreEqual(30, resMain.Rows.Count, "Falsche Anzahl Tabelleneinträge");
 
                 // The last event from the main project reports its limit and its usage, both at 20
@@ -1511,7 +1511,7 @@ namespace Cyvofen.Fmsc.Projects
                     (mustNotChangePrj as testProject).Test_Added.Clear();
                 }
 
-                int iIndex = testMethod(ResourceType.RAM);
+                int iIndex = testMethod(ResourceType.Memory);
 
                 // Rückgabe
                 Assert.AreEqual(0, (testPrj as testProject).Test_Updated.Count, "Neue Resource nicht im Update gewesen");
@@ -1524,7 +1524,7 @@ namespace Cyvofen.Fmsc.Projects
 
                 // The item's fields are checked by position: 1 type, 2 mapping, 3 address, 4
                 // address out, 5 bind index, 6 bind table name.
-                Assert.AreEqual(ResourceType.RAM, ((IVerificationValue)(testPrj as testProject).Test_Added[0].Items[1]).VerificationValue, "Falscher Typ");
+                Assert.AreEqual(ResourceType.Memory, ((IVerificationValue)(testPrj as testProject).Test_Added[0].Items[1]).VerificationValue, "Falscher Typ");
                 Assert.AreEqual(-1, ((IVerificationValue)(testPrj as testProject).Test_Added[0].Items[2]).VerificationValue, "Falsches Mapping");
                 Assert.AreEqual(-1, ((IVerificationValue)(testPrj as testProject).Test_Added[0].Items[3]).VerificationValue, "Falsche ADDRESS");
                 Assert.AreEqual(-1, ((IVerificationValue)(testPrj as testProject).Test_Added[0].Items[4]).VerificationValue, "Falsche ADDRESS_OUT");
@@ -1537,7 +1537,7 @@ namespace Cyvofen.Fmsc.Projects
                 IResourceItem[] items = testPrj.Get.Resources.All;
                 Assert.AreEqual(testPrjStatusBefore.MemoryUsage + testPrjStatusBefore.TimerUsage + 1, items.Count(), "Falsche Anzahl Tabelleneinträge");
                 Assert.AreEqual(iIndex, items[items.Count() - 1].Index, "Falscher Index");
-                Assert.AreEqual(ResourceType.RAM, items[items.Count() - 1].Type, "Falscher Typ");
+                Assert.AreEqual(ResourceType.Memory, items[items.Count() - 1].Type, "Falscher Typ");
                 Assert.AreEqual(-1, items[items.Count() - 1].Address, "Falsche ADDRESS");
                 Assert.AreEqual(-1, items[items.Count() - 1].AddressOut, "Falsche ADDRESS_OUT");
                 Assert.AreEqual(0, items[items.Count() - 1].BindIndex, "Falscher BIND_INDEX");
@@ -1560,7 +1560,7 @@ namespace Cyvofen.Fmsc.Projects
                     (mustNotChangePrj as testProject).Test_Updated.Clear();
                     (mustNotChangePrj as testProject).Test_Added.Clear();
                 }
-                iIndex = testMethod(ResourceType.TIMER);
+                iIndex = testMethod(ResourceType.Timer);
 
                 // Rückgabe
                 Assert.AreEqual(testPrjStatusBefore.TimerUsage + 1, testPrj.Resources.GetResourceStatus.TimerUsage, "Anzahl falsch");
@@ -1573,7 +1573,7 @@ namespace Cyvofen.Fmsc.Projects
                     Assert.AreEqual(0, (mustNotChangePrj as testProject).Test_Added.Count, "Neue Resource nicht im Update gewesen");
                 }
 
-                Assert.AreEqual(ResourceType.TIMER, ((IVerificationValue)(testPrj as testProject).Test_Added[0].Items[1]).VerificationValue, "Falscher Typ");
+                Assert.AreEqual(ResourceType.Timer, ((IVerificationValue)(testPrj as testProject).Test_Added[0].Items[1]).VerificationValue, "Falscher Typ");
                 Assert.AreEqual(-1, ((IVerificationValue)(testPrj as testProject).Test_Added[0].Items[2]).VerificationValue, "Falsches Mapping");
                 Assert.AreEqual(-1, ((IVerificationValue)(testPrj as testProject).Test_Added[0].Items[3]).VerificationValue, "Falsche ADDRESS");
                 Assert.AreEqual(-1, ((IVerificationValue)(testPrj as testProject).Test_Added[0].Items[4]).VerificationValue, "Falsche ADDRESS_OUT");
@@ -1583,7 +1583,7 @@ namespace Cyvofen.Fmsc.Projects
                 items = testPrj.Get.Resources.All;
                 Assert.AreEqual(testPrjStatusBefore.MemoryUsage + testPrjStatusBefore.TimerUsage + 2, items.Count(), "Falsche Anzahl Tabelleneinträge");
                 Assert.AreEqual(iIndex, items[items.Count() - 1].Index, "Falscher Index");
-                Assert.AreEqual(ResourceType.TIMER, items[items.Count() - 1].Type, "Falscher Typ");
+                Assert.AreEqual(ResourceType.Timer, items[items.Count() - 1].Type, "Falscher Typ");
                 Assert.AreEqual(-1, items[items.Count() - 1].Address, "Falsche ADDRESS");
                 Assert.AreEqual(-1, items[items.Count() - 1].AddressOut, "Falsche ADDRESS_OUT");
                 Assert.AreEqual(0, items[items.Count() - 1].BindIndex, "Falscher BIND_INDEX");
@@ -1597,7 +1597,7 @@ namespace Cyvofen.Fmsc.Projects
                 }
 
                 // A third call, so that the counters show 1 RAM event and 2 timer events.
-                testMethod(ResourceType.TIMER);
+                testMethod(ResourceType.Timer);
                 Assert.AreEqual(1, this._eventCounterMemoryChanged, "Falsche Anzahl");
                 Assert.AreEqual(2, this._eventCounterTimerChanged, "Falsche Anzahl");
                 Assert.AreEqual(testPrjStatusBefore.MemoryUsage + 1, this._usedMemory, "Falsche Anzahl");
@@ -1638,7 +1638,7 @@ namespace Cyvofen.Fmsc.Projects
 
                 int count = combi.Get.Resources.All.Count();
                 int countMain = main.Get.Resources.All.Count();
-                Assert.AreNotEqual(-1, combi.Resources.GetNew(ResourceType.RAM), "Keine Ressource erhalten");
+                Assert.AreNotEqual(-1, combi.Resources.GetNew(ResourceType.Memory), "Keine Ressource erhalten");
                 Assert.AreEqual(count + 1, combi.Get.Resources.All.Count(), "Es wurde kein Eintrag angelegt");    // 1 Eintrag auf der unteren Ebene
                 // No passive combination carries the name yet, so nothing is mirrored into the
                 // main project.
@@ -1656,7 +1656,7 @@ namespace Cyvofen.Fmsc.Projects
                 apDefault.Index = 5;
                 port._ActivePorts.Add(apDefault);
 
-                int iIndex = combi.Resources.GetNew(ResourceType.RAM);
+                int iIndex = combi.Resources.GetNew(ResourceType.Memory);
 
                 Assert.AreNotEqual(-1, iIndex, "Keine Ressource erhalten");
                 Assert.AreEqual(count + 1, combi.Get.Resources.All.Count(), "Es wurde kein Eintrag angelegt");   // 1 mehr (bei RAM wird nicht angefragt, daher + 1)
@@ -1667,7 +1667,7 @@ namespace Cyvofen.Fmsc.Projects
 
                 IResourceItem[] subItems = combi.Get.Resources.All;
                 IResourceItem[] mainItems = main.Get.Resources.All;
-                Assert.AreEqual(ResourceType.RAM, mainItems[mainItems.Count() - 1].Type, "Falscher Inhalt");
+                Assert.AreEqual(ResourceType.Memory, mainItems[mainItems.Count() - 1].Type, "Falscher Inhalt");
                 // The mirrored entry's Address holds the combination's own index, and its binding
                 // comes from the active port.
                 Assert.AreEqual(iIndex, mainItems[mainItems.Count() - 1].Address, "Falscher Inhalt");
@@ -1696,9 +1696,9 @@ namespace Cyvofen.Fmsc.Projects
                     port._ActivePorts.Add(apDefault);
                 }
 
-                iIndex = combi.Resources.GetNew(ResourceType.RAM);
+                iIndex = combi.Resources.GetNew(ResourceType.Memory);
                 Assert.AreNotEqual(-1, iIndex, "Keine Ressource erhalten");
-                int iIndex2 = combi.Resources.GetNew(ResourceType.RAM);
+                int iIndex2 = combi.Resources.GetNew(ResourceType.Memory);
                 Assert.AreNotEqual(-1, iIndex2, "Keine Ressource erhalten");
 
                 Assert.AreEqual(count + 2, combi.Get.Resources.All.Count(), "Es wurde kein Eintrag angelegt"); // 2 mehr (bei RAM wird nicht angefragt, daher + 2)
@@ -1724,12 +1724,12 @@ namespace Cyvofen.Fmsc.Projects
                 this._quantityTimer = 0;
                 this._usedTimer = 0;
 
-                iIndex = combi.Resources.GetNew(ResourceType.RAM, 11, 12, 13, ActivePort.Table_Name);
+                iIndex = combi.Resources.GetNew(ResourceType.Memory, 11, 12, 13, ActivePort.Table_Name);
                 Assert.AreNotEqual(-1, iIndex, "Keine Ressource erhalten");
                 Assert.AreEqual(1, this._eventCounterMemoryChanged, "Falsche Anzahl");
                 Assert.AreEqual(0, this._eventCounterTimerChanged, "Falsche Anzahl");
 
-                iIndex = combi.Resources.GetNew(ResourceType.TIMER, 11, 12, 13, ActivePort.Table_Name);
+                iIndex = combi.Resources.GetNew(ResourceType.Timer, 11, 12, 13, ActivePort.Table_Name);
                 Assert.AreNotEqual(-1, iIndex, "Keine Ressource erhalten");
                 Assert.AreEqual(1, this._eventCounterMemoryChanged, "Falsche Anzahl");
                 Assert.AreEqual(1, this._eventCounterTimerChanged, "Falsche Anzahl");
@@ -1748,13 +1748,13 @@ namespace Cyvofen.Fmsc.Projects
                 this._quantityTimer = 0;
                 this._usedTimer = 0;
 
-                iIndex = combi.Resources.GetNew(ResourceType.RAM, 11, 12, 13, ActivePort.Table_Name);
+                iIndex = combi.Resources.GetNew(ResourceType.Memory, 11, 12, 13, ActivePort.Table_Name);
                 Assert.AreNotEqual(-1, iIndex, "Keine Ressource erhalten");
                 // One event from the main project for each of the 3 copies it creates.
                 Assert.AreEqual(3, this._eventCounterMemoryChanged, "Falsche Anzahl");
                 Assert.AreEqual(0, this._eventCounterTimerChanged, "Falsche Anzahl");
 
-                iIndex = combi.Resources.GetNew(ResourceType.TIMER, 11, 12, 13, ActivePort.Table_Name);
+                iIndex = combi.Resources.GetNew(ResourceType.Timer, 11, 12, 13, ActivePort.Table_Name);
                 Assert.AreNotEqual(-1, iIndex, "Keine Ressource erhalten");
                 Assert.AreEqual(3, this._eventCounterMemoryChanged, "Falsche Anzahl");
                 Assert.AreEqual(3, this._eventCounterTimerChanged, "Falsche Anzahl");
@@ -1764,15 +1764,15 @@ namespace Cyvofen.Fmsc.Projects
                 main.Resources.EventProjectResourceChanged -= new EventHandlerProjectResourceChangedDelegate(this.cut_EventProjectResourceChanged);
 
                 // Keine freien Timer  / Mem mehr
-                Assert.AreNotEqual(-1, combi.Resources.GetNew(ResourceType.RAM));
-                Assert.AreNotEqual(-1, combi.Resources.GetNew(ResourceType.RAM));
+                Assert.AreNotEqual(-1, combi.Resources.GetNew(ResourceType.Memory));
+                Assert.AreNotEqual(-1, combi.Resources.GetNew(ResourceType.Memory));
 
                 // The main project now has no free RAM, so the next request must fail before any
                 // row is written in either table.
                 Assert.AreEqual(0, main.Resources.GetResourceStatus.MemoryQuantity - main.Resources.GetResourceStatus.MemoryUsage, "Es sollte kein Speicher mehr verfügbar sein");
                 int cMain = resMain.Rows.Count;
                 int cSub = resCombi.Rows.Count;
-                Assert.AreEqual(-1, combi.Resources.GetNew(ResourceType.RAM));
+                Assert.AreEqual(-1, combi.Resources.GetNew(ResourceType.Memory));
                 Assert.AreEqual(cMain, resMain.Rows.Count, "DataTable wurde verändert");
                 Assert.AreEqual(cSub, resCombi.Rows.Count, "DataTable wurde verändert");
 
@@ -1781,7 +1781,7 @@ namespace Cyvofen.Fmsc.Projects
                 Assert.AreEqual(2, main.Resources.GetResourceStatus.TimerQuantity - main.Resources.GetResourceStatus.TimerUsage, "Es sollte kein Timer mehr verfügbar sein");
                 cMain = resMain.Rows.Count;
                 cSub = resCombi.Rows.Count;
-                Assert.AreEqual(-1, combi.Resources.GetNew(ResourceType.TIMER));
+                Assert.AreEqual(-1, combi.Resources.GetNew(ResourceType.Timer));
                 Assert.AreEqual(cMain, resMain.Rows.Count, "DataTable wurde verändert");
                 Assert.AreEqual(cSub, resCombi.Rows.Count, "DataTable wurde verändert");
             }
@@ -1810,7 +1810,7 @@ namespace Cyvofen.Fmsc.Projects
 
                 int count = combi.Get.Resources.All.Count();
                 int countMain = main.Get.Resources.All.Count();
-                Assert.AreNotEqual(-1, combi.Resources.GetNew(ResourceType.RAM, 6, 7, 7, ActivePort.Table_Name), "Keine Ressource erhalten");
+                Assert.AreNotEqual(-1, combi.Resources.GetNew(ResourceType.Memory, 6, 7, 7, ActivePort.Table_Name), "Keine Ressource erhalten");
                 Assert.AreEqual(count + 1, combi.Get.Resources.All.Count(), "Es wurde kein Eintrag angelegt");    // 1 Eintrag auf der unteren Ebene
                 Assert.AreEqual(countMain, main.Get.Resources.All.Count(), "Es wurde ein Eintrag angelegt obwohl keine PassiveCombination <TestCombination> gefunden werden konnte");
 
@@ -1826,7 +1826,7 @@ namespace Cyvofen.Fmsc.Projects
                 apDefault.Index = 5;
                 port._ActivePorts.Add(apDefault);
 
-                int iIndex = combi.Resources.GetNew(ResourceType.RAM, 7, 8, 9, ActivePort.Table_Name);
+                int iIndex = combi.Resources.GetNew(ResourceType.Memory, 7, 8, 9, ActivePort.Table_Name);
                 Assert.AreNotEqual(-1, iIndex, "Keine Ressource erhalten");
                 Assert.AreEqual(count + 1, combi.Get.Resources.All.Count(), "Es wurde kein Eintrag angelegt");   // 1 mehr (bei RAM wird nicht angefragt, daher + 1)
                 Assert.AreEqual(countMain + 1, main.Get.Resources.All.Count(), "Es wurde kein Eintrag angelegt"); // 1 mehr (bei RAM wird angefragt)
@@ -1836,7 +1836,7 @@ namespace Cyvofen.Fmsc.Projects
 
                 IResourceItem[] subItems = combi.Get.Resources.All;
                 IResourceItem[] mainItems = main.Get.Resources.All;
-                Assert.AreEqual(ResourceType.RAM, mainItems[mainItems.Count() - 1].Type, "Falscher Inhalt");
+                Assert.AreEqual(ResourceType.Memory, mainItems[mainItems.Count() - 1].Type, "Falscher Inhalt");
                 Assert.AreEqual(subItems[subItems.Count() - 1].Index, mainItems[mainItems.Count() - 1].Address, "Falscher Inhalt");
                 Assert.AreEqual(apDefault.Index, mainItems[mainItems.Count() - 1].BindIndex, "Falscher Inhalt");
                 Assert.AreEqual(apDefault.TableName, mainItems[mainItems.Count() - 1].BindTableName, "Falscher Inhalt");
@@ -1861,9 +1861,9 @@ namespace Cyvofen.Fmsc.Projects
                     port._ActivePorts.Add(apDefault);
                 }
 
-                iIndex = combi.Resources.GetNew(ResourceType.RAM, 10, 11, 12, ActivePort.Table_Name);
+                iIndex = combi.Resources.GetNew(ResourceType.Memory, 10, 11, 12, ActivePort.Table_Name);
                 Assert.AreNotEqual(-1, iIndex, "Keine Ressource erhalten");
-                int iIndex2 = combi.Resources.GetNew(ResourceType.RAM, 13, 14, 15, ActivePort.Table_Name);
+                int iIndex2 = combi.Resources.GetNew(ResourceType.Memory, 13, 14, 15, ActivePort.Table_Name);
                 Assert.AreNotEqual(-1, iIndex2, "Keine Ressource erhalten");
 
                 Assert.AreEqual(count + 2, combi.Get.Resources.All.Count(), "Es wurde kein Eintrag angelegt"); // 2 mehr (bei RAM wird nicht angefragt, daher + 2)
@@ -1891,12 +1891,12 @@ namespace Cyvofen.Fmsc.Projects
                 this._quantityTimer = 0;
                 this._usedTimer = 0;
 
-                iIndex = combi.Resources.GetNew(ResourceType.RAM, 11, 12, 13, ActivePort.Table_Name);
+                iIndex = combi.Resources.GetNew(ResourceType.Memory, 11, 12, 13, ActivePort.Table_Name);
                 Assert.AreNotEqual(-1, iIndex, "Keine Ressource erhalten");
                 Assert.AreEqual(1, this._eventCounterMemoryChanged, "Falsche Anzahl");
                 Assert.AreEqual(0, this._eventCounterTimerChanged, "Falsche Anzahl");
 
-                iIndex = combi.Resources.GetNew(ResourceType.TIMER, 11, 12, 13, ActivePort.Table_Name);
+                iIndex = combi.Resources.GetNew(ResourceType.Timer, 11, 12, 13, ActivePort.Table_Name);
                 Assert.AreNotEqual(-1, iIndex, "Keine Ressource erhalten");
                 Assert.AreEqual(1, this._eventCounterMemoryChanged, "Falsche Anzahl");
                 Assert.AreEqual(1, this._eventCounterTimerChanged, "Falsche Anzahl");
@@ -1915,12 +1915,12 @@ namespace Cyvofen.Fmsc.Projects
                 this._quantityTimer = 0;
                 this._usedTimer = 0;
 
-                iIndex = combi.Resources.GetNew(ResourceType.RAM, 11, 12, 13, ActivePort.Table_Name);
+                iIndex = combi.Resources.GetNew(ResourceType.Memory, 11, 12, 13, ActivePort.Table_Name);
                 Assert.AreNotEqual(-1, iIndex, "Keine Ressource erhalten");
                 Assert.AreEqual(3, this._eventCounterMemoryChanged, "Falsche Anzahl");
                 Assert.AreEqual(0, this._eventCounterTimerChanged, "Falsche Anzahl");
 
-                iIndex = combi.Resources.GetNew(ResourceType.TIMER, 11, 12, 13, ActivePort.Table_Name);
+                iIndex = combi.Resources.GetNew(ResourceType.Timer, 11, 12, 13, ActivePort.Table_Name);
                 Assert.AreNotEqual(-1, iIndex, "Keine Ressource erhalten");
                 Assert.AreEqual(3, this._eventCounterMemoryChanged, "Falsche Anzahl");
                 Assert.AreEqual(3, this._eventCounterTimerChanged, "Falsche Anzahl");
@@ -1961,7 +1961,7 @@ namespace Cyvofen.Fmsc.Projects
                 // ==================================================
                 // RAM
                 // ==================================================
-                int iIndex = testPrj.Resources.GetNew(ResourceType.RAM, 2, 3, 4, ActivePort.Table_Name);
+                int iIndex = testPrj.Resources.GetNew(ResourceType.Memory, 2, 3, 4, ActivePort.Table_Name);
 
                 // Rückgabe
                 Assert.AreEqual(1, testPrj.Resources.GetResourceStatus.MemoryUsage, "Anzahl falsch");
@@ -1970,7 +1970,7 @@ namespace Cyvofen.Fmsc.Projects
                 IResourceItem[] items = testPrj.Get.Resources.All;
                 Assert.AreEqual(1, items.Count(), "Falsche Anzahl Tabelleneinträge");
                 Assert.AreEqual(iIndex, items[0].Index, "Falscher Index");
-                Assert.AreEqual(ResourceType.RAM, items[0].Type, "Falscher Typ");
+                Assert.AreEqual(ResourceType.Memory, items[0].Type, "Falscher Typ");
                 Assert.AreEqual(2, items[0].Address, "Falsche ADDRESS");
                 Assert.AreEqual(3, items[0].AddressOut, "Falsche ADDRESS_OUT");
                 Assert.AreEqual(4, items[0].BindIndex, "Falscher BIND_INDEX");
@@ -1986,7 +1986,7 @@ namespace Cyvofen.Fmsc.Projects
                 // ==================================================
                 // TIMER
                 // ==================================================
-                iIndex = testPrj.Resources.GetNew(ResourceType.TIMER, 5, 6, 7, ActivePort.Table_Name);
+                iIndex = testPrj.Resources.GetNew(ResourceType.Timer, 5, 6, 7, ActivePort.Table_Name);
 
                 // Rückgabe
                 Assert.AreEqual(1, testPrj.Resources.GetResourceStatus.TimerUsage, "Anzahl falsch");
@@ -1995,7 +1995,7 @@ namespace Cyvofen.Fmsc.Projects
                 items = testPrj.Get.Resources.All;
                 Assert.AreEqual(2, items.Count(), "Falsche Anzahl Tabelleneinträge");
                 Assert.AreEqual(iIndex, items[1].Index, "Falscher Index");
-                Assert.AreEqual(ResourceType.TIMER, items[1].Type, "Falscher Typ");
+                Assert.AreEqual(ResourceType.Timer, items[1].Type, "Falscher Typ");
                 Assert.AreEqual(5, items[1].Address, "Falsche ADDRESS");
                 Assert.AreEqual(6, items[1].AddressOut, "Falsche ADDRESS_OUT");
                 Assert.AreEqual(7, items[1].BindIndex, "Falscher BIND_INDEX");
@@ -2008,7 +2008,7 @@ namespace Cyvofen.Fmsc.Projects
                     Assert.AreEqual(mustNotChangePrjStatusBefore.MemoryUsage + mustNotChangePrjStatusBefore.TimerUsage, mustNotChangePrj.Get.Resources.All.Count(), "Falsche Anzahl Tabelleneinträge");
                 }
 
-                Assert.AreNotEqual(-1, testPrj.Resources.GetNew(ResourceType.TIMER, 6, 7, 7, ActivePort.Table_Name), "Keine Ressource erhalten");
+                Assert.AreNotEqual(-1, testPrj.Resources.GetNew(ResourceType.Timer, 6, 7, 7, ActivePort.Table_Name), "Keine Ressource erhalten");
                 Assert.AreEqual(1, this._eventCounterMemoryChanged, "Falsche Anzahl");
                 Assert.AreEqual(2, this._eventCounterTimerChanged, "Falsche Anzahl");
                 Assert.AreEqual(testPrjStatusBefore.MemoryUsage + 1, this._usedMemory, "Falsche Anzahl");
@@ -2051,7 +2051,7 @@ namespace Cyvofen.Fmsc.Projects
                 // ==================================================
                 // RAM
                 // ==================================================
-                int iIndex = testPrj.Resources.GetNew(ResourceType.RAM, 2, 3, 4, ActivePort.Table_Name);
+                int iIndex = testPrj.Resources.GetNew(ResourceType.Memory, 2, 3, 4, ActivePort.Table_Name);
 
                 // Rückgabe
                 Assert.AreEqual(1, testPrj.Resources.GetResourceStatus.MemoryUsage, "Anzahl falsch");
@@ -2060,7 +2060,7 @@ namespace Cyvofen.Fmsc.Projects
                 IResourceItem[] items = testPrj.Get.Resources.All;
                 Assert.AreEqual(1, items.Count(), "Falsche Anzahl Tabelleneinträge");
                 Assert.AreEqual(iIndex, items[0].Index, "Falscher Index");
-                Assert.AreEqual(ResourceType.RAM, items[0].Type, "Falscher Typ");
+                Assert.AreEqual(ResourceType.Memory, items[0].Type, "Falscher Typ");
                 Assert.AreEqual(2, items[0].Address, "Falsche ADDRESS");
                 Assert.AreEqual(3, items[0].AddressOut, "Falsche ADDRESS_OUT");
                 Assert.AreEqual(4, items[0].BindIndex, "Falscher BIND_INDEX");
@@ -2076,7 +2076,7 @@ namespace Cyvofen.Fmsc.Projects
                 // ==================================================
                 // TIMER
                 // ==================================================
-                iIndex = testPrj.Resources.GetNew(ResourceType.TIMER, 5, 6, 7, ActivePort.Table_Name);
+                iIndex = testPrj.Resources.GetNew(ResourceType.Timer, 5, 6, 7, ActivePort.Table_Name);
 
                 // Rückgabe
                 Assert.AreEqual(1, testPrj.Resources.GetResourceStatus.TimerUsage, "Anzahl falsch");
@@ -2085,7 +2085,7 @@ namespace Cyvofen.Fmsc.Projects
                 items = testPrj.Get.Resources.All;
                 Assert.AreEqual(2, items.Count(), "Falsche Anzahl Tabelleneinträge");
                 Assert.AreEqual(iIndex, items[1].Index, "Falscher Index");
-                Assert.AreEqual(ResourceType.TIMER, items[1].Type, "Falscher Typ");
+                Assert.AreEqual(ResourceType.Timer, items[1].Type, "Falscher Typ");
                 Assert.AreEqual(5, items[1].Address, "Falsche ADDRESS");
                 Assert.AreEqual(6, items[1].AddressOut, "Falsche ADDRESS_OUT");
                 Assert.AreEqual(7, items[1].BindIndex, "Falscher BIND_INDEX");
@@ -2098,7 +2098,7 @@ namespace Cyvofen.Fmsc.Projects
                     Assert.AreEqual(mustNotChangePrjStatusBefore.MemoryUsage + mustNotChangePrjStatusBefore.TimerUsage, mustNotChangePrj.Get.Resources.All.Count(), "Falsche Anzahl Tabelleneinträge");
                 }
 
-                Assert.AreNotEqual(-1, testPrj.Resources.GetNew(ResourceType.TIMER, 6, 7, 7, ActivePort.Table_Name), "Keine Ressource erhalten");
+                Assert.AreNotEqual(-1, testPrj.Resources.GetNew(ResourceType.Timer, 6, 7, 7, ActivePort.Table_Name), "Keine Ressource erhalten");
                 Assert.AreEqual(1, this._eventCounterMemoryChanged, "Falsche Anzahl");
                 Assert.AreEqual(2, this._eventCounterTimerChanged, "Falsche Anzahl");
                 Assert.AreEqual(testPrjStatusBefore.MemoryUsage + 1, this._usedMemory, "Falsche Anzahl");
@@ -2136,7 +2136,7 @@ namespace Cyvofen.Fmsc.Projects
                 List<int> id = new List<int>();
                 for (int j = 0; j < 5; j++)
                 {
-                    int iIndex = combi.Resources.GetNew(ResourceType.TIMER);
+                    int iIndex = combi.Resources.GetNew(ResourceType.Timer);
                     Assert.AreNotEqual(-1, iIndex, "Keine Ressource erhalten");
                     if (id.Contains(iIndex))
                     {
@@ -2168,7 +2168,7 @@ namespace Cyvofen.Fmsc.Projects
                 id.Clear();
                 for (int j = 0; j < 3; j++)
                 {
-                    int iIndex = main.Resources.GetNew(ResourceType.RAM);
+                    int iIndex = main.Resources.GetNew(ResourceType.Memory);
                     Assert.AreNotEqual(-1, iIndex, "Keine Ressource erhalten");
                     if (id.Contains(iIndex))
                     {
@@ -2237,7 +2237,7 @@ namespace Cyvofen.Fmsc.Projects
                 id = new List<int>();
                 for (int j = 0; j < 5; j++)
                 {
-                    int iIndex = combi.Resources.GetNew(ResourceType.RAM);
+                    int iIndex = combi.Resources.GetNew(ResourceType.Memory);
                     Assert.AreNotEqual(-1, iIndex, "Keine Ressource erhalten");
                     if (id.Contains(iIndex))
                     {
@@ -2268,14 +2268,14 @@ namespace Cyvofen.Fmsc.Projects
                 this._usedTimer = 0;
 
                 // EventProjectResourceChanged
-                int iIndexUi = combi.Resources.GetNew(ResourceType.RAM);
+                int iIndexUi = combi.Resources.GetNew(ResourceType.Memory);
                 Assert.AreNotEqual(-1, iIndexUi, "Keine Ressource erhalten");
                 combi.Resources.EventProjectResourceChanged += new EventHandlerProjectResourceChangedDelegate(this.cut_EventProjectResourceChanged);
                 combi.Resources.Return(iIndexUi);
                 combi.Resources.EventProjectResourceChanged -= new EventHandlerProjectResourceChangedDelegate(this.cut_EventProjectResourceChanged);
                 Assert.AreEqual(1, this._eventCounterMemoryChanged, "Falsche Anzahl");
                 Assert.AreEqual(0, this._eventCounterTimerChanged, "Falsche Anzahl");
-                iIndexUi = combi.Resources.GetNew(ResourceType.TIMER);
+                iIndexUi = combi.Resources.GetNew(ResourceType.Timer);
                 Assert.AreNotEqual(-1, iIndexUi, "Keine Ressource erhalten");
                 combi.Resources.EventProjectResourceChanged += new EventHandlerProjectResourceChangedDelegate(this.cut_EventProjectResourceChanged);
                 combi.Resources.Return(iIndexUi);
@@ -2294,7 +2294,7 @@ namespace Cyvofen.Fmsc.Projects
                 this._usedTimer = 0;
 
                 // EventProjectResourceChanged
-                iIndexUi = combi.Resources.GetNew(ResourceType.RAM);
+                iIndexUi = combi.Resources.GetNew(ResourceType.Memory);
                 Assert.AreNotEqual(-1, iIndexUi, "Keine Ressource erhalten");
                 main.Resources.EventProjectResourceChanged += new EventHandlerProjectResourceChangedDelegate(this.cut_EventProjectResourceChanged);
                 combi.Resources.Return(iIndexUi);
@@ -2302,7 +2302,7 @@ namespace Cyvofen.Fmsc.Projects
                 // Two events from the main project, one for each copy it releases.
                 Assert.AreEqual(2, this._eventCounterMemoryChanged, "Falsche Anzahl");
                 Assert.AreEqual(0, this._eventCounterTimerChanged, "Falsche Anzahl");
-                iIndexUi = combi.Resources.GetNew(ResourceType.TIMER);
+                iIndexUi = combi.Resources.GetNew(ResourceType.Timer);
                 Assert.AreNotEqual(-1, iIndexUi, "Keine Ressource erhalten");
                 main.Resources.EventProjectResourceChanged += new EventHandlerProjectResourceChangedDelegate(this.cut_EventProjectResourceChanged);
                 combi.Resources.Return(iIndexUi);
@@ -2339,7 +2339,7 @@ namespace Cyvofen.Fmsc.Projects
                 List<int> id = new List<int>();
                 for (int j = 0; j < 5; j++)
                 {
-                    int iIndex = combi.Resources.GetNew(ResourceType.TIMER, j+1, -1, j+2, ActivePort.Table_Name);
+                    int iIndex = combi.Resources.GetNew(ResourceType.Timer, j+1, -1, j+2, ActivePort.Table_Name);
                     Assert.AreNotEqual(-1, iIndex, "Keine Ressource erhalten");
                     if (id.Contains(iIndex))
                     {
@@ -2372,7 +2372,7 @@ namespace Cyvofen.Fmsc.Projects
                 id.Clear();
                 for (int j = 0; j < 3; j++)
                 {
-                    int iIndex = main.Resources.GetNew(ResourceType.RAM, j + 1, -1, j + 2, ActivePort.Table_Name);
+                    int iIndex = main.Resources.GetNew(ResourceType.Memory, j + 1, -1, j + 2, ActivePort.Table_Name);
                     Assert.AreNotEqual(-1, iIndex, "Keine Ressource erhalten");
                     if (id.Contains(iIndex))
                     {
@@ -2443,7 +2443,7 @@ namespace Cyvofen.Fmsc.Projects
                 id = new List<int>();
                 for (int j = 0; j < 5; j++)
                 {
-                    int iIndex = combi.Resources.GetNew(ResourceType.RAM, j+1, -1, j+2, ActivePort.Table_Name);
+                    int iIndex = combi.Resources.GetNew(ResourceType.Memory, j+1, -1, j+2, ActivePort.Table_Name);
                     Assert.AreNotEqual(-1, iIndex, "Keine Ressource erhalten");
                     if (id.Contains(iIndex))
                     {
@@ -2475,7 +2475,7 @@ namespace Cyvofen.Fmsc.Projects
                 this._usedTimer = 0;
 
                 // EventProjectResourceChanged
-                int iIndexUi = combi.Resources.GetNew(ResourceType.RAM, 3, -1, 4, ActivePort.Table_Name);
+                int iIndexUi = combi.Resources.GetNew(ResourceType.Memory, 3, -1, 4, ActivePort.Table_Name);
                 Assert.AreNotEqual(-1, iIndexUi, "Keine Ressource erhalten");
                 combi.Resources.EventProjectResourceChanged += new EventHandlerProjectResourceChangedDelegate(this.cut_EventProjectResourceChanged);
                 // Found by binding: address 3, bind index 4 and the table name given at
@@ -2484,7 +2484,7 @@ namespace Cyvofen.Fmsc.Projects
                 combi.Resources.EventProjectResourceChanged -= new EventHandlerProjectResourceChangedDelegate(this.cut_EventProjectResourceChanged);
                 Assert.AreEqual(1, this._eventCounterMemoryChanged, "Falsche Anzahl");
                 Assert.AreEqual(0, this._eventCounterTimerChanged, "Falsche Anzahl");
-                iIndexUi = combi.Resources.GetNew(ResourceType.TIMER, 3, -1, 4, ActivePort.Table_Name);
+                iIndexUi = combi.Resources.GetNew(ResourceType.Timer, 3, -1, 4, ActivePort.Table_Name);
                 Assert.AreNotEqual(-1, iIndexUi, "Keine Ressource erhalten");
                 combi.Resources.EventProjectResourceChanged += new EventHandlerProjectResourceChangedDelegate(this.cut_EventProjectResourceChanged);
                 combi.Resources.Return(3, 4, ActivePort.Table_Name);
@@ -2503,7 +2503,7 @@ namespace Cyvofen.Fmsc.Projects
                 this._usedTimer = 0;
 
                 // EventProjectResourceChanged
-                iIndexUi = combi.Resources.GetNew(ResourceType.RAM, 3, -1, 4, ActivePort.Table_Name);
+                iIndexUi = combi.Resources.GetNew(ResourceType.Memory, 3, -1, 4, ActivePort.Table_Name);
                 Assert.AreNotEqual(-1, iIndexUi, "Keine Ressource erhalten");
                 main.Resources.EventProjectResourceChanged += new EventHandlerProjectResourceChangedDelegate(this.cut_EventProjectResourceChanged);
                 combi.Resources.Return(3, 4, ActivePort.Table_Name);
@@ -2511,7 +2511,7 @@ namespace Cyvofen.Fmsc.Projects
                 // Three events from the main project, one for each of the 3 copies it releases.
                 Assert.AreEqual(3, this._eventCounterMemoryChanged, "Falsche Anzahl");
                 Assert.AreEqual(0, this._eventCounterTimerChanged, "Falsche Anzahl");
-                iIndexUi = combi.Resources.GetNew(ResourceType.TIMER, 3, -1, 4, ActivePort.Table_Name);
+                iIndexUi = combi.Resources.GetNew(ResourceType.Timer, 3, -1, 4, ActivePort.Table_Name);
                 Assert.AreNotEqual(-1, iIndexUi, "Keine Ressource erhalten");
                 main.Resources.EventProjectResourceChanged += new EventHandlerProjectResourceChangedDelegate(this.cut_EventProjectResourceChanged);
                 combi.Resources.Return(3, 4, ActivePort.Table_Name);

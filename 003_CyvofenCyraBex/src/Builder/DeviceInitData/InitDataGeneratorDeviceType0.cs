@@ -345,26 +345,26 @@ namespace Cyvofen.CyraBex.Builder.DeviceInitData
             foreach (var fastSwitchOffDelays in fastSwitchOffDelayList)
             {
                 // Elements set to No_Inputs leave their record at the no-deactivation default.
-                if (fastSwitchOffDelays.Deactivation != Cyvofen.Core.Interfaces.Enums.eFS_Deactivation.No_Inputs)
+                if (fastSwitchOffDelays.Deactivation != Cyvofen.Core.Interfaces.Enums.eFS_Deactivation.NoDeactivation)
                 {
                     int safetyOutput = (int)fastSwitchOffDelays.Deactivation;
 
                     byte[] tmpList_IA = new byte[maskCount];
-                    tmpList_IA[0] = fastSwitchOffDelays.Input1A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Possible || fastSwitchOffDelays.Input1A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Necessary ? (byte)DeactivationMask.Input1 : DeactivationMask.NoDeactivation;
-                    tmpList_IA[1] = fastSwitchOffDelays.Input2A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Possible || fastSwitchOffDelays.Input2A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Necessary ? (byte)DeactivationMask.Input2 : DeactivationMask.NoDeactivation;
-                    tmpList_IA[2] = fastSwitchOffDelays.Input3A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Possible || fastSwitchOffDelays.Input3A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Necessary ? (byte)DeactivationMask.Input3 : DeactivationMask.NoDeactivation;
-                    tmpList_IA[3] = fastSwitchOffDelays.Input4A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Possible || fastSwitchOffDelays.Input4A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Necessary ? (byte)DeactivationMask.Input4 : DeactivationMask.NoDeactivation;
-                    tmpList_IA[4] = fastSwitchOffDelays.Input5A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Possible || fastSwitchOffDelays.Input5A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Necessary ? (byte)DeactivationMask.Input5 : DeactivationMask.NoDeactivation;
-                    tmpList_IA[5] = fastSwitchOffDelays.Input6A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Possible || fastSwitchOffDelays.Input6A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Necessary ? (byte)DeactivationMask.Input6 : DeactivationMask.NoDeactivation;
+                    tmpList_IA[0] = fastSwitchOffDelays.Input1A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_Low || fastSwitchOffDelays.Input1A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_High ? (byte)DeactivationMask.Input1 : DeactivationMask.NoDeactivation;
+                    tmpList_IA[1] = fastSwitchOffDelays.Input2A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_Low || fastSwitchOffDelays.Input2A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_High ? (byte)DeactivationMask.Input2 : DeactivationMask.NoDeactivation;
+                    tmpList_IA[2] = fastSwitchOffDelays.Input3A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_Low || fastSwitchOffDelays.Input3A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_High ? (byte)DeactivationMask.Input3 : DeactivationMask.NoDeactivation;
+                    tmpList_IA[3] = fastSwitchOffDelays.Input4A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_Low || fastSwitchOffDelays.Input4A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_High ? (byte)DeactivationMask.Input4 : DeactivationMask.NoDeactivation;
+                    tmpList_IA[4] = fastSwitchOffDelays.Input5A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_Low || fastSwitchOffDelays.Input5A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_High ? (byte)DeactivationMask.Input5 : DeactivationMask.NoDeactivation;
+                    tmpList_IA[5] = fastSwitchOffDelays.Input6A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_Low || fastSwitchOffDelays.Input6A.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_High ? (byte)DeactivationMask.Input6 : DeactivationMask.NoDeactivation;
 
 
                     byte[] tmpList_IB = new byte[maskCount];
-                    tmpList_IB[0] = fastSwitchOffDelays.Input1B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Possible || fastSwitchOffDelays.Input1B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Necessary ? (byte)DeactivationMask.Input1 : DeactivationMask.NoDeactivation;
-                    tmpList_IB[1] = fastSwitchOffDelays.Input2B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Possible || fastSwitchOffDelays.Input2B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Necessary ? (byte)DeactivationMask.Input2 : DeactivationMask.NoDeactivation;
-                    tmpList_IB[2] = fastSwitchOffDelays.Input3B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Possible || fastSwitchOffDelays.Input3B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Necessary ? (byte)DeactivationMask.Input3 : DeactivationMask.NoDeactivation;
-                    tmpList_IB[3] = fastSwitchOffDelays.Input4B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Possible || fastSwitchOffDelays.Input4B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Necessary ? (byte)DeactivationMask.Input4 : DeactivationMask.NoDeactivation;
-                    tmpList_IB[4] = fastSwitchOffDelays.Input5B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Possible || fastSwitchOffDelays.Input5B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Necessary ? (byte)DeactivationMask.Input5 : DeactivationMask.NoDeactivation;
-                    tmpList_IB[5] = fastSwitchOffDelays.Input6B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Possible || fastSwitchOffDelays.Input6B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Necessary ? (byte)DeactivationMask.Input6 : DeactivationMask.NoDeactivation;
+                    tmpList_IB[0] = fastSwitchOffDelays.Input1B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_Low || fastSwitchOffDelays.Input1B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_High ? (byte)DeactivationMask.Input1 : DeactivationMask.NoDeactivation;
+                    tmpList_IB[1] = fastSwitchOffDelays.Input2B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_Low || fastSwitchOffDelays.Input2B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_High ? (byte)DeactivationMask.Input2 : DeactivationMask.NoDeactivation;
+                    tmpList_IB[2] = fastSwitchOffDelays.Input3B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_Low || fastSwitchOffDelays.Input3B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_High ? (byte)DeactivationMask.Input3 : DeactivationMask.NoDeactivation;
+                    tmpList_IB[3] = fastSwitchOffDelays.Input4B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_Low || fastSwitchOffDelays.Input4B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_High ? (byte)DeactivationMask.Input4 : DeactivationMask.NoDeactivation;
+                    tmpList_IB[4] = fastSwitchOffDelays.Input5B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_Low || fastSwitchOffDelays.Input5B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_High ? (byte)DeactivationMask.Input5 : DeactivationMask.NoDeactivation;
+                    tmpList_IB[5] = fastSwitchOffDelays.Input6B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_Low || fastSwitchOffDelays.Input6B.Mode == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_High ? (byte)DeactivationMask.Input6 : DeactivationMask.NoDeactivation;
 
 
                     byte maskOutputA = DeactivationMask.NoDeactivation;
@@ -458,10 +458,10 @@ namespace Cyvofen.CyraBex.Builder.DeviceInitData
                             switch (onlyHighStateInputs)
                             {
                                 case (true):
-                                    tmpBool = inputMode_IA_long[j] == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Necessary;
+                                    tmpBool = inputMode_IA_long[j] == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_High;
                                     break;
                                 case (false):
-                                    tmpBool = inputMode_IA_long[j] == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Possible || inputMode_IA_long[j] == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Necessary;
+                                    tmpBool = inputMode_IA_long[j] == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_Low || inputMode_IA_long[j] == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_High;
                                     break;
                             }
                             usedMaskOutput_A[safetyOutputsArrayIndex] = tmpBool ? (byte)(usedMaskOutput_A[safetyOutputsArrayIndex] | dataBits[j]) : usedMaskOutput_A[safetyOutputsArrayIndex];
@@ -470,10 +470,10 @@ namespace Cyvofen.CyraBex.Builder.DeviceInitData
                             switch (onlyHighStateInputs)
                             {
                                 case (true):
-                                    tmpBool2 = inputMode_IB_long[j] == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Necessary;
+                                    tmpBool2 = inputMode_IB_long[j] == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_High;
                                     break;
                                 case (false):
-                                    tmpBool2 = inputMode_IB_long[j] == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Possible || inputMode_IB_long[j] == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.High_State_Necessary;
+                                    tmpBool2 = inputMode_IB_long[j] == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_Low || inputMode_IB_long[j] == Cyvofen.Core.Interfaces.Enums.eFS_InputUsage.NormalCondition_High;
                                     break;
                             }
                             usedMaskOutput_B[safetyOutputsArrayIndex] = tmpBool2 ? (byte)(usedMaskOutput_B[safetyOutputsArrayIndex] | dataBits[j]) : usedMaskOutput_B[safetyOutputsArrayIndex];

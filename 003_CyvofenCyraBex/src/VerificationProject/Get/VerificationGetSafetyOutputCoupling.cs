@@ -184,7 +184,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                 NUnit.Framework.Assert.AreEqual(false, firstResult.SafetyOutput4.Value);
                 // With 2 mapping to OUT3 here and 3 to OUT4 and 0 to OUT1 below, the stored number
                 // is the zero-based position of the master output.
-                NUnit.Framework.Assert.AreEqual(eOC_MasterOutputs.OUT3, firstResult.MasterOutput.Value);
+                NUnit.Framework.Assert.AreEqual(eOC_MasterOutputs.Master_Safety_Output_3, firstResult.MasterOutput.Value);
 
                 // versuche auszulesen mit falscher table oder index
                 NUnit.Framework.Assert.AreEqual(0,getConfig.ByBinding(bindTName+"falsch", bindIndex).Count, "Ergebnis falsch");
@@ -207,7 +207,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                 NUnit.Framework.Assert.AreEqual(true, firstResult.SafetyOutput2.Value);
                 NUnit.Framework.Assert.AreEqual(false, firstResult.SafetyOutput3.Value);
                 NUnit.Framework.Assert.AreEqual(true, firstResult.SafetyOutput4.Value);
-                NUnit.Framework.Assert.AreEqual(eOC_MasterOutputs.OUT4, firstResult.MasterOutput.Value);
+                NUnit.Framework.Assert.AreEqual(eOC_MasterOutputs.Master_Safety_Output_4, firstResult.MasterOutput.Value);
 
                 // daten hinzufügen
                 insertDataRow(db, 3, bindTName, bindIndex, 1, 1, 1, 1, 0);
@@ -223,7 +223,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                 int checkCount = 0;
                 foreach (IOutputCouplingElement oce in result)
                 {
-                    if (oce.MasterOutput.Value == eOC_MasterOutputs.OUT1)
+                    if (oce.MasterOutput.Value == eOC_MasterOutputs.Master_Safety_Output_1)
                     {
                         NUnit.Framework.Assert.AreEqual(true, oce.SafetyOutput1.Value);
                         NUnit.Framework.Assert.AreEqual(true, oce.SafetyOutput2.Value);
@@ -231,7 +231,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                         NUnit.Framework.Assert.AreEqual(true, oce.SafetyOutput4.Value);
                         checkCount++;
                     }
-                    else if (oce.MasterOutput.Value == eOC_MasterOutputs.OUT4)
+                    else if (oce.MasterOutput.Value == eOC_MasterOutputs.Master_Safety_Output_4)
                     {
                         NUnit.Framework.Assert.AreEqual(false, oce.SafetyOutput1.Value);
                         NUnit.Framework.Assert.AreEqual(true, oce.SafetyOutput2.Value);

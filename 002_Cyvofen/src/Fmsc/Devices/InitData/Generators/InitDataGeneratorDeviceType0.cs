@@ -494,21 +494,21 @@ namespace Cyvofen.Fmsc.Devices.InitData.Generators
                             // NotUsed inputs set no bit in either block.
                             if (onlyHighStateInputs)
                             {
-                                test = inputUsageA[input] == eFS_InputUsage.High;
+                                test = inputUsageA[input] == eFS_InputUsage.NormalCondition_High;
                             }
                             else
                             {
-                                test = inputUsageA[input] == eFS_InputUsage.High || inputUsageA[input] == eFS_InputUsage.NormalCondition_Low;
+                                test = inputUsageA[input] == eFS_InputUsage.NormalCondition_High || inputUsageA[input] == eFS_InputUsage.NormalCondition_Low;
                             }
                             usedInA[so] = test ? (byte)(usedInA[so] | inputMask[input]) : usedInA[so]; //abschaltung welche eingänge in A zu verwenden sind
                             test = false;
                             if (onlyHighStateInputs)
                             {
-                                test = inputUsageB[input] == eFS_InputUsage.High;
+                                test = inputUsageB[input] == eFS_InputUsage.NormalCondition_High;
                             }
                             else
                             {
-                                test = inputUsageB[input] == eFS_InputUsage.High || inputUsageB[input] == eFS_InputUsage.NormalCondition_Low;
+                                test = inputUsageB[input] == eFS_InputUsage.NormalCondition_High || inputUsageB[input] == eFS_InputUsage.NormalCondition_Low;
                             }
                             usedInB[so] = test ? (byte)(usedInB[so] | inputMask[input]) : usedInB[so]; //abschaltung welche eingänge in B zu verwenden sind
                         }
@@ -595,24 +595,24 @@ namespace Cyvofen.Fmsc.Devices.InitData.Generators
             foreach (var fastSwitchOff in fastSwitchOffList)
             {
                 // OFF entries leave their test mode at the default 0xFF masks.
-                if (fastSwitchOff.Deactivation != eFS_Deactivation.OFF)
+                if (fastSwitchOff.Deactivation != eFS_Deactivation.NoDeactivation)
                 {
                     var deactivation = (int)fastSwitchOff.Deactivation;
                     byte[] inputMaskA = new byte[testModeCount];
-                    inputMaskA[0] = fastSwitchOff.Input1A.Mode == eFS_InputUsage.High || fastSwitchOff.Input1A.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input1 : (byte)DeactivationMask.NoDeactivation;
-                    inputMaskA[1] = fastSwitchOff.Input2A.Mode == eFS_InputUsage.High || fastSwitchOff.Input2A.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input2 : (byte)DeactivationMask.NoDeactivation;
-                    inputMaskA[2] = fastSwitchOff.Input3A.Mode == eFS_InputUsage.High || fastSwitchOff.Input3A.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input3 : (byte)DeactivationMask.NoDeactivation;
-                    inputMaskA[3] = fastSwitchOff.Input4A.Mode == eFS_InputUsage.High || fastSwitchOff.Input4A.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input4 : (byte)DeactivationMask.NoDeactivation;
-                    inputMaskA[4] = fastSwitchOff.Input5A.Mode == eFS_InputUsage.High || fastSwitchOff.Input5A.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input5 : (byte)DeactivationMask.NoDeactivation;
-                    inputMaskA[5] = fastSwitchOff.Input6A.Mode == eFS_InputUsage.High || fastSwitchOff.Input6A.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input6 : (byte)DeactivationMask.NoDeactivation;
+                    inputMaskA[0] = fastSwitchOff.Input1A.Mode == eFS_InputUsage.NormalCondition_High || fastSwitchOff.Input1A.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input1 : (byte)DeactivationMask.NoDeactivation;
+                    inputMaskA[1] = fastSwitchOff.Input2A.Mode == eFS_InputUsage.NormalCondition_High || fastSwitchOff.Input2A.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input2 : (byte)DeactivationMask.NoDeactivation;
+                    inputMaskA[2] = fastSwitchOff.Input3A.Mode == eFS_InputUsage.NormalCondition_High || fastSwitchOff.Input3A.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input3 : (byte)DeactivationMask.NoDeactivation;
+                    inputMaskA[3] = fastSwitchOff.Input4A.Mode == eFS_InputUsage.NormalCondition_High || fastSwitchOff.Input4A.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input4 : (byte)DeactivationMask.NoDeactivation;
+                    inputMaskA[4] = fastSwitchOff.Input5A.Mode == eFS_InputUsage.NormalCondition_High || fastSwitchOff.Input5A.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input5 : (byte)DeactivationMask.NoDeactivation;
+                    inputMaskA[5] = fastSwitchOff.Input6A.Mode == eFS_InputUsage.NormalCondition_High || fastSwitchOff.Input6A.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input6 : (byte)DeactivationMask.NoDeactivation;
 
                     byte[] inputMaskB = new byte[testModeCount];
-                    inputMaskB[0] = fastSwitchOff.Input1B.Mode == eFS_InputUsage.High || fastSwitchOff.Input1B.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input1 : (byte)DeactivationMask.NoDeactivation;
-                    inputMaskB[1] = fastSwitchOff.Input2B.Mode == eFS_InputUsage.High || fastSwitchOff.Input2B.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input2 : (byte)DeactivationMask.NoDeactivation;
-                    inputMaskB[2] = fastSwitchOff.Input3B.Mode == eFS_InputUsage.High || fastSwitchOff.Input3B.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input3 : (byte)DeactivationMask.NoDeactivation;
-                    inputMaskB[3] = fastSwitchOff.Input4B.Mode == eFS_InputUsage.High || fastSwitchOff.Input4B.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input4 : (byte)DeactivationMask.NoDeactivation;
-                    inputMaskB[4] = fastSwitchOff.Input5B.Mode == eFS_InputUsage.High || fastSwitchOff.Input5B.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input5 : (byte)DeactivationMask.NoDeactivation;
-                    inputMaskB[5] = fastSwitchOff.Input6B.Mode == eFS_InputUsage.High || fastSwitchOff.Input6B.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input6 : (byte)DeactivationMask.NoDeactivation;
+                    inputMaskB[0] = fastSwitchOff.Input1B.Mode == eFS_InputUsage.NormalCondition_High || fastSwitchOff.Input1B.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input1 : (byte)DeactivationMask.NoDeactivation;
+                    inputMaskB[1] = fastSwitchOff.Input2B.Mode == eFS_InputUsage.NormalCondition_High || fastSwitchOff.Input2B.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input2 : (byte)DeactivationMask.NoDeactivation;
+                    inputMaskB[2] = fastSwitchOff.Input3B.Mode == eFS_InputUsage.NormalCondition_High || fastSwitchOff.Input3B.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input3 : (byte)DeactivationMask.NoDeactivation;
+                    inputMaskB[3] = fastSwitchOff.Input4B.Mode == eFS_InputUsage.NormalCondition_High || fastSwitchOff.Input4B.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input4 : (byte)DeactivationMask.NoDeactivation;
+                    inputMaskB[4] = fastSwitchOff.Input5B.Mode == eFS_InputUsage.NormalCondition_High || fastSwitchOff.Input5B.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input5 : (byte)DeactivationMask.NoDeactivation;
+                    inputMaskB[5] = fastSwitchOff.Input6B.Mode == eFS_InputUsage.NormalCondition_High || fastSwitchOff.Input6B.Mode == eFS_InputUsage.NormalCondition_Low ? (byte)DeactivationMask.Input6 : (byte)DeactivationMask.NoDeactivation;
 
                     byte maskA = (byte)DeactivationMask.NoDeactivation;
                     byte maskB = (byte)DeactivationMask.NoDeactivation;
@@ -1428,15 +1428,15 @@ namespace Cyvofen.Fmsc.Devices.InitData.Generators
             //Für alle InputTests gleich halten, davon gehen die anderen Tests aus.
             eIN_TriggerMode[] _InputTriggerModeSet1 = new eIN_TriggerMode[] { eIN_TriggerMode.NotActive, eIN_TriggerMode.RisingEdge, eIN_TriggerMode.FallingEdge, eIN_TriggerMode.RisingEdge, eIN_TriggerMode.NotActive, eIN_TriggerMode.FallingEdge, eIN_TriggerMode.RisingEdge, eIN_TriggerMode.RisingEdge, eIN_TriggerMode.FallingEdge, eIN_TriggerMode.FallingEdge, eIN_TriggerMode.FallingEdge, eIN_TriggerMode.NotActive };
             eIN_TriggerMode[] _InputTriggerModeSet2 = new eIN_TriggerMode[] { eIN_TriggerMode.RisingEdge, eIN_TriggerMode.NotActive, eIN_TriggerMode.FallingEdge, eIN_TriggerMode.FallingEdge, eIN_TriggerMode.FallingEdge, eIN_TriggerMode.NotActive, eIN_TriggerMode.NotActive, eIN_TriggerMode.FallingEdge, eIN_TriggerMode.FallingEdge, eIN_TriggerMode.RisingEdge, eIN_TriggerMode.NotActive, eIN_TriggerMode.FallingEdge };
-            eIN_Voltage[] _InputVoltageSet1 = new eIN_Voltage[] { eIN_Voltage.V5Vdc, eIN_Voltage.V24Vdc, eIN_Voltage.V5Vdc, eIN_Voltage.V24Vdc, eIN_Voltage.V5Vdc, eIN_Voltage.V5Vdc, eIN_Voltage.V24Vdc, eIN_Voltage.V5Vdc, eIN_Voltage.V24Vdc, eIN_Voltage.V24Vdc, eIN_Voltage.V24Vdc, eIN_Voltage.V24Vdc };
-            eIN_Voltage[] _InputVoltageSet2 = new eIN_Voltage[] { eIN_Voltage.V24Vdc, eIN_Voltage.V5Vdc, eIN_Voltage.V24Vdc, eIN_Voltage.V24Vdc, eIN_Voltage.V24Vdc, eIN_Voltage.V5Vdc, eIN_Voltage.V5Vdc, eIN_Voltage.V24Vdc, eIN_Voltage.V24Vdc, eIN_Voltage.V24Vdc, eIN_Voltage.V5Vdc, eIN_Voltage.V5Vdc };
-            eIN_ExternalTestMode[] _InputTestModeSet1 = new eIN_ExternalTestMode[] { eIN_ExternalTestMode.None, eIN_ExternalTestMode.TestMode1, eIN_ExternalTestMode.TestMode2, eIN_ExternalTestMode.TestMode3, eIN_ExternalTestMode.TestMode4, eIN_ExternalTestMode.TestMode5, eIN_ExternalTestMode.TestMode2, eIN_ExternalTestMode.TestMode2, eIN_ExternalTestMode.TestMode5, eIN_ExternalTestMode.TestMode5, eIN_ExternalTestMode.TestMode5, eIN_ExternalTestMode.None };
-            eIN_ExternalTestMode[] _InputTestModeSet2 = new eIN_ExternalTestMode[] { eIN_ExternalTestMode.TestMode1, eIN_ExternalTestMode.TestMode2, eIN_ExternalTestMode.TestMode5, eIN_ExternalTestMode.TestMode5, eIN_ExternalTestMode.TestMode5, eIN_ExternalTestMode.None, eIN_ExternalTestMode.None, eIN_ExternalTestMode.None, eIN_ExternalTestMode.TestMode2, eIN_ExternalTestMode.TestMode3, eIN_ExternalTestMode.TestMode3, eIN_ExternalTestMode.TestMode1 };
+            eIN_Voltage[] _InputVoltageSet1 = new eIN_Voltage[] { eIN_Voltage.Digital_5V, eIN_Voltage.Digital_24V, eIN_Voltage.Digital_5V, eIN_Voltage.Digital_24V, eIN_Voltage.Digital_5V, eIN_Voltage.Digital_5V, eIN_Voltage.Digital_24V, eIN_Voltage.Digital_5V, eIN_Voltage.Digital_24V, eIN_Voltage.Digital_24V, eIN_Voltage.Digital_24V, eIN_Voltage.Digital_24V };
+            eIN_Voltage[] _InputVoltageSet2 = new eIN_Voltage[] { eIN_Voltage.Digital_24V, eIN_Voltage.Digital_5V, eIN_Voltage.Digital_24V, eIN_Voltage.Digital_24V, eIN_Voltage.Digital_24V, eIN_Voltage.Digital_5V, eIN_Voltage.Digital_5V, eIN_Voltage.Digital_24V, eIN_Voltage.Digital_24V, eIN_Voltage.Digital_24V, eIN_Voltage.Digital_5V, eIN_Voltage.Digital_5V };
+            eIN_ExternalTestMode[] _InputTestModeSet1 = new eIN_ExternalTestMode[] { eIN_ExternalTestMode.ExternalTestNotActive, eIN_ExternalTestMode.TestWithOutput1, eIN_ExternalTestMode.TestWithOutput2, eIN_ExternalTestMode.TestWithOutput3, eIN_ExternalTestMode.TestWithOutput4, eIN_ExternalTestMode.TestWithOutput5, eIN_ExternalTestMode.TestWithOutput2, eIN_ExternalTestMode.TestWithOutput2, eIN_ExternalTestMode.TestWithOutput5, eIN_ExternalTestMode.TestWithOutput5, eIN_ExternalTestMode.TestWithOutput5, eIN_ExternalTestMode.ExternalTestNotActive };
+            eIN_ExternalTestMode[] _InputTestModeSet2 = new eIN_ExternalTestMode[] { eIN_ExternalTestMode.TestWithOutput1, eIN_ExternalTestMode.TestWithOutput2, eIN_ExternalTestMode.TestWithOutput5, eIN_ExternalTestMode.TestWithOutput5, eIN_ExternalTestMode.TestWithOutput5, eIN_ExternalTestMode.ExternalTestNotActive, eIN_ExternalTestMode.ExternalTestNotActive, eIN_ExternalTestMode.ExternalTestNotActive, eIN_ExternalTestMode.TestWithOutput2, eIN_ExternalTestMode.TestWithOutput3, eIN_ExternalTestMode.TestWithOutput3, eIN_ExternalTestMode.TestWithOutput1 };
             Byte[] _InputFilterValuesSet1 = new Byte[] { 2, 6, 120, 45, 3, 9, 19, 44, 21, 1, 90, 32 };
             Byte[] _InputFilterValuesSet2 = new Byte[] { 22, 4, 32, 67, 55, 49, 134, 2, 3, 56, 125, 2 };
             //Eigene Counter settings exklusiv, liefern nur zwei werte da nur zwei counter.
-            eEC_CountingDirection[] _CounterDirectionSet1 = new eEC_CountingDirection[] { eEC_CountingDirection.plus, eEC_CountingDirection.minus };
-            eEC_CountingDirection[] _CounterDirectionSet2 = new eEC_CountingDirection[] { eEC_CountingDirection.minus, eEC_CountingDirection.plus };
+            eEC_CountingDirection[] _CounterDirectionSet1 = new eEC_CountingDirection[] { eEC_CountingDirection.Normal, eEC_CountingDirection.Inverse };
+            eEC_CountingDirection[] _CounterDirectionSet2 = new eEC_CountingDirection[] { eEC_CountingDirection.Inverse, eEC_CountingDirection.Normal };
             eEC_Mode[] _CounterModeSet1 = new eEC_Mode[] { eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3, eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2 };
             eEC_Mode[] _CounterModeSet2 = new eEC_Mode[] { eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3, eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive };
             eEC_MovementType[] _CounterMovementTypeSet1 = new eEC_MovementType[] { eEC_MovementType.Linear, eEC_MovementType.Rotary };
@@ -1451,29 +1451,29 @@ namespace Cyvofen.Fmsc.Devices.InitData.Generators
             ushort[] _OutputOffDelaySet1 = new ushort[] { 123, 4333, 23, 1 };
             ushort[] _OutputOffDelaySet2 = new ushort[] { 321, 2, 9890, 86 };
             //Eigene Output coupling settings!
-            eOC_MasterOutputs[] _OutputCouplingMaster = new eOC_MasterOutputs[] { eOC_MasterOutputs.MasterB2, eOC_MasterOutputs.MasterA1, eOC_MasterOutputs.MasterA2, eOC_MasterOutputs.MasterB1 };
+            eOC_MasterOutputs[] _OutputCouplingMaster = new eOC_MasterOutputs[] { eOC_MasterOutputs.Master_Safety_Output_4, eOC_MasterOutputs.Master_Safety_Output_1, eOC_MasterOutputs.Master_Safety_Output_2, eOC_MasterOutputs.Master_Safety_Output_3 };
             Boolean[] _OutputCouplingSafetyOut1 = new Boolean[] { true, true, false, false };
             Boolean[] _OutputCouplingSafetyOut2 = new Boolean[] { true, false, true, false };
             Boolean[] _OutputCouplingSafetyOut3 = new Boolean[] { true, false, false, true };
             Boolean[] _OutputCouplingSafetyOut4 = new Boolean[] { false, false, true, true };
             //Eigenes FastSwichOff Settings
-            eFS_Deactivation[] _FastSwitchOffDeactivation = new eFS_Deactivation[] { eFS_Deactivation.OFF, eFS_Deactivation.Deactivation_In4, eFS_Deactivation.Deactivation_In1 };
+            eFS_Deactivation[] _FastSwitchOffDeactivation = new eFS_Deactivation[] { eFS_Deactivation.NoDeactivation, eFS_Deactivation.Deactivation_In4, eFS_Deactivation.Deactivation_In1 };
             Boolean[] _FastSwitchOffSafetyOut1 = new Boolean[] { true, true, false };
             Boolean[] _FastSwitchOffSafetyOut2 = new Boolean[] { true, false, true };
             Boolean[] _FastSwitchOffSafetyOut3 = new Boolean[] { true, false, false };
             Boolean[] _FastSwitchOffSafetyOut4 = new Boolean[] { false, false, true };
-            eFS_InputUsage[] _FastSwitchOffInputUsage1A = new eFS_InputUsage[] { eFS_InputUsage.High, eFS_InputUsage.NotUsed, eFS_InputUsage.NotUsed };
+            eFS_InputUsage[] _FastSwitchOffInputUsage1A = new eFS_InputUsage[] { eFS_InputUsage.NormalCondition_High, eFS_InputUsage.NotUsed, eFS_InputUsage.NotUsed };
             eFS_InputUsage[] _FastSwitchOffInputUsage1B = new eFS_InputUsage[] { eFS_InputUsage.NotUsed, eFS_InputUsage.NotUsed, eFS_InputUsage.NormalCondition_Low };
-            eFS_InputUsage[] _FastSwitchOffInputUsage2A = new eFS_InputUsage[] { eFS_InputUsage.Low, eFS_InputUsage.Low, eFS_InputUsage.Low };
+            eFS_InputUsage[] _FastSwitchOffInputUsage2A = new eFS_InputUsage[] { eFS_InputUsage.NormalCondition_Low, eFS_InputUsage.NormalCondition_Low, eFS_InputUsage.NormalCondition_Low };
             eFS_InputUsage[] _FastSwitchOffInputUsage2B = new eFS_InputUsage[] { eFS_InputUsage.NormalCondition_Low, eFS_InputUsage.NotUsed, eFS_InputUsage.NotUsed };
-            eFS_InputUsage[] _FastSwitchOffInputUsage3A = new eFS_InputUsage[] { eFS_InputUsage.High, eFS_InputUsage.NotUsed, eFS_InputUsage.NotUsed };
-            eFS_InputUsage[] _FastSwitchOffInputUsage3B = new eFS_InputUsage[] { eFS_InputUsage.Low, eFS_InputUsage.Low, eFS_InputUsage.Low };
+            eFS_InputUsage[] _FastSwitchOffInputUsage3A = new eFS_InputUsage[] { eFS_InputUsage.NormalCondition_High, eFS_InputUsage.NotUsed, eFS_InputUsage.NotUsed };
+            eFS_InputUsage[] _FastSwitchOffInputUsage3B = new eFS_InputUsage[] { eFS_InputUsage.NormalCondition_Low, eFS_InputUsage.NormalCondition_Low, eFS_InputUsage.NormalCondition_Low };
             eFS_InputUsage[] _FastSwitchOffInputUsage4A = new eFS_InputUsage[] { eFS_InputUsage.NotUsed, eFS_InputUsage.NotUsed, eFS_InputUsage.NormalCondition_Low };
-            eFS_InputUsage[] _FastSwitchOffInputUsage4B = new eFS_InputUsage[] { eFS_InputUsage.NotUsed, eFS_InputUsage.High, eFS_InputUsage.NotUsed };
-            eFS_InputUsage[] _FastSwitchOffInputUsage5A = new eFS_InputUsage[] { eFS_InputUsage.NotUsed, eFS_InputUsage.High, eFS_InputUsage.NotUsed };
+            eFS_InputUsage[] _FastSwitchOffInputUsage4B = new eFS_InputUsage[] { eFS_InputUsage.NotUsed, eFS_InputUsage.NormalCondition_High, eFS_InputUsage.NotUsed };
+            eFS_InputUsage[] _FastSwitchOffInputUsage5A = new eFS_InputUsage[] { eFS_InputUsage.NotUsed, eFS_InputUsage.NormalCondition_High, eFS_InputUsage.NotUsed };
             eFS_InputUsage[] _FastSwitchOffInputUsage5B = new eFS_InputUsage[] { eFS_InputUsage.NotUsed, eFS_InputUsage.NormalCondition_Low, eFS_InputUsage.NotUsed };
             eFS_InputUsage[] _FastSwitchOffInputUsage6A = new eFS_InputUsage[] { eFS_InputUsage.NormalCondition_Low, eFS_InputUsage.NotUsed, eFS_InputUsage.NotUsed };
-            eFS_InputUsage[] _FastSwitchOffInputUsage6B = new eFS_InputUsage[] { eFS_InputUsage.High, eFS_InputUsage.NotUsed, eFS_InputUsage.NotUsed };
+            eFS_InputUsage[] _FastSwitchOffInputUsage6B = new eFS_InputUsage[] { eFS_InputUsage.NormalCondition_High, eFS_InputUsage.NotUsed, eFS_InputUsage.NotUsed };
             #endregion
 
             /// <summary>

@@ -22,9 +22,9 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput
             {
                 // The voltage is checked for 24V and 5V only; any other member falls through to
                 // the later checks and ends at null.
-                if ((eIN_Voltage)value == eIN_Voltage.eIN_Voltage_24V)
+                if ((eIN_Voltage)value == eIN_Voltage.Digital_24V)
                     return Messages.Global.Get("Cyvofen_Id_InputConfig_InputVoltage_24V");
-                else if ((eIN_Voltage)value == eIN_Voltage.eIN_Voltage_5V)
+                else if ((eIN_Voltage)value == eIN_Voltage.Digital_5V)
                     return Messages.Global.Get("Cyvofen_Id_InputConfig_InputVoltage_5V");
             }
 
@@ -34,7 +34,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput
                 // blank.
                 switch((eIN_ExternalTestMode)value)
                 {
-                    case eIN_ExternalTestMode.NotActive:
+                    case eIN_ExternalTestMode.ExternalTestNotActive:
                         return Messages.Global.Get("Cyvofen_Id_InputConfig_ExternalTestNotActive");
                     case eIN_ExternalTestMode.TestWithOutput1:
                         return Messages.Global.Get("Cyvofen_Id_InputConfig_TestWithOutput1");
@@ -66,9 +66,9 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput
             {
                 switch ((eEC_MovementType)value)
                 {
-                    case eEC_MovementType.LinearMovement:
+                    case eEC_MovementType.Linear:
                         return Messages.Global.Get("Cyvofen_Id_EncoderCounter_LinearMovement");
-                    case eEC_MovementType.RotaryMovement:
+                    case eEC_MovementType.Rotary:
                         return Messages.Global.Get("Cyvofen_Id_EncoderCounter_RotaryMovement");
                 }
             }
@@ -77,9 +77,9 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput
             {
                 switch ((eEC_CountingDirection)value)
                 {
-                    case eEC_CountingDirection.NormalDirection:
+                    case eEC_CountingDirection.Normal:
                         return Messages.Global.Get("Cyvofen_Id_EncoderCounter_NormalDirection");
-                    case eEC_CountingDirection.InversDirection:
+                    case eEC_CountingDirection.Inverse:
                         return Messages.Global.Get("Cyvofen_Id_EncoderCounter_InversDirection");
                 }
             }
@@ -91,21 +91,21 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput
             {
                 switch((eFS_Deactivation)value)
                 {
-                    case eFS_Deactivation.NotActive:
+                    case eFS_Deactivation.NoDeactivation:
                         return Messages.Global.Get("Cyvofen_Id_FastSwitchOffElement_Deactivation_NotActive");
                     // Each MuteFrom member maps to the Mute key with the same number, MuteFrom1 to
                     // Mute_1 and so on up to 6.
-                    case eFS_Deactivation.MuteFrom1:
+                    case eFS_Deactivation.Deactivation_In1:
                         return Messages.Global.Get("Cyvofen_Id_FastSwitchOffElement_Deactivation_Mute_1");
-                    case eFS_Deactivation.MuteFrom2:
+                    case eFS_Deactivation.Deactivation_In2:
                         return Messages.Global.Get("Cyvofen_Id_FastSwitchOffElement_Deactivation_Mute_2");
-                    case eFS_Deactivation.MuteFrom3:
+                    case eFS_Deactivation.Deactivation_In3:
                         return Messages.Global.Get("Cyvofen_Id_FastSwitchOffElement_Deactivation_Mute_3");
-                    case eFS_Deactivation.MuteFrom4:
+                    case eFS_Deactivation.Deactivation_In4:
                         return Messages.Global.Get("Cyvofen_Id_FastSwitchOffElement_Deactivation_Mute_4");
-                    case eFS_Deactivation.MuteFrom5:
+                    case eFS_Deactivation.Deactivation_In5:
                         return Messages.Global.Get("Cyvofen_Id_FastSwitchOffElement_Deactivation_Mute_5");
-                    case eFS_Deactivation.MuteFrom6:
+                    case eFS_Deactivation.Deactivation_In6:
                         return Messages.Global.Get("Cyvofen_Id_FastSwitchOffElement_Deactivation_Mute_6");
                 }
             }
@@ -114,13 +114,13 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput
             {
                 switch ((eOC_MasterOutputs)value)
                 {
-                    case eOC_MasterOutputs.MasterOutput1:
+                    case eOC_MasterOutputs.Master_Safety_Output_1:
                         return Messages.Global.Get("Cyvofen_Id_OutputCouplingElement_MasterOutput1");
-                    case eOC_MasterOutputs.MasterOutput2:
+                    case eOC_MasterOutputs.Master_Safety_Output_2:
                         return Messages.Global.Get("Cyvofen_Id_OutputCouplingElement_MasterOutput2");
-                    case eOC_MasterOutputs.MasterOutput3:
+                    case eOC_MasterOutputs.Master_Safety_Output_3:
                         return Messages.Global.Get("Cyvofen_Id_OutputCouplingElement_MasterOutput3");
-                    case eOC_MasterOutputs.MasterOutput4:
+                    case eOC_MasterOutputs.Master_Safety_Output_4:
                         return Messages.Global.Get("Cyvofen_Id_OutputCouplingElement_MasterOutput4");
                 }
             }

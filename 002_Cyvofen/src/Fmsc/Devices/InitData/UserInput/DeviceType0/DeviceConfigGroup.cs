@@ -817,7 +817,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                         {
                             case eTestMode.InitValues1:
                                 _BaseObject_v.Test_InitValues.Add(new BaseInitValueStubTemplate() { Id = id + io + InputConfig_VM.Id_Extensions.Mode, Default = (int)eIN_Mode.Normal });
-                                _BaseObject_v.Test_InitValues.Add(new BaseInitValueStubTemplate() { Id = id + io + InputConfig_VM.Id_Extensions.InputVoltage, Default = (int)eIN_Voltage.V24 });
+                                _BaseObject_v.Test_InitValues.Add(new BaseInitValueStubTemplate() { Id = id + io + InputConfig_VM.Id_Extensions.InputVoltage, Default = (int)eIN_Voltage.Digital_24V });
                                 _BaseObject_v.Test_InitValues.Add(new BaseInitValueStubTemplate() { Id = id + io + InputConfig_VM.Id_Extensions.OnFilter, Default = (int)10, MinValue = 2, MaxValue = 250 });
                                 _BaseObject_v.Test_InitValues.Add(new BaseInitValueStubTemplate() { Id = id + io + InputConfig_VM.Id_Extensions.OffFilter, Default = (int)20, MinValue = 5, MaxValue = 200 });
                                 _BaseObject_v.Test_InitValues.Add(new BaseInitValueStubTemplate() { Id = id + io + InputConfig_VM.Id_Extensions.ExternalTestMode, Default = (int)eIN_ExternTest.Off });

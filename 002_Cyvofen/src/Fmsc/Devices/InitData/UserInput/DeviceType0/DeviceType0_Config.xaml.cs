@@ -948,10 +948,10 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
         /// </summary>
         private void resetInputConfig(iInput input)
         {
-            input.ExternalTestMode.Value = eIN_ExternalTestMode.None;
+            input.ExternalTestMode.Value = eIN_ExternalTestMode.ExternalTestNotActive;
             if (input.IsTriggerInput)
             {
-                input.TriggerMode.Value = eIN_TriggerMode.None;
+                input.TriggerMode.Value = eIN_TriggerMode.NotActive;
             }
             
         }

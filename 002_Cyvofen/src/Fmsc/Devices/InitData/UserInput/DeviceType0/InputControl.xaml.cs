@@ -81,8 +81,8 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
             int i;
             // Leaving external testing never touches an output, so it is always allowed without
             // asking.
-            if (mode == eIN_ExternalTestMode.none) return true;
-            else if (mode == eIN_ExternalTestMode.ext_test_impulse_1)
+            if (mode == eIN_ExternalTestMode.ExternalTestNotActive) return true;
+            else if (mode == eIN_ExternalTestMode.TestWithOutput1)
             {
                 // An output counts as in use when it is enabled and its active port list is either
                 // null or not empty; a null list is treated as in use, so the user is asked.
@@ -91,7 +91,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                     _OutputPorts[0].ActivePorts.Count > 0)) i = 0;
                 else i = 1;
             }
-            else if (mode == eIN_ExternalTestMode.ext_test_impulse_2)
+            else if (mode == eIN_ExternalTestMode.TestWithOutput2)
             {
                 // Same rule as for pulse 1, applied to the second output.
                 if (_OutputPorts[1].Enable == true &&
@@ -99,7 +99,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                     _OutputPorts[1].ActivePorts.Count > 0)) i = 0;
                 else i = 1;
             }
-            else if (mode == eIN_ExternalTestMode.ext_test_impulse_3)
+            else if (mode == eIN_ExternalTestMode.TestWithOutput3)
             {
                 // Same rule as for pulse 1, applied to the third output.
                 if (_OutputPorts[2].Enable == true &&
@@ -107,7 +107,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                     _OutputPorts[2].ActivePorts.Count > 0)) i = 0;
                 else i = 1;
             }
-            else if (mode == eIN_ExternalTestMode.ext_test_impulse_4)
+            else if (mode == eIN_ExternalTestMode.TestWithOutput4)
             {
                 // Same rule as for pulse 1, applied to the fourth output.
                 if (_OutputPorts[3].Enable == true &&
@@ -115,7 +115,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                     _OutputPorts[3].ActivePorts.Count > 0)) i = 0;
                 else i = 1;
             }
-            else if (mode == eIN_ExternalTestMode.ext_test_impulse_5)
+            else if (mode == eIN_ExternalTestMode.TestWithOutput5)
             {
                 // For the fifth output the result is decided here directly, with no confirmation
                 // dialog.
@@ -145,14 +145,14 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
             for (int i = 1; i <= 6; i++)
             {
                 //Gruppe A
-                if (_InputGroupA[i].Mode == eIN_Mode.Normal && _InputGroupA[i].ExternalTestMode.Value != eIN_ExternalTestMode.none)
+                if (_InputGroupA[i].Mode == eIN_Mode.Normal && _InputGroupA[i].ExternalTestMode.Value != eIN_ExternalTestMode.ExternalTestNotActive)
                 {
                     // The list keeps each pulse once, no matter how many inputs share it.
                     if (ActivExtTestModes.Contains(_InputGroupA[i].ExternalTestMode.Value) == false) ActivExtTestModes.Add(_InputGroupA[i].ExternalTestMode.Value);
                 }
 
                 //Gruppe B
-                if (_InputGroupB[i].Mode == eIN_Mode.Normal && _InputGroupB[i].ExternalTestMode.Value != eIN_ExternalTestMode.none)
+                if (_InputGroupB[i].Mode == eIN_Mode.Normal && _InputGroupB[i].ExternalTestMode.Value != eIN_ExternalTestMode.ExternalTestNotActive)
                 {
                     // Group B inputs add to the same list, so a pulse used only in B still
                     // disables its output.
@@ -167,7 +167,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
 
             // Ports are only touched and collected when their state actually flips, so an
             // unchanged output is never written back to the project.
-            if (ActivExtTestModes.Contains(eIN_ExternalTestMode.ext_test_impulse_1))
+            if (ActivExtTestModes.Contains(eIN_ExternalTestMode.TestWithOutput1))
             {
                 // Pulse 1 is in use: turn its output off.
                 if (_OutputPorts[0].Enable == true)
@@ -187,7 +187,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
             }
 
             // Same handling as pulse 1, for the second output.
-            if (ActivExtTestModes.Contains(eIN_ExternalTestMode.ext_test_impulse_2))
+            if (ActivExtTestModes.Contains(eIN_ExternalTestMode.TestWithOutput2))
             {
                 if (_OutputPorts[1].Enable == true)
                 {
@@ -205,7 +205,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
             }
 
             // Same handling as pulse 1, for the third output.
-            if (ActivExtTestModes.Contains(eIN_ExternalTestMode.ext_test_impulse_3))
+            if (ActivExtTestModes.Contains(eIN_ExternalTestMode.TestWithOutput3))
             {
                 if (_OutputPorts[2].Enable == true)
                 {
@@ -223,7 +223,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
             }
 
             // Same handling as pulse 1, for the fourth output.
-            if (ActivExtTestModes.Contains(eIN_ExternalTestMode.ext_test_impulse_4))
+            if (ActivExtTestModes.Contains(eIN_ExternalTestMode.TestWithOutput4))
             {
                 if (_OutputPorts[3].Enable == true)
                 {
@@ -241,7 +241,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
             }
 
             // Same handling as pulse 1, for the fifth output.
-            if (ActivExtTestModes.Contains(eIN_ExternalTestMode.ext_test_impulse_5))
+            if (ActivExtTestModes.Contains(eIN_ExternalTestMode.TestWithOutput5))
             {
                 if (_OutputPorts[4].Enable == true)
                 {

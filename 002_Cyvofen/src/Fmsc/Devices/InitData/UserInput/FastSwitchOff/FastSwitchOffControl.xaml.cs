@@ -564,84 +564,84 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 // state.
                 if (_InputUsages.I1a == eInputStates.IsUsed)
                 {
-                    if (elementToDelete.Input1A.Mode == eFS_InputUsage.NValueUsed_Low || elementToDelete.Input1A.Mode == eFS_InputUsage.NValueUsed_High)
+                    if (elementToDelete.Input1A.Mode == eFS_InputUsage.NormalCondition_Low || elementToDelete.Input1A.Mode == eFS_InputUsage.NormalCondition_High)
                     {
                         _InputUsages.I1a = eInputStates.NotUsed;
                     }
                 }
                 if (_InputUsages.I1b == eInputStates.IsUsed)
                 {
-                    if (elementToDelete.Input1B.Mode == eFS_InputUsage.NValueUsed_Low || elementToDelete.Input1B.Mode == eFS_InputUsage.NValueUsed_High)
+                    if (elementToDelete.Input1B.Mode == eFS_InputUsage.NormalCondition_Low || elementToDelete.Input1B.Mode == eFS_InputUsage.NormalCondition_High)
                     {
                         _InputUsages.I1b = eInputStates.NotUsed;
                     }
                 }
                 if (_InputUsages.I2a == eInputStates.IsUsed)
                 {
-                    if (elementToDelete.Input2A.Mode == eFS_InputUsage.NValueUsed_Low || elementToDelete.Input2A.Mode == eFS_InputUsage.NValueUsed_High)
+                    if (elementToDelete.Input2A.Mode == eFS_InputUsage.NormalCondition_Low || elementToDelete.Input2A.Mode == eFS_InputUsage.NormalCondition_High)
                     {
                         _InputUsages.I2a = eInputStates.NotUsed;
                     }
                 }
                 if (_InputUsages.I2b == eInputStates.IsUsed)
                 {
-                    if (elementToDelete.Input2B.Mode == eFS_InputUsage.NValueUsed_Low || elementToDelete.Input2B.Mode == eFS_InputUsage.NValueUsed_High)
+                    if (elementToDelete.Input2B.Mode == eFS_InputUsage.NormalCondition_Low || elementToDelete.Input2B.Mode == eFS_InputUsage.NormalCondition_High)
                     {
                         _InputUsages.I2b = eInputStates.NotUsed;
                     }
                 }
                 if (_InputUsages.I3a == eInputStates.IsUsed)
                 {
-                    if (elementToDelete.Input3A.Mode == eFS_InputUsage.NValueUsed_Low || elementToDelete.Input3A.Mode == eFS_InputUsage.NValueUsed_High)
+                    if (elementToDelete.Input3A.Mode == eFS_InputUsage.NormalCondition_Low || elementToDelete.Input3A.Mode == eFS_InputUsage.NormalCondition_High)
                     {
                         _InputUsages.I3a = eInputStates.NotUsed;
                     }
                 }
                 if (_InputUsages.I3b == eInputStates.IsUsed)
                 {
-                    if (elementToDelete.Input3B.Mode == eFS_InputUsage.NValueUsed_Low || elementToDelete.Input3B.Mode == eFS_InputUsage.NValueUsed_High)
+                    if (elementToDelete.Input3B.Mode == eFS_InputUsage.NormalCondition_Low || elementToDelete.Input3B.Mode == eFS_InputUsage.NormalCondition_High)
                     {
                         _InputUsages.I3b = eInputStates.NotUsed;
                     }
                 }
                 if (_InputUsages.I4a == eInputStates.IsUsed)
                 {
-                    if (elementToDelete.Input4A.Mode == eFS_InputUsage.NValueUsed_Low || elementToDelete.Input4A.Mode == eFS_InputUsage.NValueUsed_High)
+                    if (elementToDelete.Input4A.Mode == eFS_InputUsage.NormalCondition_Low || elementToDelete.Input4A.Mode == eFS_InputUsage.NormalCondition_High)
                     {
                         _InputUsages.I4a = eInputStates.NotUsed;
                     }
                 }
                 if (_InputUsages.I4b == eInputStates.IsUsed)
                 {
-                    if (elementToDelete.Input4B.Mode == eFS_InputUsage.NValueUsed_Low || elementToDelete.Input4B.Mode == eFS_InputUsage.NValueUsed_High)
+                    if (elementToDelete.Input4B.Mode == eFS_InputUsage.NormalCondition_Low || elementToDelete.Input4B.Mode == eFS_InputUsage.NormalCondition_High)
                     {
                         _InputUsages.I4b = eInputStates.NotUsed;
                     }
                 }
                 if (_InputUsages.I5a == eInputStates.IsUsed)
                 {
-                    if (elementToDelete.Input5A.Mode == eFS_InputUsage.NValueUsed_Low || elementToDelete.Input5A.Mode == eFS_InputUsage.NValueUsed_High)
+                    if (elementToDelete.Input5A.Mode == eFS_InputUsage.NormalCondition_Low || elementToDelete.Input5A.Mode == eFS_InputUsage.NormalCondition_High)
                     {
                         _InputUsages.I5a = eInputStates.NotUsed;
                     }
                 }
                 if (_InputUsages.I5b == eInputStates.IsUsed)
                 {
-                    if (elementToDelete.Input5B.Mode == eFS_InputUsage.NValueUsed_Low || elementToDelete.Input5B.Mode == eFS_InputUsage.NValueUsed_High)
+                    if (elementToDelete.Input5B.Mode == eFS_InputUsage.NormalCondition_Low || elementToDelete.Input5B.Mode == eFS_InputUsage.NormalCondition_High)
                     {
                         _InputUsages.I5b = eInputStates.NotUsed;
                     }
                 }
                 if (_InputUsages.I6a == eInputStates.IsUsed)
                 {
-                    if (elementToDelete.Input6A.Mode == eFS_InputUsage.NValueUsed_Low || elementToDelete.Input6A.Mode == eFS_InputUsage.NValueUsed_High)
+                    if (elementToDelete.Input6A.Mode == eFS_InputUsage.NormalCondition_Low || elementToDelete.Input6A.Mode == eFS_InputUsage.NormalCondition_High)
                     {
                         _InputUsages.I6a = eInputStates.NotUsed;
                     }
                 }
                 if (_InputUsages.I6b == eInputStates.IsUsed)
                 {
-                    if (elementToDelete.Input6B.Mode == eFS_InputUsage.NValueUsed_Low || elementToDelete.Input6B.Mode == eFS_InputUsage.NValueUsed_High)
+                    if (elementToDelete.Input6B.Mode == eFS_InputUsage.NormalCondition_Low || elementToDelete.Input6B.Mode == eFS_InputUsage.NormalCondition_High)
                     {
                         _InputUsages.I6b = eInputStates.NotUsed;
                     }
@@ -686,7 +686,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 }
                 else if (_InputUsages.I1a == eInputStates.NotUsed)
                 {
-                    if (element.Input1A.Mode == eFS_InputUsage.NValueUsed_High || element.Input1A.Mode == eFS_InputUsage.NValueUsed_Low)
+                    if (element.Input1A.Mode == eFS_InputUsage.NormalCondition_High || element.Input1A.Mode == eFS_InputUsage.NormalCondition_Low)
                     {
                         _InputUsages.I1a = eInputStates.IsUsed;
                     }
@@ -698,7 +698,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 }
                 else if (_InputUsages.I1b == eInputStates.NotUsed)
                 {
-                    if (element.Input1B.Mode == eFS_InputUsage.NValueUsed_High || element.Input1B.Mode == eFS_InputUsage.NValueUsed_Low)
+                    if (element.Input1B.Mode == eFS_InputUsage.NormalCondition_High || element.Input1B.Mode == eFS_InputUsage.NormalCondition_Low)
                     {
                         _InputUsages.I1b = eInputStates.IsUsed;
                     }
@@ -710,7 +710,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 }
                 else if (_InputUsages.I2a == eInputStates.NotUsed)
                 {
-                    if (element.Input2A.Mode == eFS_InputUsage.NValueUsed_High || element.Input2A.Mode == eFS_InputUsage.NValueUsed_Low)
+                    if (element.Input2A.Mode == eFS_InputUsage.NormalCondition_High || element.Input2A.Mode == eFS_InputUsage.NormalCondition_Low)
                     {
                         _InputUsages.I2a = eInputStates.IsUsed;
                     }
@@ -722,7 +722,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 }
                 else if (_InputUsages.I2b == eInputStates.NotUsed)
                 {
-                    if (element.Input2B.Mode == eFS_InputUsage.NValueUsed_High || element.Input2B.Mode == eFS_InputUsage.NValueUsed_Low)
+                    if (element.Input2B.Mode == eFS_InputUsage.NormalCondition_High || element.Input2B.Mode == eFS_InputUsage.NormalCondition_Low)
                     {
                         _InputUsages.I2b = eInputStates.IsUsed;
                     }
@@ -734,7 +734,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 }
                 else if (_InputUsages.I3a == eInputStates.NotUsed)
                 {
-                    if (element.Input3A.Mode == eFS_InputUsage.NValueUsed_High || element.Input3A.Mode == eFS_InputUsage.NValueUsed_Low)
+                    if (element.Input3A.Mode == eFS_InputUsage.NormalCondition_High || element.Input3A.Mode == eFS_InputUsage.NormalCondition_Low)
                     {
                         _InputUsages.I3a = eInputStates.IsUsed;
                     }
@@ -746,7 +746,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 }
                 else if (_InputUsages.I3b == eInputStates.NotUsed)
                 {
-                    if (element.Input3B.Mode == eFS_InputUsage.NValueUsed_High || element.Input3B.Mode == eFS_InputUsage.NValueUsed_Low)
+                    if (element.Input3B.Mode == eFS_InputUsage.NormalCondition_High || element.Input3B.Mode == eFS_InputUsage.NormalCondition_Low)
                     {
                         _InputUsages.I3b = eInputStates.IsUsed;
                     }
@@ -758,7 +758,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 }
                 else if (_InputUsages.I4a == eInputStates.NotUsed)
                 {
-                    if (element.Input4A.Mode == eFS_InputUsage.NValueUsed_High || element.Input4A.Mode == eFS_InputUsage.NValueUsed_Low)
+                    if (element.Input4A.Mode == eFS_InputUsage.NormalCondition_High || element.Input4A.Mode == eFS_InputUsage.NormalCondition_Low)
                     {
                         _InputUsages.I4a = eInputStates.IsUsed;
                     }
@@ -770,7 +770,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 }
                 else if (_InputUsages.I4b == eInputStates.NotUsed)
                 {
-                    if (element.Input4B.Mode == eFS_InputUsage.NValueUsed_High || element.Input4B.Mode == eFS_InputUsage.NValueUsed_Low)
+                    if (element.Input4B.Mode == eFS_InputUsage.NormalCondition_High || element.Input4B.Mode == eFS_InputUsage.NormalCondition_Low)
                     {
                         _InputUsages.I4b = eInputStates.IsUsed;
                     }
@@ -782,7 +782,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 }
                 else if (_InputUsages.I5a == eInputStates.NotUsed)
                 {
-                    if (element.Input5A.Mode == eFS_InputUsage.NValueUsed_High || element.Input5A.Mode == eFS_InputUsage.NValueUsed_Low)
+                    if (element.Input5A.Mode == eFS_InputUsage.NormalCondition_High || element.Input5A.Mode == eFS_InputUsage.NormalCondition_Low)
                     {
                         _InputUsages.I5a = eInputStates.IsUsed;
                     }
@@ -794,7 +794,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 }
                 else if (_InputUsages.I5b == eInputStates.NotUsed)
                 {
-                    if (element.Input5B.Mode == eFS_InputUsage.NValueUsed_High || element.Input5B.Mode == eFS_InputUsage.NValueUsed_Low)
+                    if (element.Input5B.Mode == eFS_InputUsage.NormalCondition_High || element.Input5B.Mode == eFS_InputUsage.NormalCondition_Low)
                     {
                         _InputUsages.I5b = eInputStates.IsUsed;
                     }
@@ -806,7 +806,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 }
                 else if (_InputUsages.I6a == eInputStates.NotUsed)
                 {
-                    if (element.Input6A.Mode == eFS_InputUsage.NValueUsed_High || element.Input6A.Mode == eFS_InputUsage.NValueUsed_Low)
+                    if (element.Input6A.Mode == eFS_InputUsage.NormalCondition_High || element.Input6A.Mode == eFS_InputUsage.NormalCondition_Low)
                     {
                         _InputUsages.I6a = eInputStates.IsUsed;
                     }
@@ -818,7 +818,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 }
                 else if (_InputUsages.I6b == eInputStates.NotUsed)
                 {
-                    if (element.Input6B.Mode == eFS_InputUsage.NValueUsed_High || element.Input6B.Mode == eFS_InputUsage.NValueUsed_Low)
+                    if (element.Input6B.Mode == eFS_InputUsage.NormalCondition_High || element.Input6B.Mode == eFS_InputUsage.NormalCondition_Low)
                     {
                         _InputUsages.I6b = eInputStates.IsUsed;
                     }
@@ -1422,18 +1422,18 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotAvailable, ((iFastSwitchOffElement)cut.Elements[1].DataContext).Input6B.Mode, "Modus != NotAvailable");
                 ((iFastSwitchOffElement)cut.Elements[1].DataContext).Input5B.InputHigh.Value = true;
                 NUnit.Framework.Assert.AreEqual(eInputStates.IsUsed, cut.InputUsages.I5b, "Der Merker für den Eingang muss als benutzt gesetzt sein");
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NValueUsed_High, ((iFastSwitchOffElement)cut.Elements[0].DataContext).Input1A.Mode, "Modus != NormalCondition_High");
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NormalCondition_High, ((iFastSwitchOffElement)cut.Elements[0].DataContext).Input1A.Mode, "Modus != NormalCondition_High");
                 NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotUsed, ((iFastSwitchOffElement)cut.Elements[0].DataContext).Input1B.Mode, "Modus != notused");
                 NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotUsed, ((iFastSwitchOffElement)cut.Elements[0].DataContext).Input2A.Mode, "Modus != notused");
                 NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotUsed, ((iFastSwitchOffElement)cut.Elements[0].DataContext).Input2B.Mode, "Modus != notused");
                 NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotUsed, ((iFastSwitchOffElement)cut.Elements[0].DataContext).Input3A.Mode, "Modus != notused");
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NValueUsed_High, ((iFastSwitchOffElement)cut.Elements[0].DataContext).Input3B.Mode, "Modus != NormalCondition_High");
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NormalCondition_High, ((iFastSwitchOffElement)cut.Elements[0].DataContext).Input3B.Mode, "Modus != NormalCondition_High");
                 NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotUsed, ((iFastSwitchOffElement)cut.Elements[0].DataContext).Input4A.Mode, "Modus != notused");
                 NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotUsed, ((iFastSwitchOffElement)cut.Elements[0].DataContext).Input4B.Mode, "Modus != notused");
                 NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotUsed, ((iFastSwitchOffElement)cut.Elements[0].DataContext).Input5A.Mode, "Modus != notused");
                 NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotAvailable, ((iFastSwitchOffElement)cut.Elements[0].DataContext).Input5B.Mode, "Modus != NotAvailable");
                 NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NotUsed, ((iFastSwitchOffElement)cut.Elements[0].DataContext).Input6A.Mode, "Modus != notused");
-                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NValueUsed_High, ((iFastSwitchOffElement)cut.Elements[0].DataContext).Input6B.Mode, "Modus != NormalCondition_High");
+                NUnit.Framework.Assert.AreEqual(eFS_InputUsage.NormalCondition_High, ((iFastSwitchOffElement)cut.Elements[0].DataContext).Input6B.Mode, "Modus != NormalCondition_High");
 
                 cut.Handler_NewElement(null, null);
                 // After three additions, the positions must equal the list indices 0,1,2.

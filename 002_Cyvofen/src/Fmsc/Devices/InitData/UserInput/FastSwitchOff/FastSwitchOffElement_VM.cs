@@ -190,7 +190,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
 
             // The deactivation starts as NONE, and the bound selection is seeded from the stored
             // item so both agree before the change handler is attached.
-            _DeactivationItem = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Deactivation, eFS_Deactivation.NONE);
+            _DeactivationItem = new DataItemElementVerificationValue(iFastSwitchOffElement_statics.ColumnName_Deactivation, eFS_Deactivation.NoDeactivation);
             _pItemsList.Add(_DeactivationItem);
             _SelectedDeactivation = new TwoWayBindingValue<eFS_Deactivation>();
             _SelectedDeactivation.Value = (eFS_Deactivation)_DeactivationItem.Value;
@@ -387,29 +387,29 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
         /// </summary>
         private iPassivePort getMutingPort()
         { 
-            if (Deactivation != eFS_Deactivation.NONE)
+            if (Deactivation != eFS_Deactivation.NoDeactivation)
             {
                 if (BindTableName == PassiveDevice.Table_Name)
                 {
                     string attributePort = string.Empty;
                     switch (Deactivation)
                     {
-                        case eFS_Deactivation.MP1:
+                        case eFS_Deactivation.Deactivation_In1:
                         attributePort = Id_Extensions.FastSwitchOffMutingPort1;
                         break;
-                        case eFS_Deactivation.MP2:
+                        case eFS_Deactivation.Deactivation_In2:
                         attributePort = Id_Extensions.FastSwitchOffMutingPort2;
                         break;
-                        case eFS_Deactivation.MP3:
+                        case eFS_Deactivation.Deactivation_In3:
                         attributePort = Id_Extensions.FastSwitchOffMutingPort3;
                         break;
-                        case eFS_Deactivation.MP4:
+                        case eFS_Deactivation.Deactivation_In4:
                         attributePort = Id_Extensions.FastSwitchOffMutingPort4;
                         break;
-                        case eFS_Deactivation.MP5:
+                        case eFS_Deactivation.Deactivation_In5:
                         attributePort = Id_Extensions.FastSwitchOffMutingPort5;
                         break;
-                        case eFS_Deactivation.MP6:
+                        case eFS_Deactivation.Deactivation_In6:
                         attributePort = Id_Extensions.FastSwitchOffMutingPort6;
                         break;
                         // Only MP1 to MP6 are mapped; any further enum value reaches here and

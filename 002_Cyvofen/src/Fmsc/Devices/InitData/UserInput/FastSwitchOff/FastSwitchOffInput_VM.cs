@@ -124,7 +124,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
 
                     break;
 
-                case eFS_InputUsage.Low:
+                case eFS_InputUsage.NormalCondition_Low:
                     this._InputAvailable.Value          = true;
 
                     this._InputHigh.Value               = false;
@@ -137,7 +137,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
 
                     break;
 
-                case eFS_InputUsage.High:
+                case eFS_InputUsage.NormalCondition_High:
                     this._InputAvailable.Value          = true;
 
                     this._InputHigh.Value               = true;
@@ -150,7 +150,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
 
                     break;
 
-                case eFS_InputUsage.Nothing:
+                case eFS_InputUsage.NotAvailable:
                     this._InputAvailable.Value          = false;
 
                     this._InputHigh.Value               = false;
@@ -195,7 +195,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
 
             // Turning availability off clears all three choices and stores Nothing. If the mode is
             // already Nothing, the else branch runs instead.
-            if (b_sender.Value == false && (eFS_InputUsage)_Item_Mode.Value != eFS_InputUsage.Nothing)
+            if (b_sender.Value == false && (eFS_InputUsage)_Item_Mode.Value != eFS_InputUsage.NotAvailable)
             {
                 this._InputHigh.Value = false;
                 this._InputNotUsed.Value = false;
@@ -203,8 +203,8 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 
                 // VerificationValue is written before Value, so anything reacting to the Value
                 // change already sees the matching verification state.
-                this._Item_Mode.VerificationValue = eFS_InputUsage.Nothing;
-                this._Item_Mode.Value = eFS_InputUsage.Nothing;
+                this._Item_Mode.VerificationValue = eFS_InputUsage.NotAvailable;
+                this._Item_Mode.Value = eFS_InputUsage.NotAvailable;
 
                 OnEvent_ModeChanged();
             }
@@ -227,13 +227,13 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
             // The mode check stops a re-entrant loop: clearing the sibling flags fires their
             // handlers, but those only act on a true value, and a repeat select of the current
             // mode does nothing.
-            if (b_sender.Value == true && (eFS_InputUsage)_Item_Mode.Value != eFS_InputUsage.High)
+            if (b_sender.Value == true && (eFS_InputUsage)_Item_Mode.Value != eFS_InputUsage.NormalCondition_High)
             {
                 this._InputNotUsed.Value = false;
                 this._InputLow.Value = false;
 
-                this._Item_Mode.VerificationValue = eFS_InputUsage.High;
-                this._Item_Mode.Value = eFS_InputUsage.High;
+                this._Item_Mode.VerificationValue = eFS_InputUsage.NormalCondition_High;
+                this._Item_Mode.Value = eFS_InputUsage.NormalCondition_High;
 
                 OnEvent_ModeChanged();
             }   
@@ -267,13 +267,13 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
             if (b_sender == null)
                 throw new System.NotImplementedException();
 
-            if (b_sender.Value == true && (eFS_InputUsage)_Item_Mode.Value != eFS_InputUsage.Low)
+            if (b_sender.Value == true && (eFS_InputUsage)_Item_Mode.Value != eFS_InputUsage.NormalCondition_Low)
             {
                 this._InputHigh.Value = false;
                 this._InputNotUsed.Value = false;
 
-                this._Item_Mode.VerificationValue = eFS_InputUsage.Low;
-                this._Item_Mode.Value = eFS_InputUsage.Low;
+                this._Item_Mode.VerificationValue = eFS_InputUsage.NormalCondition_Low;
+                this._Item_Mode.Value = eFS_InputUsage.NormalCondition_Low;
 
                 OnEvent_ModeChanged();
             }

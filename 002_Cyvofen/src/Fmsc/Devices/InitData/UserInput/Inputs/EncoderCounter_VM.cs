@@ -207,7 +207,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
             }
             Int32 CounterInitValuesFInd = 0;
 
-            DataItemElementVerificationValue passiveitem_countingDirection = new DataItemElementVerificationValue(ColumnName_CountingDirection, eEC_CountingDirection.Increment);
+            DataItemElementVerificationValue passiveitem_countingDirection = new DataItemElementVerificationValue(ColumnName_CountingDirection, eEC_CountingDirection.Normal);
             _pItemsList.Add(passiveitem_countingDirection);
             _CountingDirection = new TwoWayBindingEnumItem<eEC_CountingDirection>(passiveitem_countingDirection);
 
@@ -225,7 +225,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
             _Mode = new DataItemElementVerificationValue(ColumnName_Mode, eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3);
             _pItemsList.Add(_Mode);
 
-            DataItemElementVerificationValue item_movementtype = new DataItemElementVerificationValue(ColumnName_MovementType, eEC_MovementType.MovementType_Linear);
+            DataItemElementVerificationValue item_movementtype = new DataItemElementVerificationValue(ColumnName_MovementType, eEC_MovementType.Linear);
             _pItemsList.Add(item_movementtype);
             _MovementType = new TwoWayBindingEnumItem<eEC_MovementType>(item_movementtype);
             _MovementType.PropertyChanged += handler_PropertyChanged;
