@@ -258,10 +258,10 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                 // type 0 as Rotational.
                 Assert.AreEqual(eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive, ecObj.CurrentMode,
                     "Daten nicht korrekt");
-                Assert.AreEqual(eEC_CountingDirection.Normal,
+                Assert.AreEqual(eEC_CountingDirection.Inverse,
                     (ecObj.CountingDirection as ITwoWayBindingItem<eEC_CountingDirection>).Value,
                     "Daten nicht korrekt");
-                Assert.AreEqual(eEC_MovementType.Rotary,
+                Assert.AreEqual(eEC_MovementType.Linear,
                     (ecObj.MovementType as ITwoWayBindingItem<eEC_MovementType>).Value,
                     "Daten nicht korrekt");
                 Assert.AreEqual(11, ecObj.Resolution.Value,

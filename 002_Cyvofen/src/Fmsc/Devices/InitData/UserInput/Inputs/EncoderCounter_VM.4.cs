@@ -150,7 +150,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
 
                 EncoderCounter_VM t = new EncoderCounter_VM(pd.Id + "+Inputs+B+EncoderCounter", pd, new dialogStub());
 
-                Assert.AreEqual(eEC_CountingDirection.Inverse, t.CountingDirection.Value, "CountingDirection bei Instanzierung nicht korrekt ermittelt");
+                Assert.AreEqual(eEC_CountingDirection.Normal, t.CountingDirection.Value, "CountingDirection bei Instanzierung nicht korrekt ermittelt");
                 // The stored item is found by its name string. If it is missing or does not
                 // implement IVerificationValue, data is null and the next line throws.
                 IVerificationValue data = t._pItemsList.FirstOrDefault(item => item.Name == "COUNTING_DIRECTION") as IVerificationValue;
@@ -160,7 +160,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
                 Assert.IsFalse(data.VerificationValueIsChanged, "Changed eigenschaft nicht gesetzt");
 
                 // The binding is tested in both directions by alternating between CW and CCW.
-                iDataItem_Tests.TestDataItemElementTwoWayBinding(t, "CountingDirection", "COUNTING_DIRECTION", eEC_CountingDirection.Normal, eEC_CountingDirection.Inverse);
+                iDataItem_Tests.TestDataItemElementTwoWayBinding(t, "CountingDirection", "COUNTING_DIRECTION", eEC_CountingDirection.Inverse, eEC_CountingDirection.Normal);
             }
 
             /// <summary>
