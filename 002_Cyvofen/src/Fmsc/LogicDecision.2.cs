@@ -59,7 +59,7 @@ namespace Cyvofen.Fmsc
                     // Results that came from a nested decision are only taken over when hardware
                     // is needed; without HardwareNeed their AllowA/AllowB are ignored and both
                     // sides stay allowed.
-                    if (hardwareResult.Source == SourceType.LogicDecision)
+                    if (hardwareResult.Source == SourceType.NONE)
                     {
                         if (hardwareResult.HardwareNeed)
                         {

@@ -59,18 +59,18 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
 	        {
 	                // Results arrive later through EventNewErrorData, which fills the entries and
 	                // the bus error text.
-	                case ConnectedDevice.StreamStates.NotConnected:
+	                case ConnectedDevice.StreamStates.Idle:
 	                Device.RefreshErrorData();
                     break;
 
-                case ConnectedDevice.StreamStates.Busy:
+                case ConnectedDevice.StreamStates.Refresh:
                     // This is a one-shot wait, because the handler unsubscribes itself. Calling
                     // this repeatedly while the link stays Busy adds one subscription per call,
                     // and each of them fires once.
                     Device.EventStreamStateChanged += Device_EventStreamStateChanged;
                     break;
 
-                case ConnectedDevice.StreamStates.Reachable:
+                case ConnectedDevice.StreamStates.LiveDebug:
                     // Passing null here leaves the list without entries. Any message the base
                     // class shows for a null module is decided in fillEntries.
                     fillEntries(null);
@@ -90,7 +90,7 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
             Device.EventStreamStateChanged -= Device_EventStreamStateChanged;
             // Any state other than NotConnected, including Busy again, falls through to
             // fillEntries(null) and does not wait a second time.
-            if (Device.StreamState == ConnectedDevice.StreamStates.NotConnected)
+            if (Device.StreamState == ConnectedDevice.StreamStates.Idle)
             {
                 Device.RefreshErrorData();    
             }
@@ -370,7 +370,7 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
                         throw new NotImplementedException();
                     }
                     AktuelleCPU = cpu;
-                    if (AktuelleCPU == CPU.CPU1)
+                    if (AktuelleCPU == CPU.One)
                     {
                         OrderList1.Add("StartCortexCommunication");
                     }
@@ -383,7 +383,7 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
                 public override Error GetModule(uint nr, out IModul mod)
                 {
                     Nr = nr;
-                    if (AktuelleCPU == CPU.CPU1)
+                    if (AktuelleCPU == CPU.One)
                     {
                         mod = Test_ModuleCPU1;
                         CountGetModuleCalled1++;
@@ -400,7 +400,7 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
 
                 public override bool StopCortexCommunication()
                 {
-                    if (AktuelleCPU == CPU.CPU1)
+                    if (AktuelleCPU == CPU.One)
                     {
                         OrderList1.Add("StopCortexCommunication");
                     }
@@ -413,7 +413,7 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
 
                 public override void Refresh()
                 {
-                    if (AktuelleCPU == CPU.CPU1)
+                    if (AktuelleCPU == CPU.One)
                     {
                         OrderList1.Add("Refresh");
                     }

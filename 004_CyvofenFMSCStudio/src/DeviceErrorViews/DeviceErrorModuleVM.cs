@@ -249,7 +249,7 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
             try
             {
                 //Download von der CPU2 mit dem Errormodule
-                if (Device.StartCortexCommunication(CPU.CPU2) == null)
+                if (Device.StartCortexCommunication(CPU.Two) == null)
                 {
                     // Module number 105 is the error module, and the tests assert that this number
                     // was requested. A null Error means success, but the module can still be null,
@@ -276,7 +276,7 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
                     // CPU1 is asked only when CPU2 gave no usable module. When CPU1 alone holds
                     // the module, the device sees Start and GetModule for CPU2, then again for
                     // CPU1, and Stop and Refresh follow while CPU1 is the active one.
-                    if (Device.StartCortexCommunication(CPU.CPU1) == null)
+                    if (Device.StartCortexCommunication(CPU.One) == null)
                     {
                         if (Device.GetModule(105, out Mod) == null && Mod != null)
                         {
@@ -524,7 +524,7 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
                 // CPU2 is asked first and has no module here, so the stub records that CPU1 was
                 // the CPU used last. CPU2's calls go to OrderList2, which is why OrderList1 holds
                 // exactly 4 entries.
-                Assert.AreEqual(CDStub.AktuelleCPU, CPU.CPU1, "Modul von der falschen CPU geladen");
+                Assert.AreEqual(CDStub.AktuelleCPU, CPU.One, "Modul von der falschen CPU geladen");
 
                 //Reihenfolge
                 Assert.AreEqual(CDStub.OrderList1[1], "GetModule", "Falsche Aufrufreifenfolge");
@@ -598,7 +598,7 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
                 //Reihenfolge
                 Assert.AreEqual(CDStub.OrderList2[0], "StartCortexCommunication", "Falsche Aufrufreifenfolge");
                 // The active CPU stays CPU2 because the fallback was not needed.
-                Assert.AreEqual(CDStub.AktuelleCPU, CPU.CPU2, "Modul von der falschen CPU geladen");
+                Assert.AreEqual(CDStub.AktuelleCPU, CPU.Two, "Modul von der falschen CPU geladen");
 
                 //Reihenfolge
                 Assert.AreEqual(CDStub.OrderList2[1], "GetModule", "Falsche Aufrufreifenfolge");
@@ -1067,7 +1067,7 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
                     }
 
                     AktuelleCPU = cpu;
-                    if (AktuelleCPU == CPU.CPU1)
+                    if (AktuelleCPU == CPU.One)
                     {
                         OrderList1.Add("StartCortexCommunication");
                     }
@@ -1086,7 +1086,7 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
                 public override Error GetModule(UInt32 nr, out IModul mod)
                 {
                     Nr = nr;
-                    if (AktuelleCPU == CPU.CPU1)
+                    if (AktuelleCPU == CPU.One)
                     {
                         mod = Test_ModuleCPU1;
                         CountGetModuleCalled1 += 1;
@@ -1107,7 +1107,7 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
 
                 public override bool StopCortexCommunication()
                 {
-                    if (AktuelleCPU == CPU.CPU1)
+                    if (AktuelleCPU == CPU.One)
                     {
                         OrderList1.Add("StopCortexCommunication");
                     }
@@ -1121,7 +1121,7 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
 
                 public override void Refresh()
                 {
-                    if (AktuelleCPU == CPU.CPU1)
+                    if (AktuelleCPU == CPU.One)
                     {
                         OrderList1.Add("Refresh");
                     }

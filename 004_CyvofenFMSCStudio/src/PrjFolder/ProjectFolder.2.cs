@@ -171,7 +171,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
         {
             Logbook.Add(this, "Load project from device", LoggingLevel.USER_ACTIONS);
 
-            IUsbDeviceSelectionGui usbSelectionWindow = CreateUsbDeviceSelectionGui(UsbActions.Change_Application, BaseObjectProviderMain.AllBaseObjects.OfType<IBaseDevice>().ToArray(), ConnectedDeviceManager, this);
+            IUsbDeviceSelectionGui usbSelectionWindow = CreateUsbDeviceSelectionGui(UsbActions.ExecuteOpenProject, BaseObjectProviderMain.AllBaseObjects.OfType<IBaseDevice>().ToArray(), ConnectedDeviceManager, this);
             usbSelectionWindow.ShowDialog();
             IConnectedDevice usbDevice = usbSelectionWindow.SelectedUsbDevice;
             usbSelectionWindow.Dispose();
@@ -207,7 +207,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                                     // Loading from a device checks the device password protection
                                     // with CheckAccessDevice. File loading uses CheckAccess
                                     // instead.
-                                    if (AccessManagement.GetInstance().CheckAccessDevice(UserActions.LoadProject, mainBuild.Modul_PasswortSchutz, IsAdmin))
+                                    if (AccessManagement.GetInstance().CheckAccessDevice(UserActions.OpenProject, mainBuild.Modul_PasswortSchutz, IsAdmin))
                                     {
                                         if (Load(mainBuild, verificationBuild, null, IsAdmin))
                                         {

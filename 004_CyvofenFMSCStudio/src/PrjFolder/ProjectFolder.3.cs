@@ -79,7 +79,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                     // get all the confignames for the settings
                     IBaseDevice[] allBaseDevices = BaseObjectProviderMain.AllBaseObjects.OfType<IBaseDevice>().ToArray();
                     IUsbDeviceSelectionGui usbSelectionGui = CreateUsbDeviceSelectionGui(
-                        UsbActions.TRANSFER_SettingsToDevice,
+                        UsbActions.ExecuteSaveProject,
                         allBaseDevices,
                         ConnectedDeviceManager, this);
 

@@ -48,7 +48,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                     _FdServiceStub,
                     _FsServiceStub);
 
-                var allAvailableDevices = UsbActions.Load;
+                var allAvailableDevices = UsbActions.ExecuteOpenProject;
                 var allModules = testProjectFolder.BaseObjectProviderMain.AllBaseObjects.OfType<IBaseDevice>().ToArray();
                 var connectedDevices = new ConnectedDeviceManagerStub();
                 // An empty device list is enough because the selection dialog is a stub that
@@ -95,7 +95,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                     _FdServiceStub,
                     _FsServiceStub);
 
-                var allAvailableDevices = UsbActions.Load;
+                var allAvailableDevices = UsbActions.ExecuteOpenProject;
                 var allModules = testProjectFolder.BaseObjectProviderMain.AllBaseObjects.OfType<IBaseDevice>().ToArray();
                 var connectedDevices = new ConnectedDeviceManagerStub();
                 connectedDevices.Test_ConnectedDevices = new List<IConnectedDevice>();
@@ -151,7 +151,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                     _FdServiceStub,
                     _FsServiceStub);
 
-                var allAvailableDevices = UsbActions.Load;
+                var allAvailableDevices = UsbActions.ExecuteOpenProject;
                 var allModules = testProjectFolder.BaseObjectProviderMain.AllBaseObjects.OfType<IBaseDevice>().ToArray();
                 var connectedDevices = new ConnectedDeviceManagerStub();
                 connectedDevices.Test_ConnectedDevices = new List<IConnectedDevice>();

@@ -482,7 +482,7 @@ public partial class ProjectFolder
                          _theObj.FileName = @"c:\some\filepath";
                          _theObj.Test_SaveToFile_Override = true;
 
-                         UsbActions _theUsbAction = UsbActions.Upload;
+                         UsbActions _theUsbAction = UsbActions.ExecuteSaveProject;
                          // The selection dialog stub gets every IBaseDevice of the main provider,
                          // the same list the real dialog would be offered.
                          IBaseDevice[] _allCombiDevices =
@@ -603,7 +603,7 @@ public partial class ProjectFolder
                          _theObj.FileName = @"c:\some\filepath";
                          _theObj.Test_SaveToFile_Override = true;
 
-                         UsbActions _theUsbAction = UsbActions.Upload;
+                         UsbActions _theUsbAction = UsbActions.ExecuteSaveProject;
                          IBaseDevice[] _allCombiDevices =
                               _theObj.BaseObjectProviderMain.AllBaseObjects.OfType<IBaseDevice>().ToArray();
 

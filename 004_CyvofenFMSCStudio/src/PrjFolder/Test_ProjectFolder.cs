@@ -102,7 +102,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                 testFolder._buildMain = mainBuild;
 
                 //Geräteauswahl
-                UsbActions ac = UsbActions.Download; 
+                UsbActions ac = UsbActions.ExecuteSaveProject; 
                 var availableDevices = testFolder.BaseObjectProviderMain.AllBaseObjects.OfType<IBaseDevice>().ToArray();
                 var deviceManager = new ConnectedDeviceManagerStub();
                 deviceManager.Test_ConnectedDevices = new List<IConnectedDevice>();
@@ -179,7 +179,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                 allModules.AddRange(verificationList); 
 
                 //Geräteauswahl
-                UsbActions ac = UsbActions.Download; 
+                UsbActions ac = UsbActions.ExecuteSaveProject; 
                 var availableDevices = testFolder.BaseObjectProviderMain.AllBaseObjects.OfType<IBaseDevice>().ToArray();
                 var deviceManager = new ConnectedDeviceManagerStub();
                 deviceManager.Test_ConnectedDevices = new List<IConnectedDevice>();
@@ -268,7 +268,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                 testFolder.Test_SaveToFile_Override = true;
 
                 //Geräteauswahl
-                UsbActions ac = UsbActions.Download; 
+                UsbActions ac = UsbActions.ExecuteSaveProject; 
                 var availableDevices = testFolder.BaseObjectProviderMain.AllBaseObjects.OfType<IBaseDevice>().ToArray();
                 var deviceManager = new ConnectedDeviceManagerStub();
                 deviceManager.Test_ConnectedDevices = new List<IConnectedDevice>();

@@ -164,7 +164,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 
 				public ConnectedDeviceStub()
 				{
-					StreamState = ConnectedDevice.StreamStates.Ok;
+					StreamState = ConnectedDevice.StreamStates.Idle;
 					_CompatibleDevices = new List<uint>();
 				}
 
@@ -1231,7 +1231,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 					};
 					BuildMainStub mainBuild = new BuildMainStub();
 					bool isAdmin = false;
-					new UsbDeviceSelectionGui(UsbActions.EraseUserArea, null, deviceManager, mainBuild, isAdmin);
+					new UsbDeviceSelectionGui(UsbActions.ExecuteEraseUserArea, null, deviceManager, mainBuild, isAdmin);
 				}
 				catch (Exception ex)
 				{
@@ -1255,7 +1255,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 					BuildMainStub mainBuild2 = new BuildMainStub();
 					bool isAdmin = false;
 					// An empty but non-null array must give error 2, not error 1.
-					new UsbDeviceSelectionGui(UsbActions.EraseUserArea, new IBaseDevice[0], deviceManager2, mainBuild2, isAdmin);
+					new UsbDeviceSelectionGui(UsbActions.ExecuteEraseUserArea, new IBaseDevice[0], deviceManager2, mainBuild2, isAdmin);
 				}
 				catch (Exception ex2)
 				{
@@ -1276,7 +1276,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 					BuildMainStub mainBuild3 = new BuildMainStub();
 					bool isAdmin = false;
 					// Valid base devices with a null manager must give error 3.
-					new UsbDeviceSelectionGui(UsbActions.EraseUserArea, baseDevices, null, mainBuild3, isAdmin);
+					new UsbDeviceSelectionGui(UsbActions.ExecuteEraseUserArea, baseDevices, null, mainBuild3, isAdmin);
 				}
 				catch (Exception ex3)
 				{
@@ -1346,7 +1346,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 				bool isAdmin = false;
 				UsbDeviceSelectionGui uut3;
 				List<KeyValuePair<string, string>> list = new List<KeyValuePair<string, string>>();
-				list.Add(new KeyValuePair<string, string>("Cyvofen_Id_Gui_UsbDeviceSelection_Purpose+" + Enum.GetName(typeof(UsbActions), UsbActions.EraseUserArea), Enum.GetName(typeof(UsbActions), UsbActions.EraseUserArea)));
+				list.Add(new KeyValuePair<string, string>("Cyvofen_Id_Gui_UsbDeviceSelection_Purpose+" + Enum.GetName(typeof(UsbActions), UsbActions.ExecuteEraseUserArea), Enum.GetName(typeof(UsbActions), UsbActions.ExecuteEraseUserArea)));
 				list.Add(new KeyValuePair<string, string>("Cyvofen_Id_Gui_UsbDeviceSelection_Purpose+" + Enum.GetName(typeof(UsbActions), UsbActions.ExecuteLiveDebugStream), Enum.GetName(typeof(UsbActions), UsbActions.ExecuteLiveDebugStream)));
 				list.Add(new KeyValuePair<string, string>("Cyvofen_Id_Gui_UsbDeviceSelection_Purpose+" + Enum.GetName(typeof(UsbActions), UsbActions.ExecuteOpenProject), Enum.GetName(typeof(UsbActions), UsbActions.ExecuteOpenProject)));
 				MessagesStubTemplate messagesStubTemplate = new MessagesStubTemplate(list);
@@ -1429,7 +1429,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 						UsbDeviceSelectionGui usbDeviceSelectionGui = new UsbDeviceSelectionGui(usbAction, baseDevices, deviceManager, mainBuild, isAdmin);
 						// Erase uses the transfer stub and confirms. The download reports no
 						// password module, so the dialog stays open with nothing selected.
-						if (value == UsbActions.EraseUserArea)
+						if (value == UsbActions.ExecuteEraseUserArea)
 						{
 							usbDeviceSelectionGui._UsbTransferType = typeof(usbTransferStubPSM);
 							usbDeviceSelectionGui._DialogServiceType = typeof(dialogServiceStubOk);
@@ -1455,7 +1455,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 							isEventClosedRaised = true;
 						};
 						usbDeviceSelectionGui.ButtonApply.RaiseEvent(new RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent));
-						if (value == UsbActions.EraseUserArea)
+						if (value == UsbActions.ExecuteEraseUserArea)
 						{
 							Assert.IsNull(usbDeviceSelectionGui.SelectedUsbDevice, "Ohne prüfung des PSM des Geräts wird die aktion nicht durchgeführt");
 							Assert.IsFalse(isEventClosedRaised, "Ohne prüfung des PSM des Geräts wird die aktion nicht durchgeführt");
@@ -1528,7 +1528,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 			{
 				Messages.Global = new MessagesStub("");
 				ushort[] array = new ushort[2] { 4, 5 };
-				UsbActions usbAction = UsbActions.ChangeDeviceNr;
+				UsbActions usbAction = UsbActions.ExecuteChangeDeviceNr;
 				IBaseDevice[] baseDevices = new IBaseDevice[2]
 				{
 			new BaseDeviceStub
@@ -1594,7 +1594,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 			{
 				Messages.Global = new MessagesStub("");
 				ushort[] array = new ushort[3] { 1, 3, 7 };
-				UsbActions usbAction = UsbActions.EraseUserArea;
+				UsbActions usbAction = UsbActions.ExecuteEraseUserArea;
 				IBaseDevice[] baseDevices = new IBaseDevice[2]
 				{
 			new BaseDeviceStub
@@ -1688,10 +1688,10 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 				}
 			}
 				};
-				ProjectIdModule projectIdModul = new ProjectIdModule(generateProjectId(0), ProjectIdModule.SourceType.Unknown);
-				ProjectIdModule projectIdModul2 = new ProjectIdModule(generateProjectId(0), ProjectIdModule.SourceType.Unknown);
-				ProjectIdModule projectIdModul3 = new ProjectIdModule(generateProjectId(255), ProjectIdModule.SourceType.Unknown);
-				ProjectIdModule projectIdModul4 = new ProjectIdModule(generateProjectId(0), ProjectIdModule.SourceType.Unknown);
+				ProjectIdModule projectIdModul = new ProjectIdModule(generateProjectId(0), ProjectIdModule.SourceType.ProjectHash);
+				ProjectIdModule projectIdModul2 = new ProjectIdModule(generateProjectId(0), ProjectIdModule.SourceType.ProjectHash);
+				ProjectIdModule projectIdModul3 = new ProjectIdModule(generateProjectId(255), ProjectIdModule.SourceType.ProjectHash);
+				ProjectIdModule projectIdModul4 = new ProjectIdModule(generateProjectId(0), ProjectIdModule.SourceType.ProjectHash);
 				IConnectedDeviceManager deviceManager = new DeviceManagerStub
 				{
 					ConnectedDevices = new IConnectedDevice[4]
@@ -1723,7 +1723,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 					}
 				};
 				BuildMainStub mainBuild = new BuildMainStub();
-				ProjectIdModule projectIdModule5 = (mainBuild.Test_Modul_ProjectID = new ProjectIdModule(generateProjectId(255), ProjectIdModule.SourceType.Unknown));
+				ProjectIdModule projectIdModule5 = (mainBuild.Test_Modul_ProjectID = new ProjectIdModule(generateProjectId(255), ProjectIdModule.SourceType.ProjectHash));
 				bool isAdmin = false;
 				UsbDeviceSelectionGui usbDeviceSelectionGui = new UsbDeviceSelectionGui(usbAction, baseDevices, deviceManager, mainBuild, isAdmin);
 				Assert.AreEqual(array.Length, usbDeviceSelectionGui.ListBoxAvailableDevices.Items.Count, "Es wurden zuwenige / zuviele Objekte der Auflistung hinzugefügt");
@@ -1820,7 +1820,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 			{
 				Messages.Global = new MessagesStub("");
 				ushort[] array = new ushort[2] { 4, 5 };
-				UsbActions usbAction = UsbActions.ReadErrorLog;
+				UsbActions usbAction = UsbActions.ExecuteReadErrorLog;
 				IBaseDevice[] baseDevices = new IBaseDevice[1]
 				{
 			new BaseDeviceStub
@@ -1873,7 +1873,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 			{
 				Messages.Global = new MessagesStub("");
 				ushort[] array = new ushort[2] { 3, 9 };
-				UsbActions usbAction = UsbActions.ReadHistoryLog;
+				UsbActions usbAction = UsbActions.ExecuteReadHistoryLog;
 				IBaseDevice[] baseDevices = new IBaseDevice[2]
 				{
 			new BaseDeviceStub

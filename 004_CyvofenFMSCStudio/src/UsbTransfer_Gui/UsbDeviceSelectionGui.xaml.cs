@@ -128,7 +128,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 				IConnectedDevice[] connectedDevices = deviceManager.ConnectedDevices;
 				foreach (IConnectedDevice connectedDevice in connectedDevices)
 				{
-					if (connectedDevice.StreamState == ConnectedDevice.StreamStates.Ok || connectedDevice.StreamState == ConnectedDevice.StreamStates.EnterMonitor)
+					if (connectedDevice.StreamState == ConnectedDevice.StreamStates.Idle || connectedDevice.StreamState == ConnectedDevice.StreamStates.LiveDebug)
 					{
 						createUsbDeviceSelectionItem(connectedDevice);
 						continue;
@@ -225,19 +225,19 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 						flag = true;
 					}
 				}
-				else if (_UsbAction == UsbActions.ChangeDeviceNr)
+				else if (_UsbAction == UsbActions.ExecuteChangeDeviceNr)
 				{
 					flag = baseDevice.UsbActions.CanEditDeviceNr;
 				}
-				else if (_UsbAction == UsbActions.EraseUserArea)
+				else if (_UsbAction == UsbActions.ExecuteEraseUserArea)
 				{
 					flag = baseDevice.UsbActions.CanEraseUserArea;
 				}
-				else if (_UsbAction == UsbActions.ReadErrorLog)
+				else if (_UsbAction == UsbActions.ExecuteReadErrorLog)
 				{
 					flag = baseDevice.UsbActions.CanReadErrorLog;
 				}
-				else if (_UsbAction == UsbActions.ReadHistoryLog)
+				else if (_UsbAction == UsbActions.ExecuteReadHistoryLog)
 				{
 					flag = baseDevice.UsbActions.CanReadHistoryLog;
 				}
@@ -255,7 +255,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 						}
 					}
 				}
-				else if (_UsbAction == UsbActions.FirmwareUpdate)
+				else if (_UsbAction == UsbActions.ExecuteSystemUpload)
 				{
 					flag = true;
 				}
@@ -264,13 +264,13 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 			{
 				// An unmatched device may only be used for a firmware update or a user area erase.
 				usbDeviceSelectionItem = new UsbDeviceSelectionItem(connectedDevice);
-				if (_UsbAction == UsbActions.FirmwareUpdate || _UsbAction == UsbActions.EraseUserArea)
+				if (_UsbAction == UsbActions.ExecuteSystemUpload || _UsbAction == UsbActions.ExecuteEraseUserArea)
 				{
 					flag = true;
 				}
 			}
 			// EnterMonitor overrides every rule above: the device is listed but never selectable.
-			if (connectedDevice.StreamState == ConnectedDevice.StreamStates.EnterMonitor)
+			if (connectedDevice.StreamState == ConnectedDevice.StreamStates.LiveDebug)
 			{
 				flag = false;
 			}
@@ -339,7 +339,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 		{
 			if (base.Dispatcher.CheckAccess())
 			{
-				if (state == ConnectedDevice.StreamStates.Ok || state == ConnectedDevice.StreamStates.EnterMonitor)
+				if (state == ConnectedDevice.StreamStates.Idle || state == ConnectedDevice.StreamStates.LiveDebug)
 				{
 					createUsbDeviceSelectionItem(sender);
 					_PendingDevices--;
@@ -373,7 +373,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 			// Save and erase first read the device's password protection. After OK the dialog
 			// stays open and the transfer callbacks decide what happens. On Cancel nothing is
 			// selected and the dialog also stays open.
-			if (connectedDevice != null && (_UsbAction == UsbActions.ExecuteSaveProject || _UsbAction == UsbActions.EraseUserArea))
+			if (connectedDevice != null && (_UsbAction == UsbActions.ExecuteSaveProject || _UsbAction == UsbActions.ExecuteEraseUserArea))
 			{
 				// The types are fields so tests can swap in stubs. The transfer type needs a
 				// public constructor taking the device.
@@ -442,14 +442,14 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 			}
 			if (passwortSchutzModul != null)
 			{
-				UserActions accessRight = UserActions.ReadDevice;
+				UserActions accessRight = UserActions.OpenProject;
 				if (_UsbAction == UsbActions.ExecuteSaveProject)
 				{
-					accessRight = UserActions.WriteDevice;
+					accessRight = UserActions.SaveProjectToDevice;
 				}
-				else if (_UsbAction == UsbActions.EraseUserArea)
+				else if (_UsbAction == UsbActions.ExecuteEraseUserArea)
 				{
-					accessRight = UserActions.EraseDevice;
+					accessRight = UserActions.ClearDevice;
 				}
 				if (AccessManagement.GetInstance().CheckAccessDevice(accessRight, passwortSchutzModul, _isAdmin))
 				{
@@ -492,7 +492,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 			_PendingDevices = 0;
 			foreach (IConnectedDevice connectedDevice in devices)
 			{
-				if (connectedDevice.StreamState == ConnectedDevice.StreamStates.Ok || connectedDevice.StreamState == ConnectedDevice.StreamStates.EnterMonitor)
+				if (connectedDevice.StreamState == ConnectedDevice.StreamStates.Idle || connectedDevice.StreamState == ConnectedDevice.StreamStates.LiveDebug)
 				{
 					createUsbDeviceSelectionItem(connectedDevice);
 					continue;

@@ -106,7 +106,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.DeviceHistoryGui
                     return false;
                 // StopCortexCommunication and Refresh are not in a finally block, so if GetModule
                 // throws, the stop and refresh calls are skipped before the error is rethrown.
-                ConDev.StartCortexCommunication(CPU.CPU1);
+                ConDev.StartCortexCommunication(CPU.One);
                 IModul m;
                 ConDev.GetModule(113, out m);
                 ConDev.StopCortexCommunication();
@@ -118,7 +118,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.DeviceHistoryGui
                 }
                 else
                 {
-                    ConDev.StartCortexCommunication(CPU.CPU2);
+                    ConDev.StartCortexCommunication(CPU.Two);
                     ConDev.GetModule(113, out m);
                     ConDev.StopCortexCommunication();
                     ConDev.Refresh();
@@ -397,13 +397,13 @@ namespace Cyvofen.FMSCStudio.MainWindow.DeviceHistoryGui
                  */
                 if (ConDevStub.OrderList.Count == 4) //prüfe zugriff auf CPU1 falls orderlist nur 4 elemente enthält
                 {
-                    NUnit.Framework.Assert.AreEqual(CPU.CPU1, ConDevStub.cpu, "Zugriff auf falsche CPU");
+                    NUnit.Framework.Assert.AreEqual(CPU.One, ConDevStub.cpu, "Zugriff auf falsche CPU");
                     NUnit.Framework.Assert.AreEqual(1, ConDevStub.CountGetModuleCalled, "GetModule() wurde zu oft aufgerufen! (>1)");
                 }
 
                 if (ConDevStub.OrderList.Count == 8) //prüfe zugriff auf CPU2 falls orderlist 8 elemente enthält
                 {
-                    NUnit.Framework.Assert.AreEqual(CPU.CPU2, ConDevStub.cpu, "Zugriff auf falsche CPU");
+                    NUnit.Framework.Assert.AreEqual(CPU.Two, ConDevStub.cpu, "Zugriff auf falsche CPU");
                     NUnit.Framework.Assert.AreEqual(2, ConDevStub.CountGetModuleCalled, "GetModule() wurde zu oft aufgerufen! (>2)");
                 }
 

@@ -186,7 +186,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.ProjectContentView
                 // In category mode, DataSource receives only the category nodes, combination
                 // categories before app module categories. Search hits are highlighted but not
                 // moved to the top.
-                if (SortIndex.Value == (int)ePrjFolderViewControl_SortMode.byCategory)
+                if (SortIndex.Value == (int)ePrjFolderViewControl_SortMode.Cyvofen_Id_Gui_MainWindow_ProjectContentView_Order_Category)
                 {
                     // Sub-items are re-sorted on every rebuild because elements are appended to
                     // categories in arrival order.
@@ -205,7 +205,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.ProjectContentView
                         _DataSource.Add(dataSourceAppModuleCategory);
                     }
                 }
-                else if (SortIndex.Value != (int)ePrjFolderViewControl_SortMode.byCategory)
+                else if (SortIndex.Value != (int)ePrjFolderViewControl_SortMode.Cyvofen_Id_Gui_MainWindow_ProjectContentView_Order_Category)
                 {
                     foreach (DataSourceCombinationCategory category in _UsedCombinationCategories)
                     {
@@ -709,12 +709,12 @@ namespace Cyvofen.FMSCStudio.MainWindow.ProjectContentView
             var returnValue = new List<ProjectFolderUsedContentElementVM>();
             switch (SortIndex.Value)
             {
-                case (int)(ePrjFolderViewControl_SortMode.byCallPosition):
+                case (int)(ePrjFolderViewControl_SortMode.Cyvofen_Id_Gui_MainWindow_ProjectContentView_Order_CallPosition):
                     // OrderBy is a stable sort, so elements with equal call positions keep their
                     // input order.
                     returnValue = elements.OrderBy(p => p.CallPositionIntValue).ToList();
                     break;
-                case (int)(ePrjFolderViewControl_SortMode.byName):
+                case (int)(ePrjFolderViewControl_SortMode.Cyvofen_Id_Gui_MainWindow_ProjectContentView_Order_Name):
                     // The list is copied before the in-place Sort, so the caller's list is left in
                     // its order.
                     returnValue = elements.ToList();
@@ -728,7 +728,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.ProjectContentView
                             return returnVal;
                         });
                     break;
-                case (int)(ePrjFolderViewControl_SortMode.byUserName):
+                case (int)(ePrjFolderViewControl_SortMode.Cyvofen_Id_Gui_MainWindow_ProjectContentView_Order_UserName):
                     returnValue = elements.ToList();
                     returnValue.Sort(
                         (x, y) =>

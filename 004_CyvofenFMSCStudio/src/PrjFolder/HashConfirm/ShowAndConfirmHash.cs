@@ -77,7 +77,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder.HashConfirm
                     }
                     // Order matters: communication is started on the user CPU, the module is read,
                     // then communication is stopped; the test checks this exact sequence.
-                    _Device.StartCortexCommunication(CPU.User);
+                    _Device.StartCortexCommunication(CPU.One);
                     IModul module;
                     // The returned error value is ignored; only a null module is treated as
                     // failure.
@@ -89,7 +89,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder.HashConfirm
                         // The device module is cached, so later calls reuse it and do not read the
                         // device again; a failed read is not cached and is retried on the next
                         // call.
-                        _ProjectIdModul = new ProjectIdModule(module.BinData, ProjectIdModule.SourceType.DEVICE);
+                        _ProjectIdModul = new ProjectIdModule(module.BinData, ProjectIdModule.SourceType.BinaryData);
                     }
                     else
                     {
@@ -356,7 +356,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder.HashConfirm
                 //wurde das richtige Modul gesucht
                 Assert.AreEqual(106, device.Nr, "Falsche Modulnummer gesucht worden");
                 //wurde auf richtige CPU zugegriffen
-                Assert.AreEqual(device.cpu, CPU.User, "Zugriff auf falsche CPU");
+                Assert.AreEqual(device.cpu, CPU.One, "Zugriff auf falsche CPU");
                 //wurde das Modul geladen
                 Assert.AreEqual(device.CountGetModuleCalled, 1, "Daten wurden noch nicht vom Gerät geladen");
                 Assert.AreEqual(data.DeviceHash, helper, "Hash nicht identisch");
