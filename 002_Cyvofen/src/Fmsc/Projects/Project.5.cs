@@ -66,7 +66,7 @@ namespace Cyvofen.Fmsc.Projects
                 //Constructor
                 //+++++++++++++++++++++++++++++++++++++++++++
 
-                Project obj = new MainProject(BaseObjectProviderStubMock, BaseObjectProviderStubMock, iBaseLayoutStubMock, new Size(10, 10), new Log(LoggingLevel.WARN));
+                Project obj = new MainProject(BaseObjectProviderStubMock, BaseObjectProviderStubMock, iBaseLayoutStubMock, new Size(10, 10), new Log(LoggingLevel.EXCEPTIONS));
 
                 //+++++++++++++++++++++++++++++++++++++++++++
                 //Transfer the events subsriptions to the iProjectDebug mock
@@ -204,7 +204,7 @@ namespace Cyvofen.Fmsc.Projects
             public void Test_IsChanged_SetTrue()
             {
                 // Setting IsChanged to true must raise EventProjectIsChanged.
-                Project obj = new ProjectTestStub(new BaseObjectProviderStub(), new BaseLayoutStub(), new Size(10, 10), new Log(LoggingLevel.WARN));
+                Project obj = new ProjectTestStub(new BaseObjectProviderStub(), new BaseLayoutStub(), new Size(10, 10), new Log(LoggingLevel.EXCEPTIONS));
 
                 // This forces the starting value to false, so the assignment below is a real
                 // change from false to true.
@@ -232,7 +232,7 @@ namespace Cyvofen.Fmsc.Projects
             [NUnit.Framework.Test]
             public void Test_IsChanged_SetFalse()
             {
-                Project obj = new ProjectTestStub(new BaseObjectProviderStub(), new BaseLayoutStub(), new Size(10, 10), new Log(LoggingLevel.WARN));
+                Project obj = new ProjectTestStub(new BaseObjectProviderStub(), new BaseLayoutStub(), new Size(10, 10), new Log(LoggingLevel.EXCEPTIONS));
 
                 // This forces the starting value to true, so the assignment below is a real change
                 // from true to false.
@@ -260,7 +260,7 @@ namespace Cyvofen.Fmsc.Projects
             [NUnit.Framework.Test]
             public void Test_IsChanged_NoValueChange()
             {
-                Project obj = new ProjectTestStub(new BaseObjectProviderStub(), new BaseLayoutStub(), new Size(10, 10), new Log(LoggingLevel.WARN));
+                Project obj = new ProjectTestStub(new BaseObjectProviderStub(), new BaseLayoutStub(), new Size(10, 10), new Log(LoggingLevel.EXCEPTIONS));
 
                 bool isRaised = false;
                 obj.EventProjectIsChanged += delegate
@@ -347,11 +347,11 @@ namespace Cyvofen.Fmsc.Projects
                 // end compare against rows in Resources, not against these quantities.
                 devMaster.Id = "Cyvofen_Id_Dev_0_Master";
                 var testBaseRessource = new BaseResourceStub();
-                testBaseRessource.TestType = ResourceType.MEMORY;
+                testBaseRessource.TestType = ResourceType.Memory;
                 testBaseRessource.TestQuantity = 25;
                 devMaster.Test_BaseResources.Add(testBaseRessource);
                 testBaseRessource = new BaseResourceStub();
-                testBaseRessource.TestType = ResourceType.TIMER;
+                testBaseRessource.TestType = ResourceType.Timer;
                 testBaseRessource.TestQuantity = 18;
                 devMaster.Test_BaseResources.Add(testBaseRessource);
                 baseObjProvider.TEST_zuLieferndesBaseList.Add(devMaster);
@@ -360,7 +360,7 @@ namespace Cyvofen.Fmsc.Projects
                 var baseLayout = new BaseLayoutStub();
 
                 //--------------------Project
-                var project = new ProjectTestStub(baseObjProvider, baseLayout, new Size(10, 10), new Log(LoggingLevel.WARN));
+                var project = new ProjectTestStub(baseObjProvider, baseLayout, new Size(10, 10), new Log(LoggingLevel.EXCEPTIONS));
 
                 //-------------------- pProjectDataSet
                 //---------- Fill the data after the initilizition of the project
@@ -426,11 +426,11 @@ namespace Cyvofen.Fmsc.Projects
                 pProjectDataSet.Settings.AddSettingsRow("");
                  
                 // Resources
-                pProjectDataSet.Resources.AddResourcesRow(ResourceType.MEMORY, -1, 2, 2, "ActivePorts", 1, true); //master memory
+                pProjectDataSet.Resources.AddResourcesRow(ResourceType.Memory, -1, 2, 2, "ActivePorts", 1, true); //master memory
                 // There are two MEMORY rows and one TIMER row, so the expected usage is 2 memory
                 // and 1 timer.
-                pProjectDataSet.Resources.AddResourcesRow(ResourceType.TIMER, -1, 3, 2, "ActivePorts", 1, true); //master timer
-                pProjectDataSet.Resources.AddResourcesRow(ResourceType.MEMORY, -1, 2, 2, "ActivePorts", 2, true); //AND memory
+                pProjectDataSet.Resources.AddResourcesRow(ResourceType.Timer, -1, 3, 2, "ActivePorts", 1, true); //master timer
+                pProjectDataSet.Resources.AddResourcesRow(ResourceType.Memory, -1, 2, 2, "ActivePorts", 2, true); //AND memory
                 // ---------------
 
                 //----take care of placeholder names in Texts
@@ -578,7 +578,7 @@ namespace Cyvofen.Fmsc.Projects
                 //+++++++++++++++++++++++++++++++++++++++++++
                 //Construction
                 //+++++++++++++++++++++++++++++++++++++++++++
-                var project = new ProjectTestStub(baseObjProvider, baseLayout, new Size(10, 10), new Log(LoggingLevel.WARN));
+                var project = new ProjectTestStub(baseObjProvider, baseLayout, new Size(10, 10), new Log(LoggingLevel.EXCEPTIONS));
 
                 // The page size is set in grids before printing, so the background is drawn for a
                 // non-empty page.
