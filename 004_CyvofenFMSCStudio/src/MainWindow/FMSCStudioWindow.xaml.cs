@@ -557,7 +557,7 @@ namespace Cyvofen.FMSCStudio.MainWindow
         {
             runJob(() =>
             {
-                IConnectedDevice device = selectDevice(UsbActions.ReadHistoryLog);
+                IConnectedDevice device = selectDevice(UsbActions.ExecuteReadHistoryLog);
                 if (device != null)
                     new DeviceHistoryView(new DeviceHistoryVM(device, Messages.Global, _DialogService, _FileStreamWrap)).ShowDialog();
             });
@@ -575,7 +575,7 @@ namespace Cyvofen.FMSCStudio.MainWindow
                     new DeviceErrorWindow(new DeviceErrorModuleNoDeviceStopVM(_DebugDevice, Messages.Global, _DialogService, _FileStreamWrap)).ShowDialog();
                     return;
                 }
-                IConnectedDevice device = selectDevice(UsbActions.ReadErrorLog);
+                IConnectedDevice device = selectDevice(UsbActions.ExecuteReadErrorLog);
                 if (device != null)
                     new DeviceErrorWindow(new DeviceErrorModuleVM(device, Messages.Global, _DialogService, _FileStreamWrap)).ShowDialog();
             });
@@ -609,7 +609,7 @@ namespace Cyvofen.FMSCStudio.MainWindow
         {
             runJob(() =>
             {
-                IConnectedDevice device = selectDevice(UsbActions.EraseUserArea);
+                IConnectedDevice device = selectDevice(UsbActions.ExecuteEraseUserArea);
                 if (device != null)
                 {
                     var progress = new UsbTransferProgressGui(device);
@@ -623,7 +623,7 @@ namespace Cyvofen.FMSCStudio.MainWindow
         {
             runJob(() =>
             {
-                IConnectedDevice device = selectDevice(UsbActions.FirmwareUpdate);
+                IConnectedDevice device = selectDevice(UsbActions.ExecuteSystemUpload);
                 string fileName;
                 if (device != null && _DialogService.ShowOpenFileDialog("*.*|*.*", out fileName) == true)
                 {

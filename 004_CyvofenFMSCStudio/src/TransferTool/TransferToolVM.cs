@@ -119,7 +119,7 @@ namespace Cyvofen.FMSCStudio.TransferTool
 
         private bool showDeviceHistory()
         {
-            IConnectedDevice device = selectDevice(UsbActions.ReadHistoryLog);
+            IConnectedDevice device = selectDevice(UsbActions.ExecuteReadHistoryLog);
             if (device == null)
                 return false;
             new DeviceHistoryView(new DeviceHistoryVM(device, Messages.Global, _DialogService, _FileStreamWrap)).ShowDialog();
@@ -128,7 +128,7 @@ namespace Cyvofen.FMSCStudio.TransferTool
 
         private bool showErrorHistory()
         {
-            IConnectedDevice device = selectDevice(UsbActions.ReadErrorLog);
+            IConnectedDevice device = selectDevice(UsbActions.ExecuteReadErrorLog);
             if (device == null)
                 return false;
             new DeviceErrorWindow(new DeviceErrorModuleVM(device, Messages.Global, _DialogService, _FileStreamWrap)).ShowDialog();
@@ -137,7 +137,7 @@ namespace Cyvofen.FMSCStudio.TransferTool
 
         private bool clearDevice()
         {
-            IConnectedDevice device = selectDevice(UsbActions.EraseUserArea);
+            IConnectedDevice device = selectDevice(UsbActions.ExecuteEraseUserArea);
             if (device == null)
                 return false;
             var progress = new UsbTransferProgressGui(device);
