@@ -94,8 +94,6 @@ namespace Cyvofen.FMSCStudio.MainWindow
             _OverviewWindow.Closing += handler_HelperWindow_Closing;
 
             BuildStatus.SetBuildStatus(false);
-            if (keyType == KeyType.DemoUse)
-                DemoUseText.Text = Messages.Global.Get(kID.InfoMessages.Overlay_DemoUse);
             setRecentFileMenuItems();
             setLanguageMenuItems();
             setPageFormatMenuItems();
@@ -181,6 +179,8 @@ namespace Cyvofen.FMSCStudio.MainWindow
 
         private void handler_NewMainProjectAttached()
         {
+            // A demo key marks every workspace of the main project.
+            _ProjectFolder.MainProject.ShowDemoOverlay = _KeyType == KeyType.DemoUse;
             foreach (ProjectViewBase view in _Views.ToArray())
             {
                 removeView(view);
