@@ -233,7 +233,8 @@ namespace Cyvofen.FMSCStudio.MainWindow
             // is closed.
             tab.MouseDoubleClick += (s, e) =>
             {
-                if (tab.Content == null || !(e.OriginalSource is TextBlock)) return;
+                var header = e.OriginalSource as TextBlock;
+                if (tab.Content == null || header == null || header.DataContext != view.ProjectName) return;
                 tab.Content = null;
                 var window = new ProjectViewWindow(view);
                 window.Closed += (ws, we) => { if (_Views.Contains(view)) { window.Content = null; tab.Content = view; } };
