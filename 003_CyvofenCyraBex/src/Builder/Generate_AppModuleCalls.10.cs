@@ -6,7 +6,6 @@ using System.Collections.ObjectModel;
 using System.Xml.Schema;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core;
-using Cyvofen.CyraBex.Builder.FMSC;
 
 namespace Cyvofen.CyraBex.Builder
 {

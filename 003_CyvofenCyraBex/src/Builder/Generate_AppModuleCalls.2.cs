@@ -4,8 +4,6 @@ using System.Linq;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Core.Logic.BaseDataDBManagment;
-using Cyvofen.CyraBex.Builder.Internal.BaseObjects;
 
 namespace Cyvofen.CyraBex.Builder
 {

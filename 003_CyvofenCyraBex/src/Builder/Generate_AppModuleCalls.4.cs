@@ -7,15 +7,6 @@ using System.Windows;
 using Cyvofen.Core;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Graphic;
-using Cyvofen.Core.Localization;
-using Cyvofen.Core.Logic;
-using Cyvofen.Core.UI.Boxes;
-using Cyvofen.Core.UI.Dialogs;
-using Cyvofen.Core.Verification;
-using Cyvofen.Core.Verification.Enums;
-using Cyvofen.Devices.Devices.DE03.DataItemElements;
-using Cyvofen.FMSC.VCyvofenFMSCVerification.Enums;
-using Cyvofen.FMSC.VCyvofenFMSCVerification.Interfaces;
 
 namespace Cyvofen.CyraBex.Builder
 {

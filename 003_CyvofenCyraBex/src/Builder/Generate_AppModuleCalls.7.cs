@@ -1,12 +1,8 @@
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.Interfaces.Skins;
 using System;
 using System.Collections.Generic;
-using Cyvofen.Core.Tasking;
-using Cyvofen.CyraBex.Helper;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Core.Helper;
 
 namespace Cyvofen.CyraBex.Builder
 {

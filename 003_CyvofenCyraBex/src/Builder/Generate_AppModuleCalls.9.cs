@@ -1,6 +1,5 @@
 using System;
 using NUnit.Framework;
-using Cyvofen.Core.Helper;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 

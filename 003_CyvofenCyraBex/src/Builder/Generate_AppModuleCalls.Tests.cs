@@ -8,8 +8,6 @@ using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Get;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Undo;
-using Cyvofen.Core.Resources;
-using Cyvofen.Core.UndoRedo.UndoData;
 
 namespace Cyvofen.CyraBex.Builder
 {

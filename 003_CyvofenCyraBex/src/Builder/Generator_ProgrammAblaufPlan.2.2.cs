@@ -1,5 +1,4 @@
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.Classes;
 using Cyvofen.Core.Interfaces;
 
 namespace Cyvofen.CyraBex.Builder
@@ -13,13 +12,13 @@ namespace Cyvofen.CyraBex.Builder
         /// <see cref="Cyvofen.CyraBex.Builder.Generator_ProgrammAblaufPlan"/>
         /// </summary>
         [NUnit.Framework.TestFixture]
-        public class Test_Process_DevicePortsInput_DevicePortsOutput
+        public partial class Test_Process_DevicePortsInput_DevicePortsOutput
         {
 
             /// <summary>
             /// Stub fuer AktiveConnector mit einigen Schnittstellen
             /// </summary>
-            public class ActiveConnectorStub : iActiveConnector
+            public partial class ActiveConnectorStub : iActiveConnector
             {
                 #region iHasActiveTexts implementierungen
 
@@ -304,7 +303,7 @@ namespace Cyvofen.CyraBex.Builder
                 /// Sets exactly the values a device port test needs: Id, Address, IO_Mask,
                 /// direction and process type. All other members of the base connector throw.
                 /// </summary>
-                public BaseConnectorStub(string Id, uint Address, uint IO_Mask, BaseConnectorDataDirection DataDirection,BaseConnectorProcessType type)
+                public BaseConnectorStub(string Id, uint Address, uint IO_Mask, BaseConnectorDataDirection DataDirection,BaseConnectorProcessType type = default(BaseConnectorProcessType))
                 {
                     this.Id = Id;
                     this.Address = Address;

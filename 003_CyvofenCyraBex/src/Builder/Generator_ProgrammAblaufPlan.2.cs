@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Cyvofen.Core.Util;
 using System.Windows.Controls;
 using Cyvofen.Core.Interfaces;
 using System.CodeDom;
 using Cyvofen.Core;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Get;
-using Cyvofen.Core.ProjectImpl;
 using NUnit.Framework;
 
 namespace Cyvofen.CyraBex.Builder

@@ -3,15 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvofen.CyraBex.Data;
 
-using Cyvofen.Core.Helpers;
-using Cyvofen.Core.Docu;
-using Cyvofen.Core.Utils;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Docu.ComObjectExport;
-using Cyvofen.Core.Docu.PortNotation;
-using Cyvofen.Core.Docu.Uploader;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Core.Data;
 
 namespace Cyvofen.CyraBex.Builder
 {

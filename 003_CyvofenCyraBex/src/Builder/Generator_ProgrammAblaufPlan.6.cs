@@ -1,13 +1,9 @@
-using Cyvofen.Core.BaseObjects.HelperObjects.ProgrammAblaufPlan;
-using Cyvofen.Core.Enums;
 using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Get;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Undo;
-using Cyvofen.Core.Interfaces.Wpf;
-using Cyvofen.CyvofenFMSC.Businesslogic;
 using Cyvofen.CyraBex.Builder;
 using NUnit.Framework;
 using System;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Cyvofen.Core.Classes;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;

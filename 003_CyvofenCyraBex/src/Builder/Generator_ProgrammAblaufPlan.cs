@@ -8,29 +8,21 @@ using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.CyraBex.Data;
-using Cyvofen.Core.Base;
 using NUnit.Framework;
 
 namespace Cyvofen.CyraBex.Builder
 {
-    public class Generator_ProgrammAblaufPlan
+    public partial class Generator_ProgrammAblaufPlan
     {
-        private delegate void ProcessDevicePortsDelegate(IProjectCore project,List<byte> bindata, BuildErrorList buildErrorList, BuildJobProgressChanged sendJobProgress);
         private static ProcessDevicePortsDelegate _Process_DevicePortsInput_Dependency = new ProcessDevicePortsDelegate(Process_DevicePortsInput);
         private static ProcessDevicePortsDelegate _Process_DevicePortsOutput_Dependency = new ProcessDevicePortsDelegate(Process_DevicePortsOutput);
 
-        private delegate void Generate_ResourceMappingDelegate(IProjectCore project);
         private static Generate_ResourceMappingDelegate _Generate_ResourceMapping_Dependency = new Generate_ResourceMappingDelegate(Generator_ProgrammAblaufPlan.Generate_ResourceMapping);
-        private delegate void Generate_AppModuleCallsDelegate(IProjectCore project, List<byte> bindata, BuildErrorList buildErrorList, AppModuleCallList callList);
         private static Generate_AppModuleCallsDelegate _Generate_AppModuleCallsDependency = Generate_AppModuleCalls.Generate;
 
-        public delegate IModul Generate_ProgrammAblaufPlanDelegate(IProjectCore project, AppModuleCallList appModuleCallList, out BuildErrorList buildErrorList, BuildJobProgressChanged sendJobProgress);
         private static Generate_ProgrammAblaufPlanDelegate _GenerateDelegate = new Generate_ProgrammAblaufPlanDelegate(processGenerate);
-        private delegate BuildErrorList CheckNetsDelegate(IProjectCore project);
         private static CheckNetsDelegate _CheckNetsDependency = new CheckNetsDelegate(checkNets);
-        private delegate BuildErrorList CheckFlagsDelegate(IProjectCore project);
         private static CheckFlagsDelegate _CheckFlagsDependency = new CheckFlagsDelegate(checkFlags);
-        private delegate BuildErrorList CheckAppModulesDelegate(IProjectCore project);
         private static CheckAppModulesDelegate _CheckAppModulesDependency = new CheckAppModulesDelegate(checkAppModules);
 
         static readonly string Message_ID_Progress_VerarbeiteDeviceInputs = "Cyvofen_Id_Messages_Generator_ProgrammAblaufPlan_Progress_VerarbeiteDeviceInputs";
@@ -423,7 +415,7 @@ namespace Cyvofen.CyraBex.Builder
         /// same process.
         /// </summary>
         [TestFixture]
-        public class Test_CheckFlags
+        public partial class Test_CheckFlags
         {
             [Test]
             public void Test_CheckFlagsIsCalled()

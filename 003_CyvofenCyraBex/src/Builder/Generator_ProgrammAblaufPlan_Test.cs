@@ -9,7 +9,6 @@ namespace Cyvofen.CyraBex.Builder
     using Cyvofen.Core.Interfaces.Enums;
     using Cyvofen.Core.Interfaces.ProjectInterfaces;
     using Cyvofen.Core.Interfaces.ProjectInterfaces.Get;
-    using Cyvofen.Core.Interfaces.ProjectInterfaces.Set;
 
     public partial class Generator_ProgrammAblaufPlan
     {

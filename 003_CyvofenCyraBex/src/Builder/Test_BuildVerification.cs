@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SevenZip.Compression.LzmaAlone;
 using NUnit.Framework;
 using Cyvofen.CyraBex.Builder;
 using Cyvofen.CyraBex;

@@ -392,7 +392,7 @@ namespace Cyvofen.CyraBex.Modules
             /// <param name="binaryData">binärdaten als array</param>
             /// <param name="modulGesammtCRC">Fix Wert für das Modul CRC</param>
             /// <returns>erstellte Modul</returns>
-            public static Stream GenerateStream(UInt32 modulNummer, Boolean pageAlign, Boolean encrypted, Boolean cpu2, Boolean cpu1, byte[] binaryData, UInt32? modulGesammtCRC)
+            public static Stream GenerateStream(UInt32 modulNummer, Boolean pageAlign, Boolean encrypted, Boolean cpu2, Boolean cpu1, byte[] binaryData, UInt32? modulGesammtCRC = null)
             {
                 //HexStream
                 Stream TestStream = new MemoryStream();

@@ -4,7 +4,6 @@ using System.Text;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.CyraBex.Modules;
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.FMSC;
 using NUnit.Framework;
 using System.IO;
 

@@ -8,9 +8,7 @@ using Cyvofen.Core.Interfaces.ProjectInterfaces.Get;
 using Cyvofen.Core.Interfaces.VerificationProjectInterfaces;
 
 using Cyvofen.CyraBex.Modules;
-using Cyvofen.CyraBex.BaseStationClasses;
 using Cyvofen.CyraBex.VerificationProject.Get;
-using Cyvofen.CyraBex.InterfaceProject.Get;
 using NUnit.Framework;
 
 namespace Cyvofen.CyraBex.VerificationProject

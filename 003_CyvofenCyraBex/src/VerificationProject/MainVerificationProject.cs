@@ -10,11 +10,8 @@ using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Get;
 using Cyvofen.Core.Interfaces.VerificationProjectInterfaces;
-using Cyvofen.CyraBex.InterfaceModulTypes;
 using Cyvofen.CyraBex.Modules;
-using Cyvofen.CyraBex.BaseStationClasses;
 using Cyvofen.CyraBex.VerificationProject.Get;
-using Cyvofen.CyraBex.InterfaceProject.Get;
 using NUnit.Framework;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Undo;
 

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.CommunicationSerialExtensions;
 using Cyvofen.CyraBex.Data;
 using System.Data.SQLite;
 using Cyvofen.CyraBex;

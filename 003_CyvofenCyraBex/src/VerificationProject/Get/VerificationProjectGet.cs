@@ -4,7 +4,6 @@ using Cyvofen.Core.Interfaces;
 using System.Data.SQLite;
 using NUnit.Framework;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Core.Interfaces.ProjectInterfaces.Devices;
 
 namespace Cyvofen.CyraBex.VerificationProject.Get
 {
