@@ -3,6 +3,8 @@ using System.Data.SQLite;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
+using System.Collections.ObjectModel;
+using Cyvofen.Core.WPF_Binding;
 
 namespace Cyvofen.CyraBex.Data
 {
@@ -49,6 +51,10 @@ namespace Cyvofen.CyraBex.Data
             _OffFilter = new VerificationMinMax(Convert.ToInt32(reader[ColumnName_OffFilter]));
             _ExternalTestMode = new VerifyEnumItem<eIN_ExternalTestMode>(reader[ColumnName_ExternalTestMode]);
             _TriggerMode = new VerifyEnumItem<eIN_TriggerMode>(reader[ColumnName_TriggerMode]);
+            Index = Convert.ToInt32(reader[Col_Name_Index]);
+            BindTableName = Convert.ToString(reader[Col_Name_BindTableName]);
+            BindIndex = Convert.ToInt32(reader[Col_Name_BindIndex]);
+            Project = prj;
             // The port id is derived from the input id and is also the prefix used to match the
             // owning device's init values below.
             var basePortId = Core.Tools.CreateBasePortId(_Id);
@@ -112,5 +118,208 @@ namespace Cyvofen.CyraBex.Data
         }
 
         #endregion Definition of Public Property
+        #region iInput Member
+
+        public event Action<eIN_Voltage> Event_InputVoltageChanged;
+
+        public event EventHandler_iInput_HasChanges Event_HasChanges;
+
+        public event EventHandler_iInput_FilterValuesChanged Event_FilterValuesChanged;
+
+        /// <summary>
+        /// The verification copy is read only: like the setters of its values, the edit members
+        /// of the input view throw.
+        /// </summary>
+        public void SetExternalTestModeChangeDependency(IsExternalTestModeChangeAllowedDependency dep)
+        {
+            throw new NotImplementedException();
+        }
+
+        public bool IsEventHasChangesHandlerRegistered(Delegate prospectiveHandler)
+        {
+            return Event_HasChanges != null && Array.IndexOf(Event_HasChanges.GetInvocationList(), prospectiveHandler) >= 0;
+        }
+
+        public bool IsDisableAllowed()
+        {
+            throw new NotImplementedException();
+        }
+
+        public void Restore()
+        {
+            throw new NotImplementedException();
+        }
+
+        public eIN_Mode Mode
+        {
+            get { throw new NotImplementedException(); }
+            set { throw new NotImplementedException(); }
+        }
+
+        public bool IsTriggerInput
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public TwoWayBindingValue<eIN_Voltage> InputVoltageFromDataBase
+        {
+            get { return new TwoWayBindingValue<eIN_Voltage> { Value = _InputVoltage.Value }; }
+        }
+
+        public bool InputVoltageIsEnable
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public TwoWayBindingValue<string> TextUidHeader
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public TwoWayBindingValue<string> TextExtension
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public TwoWayBindingString TextName
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public TwoWayBindingValue<string> OnFilterValueFromDataBase
+        {
+            get { return new TwoWayBindingValue<string> { Value = _OnFilter.Value.ToString() }; }
+        }
+
+        public TwoWayBindingValue<string> OffFilterValueFromDataBase
+        {
+            get { return new TwoWayBindingValue<string> { Value = _OffFilter.Value.ToString() }; }
+        }
+
+        public TwoWayBindingValue<bool> FilterVisibility
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public TwoWayBindingValue<eIN_ExternalTestMode> ExternalTestModeFromDataBase
+        {
+            get { return new TwoWayBindingValue<eIN_ExternalTestMode> { Value = _ExternalTestMode.Value }; }
+        }
+
+        public TwoWayBindingValue<bool> ExternalTestModeVisibility
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public TwoWayBindingValue<bool> ExternalTestModeIsEnable
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public TwoWayBindingValue<eIN_TriggerMode> TriggerModeFromDataBase
+        {
+            get { return new TwoWayBindingValue<eIN_TriggerMode> { Value = _TriggerMode.Value }; }
+        }
+
+        public TwoWayBindingValue<bool> TriggerModeIsEnable
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public TwoWayBindingValue<bool> TriggerModeVisibility
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public bool DeleteActivePort
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public TwoWayBindingValue<string> OnFilterPopupText
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public TwoWayBindingValue<bool> ShowOnFilterToolTip
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public TwoWayBindingValue<string> OffFilterPopupText
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public TwoWayBindingValue<bool> ShowOffFilterToolTip
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        #endregion iInput Member
+
+        #region iDataItem Member
+
+        /// <summary>
+        /// The verification items are read from the database and never written back through the
+        /// update passes, so the update hooks have nothing to do.
+        /// </summary>
+        public IUpdateResult UpdateHelperPre_All()
+        {
+            return null;
+        }
+
+        public IUpdateResult UpdateHelperPre_This()
+        {
+            return null;
+        }
+
+        public IUpdateResult UpdateHelperPost_This(IUpdateResult myResult, IUpdateResult mergedResult)
+        {
+            return null;
+        }
+
+        public IUpdateResult UpdateHelperPost_All(IUpdateResult mergedResult)
+        {
+            return null;
+        }
+
+        public void GetHelper()
+        {
+        }
+
+        public IProjectCore Project { get; set; }
+
+        public bool AutoUpdate { get; set; }
+
+        public ObservableCollection<IDataItemElement> Items { get; } = new ObservableCollection<IDataItemElement>();
+
+        public string TableName { get; set; } = Table_Name;
+
+        public int Index { get; set; }
+
+        public bool ToDelete { get; set; }
+
+        /// <summary>
+        /// Two items are the same when they stand for the same row of the same table.
+        /// </summary>
+        public bool Equals(iDataItem Item)
+        {
+            return Item != null && Item.TableName == TableName && Item.Index == Index;
+        }
+
+        public void handler_ProjectDataItem_ValueChanged(object sender, string tablename, int index, string columname, object value)
+        {
+        }
+
+        #endregion iDataItem Member
+
+        #region iBindItem Member
+
+        public int BindIndex { get; set; }
+
+        public string BindTableName { get; set; }
+
+        #endregion iBindItem Member
     }
 }

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Interfaces;
 
 namespace Cyvofen.CyraBex.Data
@@ -30,6 +33,99 @@ namespace Cyvofen.CyraBex.Data
 
         #endregion Events of iStatusItem
 
+        public string Id { get; set; }
+
+        /// <summary>
+        /// The PassiveCombinations table holds no call position; it is kept on the item only.
+        /// </summary>
+        public int CallPosition { get; set; }
+
+        /// <summary>
+        /// The verification database keeps no status and no texts of its items.
+        /// </summary>
+        public iStatus Status
+        {
+            get { throw new NotSupportedException(); }
+        }
+
+        public List<iPassivePort> Ports
+        {
+            get { return Project.GetCore.PassivePort.ByBinding(TableName, Index); }
+        }
+
+        public List<iPassiveText> Texts
+        {
+            get { throw new NotSupportedException(); }
+        }
+
+        /// <summary>
+        /// Ports are read from the database on each access, so there is nothing to refresh.
+        /// </summary>
+        public void RefreshPorts()
+        {
+        }
+
+        public IBaseIdObject GetBase()
+        {
+            return Project.GetCore.BaseObject.ById(Id);
+        }
+
         #endregion Interface Implementation
+
+        #region iDataItem Member
+
+        /// <summary>
+        /// The verification items are read from the database and never written back through the
+        /// update passes, so the update hooks have nothing to do.
+        /// </summary>
+        public IUpdateResult UpdateHelperPre_All()
+        {
+            return null;
+        }
+
+        public IUpdateResult UpdateHelperPre_This()
+        {
+            return null;
+        }
+
+        public IUpdateResult UpdateHelperPost_This(IUpdateResult myResult, IUpdateResult mergedResult)
+        {
+            return null;
+        }
+
+        public IUpdateResult UpdateHelperPost_All(IUpdateResult mergedResult)
+        {
+            return null;
+        }
+
+        public void GetHelper()
+        {
+        }
+
+        public IProjectCore Project { get; set; }
+
+        public bool AutoUpdate { get; set; }
+
+        public ObservableCollection<IDataItemElement> Items { get; } = new ObservableCollection<IDataItemElement>();
+
+        public string TableName { get; set; } = Table_Name;
+
+        public int Index { get; set; }
+
+        public bool ToDelete { get; set; }
+
+        /// <summary>
+        /// Two items are the same when they stand for the same row of the same table.
+        /// </summary>
+        public bool Equals(iDataItem Item)
+        {
+            return Item != null && Item.TableName == TableName && Item.Index == Index;
+        }
+
+        public void handler_ProjectDataItem_ValueChanged(object sender, string tablename, int index, string columname, object value)
+        {
+        }
+
+        #endregion iDataItem Member
     }
 }

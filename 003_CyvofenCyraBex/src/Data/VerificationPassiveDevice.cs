@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Data.SQLite;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
@@ -64,16 +66,19 @@ namespace Cyvofen.CyraBex.Data
         public string TableName
         {
             get { return Table_Name; }
+            set { throw new NotSupportedException(); }
         }
 
         public int Index
         {
             get { return _Index; }
+            set { _Index = value; }
         }
 
         public IProjectCore Project
         {
             get { return _Project; }
+            set { _Project = value; }
         }
 
         #endregion Properties of iDataItem
@@ -85,10 +90,85 @@ namespace Cyvofen.CyraBex.Data
         /// </summary>
         public event Action<object> EventStatusChanged;
 
+        /// <summary>
+        /// The verification database keeps no status and no texts of its items.
+        /// </summary>
+        public iStatus Status
+        {
+            get { throw new NotSupportedException(); }
+        }
+
         #endregion Properties of iStatusItem
+
+        public List<iPassivePort> Ports
+        {
+            get { return Project.GetCore.PassivePort.ByBinding(TableName, Index); }
+        }
+
+        public List<iPassiveText> Texts
+        {
+            get { throw new NotSupportedException(); }
+        }
+
+        /// <summary>
+        /// Ports are read from the database on each access, so there is nothing to refresh.
+        /// </summary>
+        public void RefreshPorts()
+        {
+        }
 
         #endregion Definition of Properties
 
         #endregion Interface Implementation
+
+        #region iDataItem Member
+
+        /// <summary>
+        /// The verification items are read from the database and never written back through the
+        /// update passes, so the update hooks have nothing to do.
+        /// </summary>
+        public IUpdateResult UpdateHelperPre_All()
+        {
+            return null;
+        }
+
+        public IUpdateResult UpdateHelperPre_This()
+        {
+            return null;
+        }
+
+        public IUpdateResult UpdateHelperPost_This(IUpdateResult myResult, IUpdateResult mergedResult)
+        {
+            return null;
+        }
+
+        public IUpdateResult UpdateHelperPost_All(IUpdateResult mergedResult)
+        {
+            return null;
+        }
+
+        public void GetHelper()
+        {
+        }
+
+        public bool AutoUpdate { get; set; }
+
+        public ObservableCollection<IDataItemElement> Items { get; } = new ObservableCollection<IDataItemElement>();
+
+        public bool ToDelete { get; set; }
+
+        /// <summary>
+        /// Two items are the same when they stand for the same row of the same table.
+        /// </summary>
+        public bool Equals(iDataItem Item)
+        {
+            return Item != null && Item.TableName == TableName && Item.Index == Index;
+        }
+
+        public void handler_ProjectDataItem_ValueChanged(object sender, string tablename, int index, string columname, object value)
+        {
+        }
+
+        #endregion iDataItem Member
     }
 }

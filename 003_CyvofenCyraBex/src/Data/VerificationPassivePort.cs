@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using System.Data.SQLite;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Get;
@@ -90,6 +93,7 @@ namespace Cyvofen.CyraBex.Data
         public int BindIndex
         {
             get { return _BindIndex; }
+            set { _BindIndex = value; }
         }
 
         #endregion Properties of iBindItem
@@ -99,6 +103,7 @@ namespace Cyvofen.CyraBex.Data
         public string BindTableName
         {
             get { return _BindTableName; }
+            set { _BindTableName = value; }
         }
 
         #endregion Properties of iBindItem
@@ -108,6 +113,7 @@ namespace Cyvofen.CyraBex.Data
         public bool Enable
         {
             get { return _Enable; }
+            set { _Enable = value; }
         }
 
         public string TableName { get; set; }
@@ -115,6 +121,7 @@ namespace Cyvofen.CyraBex.Data
         public int Index
         {
             get { return _Index; }
+            set { _Index = value; }
         }
 
         public double Factor
@@ -123,9 +130,115 @@ namespace Cyvofen.CyraBex.Data
             set { _Factor = value; }
         }
 
+        public List<iActivePort> ActivePorts
+        {
+            get { return _Get.ActivePort.ByBinding(TableName, Index); }
+        }
+
+        /// <summary>
+        /// The PassivePorts table holds no texts, names, units and no status.
+        /// </summary>
+        public List<iPassiveText> Texts
+        {
+            get { throw new NotSupportedException(); }
+        }
+
+        public iPassiveText FindText(string id)
+        {
+            throw new NotSupportedException();
+        }
+
+        public bool IsMultipleActiveAllowed
+        {
+            get { throw new NotSupportedException(); }
+        }
+
+        public string Name
+        {
+            get { throw new NotSupportedException(); }
+            set { throw new NotSupportedException(); }
+        }
+
+        public string NameExtension
+        {
+            get { throw new NotSupportedException(); }
+            set { throw new NotSupportedException(); }
+        }
+
+        public string Unit
+        {
+            get { throw new NotSupportedException(); }
+            set { throw new NotSupportedException(); }
+        }
+
+        public bool ChangeOnlyOwnStatus
+        {
+            get { throw new NotSupportedException(); }
+            set { throw new NotSupportedException(); }
+        }
+
+        public event Action<object> EventStatusChanged;
+
+        public iStatus Status
+        {
+            get { throw new NotSupportedException(); }
+        }
+
         #endregion Properties of iPassivePort
 
         #endregion Definition of Properties
+
+        #region iDataItem Member
+
+        /// <summary>
+        /// The verification items are read from the database and never written back through the
+        /// update passes, so the update hooks have nothing to do.
+        /// </summary>
+        public IUpdateResult UpdateHelperPre_All()
+        {
+            return null;
+        }
+
+        public IUpdateResult UpdateHelperPre_This()
+        {
+            return null;
+        }
+
+        public IUpdateResult UpdateHelperPost_This(IUpdateResult myResult, IUpdateResult mergedResult)
+        {
+            return null;
+        }
+
+        public IUpdateResult UpdateHelperPost_All(IUpdateResult mergedResult)
+        {
+            return null;
+        }
+
+        public void GetHelper()
+        {
+        }
+
+        public IProjectCore Project { get; set; }
+
+        public bool AutoUpdate { get; set; }
+
+        public ObservableCollection<IDataItemElement> Items { get; } = new ObservableCollection<IDataItemElement>();
+
+        public bool ToDelete { get; set; }
+
+        /// <summary>
+        /// Two items are the same when they stand for the same row of the same table.
+        /// </summary>
+        public bool Equals(iDataItem Item)
+        {
+            return Item != null && Item.TableName == TableName && Item.Index == Index;
+        }
+
+        public void handler_ProjectDataItem_ValueChanged(object sender, string tablename, int index, string columname, object value)
+        {
+        }
+
+        #endregion iDataItem Member
 
         #endregion Interface Implementation
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Interfaces.Enums;
@@ -109,12 +110,20 @@ namespace Cyvofen.CyraBex.Data
             {
                 return _Mapping;
             }
+            set
+            {
+                _Mapping = value;
+            }
         }
         public int Address
         {
             get
             {
                 return _Address;
+            }
+            set
+            {
+                _Address = value;
             }
         }
         /// <summary>
@@ -126,12 +135,20 @@ namespace Cyvofen.CyraBex.Data
             {
                 return _BindIndex;
             }
+            set
+            {
+                _BindIndex = value;
+            }
         }
         public int AddressOut
         {
             get
             {
                 return _AddressOut;
+            }
+            set
+            {
+                _AddressOut = value;
             }
         }
         /// <summary>
@@ -144,6 +161,10 @@ namespace Cyvofen.CyraBex.Data
             {
                 return _BindTableName;
             }
+            set
+            {
+                _BindTableName = value;
+            }
         }
         public int Index
         {
@@ -151,7 +172,70 @@ namespace Cyvofen.CyraBex.Data
             {
                 return _Index;
             }
+            set
+            {
+                _Index = value;
+            }
         }
+
+        /// <summary>
+        /// The resource table holds no column for it; it is kept on the item only.
+        /// </summary>
+        public bool Internal { get; set; }
+
+        #region iDataItem Member
+
+        /// <summary>
+        /// The verification items are read from the database and never written back through the
+        /// update passes, so the update hooks have nothing to do.
+        /// </summary>
+        public IUpdateResult UpdateHelperPre_All()
+        {
+            return null;
+        }
+
+        public IUpdateResult UpdateHelperPre_This()
+        {
+            return null;
+        }
+
+        public IUpdateResult UpdateHelperPost_This(IUpdateResult myResult, IUpdateResult mergedResult)
+        {
+            return null;
+        }
+
+        public IUpdateResult UpdateHelperPost_All(IUpdateResult mergedResult)
+        {
+            return null;
+        }
+
+        public void GetHelper()
+        {
+        }
+
+        public IProjectCore Project { get; set; }
+
+        public bool AutoUpdate { get; set; }
+
+        public ObservableCollection<IDataItemElement> Items { get; } = new ObservableCollection<IDataItemElement>();
+
+        public string TableName { get; set; } = Table_Name;
+
+        public bool ToDelete { get; set; }
+
+        /// <summary>
+        /// Two items are the same when they stand for the same row of the same table.
+        /// </summary>
+        public bool Equals(iDataItem Item)
+        {
+            return Item != null && Item.TableName == TableName && Item.Index == Index;
+        }
+
+        public void handler_ProjectDataItem_ValueChanged(object sender, string tablename, int index, string columname, object value)
+        {
+        }
+
+        #endregion iDataItem Member
 
         #region Constructors
         /// <summary>

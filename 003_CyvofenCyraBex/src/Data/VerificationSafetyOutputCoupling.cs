@@ -1,3 +1,5 @@
+using System;
+using System.Collections.ObjectModel;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using System.Data.SQLite;
@@ -105,6 +107,9 @@ namespace Cyvofen.CyraBex.Data
                 reader[VerificationSafetyOutputCoupling.ColumnName_SafetyOuput3]);
             this._SafetyOutput4 = new VerifyEnumItem<bool>(
                 reader[VerificationSafetyOutputCoupling.ColumnName_SafetyOuput4]);
+            Index = Convert.ToInt32(reader[Col_Name_Index]);
+            BindTableName = Convert.ToString(reader[Col_Name_BindTableName]);
+            BindIndex = Convert.ToInt32(reader[Col_Name_BindIndex]);
         }
 
         #region IOutputCouplingElement Members
@@ -166,6 +171,100 @@ namespace Cyvofen.CyraBex.Data
         /// Occurs if [Event_HasChanges]
         /// </summary>
         public event EventHandler_OutputCouplingElement_HasChanges Event_HasChanges;
+
+        public bool IsEventHasChangesHandlerRegistered(Delegate prospectiveHandler)
+        {
+            return Event_HasChanges != null && Array.IndexOf(Event_HasChanges.GetInvocationList(), prospectiveHandler) >= 0;
+        }
+
+        public bool IsEventDeleteElementHandlerRegistered(Delegate prospectiveHandler)
+        {
+            return Event_DeleteElement != null && Array.IndexOf(Event_DeleteElement.GetInvocationList(), prospectiveHandler) >= 0;
+        }
+
+        /// <summary>
+        /// The coupling table of the verification project holds no ID and no name column, and the
+        /// view position belongs to the editor.
+        /// </summary>
+        public string Id
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public ITwoWayBindingItem<string> TextName
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public int ViewPosition
+        {
+            get { throw new NotImplementedException(); }
+            set { throw new NotImplementedException(); }
+        }
         #endregion
+
+        #region iDataItem Member
+
+        /// <summary>
+        /// The verification items are read from the database and never written back through the
+        /// update passes, so the update hooks have nothing to do.
+        /// </summary>
+        public IUpdateResult UpdateHelperPre_All()
+        {
+            return null;
+        }
+
+        public IUpdateResult UpdateHelperPre_This()
+        {
+            return null;
+        }
+
+        public IUpdateResult UpdateHelperPost_This(IUpdateResult myResult, IUpdateResult mergedResult)
+        {
+            return null;
+        }
+
+        public IUpdateResult UpdateHelperPost_All(IUpdateResult mergedResult)
+        {
+            return null;
+        }
+
+        public void GetHelper()
+        {
+        }
+
+        public IProjectCore Project { get; set; }
+
+        public bool AutoUpdate { get; set; }
+
+        public ObservableCollection<IDataItemElement> Items { get; } = new ObservableCollection<IDataItemElement>();
+
+        public string TableName { get; set; } = Table_Name;
+
+        public int Index { get; set; }
+
+        public bool ToDelete { get; set; }
+
+        /// <summary>
+        /// Two items are the same when they stand for the same row of the same table.
+        /// </summary>
+        public bool Equals(iDataItem Item)
+        {
+            return Item != null && Item.TableName == TableName && Item.Index == Index;
+        }
+
+        public void handler_ProjectDataItem_ValueChanged(object sender, string tablename, int index, string columname, object value)
+        {
+        }
+
+        #endregion iDataItem Member
+
+        #region iBindItem Member
+
+        public int BindIndex { get; set; }
+
+        public string BindTableName { get; set; }
+
+        #endregion iBindItem Member
     }
 }

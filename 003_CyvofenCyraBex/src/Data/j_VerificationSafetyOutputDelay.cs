@@ -3,6 +3,7 @@ using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using System.Data.SQLite;
 using Cyvofen.Core.WPF_Binding;
+using System.Collections.ObjectModel;
 
 namespace Cyvofen.CyraBex.Data
 {
@@ -94,6 +95,9 @@ namespace Cyvofen.CyraBex.Data
                 VerificationSafetyOutputDelay.Col_Name_SAFETY_OUTPUT4]));
             this._SafetyOutput4.Min = 0;
             this._SafetyOutput4.Max = 60000;
+            Index = Convert.ToInt32(reader[Col_Name_Index]);
+            BindTableName = Convert.ToString(reader[Col_Name_BindTableName]);
+            BindIndex = Convert.ToInt32(reader[Col_Name_BindIndex]);
         }
 
         #region IOutputOffDelayInternalError Members
@@ -134,7 +138,102 @@ namespace Cyvofen.CyraBex.Data
         /// Occurs when [Event_ has changes].
         /// </summary>
         public event EventHandler_OutputOffDelayInternalError_HasChanges Event_HasChanges;
+
+        /// <summary>
+        /// Outputs 1 to 4 by number; any other number gives null.
+        /// </summary>
+        public ITwoWayBindingMinMaxItem this[int input]
+        {
+            get
+            {
+                switch (input)
+                {
+                    case 1: return this._SafetyOutput1;
+                    case 2: return this._SafetyOutput2;
+                    case 3: return this._SafetyOutput3;
+                    case 4: return this._SafetyOutput4;
+                    default: return null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The delay table of the verification project holds no ID column.
+        /// </summary>
+        public string Id
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public TwoWayBindingValue<bool> IsEditAllowed
+        {
+            get { throw new NotImplementedException(); }
+        }
         #endregion IOutputOffDelayInternalError Members
+
+        #region iDataItem Member
+
+        /// <summary>
+        /// The verification items are read from the database and never written back through the
+        /// update passes, so the update hooks have nothing to do.
+        /// </summary>
+        public IUpdateResult UpdateHelperPre_All()
+        {
+            return null;
+        }
+
+        public IUpdateResult UpdateHelperPre_This()
+        {
+            return null;
+        }
+
+        public IUpdateResult UpdateHelperPost_This(IUpdateResult myResult, IUpdateResult mergedResult)
+        {
+            return null;
+        }
+
+        public IUpdateResult UpdateHelperPost_All(IUpdateResult mergedResult)
+        {
+            return null;
+        }
+
+        public void GetHelper()
+        {
+        }
+
+        public IProjectCore Project { get; set; }
+
+        public bool AutoUpdate { get; set; }
+
+        public ObservableCollection<IDataItemElement> Items { get; } = new ObservableCollection<IDataItemElement>();
+
+        public string TableName { get; set; } = Table_Name;
+
+        public int Index { get; set; }
+
+        public bool ToDelete { get; set; }
+
+        /// <summary>
+        /// Two items are the same when they stand for the same row of the same table.
+        /// </summary>
+        public bool Equals(iDataItem Item)
+        {
+            return Item != null && Item.TableName == TableName && Item.Index == Index;
+        }
+
+        public void handler_ProjectDataItem_ValueChanged(object sender, string tablename, int index, string columname, object value)
+        {
+        }
+
+        #endregion iDataItem Member
+
+        #region iBindItem Member
+
+        public int BindIndex { get; set; }
+
+        public string BindTableName { get; set; }
+
+        #endregion iBindItem Member
     }
 
     /// <summary>
@@ -167,6 +266,7 @@ namespace Cyvofen.CyraBex.Data
 
         public int Max
         {
+            get { return _Max; }
             set 
             {
                 _Max = value; 
@@ -175,6 +275,7 @@ namespace Cyvofen.CyraBex.Data
 
         public int Min
         {
+            get { return _Min; }
             set 
             { 
                 _Min = value; 
@@ -187,6 +288,33 @@ namespace Cyvofen.CyraBex.Data
             {
                return _Value;
             }
+        }
+
+        /// <summary>
+        /// Empty while the value lies in the range, else which bound it breaks.
+        /// </summary>
+        public string Error
+        {
+            get
+            {
+                if (_Value > _Max) return "Value > Max";
+                if (_Value < _Min) return "Value < Min";
+                return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// The value is fixed at construction, so the text can only be read.
+        /// </summary>
+        public string TextValue
+        {
+            get { return _Value.ToString(); }
+            set { throw new NotImplementedException(); }
+        }
+
+        public string this[string propertyName]
+        {
+            get { return propertyName == "TextValue" ? Error : null; }
         }
 
         #endregion
