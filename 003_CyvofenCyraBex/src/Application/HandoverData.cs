@@ -9,6 +9,12 @@ namespace Cyvofen.CyraBex.Application
 	{
 		public DateTime Time { get; set; }
 
+		[DataMember]
+		public int Address { get; set; }
+
+		[DataMember]
+		public DataDirection Direction { get; set; }
+
 		
 
 		[DataMember]

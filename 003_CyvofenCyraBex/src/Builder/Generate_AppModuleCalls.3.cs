@@ -225,6 +225,67 @@ namespace Cyvofen.CyraBex.Builder
                 }
                 public List<iActivePort> OfAppModulesAndCombinations_StubList = new List<iActivePort>();
 
+
+                public List<iActivePort> All()
+                {
+                    throw new NotImplementedException();
+                }
+
+                public List<int> IsCollisionWithActivePort(System.Windows.Rect area)
+                {
+                    throw new NotImplementedException();
+                }
+
+                public iActivePort AtGridPoint(Cyvofen.Core.Graphic.GridPoint point)
+                {
+                    throw new NotImplementedException();
+                }
+
+                public List<iActivePort> ByBinding(string bindTableName, int bindIndex)
+                {
+                    throw new NotImplementedException();
+                }
+
+                public iActivePort ByIndex(int index)
+                {
+                    throw new NotImplementedException();
+                }
+
+                public List<iActivePort> ByDeviceNumber(int deviceNumber)
+                {
+                    throw new NotImplementedException();
+                }
+
+                public List<iActivePort> OfCombinationProject(string combinationName)
+                {
+                    throw new NotImplementedException();
+                }
+
+                public List<iActivePort> WithStatus(iStatus status)
+                {
+                    throw new NotImplementedException();
+                }
+
+                public System.Windows.Rect BoundsAtGridPoint(Cyvofen.Core.Graphic.GridPoint testPoint)
+                {
+                    throw new NotImplementedException();
+                }
+
+                public System.Windows.Rect BoundsAtGridPoint(int x, int y)
+                {
+                    throw new NotImplementedException();
+                }
+
+                public int Count()
+                {
+                    throw new NotImplementedException();
+                }
+
+                public System.Windows.Rect[] BoundsInArea(System.Windows.Rect targetArea)
+                {
+                    throw new NotImplementedException();
+                }
+
                 #endregion
             }
 

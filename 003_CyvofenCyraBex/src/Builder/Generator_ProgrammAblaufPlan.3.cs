@@ -14,6 +14,31 @@ namespace Cyvofen.CyraBex.Builder
 		{
 			public partial class BaseObjectProviderStub : iBaseObjectProvider
 			{
+				public void Add(iBaseObject newBaseObject)
+				{
+					throw new NotImplementedException();
+				}
+
+				public iBaseObject[] AllBaseObjects
+				{
+					get { throw new NotImplementedException(); }
+				}
+
+				public iBaseObject[] AllowedBaseObjects
+				{
+					get { throw new NotImplementedException(); }
+				}
+
+				public iBaseDeviceMaster CurrentMasterDevice
+				{
+					get { throw new NotImplementedException(); }
+				}
+
+				public byte MaxSlaveCount
+				{
+					get { throw new NotImplementedException(); }
+				}
+
 				/// <summary>
 				/// The objects Find can return. A test fills this list directly before it runs.
 				/// </summary>

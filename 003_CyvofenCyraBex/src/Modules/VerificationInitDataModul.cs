@@ -6,6 +6,7 @@ using Cyvofen.CyraBex.Modules;
 using Cyvofen.Core.Errorhandling;
 using NUnit.Framework;
 using System.IO;
+using System.Linq;
 
 namespace Cyvofen.CyraBex.Modules
 {
@@ -194,6 +195,21 @@ namespace Cyvofen.CyraBex.Modules
             }
         }
         #endregion
+
+        /// <summary>
+        /// The master UID: the first 4 data bytes (little-endian) of the block with DataId 0x0D of
+        /// device 0; null when there is no such device or block.
+        /// </summary>
+        public uint? GetMasterUid()
+        {
+            InitDataDevice masterDevice = readBlocksFromBinData().FirstOrDefault(d => d.DeviceNo == 0);
+            InitDataBlock uidBlock = masterDevice?.BlockList.FirstOrDefault(b => b.DataId == (byte)0x0D);
+            if (uidBlock == null)
+            {
+                return null;
+            }
+            return BitConverter.ToUInt32(uidBlock.Data, 0);
+        }
 
         #region Funktionsbereich Initdaten
         /// <summary>

@@ -165,6 +165,73 @@ namespace Cyvofen.CyraBex.VerificationProject
       } // end method MakeUndo
 
       /// <summary>
+      /// Macht das letzte Undo wieder rückgängig: der nächste Schritt wird in seiner
+      /// ursprünglichen Reihenfolge erneut ausgeführt
+      /// </summary>
+      public void MakeRedo()
+      {
+         if (_CurrenUndoIndex >= _MaxUndoIndex)
+         {
+            return;
+         }
+         int redoIndex = _CurrenUndoIndex + 1;
+         foreach (UndoDataStorageVerification tmpEntri in UndoEntries.Where(u => u.UndoIndex == redoIndex))
+         {
+            List<object> values = new List<object>();
+            IUndoData data = tmpEntri.AfterUpdate;
+            switch (tmpEntri.RowState)
+            {
+               case UndoRowStates.Insert: // Datensatz wieder einfügen
+                  string insertColumns = " (";
+                  string insertValues = " VALUES( ";
+                  for (int col = 0; col < data.Elements.Length; col++)
+                  {
+                     if (col != 0)
+                     {
+                        insertColumns += " , ";
+                        insertValues += " , ";
+                     }
+                     insertColumns += data.Elements[col].ColumnName;
+                     insertValues += "@p" + values.Count;
+                     values.Add(data.Elements[col].ColumnData);
+                  }
+                  ExecuteUndoCommand("INSERT INTO " + data.TableName + insertColumns + ") " + insertValues + ")", values);
+                  break;
+               case UndoRowStates.Delete: // Datensatz wieder löschen
+                  values.Add(data.Elements[0].ColumnData);
+                  ExecuteUndoCommand("DELETE FROM " + data.TableName + "  WHERE " + data.Elements[0].ColumnName + "=@p0", values);
+                  break;
+               case UndoRowStates.Update: // neue Werte wieder setzen
+                  string updateCommand = "UPDATE " + data.TableName + " SET ";
+                  for (int col = 1; col < data.Elements.Length; col++)
+                  {
+                     if (col != 1)
+                     {
+                        updateCommand += " , ";
+                     }
+                     updateCommand += data.Elements[col].ColumnName + " = @p" + values.Count;
+                     values.Add(data.Elements[col].ColumnData);
+                  }
+                  updateCommand += " WHERE " + data.Elements[0].ColumnName + "=@p" + values.Count;
+                  values.Add(data.Elements[0].ColumnData);
+                  ExecuteUndoCommand(updateCommand, values);
+                  break;
+            } // end switch
+         }
+         _CurrenUndoIndex = redoIndex;
+      } // end method MakeRedo
+
+      /// <summary>
+      /// Verwirft alle Undo Einträge
+      /// </summary>
+      public void ClearUndo()
+      {
+         UndoEntries.Clear();
+         _CurrenUndoIndex = 0;
+         _MaxUndoIndex = 0;
+      }
+
+      /// <summary>
       /// Führt einen Undo Befehl mit den übergebenen Werten als Parameter @p0, @p1, ... aus
       /// </summary>
       /// <param name="commandText">Der SQL Befehl</param>

@@ -824,6 +824,26 @@ namespace Cyvofen.CyraBex.VerificationProject.Get {
             /// list can hold both ports and connectors.
             /// </summary>
             private class ProjectGetBaseObjectStub : iProjectGetBaseObject {
+                public iBaseObject FromProjectObject(iId_Item pObjectitem)
+                {
+                    throw new NotImplementedException();
+                }
+
+                public iBaseObject FromTable(string TableName, int Index)
+                {
+                    throw new NotImplementedException();
+                }
+
+                public iBaseObject FromActivePort(iActivePort aport)
+                {
+                    throw new NotImplementedException();
+                }
+
+                public iBaseObject FromActivePort_ByIndex(int index)
+                {
+                    throw new NotImplementedException();
+                }
+
                 public List<IBaseIdObject> _BaseObjectToReturn;
 
                 public IBaseIdObject ById(string id) {
@@ -852,6 +872,149 @@ namespace Cyvofen.CyraBex.VerificationProject.Get {
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The verification database keeps no geometry.
+        /// </summary>
+        public iActiveConnector AtGridPoint(GridPoint point)
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// Returns null when the table is missing or no row has this index.
+        /// </summary>
+        public iActiveConnector ByIndex(int index)
+        {
+            iActiveConnector item = null;
+            if (_DBConnection.CheckTableExists(VerificationActiveConnector.Table_Name))
+            {
+                using (SQLiteCommand cmd = _DBConnection.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT * FROM " + VerificationActiveConnector.Table_Name + " WHERE " + VerificationActiveConnector.Col_Name_Index + "=@index";
+                    cmd.Parameters.Add(new SQLiteParameter("@index", index));
+                    using (SQLiteDataReader rdr = cmd.ExecuteReader())
+                    {
+                        if (rdr.Read())
+                        {
+                            item = new VerificationActiveConnector(rdr, _GetCore);
+                        }
+                    }
+                }
+            }
+            return item;
+        }
+
+        /// <summary>
+        /// The connectors with the same id on every active port of the same passive port, the given one included.
+        /// </summary>
+        public List<iActiveConnector> WithSamePassivePort(iActiveConnector activeConnector)
+        {
+            List<iActiveConnector> items = new List<iActiveConnector>();
+            if (_DBConnection.CheckTableExists(VerificationActiveConnector.Table_Name))
+            {
+                using (SQLiteCommand cmd = _DBConnection.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT * FROM " + VerificationActiveConnector.Table_Name + " WHERE " + VerificationActiveConnector.Table_Name + ".ID=@id AND " + VerificationActiveConnector.Table_Name + "." + VerificationActiveConnector.Col_Name_BindTableName + "=@portTable AND " + VerificationActiveConnector.Table_Name + "." + VerificationActiveConnector.Col_Name_BindIndex + " IN (SELECT p.RowIndex FROM " + VerificationActivePort.Table_Name + " p, " + VerificationActivePort.Table_Name + " own WHERE own.RowIndex=@portIndex AND p.BIND_TABLE_NAME=own.BIND_TABLE_NAME AND p.BIND_INDEX=own.BIND_INDEX)";
+                    cmd.Parameters.Add(new SQLiteParameter("@id", activeConnector.Id));
+                    cmd.Parameters.Add(new SQLiteParameter("@portTable", VerificationActivePort.Table_Name));
+                    cmd.Parameters.Add(new SQLiteParameter("@portIndex", activeConnector.BindIndex));
+                    using (SQLiteDataReader rdr = cmd.ExecuteReader())
+                    {
+                        while (rdr.Read())
+                        {
+                            items.Add(new VerificationActiveConnector(rdr, _GetCore));
+                        }
+                    }
+                }
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// The verification database keeps no status of its items.
+        /// </summary>
+        public List<iActiveConnector> WithStatus(iStatus status)
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// Number of connectors on the net; 0 when the table is missing.
+        /// </summary>
+        public int CountWithNet(int net)
+        {
+            if (!_DBConnection.CheckTableExists(VerificationActiveConnector.Table_Name))
+                return 0;
+            using (SQLiteCommand cmd = _DBConnection.CreateCommand())
+            {
+                cmd.CommandText = "SELECT COUNT(*) FROM " + VerificationActiveConnector.Table_Name + " WHERE " + VerificationActiveConnector.Col_Name_Net + "=@net";
+                cmd.Parameters.Add(new SQLiteParameter("@net", net));
+                return Convert.ToInt32(cmd.ExecuteScalar());
+            }
+        }
+
+        /// <summary>
+        /// Sub nets of combinations are not kept in the verification database.
+        /// </summary>
+        public iActiveConnector SubNetSource(iActiveConnector actCon)
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// The connectors whose CONNECTED flag is not set.
+        /// </summary>
+        public List<iActiveConnector> AllNotConnected()
+        {
+            List<iActiveConnector> items = new List<iActiveConnector>();
+            if (_DBConnection.CheckTableExists(VerificationActiveConnector.Table_Name))
+            {
+                using (SQLiteCommand cmd = _DBConnection.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT * FROM " + VerificationActiveConnector.Table_Name + " WHERE " + VerificationActiveConnector.Col_Name_Connected + "=0";
+                    using (SQLiteDataReader rdr = cmd.ExecuteReader())
+                    {
+                        while (rdr.Read())
+                        {
+                            items.Add(new VerificationActiveConnector(rdr, _GetCore));
+                        }
+                    }
+                }
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// The verification database keeps no routing.
+        /// </summary>
+        public List<iActiveConnector> AllNeedRouting()
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// The connector with the highest row index; null when the table is empty or missing.
+        /// </summary>
+        public iActiveConnector LastInTable()
+        {
+            iActiveConnector item = null;
+            if (_DBConnection.CheckTableExists(VerificationActiveConnector.Table_Name))
+            {
+                using (SQLiteCommand cmd = _DBConnection.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT * FROM " + VerificationActiveConnector.Table_Name + " WHERE " + "1 ORDER BY " + VerificationActiveConnector.Col_Name_Index + " DESC LIMIT 1";
+                    using (SQLiteDataReader rdr = cmd.ExecuteReader())
+                    {
+                        if (rdr.Read())
+                        {
+                            item = new VerificationActiveConnector(rdr, _GetCore);
+                        }
+                    }
+                }
+            }
+            return item;
         }
     }
     

@@ -276,5 +276,37 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
         }
 
         #endregion partial test class
+
+        /// <summary>
+        /// The items bound to the row of the given device.
+        /// </summary>
+        public List<iEncoderCounter> ByBinding(iPassiveDevice myDevice)
+        {
+            return ByBinding(myDevice.TableName, myDevice.Index);
+        }
+
+        /// <summary>
+        /// Returns null when the table is missing or no row has this index.
+        /// </summary>
+        public iEncoderCounter ByIndex(int index)
+        {
+            iEncoderCounter item = null;
+            if (_DBConnection.CheckTableExists(VerificationEncoderCounter.Table_Name))
+            {
+                using (SQLiteCommand cmd = _DBConnection.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT * FROM " + VerificationEncoderCounter.Table_Name + " WHERE " + VerificationEncoderCounter.Col_Name_Index + "=@index";
+                    cmd.Parameters.Add(new SQLiteParameter("@index", index));
+                    using (SQLiteDataReader rdr = cmd.ExecuteReader())
+                    {
+                        if (rdr.Read())
+                        {
+                            item = new VerificationEncoderCounter(rdr, _Prj);
+                        }
+                    }
+                }
+            }
+            return item;
+        }
     }
 }

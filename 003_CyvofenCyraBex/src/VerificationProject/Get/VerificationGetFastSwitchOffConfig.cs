@@ -293,5 +293,29 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
         }
 
         #endregion partial test class
+
+        /// <summary>
+        /// Returns null when the table is missing or no row has this index.
+        /// </summary>
+        public iFastSwitchOffElement ByIndex(int index)
+        {
+            iFastSwitchOffElement item = null;
+            if (_DBConnection.CheckTableExists(VerificationFastSwitchOff.Table_Name))
+            {
+                using (SQLiteCommand cmd = _DBConnection.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT * FROM " + VerificationFastSwitchOff.Table_Name + " WHERE " + VerificationFastSwitchOff.Col_Name_Index + "=@index";
+                    cmd.Parameters.Add(new SQLiteParameter("@index", index));
+                    using (SQLiteDataReader rdr = cmd.ExecuteReader())
+                    {
+                        if (rdr.Read())
+                        {
+                            item = new VerificationFastSwitchOff(rdr);
+                        }
+                    }
+                }
+            }
+            return item;
+        }
     }
 }

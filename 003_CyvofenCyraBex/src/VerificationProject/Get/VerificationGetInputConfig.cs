@@ -253,5 +253,37 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
 
         #endregion
 
+
+        /// <summary>
+        /// The items bound to the row of the given device.
+        /// </summary>
+        public List<iInput> ByBinding(iPassiveDevice myDevice)
+        {
+            return ByBinding(myDevice.TableName, myDevice.Index);
+        }
+
+        /// <summary>
+        /// Returns null when the table is missing or no row has this index.
+        /// </summary>
+        public iInput ByIndex(int index)
+        {
+            iInput item = null;
+            if (_DBConnection.CheckTableExists(VerificationInput.Table_Name))
+            {
+                using (SQLiteCommand cmd = _DBConnection.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT * FROM " + VerificationInput.Table_Name + " WHERE " + VerificationInput.Col_Name_Index + "=@index";
+                    cmd.Parameters.Add(new SQLiteParameter("@index", index));
+                    using (SQLiteDataReader rdr = cmd.ExecuteReader())
+                    {
+                        if (rdr.Read())
+                        {
+                            item = new VerificationInput(rdr, _Prj);
+                        }
+                    }
+                }
+            }
+            return item;
+        }
     }
 }

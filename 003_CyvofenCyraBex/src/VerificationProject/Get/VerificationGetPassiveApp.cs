@@ -136,5 +136,37 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
 
         #endregion
 
+
+        /// <summary>
+        /// Returns null when the table is missing or no row has this index.
+        /// </summary>
+        public IPassiveAppModule ByIndex(int index)
+        {
+            IPassiveAppModule item = null;
+            if (_DBConnection.CheckTableExists(VerificationPassiveApp.Table_Name))
+            {
+                using (SQLiteCommand cmd = _DBConnection.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT * FROM " + VerificationPassiveApp.Table_Name + " WHERE " + VerificationProject.ColumnIndex + "=@index";
+                    cmd.Parameters.Add(new SQLiteParameter("@index", index));
+                    using (SQLiteDataReader rdr = cmd.ExecuteReader())
+                    {
+                        if (rdr.Read())
+                        {
+                            item = new VerificationPassiveApp { Index = Convert.ToInt32(rdr["RowIndex"]), Id = rdr["ID"].ToString() };
+                        }
+                    }
+                }
+            }
+            return item;
+        }
+
+        /// <summary>
+        /// The verification database keeps no status of its items.
+        /// </summary>
+        public List<IPassiveAppModule> WithStatus(iStatus status)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

@@ -198,5 +198,54 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
             }
         }
         #endregion
+
+        /// <summary>
+        /// Returns null when the table is missing or no row has this index.
+        /// </summary>
+        public iPassiveDevice ByIndex(int index)
+        {
+            iPassiveDevice item = null;
+            if (_DBConnection.CheckTableExists(VerificationPassiveDevice.Table_Name))
+            {
+                using (SQLiteCommand cmd = _DBConnection.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT * FROM " + VerificationPassiveDevice.Table_Name + " WHERE " + VerificationProject.ColumnIndex + "=@index";
+                    cmd.Parameters.Add(new SQLiteParameter("@index", index));
+                    using (SQLiteDataReader rdr = cmd.ExecuteReader())
+                    {
+                        if (rdr.Read())
+                        {
+                            item = new VerificationPassiveDevice(rdr, _Project);
+                        }
+                    }
+                }
+            }
+            return item;
+        }
+
+        /// <summary>
+        /// The verification database keeps no status of its items.
+        /// </summary>
+        public List<iPassiveDevice> WithStatus(iStatus status)
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// Number of rows in the device table; 0 when the table is missing.
+        /// </summary>
+        public int Count
+        {
+            get
+            {
+                if (!VerificationProjectGet.IsTablePresent(VerificationPassiveDevice.Table_Name, _DBConnection))
+                    return 0;
+                using (SQLiteCommand cmd = _DBConnection.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT COUNT(*) FROM " + VerificationPassiveDevice.Table_Name;
+                    return Convert.ToInt32(cmd.ExecuteScalar());
+                }
+            }
+        }
     }
 }

@@ -147,5 +147,69 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
             return port;
         }
         #endregion
+
+        /// <summary>
+        /// Every port of the table; empty when the table is missing.
+        /// </summary>
+        public List<iPassivePort> All()
+        {
+            List<iPassivePort> items = new List<iPassivePort>();
+            if (_DBConnection.CheckTableExists(VerificationPassivePort.Table_Name))
+            {
+                using (SQLiteCommand cmd = _DBConnection.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT * FROM " + VerificationPassivePort.Table_Name;
+                    using (SQLiteDataReader rdr = cmd.ExecuteReader())
+                    {
+                        while (rdr.Read())
+                        {
+                            items.Add(new VerificationPassivePort(rdr, _Get));
+                        }
+                    }
+                }
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// The ports of app modules and combinations. The verification tables keep no call position, so they come ordered by owner table and row.
+        /// </summary>
+        public List<iPassivePort> OfAppModulesAndCombinations()
+        {
+            List<iPassivePort> items = new List<iPassivePort>();
+            if (_DBConnection.CheckTableExists(VerificationPassivePort.Table_Name))
+            {
+                using (SQLiteCommand cmd = _DBConnection.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT * FROM " + VerificationPassivePort.Table_Name + " WHERE " + VerificationPassivePort.Col_Name_BindTableName + " IN (@apps, @combinations)" + " ORDER BY " + VerificationPassivePort.Col_Name_BindTableName + ", " + VerificationPassivePort.Col_Name_BindIndex;
+                    cmd.Parameters.Add(new SQLiteParameter("@apps", VerificationPassiveApp.Table_Name));
+                    cmd.Parameters.Add(new SQLiteParameter("@combinations", VerificationPassiveCombination.Table_Name));
+                    using (SQLiteDataReader rdr = cmd.ExecuteReader())
+                    {
+                        while (rdr.Read())
+                        {
+                            items.Add(new VerificationPassivePort(rdr, _Get));
+                        }
+                    }
+                }
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// The verification database keeps no status of its items.
+        /// </summary>
+        public List<iPassivePort> WithStatus(iStatus status)
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// The connector table of the verification database keeps no source flag of a net.
+        /// </summary>
+        public iPassivePort OfNetSource(int IndexOfActivePort, string IdOfActiveConnector)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

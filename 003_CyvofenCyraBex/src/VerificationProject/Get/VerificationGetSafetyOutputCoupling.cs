@@ -243,5 +243,29 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
             }
         }
         #endregion
+
+        /// <summary>
+        /// Returns null when the table is missing or no row has this index.
+        /// </summary>
+        public IOutputCouplingElement ByIndex(int index)
+        {
+            IOutputCouplingElement item = null;
+            if (_DBConnection.CheckTableExists(VerificationSafetyOutputCoupling.Table_Name))
+            {
+                using (SQLiteCommand cmd = _DBConnection.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT * FROM " + VerificationSafetyOutputCoupling.Table_Name + " WHERE " + VerificationSafetyOutputCoupling.Col_Name_Index + "=@index";
+                    cmd.Parameters.Add(new SQLiteParameter("@index", index));
+                    using (SQLiteDataReader rdr = cmd.ExecuteReader())
+                    {
+                        if (rdr.Read())
+                        {
+                            item = new VerificationSafetyOutputCoupling(rdr);
+                        }
+                    }
+                }
+            }
+            return item;
+        }
     }
 }
