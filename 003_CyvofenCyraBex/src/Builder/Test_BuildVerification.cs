@@ -7,6 +7,7 @@ using Cyvofen.CyraBex;
 using Cyvofen.CyraBex.Modules;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Interfaces;
+using Cyvofen.Core.Binary;
 
 namespace Cyvofen.CyraBex.Builder
 {

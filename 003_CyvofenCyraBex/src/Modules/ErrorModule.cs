@@ -4,6 +4,7 @@ using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Interfaces;
 #if BUILDING_NUNIT_TESTS
 using Assert = NUnit.Framework.Assert;
+using Cyvofen.Core.Binary;
 #endif
 
 namespace Cyvofen.CyraBex.Modules

@@ -7,6 +7,8 @@ using Cyvofen.Core.Interfaces;
 using NUnit.Framework;
 using System.Reflection;
 using System.Globalization;
+using Cyvofen.Core.Binary;
+using Cyvofen.Core;
 
 namespace Cyvofen.CyraBex.Modules
 {

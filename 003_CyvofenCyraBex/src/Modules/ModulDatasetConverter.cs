@@ -7,6 +7,7 @@ using System.Reflection;
 using Cyvofen.Core.Errorhandling;
 using System.Data.SQLite;
 using Cyvofen.CyraBex.Data;
+using Cyvofen.Core.Binary;
 
 namespace Cyvofen.CyraBex.Modules
 {

@@ -1,4 +1,5 @@
 using System;
+using Cyvofen.Core.Binary;
 
 namespace Cyvofen.CyraBex.Modules
 {

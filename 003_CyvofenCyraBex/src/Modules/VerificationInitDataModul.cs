@@ -7,6 +7,7 @@ using Cyvofen.Core.Errorhandling;
 using NUnit.Framework;
 using System.IO;
 using System.Linq;
+using Cyvofen.Core.Binary;
 
 namespace Cyvofen.CyraBex.Modules
 {

@@ -3,6 +3,7 @@ using System.IO;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Wrappers;
 using NUnit.Framework;
+using Cyvofen.Core.Binary;
 
 namespace Cyvofen.CyraBex.Modules
 {

@@ -14,6 +14,7 @@ using Cyvofen.CyraBex.Modules;
 using Cyvofen.CyraBex.VerificationProject.Get;
 using NUnit.Framework;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Undo;
+using Cyvofen.Core.Binary;
 
 namespace Cyvofen.CyraBex.VerificationProject
 {
