@@ -55,7 +55,7 @@ namespace Cyvofen.CyraBex.Builder
         {
             #region Generiere PAP-Binär-Daten
             buildErrorList = new BuildErrorList();
-            CyraBex.Modules.BinaryData bindata = new CyraBex.Modules.BinaryData();
+            Core.Binary.BinaryData bindata = new Core.Binary.BinaryData();
 
             // The mapping must exist before the port passes, because they write Resources.Mapping
             // rather than the raw net index.

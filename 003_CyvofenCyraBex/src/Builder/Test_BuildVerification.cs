@@ -23,7 +23,7 @@ namespace Cyvofen.CyraBex.Builder
         {
             BuildVerification BV = new BuildVerification();
             List<IModul> mListe = new List<IModul>();
-            BinaryData bdat = new Modules.BinaryData(new byte[]{0x1,0x5, 23, 6, 8, 5, 2, 5, 7, 88, 95, 32, 11, 143, 34 });
+            BinaryData bdat = new BinaryData(new byte[]{0x1,0x5, 23, 6, 8, 5, 2, 5, 7, 88, 95, 32, 11, 143, 34 });
             bdat.AddCRC();
             IModul verPPmod = new Modules.Modul(bdat.ToByteArray());
             verPPmod.ModulNumber = 116;

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Interfaces;
+using Cyvofen.Core.Binary;
 #if BUILDING_NUNIT_TESTS
 using Assert = NUnit.Framework.Assert;
-using Cyvofen.Core.Binary;
 #endif
 
 namespace Cyvofen.CyraBex.Modules
