@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Cyvofen.Core.Interfaces.DataSets;
-using Cyvofen.Melvoza.Exceptions;
-using Cyvofen.Exceptions;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Melvoza.Projects;
-using Cyvofen.Melvoza.Simulator.Managers;
-using Cyvofen.Melvoza.Simulator.Memory;
-using Cyvofen.Tools;
+using Cyvofen.Fmsc.Projects;
+using Cyvofen.Fmsc.Simulator.Managers;
+using Cyvofen.Fmsc.Simulator.Memory;
 
-namespace Cyvofen.Melvoza.Simulator
+namespace Cyvofen.Fmsc.Simulator
 {
     /// <summary>
     /// Schnittstelle für Modul-Runner.
