@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Interfaces;
-using Cyvofen.Fmsc.ActiveModuleConnections;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Fmsc.Build.Errors;
 

@@ -1,23 +1,7 @@
-using Cyvofen.Core.LogWriter;
-using Cyvofen.Design.StringsOf;
-using Cyvofen.Fmsc.Core;
-using Cyvofen.Fmsc.Core.Filters;
-using Cyvofen.Fmsc.Core.DataTableItems.Utilities;
-using Cyvofen.Fmsc.Core.Build.Device.ModuleGeneral;
-using Cyvofen.Fmsc.Core.Build.GeneralBuildItems;
-using Cyvofen.Fmsc.Core.Build.GeneralBuildItems.Config;
-using Cyvofen.Fmsc.Core.Build.GeneralBuildItems.Config.ItemProc;
-using Cyvofen.Fmsc.Core.Build.GeneralBuildItems.Init;
-using Cyvofen.Fmsc.Core.Build.GeneralBuildItems.Passive;
-using Cyvofen.Fmsc.Core.Build.presets;
-using Cyvofen.Fmsc.Core.Build.Device.ModuleDebug;
-using Cyvofen.Fmsc.Core.Build.Device.app;
 using System;
 using System.Collections.Generic;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.Parser;
-using Cyvofen.Core.Helper;
 
 namespace Cyvofen.Fmsc.Build
 {

@@ -3,17 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Cyvofen.Core;
-using Cyvofen.Fmsc.Helper;
 
-using Cyvofen.Core.Linq;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Graphic;
 
-using Cyvofen.Core.Helper;
 using NUnit.Framework;
+using ProjectInterfaces = Cyvofen.Core.Interfaces.ProjectInterfaces;
 
-using Cyvofen.Core.Projekt;
 
 namespace Cyvofen.Fmsc.Build
 {

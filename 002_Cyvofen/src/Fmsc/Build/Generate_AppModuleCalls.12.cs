@@ -2,16 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
-using Cyvofen.Fmsc.Data.PassiveObjects;
 using Cyvofen.Fmsc.Projects;
-using Cyvofen.Fmsc.AppModules;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Fmsc.Projects.Data.Active;
-using Cyvofen.Fmsc.Resources;
 using Cyvofen.Core;
 using NUnit.Framework;
 using Cyvofen.Fmsc.Projects.Interfaces;
 using Cyvofen.Core.Graphic;
+using ProjectInterfaces = Cyvofen.Core.Interfaces.ProjectInterfaces;
 
 
 

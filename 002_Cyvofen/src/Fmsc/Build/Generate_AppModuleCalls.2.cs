@@ -4,6 +4,7 @@ using System.Linq;
 using Cyvofen.Fmsc.Build.Errors;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
+using Enums = Cyvofen.Core.Interfaces.Enums;
 
 namespace Cyvofen.Fmsc.Build
 {

@@ -6,7 +6,6 @@ using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Get;
-using Cyvofen.Core.Interfaces.ProjectInterfaces.Set;
 using Cyvofen.Fmsc.Build.Errors;
 using NUnit.Framework;
 

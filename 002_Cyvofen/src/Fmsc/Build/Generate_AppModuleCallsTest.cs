@@ -3,10 +3,8 @@ using System.Collections.ObjectModel;
 
 using Cyvofen.Core;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Interfaces.AppModelInterfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Fmsc.Base;
 using Cyvofen.Fmsc.Build.Errors;
 
 using NUnit.Framework;

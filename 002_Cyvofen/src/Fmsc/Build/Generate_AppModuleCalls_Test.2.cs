@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using NUnit.Framework;
-using Cyvofen.Core.Serialisierer;
-using CyvofenCoreLib._xUnitTestCase;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Execution;
 using Cyvofen.Core.Graphic;
 using System.Collections.ObjectModel;
+using ProjectInterfaces = Cyvofen.Core.Interfaces.ProjectInterfaces;
 
 
 
@@ -91,7 +89,7 @@ namespace Cyvofen.Fmsc.Build
         /// only the members those checks read.
         /// </summary>
         [TestFixture]
-        private class Test_checkConnectors
+        private partial class Test_checkConnectors
         {
             #region Stub
             /// <summary>

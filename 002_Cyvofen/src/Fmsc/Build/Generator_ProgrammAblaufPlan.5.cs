@@ -1,19 +1,11 @@
 using System;
 using Cyvofen.Core;
-using Cyvofen.Core.Interfaces.NodeInterfaces;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using NUnit.Framework;
-using Iec61131Lib;
-using Cyvofen.Core.Interfaces.DataInterfaces;
-using Cyvofen.Fmsc.Control;
-using Cyvofen.Core.Exceptions;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.Interfaces.NetworkInterfaces;
-using Cyvofen.Environment;
-using Cyvofen.Core.CyvofenL4.Description;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 
 namespace Cyvofen.Fmsc.Build

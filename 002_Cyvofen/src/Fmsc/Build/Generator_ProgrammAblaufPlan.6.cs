@@ -1,5 +1,4 @@
 using Cyvofen.Fmsc.Build;
-using Cyvofen.Fmsc.Verification;
 using NUnit.Framework;
 using System;
 using System.Collections.Generic;
@@ -7,7 +6,6 @@ using System.Linq;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Get;
 using Cyvofen.Core.Graphic;
-using Cyvofen.Core.Enums;
 using System.Windows;
 using System.Windows.Media.Imaging;
 using Cyvofen.Core.Interfaces;

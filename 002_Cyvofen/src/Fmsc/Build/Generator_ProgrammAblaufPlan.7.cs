@@ -1,21 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Cyvofen.Core.Extension;
 using Cyvofen.Core.Graphic;
-using Cyvofen.Core.Helper;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using NUnit.Framework;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.Text;
 
 namespace Cyvofen.Fmsc.Build
 {
     public partial class Generator_ProgrammAblaufPlan
     {
-        private delegate void Generate_AppModuleCallsDelegate(IProjectCore project, List<byte> bindata, BuildErrorList buildErrorList, AppModuleCallList appModuleCallList);
-
         internal enum Befehle : byte
         {
             MERKER_aus_GERAET_INPUT_BOOL = 1,
@@ -57,22 +52,10 @@ namespace Cyvofen.Fmsc.Build
             int Address();
         }
 
-        private delegate void ProcessDevicePortsDelegate(IProjectCore project, List<byte> bindata, BuildErrorList buildErrorList, BuildJobProgressChanged sendChanged);
-
-        private delegate void Generate_ResourceMappingDelegate(IProjectCore project);
-
-        public delegate BuildErrorList CheckNetsDelegate(IProjectCore project);
-
-        private delegate BuildErrorList CheckFlagsDelegate(IProjectCore project);
-
-        private delegate BuildErrorList CheckAppModulesDelegate(IProjectCore project);
-
-        public delegate IModul Generate_ProgrammAblaufPlanDelegate(IProjectCore project, AppModuleCallList appModuleCallList, out BuildErrorList buildErrorList, BuildJobProgressChanged sendJobProgress);
-
         [TestFixtureAttribute]
-        public class Test_Process_DevicePortsInput_DevicePortsOutput
+        public partial class Test_Process_DevicePortsInput_DevicePortsOutput
         {
-            public class ActiveConnectorStub : iActiveConnector
+            public partial class ActiveConnectorStub : iActiveConnector
             {
                 event Action<object> _Event_ConnectedChanged;
                 public event Action<object> Event_ConnectedChanged

@@ -19,7 +19,7 @@ namespace Cyvofen.Fmsc.Build {
   public partial class Generator_ProgrammAblaufPlan {    
     #region Test_CheckAppModules
     [TestFixture]
-    public class Test_CheckAppModules {
+    public partial class Test_CheckAppModules {
       /// <summary>
       /// Both projects have two ports, but MockOfCombinationProject stays empty, so no main port
       /// uses the combination. Exactly one CombinationNotUsed error is expected.
@@ -331,55 +331,5 @@ namespace Cyvofen.Fmsc.Build {
     }
     #endregion Test_CheckAppModules
 
-    #region Test_CheckNets
-      #region Stub-Methoden
-        /// <summary>
-        /// The stubs below do nothing and return at once so the delegates in Test_CheckNets can
-        /// stand in for the real build steps; checkAppModulesStub returns null instead of a list.
-        /// </summary>
-        private static void checkFlagsNetsStub(IMainProjectCore mainProject) {
-          return;
-        }
-
-        private static void processDevicePortsNetsStub(IMainProjectCore mainProject) {
-          return;        
-        }
-
-        private static void processDevicePortsCablesStub(IMainProjectCore mainProject) {
-          return;        
-        }
-
-        //Stub für die Funktion GenerateResourceMapping, die das Netzliste und Kabelliste erstellt werden
-        private static void generateResourceMappingStub(IMainProjectCore mainProject, DevSetup setupDirParam, DevSetup setupDirParamPrefix) {
-          return;
-        }
-
-        //Stub für die Funktion GenerateAppModuleCalls.
-        private static void generateAppModuleCallsStub(IMainProjectCore mainProject, Operations operations) {
-          return;
-        }
-
-        //Stub für die Funktion CheckAppModule
-        private static BuildErrorList checkAppModulesStub(IMainProjectCore mainProject) {
-          return null;
-        }
-
-        private static void progress(string progressMessageId, IProjectCore project) {
-          return;
-        }
-      #endregion Stub-Methoden
-        
-      [TestFixture]
-      public class Test_CheckNets {
-        //Statische Variablen
-        private static CheckFlagsDelegate checkFlags = checkFlagsNetsStub;
-        private static ProcessDevicePortsDelegate processNets = processDevicePortsNetsStub;
-        private static ProcessDevicePortsDelegate processCables = processDevicePortsCablesStub;
-        private static Generate_ResourceMappingDelegate generateNetListCableList = generateResourceMappingStub;
-        private static Generate_AppModuleCallsDelegate generateApp = generateAppModuleCallsStub;
-        private static CheckAppModulesDelegate checkAppModule = checkAppModulesStub;        
-        private static BuildJobProgressChanged progressHandler = progress;
-      }
-    #endregion Test_CheckNets      
   }
 }

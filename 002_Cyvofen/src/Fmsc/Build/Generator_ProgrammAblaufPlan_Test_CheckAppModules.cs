@@ -3,21 +3,13 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Cyvofen.Core;
-using Cyvofen.Core.BuildErrors;
-using Cyvofen.Core.Holder.Builder;
-using Cyvofen.Core.Holder.Builder.Interfaces;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Interfaces.BaseObjects;
-using Cyvofen.Core.Interfaces.BuildErrors;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Core.Interfaces.ProjectInterfaces.Global;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Get;
 
 using NUnit.Framework;
 using Cyvofen.Fmsc.Build.Errors;
 using Cyvofen.Fmsc.BaseObjects;
-using Cyvofen.Fmsc.Project;
-using Cyvofen.Fmsc.Project.Get;
 
 
 namespace Cyvofen.Fmsc.Build

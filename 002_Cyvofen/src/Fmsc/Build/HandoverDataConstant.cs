@@ -1,5 +1,4 @@
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Fmsc.BaseObjects.Data;
 
 using LibModExec;
 using Cyvofen.Fmsc.Projects.Data;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Cyvofen.Core.Interfaces;
-using FCL = Cyvofen.Core.Lib;
 using NUnit.Framework;
 
 namespace Cyvofen.Fmsc.Build

@@ -4,7 +4,6 @@ using System.Linq;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using ProjectInterfaces = Cyvofen.Core.Interfaces.ProjectInterfaces;
-using FCL = Cyvofen.Core.Lib;
 using NUnit.Framework;
 
 namespace Cyvofen.Fmsc.Build

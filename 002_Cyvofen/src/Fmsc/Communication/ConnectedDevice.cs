@@ -1,7 +1,6 @@
 #region Using directives
 
 using LibUsbDotNet;
-using LibUsbDotNet.LibUsb;
 using LibUsbDotNet.Main;
 using LibUsbDotNet.DeviceNotify;
 
@@ -20,7 +19,6 @@ using Cyvofen.Core.Logging;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.ApplicationConfiguration;
 using Cyvofen.Fmsc.Modules;
-using Cyvofen.Fmsc.Resources;
 using System;
 using Cyvofen.Core;
 using Cyvofen.Fmsc.Modules.ProjectData;

@@ -1,7 +1,5 @@
-using Cyvofen.Core.Enums;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Logging;
-using Cyvofen.Fmsc.Interfaces;
 using LibUsbDotNet;
 using LibUsbDotNet.DeviceNotify;
 using LibUsbDotNet.Main;

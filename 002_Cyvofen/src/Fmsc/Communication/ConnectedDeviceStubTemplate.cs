@@ -1,7 +1,6 @@
 using Cyvofen.Core.Binary;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Fmsc.Data;
 using Cyvofen.Fmsc.Modules.ProjectData;
 using System;
 using System.Collections.Generic;

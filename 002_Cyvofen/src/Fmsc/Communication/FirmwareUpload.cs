@@ -4,7 +4,6 @@ using System.Linq;
 using System.Data;
 
 using Cyvofen.Fmsc.Modules;
-using Cyvofen.Fmsc.Frame;
 using Cyvofen.Core.Errorhandling;
 using System.IO;
 using System.Reflection;

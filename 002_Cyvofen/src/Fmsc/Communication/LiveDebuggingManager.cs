@@ -7,27 +7,12 @@ using System.Threading;
 using Cyvofen;
 using Cyvofen.Core;
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.Core.Samples;
-using Cyvofen.Core.GUIs;
-using Cyvofen.Core.Threadings;
-using Cyvofen.Core.Timers;
-using Cyvofen.Core.Util;
-using Cyvofen.Core.Util.Moduls;
 using Cyvofen.Core.Binary;
-using Cyvofen.System.IO.UsbDriver;
 
-using Cyvofen.Fmsc.Communication.Usb;
-using Cyvofen.Fmsc.Communication.Usb.Packages;
-using Cyvofen.Fmsc.Debug;
-using Cyvofen.Fmsc.Emulation.Parser;
 using Cyvofen.Fmsc.Modules;
-using Cyvofen.Fmsc.Modules.GraphModul.TrendIni;
 using Cyvofen.Fmsc.Modules.ProjectData;
-using Cyvofen.Fmsc.Modules.PluginAPI;
 using Cyvofen.Fmsc.Modules.Security;
 using Cyvofen.Fmsc.Projects;
-using Cyvofen.Fmsc.Projects.Parser;
-using Cyvofen.Fmsc.Tasks;
 
 namespace Cyvofen.Fmsc.Communication
 {

@@ -7,9 +7,7 @@ using Cyvofen.Core;
 using Cyvofen.Core.Binary;
 using System.Reflection;
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.Hwsc.PDCDefinitions;
 using Cyvofen.Fmsc.Devices;
-using Cyvofen.Fmsc.Errorhandling;
 using NUnit.Framework;
 using Cyvofen.Core.Interfaces;
 

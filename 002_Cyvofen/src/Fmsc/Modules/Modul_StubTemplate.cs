@@ -1,7 +1,6 @@
 using System;
 using Cyvofen.Core.Interfaces;
 using System.IO;
-using Cyvofen.Fmsc.Core;
 
 namespace Cyvofen.Fmsc.Modules
 {

@@ -1,12 +1,10 @@
 using System;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.Core.Command;
 using Cyvofen.Core.Binary;
 using System.IO;
 using NUnit.Framework;
 using System.Reflection;
-using Cyvofen.Core.Functions;
 using CStreamWriter = Cyvofen.Core.StreamProxy.CStreamWriter;
 
 namespace Cyvofen.Fmsc.Modules

@@ -8,7 +8,6 @@ namespace Cyvofen.Fmsc.Simulator
     using Cyvofen.Core.Interfaces;
 	using Cyvofen.Fmsc.Simulator.Managers;
 	using Cyvofen.Fmsc.Simulator.Memory;
-	using Cyvofen.Fmsc.Simulator.OS;
 	using Cyvofen.Fmsc.Projects;
 
 	/// <summary>

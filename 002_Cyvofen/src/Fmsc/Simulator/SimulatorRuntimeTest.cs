@@ -3,14 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using NUnit.Framework;
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.Fmsc.Texts;
 using Cyvofen.Core.Message;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Security;
-using Cyvofen.Core.Interfaces.Languages;
 using Cyvofen.Fmsc.Communication;
 using Cyvofen.Fmsc.Projects;
-using Cyvofen.Fmsc.Simulator.Interfaces;
 using Cyvofen.Fmsc.Simulator.Managers;
 using Cyvofen.Fmsc.Simulator.Memory;
 

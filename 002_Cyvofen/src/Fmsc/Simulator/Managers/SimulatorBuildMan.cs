@@ -7,7 +7,6 @@ using System.Threading;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Logging;
-using Cyvofen.Core.StringUtil;
 using Cyvofen.Core.Testing;
 using Cyvofen.Fmsc.Modules;
 using Cyvofen.Fmsc.Projects;

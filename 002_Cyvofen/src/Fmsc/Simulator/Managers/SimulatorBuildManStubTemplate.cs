@@ -1,6 +1,4 @@
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.NotificationData;
-using Cyvofen.Fmsc.Simulator.Interfaces;
 using System;
 
 namespace Cyvofen.Fmsc.Simulator.Managers

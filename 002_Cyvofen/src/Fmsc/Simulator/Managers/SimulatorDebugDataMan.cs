@@ -1,5 +1,4 @@
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.Fmsc.Simulator.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;

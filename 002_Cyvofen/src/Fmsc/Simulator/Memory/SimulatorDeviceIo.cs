@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.Fmsc.Master;
 using System.Reflection;
-using Cyvofen.Core.Exceptions;
 
-using Cyvofen.Fmsc.Simulator.Interface;
 using System;
 using NUnit.Framework;
 using System.Linq;

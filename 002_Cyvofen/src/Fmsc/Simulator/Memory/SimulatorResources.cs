@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvofen.Fmsc.Simulator.Managers;
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.Fmsc.Simulator.Commands.Statements;
 
 namespace Cyvofen.Fmsc.Simulator.Memory
 {

@@ -11,7 +11,6 @@ using Cyvofen.Fmsc.Devices.InitData.UserInput.SafetyOutputs;
 using Cyvofen.Fmsc.Modules.InitData;
 using Cyvofen.Fmsc.Projects.Data.Items;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Fmsc.Devices.InitData.FailSafeChecksum;
 using Cyvofen.Core;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;

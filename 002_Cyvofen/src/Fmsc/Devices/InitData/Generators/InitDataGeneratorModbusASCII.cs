@@ -6,14 +6,12 @@ using Cyvofen.Core.Interfaces;
 using Cyvofen.Fmsc.Build.Errors;
 using Cyvofen.Fmsc.Modules;
 using Cyvofen.Fmsc.Modules.InitData;
-using Cyvofen.Fmsc.Verification;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Fmsc.Devices;
-using Cyvofen.Fmsc.Project;
 using NUnit.Framework;
 using System.Globalization;
-using Cyvofen.Fmsc.Projects.Data.Errors;
 using Cyvofen.Fmsc.Projects.Data.Items;
+using ProjectInterfaces = Cyvofen.Core.Interfaces.ProjectInterfaces;
 using ProjectInterfaces = Cyvofen.Core.Interfaces.ProjectInterfaces;
 
 

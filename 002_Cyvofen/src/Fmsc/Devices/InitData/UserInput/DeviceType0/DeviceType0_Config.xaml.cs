@@ -7,21 +7,17 @@ using System.Windows.Documents;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Fmsc.Projects;
-using Cyvofen.Fmsc.Devices.MasterSlave;
 using Cyvofen.Core.Message;
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.Fmsc.Project2Device;
 using Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff;
 using Cyvofen.Core.WPF_Binding;
 using Cyvofen.Fmsc.Devices.InitData.UserInput.SafetyOutputs;
 using Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs;
 using Cyvofen.Fmsc.Devices.InitData.UserInput;
 using Cyvofen.Core.MVVM;
-using Cyvofen.Fmsc.Project2Device.Device;
 using Cyvofen.Fmsc.Devices.InitData;
 using System.Globalization;
 using System.Collections.ObjectModel;
-using Cyvofen.Core.MVVM.DialogService;
 
 namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
 {
@@ -31,22 +27,11 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
     using Cyvofen.Core.Interfaces.ProjectInterfaces;
     using Cyvofen.Core.Interfaces.Enums;
     using System.Reflection;
-    using Cyvofen.Core.Interfaces.Data.HelperClasses;
-    using Cyvofen.Fmsc.Projects.Data.Persistency;
-    using Cyvofen.Fmsc.Projects.Data.Persistency.Tables;
-    using Cyvofen.Core.Interfaces.Data;
     using Cyvofen.Fmsc.Projects.Data.Active;
     using Cyvofen.Fmsc.Projects.Data.Passive;
     using Cyvofen.Fmsc.Projects.Get;
-    using Cyvofen.Fmsc.Project2Device.Device.Persistency;
-    using Cyvofen.Fmsc.Devices.Master;
-    using Cyvofen.Fmsc.Devices.Master.Persistency;
-    using Cyvofen.Core.Interfaces.Graphic;
-    using Cyvofen.Core.Interfaces.Helper;
-    using Cyvofen.Core.Interfaces.Application;
     using System.Collections.ObjectModel;
     using Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs;
-    using Cyvofen.Core.Interfaces.Errorhandling;
     #endregion
 
     /// <summary>

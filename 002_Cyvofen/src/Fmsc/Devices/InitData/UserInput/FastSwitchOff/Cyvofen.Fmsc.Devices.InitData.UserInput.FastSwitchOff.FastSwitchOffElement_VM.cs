@@ -7,6 +7,7 @@ using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.WPF_Binding;
 using Cyvofen.Fmsc.Projects.Data.Items;
+using Enums = Cyvofen.Core.Interfaces.Enums;
 
 namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
 {

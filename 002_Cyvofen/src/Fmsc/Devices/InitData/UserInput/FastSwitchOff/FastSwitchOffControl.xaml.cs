@@ -3,8 +3,6 @@ using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.MVVM;
 using Cyvofen.Fmsc.Projects;
-using Cyvofen.Fmsc.TestHelper;
-using Cyvofen.Fmsc.Verification;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -2,19 +2,10 @@ using System.Collections.Generic; using System;
 using System.Windows;
 using System.Windows.Controls;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Lists;
 using Cyvofen.Core.Message;
-using Cyvofen.Fmsc.Init;
-using Cyvofen.Fmsc.Delegates;
-using Cyvofen.Fmsc.Wizard;
-using Cyvofen.Fmsc.LogFile;
 using Cyvofen.Fmsc.Projects.Get;
-using Cyvofen.Fmsc.Projects.GetNeed;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data;
-using Cyvofen.Fmsc.Devices.InitData.Sma.Wave.Data;
-using Cyvofen.Fmsc.Entities;
-using Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff.Element;
 
 namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
 {

@@ -8,10 +8,8 @@ using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Message;
 using Cyvofen.Core.WPF_Binding;
-using Cyvofen.Fmsc.Devices.Control;
 using Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0;
 using Cyvofen.Fmsc.Projects;
-using Cyvofen.Fmsc.Projects.TempData;
 using Cyvofen.Fmsc.Projects.Data.Items;
 using Cyvofen.Fmsc.Projects.Data.Passive;
 

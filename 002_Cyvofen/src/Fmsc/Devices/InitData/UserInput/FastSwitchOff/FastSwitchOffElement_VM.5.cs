@@ -3,17 +3,12 @@ using System.Linq;
 using System.Windows;
 
 using Cyvofen.Core;
-using Cyvofen.Core.ViewModels;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Fmsc.Devices.ComponentsSimulation.DeviceType0;
 using Cyvofen.Fmsc.Devices.InitData.UserInput;
 using Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Fmsc.Devices.InitData.UserInput.Controls;
-using Cyvofen.Fmsc.Devices.ComponentsSimulation.DeviceType0.Controls;
 
 using Cyvofen.Core.Message;
-using Cyvofen.Fmsc.Devices.ComponentSimulation.DeviceType0.Controls.REULFGOVDIAG;
 
 namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
 {

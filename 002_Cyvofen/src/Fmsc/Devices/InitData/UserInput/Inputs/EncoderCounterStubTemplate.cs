@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Windows.Controls;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.SqLite;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.WPF_Binding;
 

@@ -3,8 +3,6 @@ using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Message;
 using Cyvofen.Core.MVVM;
-using Cyvofen.Fmsc.Res;
-using Cyvofen.Fmsc.Hardware.Message;
 using NUnit.Framework;
 using System;
 using System.Linq;

@@ -13,7 +13,6 @@ using Cyvofen.Core.Message;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.Fmsc.Projects.Data.Passive;
-using Cyvofen.Fmsc.Verification;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -8,11 +8,9 @@ using Cyvofen.Core;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.Multithreading;
 using Cyvofen.Core.Message;
 using Cyvofen.Core.MVVM;
 using Cyvofen.Core.WPF_Binding;
-using Cyvofen.Fmsc.GUI.ViewModel.InitData.UserInput.WPF_Inputs.Texts;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Items;
 

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Message;
-using Cyvofen.Core.Wpf.Generic;
 
 namespace Cyvofen.Fmsc.Devices.InitData.UserInput.SafetyOutputs
 {

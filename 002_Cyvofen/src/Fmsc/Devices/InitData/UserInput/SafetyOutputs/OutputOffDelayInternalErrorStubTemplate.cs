@@ -3,7 +3,6 @@ using Cyvofen.Core.Binary;
 using Cyvofen.Core.Errorhandling;
 using System.Collections.ObjectModel;
 using Cyvofen.Core.WPF_Binding;
-using Cyvofen.Core.DataManegement;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core;

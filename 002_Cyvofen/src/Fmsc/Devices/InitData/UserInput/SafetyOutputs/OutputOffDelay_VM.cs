@@ -5,12 +5,12 @@ using System.Linq;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Items;
-using Cyvofen.Core.Verification;
 using Cyvofen.Core.WPF_Binding;
 using NUnit.Framework;
 using Cyvofen.Fmsc.Projects.Get;
 using Cyvofen.Core.Message;
 using System.ComponentModel;
+using ProjectInterfaces = Cyvofen.Core.Interfaces.ProjectInterfaces;
 
 
 namespace Cyvofen.Fmsc.Devices.InitData.UserInput.SafetyOutputs
