@@ -45,6 +45,7 @@ namespace Cyvofen.Fmsc.Build
                 /// stores it only if no other thread changed uj in between. Otherwise the loop
                 /// retries, so concurrent adds never drop a handler.
                 /// </summary>
+                private Action<object> uj;
                 public event Action<object> EventStatusChanged
                 {
                     add

@@ -90,16 +90,6 @@ namespace Cyvofen.Fmsc.Build
 
             #endregion
 
-
-            /// <summary>
-            /// This holds one progress report, a percentage and a text, so a test can check what
-            /// the generation reports while it runs.
-            /// </summary>
-            private class BuildProgressMessage
-            {
-                public int progress { get; set; }
-                public string message { get; set; }
-            }
         }
 
         [TestFixture]

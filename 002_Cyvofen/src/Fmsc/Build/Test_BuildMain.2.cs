@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 using Cyvofen.Fmsc.Modules.ProjectData;
@@ -9,6 +10,23 @@ namespace Cyvofen.Fmsc.Build
 {
     public partial class BuildMainStubTemplateEmpty : IBuildMain
     {
+        public virtual List<IBuildError> BuildErrors
+        {
+            get { throw new NotImplementedException(); }
+            set { throw new NotImplementedException(); }
+        }
+
+        public virtual void AddModules(List<IModul> modules) { throw new NotImplementedException(); }
+        public virtual bool CanUpload() { throw new NotImplementedException(); }
+        public virtual void BlockUpload() { throw new NotImplementedException(); }
+        public virtual IModul[] GetModules() { throw new NotImplementedException(); }
+
+        public virtual PasswortSchutzModul Modul_PasswortSchutz { get { throw new NotImplementedException(); } }
+        public virtual ProjectDataModul Modul_ProjectData { get { throw new NotImplementedException(); } }
+        public virtual IProjectIdModule Modul_ProjectID { get { throw new NotImplementedException(); } }
+        public virtual ProjectVersionModul Modul_ProjectVersion { get { throw new NotImplementedException(); } }
+        public virtual IInitDataModul Modul_InitData { get { throw new NotImplementedException(); } }
+        public virtual IProjectNameModule Modul_ProjectName { get { throw new NotImplementedException(); } }
     }
 
     public partial class BuildMainStubTemplate : IBuildMain
@@ -20,6 +38,11 @@ namespace Cyvofen.Fmsc.Build
         public PasswortSchutzModul Test_Modul_PasswortSchutz;
         public ProjectDataModul Test_Modul_ProjectData;
         public IProjectIdModule Test_Modul_ProjectID;
+        public ProjectVersionModul Test_Modul_ProjectVersion;
+        public IInitDataModul Test_Modul_InitData;
+        public IProjectNameModule Test_Modul_ProjectName;
+        public IModul[] Test_GetModules_Return;
+        public bool Test_CanUpload_Returns;
 
         #region IBuildMain Members
 
@@ -45,6 +68,32 @@ namespace Cyvofen.Fmsc.Build
         {
             get { return Test_Modul_ProjectID; }
         }
+
+        public virtual ProjectVersionModul Modul_ProjectVersion
+        {
+            get { return Test_Modul_ProjectVersion; }
+        }
+
+        public virtual IInitDataModul Modul_InitData
+        {
+            get { return Test_Modul_InitData; }
+        }
+
+        public virtual IProjectNameModule Modul_ProjectName
+        {
+            get { return Test_Modul_ProjectName; }
+        }
+
+        public virtual void AddModules(List<IModul> modules) { throw new NotImplementedException(); }
+
+        public virtual IModul[] GetModules() { return Test_GetModules_Return; }
+
+        public virtual bool CanUpload() { return Test_CanUpload_Returns; }
+
+        /// <summary>
+        /// Like the real build, a blocked upload makes CanUpload answer false.
+        /// </summary>
+        public virtual void BlockUpload() { Test_CanUpload_Returns = false; }
 
         #endregion
     }

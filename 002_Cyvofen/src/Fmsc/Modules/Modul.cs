@@ -7,7 +7,6 @@ using Cyvofen.Core;
 using Cyvofen.Core.Binary;
 using System.Reflection;
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.Fmsc.Devices;
 using NUnit.Framework;
 using Cyvofen.Core.Interfaces;
 
@@ -312,7 +311,7 @@ namespace Cyvofen.Fmsc.Modules
             /// <param name="binaryData">binaryData</param>
             /// <param name="modulGesammtCRC">Wenn != null wird diese CRC als Gesammt CRC für diesen Stream verwendet - Generiert damit bewusst einen formalen Invaliden Stream!</param>
             /// <returns></returns>
-            public static Stream GenerateStream(UInt32 modulNummer,bool pageAlign,bool encrypted,bool cpu2,bool cpu1,byte[] binaryData, uint? modulGesammtCRC)
+            public static Stream GenerateStream(UInt32 modulNummer,bool pageAlign,bool encrypted,bool cpu2,bool cpu1,byte[] binaryData, uint? modulGesammtCRC = null)
             {
                 MemoryStream _testContainer = new MemoryStream();
 

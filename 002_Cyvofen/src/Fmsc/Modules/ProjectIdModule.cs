@@ -5,7 +5,6 @@ using Cyvofen.Core.Binary;
 using System.IO;
 using NUnit.Framework;
 using System.Reflection;
-using CStreamWriter = Cyvofen.Core.StreamProxy.CStreamWriter;
 
 namespace Cyvofen.Fmsc.Modules
 {
