@@ -6,7 +6,6 @@ using System.Windows.Media;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Fmsc.Modules;
 using NUnit.Framework;
-using Cyvofen.Fmsc.Projects.Project;
 
 namespace Cyvofen.FMSCStudio
 {

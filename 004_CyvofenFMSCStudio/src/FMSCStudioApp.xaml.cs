@@ -3,8 +3,6 @@ using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Threading;
-using Cyvofen.Core.Settings;
-using Cyvofen.Core.Settings.Wpf;
 using Cyvofen.FMSCStudio.SplashScreen;
 using Cyvofen.Core.Logging;
 using Cyvofen.Core;

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Markup;
 using Xceed.Wpf.Toolkit;
-using Xceed.Wpf.Toolkit.PropertyGrid;
-using Xceed.Wpf.Toolkit.PropertyGrid.Editors;
 
 using Cyvofen.Core.Message;
 

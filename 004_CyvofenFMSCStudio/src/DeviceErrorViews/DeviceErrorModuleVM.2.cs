@@ -1,20 +1,14 @@
 using Cyvofen.Core.Message;
 using Cyvofen.Core.WPF_Binding;
 using System.Collections.ObjectModel;
-using Cyvofen.Fmsc.Modules.DeviceError;
-using Cyvofen.Fmsc.Commands;
 using Cyvofen.Fmsc.Communication;
 using Cyvofen.Fmsc.BaseObjects;
 using System.Windows.Forms;
-using Cyvofen.Core.Helfer;
 using Cyvofen.Fmsc.Modules.History;
 using Cyvofen.FMSCStudio.MainWindow.DeviceHistoryGui;
 using NUnit.Framework;
 using Cyvofen.Fmsc.Modules;
-using Cyvofen.Fmsc.Projects.Project;
 using System.Windows.Input;
-using Cyvofen.Core.Command;
-using Cyvofen.Fmsc.Messages;
 
 namespace Cyvofen.FMSCStudio.DeviceErrorViews
 {

@@ -5,7 +5,6 @@ namespace Cyvofen.FMSCStudio.PrjFolder
     using Cyvofen.Core.Logging;
     using Cyvofen.Core.Message;
     using Cyvofen.Fmsc.Projects;
-    using Cyvofen.FMSCStudio.PrjFolder.Implementation.DialogHandler;
 
     /// <summary>
     /// Records the arguments of each dialog call and returns the preset Test_ answers. Nothing is

@@ -1,14 +1,12 @@
 using System;
 using System.Collections.ObjectModel;
 using Cyvofen.Fmsc.Build;
-using Cyvofen.Fmsc.Commander;
 using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Fmsc.Modules;
 using Cyvofen.Fmsc.Modules.Security;
 using Cyvofen.Core.Message;
 using Cyvofen.Fmsc.Projects;
-using Cyvofen.Fmsc.Projects.Project;
 using Cyvofen.Fmsc.Communication;
 using System.Windows.Forms;
 using Cyvofen.Fmsc.Projects.Interfaces;

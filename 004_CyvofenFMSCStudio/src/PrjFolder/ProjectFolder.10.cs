@@ -5,29 +5,9 @@ using System.Windows.Controls;
 using System.Collections.Generic;
 using NUnit.Framework;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Interfaces.Objects;
-using Cyvofen.Core.Interfaces.CommonInterfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Core.Interfaces.ParameterInterfaces;
-using Cyvofen.Core.Interfaces.VariableInterfaces;
-using Cyvofen.Core.Interfaces.ExpressionInterfaces;
-using Cyvofen.Core.Interfaces.Singletons;
-using Cyvofen.Core.Commands;
-using Cyvofen.Core.Exceptions;
-using Cyvofen.Core.Objects;
-using Cyvofen.Core.Serialization;
-using Cyvofen.Core.Singletons;
-using Cyvofen.Core.CommonClasses;
 using Cyvofen.Core.Wrappers;
 using Cyvofen.Core.Logging;
-using Cyvofen.Core.UserMessages;
-using Cyvofen.FMSCStudio.Protocols;
-using Cyvofen.FMSCStudio.Commands;
-using Cyvofen.FMSCStudio.MainControls;
-using Cyvofen.FMSCStudio.Verification;
-using Cyvofen.FMSCStudio.Verification.Interfaces;
-using Cyvofen.FMSCStudio.Verification.Mathematical;
-using Cyvofen.FMSCStudio.SelectionViews;
 
 namespace Cyvofen.FMSCStudio.PrjFolder
 {

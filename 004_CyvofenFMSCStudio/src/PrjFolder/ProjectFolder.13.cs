@@ -3,29 +3,18 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 
 using Cyvofen.Core;
-using Cyvofen.Core.ErrorMessages;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Interfaces.Enums;
 
-using Cyvofen.Core.TestPoints;
 using Cyvofen.Fmsc;
-using Cyvofen.Fmsc.Bookkeeping.Statistics;
 using Cyvofen.Fmsc.Build;
 using Cyvofen.Fmsc.Communication;
-using Cyvofen.Fmsc.Documents;
-using Cyvofen.Fmsc.Messages;
 using Cyvofen.Fmsc.Modules;
-using Cyvofen.Fmsc.Modules.ModulContainer;
 using Cyvofen.Fmsc.Modules.ProjectData;
-using Cyvofen.Fmsc.Modules.SourceData;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.FMSCStudio.PrjFolder.HashConfirm;
-using Cyvofen.FMSCStudio.Wizards.Project;
 using Cyvofen.CyraBex.Builder;
-using Cyvofen.Cyvofen_UndoRedo;
-using Xceed.Wpf.AvalonDock.Layout;
 using System.Windows;
-using Attributes;
 using Cyvofen.Core.Interfaces;
 using BenchmarkTimer = Cyvofen.Core.Helpers.BenchmarkTimer;
 

@@ -1,9 +1,7 @@
 #region Using directives
 
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.Core.Extensions;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Interfaces.BuilderInterfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Get;
 using Cyvofen.Core.Interfaces.VerificationProjectInterfaces;
@@ -14,18 +12,14 @@ using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.Build;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Communication;
-using Cyvofen.Fmsc.Operation;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.Fmsc.Projects.Data.Passive;
 using Cyvofen.Fmsc.Projects.Interfaces;
-using Cyvofen.Fmsc.Projects.Map;
 using Cyvofen.CyraBex.Builder;
 using Cyvofen.CyraBex.Modules;
 using Cyvofen.CyraBex.VerificationProject;
-using Cyvofen.FMSCStudio.MainWindow_Gui;
 using Cyvofen.FMSCStudio.ProjectSelectionViews;
-using Cyvofen.FMSCStudio.SimulatorViews;
 using Cyvofen.FMSCStudio.UsbTransfer_Gui;
 using Cyvofen.Fmsc.Modules.ProjectData;
 using Cyvofen.FMSCStudio.EingabeFenster.MessageBoxes;
@@ -38,7 +32,6 @@ using System.IO;
 using System.Linq;
 using System.Printing;
 using System.Windows;
-using Cyvofen.Core.Debug;
 
 #endregion
 

@@ -33,7 +33,6 @@ using Cyvofen.FMSCStudio.PrjFolder.HashConfirm;
 using Cyvofen.FMSCStudio.UsbTransfer_Gui;
 using Cyvofen.Core.Interfaces.VerificationProjectInterfaces;
 using Cyvofen.CyraBex.Modules;
-using Cyvofen.FMSCStudio.WindowDialogs.DialogServices;
 
 namespace Cyvofen.FMSCStudio.PrjFolder
 {

@@ -9,7 +9,6 @@ using System.Windows;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Logging;
-using Cyvofen.Core.WindowHandling;
 using Cyvofen.Core.Wrappers;
 using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.BaseObjects;
@@ -23,7 +22,6 @@ using Cyvofen.CyraBex.Builder;
 using Cyvofen.CyraBex.Modules;
 using Cyvofen.Core.Interfaces.VerificationProjectInterfaces;
 using Cyvofen.Core.Message;
-using Cyvofen.Core.WindowHandling.MessageWindow;
 
 namespace Cyvofen.FMSCStudio.PrjFolder
 {

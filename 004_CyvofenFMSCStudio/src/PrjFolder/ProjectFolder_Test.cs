@@ -2,20 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows;
-using Cyvofen.Core.ExceptionHandling;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Logging;
 using Cyvofen.Core.Testing;
-using Cyvofen.Core.UndoKommando;
 using Cyvofen.Core.Wrappers;
 using Cyvofen.Fmsc;
-using Cyvofen.Fmsc.DirectExtra;
 using Cyvofen.Fmsc.Modules.ProjectData;
 using Cyvofen.Fmsc.Modules.Security;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Interfaces;
 using Cyvofen.FMSCStudio.EingabeFenster.MessageBoxes;
-using Cyvofen.Fmsc.Modules.Security.Interfaces;
 using NUnit.Framework;
 
 namespace Cyvofen.FMSCStudio.PrjFolder

@@ -6,7 +6,6 @@ using Cyvofen.Core.Errorhandling;
 
 using Cyvofen.Fmsc.Modules;
 using Cyvofen.Fmsc.Communication;
-using Cyvofen.Core.ErrorMessages;
 using Cyvofen.CyraBex.Modules;
 
 using Cyvofen.FMSCStudio.UsbTransfer_Gui;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Cyvofen.Core;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.Core.ErrorMessages;
 using Cyvofen.Fmsc.Modules;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Communication;

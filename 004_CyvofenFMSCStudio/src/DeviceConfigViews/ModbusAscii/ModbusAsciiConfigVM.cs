@@ -4,9 +4,7 @@ using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.WPF_Binding;
 using Cyvofen.Fmsc.Communication;
 using Cyvofen.Fmsc.Modules;
-using Cyvofen.Fmsc.Modules.MbAscii;
 using Cyvofen.Fmsc.BaseObjects;
-using Cyvofen.Fmsc.Commands;
 using Cyvofen.FMSCStudio.MainWindow.DeviceHistoryGui;
 
 namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.MVVM;
-using Cyvofen.Common;
 using Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii;
 
 

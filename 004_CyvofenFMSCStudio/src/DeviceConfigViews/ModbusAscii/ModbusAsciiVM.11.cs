@@ -1,7 +1,5 @@
 using Cyvofen.Core;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.FmscFacility;
-using Cyvofen.Attributes.Labels;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

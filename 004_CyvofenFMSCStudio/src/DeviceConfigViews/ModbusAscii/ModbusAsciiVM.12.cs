@@ -3,19 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.MVVM;
-using Cyvofen.Core.XML.Interfaces;
 using System.Windows;
 using System.Resources;
 using Cyvofen.Fmsc.Projects;
-using Thinktecture.Adapters;
 using Cyvofen.Core;
 using System.ComponentModel;
 using NUnit.Framework;
 using FakeItEasy;
 using FakeItEasy.Configuration;
-using Cyvofen.FMSCStudio.Dialog_Forms;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.FMSC.P2NXConnector.Data;
 
 namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
 {

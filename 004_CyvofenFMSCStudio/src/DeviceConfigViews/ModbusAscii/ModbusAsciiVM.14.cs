@@ -7,8 +7,6 @@ using System.Windows.Input;
 using FakeItEasy;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.MVVM;
-using Cyvofen.Core.Serialize;
-using Cyvofen.Core.Utilities;
 using NUnit.Framework;
 
 namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii

@@ -8,10 +8,8 @@ using System.Windows;
 using FakeItEasy;
 using NUnit.Framework;
 using Cyvofen.Core;
-using Cyvofen.Core.Helper;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.Interfaces.Profiles;
 using Cyvofen.Core.MVVM;
 using Cyvofen.Fmsc;
 

@@ -7,13 +7,9 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
     using System.Text.RegularExpressions;
     using System.Windows;
     using FakeItEasy;
-    using Cyvofen.Core.Controls;
-    using Cyvofen.Core.Helper;
     using Cyvofen.Core.Interfaces;
-    using Cyvofen.Core.Interfaces.MVVM;
     using Cyvofen.Core.Interfaces.ProjectInterfaces.Get;
     using Cyvofen.Core.MVVM;
-    using Cyvofen.FMSCProject.Interfaces;
     using Xceed.Wpf.Toolkit;
 
     public partial class ModbusAsciiVM : INotifyPropertyChanged, IDataErrorInfo

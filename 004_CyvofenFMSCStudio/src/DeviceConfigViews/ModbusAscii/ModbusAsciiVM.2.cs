@@ -6,21 +6,15 @@ using System.Windows;
 using FakeItEasy;
 using NUnit.Framework;
 
-using CyvofenCoreLib;
 
-using Cyvofen.FMSCStudio.Commands;
-using Cyvofen.FMSCStudio.MVInterfaces;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Devices;
 using Cyvofen.Core;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Interfaces.PortInterfaces;
 
 using DataItemEvents = Cyvofen.Core.Interfaces.DataItemInterfaces.ipdProtocolMessageItemEvents;
 
-using Cyvofen.FMSC.Verification;
 
-using Cyvofen.IndustrialProtocols.Modbus.DataMap;
 using System.Windows.Controls;
 
 using Core_errors = Cyvofen.Core.Properties.Resources;
@@ -29,7 +23,6 @@ using GUI_Strings = Cyvofen.FMSCStudio.Properties.Resources;
 using GUI_Errors = Cyvofen.FMSCStudio.Properties.Resources;
 using GUI_Prompts = Cyvofen.FMSCStudio.Properties.Resources;
 using Cyvofen.FMSCStudio.DeviceConfigViews;
-using Cyvofen.FMSCStudio.DeviceConfigViews.ModbusTCP;
 
 namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
 {

@@ -1,29 +1,6 @@
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Interfaces.Constants;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.FMSCFlash.iFMSC_New;
-using Cyvofen.Keysight.DevT_Interfaces;
-using Cyvofen.FMSCStudio.Dispatcher;
-using Cyvofen.FMSCStudio.Dispatcher.Commands;
 using FakeItEasy;
-using Cyvofen.FMSCStudio.DeviceConfigViews.Templates;
-using Cyvofen.FMSCStudio.Enums;
-using Cyvofen.FMSCStudio.Helpers;
-using Cyvofen.FMSCVerification.Interfaces;
-using Cyvofen.FMSCVerification.Modules.RataReading535;
-using Cyvofen.FMSCVerification.Modules.RataReading537;
-using Cyvofen.FMSCVerification.Modules.RataReading5351SMC;
-using Cyvofen.FMSCVerification.Modules.RataReading5371SMC;
-using Cyvofen.FMSCVerification.Modules.RataReading900MA;
-using Cyvofen.FMSCVerification.Modules.SignalTupel;
-using Cyvofen.FMSCVerification.Visio;
-using Cyvofen.FMSCVerification.VisioObjects;
-using Cyvofen.FMSCVerification.Workflow.Expressions;
-using Cyvofen.FMSCVerificationLib.Extensions;
-using Cyvofen.Messages;
-using Cyvofen.Pdf;
-using ZalraTix.ApplicationDepending.ViewModel;
-using ZalraTix.ApplicationLib;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -31,13 +8,7 @@ using System.IO.Ports;
 using System.Linq;
 using Xceed.Wpf.Toolkit;
 using Interfaces = Cyvofen.FMSCStudio.Interfaces;
-using Cyvofen.FMSCStudio.Bit_Modes_Test_Results;
 using NUnit.Framework;
-using Cyvofen.FMSCStudio.Interfaces;
-using Cyvofen.FMSCStudio.Studio3ddFloat.Strategy.UserControls.DeviceView;
-using Protocol;
-using Cyvofen.FMSCStudio.Studio3ddFloat.Strategy.ProjectTree.ProjectTreeItems.Devices.ModuleTemplates.ModuleTemplateSettings;
-using Cyvofen.FMSCStudio.Studio3ddFloat.Strategy.UserControls.DeviceView;
 
 namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
 {

@@ -8,9 +8,6 @@ using FakeItEasy;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Message;
 using Cyvofen.Core.MVVM;
-using Cyvofen.Fmsc.Interfaces.Projects;
-using Cyvofen.Fmsc.Modbus.ModbusAscii;
-using Cyvofen.Fmsc.ProgrammData;
 using Cyvofen.FMSCStudio.DeviceConfigViews;
 
 namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii

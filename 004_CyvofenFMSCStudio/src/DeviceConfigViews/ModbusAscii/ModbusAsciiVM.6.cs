@@ -9,12 +9,9 @@ using NUnit.Framework;
 
 using Cyvofen.Core;
 using Cyvofen.Core.MVVM;
-using Cyvofen.Core.Utilities;
-using Cyvofen.Core.Modbus;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Get;
-using Cyvofen.Core.FmscProject.ProcessorLib.PowerInterlock.TransferItems;
 
 namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
 {

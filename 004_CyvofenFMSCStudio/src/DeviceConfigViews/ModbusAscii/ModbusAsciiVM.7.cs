@@ -5,7 +5,6 @@ using Cyvofen.Core.Interfaces;
 using NUnit.Framework;
 using Cyvofen.Core.MVVM;
 using System.Linq;
-using Cyvofen.GeneralTypes;
 using Cyvofen.Core;
 using System.Windows;
 using FakeItEasy;

@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Cyvofen.FMSCStudio.DeviceConfigurations;
 using System.Windows;
-using Cyvofen.FMSCStudio.Properties;
 using Cyvofen.Core.Interfaces;
 using FakeItEasy;
 using NUnit.Framework;
 using Cyvofen.Core.MVVM;
-using Cyvofen.Core.Interfaces.Bindings;
-using Cyvofen.Core.Properties;
 
 namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
 {

@@ -6,13 +6,11 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
     using System.Linq;
     using System.Windows;
     using NUnit.Framework;
-    using ValidationRules;
     using Core.Interfaces;
     using Core.Interfaces.ProjectInterfaces;
     using Core.Message;
     using Core.MVVM;
     using Fmsc.Projects;
-    using Logging;
 
     public partial class ModbusAsciiVM :
         INotifyPropertyChanged, IDataErrorInfo

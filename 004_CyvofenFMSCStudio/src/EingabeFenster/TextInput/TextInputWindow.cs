@@ -2,8 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 using Cyvofen.Core.Message;
-using Cyvofen.Core.Settings;
-using Cyvofen.Core.Settings.Wpf;
 using Cyvofen.FMSCStudio.EingabeFenster.TextInput.ViewModels;
 
 

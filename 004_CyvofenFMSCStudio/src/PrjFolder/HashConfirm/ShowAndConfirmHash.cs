@@ -1,20 +1,11 @@
 using System;
-using Cyvofen.Fmsc.Modules.PerimeterData;
-using Cyvofen.Fmsc.Modules.SourceData;
-using Cyvofen.Core.Validation;
-using Cyvofen.FMSCStudio.Wizards.Project;
 using Cyvofen.Fmsc.Modules;
-using Cyvofen.Fmsc.Modules.ModulContainer;
 using Cyvofen.Fmsc.Modules.ProjectData;
 using Cyvofen.Core;
 using Cyvofen.Core.Binary;
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.Core.ErrorMessages;
 using Cyvofen.Fmsc.Communication;
-using Cyvofen.Core.TestPoints;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Fmsc.Communication.Collector;
-using Attributes;
 using Cyvofen.Fmsc.Build;
 using NUnit.Framework;
 

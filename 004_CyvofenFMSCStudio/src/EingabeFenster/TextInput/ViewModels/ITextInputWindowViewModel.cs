@@ -4,7 +4,6 @@ using System.Windows;
 using Cyvofen.FMSCStudio.ProjectSelectionViews;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Fmsc.Projects;
-using Cyvofen.Fmsc.Projects.Project;
 using System.Windows.Controls;
 
 namespace Cyvofen.FMSCStudio.EingabeFenster.TextInput.ViewModels
