@@ -16,7 +16,6 @@ using Cyvofen.FMSCStudio.PrjFolder.HashConfirm;
 using Cyvofen.CyraBex.Builder;
 using System.Windows;
 using Cyvofen.Core.Interfaces;
-using BenchmarkTimer = Cyvofen.Core.Helpers.BenchmarkTimer;
 
 namespace Cyvofen.FMSCStudio.PrjFolder
 {

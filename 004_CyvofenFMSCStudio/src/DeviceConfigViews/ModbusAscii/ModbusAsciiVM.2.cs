@@ -12,16 +12,10 @@ using Cyvofen.Fmsc.Devices;
 using Cyvofen.Core;
 using Cyvofen.Core.Interfaces;
 
-using DataItemEvents = Cyvofen.Core.Interfaces.DataItemInterfaces.ipdProtocolMessageItemEvents;
 
 
 using System.Windows.Controls;
 
-using Core_errors = Cyvofen.Core.Properties.Resources;
-using Core_prompts = Cyvofen.Core.Properties.Resources;
-using GUI_Strings = Cyvofen.FMSCStudio.Properties.Resources;
-using GUI_Errors = Cyvofen.FMSCStudio.Properties.Resources;
-using GUI_Prompts = Cyvofen.FMSCStudio.Properties.Resources;
 using Cyvofen.FMSCStudio.DeviceConfigViews;
 
 namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii

@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.IO.Ports;
 using System.Linq;
 using Xceed.Wpf.Toolkit;
-using Interfaces = Cyvofen.FMSCStudio.Interfaces;
 using NUnit.Framework;
 
 namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
