@@ -156,5 +156,14 @@ namespace Cyvofen.FMSCStudio.PrjFolder
             this.Test_ProjectVersionOutdatedMessage_OldVersion = old;
             this.Test_ProjectVersionOutdatedMessage_NewVersion = newVersion;
         }
+
+        public System.Version Test_ProgrammVersionOutdatedMessage_OldVersion;
+        public System.Version Test_ProgrammVersionOutdatedMessage_NewVersion;
+
+        public void ProgrammVersionOutdatedMessage(System.Version old, System.Version newVersion)
+        {
+            this.Test_ProgrammVersionOutdatedMessage_OldVersion = old;
+            this.Test_ProgrammVersionOutdatedMessage_NewVersion = newVersion;
+        }
     }
 }

@@ -5,6 +5,13 @@ namespace Cyvofen.FMSCStudio.PrjFolder.HashConfirm
     /// </summary>
     abstract class HashAnzeigeStubTemplateEmpty : IHashAnzeige
     {
+        public virtual void Showdialog() { throw new System.NotImplementedException(); }
+
+        public virtual bool? DialogResult
+        {
+            get { throw new System.NotImplementedException(); }
+            set { throw new System.NotImplementedException(); }
+        }
     }
 
     /// <summary>
@@ -12,5 +19,10 @@ namespace Cyvofen.FMSCStudio.PrjFolder.HashConfirm
     /// </summary>
     public class ShowAndConfirmHashTemplateEmpty : IShowAndConfirmHash
     {
+        public virtual byte[] GetHashProject() { throw new System.NotImplementedException(); }
+
+        public virtual byte[] GetHashDevice() { throw new System.NotImplementedException(); }
+
+        public virtual bool AreHashesEqual() { throw new System.NotImplementedException(); }
     }
 }
