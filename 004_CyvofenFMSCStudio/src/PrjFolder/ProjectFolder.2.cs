@@ -19,6 +19,10 @@ using Cyvofen.Fmsc.Projects.Interfaces;
 using Cyvofen.CyraBex.Builder;
 using Cyvofen.CyraBex.Modules;
 using Cyvofen.CyraBex.VerificationProject;
+// The main project is built by the generators of 002; those of CyraBex build the verification.
+using Generator_AppModuleList = Cyvofen.Fmsc.Build.Generator_AppModuleList;
+using Generator_ProgrammAblaufPlan = Cyvofen.Fmsc.Build.Generator_ProgrammAblaufPlan;
+using Generate_AppModuleCalls = Cyvofen.Fmsc.Build.Generate_AppModuleCalls;
 using Cyvofen.FMSCStudio.ProjectSelectionViews;
 using Cyvofen.FMSCStudio.UsbTransfer_Gui;
 using Cyvofen.Fmsc.Modules.ProjectData;
@@ -48,9 +52,9 @@ namespace Cyvofen.FMSCStudio.PrjFolder
             BuildErrorList buildJobErrors;
 
             ObservableCollection<IModul> appModules = new ObservableCollection<IModul>();
-            AppModuleCallList appModuleCallList = Generator_AppModuleList.Generate(MainProject, appModules);
+            AppModuleCallList appModuleCallList = Generator_AppModuleList.Generate(MainProject, appModules, null);
 
-            Generator_ProgrammAblaufPlan.Generate(MainProject, appModuleCallList, out buildJobErrors);
+            Generator_ProgrammAblaufPlan.Generate(MainProject, appModuleCallList, out buildJobErrors, null);
             
             // Only the outdated and blocked availability errors are returned. All other errors
             // from the run plan generator are dropped here.
@@ -623,7 +627,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
             Logbook.Add(this, "Copy Simulator: " + simulatorProjectToCopy.Name, LoggingLevel.Debug);
             // The copy is made from the serialized data set, compressed into a new
             // SimulatorDataModul. The new project therefore shares no objects with the source.
-            var data = simulatorProjectToCopy.GetDataSetAsByteArray();
+            var data = simulatorProjectToCopy.GetDataSetAsByteArray(false);
             var xCompDataModl = new SimulatorDataModul();
             xCompDataModl.Compress(data.ToArray());
             // The copy is tagged with the current ProjectVersion, and its list of missing objects

@@ -33,6 +33,7 @@ using Cyvofen.FMSCStudio.PrjFolder.HashConfirm;
 using Cyvofen.FMSCStudio.UsbTransfer_Gui;
 using Cyvofen.Core.Interfaces.VerificationProjectInterfaces;
 using Cyvofen.CyraBex.Modules;
+using Modul = Cyvofen.Fmsc.Modules.Modul;
 
 namespace Cyvofen.FMSCStudio.PrjFolder
 {

@@ -559,7 +559,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
 
             // The verification data set module is always added, even when the main build failed.
             tmpBuildVerification.AddModules(new List<IModul>{
-                MainProject.VerificationProject.GetDataSetModul()
+                (IModul)MainProject.VerificationProject.GetDataSetModul()
             });
             //fertiges programm-Modul hinzufügen
             tmpBuildMain.AddModules(outVerificationModules);

@@ -139,7 +139,7 @@ namespace Cyvofen.FMSCStudio.SplashScreen
             if (String.IsNullOrEmpty(key)) // kein key per Parameter übergeben
             {
                 //Authentification
-                ApplicationConfig ac = ApplicationConfig.Instanz;
+                IApplicationConfig ac = ApplicationConfig.Instanz;
                 if (ac.Entrys.Exists(e => e.Key == "ProductKey"))
                 {
                     key = ac.Entrys.Find(e => e.Key == "ProductKey").Value;
