@@ -212,7 +212,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
                 {
                     iBaseConnector connector = (_Prj.BaseObjectProvider.Find(port.Id) as iBasePort).Connectors[0];
                     _PortAddress[port] = connector.Address;
-                    isOutput = connector.DataDirection == Core.Interfaces.Enums.BaseConnectorDataDirection.Output;
+                    isOutput = connector.DataDirection == Core.Interfaces.Enums.BaseConnectorDataDirection.Senke;
                 }
 
                 IDeviceConfigData[] cData = _Prj.GetCore.DeviceConfigData.ByBinding(port.TableName, port.Index);
