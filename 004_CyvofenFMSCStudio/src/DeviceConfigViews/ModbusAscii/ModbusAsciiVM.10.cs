@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.MVVM;
+using FakeItEasy;
 using Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii;
 
 

@@ -5,6 +5,7 @@ using System.Linq;
 using System.IO.Ports;
 using System.Text.RegularExpressions;
 
+using FakeItEasy;
 using NUnit.Framework;
 
 using Cyvofen.Core;

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Cyvofen.Core.MVVM;
+using FakeItEasy;
 #endregion
 
 namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
