@@ -5,7 +5,6 @@ namespace Cyvofen.FMSCStudio.PrjFolder
     using Cyvofen.Core.Logging;
     using Cyvofen.Core.Message;
     using Cyvofen.Fmsc.Projects;
-    using Cyvofen.FMSCStudio.PrjFolder.Implementation.DialogHandler;
 
     /// <summary>
     /// Records the arguments of each dialog call and returns the preset Test_ answers. Nothing is
@@ -156,6 +155,15 @@ namespace Cyvofen.FMSCStudio.PrjFolder
         {
             this.Test_ProjectVersionOutdatedMessage_OldVersion = old;
             this.Test_ProjectVersionOutdatedMessage_NewVersion = newVersion;
+        }
+
+        public System.Version Test_ProgrammVersionOutdatedMessage_OldVersion;
+        public System.Version Test_ProgrammVersionOutdatedMessage_NewVersion;
+
+        public void ProgrammVersionOutdatedMessage(System.Version old, System.Version newVersion)
+        {
+            this.Test_ProgrammVersionOutdatedMessage_OldVersion = old;
+            this.Test_ProgrammVersionOutdatedMessage_NewVersion = newVersion;
         }
     }
 }
