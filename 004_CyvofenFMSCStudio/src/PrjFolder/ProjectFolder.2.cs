@@ -1,9 +1,7 @@
 #region Using directives
 
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.Core.Extensions;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Interfaces.BuilderInterfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Get;
 using Cyvofen.Core.Interfaces.VerificationProjectInterfaces;
@@ -14,18 +12,18 @@ using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.Build;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Communication;
-using Cyvofen.Fmsc.Operation;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.Fmsc.Projects.Data.Passive;
 using Cyvofen.Fmsc.Projects.Interfaces;
-using Cyvofen.Fmsc.Projects.Map;
 using Cyvofen.CyraBex.Builder;
 using Cyvofen.CyraBex.Modules;
 using Cyvofen.CyraBex.VerificationProject;
-using Cyvofen.FMSCStudio.MainWindow_Gui;
+// The main project is built by the generators of 002; those of CyraBex build the verification.
+using Generator_AppModuleList = Cyvofen.Fmsc.Build.Generator_AppModuleList;
+using Generator_ProgrammAblaufPlan = Cyvofen.Fmsc.Build.Generator_ProgrammAblaufPlan;
+using Generate_AppModuleCalls = Cyvofen.Fmsc.Build.Generate_AppModuleCalls;
 using Cyvofen.FMSCStudio.ProjectSelectionViews;
-using Cyvofen.FMSCStudio.SimulatorViews;
 using Cyvofen.FMSCStudio.UsbTransfer_Gui;
 using Cyvofen.Fmsc.Modules.ProjectData;
 using Cyvofen.FMSCStudio.EingabeFenster.MessageBoxes;
@@ -38,7 +36,6 @@ using System.IO;
 using System.Linq;
 using System.Printing;
 using System.Windows;
-using Cyvofen.Core.Debug;
 
 #endregion
 
@@ -55,9 +52,9 @@ namespace Cyvofen.FMSCStudio.PrjFolder
             BuildErrorList buildJobErrors;
 
             ObservableCollection<IModul> appModules = new ObservableCollection<IModul>();
-            AppModuleCallList appModuleCallList = Generator_AppModuleList.Generate(MainProject, appModules);
+            AppModuleCallList appModuleCallList = Generator_AppModuleList.Generate(MainProject, appModules, null);
 
-            Generator_ProgrammAblaufPlan.Generate(MainProject, appModuleCallList, out buildJobErrors);
+            Generator_ProgrammAblaufPlan.Generate(MainProject, appModuleCallList, out buildJobErrors, null);
             
             // Only the outdated and blocked availability errors are returned. All other errors
             // from the run plan generator are dropped here.
@@ -630,7 +627,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
             Logbook.Add(this, "Copy Simulator: " + simulatorProjectToCopy.Name, LoggingLevel.APP_FLOW);
             // The copy is made from the serialized data set, compressed into a new
             // SimulatorDataModul. The new project therefore shares no objects with the source.
-            var data = simulatorProjectToCopy.GetDataSetAsByteArray();
+            var data = simulatorProjectToCopy.GetDataSetAsByteArray(false);
             var xCompDataModl = new SimulatorDataModul();
             xCompDataModl.Compress(data.ToArray());
             // The copy is tagged with the current ProjectVersion, and its list of missing objects

@@ -9,7 +9,6 @@ using System.Windows;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Logging;
-using Cyvofen.Core.WindowHandling;
 using Cyvofen.Core.Wrappers;
 using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.BaseObjects;
@@ -23,7 +22,6 @@ using Cyvofen.CyraBex.Builder;
 using Cyvofen.CyraBex.Modules;
 using Cyvofen.Core.Interfaces.VerificationProjectInterfaces;
 using Cyvofen.Core.Message;
-using Cyvofen.Core.WindowHandling.MessageWindow;
 
 namespace Cyvofen.FMSCStudio.PrjFolder
 {
@@ -561,7 +559,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
 
             // The verification data set module is always added, even when the main build failed.
             tmpBuildVerification.AddModules(new List<IModul>{
-                MainProject.VerificationProject.GetDataSetModul()
+                (IModul)MainProject.VerificationProject.GetDataSetModul()
             });
             //fertiges programm-Modul hinzufügen
             tmpBuildMain.AddModules(outVerificationModules);

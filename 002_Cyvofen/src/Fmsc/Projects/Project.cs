@@ -6,73 +6,26 @@ using System.Diagnostics;
 using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Media;
-using CallaTia.UI.MVC.View.WPF;
 using Cyvofen;
 using Cyvofen.Core;
 using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Logging;
-using Cyvofen.Fmsc.Action_Commands;
 using Cyvofen.Fmsc.BaseObjects;
-using Cyvofen.Fmsc.BaseObjects.FieldPOs;
-using Cyvofen.Fmsc.BaseObjects.SpecificPO;
-using Cyvofen.Fmsc.DataSetRenewal;
-using Cyvofen.Fmsc.DataSetRenewal.Get;
-using Cyvofen.Fmsc.Projects.Args;
 using Cyvofen.Fmsc.Projects.Data.Items;
 using Cyvofen.Fmsc.Projects.Get;
-using Cyvofen.Fmsc.Projects.Renew;
-using CyvofenCoreLib;
 using LibModExec;
 
-using Cyvofen.BaseObjects.Network;
-using Cyvofen.Fmsc.Projects.FasteningElements;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Undo;
 using Cyvofen.Core.ApplicationConfiguration;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 
 namespace Cyvofen.Fmsc.Projects
 {
-    using Cyvofen.Core.GlobalData;
-    using Cyvofen.Fmsc.BaseObjects.MultifunctionalElements;
-
-    public delegate void DelegateProjectIsChanged(object sender);
-
-    public delegate void DelegateProjectNameChanged(object sender, string nameOld, string nameNew);
-
-    public delegate void DelegateFieldSizeChanged(Size newFieldSize);
-
-    public delegate void DelegateProjectRepaint(object sender);
-
-    public delegate void DelegatePointBottomRightChanged();
-
-    public delegate void DelegateAppModuleListChanged(object sender);
-
-    public delegate void DelegateCombinationInputListChanged(object sender, iPassiveBaseContent[] input);
-
-    public delegate void DelegateCombinationOutputListChanged(object sender, iPassiveBaseContent[] output);
-
-    public delegate void DelegateDeviceNumberChanged(object sender, int oldNr, int newNr);
-
-    public delegate void DelegateNewItemAdded(object sender, iDataItem newItem);
-
-    public delegate void DelegateItemDeleted(object sender, iDataItem newItem);
-
-    public delegate void DelegateValueChanged(object sender);
-
-    public delegate void DelegateRouterStatusChanged(bool running);
 
     [Serializable]
     public abstract partial class Project : iProject, IProjectCore, iUpdateData, IDisposable
     {
-        public delegate void DelegateCombinationsChanged(object sender);
-
-        public delegate void DelegateCombinationInOutTextChanged(object sender, Id_Item combinationInOut, string text);
-
-        public delegate void DelegateShowConnectionsChanged(object sender);
-
-        public delegate void DelegateUndoStatusChanged();
-
         #region Member
 
         private Project.ParallelTextRender _ParallelRender;
