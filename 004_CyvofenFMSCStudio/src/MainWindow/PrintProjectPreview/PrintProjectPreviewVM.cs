@@ -29,7 +29,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.PrintProjectPreview
         {
             _ProjectFolder = projectFolder;
             iProject project = (iProject)projectFolder.MainProject;
-            WindowCaption = Messages.Global.Get(kID.HelpTopics.PrintProject) + " " + project.Name;
+            WindowCaption = Messages.Global.Get(kID.kGUI_TEXTE.TextInput.ViewModels.PrintPreview.Caption) + " " + project.Name;
             _PreviewPages = project.PrintAllPages().Select((page, i) => new PrintPreviewItem(page, i + 1)).ToArray();
 
             AllPrinters = new ObservableCollection<PrintQueue>(new LocalPrintServer().GetPrintQueues(

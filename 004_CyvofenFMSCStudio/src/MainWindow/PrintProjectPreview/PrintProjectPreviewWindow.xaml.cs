@@ -1,6 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using Cyvofen.Core.Message;
+using Cyvofen.Fmsc;
+using Cyvofen.FMSCStudio.HelpView;
 
 namespace Cyvofen.FMSCStudio.MainWindow.PrintProjectPreview
 {
@@ -51,6 +53,11 @@ namespace Cyvofen.FMSCStudio.MainWindow.PrintProjectPreview
         private void Close_Click(object sender, RoutedEventArgs e)
         {
             Close();
+        }
+
+        private void Help_Click(object sender, RoutedEventArgs e)
+        {
+            new HelpManager().ShowHelp(kID.HelpTopics.PrintProject);
         }
 
         protected override void OnClosed(System.EventArgs e)
