@@ -99,7 +99,14 @@ namespace Cyvofen.FMSCStudio.MainWindow
             setPageFormatMenuItems();
             Cyvofen_Id_Gui_MainWindow_Menu_Edit_ShowConnections.IsChecked = _ProjectFolder.ShowConnections;
             Cyvofen_Id_Gui_MainWindow_Menu_Edit_ShowGridLines.IsChecked = _ProjectFolder.ShowGridLines;
-            handler_NewMainProjectAttached();
+            try
+            {
+                handler_NewMainProjectAttached();
+            }
+            catch (Exception ex)
+            {
+                StartupException.Handling(ex, "FMSCStudioWindow:Grafics", 7, false);
+            }
 
             // Backup files of an earlier run are offered first; a restored file is opened like a
             // file given on the command line.
