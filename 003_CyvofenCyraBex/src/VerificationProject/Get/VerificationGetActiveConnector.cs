@@ -1004,7 +1004,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get {
             {
                 using (SQLiteCommand cmd = _DBConnection.CreateCommand())
                 {
-                    cmd.CommandText = "SELECT * FROM " + VerificationActiveConnector.Table_Name + " WHERE " + "1 ORDER BY " + VerificationActiveConnector.Col_Name_Index + " DESC LIMIT 1";
+                    cmd.CommandText = "SELECT * FROM " + VerificationActiveConnector.Table_Name + " ORDER BY " + VerificationActiveConnector.Col_Name_Index + " DESC LIMIT 1";
                     using (SQLiteDataReader rdr = cmd.ExecuteReader())
                     {
                         if (rdr.Read())
