@@ -46,7 +46,7 @@ namespace Cyvofen.FMSCStudio.MainWindow
         private readonly ProjectFolder _ProjectFolder;
         private readonly IDialogService _DialogService = new DialogService();
         private readonly IFileStreamWrap _FileStreamWrap = new FileStreamWrap();
-        private readonly IRecentFileManager _RecentFiles = new RecentFileManager();
+        private readonly IRecentFileManager _RecentFiles = new RecentFileManager(ApplicationConfig.Instanz);
         private readonly List<ProjectViewBase> _Views = new List<ProjectViewBase>();
         private readonly Dictionary<ResourceType, string> _Resources = new Dictionary<ResourceType, string>();
         private ProjectViewSeparator _Separator;
@@ -427,7 +427,9 @@ namespace Cyvofen.FMSCStudio.MainWindow
             runJob(() =>
             {
                 Overlay.ShowControl(ProjectTabs, Messages.Global.Get(kID.InfoMessages.Overlay_PrintProject));
-                new PrintProjectPreviewWindow(new PrintProjectPreviewVM(_ProjectFolder)).ShowDialog();
+                iProject project = _ProjectFolder.MainProject;
+                new PrintProjectPreviewWindow(new PrintProjectPreviewVM(
+                    Messages.Global.Get(kID.kGUI_TEXTE.TextInput.ViewModels.PrintPreview.Caption) + " " + project.Name, project.PrintAllPages())).ShowDialog();
             });
         }
 

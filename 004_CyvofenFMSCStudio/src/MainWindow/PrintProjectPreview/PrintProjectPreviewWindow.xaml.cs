@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Cyvofen.Core.Message;
@@ -6,11 +7,15 @@ using Cyvofen.FMSCStudio.HelpView;
 
 namespace Cyvofen.FMSCStudio.MainWindow.PrintProjectPreview
 {
+    /// <summary>
+    /// Shows the pages of the print preview with the printer settings and prints the chosen pages:
+    /// all of them, the checked ones, or those of a page text such as "1-3,5".
+    /// </summary>
     public partial class PrintProjectPreviewWindow : Window
     {
-        private readonly PrintProjectPreviewVM _VM;
+        private readonly IPrintProjectPreviewVM _VM;
 
-        public PrintProjectPreviewWindow(PrintProjectPreviewVM viewModel)
+        public PrintProjectPreviewWindow(IPrintProjectPreviewVM viewModel)
         {
             _VM = viewModel;
             DataContext = viewModel;
@@ -22,26 +27,22 @@ namespace Cyvofen.FMSCStudio.MainWindow.PrintProjectPreview
         {
             foreach (PrintPreviewItem item in _VM.PreviewPages)
                 item.IsSelected.Value = true;
-            _VM.AdaptDialogElements();
-        }
-
-        private void Page_Click(object sender, RoutedEventArgs e)
-        {
-            _VM.AdaptDialogElements();
         }
 
         /// <summary>
-        /// A valid page text selects its pages; an invalid one is marked and changes nothing.
+        /// A valid page text selects exactly its pages; an invalid one is marked and changes
+        /// nothing.
         /// </summary>
         private void PagesTextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
             bool valid = _VM.IsPagesValueValid(PagesTextBox.Text);
             PagesTextBox.BorderBrush = valid ? System.Windows.Media.Brushes.Gray : System.Windows.Media.Brushes.Red;
-            if (valid && PagesTextBox.IsFocused)
-            {
-                Cyvofen_Id_Gui_PrintProjectPreview_Pages.IsChecked = true;
-                _VM.SelectPages(PagesTextBox.Text);
-            }
+            if (!valid)
+                return;
+            Cyvofen_Id_Gui_PrintProjectPreview_Pages.IsChecked = true;
+            var pages = PagesTextBox.Text.Split(',').Select(part => part.Split('-').Select(n => int.Parse(n.Trim())).ToArray()).ToList();
+            foreach (PrintPreviewItem item in _VM.PreviewPages)
+                item.IsSelected.Value = pages.Any(range => item.PageNumber >= range[0] && item.PageNumber <= range[range.Length - 1]);
         }
 
         private void Print_Click(object sender, RoutedEventArgs e)
