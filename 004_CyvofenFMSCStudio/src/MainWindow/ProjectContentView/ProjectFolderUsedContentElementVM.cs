@@ -137,7 +137,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.ProjectContentView
             AppContextMenuItems.Add(i);
 
             // Icon of the module that owns the port.
-            IBaseIdObject baseObject = ((iGetBase)pPort.Owner).GetBase();
+            IBaseIdObject baseObject = ((Cyvofen.Core.Interfaces.iGetBase)pPort.Owner).GetBase();
             // The owner of the port must expose an icon. Any other owner aborts construction,
             // because the entry cannot be drawn without one.
             if (baseObject is iBaseIcon)

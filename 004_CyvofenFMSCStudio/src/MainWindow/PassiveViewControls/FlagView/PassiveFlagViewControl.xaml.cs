@@ -115,7 +115,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.FlagView
                 if(baseObject is IBaseFlag)
                 {                    
                     On_NewUserAction();
-                    _Project.Log.Add(this, "New Passive Flag created");
+                    _Project.Log.Add(this, "New Passive Flag created", Cyvofen.Core.Logging.LoggingLevel.USER_ACTIONS);
                     newFlag = new PassiveFlag(baseObject);
                     _Project.Update(newFlag);
                     return;
@@ -227,7 +227,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.FlagView
             if (deleted.Count != 0)
             {
                 On_NewUserAction();
-                _Project.Log.Add(this, "Delete selected flag/s");
+                _Project.Log.Add(this, "Delete selected flag/s", Cyvofen.Core.Logging.LoggingLevel.USER_ACTIONS);
                 _Project.Update(deleted.ToArray());
             }
         }
