@@ -3,15 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvofen.CyraBex.Data;
 
-using Cyvofen.Core.Helpers;
-using Cyvofen.Core.Docu;
-using Cyvofen.Core.Utils;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Docu.ComObjectExport;
-using Cyvofen.Core.Docu.PortNotation;
-using Cyvofen.Core.Docu.Uploader;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Core.Data;
 
 namespace Cyvofen.CyraBex.Builder
 {
@@ -21,6 +14,31 @@ namespace Cyvofen.CyraBex.Builder
 		{
 			public partial class BaseObjectProviderStub : iBaseObjectProvider
 			{
+				public void Add(iBaseObject newBaseObject)
+				{
+					throw new NotImplementedException();
+				}
+
+				public iBaseObject[] AllBaseObjects
+				{
+					get { throw new NotImplementedException(); }
+				}
+
+				public iBaseObject[] AllowedBaseObjects
+				{
+					get { throw new NotImplementedException(); }
+				}
+
+				public iBaseDeviceMaster CurrentMasterDevice
+				{
+					get { throw new NotImplementedException(); }
+				}
+
+				public byte MaxSlaveCount
+				{
+					get { throw new NotImplementedException(); }
+				}
+
 				/// <summary>
 				/// The objects Find can return. A test fills this list directly before it runs.
 				/// </summary>

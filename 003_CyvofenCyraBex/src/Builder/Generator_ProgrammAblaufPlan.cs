@@ -8,29 +8,21 @@ using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.CyraBex.Data;
-using Cyvofen.Core.Base;
 using NUnit.Framework;
 
 namespace Cyvofen.CyraBex.Builder
 {
-    public class Generator_ProgrammAblaufPlan
+    public partial class Generator_ProgrammAblaufPlan
     {
-        private delegate void ProcessDevicePortsDelegate(IProjectCore project,List<byte> bindata, BuildErrorList buildErrorList, BuildJobProgressChanged sendJobProgress);
         private static ProcessDevicePortsDelegate _Process_DevicePortsInput_Dependency = new ProcessDevicePortsDelegate(Process_DevicePortsInput);
         private static ProcessDevicePortsDelegate _Process_DevicePortsOutput_Dependency = new ProcessDevicePortsDelegate(Process_DevicePortsOutput);
 
-        private delegate void Generate_ResourceMappingDelegate(IProjectCore project);
         private static Generate_ResourceMappingDelegate _Generate_ResourceMapping_Dependency = new Generate_ResourceMappingDelegate(Generator_ProgrammAblaufPlan.Generate_ResourceMapping);
-        private delegate void Generate_AppModuleCallsDelegate(IProjectCore project, List<byte> bindata, BuildErrorList buildErrorList, AppModuleCallList callList);
         private static Generate_AppModuleCallsDelegate _Generate_AppModuleCallsDependency = Generate_AppModuleCalls.Generate;
 
-        public delegate IModul Generate_ProgrammAblaufPlanDelegate(IProjectCore project, AppModuleCallList appModuleCallList, out BuildErrorList buildErrorList, BuildJobProgressChanged sendJobProgress);
         private static Generate_ProgrammAblaufPlanDelegate _GenerateDelegate = new Generate_ProgrammAblaufPlanDelegate(processGenerate);
-        private delegate BuildErrorList CheckNetsDelegate(IProjectCore project);
         private static CheckNetsDelegate _CheckNetsDependency = new CheckNetsDelegate(checkNets);
-        private delegate BuildErrorList CheckFlagsDelegate(IProjectCore project);
         private static CheckFlagsDelegate _CheckFlagsDependency = new CheckFlagsDelegate(checkFlags);
-        private delegate BuildErrorList CheckAppModulesDelegate(IProjectCore project);
         private static CheckAppModulesDelegate _CheckAppModulesDependency = new CheckAppModulesDelegate(checkAppModules);
 
         static readonly string Message_ID_Progress_VerarbeiteDeviceInputs = "Cyvofen_Id_Messages_Generator_ProgrammAblaufPlan_Progress_VerarbeiteDeviceInputs";
@@ -63,7 +55,7 @@ namespace Cyvofen.CyraBex.Builder
         {
             #region Generiere PAP-Binär-Daten
             buildErrorList = new BuildErrorList();
-            CyraBex.Modules.BinaryData bindata = new CyraBex.Modules.BinaryData();
+            Core.Binary.BinaryData bindata = new Core.Binary.BinaryData();
 
             // The mapping must exist before the port passes, because they write Resources.Mapping
             // rather than the raw net index.
@@ -134,12 +126,12 @@ namespace Cyvofen.CyraBex.Builder
 
         private static void Process_DevicePortsInput(IProjectCore project, List<byte> bindata, BuildErrorList buildErrorList, BuildJobProgressChanged sendChanged)
         {
-            process_DevicePorts(project, bindata, buildErrorList, sendChanged, BaseConnectorDataDirection.Input);
+            process_DevicePorts(project, bindata, buildErrorList, sendChanged, BaseConnectorDataDirection.Quelle);
         }
 
         private static void Process_DevicePortsOutput(IProjectCore project, List<byte> bindata, BuildErrorList buildErrorList, BuildJobProgressChanged sendChanged)
         {
-            process_DevicePorts(project, bindata, buildErrorList, sendChanged, BaseConnectorDataDirection.Output);
+            process_DevicePorts(project, bindata, buildErrorList, sendChanged, BaseConnectorDataDirection.Senke);
         }
 
         private static void process_DevicePorts(IProjectCore project, List<byte> bindata, BuildErrorList buildErrorList, BuildJobProgressChanged sendChanged, BaseConnectorDataDirection direction)
@@ -162,7 +154,7 @@ namespace Cyvofen.CyraBex.Builder
                 int deviceNrValue = usedDeviceNrs[deviceNrIndex];
                 // Only input passes wrap each device in a 29 ... 30 pair carrying the device
                 // index. Output records are written without this bracket.
-                if (direction == BaseConnectorDataDirection.Input) //Dependency 1 Pport Device
+                if (direction == BaseConnectorDataDirection.Quelle) //Dependency 1 Pport Device
                 {
                     bindata.Add((byte)29);
                     bindata.Add((byte)deviceNrIndex);
@@ -189,7 +181,7 @@ namespace Cyvofen.CyraBex.Builder
                                 // Level process type or 18 for anything else.
                                 if (baseConnectorIOMask > 0)
                                 {
-                                    if (direction == BaseConnectorDataDirection.Input)
+                                    if (direction == BaseConnectorDataDirection.Quelle)
                                     {
                                         bindata.Add((byte)1); //206 DIO bitZuordnung
                                     }
@@ -200,13 +192,13 @@ namespace Cyvofen.CyraBex.Builder
                                 }
                                 else
                                 {
-                                    if (direction == BaseConnectorDataDirection.Input)
+                                    if (direction == BaseConnectorDataDirection.Quelle)
                                     {
                                         bindata.Add((byte)7); //2.0.1: 203(<=200) //2.0.2: 201 Ressource Input //206 resourcenMapping
                                     }
                                     else
                                     {
-                                        if (baseConnector.ProcessType == BaseConnectorProcessType.Level)
+                                        if (baseConnector.ProcessType == BaseConnectorProcessType.Normal)
                                         {
                                             bindata.Add((byte)19); //206 resourcenMapping
                                         }
@@ -245,7 +237,7 @@ namespace Cyvofen.CyraBex.Builder
                         }
                     }
                 }
-                if (direction == BaseConnectorDataDirection.Input) //Dependency 1 Pport Device
+                if (direction == BaseConnectorDataDirection.Quelle) //Dependency 1 Pport Device
                 {
                     bindata.Add((byte)30);
                     bindata.Add((byte)deviceNrIndex);
@@ -264,12 +256,12 @@ namespace Cyvofen.CyraBex.Builder
             // mappings 0, 0, 1.
             foreach (IResourceItem resItem in resources)
             {
-                if (resItem.Type == ResourceType.Enabled)
+                if (resItem.Type == ResourceType.Memory)
                 {
                     project.SetResourceMapping(resItem.Index, outputIndex);
                     outputIndex++;
                 }
-                else if (resItem.Type == ResourceType.Input)
+                else if (resItem.Type == ResourceType.Timer)
                 {
                     project.SetResourceMapping(resItem.Index, enableIndex);
                     enableIndex++;
@@ -423,7 +415,7 @@ namespace Cyvofen.CyraBex.Builder
         /// same process.
         /// </summary>
         [TestFixture]
-        public class Test_CheckFlags
+        public partial class Test_CheckFlags
         {
             [Test]
             public void Test_CheckFlagsIsCalled()

@@ -3,10 +3,8 @@ using System.Collections.ObjectModel;
 
 using Cyvofen.Core;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Interfaces.AppModelInterfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Fmsc.Base;
 using Cyvofen.Fmsc.Build.Errors;
 
 using NUnit.Framework;
@@ -148,7 +146,7 @@ namespace Cyvofen.Fmsc.Build
 				activeConnectorStub = new ActiveConnectorStub (
 					connectorOutputName,
 					-1,
-					ConnectorHardwareTyp.Conti,
+					ConnectorHardwareTyp.NO_HARDWARE,
 					1,
 					"ActiveConnectors"
 				);
@@ -165,7 +163,7 @@ namespace Cyvofen.Fmsc.Build
 				activeConnectorStub = new ActiveConnectorStub (
 					connectorInputName,
 					8,
-					ConnectorHardwareTyp.Conti,
+					ConnectorHardwareTyp.NO_HARDWARE,
 					3,
 					"ActiveConnectors"
 				);
@@ -176,7 +174,7 @@ namespace Cyvofen.Fmsc.Build
 				projectStub.GetStub.ActiveConnectorMock.NetSourceStubList.Add (new ActiveConnectorStub (
 					"Cyvofen_Id_Source2",
 					activeConnectorStub.Net,
-					ConnectorHardwareTyp.ProfiNet,
+					ConnectorHardwareTyp.A_HARDWARE,
 					4,
 					"ActiveConnectors"
 				));
@@ -195,7 +193,7 @@ namespace Cyvofen.Fmsc.Build
 				activeConnectorStub = new ActiveConnectorStub (
 					connectorOutputName,
 					-1,
-					ConnectorHardwareTyp.Conti,
+					ConnectorHardwareTyp.NO_HARDWARE,
 					13,
 					"ActiveConnectors"
 				);
@@ -210,7 +208,7 @@ namespace Cyvofen.Fmsc.Build
 				activeConnectorStub = new ActiveConnectorStub (
 					connectorInputName,
 					-1,
-					ConnectorHardwareTyp.Conti,
+					ConnectorHardwareTyp.NO_HARDWARE,
 					15,
 					"ActiveConnectors"
 				);

@@ -12,23 +12,13 @@ using System.Security.Cryptography;
 using System.Windows.Controls;
 using System.Runtime.Serialization.Formatters;
 using Cyvofen.Core.Graphic;
-using Cyvofen.Core.Pinvokes;
-using Cyvofen.Core.Undo.UndoData;
-using Cyvofen.Core.Undo;
-using Cyvofen.Core.Extensions;
 
 
 using System.Net.Sockets;
 using System.Windows.Threading;
-using Cyvofen.Core.Helpers;
 using Cyvofen.Core.Logging;
 using Cyvofen.Fmsc.BaseObjects;
-using Cyvofen.Fmsc.Helpers;
-using Cyvofen.Fmsc.Projects.Hardware;
-using Cyvofen.Fmsc.Projects.Hardware.HardwareParameter;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Fmsc.Configuration;
-using Cyvofen.Fmsc.BaseObjects.Symbols;
 using Application = Cyvofen.Core.Helpers.ApplicationHelper;
 using NUnit.Framework;
 using CyraBex;
@@ -68,7 +58,7 @@ namespace Cyvofen.Fmsc.Projects
                 int fieldY = 5;
                 // Each grid field is 5 x 5 pixels, so a port 5 grids wide and 4 grids high is
                 // expected as a 25 x 20 pixel rectangle.
-                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.All));
+                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.ALL));
 
                 // Add Active port which is an page 0 / 0 and one which is not
                 DrawImageParams inter1 = prepareActivePortForTest(testP, 100, 141, fieldX, fieldY, 10, 20, 5, 4);
@@ -107,7 +97,7 @@ namespace Cyvofen.Fmsc.Projects
                 BaseLayoutStub BL = new BaseLayoutStub();
                 int fieldX = 5;
                 int fieldY = 5;
-                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.All));
+                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.ALL));
 
                 // Add Active port which is an page 1 / 1 and one which is not
                 DrawImageParams inter1 = prepareActivePortForTest(testP, 100, 141, fieldX, fieldY, 131, 182, 5, 4);
@@ -140,7 +130,7 @@ namespace Cyvofen.Fmsc.Projects
                 BaseLayoutStub BL = new BaseLayoutStub();
                 int fieldX = 5;
                 int fieldY = 5;
-                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.All));
+                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.ALL));
 
                 // Add Active port which is an page 2 / 3 and one which is not
                 DrawImageParams inter1 = prepareActivePortForTest(testP, 100, 141, fieldX, fieldY, 337, 327, 5, 4);
@@ -230,7 +220,7 @@ namespace Cyvofen.Fmsc.Projects
                 BaseLayoutStub BL = new BaseLayoutStub();
                 int fieldX = 5;
                 int fieldY = 5;
-                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.All));
+                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.ALL));
 
                 // Add Active connector which is an page 0 / 0 and one which is not
                 DrawImageParams inter1 = prepareActiveConnectorsForTest(testP, 100, 141, fieldX, fieldY, 10, 20, 5, 4);
@@ -262,7 +252,7 @@ namespace Cyvofen.Fmsc.Projects
                 BaseLayoutStub BL = new BaseLayoutStub();
                 int fieldX = 5;
                 int fieldY = 5;
-                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.All));
+                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.ALL));
 
                 // Add Active connector which is an page 1 / 1 and one which is not
                 DrawImageParams inter1 = prepareActiveConnectorsForTest(testP, 100, 141, fieldX, fieldY, 131, 182, 5, 4);
@@ -291,7 +281,7 @@ namespace Cyvofen.Fmsc.Projects
                 BaseLayoutStub BL = new BaseLayoutStub();
                 int fieldX = 5;
                 int fieldY = 5;
-                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.All));
+                var testP = new ProjectTestStub(BT, BL, new Size(fieldX, fieldY), new Log(LoggingLevel.ALL));
 
                 // Add Active connector which is an page 2 / 3 and one which is not
                 DrawImageParams inter1 = prepareActiveConnectorsForTest(testP, 100, 141, fieldX, fieldY, 337, 327, 5, 4);
@@ -571,7 +561,7 @@ namespace Cyvofen.Fmsc.Projects
                 BaseLayoutStub BL = new BaseLayoutStub();
                 var ctx = new PrintDrawingContext();
                 ctx.IsDrawLineAllowed = true;
-                var testP = new ProjectTestStub(BT, BL, new Size(10, 10), new Log(LoggingLevel.All));
+                var testP = new ProjectTestStub(BT, BL, new Size(10, 10), new Log(LoggingLevel.ALL));
                 // The stub returns the pen built from this colour and size, so the pen used for
                 // the expectations matches the one the printer uses.
                 BL.Test_PenReturnColor = Colors.Red;
@@ -619,7 +609,7 @@ namespace Cyvofen.Fmsc.Projects
                 BaseLayoutStub BL = new BaseLayoutStub();
                 var ctx = new PrintDrawingContext();
                 ctx.IsDrawLineAllowed = true;
-                var testP = new ProjectTestStub(BT, BL, new Size(10, 10), new Log(LoggingLevel.All));
+                var testP = new ProjectTestStub(BT, BL, new Size(10, 10), new Log(LoggingLevel.ALL));
                 var pen = BL.PenWithRatio(BaseLayout.PenWithRatioStatus.Standard,
                     testP.FieldSize.Height);
 
@@ -743,7 +733,7 @@ namespace Cyvofen.Fmsc.Projects
                 BaseLayoutStub BL = new BaseLayoutStub();
                 var ctx = new PrintDrawingContext();
                 ctx.IsDrawTextAllowed = true;
-                var testP = new ProjectTestStub(BT, BL, new Size(10, 10), new Log(LoggingLevel.All));
+                var testP = new ProjectTestStub(BT, BL, new Size(10, 10), new Log(LoggingLevel.ALL));
                 testP.CurrentPageWidthGrids = 100;
                 testP.CurrentPageHeightGrids = 80;
 
@@ -788,7 +778,7 @@ namespace Cyvofen.Fmsc.Projects
                 BaseLayoutStub BL = new BaseLayoutStub();
                 var ctx = new PrintDrawingContext();
                 ctx.IsDrawTextAllowed = true;
-                var testP = new ProjectTestStub(BT, BL, new Size(10, 10), new Log(LoggingLevel.All));
+                var testP = new ProjectTestStub(BT, BL, new Size(10, 10), new Log(LoggingLevel.ALL));
                 testP.CurrentPageWidthGrids = 100;
                 testP.CurrentPageHeightGrids = 80;
 
@@ -832,7 +822,7 @@ namespace Cyvofen.Fmsc.Projects
                 BaseObjectProviderStub BT = new BaseObjectProviderStub();
                 BaseLayoutStub BL = new BaseLayoutStub();
                 var ctx = new PrintDrawingContext() { IsDrawTextAllowed = true };
-                var testP = new ProjectTestStub(BT, BL, new Size(10, 10), new Log(LoggingLevel.All));
+                var testP = new ProjectTestStub(BT, BL, new Size(10, 10), new Log(LoggingLevel.ALL));
                 testP.CurrentPageWidthGrids = 100;
                 testP.CurrentPageHeightGrids = 80;
 

@@ -11,12 +11,9 @@ using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Graphic;
 using Cyvofen.Fmsc.Graphic;
-using Cyvofen.Fmsc.Devices.DataItems;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Projects.Data.Items;
 using System.Linq;
-using Cyvofen.Fmsc.Outputs;
-using Cyvofen.Fmsc.Inputs;
 using Cyvofen.Fmsc.Communication;
 
 namespace Cyvofen.Fmsc.Projects
@@ -363,7 +360,7 @@ namespace Cyvofen.Fmsc.Projects
                 PrintDrawingContext printDrawingContext = new PrintDrawingContext();
                 // Without this flag the stub context fails the test on the first DrawEllipse call.
                 printDrawingContext.IsDrawEllipseAllowed = true;
-                ProjectTestStub cut = new ProjectTestStub(baseObjectProvider, baseLayout, new Size(10, 10), new Log(LoggingLevel.full));
+                ProjectTestStub cut = new ProjectTestStub(baseObjectProvider, baseLayout, new Size(10, 10), new Log(LoggingLevel.ALL));
                 // Page size in grids. Together with the points below, it puts two points on page
                 // (0,0) and one on page (1,1).
                 cut.CurrentPageWidthGrids = 100;
@@ -417,7 +414,7 @@ namespace Cyvofen.Fmsc.Projects
                 //setup
                 BaseObjectProviderStub baseObjectProvider = new BaseObjectProviderStub();
                 BaseLayoutStub baseLayout = new BaseLayoutStub();
-                ProjectTestStub cut = new ProjectTestStub(baseObjectProvider, baseLayout, new Size(10, 10), new Log(LoggingLevel.full));
+                ProjectTestStub cut = new ProjectTestStub(baseObjectProvider, baseLayout, new Size(10, 10), new Log(LoggingLevel.ALL));
                 cut.CurrentPageWidthGrids = 60;
                 cut.CurrentPageHeightGrids = 90;
                 // Size is a struct, so this is a copy. Changing it leaves cut.FieldSize at 10x10.
@@ -457,7 +454,7 @@ namespace Cyvofen.Fmsc.Projects
                 //setup
                 BaseObjectProviderStub baseObjectProvider = new BaseObjectProviderStub();
                 BaseLayoutStub baseLayout = new BaseLayoutStub();
-                ProjectTestStub cut = new ProjectTestStub(baseObjectProvider, baseLayout, new Size(10, 10), new Log(LoggingLevel.full));
+                ProjectTestStub cut = new ProjectTestStub(baseObjectProvider, baseLayout, new Size(10, 10), new Log(LoggingLevel.ALL));
                 cut.CurrentPageWidthGrids = 60;
                 cut.CurrentPageHeightGrids = 90;
 

@@ -1,42 +1,19 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Net.Sockets;
-using Modbus;
 using System.Windows;
 using System.Windows.Media.Animation;
-using Cyvofen.Fmsc.Projects.Data.Coupling;
 using Cyvofen.Core.Logging;
-using Cyvofen.Core.Helpers;
-using Cyvofen.Fmsc.BaseObjects.BaseLayout;
 using Cyvofen.Core.Message;
 using Cyvofen.Core;
 using System.Diagnostics;
 using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.Fmsc.Projects.Data.Passive;
-using Cyvofen.Core.Interfaces.ModbusInterface;
-using Cyvofen.Core.Modbus;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.Communication.Server;
-using Cyvofen.Core.Communication.Client;
-using Cyvofen.Core.Targets;
-using Cyvofen.Core.Communication;
-using Cyvofen.Core.Threading;
 using Cyvofen.Core.ApplicationConfiguration;
 using NUnit.Framework;
 using Cyvofen.Core.Testing;
-using Cyvofen.Core.Collections;
-using Cyvofen.Core.Helpers.ModbusDecode;
 using Cyvofen.Fmsc.BaseObjects;
-using Cyvofen.Fmsc.Data;
-using Cyvofen.Core.Data;
-using Cyvofen.Core.Filters;
-using Cyvofen.Fmsc.Communication.Command.ActivePortData;
-using Cyvofen.Core.Interfaces.EnvelopInterfaces;
-using Cyvofen.Core.Communication.Queued;
-using Cyvofen.Core.Envelop.Modbus;
-using Cyvofen.Fmsc.Communication.Command.PassivePortData;
-using Cyvofen.Fmsc.Communication.Command;
-using Cyvofen.Fmsc.Verification;
 
 namespace Cyvofen.Fmsc.Projects
 {
@@ -69,7 +46,7 @@ namespace Cyvofen.Fmsc.Projects
 
                 BaseObjectProviderStub bpo = new BaseObjectProviderStub();
                 BaseLayoutStub blayout = new BaseLayoutStub();
-                ProjectTestStub p = new ProjectTestStub(bpo, blayout, new Size(10, 10), new Log(LoggingLevel.Debug));
+                ProjectTestStub p = new ProjectTestStub(bpo, blayout, new Size(10, 10), new Log(LoggingLevel.APP_FLOW));
                 ProjectDataSet pds = new ProjectDataSet();
 
                 //da pds null ist müssen wir erst einen regeln einfügen
@@ -192,7 +169,7 @@ namespace Cyvofen.Fmsc.Projects
                     bpo.TEST_zuLieferndesBase = basestub;
                     // A fresh stub project per case resets the TEST_ call flags from the previous
                     // iteration.
-                    p = new ProjectTestStub(bpo, blayout, new Size(10, 10), new Log(LoggingLevel.Debug));
+                    p = new ProjectTestStub(bpo, blayout, new Size(10, 10), new Log(LoggingLevel.APP_FLOW));
 
                     //Test
                     p.recoverTextRow(atr, basestub);
@@ -218,14 +195,14 @@ namespace Cyvofen.Fmsc.Projects
                 Messages.Global = new MessagesStub("m");
                 BaseObjectProviderStub bpo = new BaseObjectProviderStub();
                 BaseLayoutStub blayout = new BaseLayoutStub();
-                Project project = new MainProject(bpo, bpo, blayout, new Size(10, 10), new Log(LoggingLevel.Debug));
+                Project project = new MainProject(bpo, bpo, blayout, new Size(10, 10), new Log(LoggingLevel.APP_FLOW));
 
                 // Creates five internal resources; each must start with INTERNAL set.
-                project.Resources.GetNewInternal(ResourceType.ResourceWithIpAdresseAndMac);
-                project.Resources.GetNewInternal(ResourceType.ResourceWithIpAdresseAndMac);
-                project.Resources.GetNewInternal(ResourceType.ResourceWithIpAdresseAndMac);
-                project.Resources.GetNewInternal(ResourceType.ResourceWithIpAdresseAndMac);
-                project.Resources.GetNewInternal(ResourceType.ResourceWithIpAdresseAndMac);
+                project.Resources.GetNewInternal(ResourceType.Memory);
+                project.Resources.GetNewInternal(ResourceType.Memory);
+                project.Resources.GetNewInternal(ResourceType.Memory);
+                project.Resources.GetNewInternal(ResourceType.Memory);
+                project.Resources.GetNewInternal(ResourceType.Memory);
 
 
                 foreach (ProjectDataSet.ResourcesRow resR in project._pProjectDataSet.Resources)
@@ -251,13 +228,13 @@ namespace Cyvofen.Fmsc.Projects
                 Messages.Global = new MessagesStub("m");
                 BaseObjectProviderStub bpo = new BaseObjectProviderStub();
                 BaseLayoutStub blayout = new BaseLayoutStub();
-                Project project = new MainProject(bpo, bpo, blayout, new Size(10, 10), new Log(LoggingLevel.Debug));
+                Project project = new MainProject(bpo, bpo, blayout, new Size(10, 10), new Log(LoggingLevel.APP_FLOW));
 
-                project.Resources.GetNewInternal(ResourceType.ResourceWithIpAdresseAndMac);
-                project.Resources.GetNewInternal(ResourceType.ResourceWithIpAdresseAndMac);
-                project.Resources.GetNewInternal(ResourceType.ResourceWithIpAdresseAndMac);
-                project.Resources.GetNewInternal(ResourceType.ResourceWithIpAdresseAndMac);
-                project.Resources.GetNewInternal(ResourceType.ResourceWithIpAdresseAndMac);
+                project.Resources.GetNewInternal(ResourceType.Memory);
+                project.Resources.GetNewInternal(ResourceType.Memory);
+                project.Resources.GetNewInternal(ResourceType.Memory);
+                project.Resources.GetNewInternal(ResourceType.Memory);
+                project.Resources.GetNewInternal(ResourceType.Memory);
 
                 // Each row receives a distinct mapping (4, 5, 6, ...) so a write to the wrong row
                 // would show up.
@@ -286,7 +263,7 @@ namespace Cyvofen.Fmsc.Projects
                 Messages.Global = new MessagesStub("m");
                 BaseObjectProviderStub bpo = new BaseObjectProviderStub();
                 BaseLayoutStub blayout = new BaseLayoutStub();
-                Project project = new MainProject(bpo, bpo, blayout, new Size(10, 10), new Log(LoggingLevel.Debug));
+                Project project = new MainProject(bpo, bpo, blayout, new Size(10, 10), new Log(LoggingLevel.APP_FLOW));
 
                 // Checks by name that the constructor wires both debug events of _ProjectDebug to
                 // the project's handlers; renaming a handler or event breaks these strings.

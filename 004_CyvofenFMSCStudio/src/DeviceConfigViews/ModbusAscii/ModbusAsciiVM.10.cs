@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.MVVM;
-using Cyvofen.Common;
+using FakeItEasy;
 using Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii;
 
 

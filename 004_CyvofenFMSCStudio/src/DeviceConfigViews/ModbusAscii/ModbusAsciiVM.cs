@@ -6,13 +6,11 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
     using System.Linq;
     using System.Windows;
     using NUnit.Framework;
-    using ValidationRules;
     using Core.Interfaces;
     using Core.Interfaces.ProjectInterfaces;
     using Core.Message;
     using Core.MVVM;
     using Fmsc.Projects;
-    using Logging;
 
     public partial class ModbusAsciiVM :
         INotifyPropertyChanged, IDataErrorInfo
@@ -106,7 +104,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
                     // Only the first connector of the base port decides whether the passive port
                     // is affected; non-float ports are left as they are.
                     var cC = cPp.Connectors[0];
-                    if (cC.DataType != Core.Interfaces.Enums.BaseConnectorDataType.Float || cC.Address == 29)// exclude BLVT
+                    if (cC.DataType != Core.Interfaces.Enums.BaseConnectorDataType.Boolean || cC.Address == 29)// exclude BLVT
                     {
                         continue;
                     }

@@ -10,17 +10,13 @@ using System.Windows.Media;
 using System.Windows.Media.Effects;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Logging;
-using Cyvofen.Core.Validator;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.Fmsc.Projects.Data.Passive;
-using Cyvofen.Fmsc.Projects.MessageProcessing.MessageTags;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Message;
 using Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.DeviceView;
-using Cyvofen.Core.ExtendetLocalizer;
 using System.Timers;
-using Cyvofen.Core.Path;
 using System.ComponentModel;
 
 
@@ -158,7 +154,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.CombinationContentVi
 				        // Listeners are told before the change so they can act on the data before
 				        // it is modified.
 				        On_NewUserAction();
-				        _Project.Log.Add(this, "Delete Combination I/O with index: " + passiveItem.Index, LoggingLevel.Information);
+				        _Project.Log.Add(this, "Delete Combination I/O with index: " + passiveItem.Index, LoggingLevel.USER_ACTIONS);
 				        
 				        //mark for delete
 				        passiveItem.ToDelete = true;

@@ -5,9 +5,6 @@ using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Message;
 using Cyvofen.Core.MVVM;
-using Cyvofen.Core.NotifyChanged.BaseProperties;
-using Cyvofen.Core.NotifyChanged.BaseProperties.Base;
-using Cyvofen.Core.NotifyChanged.BaseProperties.Decorator;
 using Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Items;
@@ -145,9 +142,9 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
                                 
                     new DataItemElement("INDEX", 20),
                     new DataItemElement("ID", "Cyvofen_Id_cut+Inputs+A+EncoderCounter"),
-                    new DataItemElement("MODE", eEC_Mode.counting), 
-                    new DataItemElement("MOVEMENT_TYPE", eEC_MovementType.linear),
-                    new DataItemElement("COUNTING_DIRECTION", eEC_CountingDirection.normal), 
+                    new DataItemElement("MODE", eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3), 
+                    new DataItemElement("MOVEMENT_TYPE", eEC_MovementType.Linear),
+                    new DataItemElement("COUNTING_DIRECTION", eEC_CountingDirection.Normal), 
                     new DataItemElement("RESOLUTION", 2),
                     new DataItemElement("STANDSTILL_SPEED", 1),
                     new DataItemElement("MAXIMUM_SPEED", 1000),

@@ -8,11 +8,9 @@ using Cyvofen.Core;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.Multithreading;
 using Cyvofen.Core.Message;
 using Cyvofen.Core.MVVM;
 using Cyvofen.Core.WPF_Binding;
-using Cyvofen.Fmsc.GUI.ViewModel.InitData.UserInput.WPF_Inputs.Texts;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Items;
 
@@ -207,7 +205,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
             }
             Int32 CounterInitValuesFInd = 0;
 
-            DataItemElementVerificationValue passiveitem_countingDirection = new DataItemElementVerificationValue(ColumnName_CountingDirection, eEC_CountingDirection.Increment);
+            DataItemElementVerificationValue passiveitem_countingDirection = new DataItemElementVerificationValue(ColumnName_CountingDirection, eEC_CountingDirection.Normal);
             _pItemsList.Add(passiveitem_countingDirection);
             _CountingDirection = new TwoWayBindingEnumItem<eEC_CountingDirection>(passiveitem_countingDirection);
 
@@ -222,10 +220,10 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
 
             // Mode has no binding wrapper of its own; the view reaches it through SelectedMode and
             // AllModes, which createBindItems sets up.
-            _Mode = new DataItemElementVerificationValue(ColumnName_Mode, eEC_Mode.Mode_Counter);
+            _Mode = new DataItemElementVerificationValue(ColumnName_Mode, eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3);
             _pItemsList.Add(_Mode);
 
-            DataItemElementVerificationValue item_movementtype = new DataItemElementVerificationValue(ColumnName_MovementType, eEC_MovementType.MovementType_Linear);
+            DataItemElementVerificationValue item_movementtype = new DataItemElementVerificationValue(ColumnName_MovementType, eEC_MovementType.Linear);
             _pItemsList.Add(item_movementtype);
             _MovementType = new TwoWayBindingEnumItem<eEC_MovementType>(item_movementtype);
             _MovementType.PropertyChanged += handler_PropertyChanged;
@@ -575,7 +573,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
 
             // Loaded values can fall outside limits that were worked out again from the current
             // device defaults; in counter mode each value that fails is reset to its lower limit.
-            if (CurrentMode == eEC_Mode.Mode_Counter)
+            if (CurrentMode == eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3)
             {
                 if (!_Resolution.IsValueValid)
                 {
