@@ -42,6 +42,23 @@ namespace FMSCStudio.Tests.Data
             return Directory.GetFiles(_Packed, "*.ffc", SearchOption.AllDirectories);
         }
 
+        /// <summary>
+        /// As BaseLoadFileContainer: DataFiles.xml lists the files merged into one DataSet.
+        /// </summary>
+        private static DataSet readObject(iFileContainer container)
+        {
+            DataSet data = new DataSet();
+            data.ReadXml(container.GetContainerItem("DataFiles.xml").FileStream);
+            foreach (DataRow row in data.Tables["FILE_LOAD"].Rows.Cast<DataRow>().ToList())
+            {
+                DataSet part = new DataSet();
+                part.ReadXml(container.GetContainerItem((string)row["SRC"]).FileStream);
+                foreach (DataTable table in part.Tables)
+                    data.Merge(table);
+            }
+            return data;
+        }
+
         [Test]
         public void AppConfig_EveryPathNamesShippedData()
         {
@@ -72,17 +89,7 @@ namespace FMSCStudio.Tests.Data
             foreach (string file in containers())
             {
                 iFileContainer container = FileContainer.Open(file);
-
-                // as BaseLoadFileContainer: DataFiles.xml lists the files merged into one DataSet
-                DataSet data = new DataSet();
-                data.ReadXml(container.GetContainerItem("DataFiles.xml").FileStream);
-                foreach (DataRow row in data.Tables["FILE_LOAD"].Rows.Cast<DataRow>().ToList())
-                {
-                    DataSet part = new DataSet();
-                    part.ReadXml(container.GetContainerItem((string)row["SRC"]).FileStream);
-                    foreach (DataTable table in part.Tables)
-                        data.Merge(table);
-                }
+                DataSet data = readObject(container);
 
                 // BaseObjectLoader keeps a combination input or output only if TYP names its class
                 DataRow obj = data.Tables["OBJECT"].Rows[0];
@@ -103,8 +110,20 @@ namespace FMSCStudio.Tests.Data
             using (FileStream fs = File.OpenRead(Path.Combine(_Program, "Data", "Files", "Messages", "Messages_en.csv")))
                 messages.AddCSV(fs);
             // BaseObjectProvider.Add adds each object's texts to the same messages; a repeated id throws
+            List<string> textIds = new List<string>();
             foreach (string file in containers().Where(f => !f.EndsWith("Layout.ffc")))
-                messages.AddCSV(FileContainer.Open(file).GetContainerItem("Messages_en.csv").FileStream);
+            {
+                iFileContainer container = FileContainer.Open(file);
+                messages.AddCSV(container.GetContainerItem("Messages_en.csv").FileStream);
+                DataSet data = readObject(container);
+                if (data.Tables.Contains("TEXT"))
+                    textIds.AddRange(data.Tables["TEXT"].Rows.Cast<DataRow>().Select(r => (string)r["ID"]));
+            }
+
+            // BaseText.Text is the message of the text's id
+            Assert.IsNotEmpty(textIds);
+            foreach (string id in textIds)
+                StringAssert.DoesNotStartWith("NO_MSG", messages.Get(id));
 
             Assert.AreEqual("Opening file", messages.Get("Cyvofen_Id_Gui_MainWindow_OverlayMsg_OpeningFile"));
             Assert.AreEqual("FMSC Master Eco", messages.Get("Cyvofen_Id_Dev_0_FMSC_Master_Eco-Name"));
