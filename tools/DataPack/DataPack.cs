@@ -49,12 +49,12 @@ namespace Cyvofen.DataPack
                 }
                 MemoryStream soap = new MemoryStream();
                 new SoapFormatter().Serialize(soap, container);
-                string text = Encoding.UTF8.GetString(soap.ToArray());
+                byte[] bytes = soap.ToArray();
                 // Mono's SoapFormatter cannot read back the typed date it writes for an ISerializable
-                // member ("'Text' is an invalid XmlNodeType"); untyped, both runtimes read it.
+                // member ("'Text' is an invalid XmlNodeType"), but reads it untyped. Other runtimes keep their output.
                 if (Type.GetType("Mono.Runtime") != null)
-                    text = text.Replace(" xsi:type=\"xsd:dateTime\"", "");
-                File.WriteAllText(target, text);
+                    bytes = Encoding.UTF8.GetBytes(Encoding.UTF8.GetString(bytes).Replace(" xsi:type=\"xsd:dateTime\"", ""));
+                File.WriteAllBytes(target, bytes);
                 written[i] = target;
             }
             return written;
