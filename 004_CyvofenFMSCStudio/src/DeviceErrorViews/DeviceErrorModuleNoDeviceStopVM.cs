@@ -335,7 +335,7 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
                 }
             }
 
-            private class ConnectedDeviceStub : ConnectedDeviceStubTemplateEmpty
+            private class ConnectedDeviceStub : ConnectedDeviceStubTemplate
             {
                 public List<string> OrderList1 = new List<string>();
                 public List<string> OrderList2 = new List<string>();

@@ -1030,7 +1030,7 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
             /// Records the calls separately per CPU in OrderList1 and OrderList2. Each call is
             /// assigned to the CPU set by the last StartCortexCommunication call.
             /// </summary>
-            private class ConnectedDeviceStub : ConnectedDeviceStubTemplateEmpty
+            private class ConnectedDeviceStub : ConnectedDeviceStubTemplate
             {
                 public List<string> OrderList1 = new List<string>();
                 public List<string> OrderList2 = new List<string>();

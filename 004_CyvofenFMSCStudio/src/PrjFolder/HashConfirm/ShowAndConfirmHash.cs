@@ -196,7 +196,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder.HashConfirm
                 }
             }
 
-            class ConnectedDeviceStub : ConnectedDeviceStubTemplateEmpty
+            class ConnectedDeviceStub : ConnectedDeviceStubTemplate
             {
                 /// <summary>
                 /// Counts reads so the tests can prove the module is cached after the first call.
