@@ -6,6 +6,7 @@ using Cyvofen.Fmsc.Modules;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Fmsc.Modules.ProjectData;
 using WinForms = System.Windows.Forms;
+using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Errorhandling;

@@ -127,7 +127,7 @@ public partial class ProjectFolder
                               // folder dialog should appear.
                               _FsServiceStub.Test_ExistsReturn = true;
 
-                              bool _re = _theObj.SaveToFile(_theFilepath);
+                              _theObj.SaveToFile(_theFilepath);
 
                               isExceptThrown = false;
                          }
@@ -217,7 +217,7 @@ public partial class ProjectFolder
                          _FsServiceStub.Test_ExistsPath = string.Empty;
                          _FsServiceStub.Test_ExistsReturn = true;
 
-                         bool _re = _theObj.SaveToFile(_theFilepath);
+                         _theObj.SaveToFile(_theFilepath);
                     #endregion
 
                     #region assert
@@ -339,7 +339,7 @@ public partial class ProjectFolder
                          _FsServiceStub.Test_ExistsPath = string.Empty;
                          _FsServiceStub.Test_ExistsReturn = true;
 
-                         bool _re = _theObj.SaveToFile(_theFilepath);
+                         _theObj.SaveToFile(_theFilepath);
                     #endregion
 
                     #region assert

@@ -36,7 +36,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
                 // Having no device config bound to the device lets the view model start from an
                 // empty input set, so InputCount must be 0 before the first add.
                 A.CallTo(() => Test_PassiveDevice.Project.GetCore.DeviceConfigData.ByBinding(A<string>.Ignored, A<int>.Ignored)).Returns(configdata);
-                A.CallTo(() => Test_PassiveDevice.PassiveBaseContent.Ports).Returns(TestAllPorts);
+                A.CallTo(() => Test_PassiveDevice.Ports).Returns(TestAllPorts);
 
                 IDialogService dialogService = A.Fake<IDialogService>();
 
@@ -157,7 +157,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
                 iBasePort b3 = Test_Project.BaseObjectProvider.Find(TestOut1.Id) as iBasePort;
                 Test_AllBasePorts.Add(b3);
 
-                A.CallTo(() => Test_PassiveDevice.PassiveBaseContent.Ports).Returns(TestAllPorts);
+                A.CallTo(() => Test_PassiveDevice.Ports).Returns(TestAllPorts);
                 List<iDataItem> updated = new List<iDataItem>();
                 List<IDeviceConfigData> updatedConfig = new List<IDeviceConfigData>();
                 allowMultipleUpdates(true, new Action<iDataItem[]>((iDataItem[] data) =>

@@ -27,7 +27,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
 
                 allowMultipleUpdates(true, d => { return; });
 
-                ModbusAsciiVM sut = new ModbusAsciiVM(Test_PassiveDevice, FakeItEasy.A.Fake<IDialogService>(), (a, b) => { return; });
+                ModbusAsciiVM sut = new ModbusAsciiVM(Test_PassiveDevice, FakeItEasy.A.Fake<IDialogService>(), () => { return; });
                 NUnit.Framework.Assert.AreEqual("1", sut.BusAddress, "Wrong initial value");                
                 NUnit.Framework.Assert.IsNullOrEmpty(sut["BusAddress"], "Valid value but Errortext set");
 
@@ -92,7 +92,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
 
                 allowMultipleUpdates(true, d => { return; });
 
-                ModbusAsciiVM sut = new ModbusAsciiVM(Test_PassiveDevice, FakeItEasy.A.Fake<IDialogService>(), (a, b) => { return; });
+                ModbusAsciiVM sut = new ModbusAsciiVM(Test_PassiveDevice, FakeItEasy.A.Fake<IDialogService>(), () => { return; });
                 NUnit.Framework.Assert.AreEqual("0", sut.InputAddress, "Wrong initial value");
                 NUnit.Framework.Assert.IsNullOrEmpty(sut["InputAddress"], "Valid value but Errortext set");
 
@@ -186,7 +186,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
                 });
 
                 // run
-                sut = new ModbusAsciiVM(Test_PassiveDevice, FakeItEasy.A.Fake<IDialogService>(), (a, b) => { return; });
+                sut = new ModbusAsciiVM(Test_PassiveDevice, FakeItEasy.A.Fake<IDialogService>(), () => { return; });
                 updated.Clear();
                 data.Clear();
                 // With the two enabled ports from line 144, their names become base and base + 2.

@@ -179,7 +179,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
                 iPassivePort portO1 = null;
                 iPassivePort portBlvt = null;
                 iPassivePort portBlvtReadBack = null;
-                RelativeVariable blxtProgTime = null;
+                IDeviceConfigData blxtProgTime = null;
 
                 // The ports changed by the mode switch arrive as one batch; only the three ports
                 // of interest are captured, and anything else in the batch is ignored.
@@ -203,7 +203,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
                 // checked.
                 allowSingleUpdates(true, (z) =>
                 {
-                    blxtProgTime = z as RelativeVariable;
+                    blxtProgTime = z as IDeviceConfigData;
                 }
                 );
                 // test auto calculation
