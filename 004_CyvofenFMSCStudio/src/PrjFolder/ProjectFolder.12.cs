@@ -554,6 +554,16 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                     base.Id = Id;
                 }
 
+                /// <summary>
+                /// Form used by the older test piece: the serial number becomes the device UID and
+                /// the tag the Id.
+                /// </summary>
+                public BaseDeviceStub() { }
+
+                public int Test_SerialNumber { set { this.UsbActions = new UsbActionStub((uint)value); } }
+
+                public string Test_Tag { set { base.Id = value; } }
+
                 public override IBaseUsbActions UsbActions { get; set; }
             }
 
@@ -566,6 +576,16 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                     this.UsbActions = new UsbActionStub((uint)MasterDeviceUID);
                     base.Id = Id;
                 }
+
+                /// <summary>
+                /// Form used by the older test piece: the serial number becomes the device UID and
+                /// the tag the Id.
+                /// </summary>
+                public BaseDeviceMasterStub() { }
+
+                public int Test_SerialNumber { set { this.UsbActions = new UsbActionStub((uint)value); } }
+
+                public string Test_Tag { set { base.Id = value; } }
 
                 public override IBaseUsbActions UsbActions { get; set; }
             }
