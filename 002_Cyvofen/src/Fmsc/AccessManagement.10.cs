@@ -1,7 +1,4 @@
-using Cyvofen.Fmsc.Contracts;
 using Cyvofen.Fmsc.Modules.Security;
-using Cyvofen.Extensions;
-using Cyvofen.etc;
 using NUnit.Framework;
 
 namespace Cyvofen.Fmsc

@@ -1,7 +1,5 @@
 using Cyvofen.Fmsc.Modules.Security;
 using System.Windows;
-using Cyvofen.UI.Handler;
-using Cyvofen.Fmsc.Dialog;
 
 namespace Cyvofen.Fmsc
 {

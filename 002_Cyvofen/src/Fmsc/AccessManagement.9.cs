@@ -1,8 +1,6 @@
 #region Usings
 
 using Cyvofen.Fmsc.Modules.Security;
-using Cyvofen.Fmsc.SchemaInterfaces;
-using Cyvofen.FmscSimThreader;
 using NUnit.Framework;
 
 #endregion

@@ -3,7 +3,6 @@ using System.Reflection;
 using System.Windows;
 using Cyvofen.Fmsc.Modules.Security;
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.Core.ExecutionEnviroment;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 
 namespace Cyvofen.Fmsc

@@ -2,7 +2,6 @@ using System;
 using NUnit.Framework;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Fmsc.Modules.Security;
-using Cyvofen.Core.ExecutionEnviroment;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 
 namespace Cyvofen.Fmsc

@@ -1,6 +1,5 @@
 using Cyvofen.Core.Interfaces.Enums;
 
-using Cyvofen.Fmsc.Modules.Init;
 using Cyvofen.Fmsc.Modules.Security;
 
 namespace Cyvofen.Fmsc

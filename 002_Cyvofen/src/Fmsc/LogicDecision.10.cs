@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using NUnit.Framework;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.FrameworkExtension;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.Projekt;
 
 namespace Cyvofen.Fmsc
 {

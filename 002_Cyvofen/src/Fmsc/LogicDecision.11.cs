@@ -1,10 +1,8 @@
-using Cyvofen.Fmsc.LogicGet;
 using Cyvofen.Core.Interfaces.Enums;
 using System;
 using System.Collections.Generic;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Core.Logic;
  
 namespace Cyvofen.Fmsc
 {

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using NUnit.Framework;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.Interfaces.FMSCProjectInterface;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Core.Interfaces.ControllerInterfaces;
 
 namespace Cyvofen.Fmsc
 {

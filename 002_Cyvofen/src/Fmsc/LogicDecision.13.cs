@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Interfaces.Basic;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using NUnit.Framework;

@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using Cyvofen.Core;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.InterfaceStub;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Core.Interfaces.Types_And_Structs;
 using NUnit.Framework;
-using Cyvofen.Core.System;
 
 namespace Cyvofen.Fmsc
 {

@@ -3,10 +3,6 @@ using System.Collections.Generic;
 
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.Shared;
-using Cyvofen.Core.Logic;
-using Cyvofen.Core.CustomerCode.Database;
-using Cyvofen.Core.CustomerCode.Interfaces;
 
 using NUnit.Framework;
 

@@ -1,10 +1,7 @@
 using System;
-using Cyvofen.Core.CoreLogic.BaseClasses;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Core.CoreLogic;
-using Cyvofen.Core.Compare;
 
 namespace Cyvofen.Fmsc
     {

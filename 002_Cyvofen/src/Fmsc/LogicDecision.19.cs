@@ -4,16 +4,13 @@ using Cyvofen.Core;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Core.Model;
 
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Interfaces;
 using Cyvofen.Fmsc.Projects.Data;
 using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.Fmsc.Projects.Data.Passive;
-using Cyvofen.Fmsc.LogicData;
 
-#if AllowUnitTests
 using NUnit.Framework;
 
 
@@ -366,4 +363,3 @@ namespace Cyvofen.Fmsc
         }
     }
 }
-#endif

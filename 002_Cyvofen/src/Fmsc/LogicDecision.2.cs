@@ -1,4 +1,3 @@
-using Cyvofen.Core.Items;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -6,7 +5,6 @@ using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.Core.Graphic;
 using System.Windows;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Interfaces.EditorInterfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Get;
@@ -14,11 +12,8 @@ using Cyvofen.Fmsc.Projects.Data.Items;
 using Cyvofen.Fmsc.Projects.Data;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core;
-using Cyvofen.Core.Interfaces.FieldbusConnectorDatabaseInterfaces;
 using Cyvofen.Fmsc.Projects.Data.Passive;
 using NUnit.Framework;
-using Cyvofen.Fmsc.Projects.Get.Data.Active;
-using Cyvofen.Fmsc.Verification.ts_Fmsc_Verification_Interfaces.Projects;
 
 namespace Cyvofen.Fmsc
 {

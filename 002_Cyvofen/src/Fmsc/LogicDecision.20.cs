@@ -3,7 +3,6 @@ using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Passive;
 using Cyvofen.Fmsc.Projects.Interfaces;
-using Cyvofen.Fmsc.Projects.Tests;
 using NUnit.Framework;
 using System;
 using System.Collections.Generic;

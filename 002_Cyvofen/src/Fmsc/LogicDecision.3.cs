@@ -1,20 +1,15 @@
 using System;
 using System.Collections.Generic;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Source.Extensions;
 
 using Cyvofen.Core.Interfaces.Enums;
 
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Core.Interfaces.ModuleInterfaces;
-using Cyvofen.Core.Interfaces.StandardInterfaces;
-
-
-using Cyvofen.Core.ExceptionKlassen;
 
 
 
-using Cyvofen.Core.Source.Tools.Code_Helper;
+
+
 using FCL = Cyvofen.Core.Source.Tools.Code_Helper.CyvofenCodeLog;
 
 using NUnit.Framework;

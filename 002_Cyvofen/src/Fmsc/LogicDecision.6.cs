@@ -1,9 +1,7 @@
 using Cyvofen.Core;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.Interfaces.InterfaceBase;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Fmsc.Hilscher;
 
 using NUnit.Framework;
 

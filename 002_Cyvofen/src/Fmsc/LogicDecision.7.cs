@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.Enums;
-using Cyvofen.Core.Logic;
 using NUnit.Framework;
 
 namespace Cyvofen.Fmsc

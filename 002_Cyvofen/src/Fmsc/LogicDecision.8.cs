@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Items.Global;
-using Cyvofen.Core.Items.MessageBox;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.Items;
 
 namespace Cyvofen.Fmsc
 {

@@ -3,21 +3,11 @@ using System.Collections.Generic;
 
 using NUnit.Framework;
 
-using Cyvofen.Core.Base_Classes;
-using Cyvofen.Core.Helper_Classes;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.Interfaces.Utilities;
-using Cyvofen.Core.Interfaces.PropertysStructsHelper;
-using Cyvofen.Core.Main_Classes;
-using Cyvofen.Core.Utilities;
 
-using Cyvofen.Fmsc.CableHelper;
-using Cyvofen.Fmsc.PortingHelper;
-using Cyvofen.Fmsc.Utilities;
 
-using Cyvofen.Verification.Lib.Tester;
 #endregion
 namespace Cyvofen.Fmsc
 {

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Active;
-using Cyvofen.Fmsc.Output;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Databasis.BaseElements.DataBaseElements;
 using Cyvofen.Fmsc.Projects.Data.Passive;
 
 namespace Cyvofen.Fmsc

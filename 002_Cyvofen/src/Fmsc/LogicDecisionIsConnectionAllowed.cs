@@ -2,9 +2,6 @@ using System;
 using System.Windows;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.Interfaces.HardwareInterfaces;
-using Cyvofen.Core.Interfaces.LibInterfaces;
-using Cyvofen.Core.Interfaces.ModelsInterfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 
 namespace Cyvofen.Fmsc

@@ -4,10 +4,8 @@ using NUnit.Framework;
 
 using Cyvofen.Core;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Interfaces.SystemCore;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Fmsc.Enums;
 
 namespace Cyvofen.Fmsc
 {

@@ -3,13 +3,9 @@ using System.Drawing.Text;
 using System.Text;
 using System.Xaml;
 using System;
-using Cyvofen.Fmsc.Projects.Module;
 using Cyvofen.Fmsc.Projects.Data.Items;
 using Cyvofen.Core.Interfaces;
 using System.Collections.Generic;
-using Cyvofen.Fmsc.Projects.Data.Elements;
-using Cyvofen.Fmsc.Projects.Gui.Windows;
-using Cyvofen.Fmsc.Projects.Data.Items.Module;
 
 namespace Cyvofen.Fmsc
 {

@@ -1,10 +1,6 @@
-using Cyvofen.Core.Enums;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.Interfaces.IRouter;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Core.ProjectClasses;
-using Cyvofen.Fmsc.ProjectHandling;
 using System.Collections.Generic;
 
 namespace Cyvofen.Fmsc

@@ -1,11 +1,8 @@
 using System;
 using NUnit.Framework;
-using Cyvofen.Core.Interfaces.FMSC_Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.Interfaces.LineInterfaces;
-using Cyvofen.Core.Interfaces.FSPluginInterfaces;
 
 
 namespace Cyvofen.Fmsc

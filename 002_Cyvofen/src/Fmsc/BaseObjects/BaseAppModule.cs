@@ -12,9 +12,6 @@ using Cyvofen.Core.Interfaces;
 using Cyvofen.Fmsc.BaseObjects.AppConfig;
 using Cyvofen.Fmsc.Modules;
 using Cyvofen.Fmsc.BaseObjects.Resources;
-using Cyvofen.Fmsc.BaseObjects.Resources.Memory;
-using Cyvofen.Fmsc.BaseObjects.Resources.Timer.Timing;
-using Cyvofen.Fmsc.BaseObjects.Resources.Timer;
 using NUnit.Framework;
 
 namespace Cyvofen.Fmsc.BaseObjects

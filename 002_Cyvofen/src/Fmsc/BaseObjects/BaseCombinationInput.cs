@@ -7,7 +7,6 @@ using System.IO;
 using System.Reflection;
 using Cyvofen.Core.FileContainer;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Fmsc.Projects.Data.Items.Functions;
 
 #region UnitTests
 using NUnit.Framework;

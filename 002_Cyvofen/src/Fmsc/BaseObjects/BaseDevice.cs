@@ -6,7 +6,6 @@ using System.Data;
 using NUnit.Framework;
 
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.Core.Usb;
 using Cyvofen.Core.FileContainer;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Interfaces;

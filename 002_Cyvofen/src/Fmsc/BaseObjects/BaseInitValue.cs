@@ -5,19 +5,14 @@ using System.Reflection;
 
 using NUnit.Framework;
 
-using Cyvofen.Fmsc.Core;
 using Cyvofen.Fmsc.Communication;
-using Cyvofen.Fmsc.Data;
 using Cyvofen.Fmsc.Graphic.Layout;
 using Cyvofen.Core.Errorhandling;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Cyvofen.Core.Graphic;
-using Cyvofen.Core.Collections;
 using System.IO;
 using System.Xml.XPath;
-using Cyvofen.Fmsc.Event;
-using Cyvofen.Fmsc.Core.Resources;
 using Errorhandling = Cyvofen.Core.Errorhandling;
 
 namespace Cyvofen.Fmsc.BaseObjects

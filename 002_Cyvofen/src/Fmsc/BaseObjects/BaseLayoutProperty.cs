@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.Core.DataAccess;
 using System.Data;
 using NUnit.Framework;
 using System.Reflection;

@@ -4,8 +4,6 @@ using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Message;
-using Cyvofen.Fmsc.Interfaces;
-using Cyvofen.Fmsc.XmlFiles;
 using NUnit.Framework;
 using System.Collections.Generic;
 using System.Data;

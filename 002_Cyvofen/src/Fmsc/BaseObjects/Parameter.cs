@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 using Cyvofen.Core.FileContainer;
-using Cyvofen.Fmsc.MemoryOperation;
 using Cyvofen.Core;
-using Cyvofen.Fmsc.Upload;
 
 namespace Cyvofen.Fmsc.BaseObjects
 {

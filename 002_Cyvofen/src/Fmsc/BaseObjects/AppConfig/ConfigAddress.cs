@@ -7,7 +7,6 @@ using System.IO;
 using System.Reflection;
 using System.Data;
 using NUnit.Framework;
-using Cyvofen.Core.Enums;
 
 namespace Cyvofen.Fmsc.BaseObjects.AppConfig
 {

@@ -10,7 +10,6 @@ using System.Text.RegularExpressions;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.FileContainer;
-using Cyvofen.Core.FileContainer.Impl;
 
 namespace Cyvofen.Fmsc.BaseObjects.AppConfig
 {
