@@ -3,6 +3,7 @@ using System.Data;
 using System.Linq;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Interfaces;
+using Enums = Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Message;
 using NUnit.Framework;
 
@@ -375,12 +376,12 @@ namespace Cyvofen.Fmsc.BaseObjects
 				var testeDaten = new System.Collections.Generic.Dictionary<string, Enums.
 				                                                   	BaseConnectorDataDirection>
 				                 	{
-				                 		{"quelle", Enums.BaseConnectorDataDirection.quelle},
-				                 		{"senke", Enums.BaseConnectorDataDirection.senke},
-				                 		{"Quelle", Enums.BaseConnectorDataDirection.quelle},
-				                 		{"Senke", Enums.BaseConnectorDataDirection.senke},
-				                 		{"QUELLE", Enums.BaseConnectorDataDirection.quelle},
-				                 		{"SENKE", Enums.BaseConnectorDataDirection.senke}
+				                 		{"quelle", Enums.BaseConnectorDataDirection.Quelle},
+				                 		{"senke", Enums.BaseConnectorDataDirection.Senke},
+				                 		{"Quelle", Enums.BaseConnectorDataDirection.Quelle},
+				                 		{"Senke", Enums.BaseConnectorDataDirection.Senke},
+				                 		{"QUELLE", Enums.BaseConnectorDataDirection.Quelle},
+				                 		{"SENKE", Enums.BaseConnectorDataDirection.Senke}
 				                 	};
 				foreach (var td in testeDaten)
 				{
@@ -445,18 +446,18 @@ namespace Cyvofen.Fmsc.BaseObjects
 				// "SIGNEDDECIMAL" all map to the signeddecimal member.
 				var testeDaten = new System.Collections.Generic.Dictionary<string, Enums.BaseConnectorDataType>
 				                 	{
-				                 		{"boolean", Enums.BaseConnectorDataType.boolean},
-				                 		{"Boolean", Enums.BaseConnectorDataType.boolean},
-				                 		{"BOOLEAN", Enums.BaseConnectorDataType.boolean},
-				                 		{"decimal", Enums.BaseConnectorDataType.@decimal},
-				                 		{"Decimal", Enums.BaseConnectorDataType.@decimal},
-				                 		{"DECIMAL", Enums.BaseConnectorDataType.@decimal},
-				                 		{"signeddecimal", Enums.BaseConnectorDataType.signeddecimal},
-				                 		{"SignedDecimal", Enums.BaseConnectorDataType.signeddecimal},
-				                 		{"SIGNEDDECIMAL", Enums.BaseConnectorDataType.signeddecimal},
-				                 		{"message", Enums.BaseConnectorDataType.message},
-				                 		{"Message", Enums.BaseConnectorDataType.message},
-				                 		{"MESSAGE", Enums.BaseConnectorDataType.message}
+				                 		{"boolean", Enums.BaseConnectorDataType.Boolean},
+				                 		{"Boolean", Enums.BaseConnectorDataType.Boolean},
+				                 		{"BOOLEAN", Enums.BaseConnectorDataType.Boolean},
+				                 		{"decimal", Enums.BaseConnectorDataType.Decimal},
+				                 		{"Decimal", Enums.BaseConnectorDataType.Decimal},
+				                 		{"DECIMAL", Enums.BaseConnectorDataType.Decimal},
+				                 		{"signeddecimal", Enums.BaseConnectorDataType.SignedDecimal},
+				                 		{"SignedDecimal", Enums.BaseConnectorDataType.SignedDecimal},
+				                 		{"SIGNEDDECIMAL", Enums.BaseConnectorDataType.SignedDecimal},
+				                 		{"message", Enums.BaseConnectorDataType.Message},
+				                 		{"Message", Enums.BaseConnectorDataType.Message},
+				                 		{"MESSAGE", Enums.BaseConnectorDataType.Message}
 				                 	};
 
 				foreach (var td in testeDaten)
@@ -599,12 +600,12 @@ namespace Cyvofen.Fmsc.BaseObjects
 				// "normal" all give normal.
 				System.Collections.Generic.Dictionary<string, Enums.BaseConnectorProcessType> testeDaten = new System.Collections.Generic.Dictionary<string, Enums.BaseConnectorProcessType>
 					{
-						{"Normal", Enums.BaseConnectorProcessType.normal},
-						{"Reset", Enums.BaseConnectorProcessType.reset},
-						{"NORMAL", Enums.BaseConnectorProcessType.normal},
-						{"RESET", Enums.BaseConnectorProcessType.reset},
-						{"normal", Enums.BaseConnectorProcessType.normal},
-						{"reset", Enums.BaseConnectorProcessType.reset}
+						{"Normal", Enums.BaseConnectorProcessType.Normal},
+						{"Reset", Enums.BaseConnectorProcessType.Reset},
+						{"NORMAL", Enums.BaseConnectorProcessType.Normal},
+						{"RESET", Enums.BaseConnectorProcessType.Reset},
+						{"normal", Enums.BaseConnectorProcessType.Normal},
+						{"reset", Enums.BaseConnectorProcessType.Reset}
 					};
 
 				foreach (var td in testeDaten)

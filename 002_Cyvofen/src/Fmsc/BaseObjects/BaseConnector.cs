@@ -1,5 +1,6 @@
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Interfaces;
+using Enums = Cyvofen.Core.Interfaces.Enums;
 
 namespace Cyvofen.Fmsc.BaseObjects
 {

@@ -144,6 +144,10 @@ namespace Cyvofen.Fmsc.BaseObjects
         public iBaseImage Icon { get { return _Icon; } }
         public iBaseInitValue[] InitValues { get { return _InitValues.ToArray(); } }
         public IBaseUsbActions UsbActions { get { return _UsbActions; } }
+        /// <summary>
+        /// Device files carry no AVAILABILITY column (only app modules do), so a loaded device is usable.
+        /// </summary>
+        public eBaseAvailability Availability { get { return eBaseAvailability.Useable; } }
         #endregion
         
         // EC

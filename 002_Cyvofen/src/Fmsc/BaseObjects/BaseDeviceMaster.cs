@@ -52,7 +52,7 @@ namespace Cyvofen.Fmsc.BaseObjects
                 dtResource.Columns.Add("TYPE", typeof(string));
                 dtResource.Columns.Add("OBJECT_Id", typeof(int));
                 // Quantities are strings in the table, but the test expects the ints 201 and 60.
-                // Type "Memory" must map to ResourceType.MEMORY.
+                // Type "Memory" must map to ResourceType.Memory.
                 dtResource.Rows.Add(new object[] { "Cyvofen_Id_BaseDeviceMaster_Resources_Memory", "201", "Memory", 0 });
                 dtResource.Rows.Add(new object[] { "Cyvofen_Id_BaseDeviceMaster_Resources_Timer", "60", "Timer", 0 });
                 testDataSet.Tables.Add(dtResource);
@@ -75,9 +75,9 @@ namespace Cyvofen.Fmsc.BaseObjects
 
                 Assert.AreEqual(2, bdm.Resources.Count(), "Es wurden nicht so viele Resourcen wie erwartet zurückgegeben");
                 Assert.AreEqual(201, bdm.Resources[0].Quantity, "Quantity der Resource 0 stimmt nicht");
-                Assert.AreEqual(ResourceType.MEMORY, bdm.Resources[0].Type, "Type der Resource 0 stimmt nicht");
+                Assert.AreEqual(ResourceType.Memory, bdm.Resources[0].Type, "Type der Resource 0 stimmt nicht");
                 Assert.AreEqual(60, bdm.Resources[1].Quantity, "Quantity der Resource 1 stimmt nicht");
-                Assert.AreEqual(ResourceType.TIMER, bdm.Resources[1].Type, "Type der Resource 1 stimmt nicht");
+                Assert.AreEqual(ResourceType.Timer, bdm.Resources[1].Type, "Type der Resource 1 stimmt nicht");
             }
             #endregion
         }

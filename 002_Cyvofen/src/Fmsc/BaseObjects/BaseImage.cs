@@ -460,6 +460,10 @@ namespace Cyvofen.Fmsc.BaseObjects
         #endregion
         private static Stream errStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Cyvofen.Fmsc.ErrTxt_CallaTia.xml");
 
+        /// <summary>Name of the image table and of its id column, as checked in the constructor.</summary>
+        public const string TABLE_NAME = "IMAGE";
+        public const string COLUMNNAME_ID = "ID";
+
         //-----------------------------------------------------
         #region NUnit-Tests
         [NUnit.Framework.TestFixture]

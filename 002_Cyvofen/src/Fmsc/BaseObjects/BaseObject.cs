@@ -622,7 +622,7 @@ namespace Cyvofen.Fmsc.BaseObjects
                 tMODULE.Columns.Add("VERSION", typeof(string));
                 tMODULE.Columns.Add("SORTPOSITION", typeof(string));
                 tMODULE.Columns.Add("OBJECT_Id", typeof(int));
-                tMODULE.Rows.Add(new object[] { "false", eBaseAvailability.General, "BinaryFile.bin", "BinaryFileSimulation.bin", "500", "true", "true", "true", "1.0:0x4563c210", "2", 0 });
+                tMODULE.Rows.Add(new object[] { "false", eBaseAvailability.Useable, "BinaryFile.bin", "BinaryFileSimulation.bin", "500", "true", "true", "true", "1.0:0x4563c210", "2", 0 });
                 ds.Tables.Add(tMODULE);
 
                 DataTable tPosition = new DataTable("POSITION");

@@ -361,7 +361,7 @@ namespace Cyvofen.Fmsc.BaseObjects
 
                             foreach (IBaseAppModule app in tmpApps)
                             {
-                                if (app.Availability == eBaseAvailability.enabled)
+                                if (app.Availability == eBaseAvailability.Useable)
                                 {
                                     tmpList.Add(app as iBaseObject);
                                 }
@@ -940,7 +940,7 @@ namespace Cyvofen.Fmsc.BaseObjects
                 };
 
                 {
-                    BaseAppModuleStub app = new BaseAppModuleStub{ TestModuleNumber = 501, _Availability = eBaseAvailability.enabled };
+                    BaseAppModuleStub app = new BaseAppModuleStub{ TestModuleNumber = 501, _Availability = eBaseAvailability.Useable };
                     liste_alleBaseObjects.Add(app);
                     liste_aktuellerlaubterBaseObjects_master1.Add(app);
                     liste_aktuellerlaubterBaseObjects_master9.Add(app);
@@ -949,47 +949,47 @@ namespace Cyvofen.Fmsc.BaseObjects
                 {
                     // A reserved module with the same number as an enabled one must not appear in
                     // any allowed list.
-                    BaseAppModuleStub app = new BaseAppModuleStub{ TestModuleNumber = 501, _Availability = eBaseAvailability.reserved }; // Module darf nicht in den Usableobjects sein
+                    BaseAppModuleStub app = new BaseAppModuleStub{ TestModuleNumber = 501, _Availability = eBaseAvailability.Blocked }; // Module darf nicht in den Usableobjects sein
                     liste_alleBaseObjects.Add(app);
                 }
                 {
-                    BaseAppModuleStub app = new BaseAppModuleStub{ TestModuleNumber = 502, _Availability = eBaseAvailability.displayed };
+                    BaseAppModuleStub app = new BaseAppModuleStub{ TestModuleNumber = 502, _Availability = eBaseAvailability.Outdated };
                     liste_alleBaseObjects.Add(app);
                 }
                 {
-                    BaseAppModuleStub app = new BaseAppModuleStub{ TestModuleNumber = 502, _Availability = eBaseAvailability.enabled };
+                    BaseAppModuleStub app = new BaseAppModuleStub{ TestModuleNumber = 502, _Availability = eBaseAvailability.Useable };
                     liste_alleBaseObjects.Add(app);
                     liste_aktuellerlaubterBaseObjects_master1.Add(app);
                     liste_aktuellerlaubterBaseObjects_master9.Add(app);
                     liste_aktuellerlaubterBaseObjects_masterkeines.Add(app);
                 }
                 {
-                    BaseAppModuleStub app = new BaseAppModuleStub{ TestModuleNumber = 503, _Availability = eBaseAvailability.enabled };
+                    BaseAppModuleStub app = new BaseAppModuleStub{ TestModuleNumber = 503, _Availability = eBaseAvailability.Useable };
                     liste_alleBaseObjects.Add(app);
                     liste_aktuellerlaubterBaseObjects_master9.Add(app);
                 }
                 {
-                    BaseAppModuleStub app = new BaseAppModuleStub{ TestModuleNumber = 504, _Availability = eBaseAvailability.enabled };
+                    BaseAppModuleStub app = new BaseAppModuleStub{ TestModuleNumber = 504, _Availability = eBaseAvailability.Useable };
                     liste_alleBaseObjects.Add(app);
                     liste_aktuellerlaubterBaseObjects_master1.Add(app);
                 }
                 {
-                    BaseAppModuleStub app = new BaseAppModuleStub{ TestModuleNumber = 505, _Availability = eBaseAvailability.enabled };
+                    BaseAppModuleStub app = new BaseAppModuleStub{ TestModuleNumber = 505, _Availability = eBaseAvailability.Useable };
                     liste_alleBaseObjects.Add(app);
                     liste_aktuellerlaubterBaseObjects_master9.Add(app);
                 }
                 {
-                    BaseAppModuleStub app = new BaseAppModuleStub{ TestModuleNumber = 1001, _Availability = eBaseAvailability.enabled };
+                    BaseAppModuleStub app = new BaseAppModuleStub{ TestModuleNumber = 1001, _Availability = eBaseAvailability.Useable };
                     liste_alleBaseObjects.Add(app);
                     liste_aktuellerlaubterBaseObjects_master1.Add(app);
                 }
                 {
-                    BaseAppModuleStub app = new BaseAppModuleStub{ TestModuleNumber = 1002, _Availability = eBaseAvailability.enabled };
+                    BaseAppModuleStub app = new BaseAppModuleStub{ TestModuleNumber = 1002, _Availability = eBaseAvailability.Useable };
                     liste_alleBaseObjects.Add(app);
                     liste_aktuellerlaubterBaseObjects_master1.Add(app);
                 }
                 {
-                    BaseAppModuleStub app = new BaseAppModuleStub{ TestModuleNumber = 1003, _Availability = eBaseAvailability.enabled };
+                    BaseAppModuleStub app = new BaseAppModuleStub{ TestModuleNumber = 1003, _Availability = eBaseAvailability.Useable };
                     liste_alleBaseObjects.Add(app);
                     liste_aktuellerlaubterBaseObjects_master1.Add(app);
                     liste_aktuellerlaubterBaseObjects_master9.Add(app);
@@ -1194,17 +1194,17 @@ namespace Cyvofen.Fmsc.BaseObjects
                     }
                 };
 
-                liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 501, _Availability = eBaseAvailability.enabled });
-                liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 501, _Availability = eBaseAvailability.reserved });
+                liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 501, _Availability = eBaseAvailability.Useable });
+                liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 501, _Availability = eBaseAvailability.Blocked });
 
-                liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 502, _Availability = eBaseAvailability.enabled });
-                liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 502, _Availability = eBaseAvailability.displayed });
-                liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 503, _Availability = eBaseAvailability.enabled });
-                liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 504, _Availability = eBaseAvailability.enabled });
-                liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 505, _Availability = eBaseAvailability.enabled });
-                liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 1001, _Availability = eBaseAvailability.enabled });
-                liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 1002, _Availability = eBaseAvailability.enabled });
-                liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 1003, _Availability = eBaseAvailability.enabled });
+                liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 502, _Availability = eBaseAvailability.Useable });
+                liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 502, _Availability = eBaseAvailability.Outdated });
+                liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 503, _Availability = eBaseAvailability.Useable });
+                liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 504, _Availability = eBaseAvailability.Useable });
+                liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 505, _Availability = eBaseAvailability.Useable });
+                liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 1001, _Availability = eBaseAvailability.Useable });
+                liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 1002, _Availability = eBaseAvailability.Useable });
+                liste_alleBaseObjects.Add(new BaseAppModuleStub { TestModuleNumber = 1003, _Availability = eBaseAvailability.Useable });
 
                 liste_alleBaseObjects.Add(new BaseDeviceStub { UsbActions = new BaseUsbActionsStub { TestDeviceUniqueId = 2 } });
                 liste_alleBaseObjects.Add(new BaseDeviceStub { UsbActions = new BaseUsbActionsStub { TestDeviceUniqueId = 3 } });

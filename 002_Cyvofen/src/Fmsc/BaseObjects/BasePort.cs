@@ -564,12 +564,12 @@ namespace Cyvofen.Fmsc.BaseObjects
 						// This is computed once, before the scan, because it decides whether a
 						// SimulationSink image is required. It applies only when the owner is an
 						// app module with exactly one connector, and that connector's direction is
-						// Input. Reading DataDirection here means any connector type whose getter
+						// Senke (input). Reading DataDirection here means any connector type whose getter
 						// throws would abort construction.
 						bool connectorDataDirectionIsInput =
 							_OwnerBaseObject is IBaseAppModule &&
 							_Connectors.Count == 1 &&
-							_Connectors[0].DataDirection == BaseConnectorDataDirection.Input;
+							_Connectors[0].DataDirection == BaseConnectorDataDirection.Senke;
 
 						foreach (DataRow rowImage in tableImage.Rows)
 						{
