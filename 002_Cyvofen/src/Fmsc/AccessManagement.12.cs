@@ -213,10 +213,6 @@ namespace Cyvofen.Fmsc
 			string
 			ProjectAccess = "Cyvofen_Id_Gui_PasswordInput_ProjectAccess";
 		}
-		public
-		delegate
-		void
-		DelegateAccessModeChanged(object sender, PasswordAccessMode accessMode);
 	}
 	/// <summary>
 	/// Base for test doubles. Every member throws NotSupportedException unless a subclass overrides

@@ -8,7 +8,6 @@ namespace Cyvofen.Fmsc
     {
         #region Helfer-Klasse
 
-        [TestFixture, RequiresSTA]
         partial class AccessManagementTest
         {
             /// <summary>

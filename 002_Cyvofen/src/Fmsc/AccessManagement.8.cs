@@ -14,8 +14,6 @@ namespace Cyvofen.Fmsc
         /// <summary>
         /// Tests for clearing the device on protection level 2.
         /// </summary>
-        [RequiresSTA]
-        [TestFixture]
         private partial class AccessManagementTest
         {
             /// <summary>

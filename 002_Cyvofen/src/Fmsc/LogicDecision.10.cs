@@ -75,7 +75,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Hardware_A,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                     Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new PassiveDeviceStub(0)))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP1_C1);
@@ -96,7 +96,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.undefinded_SourceIsOK,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP2_C1);
@@ -121,7 +121,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Hardware_B,
+                    TestHardwareType = ConnectorHardwareTyp.B_HARDWARE,
                     Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new PassiveDeviceStub(0)))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP3_C1);
@@ -147,7 +147,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.undefinded_SourceIsOK,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new IdItemStub()))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP4_C1);
@@ -178,7 +178,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.undefinded_SourceIsOK,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub(7, new PassivePortStub(7, new IdItemStub()))
                 };
                 Combination.Test_Get.Test_ActiveConnector.TestAll.Add(iAP_CintoS_Hardware_A);
@@ -199,7 +199,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.hasNoSource_ButNeedHardware,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                     Test_MyOwner = new ActivePortStub(8, new PassivePortStub(8, new IdItemStub()))
                 };
                 Combination.Test_Get.Test_ActiveConnector.TestAll.Add(iAP_C_K_H);
@@ -270,7 +270,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Hardware_A,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                     Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new PassiveDeviceStub(0)))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP1_C1);
@@ -291,7 +291,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.undefinded_SourceIsOK,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP2_C1);
@@ -313,7 +313,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Hardware_A,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                     Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new PassiveDeviceStub(0)))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP3_C1);
@@ -337,7 +337,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.undefinded_SourceIsOK,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub(4, new PassivePortStub(4, new IdItemStub()))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP4_C2);
@@ -361,7 +361,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Hardware_B,
+                    TestHardwareType = ConnectorHardwareTyp.B_HARDWARE,
                     Test_MyOwner = new ActivePortStub(5, new PassivePortStub(5, new PassiveDeviceStub(0)))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP5_C1);
@@ -382,7 +382,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.undefinded_SourceIsOK,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub(6, new PassivePortStub(6, new IdItemStub()))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP6_C1);
@@ -406,7 +406,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Hardware_A,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                     Test_MyOwner = new ActivePortStub(7, new PassivePortStub(7, new PassiveDeviceStub(0)))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP7_C1);
@@ -429,7 +429,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.undefinded_SourceIsOK,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub(8, new PassivePortStub(8, new IdItemStub()))
                 };
                 Main.Test_Get.Test_ActiveConnector.TestAll.Add(iAP8_C1);
@@ -462,7 +462,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.undefinded_SourceIsOK,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub(7, new PassivePortStub(7, new IdItemStub()))
                 };
                 Combination.Test_Get.Test_ActiveConnector.TestAll.Add(iAP_CintoS_Hardware_A);
@@ -481,7 +481,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.hasNoSource_ButNeedHardware,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                     Test_MyOwner = new ActivePortStub(8, new PassivePortStub(8, new IdItemStub()))
                 };
                 Combination.Test_Get.Test_ActiveConnector.TestAll.Add(iAP_Need_HardwareSink);
@@ -506,7 +506,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.hasNoSource_ButNeedHardware,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                     Test_MyOwner = new ActivePortStub(10, new PassivePortStub(10, new IdItemStub()))
                 };
                 Combination.Test_Get.Test_ActiveConnector.TestAll.Add(iAP_Need_HardwareSink_Pair);
@@ -532,7 +532,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.undefinded_SourceIsOK,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub(9, new PassivePortStub(9, new IdItemStub()))
                     
                 };

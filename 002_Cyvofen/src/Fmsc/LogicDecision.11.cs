@@ -41,7 +41,7 @@ namespace Cyvofen.Fmsc
 
                 //Create the Outer Connectors of Combination
                 ActiveConnectorStub con_comunOut_01_src = new ActiveConnectorStub()
-                { Index = 1, Project = Project, Id = "Cyvofen_Id_Test_AP1-C1", Test_IsCombinationConnector = false, BindIndex = 1, Connected = true, Net = 1, Data_Type = "testType", TestIsSource = true, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.B };
+                { Index = 1, Project = Project, Id = "Cyvofen_Id_Test_AP1-C1", Test_IsCombinationConnector = false, BindIndex = 1, Connected = true, Net = 1, Data_Type = "testType", TestIsSource = true, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.B_HARDWARE };
                 con_comunOut_01_src.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new PassiveDeviceStub(0)));
                 Project.Test_Get.Test_ActiveConnector.TestAll.Add(con_comunOut_01_src);
 
@@ -55,7 +55,7 @@ namespace Cyvofen.Fmsc
                 // that net. ConnectorLink 7 ties this sink to the sink of the second instance,
                 // which has the same link value.
                 ActiveConnectorStub con_comunOut_01_sink = new ActiveConnectorStub()
-                { Index = 2, Project = Project, Id = "Cyvofen_Id_Test_AP2-C1", ConnectorLink = 7, Test_IsCombinationConnector = false, BindIndex = 2, Connected = true, Net = 1, Data_Type = "testType", TestIsSource = false, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.Undefined };
+                { Index = 2, Project = Project, Id = "Cyvofen_Id_Test_AP2-C1", ConnectorLink = 7, Test_IsCombinationConnector = false, BindIndex = 2, Connected = true, Net = 1, Data_Type = "testType", TestIsSource = false, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE };
                 con_comunOut_01_sink.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()));
                 Project.Test_Get.Test_ActiveConnector.TestAll.Add(con_comunOut_01_sink);
 
@@ -70,7 +70,7 @@ namespace Cyvofen.Fmsc
                 // The inner source of the first instance has type A, while the outer source on net
                 // 1 has type B.
                 ActiveConnectorStub con_innen_01_src = new ActiveConnectorStub()
-                { Index = 1, Project = Project, Id = "Cyvofen_Id_Test__Instanz1Source2", Test_IsCombinationConnector = false, BindIndex = 1, Connected = true, Net = 2, Data_Type = "testType", TestIsSource = true, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.A };
+                { Index = 1, Project = Project, Id = "Cyvofen_Id_Test__Instanz1Source2", Test_IsCombinationConnector = false, BindIndex = 1, Connected = true, Net = 2, Data_Type = "testType", TestIsSource = true, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.A_HARDWARE };
                 con_innen_01_src.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new PassiveDeviceStub(0)));
                 Project.Test_Get.Test_ActiveConnector.TestAll.Add(con_innen_01_src);
 
@@ -80,7 +80,7 @@ namespace Cyvofen.Fmsc
 
 
                 // ConnectorLink 10 matches the second instance's inner sink in the same way.
-                ActiveConnectorStub con_innen_01_Sink = new ActiveConnectorStub(){ Index = 5, Project = Project, Id = "Cyvofen_Id_Test_Instanz1Connector2", ConnectorLink = 10, Test_IsCombinationConnector = false, BindIndex = 2, Connected = true, Net = 2, Data_Type = "testType", TestIsSource = false, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.Undefined };
+                ActiveConnectorStub con_innen_01_Sink = new ActiveConnectorStub(){ Index = 5, Project = Project, Id = "Cyvofen_Id_Test_Instanz1Connector2", ConnectorLink = 10, Test_IsCombinationConnector = false, BindIndex = 2, Connected = true, Net = 2, Data_Type = "testType", TestIsSource = false, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE };
                 con_innen_01_Sink.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new IdItemStub()));
                 Project.Test_Get.Test_ActiveConnector.TestAll.Add(con_innen_01_Sink);
 
@@ -95,7 +95,7 @@ namespace Cyvofen.Fmsc
                 #region Outer 2
 
                 ActiveConnectorStub con_comunOut_02_src = new ActiveConnectorStub()
-                { Index = 3, Project = Project, Id = "Cyvofen_Id_Test_AP1-C1", Test_IsCombinationConnector = false, BindIndex = 1, Connected = true, Net = 3, Data_Type = "testType", TestIsSource = true, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.A };
+                { Index = 3, Project = Project, Id = "Cyvofen_Id_Test_AP1-C1", Test_IsCombinationConnector = false, BindIndex = 1, Connected = true, Net = 3, Data_Type = "testType", TestIsSource = true, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.A_HARDWARE };
                 con_comunOut_02_src.Test_MyOwner = new ActivePortStub(4, new PassivePortStub(4, new PassiveDeviceStub(0)));
                 Project.Test_Get.Test_ActiveConnector.TestAll.Add(con_comunOut_02_src);
                 
@@ -104,7 +104,7 @@ namespace Cyvofen.Fmsc
 
 
                 ActiveConnectorStub con_comunOut_02_sink = new ActiveConnectorStub()
-                { Index = 4, Project = Project, Id = "Cyvofen_Id_Test_Instanz2Connector1", ConnectorLink = 7, Test_IsCombinationConnector = false, BindIndex = 3, Connected = true, Net = 3, Data_Type = "testType", TestIsSource = false, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.Undefined };
+                { Index = 4, Project = Project, Id = "Cyvofen_Id_Test_Instanz2Connector1", ConnectorLink = 7, Test_IsCombinationConnector = false, BindIndex = 3, Connected = true, Net = 3, Data_Type = "testType", TestIsSource = false, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE };
                 con_comunOut_02_sink.Test_MyOwner = new ActivePortStub(5, new PassivePortStub(5, new IdItemStub()));
                 Project.Test_Get.Test_ActiveConnector.TestAll.Add(con_comunOut_02_sink);
                 
@@ -118,7 +118,7 @@ namespace Cyvofen.Fmsc
                 // This inner source has hardware type B, the reverse of type A in the first
                 // instance.
                 ActiveConnectorStub con_innen_02_src = new ActiveConnectorStub()
-                { Index = 1, Project = Project, Id = "Cyvofen_Id_Test__Instanz2Source2", Test_IsCombinationConnector = false, BindIndex = 1, Connected = true, Net = 4, Data_Type = "testType", TestIsSource = true, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.B };
+                { Index = 1, Project = Project, Id = "Cyvofen_Id_Test__Instanz2Source2", Test_IsCombinationConnector = false, BindIndex = 1, Connected = true, Net = 4, Data_Type = "testType", TestIsSource = true, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.B_HARDWARE };
                 con_innen_02_src.Test_MyOwner = new ActivePortStub(6, new PassivePortStub(6, new PassiveDeviceStub(0)));
                 Project.Test_Get.Test_ActiveConnector.TestAll.Add(con_innen_02_src);
 
@@ -127,7 +127,7 @@ namespace Cyvofen.Fmsc
 
 
                 ActiveConnectorStub con_innen_02_sink = new ActiveConnectorStub()
-                { Index = 5, Project = Project, Id = "Cyvofen_Id_Test_Instanz2Connector2", ConnectorLink = 10, Test_IsCombinationConnector = false, BindIndex = 3, Connected = true, Net = 4, Data_Type = "testType", TestIsSource = false, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.Undefined };
+                { Index = 5, Project = Project, Id = "Cyvofen_Id_Test_Instanz2Connector2", ConnectorLink = 10, Test_IsCombinationConnector = false, BindIndex = 3, Connected = true, Net = 4, Data_Type = "testType", TestIsSource = false, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE };
                 con_innen_02_sink.Test_MyOwner = new ActivePortStub(7, new PassivePortStub(7, new IdItemStub()));
                 Project.Test_Get.Test_ActiveConnector.TestAll.Add(con_innen_02_sink);
 
@@ -149,7 +149,7 @@ namespace Cyvofen.Fmsc
                 // is marked as a combination connector, so it stands for the inner side of the
                 // combination's outer terminal.
                 ActiveConnectorStub con_comCon_01_k01 = new ActiveConnectorStub()
-                { Index = 1, Project = combi_00, Id = "Cyvofen_Id_Test_InCombination_CombinationConnector", Test_IsCombinationConnector = true, BindIndex = 1, Connected = false, Data_Type = "testType", TestIsSource = true, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.Undefined };
+                { Index = 1, Project = combi_00, Id = "Cyvofen_Id_Test_InCombination_CombinationConnector", Test_IsCombinationConnector = true, BindIndex = 1, Connected = false, Data_Type = "testType", TestIsSource = true, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE };
                 con_comCon_01_k01.Test_MyOwner = new ActivePortStub(7, new PassivePortStub(7, new PassiveDeviceStub(0)));
                 combi_00.Test_Get.Test_ActiveConnector.TestAll.Add(con_comCon_01_k01);
                 
@@ -161,7 +161,7 @@ namespace Cyvofen.Fmsc
                 // hardware type is WithPair. Its base entry below names con03 as its pairing, so a
                 // check on this connector also involves the state of con03.
                 ActiveConnectorStub con_comCon_01_con02 = new ActiveConnectorStub()
-                { Index = 2, Project = combi_00, Id = "Cyvofen_Id_Test_InCombination_NeedHardwareSink", Test_IsCombinationConnector = false, BindIndex = 2, Connected = false, Data_Type = "testType", TestIsSource = false, Has_Source = false, TestHardwareType = ConnectorHardwareTyp.WithPair };
+                { Index = 2, Project = combi_00, Id = "Cyvofen_Id_Test_InCombination_NeedHardwareSink", Test_IsCombinationConnector = false, BindIndex = 2, Connected = false, Data_Type = "testType", TestIsSource = false, Has_Source = false, TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE };
                 con_comCon_01_con02.Test_MyOwner = new ActivePortStub(8, new PassivePortStub(8, new IdItemStub()));
                 combi_00.Test_Get.Test_ActiveConnector.TestAll.Add(con_comCon_01_con02);
                
@@ -174,7 +174,7 @@ namespace Cyvofen.Fmsc
                 // so one half of the hardware pair is already wired while the other half is still
                 // open.
                 ActiveConnectorStub con_comCon_01_con03 = new ActiveConnectorStub()
-                { Index = 3, Project = combi_00, Id = "Cyvofen_Id_Test_InCombination_NeedHardwareSinkPair", Test_IsCombinationConnector = false, BindIndex = 2, Connected = true, Net = 1, Data_Type = "testType", TestIsSource = false, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.WithPair };
+                { Index = 3, Project = combi_00, Id = "Cyvofen_Id_Test_InCombination_NeedHardwareSinkPair", Test_IsCombinationConnector = false, BindIndex = 2, Connected = true, Net = 1, Data_Type = "testType", TestIsSource = false, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE };
                 con_comCon_01_con03.Test_MyOwner = new ActivePortStub(9, new PassivePortStub(9, new IdItemStub()));
                 combi_00.Test_Get.Test_ActiveConnector.TestAll.Add(con_comCon_01_con03);
                
@@ -185,7 +185,7 @@ namespace Cyvofen.Fmsc
                 // outer path through which a hardware type can reach the pair from outside the
                 // combination.
                 ActiveConnectorStub con_comCon_01_con04 = new ActiveConnectorStub()
-                { Index = 4, Project = combi_00, Id = "Cyvofen_Id_Test_InCombination_CombinationConnectorToPair", Test_IsCombinationConnector = true, BindIndex = 3, Connected = true, Net = 1, Data_Type = "testType", TestIsSource = true, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.Undefined };
+                { Index = 4, Project = combi_00, Id = "Cyvofen_Id_Test_InCombination_CombinationConnectorToPair", Test_IsCombinationConnector = true, BindIndex = 3, Connected = true, Net = 1, Data_Type = "testType", TestIsSource = true, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE };
                 con_comCon_01_con04.Test_MyOwner = new ActivePortStub(10, new PassivePortStub(10, new PassiveDeviceStub(0)));
                 combi_00.Test_Get.Test_ActiveConnector.TestAll.Add(con_comCon_01_con04);
                

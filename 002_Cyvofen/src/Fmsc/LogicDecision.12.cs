@@ -37,7 +37,7 @@ namespace Cyvofen.Fmsc
                 // connected hardware.
                 ActiveConnectorStub ac0 = new ActiveConnectorStub() { Index = 1, Project = main, Id = "Cyvofen_Id_Test_AP1-C1", 
                     Test_IsCombinationConnector = false, BindIndex = 1, Connected=true, Net=1,Data_Type="testType", TestIsSource = true,
-                    Has_Source=true, TestHardwareType=ConnectorHardwareTyp.ActivePortManual};
+                    Has_Source=true, TestHardwareType=ConnectorHardwareTyp.A_HARDWARE};
                 ac0.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new PassiveDeviceStub(0)));
                 main.Test_Get.Test_ActiveConnector.TestAll.Add(ac0);
                 main.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub()
@@ -45,7 +45,7 @@ namespace Cyvofen.Fmsc
 
                 ActiveConnectorStub ac1 = new ActiveConnectorStub() { Index = 2, Project = main, Id = "Cyvofen_Id_Test_AP2-C1", ConnectorLink=7, 
                     Test_IsCombinationConnector = false, BindIndex = 2, Connected=true, Net=1, Data_Type="testType", TestIsSource = false,
-                    Has_Source=true, TestHardwareType=ConnectorHardwareTyp.Sensor};
+                    Has_Source=true, TestHardwareType=ConnectorHardwareTyp.NO_HARDWARE};
                 ac1.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()));
                 main.Test_Get.Test_ActiveConnector.TestAll.Add(ac1);
                 main.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub()
@@ -55,7 +55,7 @@ namespace Cyvofen.Fmsc
                 {
                     Index = 1, Project = main, Id = "Cyvofen_Id_Test__Instanz1Source2", Test_IsCombinationConnector = false,
                     BindIndex = 1, Connected=true, Net=2, Data_Type="testType", TestIsSource = true, Has_Source=true, 
-                    TestHardwareType=ConnectorHardwareTyp.ActivePortPairSource
+                    TestHardwareType=ConnectorHardwareTyp.B_HARDWARE
                 };
                 ac2.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new PassiveDeviceStub(0)));
                 main.Test_Get.Test_ActiveConnector.TestAll.Add(ac2);
@@ -64,7 +64,7 @@ namespace Cyvofen.Fmsc
 
                 ActiveConnectorStub ac3 = new ActiveConnectorStub() { Index = 5, Project = main, Id = "Cyvofen_Id_Test_Instanz1Connector2", 
                     ConnectorLink=9, Test_IsCombinationConnector = false, BindIndex = 2, Connected=true, Net=2, Data_Type="testType", 
-                    TestIsSource = false, Has_Source=true, TestHardwareType=ConnectorHardwareTyp.Sensor };
+                    TestIsSource = false, Has_Source=true, TestHardwareType=ConnectorHardwareTyp.NO_HARDWARE };
                 ac3.Test_MyOwner = new ActivePortStub(4, new PassivePortStub(4, new IdItemStub()));
                 main.Test_Get.Test_ActiveConnector.TestAll.Add(ac3);
                 main.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub()
@@ -74,7 +74,7 @@ namespace Cyvofen.Fmsc
                 // two entries with that Id.
                 ActiveConnectorStub ac4 = new ActiveConnectorStub() { Index = 3, Project = main, Id = "Cyvofen_Id_Test_AP1-C1", 
                     Test_IsCombinationConnector = false, BindIndex = 1, Connected=true, Net=3, Data_Type="testType", 
-                    TestIsSource = true, Has_Source=true, TestHardwareType=ConnectorHardwareTyp.ActivePortPairSource };
+                    TestIsSource = true, Has_Source=true, TestHardwareType=ConnectorHardwareTyp.B_HARDWARE };
                 ac4.Test_MyOwner = new ActivePortStub(5, new PassivePortStub(5, new PassiveDeviceStub(0)));
                 main.Test_Get.Test_ActiveConnector.TestAll.Add(ac4);
                 main.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub()
@@ -82,7 +82,7 @@ namespace Cyvofen.Fmsc
 
                 ActiveConnectorStub ac5 = new ActiveConnectorStub() { Index = 4, Project = main, Id = "Cyvofen_Id_Test_Instanz2Connector1", 
                     ConnectorLink = 7, Test_IsCombinationConnector = false, BindIndex = 3, Connected=true, Net=3, Data_Type="testType", 
-                    TestIsSource = false, Has_Source=true, TestHardwareType=ConnectorHardwareTyp.Sensor };
+                    TestIsSource = false, Has_Source=true, TestHardwareType=ConnectorHardwareTyp.NO_HARDWARE };
                 ac5.Test_MyOwner = new ActivePortStub(6, new PassivePortStub(6, new IdItemStub()));
                 main.Test_Get.Test_ActiveConnector.TestAll.Add(ac5);
                 main.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub()
@@ -92,7 +92,7 @@ namespace Cyvofen.Fmsc
                 {
                     Index = 1, Project = main, Id = "Cyvofen_Id_Test__Instanz2Source2", Test_IsCombinationConnector = false,
                     BindIndex = 1, Connected = true, Net = 4, Data_Type = "testType", TestIsSource = true, Has_Source = true, 
-                    TestHardwareType = ConnectorHardwareTyp.ActivePortPairSource
+                    TestHardwareType = ConnectorHardwareTyp.B_HARDWARE
                 };
                 ac6.Test_MyOwner = new ActivePortStub(7, new PassivePortStub(7, new PassiveDeviceStub(0)));
                 main.Test_Get.Test_ActiveConnector.TestAll.Add(ac6);
@@ -103,7 +103,7 @@ namespace Cyvofen.Fmsc
                 {
                     Index = 5, Project = main, Id = "Cyvofen_Id_Test_Instanz2Connector2",
                     ConnectorLink = 9, Test_IsCombinationConnector = false, BindIndex = 3, Connected = true, Net = 4,
-                    Data_Type = "testType", TestIsSource = false, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.Sensor
+                    Data_Type = "testType", TestIsSource = false, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 ac7.Test_MyOwner = new ActivePortStub(8, new PassivePortStub(8, new IdItemStub()));
                 main.Test_Get.Test_ActiveConnector.TestAll.Add(ac7);
@@ -122,7 +122,7 @@ namespace Cyvofen.Fmsc
                 {
                     Index = 1, Project = combi, Id = "Cyvofen_Id_Test_InCombination_CombinationConnector", 
                     Test_IsCombinationConnector = true, BindIndex = 1, Connected=false, Data_Type="testType", TestIsSource = true, 
-                    Has_Source=true, TestHardwareType=ConnectorHardwareTyp.Sensor
+                    Has_Source=true, TestHardwareType=ConnectorHardwareTyp.NO_HARDWARE
                 };
                 // The owner stubs here reuse port numbers 7 and 8, which ac6 and ac7 also use in
                 // the main project. Owners are separated by project, not by these numbers alone.
@@ -137,7 +137,7 @@ namespace Cyvofen.Fmsc
                 {
                     Index = 2, Project = combi, Id = "Cyvofen_Id_Test_InCombination_NeedHardwareSink", Test_IsCombinationConnector = false,
                     BindIndex = 2, Connected = false, Data_Type = "testType", TestIsSource = false, Has_Source = false, 
-                    TestHardwareType = ConnectorHardwareTyp.Sink
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 ac9.Test_MyOwner = new ActivePortStub(8, new PassivePortStub(8, new IdItemStub()));
                 combi.Test_Get.Test_ActiveConnector.TestAll.Add(ac9);
@@ -150,7 +150,7 @@ namespace Cyvofen.Fmsc
                 {
                     Index = 3, Project = combi, Id = "Cyvofen_Id_Test_InCombination_NeedHardwareSinkPair", 
                     Test_IsCombinationConnector = false, BindIndex = 2, Connected = true, Net = 5, Data_Type = "testType", 
-                    TestIsSource = false, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.Sink
+                    TestIsSource = false, Has_Source = true, TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 ac10.Test_MyOwner = new ActivePortStub(10, new PassivePortStub(10, new IdItemStub()));
                 combi.Test_Get.Test_ActiveConnector.TestAll.Add(ac10);
@@ -164,7 +164,7 @@ namespace Cyvofen.Fmsc
                 {
                     Index = 4, Project = combi, Id = "Cyvofen_Id_Test_InCombination_CombinationConnectorToPair", 
                     Test_IsCombinationConnector = true, BindIndex = 3, Connected = true, Net = 5, Data_Type = "testType", TestIsSource = true, 
-                    Has_Source = true, TestHardwareType = ConnectorHardwareTyp.Sensor
+                    Has_Source = true, TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 ac11.Test_MyOwner = new ActivePortStub(9, new PassivePortStub(9, new IdItemStub()));
                 combi.Test_Get.Test_ActiveConnector.TestAll.Add(ac11);

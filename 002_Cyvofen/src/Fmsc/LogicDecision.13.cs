@@ -71,7 +71,7 @@ namespace Cyvofen.Fmsc
                 sourceConnector.Data_Type = "testType";
                 sourceConnector.TestIsSource = true;
                 sourceConnector.Has_Source = true;
-                sourceConnector.TestHardwareType = ConnectorHardwareTyp.Special;
+                sourceConnector.TestHardwareType = ConnectorHardwareTyp.A_HARDWARE;
 
                 // Source connectors here are owned through a passive port on a PassiveDeviceStub,
                 // while the sinks and combination connectors use an IdItemStub owner.
@@ -97,7 +97,7 @@ namespace Cyvofen.Fmsc
                 appModulCon1_Connector.Data_Type = "testType";
                 appModulCon1_Connector.TestIsSource = false;
                 appModulCon1_Connector.Has_Source = true;
-                appModulCon1_Connector.TestHardwareType = ConnectorHardwareTyp.Quantität;
+                appModulCon1_Connector.TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE;
 
                 appModulCon1_Connector.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()));
 
@@ -125,7 +125,7 @@ namespace Cyvofen.Fmsc
                 appModulCon2_Connector.Data_Type = "testType";
                 appModulCon2_Connector.TestIsSource = false;
                 appModulCon2_Connector.Has_Source = false;
-                appModulCon2_Connector.TestHardwareType = ConnectorHardwareTyp.Quantität;
+                appModulCon2_Connector.TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE;
 
                 appModulCon2_Connector.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new IdItemStub()));
 
@@ -157,7 +157,7 @@ namespace Cyvofen.Fmsc
                 combinationConnectorInstanz1_Connector.Data_Type = "testType";
                 combinationConnectorInstanz1_Connector.TestIsSource = false;
                 combinationConnectorInstanz1_Connector.Has_Source = false;
-                combinationConnectorInstanz1_Connector.TestHardwareType = ConnectorHardwareTyp.Puffer;
+                combinationConnectorInstanz1_Connector.TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE;
 
                 combinationConnectorInstanz1_Connector.Test_MyOwner = new ActivePortStub(4, new PassivePortStub(4, new IdItemStub()));
 
@@ -187,7 +187,7 @@ namespace Cyvofen.Fmsc
                 combinationConnector2Instanz1_Connector.Data_Type = "testType";
                 combinationConnector2Instanz1_Connector.TestIsSource = false;
                 combinationConnector2Instanz1_Connector.Has_Source = true;
-                combinationConnector2Instanz1_Connector.TestHardwareType = ConnectorHardwareTyp.Puffer;
+                combinationConnector2Instanz1_Connector.TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE;
 
                 combinationConnector2Instanz1_Connector.Test_MyOwner = new ActivePortStub(5, new PassivePortStub(5, new IdItemStub()));
 
@@ -212,7 +212,7 @@ namespace Cyvofen.Fmsc
                 normaleSource2Instanz1_Connector.Data_Type = "testType";
                 normaleSource2Instanz1_Connector.TestIsSource = true;
                 normaleSource2Instanz1_Connector.Has_Source = true;
-                normaleSource2Instanz1_Connector.TestHardwareType = ConnectorHardwareTyp.Analog;
+                normaleSource2Instanz1_Connector.TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE;
 
                 normaleSource2Instanz1_Connector.Test_MyOwner = new ActivePortStub(6, new PassivePortStub(6, new PassiveDeviceStub(0)));
 
@@ -254,7 +254,7 @@ namespace Cyvofen.Fmsc
                 innenCon1Instanz1ActiveConnector.Data_Type = "testType";
                 innenCon1Instanz1ActiveConnector.TestIsSource = true;
                 innenCon1Instanz1ActiveConnector.Has_Source = true;
-                innenCon1Instanz1ActiveConnector.TestHardwareType = ConnectorHardwareTyp.Puffer;
+                innenCon1Instanz1ActiveConnector.TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE;
 
                 innenCon1Instanz1ActiveConnector.Test_MyOwner = new ActivePortStub(7, new PassivePortStub(7, new IdItemStub()));
 
@@ -283,7 +283,7 @@ namespace Cyvofen.Fmsc
                 innenAufHardwareWartenCon2Instanz1ActiveConnector.Data_Type = "testType";
                 innenAufHardwareWartenCon2Instanz1ActiveConnector.TestIsSource = false;
                 innenAufHardwareWartenCon2Instanz1ActiveConnector.Has_Source = false;
-                innenAufHardwareWartenCon2Instanz1ActiveConnector.TestHardwareType = ConnectorHardwareTyp.Quantität;
+                innenAufHardwareWartenCon2Instanz1ActiveConnector.TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE;
 
                 innenAufHardwareWartenCon2Instanz1ActiveConnector.Test_MyOwner = new ActivePortStub(8, new PassivePortStub(8, new IdItemStub()));
 
@@ -316,7 +316,7 @@ namespace Cyvofen.Fmsc
                 innenAufHardwareWartenConPair2Instanz1ActiveConnector.Data_Type = "testType";
                 innenAufHardwareWartenConPair2Instanz1ActiveConnector.TestIsSource = false;
                 innenAufHardwareWartenConPair2Instanz1ActiveConnector.Has_Source = true;
-                innenAufHardwareWartenConPair2Instanz1ActiveConnector.TestHardwareType = ConnectorHardwareTyp.Quantität;
+                innenAufHardwareWartenConPair2Instanz1ActiveConnector.TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE;
 
 
                 innenAufHardwareWartenConPair2Instanz1ActiveConnector.Test_MyOwner = new ActivePortStub(10, new PassivePortStub(10, new IdItemStub()));
@@ -347,7 +347,7 @@ namespace Cyvofen.Fmsc
                 innenCon2ToPairInstanz1ActiveConnector.Data_Type = "testType";
                 innenCon2ToPairInstanz1ActiveConnector.TestIsSource = true;
                 innenCon2ToPairInstanz1ActiveConnector.Has_Source = true;
-                innenCon2ToPairInstanz1ActiveConnector.TestHardwareType = ConnectorHardwareTyp.Puffer;
+                innenCon2ToPairInstanz1ActiveConnector.TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE;
 
 
 

@@ -61,7 +61,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.source
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE
                 };
                 // Source connectors are owned through a passive device, while the other connectors
                 // use a plain IdItemStub owner.
@@ -88,7 +88,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.normal
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 connectorAppModul1.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()));
                 mainStub.Test_Get.Test_ActiveConnector.TestAll.Add(connectorAppModul1);
@@ -114,7 +114,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.normal
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 connectorAppModulCon2.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new IdItemStub()));
                 mainStub.Test_Get.Test_ActiveConnector.TestAll.Add(connectorAppModulCon2);
@@ -137,7 +137,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.source
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE
                 };
                 connectorAppSource2.Test_MyOwner = new ActivePortStub(4, new PassivePortStub(4, new PassiveDeviceStub(0)));
                 mainStub.Test_Get.Test_ActiveConnector.TestAll.Add(connectorAppSource2);
@@ -160,7 +160,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.normal
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 connectorApp2Modul1.Test_MyOwner = new ActivePortStub(5, new PassivePortStub(5, new IdItemStub()));
                 mainStub.Test_Get.Test_ActiveConnector.TestAll.Add(connectorApp2Modul1);
@@ -185,7 +185,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.normal
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 connectorAppModul2Con2.Test_MyOwner = new ActivePortStub(6, new PassivePortStub(6, new IdItemStub()));
                 mainStub.Test_Get.Test_ActiveConnector.TestAll.Add(connectorAppModul2Con2);
@@ -211,7 +211,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.connector
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 connectorAppCombiPortCons.Test_MyOwner = new ActivePortStub(7, new PassivePortStub(7, new IdItemStub()));
                 mainStub.Test_Get.Test_ActiveConnector.TestAll.Add(connectorAppCombiPortCons);
@@ -235,7 +235,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.connector
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 connectorAppCombiPortCons2.Test_MyOwner = new ActivePortStub(8, new PassivePortStub(8, new IdItemStub()));
                 mainStub.Test_Get.Test_ActiveConnector.TestAll.Add(connectorAppCombiPortCons2);
@@ -265,7 +265,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.connector
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 // This uses the same owner port index 7 as the first instance connector's
                 // ConnectorLink in the main project.
@@ -289,7 +289,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.normal
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 connectorInCombiSink.Test_MyOwner = new ActivePortStub(6, new PassivePortStub(6, new IdItemStub()));
                 combinationProject.Test_Get.Test_ActiveConnector.TestAll.Add(connectorInCombiSink);
@@ -315,7 +315,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.normal
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 connectorInCombiSinkPair.Test_MyOwner = new ActivePortStub(5, new PassivePortStub(5, new IdItemStub()));
                 combinationProject.Test_Get.Test_ActiveConnector.TestAll.Add(connectorInCombiSinkPair);
@@ -338,7 +338,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.connector
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 // The owner port indices 7 and 9 match the ConnectorLink values 7 and 9 of the two
                 // combination instance connectors in the main project. This ties each inner

@@ -56,7 +56,7 @@ namespace Cyvofen.Fmsc
                 ActiveConnectorStub scAdl = new ActiveConnectorStub(){ Index = 1, Project = mainPro, 
                     Id = "Cyvofen_Id_Test_sourceConnectorAnAppModul", Test_IsCombinationConnector = false, BindIndex = 1,
                     Connected = true, Net = 1, Data_Type = "testType",  TestIsSource = true, Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.HSD_Technik
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE
                 }; 
                 // The source sits on a PassiveDeviceStub, while the other main-project connectors
                 // sit on IdItemStub owners. The device owner is what distinguishes an active
@@ -69,7 +69,7 @@ namespace Cyvofen.Fmsc
                 ActiveConnectorStub cAdl = new ActiveConnectorStub(){ Index = 2, Project = mainPro, 
                     Id = "Cyvofen_Id_Test_appModulCon1", Test_IsCombinationConnector = false, BindIndex = 2,
                     Connected = true, Net = 1, Data_Type = "testType",  TestIsSource = false, Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.HardwarePair
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 cAdl.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2 , new IdItemStub()));
                 mainPro.Test_Get.Test_ActiveConnector.TestAll.Add(cAdl);
@@ -82,7 +82,7 @@ namespace Cyvofen.Fmsc
                 ActiveConnectorStub cA2dl = new ActiveConnectorStub(){ Index = 3, Project = mainPro, 
                     Id = "Cyvofen_Id_Test_appModulCon2", Test_IsCombinationConnector = false, BindIndex = 2,
                     Connected = true, Net = 2, Data_Type = "testType",  TestIsSource = false, Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.HardwarePair
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 cA2dl.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3 , new IdItemStub()));
                 mainPro.Test_Get.Test_ActiveConnector.TestAll.Add(cA2dl);
@@ -92,7 +92,7 @@ namespace Cyvofen.Fmsc
                 ActiveConnectorStub cClink1 = new ActiveConnectorStub(){ Index = 4, Project = mainPro, 
                     Id = "Cyvofen_Id_Test_combinationConnector1Instanz1", ConnectorLink = 7, Test_IsCombinationConnector = false, BindIndex = 3,
                     Connected = true, Net = 2, Data_Type = "testType",  TestIsSource = false, Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.NotSpecified
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 cClink1.Test_MyOwner = new ActivePortStub(4, new PassivePortStub(4 , new IdItemStub()));
                 mainPro.Test_Get.Test_ActiveConnector.TestAll.Add(cClink1);
@@ -102,7 +102,7 @@ namespace Cyvofen.Fmsc
                 ActiveConnectorStub cClink2 = new ActiveConnectorStub(){ Index = 5, Project = mainPro, 
                     Id = "Cyvofen_Id_TestcombinationConnector2Instanz1", ConnectorLink = 9, Test_IsCombinationConnector = false, BindIndex = 3,
                     Connected = true, Net = 3, Data_Type = "testType",  TestIsSource = false, Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.NotSpecified
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 cClink2.Test_MyOwner = new ActivePortStub(5, new PassivePortStub(5 , new IdItemStub()));
                 mainPro.Test_Get.Test_ActiveConnector.TestAll.Add(cClink2);
@@ -112,7 +112,7 @@ namespace Cyvofen.Fmsc
                 ActiveConnectorStub c2Adl1 = new ActiveConnectorStub(){ Index = 6, Project = mainPro, 
                     Id = "Cyvofen_Id_Test_appModul2Con1", Test_IsCombinationConnector = false, BindIndex = 5,
                     Connected = true, Net = 3, Data_Type = "testType",  TestIsSource = false, Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.HardwarePair
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 c2Adl1.Test_MyOwner = new ActivePortStub(6, new PassivePortStub(6 , new IdItemStub()));
                 mainPro.Test_Get.Test_ActiveConnector.TestAll.Add(c2Adl1);
@@ -122,7 +122,7 @@ namespace Cyvofen.Fmsc
                 ActiveConnectorStub c2Adl2 = new ActiveConnectorStub(){ Index = 7, Project = mainPro, 
                     Id = "Cyvofen_Id_Test_appModul2Con2", Test_IsCombinationConnector = false, BindIndex = 5,
                     Connected = true, Net = 4, Data_Type = "testType",  TestIsSource = false, Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.HardwarePair
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 c2Adl2.Test_MyOwner = new ActivePortStub(7, new PassivePortStub(7 , new IdItemStub()));
                 mainPro.Test_Get.Test_ActiveConnector.TestAll.Add(c2Adl2);
@@ -133,7 +133,7 @@ namespace Cyvofen.Fmsc
                 ActiveConnectorStub c2link1 = new ActiveConnectorStub(){ Index = 8, Project = mainPro, 
                     Id = "Cyvofen_Id_Test_combinationConnector1Instanz2", ConnectorLink = 7, Test_IsCombinationConnector = false, BindIndex = 4,
                     Connected = true, Net = 4, Data_Type = "testType",  TestIsSource = false, Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.NotSpecified
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 c2link1.Test_MyOwner = new ActivePortStub(8, new PassivePortStub(8 , new IdItemStub()));
                 mainPro.Test_Get.Test_ActiveConnector.TestAll.Add(c2link1);
@@ -143,7 +143,7 @@ namespace Cyvofen.Fmsc
                 ActiveConnectorStub c2link2 = new ActiveConnectorStub(){ Index = 9, Project = mainPro, 
                     Id = "Cyvofen_Id_TestcombinationConnector2Instanz2", ConnectorLink = 9, Test_IsCombinationConnector = false, BindIndex = 4,
                     Connected = true, Net = 5, Data_Type = "testType",  TestIsSource = false, Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NotSpecified
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 c2link2.Test_MyOwner = new ActivePortStub(9, new PassivePortStub(9 , new IdItemStub()));
                 mainPro.Test_Get.Test_ActiveConnector.TestAll.Add(c2link2);
@@ -153,7 +153,7 @@ namespace Cyvofen.Fmsc
                 ActiveConnectorStub c2sc = new ActiveConnectorStub(){ Index = 10, Project = mainPro, 
                     Id = "Cyvofen_Id_Test_sourceConnector2AnAppModul", Test_IsCombinationConnector = false, BindIndex = 4,
                     Connected = true, Net = 5, Data_Type = "testType",  TestIsSource = true, Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.HSS_Technik
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE
                 }; 
                 c2sc.Test_MyOwner = new ActivePortStub(10, new PassivePortStub(10 , new PassiveDeviceStub(0)));
                 mainPro.Test_Get.Test_ActiveConnector.TestAll.Add(c2sc);
@@ -170,7 +170,7 @@ namespace Cyvofen.Fmsc
                 ActiveConnectorStub cc1 = new ActiveConnectorStub(){ Index = 1, Project = combDoc, 
                     Id = "Cyvofen_Id_Test_InCombination_CombinationConnector", Test_IsCombinationConnector = true, BindIndex = 1,
                     Connected = false, Data_Type = "testType",  TestIsSource = true, Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NotSpecified
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 }; 
                 // The active port index 1 sits on passive port 7 inside combDoc. Following the
                 // "Port += 2" note, the passive port numbering inside the combination is offset
@@ -188,7 +188,7 @@ namespace Cyvofen.Fmsc
                 ActiveConnectorStub ccundSC = new ActiveConnectorStub(){ Index = 2, Project = combDoc, 
                     Id = "Cyvofen_Id_Test_InCombination_NeedHardwareSink", Test_IsCombinationConnector = false, BindIndex = 2,
                     Connected = false, Data_Type = "testType",  TestIsSource = false, Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.HardwarePair
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 }; 
                 // ccundSC is left unconnected, while its partner below is connected. The pair is
                 // therefore half bound, which is the state the rule has to check.
@@ -202,7 +202,7 @@ namespace Cyvofen.Fmsc
                 ActiveConnectorStub ccundSC_Pair = new ActiveConnectorStub(){ Index = 3, Project = combDoc, 
                     Id = "Cyvofen_Id_Test_InCombination_NeedHardwareSinkPair", Test_IsCombinationConnector = false, BindIndex = 2,
                     Connected = true, Net = 5, Data_Type = "testType",  TestIsSource = false, Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.HardwarePair
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 }; 
 
                 ccundSC_Pair.Test_MyOwner = new ActivePortStub(23, new PassivePortStub(5 , new IdItemStub()));
@@ -213,7 +213,7 @@ namespace Cyvofen.Fmsc
                 ActiveConnectorStub ccunsc2 = new ActiveConnectorStub(){ Index = 4, Project = combDoc, 
                     Id = "Cyvofen_Id_Test_InCombination_CombinationConnectorToPair", Test_IsCombinationConnector = true, BindIndex = 3,
                     Connected = true, Net = 5, Data_Type = "testType",  TestIsSource = true, Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NotSpecified, Test_MyOwner = new ActivePortStub(3, new PassivePortStub (9 ))
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE, Test_MyOwner = new ActivePortStub(3, new PassivePortStub (9 ))
                 }; 
                 ccundSC_Pair.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(9 , new IdItemStub()));
                 combDoc.Test_Get.Test_ActiveConnector.TestAll.Add(ccunsc2);

@@ -28,7 +28,7 @@ namespace Cyvofen.Fmsc
                 ActiveConnectorStub A = new ActiveConnectorStub { Index = 1, Project = testProj, Id = "Cyvofen_Id_Test_AP1-C1", Test_IsCombinationConnector = false, BindIndex = 4, Connected = false, Data_Type = "testType" };
                 A.TestIsSource = false;
                 A.Has_Source = false;
-                A.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.TestEquiment;
+                A.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NEED_HARDWARE;
                 A.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new IdItemStub()));
                 testProj.Test_Get.Test_ActiveConnector.TestAll.Add(A);
                 // An empty pairing value marks A as a connector without a partner. The pairing
@@ -40,7 +40,7 @@ namespace Cyvofen.Fmsc
                 ActiveConnectorStub B = new ActiveConnectorStub { Index = 3, Project = testProj, Id = "Cyvofen_Id_Test_AP2-C4", Test_IsCombinationConnector = false, BindIndex = 3, Connected = false, Data_Type = "testType" };
                 B.TestIsSource = true;
                 B.Has_Source = true;
-                B.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.Nothing;
+                B.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE;
                 B.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new PassiveDeviceStub(0)));
                 testProj.Test_Get.Test_ActiveConnector.TestAll.Add(B);
 
@@ -59,7 +59,7 @@ namespace Cyvofen.Fmsc
                 A = new ActiveConnectorStub { Index = 1, Project = testProj, Id = "Cyvofen_Id_Test_AP1-C1", Test_IsCombinationConnector = false, BindIndex = 4, Connected = false, Data_Type = "testType" };
                 A.TestIsSource = false;
                 A.Has_Source = false;
-                A.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.TestEquiment;
+                A.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NEED_HARDWARE;
                 A.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new IdItemStub()));
                 testProj.Test_Get.Test_ActiveConnector.TestAll.Add(A);
                 testProj.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub { TestId = "Cyvofen_Id_Test_AP1-C1", TestPairing = string.Empty });
@@ -67,7 +67,7 @@ namespace Cyvofen.Fmsc
                 B = new ActiveConnectorStub { Index = 3, Project = testProj, Id = "Cyvofen_Id_Test_AP2-C4", Test_IsCombinationConnector = false, BindIndex = 3, Connected = false, Data_Type = "testType" };
                 B.TestIsSource = true;
                 B.Has_Source = true;
-                B.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.Interactive;
+                B.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.B_HARDWARE;
                 B.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new PassiveDeviceStub(0)));
                 testProj.Test_Get.Test_ActiveConnector.TestAll.Add(B);
 
@@ -84,7 +84,7 @@ namespace Cyvofen.Fmsc
                 A = new ActiveConnectorStub { Index = 1, Project = testProj, Id = "Cyvofen_Id_Test_AP1-C1", Test_IsCombinationConnector = false, BindIndex = 4, Connected = false, Data_Type = "testType" };
                 A.TestIsSource = false;
                 A.Has_Source = false;
-                A.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.TestEquiment;
+                A.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NEED_HARDWARE;
                 A.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new IdItemStub()));
                 testProj.Test_Get.Test_ActiveConnector.TestAll.Add(A);
                 testProj.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub { TestId = "Cyvofen_Id_Test_AP1-C1", TestPairing = string.Empty });
@@ -92,7 +92,7 @@ namespace Cyvofen.Fmsc
                 B = new ActiveConnectorStub { Index = 3, Project = testProj, Id = "Cyvofen_Id_Test_AP2-C4", Test_IsCombinationConnector = false, BindIndex = 3, Connected = false, Data_Type = "testType" };
                 B.TestIsSource = true;
                 B.Has_Source = true;
-                B.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.Undefined;
+                B.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE;
                 B.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new IdItemStub()));
                 testProj.Test_Get.Test_ActiveConnector.TestAll.Add(B);
 
@@ -118,7 +118,7 @@ namespace Cyvofen.Fmsc
                 ActiveConnectorStub A = new ActiveConnectorStub { Index = 1, Project = testProj, Id = "Cyvofen_Id_Test_AP1-C1", Test_IsCombinationConnector = false, BindIndex = 4, Connected = false, Data_Type = "testType" };
                 A.TestIsSource = false;
                 A.Has_Source = false;
-                A.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.TestEquiment;
+                A.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NEED_HARDWARE;
                 A.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new IdItemStub()));
                 testProj.Test_Get.Test_ActiveConnector.TestAll.Add(A);
                 // The pairing is entered for both connectors (A names C2, B names C1), so either
@@ -128,7 +128,7 @@ namespace Cyvofen.Fmsc
                 ActiveConnectorStub B = new ActiveConnectorStub { Index = 2, Project = testProj, Id = "Cyvofen_Id_Test_AP1-C2", Test_IsCombinationConnector = false, BindIndex = 4, Connected = false, Data_Type = "testType" };
                 B.TestIsSource = false;
                 B.Has_Source = false;
-                B.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.TestEquiment;
+                B.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NEED_HARDWARE;
                 B.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()));
                 testProj.Test_Get.Test_ActiveConnector.TestAll.Add(B);
                 testProj.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub { TestId = "Cyvofen_Id_Test_AP1-C2", TestPairing = "Cyvofen_Id_Test_AP1-C1" });
@@ -138,7 +138,7 @@ namespace Cyvofen.Fmsc
                 ActiveConnectorStub C = new ActiveConnectorStub { Index = 3, Project = testProj, Id = "Cyvofen_Id_Test_AP2-C4", Test_IsCombinationConnector = false, BindIndex = 3, Connected = false, Data_Type = "testType" };
                 C.TestIsSource = true;
                 C.Has_Source = true;
-                C.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.Nothing;
+                C.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE;
                 C.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new PassiveDeviceStub(0)));
                 testProj.Test_Get.Test_ActiveConnector.TestAll.Add(C);
 
@@ -155,7 +155,7 @@ namespace Cyvofen.Fmsc
                 A = new ActiveConnectorStub { Index = 1, Project = testProj, Id = "Cyvofen_Id_Test_AP1-C1", Test_IsCombinationConnector = false, BindIndex = 4, Connected = false, Data_Type = "testType" };
                 A.TestIsSource = false;
                 A.Has_Source = false;
-                A.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.TestEquiment;
+                A.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NEED_HARDWARE;
                 A.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new IdItemStub()));
                 testProj.Test_Get.Test_ActiveConnector.TestAll.Add(A);
                 testProj.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub { TestId = "Cyvofen_Id_Test_AP1-C1", TestPairing = "Cyvofen_Id_Test_AP1-C2" });
@@ -163,7 +163,7 @@ namespace Cyvofen.Fmsc
                 B = new ActiveConnectorStub { Index = 2, Project = testProj, Id = "Cyvofen_Id_Test_AP1-C2", Test_IsCombinationConnector = false, BindIndex = 4, Connected = false, Data_Type = "testType" };
                 B.TestIsSource = false;
                 B.Has_Source = false;
-                B.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.TestEquiment;
+                B.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NEED_HARDWARE;
                 A.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()));
                 testProj.Test_Get.Test_ActiveConnector.TestAll.Add(B);
                 testProj.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub { TestId = "Cyvofen_Id_Test_AP1-C2", TestPairing = "Cyvofen_Id_Test_AP1-C1" });
@@ -171,7 +171,7 @@ namespace Cyvofen.Fmsc
                 C = new ActiveConnectorStub { Index = 3, Project = testProj, Id = "Cyvofen_Id_Test_AP2-C4", Test_IsCombinationConnector = false, BindIndex = 3, Connected = false, Data_Type = "testType" };
                 C.TestIsSource = true;
                 C.Has_Source = true;
-                C.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.Undefined;
+                C.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE;
                 C.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new IdItemStub()));
                 testProj.Test_Get.Test_ActiveConnector.TestAll.Add(C);
 
@@ -197,7 +197,7 @@ namespace Cyvofen.Fmsc
                 ActiveConnectorStub A = new ActiveConnectorStub { Index = 1, Project = testProj, Id = "Cyvofen_Id_Test_AP1-C1", Test_IsCombinationConnector = false, BindIndex = 4, Connected = false, Data_Type = "testType" };
                 A.TestIsSource = false;
                 A.Has_Source = false;
-                A.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.TestEquiment;
+                A.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NEED_HARDWARE;
                 A.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new IdItemStub()));
                 testProj.Test_Get.Test_ActiveConnector.TestAll.Add(A);
                 testProj.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub { TestId = "Cyvofen_Id_Test_AP1-C1", TestPairing = "Cyvofen_Id_Test_AP1-C2" });
@@ -207,7 +207,7 @@ namespace Cyvofen.Fmsc
                 ActiveConnectorStub B = new ActiveConnectorStub { Index = 2, Project = testProj, Id = "Cyvofen_Id_Test_AP1-C2", Test_IsCombinationConnector = false, BindIndex = 4, Connected = true, Net = 1, Data_Type = "testType" };
                 B.TestIsSource = false;
                 B.Has_Source = true;
-                B.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.TestEquiment;
+                B.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NEED_HARDWARE;
                 B.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()));
                 testProj.Test_Get.Test_ActiveConnector.TestAll.Add(B);
                 testProj.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub { TestId = "Cyvofen_Id_Test_AP1-C2", TestPairing = "Cyvofen_Id_Test_AP1-C1" });
@@ -215,7 +215,7 @@ namespace Cyvofen.Fmsc
                 ActiveConnectorStub C = new ActiveConnectorStub { Index = 3, Project = testProj, Id = "Cyvofen_Id_Test_AP2-C4", Test_IsCombinationConnector = false, BindIndex = 3, Connected = false, Data_Type = "testType" };
                 C.TestIsSource = true;
                 C.Has_Source = true;
-                C.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.Nothing;
+                C.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE;
                 C.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new PassiveDeviceStub(0)));
                 testProj.Test_Get.Test_ActiveConnector.TestAll.Add(C);
 
@@ -223,7 +223,7 @@ namespace Cyvofen.Fmsc
                 ActiveConnectorStub D = new ActiveConnectorStub { Index = 4, Project = testProj, Id = "Cyvofen_Id_Test_AP3-C5", BindIndex = 2, Test_IsCombinationConnector = false, Connected = true, Net = 1, Data_Type = "testType" };
                 D.TestIsSource = true;
                 D.Has_Source = true;
-                D.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.Nothing;
+                D.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE;
                 D.Test_MyOwner = new ActivePortStub(4, new PassivePortStub(4, new PassiveDeviceStub(0)));
                 testProj.Test_Get.Test_ActiveConnector.TestAll.Add(D);
 
@@ -246,7 +246,7 @@ namespace Cyvofen.Fmsc
                 A = new ActiveConnectorStub { Index = 1, Project = testProj, Id = "Cyvofen_Id_Test_AP1-C1", Test_IsCombinationConnector = false, BindIndex = 4, Connected = false, Data_Type = "testType" };
                 A.TestIsSource = false;
                 A.Has_Source = false;
-                A.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.TestEquiment;
+                A.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NEED_HARDWARE;
                 A.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new IdItemStub()));
                 testProj.Test_Get.Test_ActiveConnector.TestAll.Add(A);
                 testProj.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub { TestId = "Cyvofen_Id_Test_AP1-C1", TestPairing = "Cyvofen_Id_Test_AP1-C2" });
@@ -254,7 +254,7 @@ namespace Cyvofen.Fmsc
                 B = new ActiveConnectorStub { Index = 2, Project = testProj, Id = "Cyvofen_Id_Test_AP1-C2", Test_IsCombinationConnector = false, BindIndex = 4, Connected = true, Net = 1, Data_Type = "testType" };
                 B.TestIsSource = false;
                 B.Has_Source = true;
-                B.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.TestEquiment;
+                B.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NEED_HARDWARE;
                 B.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()));
                 testProj.Test_Get.Test_ActiveConnector.TestAll.Add(B);
                 testProj.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub { TestId = "Cyvofen_Id_Test_AP1-C2", TestPairing = "Cyvofen_Id_Test_AP1-C1" });
@@ -262,14 +262,14 @@ namespace Cyvofen.Fmsc
                 C = new ActiveConnectorStub { Index = 3, Project = testProj, Id = "Cyvofen_Id_Test_AP2-C4", Test_IsCombinationConnector = false, BindIndex = 3, Connected = false, Data_Type = "testType" };
                 C.TestIsSource = true;
                 C.Has_Source = true;
-                C.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.Interactive;
+                C.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.B_HARDWARE;
                 C.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new PassiveDeviceStub(0)));
                 testProj.Test_Get.Test_ActiveConnector.TestAll.Add(C);
 
                 D = new ActiveConnectorStub { Index = 4, Project = testProj, Id = "Cyvofen_Id_Test_AP3-C5", BindIndex = 2, Test_IsCombinationConnector = false, Connected = true, Net = 1, Data_Type = "testType" };
                 D.TestIsSource = true;
                 D.Has_Source = true;
-                D.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.Nothing;
+                D.TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE;
                 D.Test_MyOwner = new ActivePortStub(4, new PassivePortStub(4, new PassiveDeviceStub(0)));
                 testProj.Test_Get.Test_ActiveConnector.TestAll.Add(D);
 

@@ -36,7 +36,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.hardware_OneToOne,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                     };
                 // Each connector gets an owner chain of an active port, a passive port and an
                 // item. The number passed to each stub matches the connector's Index.
@@ -66,7 +66,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.hardware_OneToOne,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                     };
                 cActiveA2.Test_MyOwner = new ActivePortStub( 2, new PassivePortStub( 2, new IdItemStub() ) );
                 project.Test_Get.Test_ActiveConnector.TestAll.Add( cActiveA2 );
@@ -91,7 +91,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.hardware_OneToOne,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                     };
                 cActiveB1.Test_MyOwner = new ActivePortStub( 3, new PassivePortStub( 3, new IdItemStub() ) );
                 project.Test_Get.Test_ActiveConnector.TestAll.Add( cActiveB1 );
@@ -116,7 +116,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.hardware_OneToOne,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                     };
                 cActiveB2.Test_MyOwner = new ActivePortStub( 4, new PassivePortStub( 4, new IdItemStub() ) );
                 project.Test_Get.Test_ActiveConnector.TestAll.Add( cActiveB2 );
@@ -141,7 +141,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Software,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                     };
                 // Sources are owned through a PassiveDeviceStub, while the hardware connectors
                 // hang on an IdItemStub. This owner chain is what sets the device side apart from
@@ -170,7 +170,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Software,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                     };
                 // The second master has the same device setup but is not connected. It is the free
                 // end the test tries to join.
@@ -215,7 +215,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Unknown,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     };
                 // A1 is a source of type Unknown. It has no hardware, and that is the case this
                 // test checks.
@@ -239,7 +239,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.hardware_OneToOne,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                     };
                 // A2 needs hardware and is paired with Pair2 through the provider entries below.
                 cActiveA2.Test_MyOwner = new ActivePortStub( 2, new PassivePortStub( 2, new IdItemStub() ) );
@@ -264,7 +264,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.hardware_OneToOne,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                     };
                 // Pair2 is connected on net 1 and has a source. This makes the pair already in
                 // use.
@@ -291,7 +291,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Software,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                     };
                 // The slave source on net 1 is owned by a device and needs no pairing entry of its
                 // own.
@@ -335,7 +335,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Unknown,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     };
                 // The first setup is the same as in the previous test. Only the pairing of the
                 // hardware connector changes.
@@ -360,7 +360,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.hardware_OneToOne,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                     };
                 // A2 is connected on net 1 and needs hardware, but its pairing entry below is
                 // null.
@@ -386,7 +386,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.Unknown,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     };
                 // B1 shares net 1 with A2 and is neither a source nor hardware.
                 cActiveB1.Test_MyOwner = new ActivePortStub( 3, new PassivePortStub( 3, new IdItemStub() ) );
@@ -439,7 +439,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.hardware_OneToOne,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                     };
                 cActiveA1.Test_MyOwner = new ActivePortStub( 1, new PassivePortStub( 1, new IdItemStub() ) );
                 project.Test_Get.Test_ActiveConnector.TestAll.Add( cActiveA1 );
@@ -462,7 +462,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Software,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                     };
                 // B4's owner is set here and then set again further down with
                 // PassiveDeviceStub(1). The second value is the one in force when the rule runs.
@@ -480,7 +480,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.hardware_OneToOne,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                     };
                 project.Test_Get.Test_ActiveConnector.TestAll.Add( cActiveA2 );
                 project.Test_BaseObjectProvider.TestBaseList.Add( new BaseConnectorStub
@@ -502,7 +502,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Software,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                     };
                 cActiveB4.Test_MyOwner = new ActivePortStub( 2, new PassivePortStub( 2, new PassiveDeviceStub( 1 ) ) );
                 project.Test_Get.Test_ActiveConnector.TestAll.Add( cActiveB5 );

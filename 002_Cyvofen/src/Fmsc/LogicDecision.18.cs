@@ -64,7 +64,7 @@ namespace Cyvofen.Fmsc
                 sourceConnector.Has_Source = true;
                 // The source is a RegularModule, not hardware. This alone leaves the NeedsHardware
                 // sink in net 1 without a hardware source.
-                sourceConnector.TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.RegularModule;
+                sourceConnector.TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE;
 
                 // Despite its name, this stub never sets Test_IsFlag. It is a plain RegularModule
                 // connector placed in net 1.
@@ -91,7 +91,7 @@ namespace Cyvofen.Fmsc
                 flagConnector1.Data_Type = "testType";
                 flagConnector1.TestIsSource = false;
                 flagConnector1.Has_Source = false;
-                flagConnector1.TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.RegularModule;
+                flagConnector1.TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE;
                 
                 // This connector is already Connected in net 1, so net 1 exists before the call
                 // under test.
@@ -116,7 +116,7 @@ namespace Cyvofen.Fmsc
                 flagConnector2.Data_Type = "testType";
                 flagConnector2.TestIsSource = false;
                 flagConnector2.Has_Source = false;
-                flagConnector2.TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.RegularModule;
+                flagConnector2.TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE;
                 
                 // This is the NeedsHardware sink. It sits in net 1 and has no source, so any
                 // RegularModule source that reaches net 1 has to be refused.
@@ -143,7 +143,7 @@ namespace Cyvofen.Fmsc
                 sinkNeedHardware.Has_Source = false;
                 // Every other connector in this test is a RegularModule. This is the only
                 // NeedsHardware entry.
-                sinkNeedHardware.TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NeedsHardware;
+                sinkNeedHardware.TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NEED_HARDWARE;
                 // End Arrange
 
                 // Act
@@ -178,7 +178,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.RegularModule,
+                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 //First passiv connector -> Combination connector
                 ActiveConnectorStub inserted = new ActiveConnectorStub()
@@ -189,7 +189,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.RegularModule,
+                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 // End Arrange
                 //
@@ -227,7 +227,7 @@ namespace Cyvofen.Fmsc
                     // Hardware ist was anderes als RegularModule, somit dann der Flag nach RegularModule setzen
                     // RegularModule läßt keiner zu nur der Flag des anderen soll gesetzt werden können.
                     Has_Source = true,
-                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.RegularModule,
+                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 //First passiv connector -> Combination connector
                 ActiveConnectorStub inserted = new ActiveConnectorStub()
@@ -241,7 +241,7 @@ namespace Cyvofen.Fmsc
                     // Hardware ist was anderes als RegularModule, somit dann der Flag nach RegularModule setzen
                     // RegularModule läßt keiner zu nur der Flag des anderen soll gesetzt werden können.
                     Has_Source = true,
-                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.RegularModule,
+                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 // End Arrange
                 //
@@ -264,7 +264,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.CompAll,
+                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE,
                 };
                 //First passiv connector -> Combination connector
                 inserted = new ActiveConnectorStub()
@@ -275,7 +275,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.RegularModule,
+                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 // End Arrange
                 //
@@ -297,7 +297,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.YesHardware,
+                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.B_HARDWARE,
                 };
                 //First passiv connector -> Combination connector
                 inserted = new ActiveConnectorStub()
@@ -308,7 +308,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.RegularModule,
+                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 // End Arrange
                 //
@@ -330,7 +330,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.CompAll,
+                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE,
                 };
                 //First passiv connector -> Combination connector
                 inserted = new ActiveConnectorStub()
@@ -341,7 +341,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.YesHardware,
+                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.B_HARDWARE,
                 };
                 // End Arrange
                 //
@@ -393,7 +393,7 @@ namespace Cyvofen.Fmsc
                 current.Has_Source = true;
                 // A RegularModule source is not hardware, so it must not feed the NeedsHardware
                 // sink.
-                current.TestHardwareType = global::Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.RegularModule;
+                current.TestHardwareType = global::Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE;
                 //First passiv connector -> Combination connector
                 ActiveConnectorStub inserted = new ActiveConnectorStub()
                 {
@@ -420,7 +420,7 @@ namespace Cyvofen.Fmsc
                 inserted.Has_Source = false;
                 // NeedsHardware combined with Has_Source = false is the case that has to be
                 // refused when the other side is not hardware.
-                inserted.TestHardwareType = global::Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NeedsHardware;
+                inserted.TestHardwareType = global::Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NEED_HARDWARE;
                 // End Arrange
                 //
                 // Act
@@ -463,7 +463,7 @@ namespace Cyvofen.Fmsc
                 current.Data_Type = "testType";
                 current.TestIsSource = true;
                 current.Has_Source = true;
-                current.TestHardwareType = global::Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.RegularModule;
+                current.TestHardwareType = global::Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE;
                 //First passiv connector -> Combination connector
                 inserted = new ActiveConnectorStub()
                 {
@@ -490,7 +490,7 @@ namespace Cyvofen.Fmsc
                 inserted.TestIsSource = false;
                 //Der hat KEINE Source
                 inserted.Has_Source = false;
-                inserted.TestHardwareType = global::Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NeedsHardware;
+                inserted.TestHardwareType = global::Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NEED_HARDWARE;
                 // End Arrange
                 //
                 // Act
@@ -534,7 +534,7 @@ namespace Cyvofen.Fmsc
                     //
                     // Hardware ist was anderes als RegularModule, somit dann der Flag nach RegularModule setzen
                     // RegularModule läßt keiner zu nur der Flag des anderen soll gesetzt werden können.
-                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.RegularModule,
+                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 //Flag aber auf true setzen
                 current.Test_IsFlag = true;
@@ -552,7 +552,7 @@ namespace Cyvofen.Fmsc
                     //
                     // Hardware ist was anderes als RegularModule, somit dann der Flag nach RegularModule setzen
                     // RegularModule läßt keiner zu nur der Flag des anderen soll gesetzt werden können.
-                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.RegularModule,
+                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 //Flag aber auf true setzen
                 inserted.Test_IsFlag = true;
@@ -590,7 +590,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.RegularModule,
+                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 //First passiv connector -> Restrearch instrument -> Combination connector
                 ActiveConnectorStub inserted = new ActiveConnectorStub()
@@ -603,7 +603,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.RegularModule,
+                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 // End Arrange
                 //

@@ -54,7 +54,7 @@ namespace Cyvofen.Fmsc
                     // Results that came from a nested decision are only taken over when hardware
                     // is needed; without HardwareNeed their AllowA/AllowB are ignored and both
                     // sides stay allowed.
-                    if (hardwareResult.Source == SourceType.LogicDecision)
+                    if (hardwareResult.Source == SourceType.NONE)
                     {
                         if (hardwareResult.HardwareNeed)
                         {
@@ -384,7 +384,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.Source,
+                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE,
                 };
                 // The source's port is owned by a device, which supplies the hardware the sink
                 // inside the combination asks for.
@@ -405,7 +405,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.Normal,
+                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 // ConnectorLink 8 matches the passive port index 8 of the combination connector
                 // below, which is how the instance connector is linked to the inside of the
@@ -440,7 +440,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.Normal,
+                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 acCombination1.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(8, new IdItemStub()));
                 combinationProject.Test_Get.Test_ActiveConnector.TestAll.Add(acCombination1);
@@ -461,7 +461,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.SinkNeedHardware,
+                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NEED_HARDWARE,
                 };
                 acCombinationNeedHardwareSink1.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new IdItemStub()));
                 combinationProject.Test_Get.Test_ActiveConnector.TestAll.Add(acCombinationNeedHardwareSink1);
@@ -518,7 +518,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.Normal,
+                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 ac1.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new IdItemStub()));
                 project.Test_Get.Test_ActiveConnector.TestAll.Add(ac1);
@@ -537,7 +537,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.Normal,
+                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 ac_AP2_C1.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new IdItemStub()));
                 project.Test_Get.Test_ActiveConnector.TestAll.Add(ac_AP2_C1);
@@ -567,7 +567,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.Normal,
+                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 // Passive port index 6 matches ConnectorLink 6 on ac_AP2_C1.
                 ac_AP3_C1.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(6, new IdItemStub()));
@@ -591,7 +591,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.SinkNeedHardware,
+                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NEED_HARDWARE,
                 };
                 ac_AP4_C1.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new IdItemStub()));
                 combinationProject.Test_Get.Test_ActiveConnector.TestAll.Add(ac_AP4_C1);

@@ -26,8 +26,8 @@ namespace Cyvofen.Fmsc
                 //Mit nur einem ActivePort
                 var aProjekt = new MainProjectStub();
                 var aPort = new ActivePortStub { TestOwner = new PassivePortStub { BindTableName = PassiveAppModule.Table_Name } };
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
                 aProjekt.Test_Get.Test_ActivePortGet.Test_WithStatus.Add(aPort);
 
                 // Only one AppModule port is in the list, so a single selection is refused. At
@@ -39,8 +39,8 @@ namespace Cyvofen.Fmsc
 
                 //2 Ports des gleichen Types der AppModule
                 aPort = new ActivePortStub { TestOwner = new PassivePortStub { BindTableName = PassiveAppModule.Table_Name } };
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
                 aProjekt.Test_Get.Test_ActivePortGet.Test_WithStatus.Add(aPort);
 
                 result = LogicDecision.IsCombinationOfSelectedElementsAllowed(aProjekt);
@@ -49,8 +49,8 @@ namespace Cyvofen.Fmsc
 
                 //2 Ports mit 2 unterschiedlichen Types der AppModule
                 aPort = new ActivePortStub { TestOwner = new PassivePortStub { BindTableName = PassiveAppModule.Table_Name } };
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.B });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.B_HARDWARE });
                 // This is the third port in the same list. The expected true result therefore
                 // covers three AppModule ports, and one of them has mixed A and B connectors.
                 aProjekt.Test_Get.Test_ActivePortGet.Test_WithStatus.Add(aPort);
@@ -66,21 +66,21 @@ namespace Cyvofen.Fmsc
                 //Mit gemischten ActivePorts 
                 aProjekt = new MainProjectStub();
                 aPort = new ActivePortStub { TestOwner = new PassivePortStub { BindTableName = PassiveAppModule.Table_Name } };
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
                 aProjekt.Test_Get.Test_ActivePortGet.Test_WithStatus.Add(aPort);
 
                 // The PassiveDevice owner is placed between two AppModule ports. A single device
                 // port anywhere in the selection must make the whole result false, not only when
                 // it is first or last.
                 aPort = new ActivePortStub { TestOwner = new PassivePortStub { BindTableName = PassiveDevice.Table_Name } };
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
                 aProjekt.Test_Get.Test_ActivePortGet.Test_WithStatus.Add(aPort);
 
                 aPort = new ActivePortStub { TestOwner = new PassivePortStub { BindTableName = PassiveAppModule.Table_Name } };
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
                 aProjekt.Test_Get.Test_ActivePortGet.Test_WithStatus.Add(aPort);
 
                 result = LogicDecision.IsCombinationOfSelectedElementsAllowed(aProjekt);
@@ -93,15 +93,15 @@ namespace Cyvofen.Fmsc
                 //Mit gemischten ActivePorts 
                 aProjekt = new MainProjectStub();
                 aPort = new ActivePortStub { TestOwner = new PassivePortStub { BindTableName = PassiveAppModule.Table_Name } };
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
                 aProjekt.Test_Get.Test_ActivePortGet.Test_WithStatus.Add(aPort);
 
                 aPort = new ActivePortStub { TestOwner = new PassivePortStub { BindTableName = PassiveAppModule.Table_Name } };
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
-                // An RS232 connector next to an A connector on an AppModule port is still expected
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
+                // A connector without hardware next to an A connector on an AppModule port is still expected
                 // to allow the combination.
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.RS232 });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE });
                 aProjekt.Test_Get.Test_ActivePortGet.Test_WithStatus.Add(aPort);
 
                 result = LogicDecision.IsCombinationOfSelectedElementsAllowed(aProjekt);
@@ -113,8 +113,8 @@ namespace Cyvofen.Fmsc
                 // The PassiveCombination port comes first here. The refusal must therefore not
                 // depend on where the combination port sits in the list.
                 aPort = new ActivePortStub { TestOwner = new PassivePortStub { BindTableName = PassiveCombination.Table_Name } };
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
                 aProjekt.Test_Get.Test_ActivePortGet.Test_WithStatus.Add(aPort);
 
 
@@ -122,8 +122,8 @@ namespace Cyvofen.Fmsc
 
 
                 aPort = new ActivePortStub { TestOwner = new PassivePortStub { BindTableName = PassiveAppModule.Table_Name } };
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
                 aProjekt.Test_Get.Test_ActivePortGet.Test_WithStatus.Add(aPort);
 
                 result = LogicDecision.IsCombinationOfSelectedElementsAllowed(aProjekt);
@@ -132,8 +132,8 @@ namespace Cyvofen.Fmsc
 
                 aProjekt = new MainProjectStub();
                 aPort = new ActivePortStub { TestOwner = new PassivePortStub { BindTableName = PassiveAppModule.Table_Name } };
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
                 aProjekt.Test_Get.Test_ActivePortGet.Test_WithStatus.Add(aPort);
 
 
@@ -141,8 +141,8 @@ namespace Cyvofen.Fmsc
                 // A PassiveFlag owner is expected to block the combination in the same way as a
                 // PassiveCombination owner.
                 aPort = new ActivePortStub { TestOwner = new PassivePortStub { BindTableName = PassiveFlag.Table_Name } };
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
                 aProjekt.Test_Get.Test_ActivePortGet.Test_WithStatus.Add(aPort);
 
                 result = LogicDecision.IsCombinationOfSelectedElementsAllowed(aProjekt);
@@ -155,13 +155,13 @@ namespace Cyvofen.Fmsc
                 // expected to turn the result to false.
                 aProjekt.ReadOnly = true;
                 aPort = new ActivePortStub { TestOwner = new PassivePortStub { BindTableName = PassiveAppModule.Table_Name } };
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
                 aProjekt.Test_Get.Test_ActivePortGet.Test_WithStatus.Add(aPort);
 
                 aPort = new ActivePortStub { TestOwner = new PassivePortStub { BindTableName = PassiveAppModule.Table_Name } };
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
                 aProjekt.Test_Get.Test_ActivePortGet.Test_WithStatus.Add(aPort);
 
                 result = LogicDecision.IsCombinationOfSelectedElementsAllowed(aProjekt);
@@ -326,7 +326,7 @@ namespace Cyvofen.Fmsc
 
                 public ConnectorHardwareTyp TestHardwareType { get; set; }
                 /// <summary>
-                /// HardwareType is the only connector attribute the cases vary: A, B or RS232.
+                /// HardwareType is the only connector attribute the cases vary: A, B or no hardware.
                 /// </summary>
                 public override ConnectorHardwareTyp HardwareType
                 {

@@ -71,7 +71,7 @@ namespace Cyvofen.Fmsc
                     Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new PassiveDeviceStub(0))),
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.cMultiPair
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE
                 };
                 lProject.Test_Get.Test_ActiveConnector.TestAll.Add(active1);
                 // An empty pairing string means this connector has no partner connector.
@@ -93,7 +93,7 @@ namespace Cyvofen.Fmsc
                     Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub())),
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.cFM
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 lProject.Test_Get.Test_ActiveConnector.TestAll.Add(active2);
                 lProject.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub() { TestId = "Cyvofen_Id_Test_AP2-C1", TestPairing = string.Empty });
@@ -114,7 +114,7 @@ namespace Cyvofen.Fmsc
                     Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new IdItemStub())),
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.cFM
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 lProject.Test_Get.Test_ActiveConnector.TestAll.Add(active3);
                 lProject.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub() { TestId = "Cyvofen_Id_Test_AP2-C2", TestPairing = string.Empty });
@@ -136,7 +136,7 @@ namespace Cyvofen.Fmsc
                     Test_MyOwner = new ActivePortStub(4, new PassivePortStub(4, new PassiveDeviceStub(0))),
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.cMultiPair
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE
                 };
                 lProject.Test_Get.Test_ActiveConnector.TestAll.Add(active4);
                 lProject.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub() { TestId = "Cyvofen_Id_Test_AP2-C2", TestPairing = string.Empty });
@@ -161,7 +161,7 @@ namespace Cyvofen.Fmsc
                     Test_MyOwner = new ActivePortStub(1, new PassivePortStub(7, new IdItemStub())),
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.cFM
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 lComb.Test_Get.Test_ActiveConnector.TestAll.Add(active5);
                 lComb.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub() { TestId = "Cyvofen_Id_TestC_AP3-C1", TestPairing = string.Empty });
@@ -185,7 +185,7 @@ namespace Cyvofen.Fmsc
                     Test_MyOwner = new ActivePortStub(4, new PassivePortStub(4, new IdItemStub())),
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.cMultiPair_Fm
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 lComb.Test_Get.Test_ActiveConnector.TestAll.Add(active6);
                 // active6 and active7 name each other as pairing partners. This pair joins net 1
@@ -207,7 +207,7 @@ namespace Cyvofen.Fmsc
                     Test_MyOwner = new ActivePortStub(5, new PassivePortStub(5, new IdItemStub())),
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.cMultiPair_Fm
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 lComb.Test_Get.Test_ActiveConnector.TestAll.Add(active7);
                 lComb.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub() { TestId = "Cyvofen_Id_TestC_AP4-C2", TestPairing = "Cyvofen_Id_TestC_AP4-C1" });
@@ -227,7 +227,7 @@ namespace Cyvofen.Fmsc
                     Test_MyOwner = new ActivePortStub(3, new PassivePortStub(9, new IdItemStub())),
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.cFM
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 lComb.Test_Get.Test_ActiveConnector.TestAll.Add(active8);
                 lComb.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub() { TestId = "Cyvofen_Id_TestC_AP5-C2", TestPairing = string.Empty });
@@ -268,7 +268,7 @@ namespace Cyvofen.Fmsc
                     Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new PassiveDeviceStub(0))),
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.cMultiPair
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE
 
                 };
                 lProject.Test_Get.Test_ActiveConnector.TestAll.Add(active1);
@@ -287,7 +287,7 @@ namespace Cyvofen.Fmsc
                     Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub())),
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.cFM
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 lProject.Test_Get.Test_ActiveConnector.TestAll.Add(active2);
                 lProject.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub() { TestId = "Cyvofen_Id_Test_AP2-C1", TestPairing = string.Empty });
@@ -307,7 +307,7 @@ namespace Cyvofen.Fmsc
                     Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new IdItemStub())),
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.cFM
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 lProject.Test_Get.Test_ActiveConnector.TestAll.Add(active3);
                 lProject.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub() { TestId = "Cyvofen_Id_Test_AP2-C2", TestPairing = string.Empty });
@@ -328,7 +328,7 @@ namespace Cyvofen.Fmsc
                     Test_MyOwner = new ActivePortStub(4, new PassivePortStub(4, new PassiveDeviceStub(0))),
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.cHalf_Duplex
+                    TestHardwareType = ConnectorHardwareTyp.B_HARDWARE
                 };
                 lProject.Test_Get.Test_ActiveConnector.TestAll.Add(active4);
                 lProject.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub() { TestId = "Cyvofen_Id_Test_AP2-C2", TestPairing = string.Empty });
@@ -350,7 +350,7 @@ namespace Cyvofen.Fmsc
                     Test_MyOwner = new ActivePortStub(1, new PassivePortStub(7, new IdItemStub())),
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.cFM
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 lComb.Test_Get.Test_ActiveConnector.TestAll.Add(active5);
                 lComb.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub() { TestId = "Cyvofen_Id_TestC_AP3-C1", TestPairing = string.Empty });
@@ -372,7 +372,7 @@ namespace Cyvofen.Fmsc
                     Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub())),
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.cMultiPair_Fm
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 lComb.Test_Get.Test_ActiveConnector.TestAll.Add(active6);
                 lComb.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub() { TestId = "Cyvofen_Id_TestC_AP4-C1", TestPairing = "Cyvofen_Id_TestC_AP4-C2" });
@@ -392,7 +392,7 @@ namespace Cyvofen.Fmsc
                     Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new IdItemStub())),
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.cMultiPair_Fm
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 lComb.Test_Get.Test_ActiveConnector.TestAll.Add(active7);
                 lComb.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub() { TestId = "Cyvofen_Id_TestC_AP4-C2", TestPairing = "Cyvofen_Id_TestC_AP4-C1" });
@@ -410,7 +410,7 @@ namespace Cyvofen.Fmsc
                     Test_MyOwner = new ActivePortStub(3, new PassivePortStub(9, new IdItemStub())),
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.cFM
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 lComb.Test_Get.Test_ActiveConnector.TestAll.Add(active8);
                 lComb.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub() { TestId = "Cyvofen_Id_TestC_AP5-C2", TestPairing = string.Empty });

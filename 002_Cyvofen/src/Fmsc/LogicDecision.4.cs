@@ -66,7 +66,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true, //needs hardware
-                    TestHardwareType = ConnectorHardwareTyp.Instance, //needs hardware
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE, //needs hardware
                 };
 
                 // confA's port chain ends in a PassiveDeviceStub, while confB's ends in an
@@ -94,7 +94,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false, //doesn't need hardware
-                    TestHardwareType = ConnectorHardwareTyp.None, //doesn't need hardware
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE, //doesn't need hardware
                 };
 
                 // Both port indices come from confB.Index (2). With confA on port 1, the two
@@ -120,7 +120,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true, //needs hardware
-                    TestHardwareType = ConnectorHardwareTyp.None,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
 
                 // Active and passive port indices follow Index 3, so this second instance sits on
@@ -146,7 +146,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true, //needs hardware
-                    TestHardwareType = ConnectorHardwareTyp.Instance, //needs hardware
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE, //needs hardware
                 };
 
                 // This owner chain ends in a PassiveDeviceStub, like confA's. That marks it as the
@@ -171,7 +171,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false, //doesn't need hardware
-                    TestHardwareType = ConnectorHardwareTyp.None, //doesn't need hardware
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE, //doesn't need hardware
                 };
 
                 confA3.Test_MyOwner = new ActivePortStub(confA3.Index, new PassivePortStub(confA3.Index, new IdItemStub()));
@@ -195,7 +195,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true, //needs hardware
-                    TestHardwareType = ConnectorHardwareTyp.None,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
 
                 // The port indices are 6 here, not the connector Index 3, so this connector's port
@@ -221,7 +221,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true, //needs hardware
-                    TestHardwareType = ConnectorHardwareTyp.Instance, //needs hardware
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE, //needs hardware
                 };
 
                 // The owner chain uses port 7 and ends in a PassiveDeviceStub, matching the
@@ -265,7 +265,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true, //needs hardware
-                    TestHardwareType = ConnectorHardwareTyp.None,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub(1, new PassivePortStub(7)),
                 };
 
@@ -299,7 +299,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false, //doesn't need hardware
-                    TestHardwareType = ConnectorHardwareTyp.Analyzer, //needs hardware
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE, //needs hardware
                 };
 
                 confCB.Test_MyOwner = new ActivePortStub(confCB.Index, new PassivePortStub(confCB.Index, new IdItemStub()));
@@ -325,7 +325,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true, //needs hardware pair
-                    TestHardwareType = ConnectorHardwareTyp.Analyzer, //needs hardware
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE, //needs hardware
                 };
 
                 // The owner port is 4 rather than the connector Index 3, which puts confCC on a
@@ -350,7 +350,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true, //needs hardware
-                    TestHardwareType = ConnectorHardwareTyp.None,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
 
                 // Active port 3 sits over passive port 9. Both are registered below so lookups by

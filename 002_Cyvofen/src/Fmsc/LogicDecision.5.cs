@@ -59,7 +59,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.GpioSource
+                    TestHardwareType = ConnectorHardwareTyp.B_HARDWARE
                 };
 
                 s1.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1,new PassiveDeviceStub(0) ));
@@ -86,7 +86,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.GpioSink
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
 
                 s2.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()));
@@ -114,7 +114,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.GpioSink
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
 
                 s3.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3,new PassiveDeviceStub(0) ));
@@ -143,7 +143,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.GpioSource
+                    TestHardwareType = ConnectorHardwareTyp.B_HARDWARE
                 };
 
                 s4.Test_MyOwner = new ActivePortStub(4, new PassivePortStub(4,new PassiveDeviceStub(0) ));
@@ -171,7 +171,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.GpioSink
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
 
                 s5.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1,new IdItemStub() ));
@@ -197,7 +197,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.GpioSink
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
 
                 s6.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new IdItemStub() ));
@@ -227,7 +227,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.MainCombination
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
 
                 s7.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1,new IdItemStub() ));
@@ -254,7 +254,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                   TestHardwareType = ConnectorHardwareTyp.MainCombination
+                   TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
 
                 s8.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1,new IdItemStub() ));
@@ -289,7 +289,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.MainCombination
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
 
                 s9.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(7,new IdItemStub() ));
@@ -328,7 +328,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.GpioSink
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
 
                 scs10.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1,new IdItemStub() ));
@@ -353,7 +353,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.GpioSink
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
 
                 scs11.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1,new IdItemStub() ));
@@ -383,7 +383,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.MainCombination
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
 
                 s12.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(9, new IdItemStub() ));

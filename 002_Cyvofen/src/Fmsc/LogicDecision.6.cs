@@ -52,7 +52,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.DEVICE
+                    TestHardwareType = ConnectorHardwareTyp.B_HARDWARE
 
 
 
@@ -82,7 +82,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.HARDWARE,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
 
                 };
                 TestAPCFirstSink.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub())
@@ -109,7 +109,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.HARDWARE,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
 
                 };
                 TestAPCFirstNeedHardwarePair.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub())
@@ -132,7 +132,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.INTERN,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
 
                 };
                 TestAPCFirstinstanz2.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new IdItemStub())
@@ -154,7 +154,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.INTERN,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
 
                 };
                 AcFirstinstanz3.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new IdItemStub())
@@ -176,7 +176,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.HARDWARE,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
 
                 };
                 TestAPCFirstinstanz3.Test_MyOwner = new ActivePortStub(4, new PassivePortStub(4, new IdItemStub())
@@ -201,7 +201,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.HARDWARE,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
 
                 };
                 TestAPCFirstinstanz4.Test_MyOwner = new ActivePortStub(5, new PassivePortStub(5, new IdItemStub())
@@ -224,7 +224,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.INTERN,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
 
                 };
                 AcFirstinstanz4.Test_MyOwner = new ActivePortStub(6, new PassivePortStub(6, new IdItemStub())
@@ -248,7 +248,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.INTERN,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
 
                 };
                 AcFirstinstanz5.Test_MyOwner = new ActivePortStub(7, new PassivePortStub(7, new IdItemStub())
@@ -271,7 +271,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.EXTERN,
+                    TestHardwareType = ConnectorHardwareTyp.B_HARDWARE,
                 };
                 AcFirstinstanz5b.Test_MyOwner = new ActivePortStub(8, new PassivePortStub(8, new PassiveDeviceStub(0))
                 {
@@ -296,7 +296,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.INTERN,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
 
                 };
                 AcInCombinationToConnectorInstanz1Sb.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(7, new IdItemStub())
@@ -326,7 +326,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.HARDWARE,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
 
                 };
                 // The active port index 16 does not match any port registered by binding or in the
@@ -354,7 +354,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.HARDWARE,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
 
                 };
                 AcInCombinationThatNeedPairToConnectorInstanz2.Test_MyOwner = new ActivePortStub(12, new PassivePortStub(5, new IdItemStub())
@@ -379,7 +379,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.INTERN,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
 
                 };
                 AcInCombinationToConnectorInstanz2Sb.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(9, new IdItemStub())
@@ -449,7 +449,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.INTERN,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new IdItemStub()))
 
                 };
@@ -471,7 +471,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.INTERN,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
 
                 };
                 ObjDummy.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub())
@@ -504,7 +504,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.INTERN,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub
                     {
                         Test_Owner = new PassivePortStub(34, new IdItemStub())
@@ -528,7 +528,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.INTERN,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
 
                 };
                 ObjSource.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new IdItemStub())

@@ -77,7 +77,7 @@ namespace Cyvofen.Fmsc
                         Data_Type = "testType",
                         TestIsSource = true,
                         Has_Source = true,
-                        TestHardwareType = ConnectorHardwareTyp.A,
+                        TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                     };
 
                 // AP01 sits on a passive device, which makes it a hardware-bound connector; its
@@ -105,7 +105,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.None,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
 
                 // AP02.C1 shares Net 1 with AP01.C1, so it is the main-project end connected to
@@ -131,7 +131,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.None,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
 
                 stubActiveConnector3.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new IdItemStub()));
@@ -156,7 +156,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.B,
+                    TestHardwareType = ConnectorHardwareTyp.B_HARDWARE,
                 };
 
                 // This connector reuses the Id of AP02.CombiCon2 while its base entry below is
@@ -194,7 +194,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.None,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
 
                 // AP03.C1 is the combination connector under test: it is not connected yet and
@@ -223,7 +223,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.AB,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                 };
 
                 stubActiveConnector6.Test_MyOwner = new ActivePortStub(8, new PassivePortStub(8, new IdItemStub()));
@@ -248,7 +248,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.AB,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                 };
 
                 stubActiveConnector7.Test_MyOwner = new ActivePortStub(10, new PassivePortStub(10, new IdItemStub()));
@@ -272,7 +272,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.None,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
 
                 // AP05.C2 is a combination connector as well, so it is the second boundary point
@@ -354,7 +354,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.B,
+                    TestHardwareType = ConnectorHardwareTyp.B_HARDWARE,
                 };
 
                 // AP01 is now type B; together with type A on the main-project AP04 below, both
@@ -380,7 +380,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.None,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
 
                 stubActiveConnector2.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()));
@@ -404,7 +404,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.None,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
 
                 stubActiveConnector3.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new IdItemStub()));
@@ -427,7 +427,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.A,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                 };
 
                 // Type A here is the counterpart of type B on AP01 in this test; the summary says
@@ -461,7 +461,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.None,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
 
                 stubActiveConnector5.Test_MyOwner = new ActivePortStub(7, new PassivePortStub(7, new IdItemStub()));
@@ -482,7 +482,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.AB,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                 };
 
                 // The owner ports of AP04.C1 and AP04.C2 use 6 and 5 here instead of 8 and 10; the
@@ -508,7 +508,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.AB,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                 };
 
                 stubActiveConnector7.Test_MyOwner = new ActivePortStub(5, new PassivePortStub(5, new IdItemStub()));
@@ -532,7 +532,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.None,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
 
                 stubActiveConnector8.Test_MyOwner = new ActivePortStub(9, new PassivePortStub(9, new IdItemStub()));

@@ -48,7 +48,7 @@ namespace Cyvofen.Fmsc
                 activeConnectorStub.Data_Type = "testType";
                 activeConnectorStub.TestIsSource = true;
                 activeConnectorStub.Has_Source = true;
-                activeConnectorStub.TestHardwareType = ConnectorHardwareTyp.MOD;
+                activeConnectorStub.TestHardwareType = ConnectorHardwareTyp.A_HARDWARE;
                 // A PassiveDeviceStub owner is used for the MOD source on port 1. The KON
                 // connectors on ports 2 and 3 use a plain IdItemStub instead.
                 activeConnectorStub.Test_MyOwner = new LogicDecision.Test_LogicDecision_IsConnectionAllowed.ActivePortStub(1, new LogicDecision.Test_LogicDecision_IsConnectionAllowed.PassivePortStub(1, (iId_Item)new LogicDecision.Test_LogicDecision_IsConnectionAllowed.PassiveDeviceStub(0)));
@@ -75,7 +75,7 @@ namespace Cyvofen.Fmsc
                 activeConnectorStub1.Data_Type = "testType";
                 activeConnectorStub1.TestIsSource = false;
                 activeConnectorStub1.Has_Source = true;
-                activeConnectorStub1.TestHardwareType = ConnectorHardwareTyp.KON;
+                activeConnectorStub1.TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE;
                 activeConnectorStub1.Test_MyOwner = new LogicDecision.Test_LogicDecision_IsConnectionAllowed.ActivePortStub(2, new LogicDecision.Test_LogicDecision_IsConnectionAllowed.PassivePortStub(2, (iId_Item)new LogicDecision.Test_LogicDecision_IsConnectionAllowed.IdItemStub()));
                 mainProjectStub.Test_Get.Test_ActiveConnector.TestAll.Add(activeConnectorStub1);
                 mainProjectStub.Test_BaseObjectProvider.TestBaseList.Add(new LogicDecision.Test_LogicDecision_IsConnectionAllowed.BaseConnectorStub()
@@ -99,7 +99,7 @@ namespace Cyvofen.Fmsc
                 activeConnectorStub2.Data_Type = "testType";
                 activeConnectorStub2.TestIsSource = false;
                 activeConnectorStub2.Has_Source = true;
-                activeConnectorStub2.TestHardwareType = ConnectorHardwareTyp.KON;
+                activeConnectorStub2.TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE;
                 activeConnectorStub2.Test_MyOwner = new LogicDecision.Test_LogicDecision_IsConnectionAllowed.ActivePortStub(3, new LogicDecision.Test_LogicDecision_IsConnectionAllowed.PassivePortStub(3, (iId_Item)new LogicDecision.Test_LogicDecision_IsConnectionAllowed.IdItemStub()));
                 mainProjectStub.Test_Get.Test_ActiveConnector.TestAll.Add(activeConnectorStub2);
                 mainProjectStub.Test_BaseObjectProvider.TestBaseList.Add(new LogicDecision.Test_LogicDecision_IsConnectionAllowed.BaseConnectorStub()
@@ -121,7 +121,7 @@ namespace Cyvofen.Fmsc
                 activeConnectorStub3.Data_Type = "testType";
                 activeConnectorStub3.TestIsSource = true;
                 activeConnectorStub3.Has_Source = true;
-                activeConnectorStub3.TestHardwareType = ConnectorHardwareTyp.MOD;
+                activeConnectorStub3.TestHardwareType = ConnectorHardwareTyp.A_HARDWARE;
                 activeConnectorStub3.Test_MyOwner = new LogicDecision.Test_LogicDecision_IsConnectionAllowed.ActivePortStub(4, new LogicDecision.Test_LogicDecision_IsConnectionAllowed.PassivePortStub(4, (iId_Item)new LogicDecision.Test_LogicDecision_IsConnectionAllowed.PassiveDeviceStub(0)));
                 mainProjectStub.Test_Get.Test_ActiveConnector.TestAll.Add(activeConnectorStub3);
                 mainProjectStub.Test_BaseObjectProvider.TestBaseList.Add(new LogicDecision.Test_LogicDecision_IsConnectionAllowed.BaseConnectorStub()
@@ -152,7 +152,7 @@ namespace Cyvofen.Fmsc
                 activeConnectorStub4.Data_Type = "testType";
                 activeConnectorStub4.TestIsSource = true;
                 activeConnectorStub4.Has_Source = true;
-                activeConnectorStub4.TestHardwareType = ConnectorHardwareTyp.KON;
+                activeConnectorStub4.TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE;
                 activeConnectorStub4.Test_MyOwner = new LogicDecision.Test_LogicDecision_IsConnectionAllowed.ActivePortStub(7, new LogicDecision.Test_LogicDecision_IsConnectionAllowed.PassivePortStub(7, (iId_Item)new LogicDecision.Test_LogicDecision_IsConnectionAllowed.IdItemStub()));
                 combinationProjectStub.Test_Get.Test_ActiveConnector.TestAll.Add(activeConnectorStub4);
                 combinationProjectStub.Test_BaseObjectProvider.TestBaseList.Add(new LogicDecision.Test_LogicDecision_IsConnectionAllowed.BaseConnectorStub()
@@ -172,7 +172,7 @@ namespace Cyvofen.Fmsc
                 activeConnectorStub5.Data_Type = "testType";
                 activeConnectorStub5.TestIsSource = false;
                 activeConnectorStub5.Has_Source = false;
-                activeConnectorStub5.TestHardwareType = ConnectorHardwareTyp.BNCC;
+                activeConnectorStub5.TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE;
                 activeConnectorStub5.Test_MyOwner = new LogicDecision.Test_LogicDecision_IsConnectionAllowed.ActivePortStub(8, new LogicDecision.Test_LogicDecision_IsConnectionAllowed.PassivePortStub(8, (iId_Item)new LogicDecision.Test_LogicDecision_IsConnectionAllowed.IdItemStub()));
                 combinationProjectStub.Test_Get.Test_ActiveConnector.TestAll.Add(activeConnectorStub5);
                 // AP4-C1 and AP4-C2 name each other as their pairing, so the pair is mutual.
@@ -195,7 +195,7 @@ namespace Cyvofen.Fmsc
                 activeConnectorStub6.Data_Type = "testType";
                 activeConnectorStub6.TestIsSource = false;
                 activeConnectorStub6.Has_Source = true;
-                activeConnectorStub6.TestHardwareType = ConnectorHardwareTyp.BNCC;
+                activeConnectorStub6.TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE;
                 activeConnectorStub6.Test_MyOwner = new LogicDecision.Test_LogicDecision_IsConnectionAllowed.ActivePortStub(10, new LogicDecision.Test_LogicDecision_IsConnectionAllowed.PassivePortStub(10, (iId_Item)new LogicDecision.Test_LogicDecision_IsConnectionAllowed.IdItemStub()));
                 combinationProjectStub.Test_Get.Test_ActiveConnector.TestAll.Add(activeConnectorStub6);
                 // This is the back reference of the pairing. The pair is only symmetric while both
@@ -219,7 +219,7 @@ namespace Cyvofen.Fmsc
                 activeConnectorStub7.Data_Type = "testType";
                 activeConnectorStub7.TestIsSource = true;
                 activeConnectorStub7.Has_Source = true;
-                activeConnectorStub7.TestHardwareType = ConnectorHardwareTyp.KON;
+                activeConnectorStub7.TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE;
                 // Test_MyOwner is assigned a second time on the next statement, so only the port
                 // with index 9 and an IdItemStub owner reaches the call.
                 activeConnectorStub7.Test_MyOwner = new LogicDecision.Test_LogicDecision_IsConnectionAllowed.ActivePortStub()
@@ -275,7 +275,7 @@ namespace Cyvofen.Fmsc
                 activeConnectorStub.Has_Source = true;
                 // SBNC replaces MOD on the outer source. This checks that the refusal does not
                 // depend on one particular outer hardware type.
-                activeConnectorStub.TestHardwareType = ConnectorHardwareTyp.SBNC;
+                activeConnectorStub.TestHardwareType = ConnectorHardwareTyp.B_HARDWARE;
                 activeConnectorStub.Test_MyOwner = new LogicDecision.Test_LogicDecision_IsConnectionAllowed.ActivePortStub(1, new LogicDecision.Test_LogicDecision_IsConnectionAllowed.PassivePortStub(1, (iId_Item)new LogicDecision.Test_LogicDecision_IsConnectionAllowed.PassiveDeviceStub(0)));
                 mainProjectStub.Test_Get.Test_ActiveConnector.TestAll.Add(activeConnectorStub);
                 mainProjectStub.Test_BaseObjectProvider.TestBaseList.Add(new LogicDecision.Test_LogicDecision_IsConnectionAllowed.BaseConnectorStub()
@@ -295,7 +295,7 @@ namespace Cyvofen.Fmsc
                 activeConnectorStub1.Data_Type = "testType";
                 activeConnectorStub1.TestIsSource = false;
                 activeConnectorStub1.Has_Source = true;
-                activeConnectorStub1.TestHardwareType = ConnectorHardwareTyp.KON;
+                activeConnectorStub1.TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE;
                 activeConnectorStub1.Test_MyOwner = new LogicDecision.Test_LogicDecision_IsConnectionAllowed.ActivePortStub(2, new LogicDecision.Test_LogicDecision_IsConnectionAllowed.PassivePortStub(2, (iId_Item)new LogicDecision.Test_LogicDecision_IsConnectionAllowed.IdItemStub()));
                 mainProjectStub.Test_Get.Test_ActiveConnector.TestAll.Add(activeConnectorStub1);
                 mainProjectStub.Test_BaseObjectProvider.TestBaseList.Add(new LogicDecision.Test_LogicDecision_IsConnectionAllowed.BaseConnectorStub()
@@ -315,7 +315,7 @@ namespace Cyvofen.Fmsc
                 activeConnectorStub2.Data_Type = "testType";
                 activeConnectorStub2.TestIsSource = false;
                 activeConnectorStub2.Has_Source = true;
-                activeConnectorStub2.TestHardwareType = ConnectorHardwareTyp.KON;
+                activeConnectorStub2.TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE;
                 activeConnectorStub2.Test_MyOwner = new LogicDecision.Test_LogicDecision_IsConnectionAllowed.ActivePortStub(3, new LogicDecision.Test_LogicDecision_IsConnectionAllowed.PassivePortStub(3, (iId_Item)new LogicDecision.Test_LogicDecision_IsConnectionAllowed.IdItemStub()));
                 mainProjectStub.Test_Get.Test_ActiveConnector.TestAll.Add(activeConnectorStub2);
                 mainProjectStub.Test_BaseObjectProvider.TestBaseList.Add(new LogicDecision.Test_LogicDecision_IsConnectionAllowed.BaseConnectorStub()
@@ -335,7 +335,7 @@ namespace Cyvofen.Fmsc
                 activeConnectorStub3.Data_Type = "testType";
                 activeConnectorStub3.TestIsSource = true;
                 activeConnectorStub3.Has_Source = true;
-                activeConnectorStub3.TestHardwareType = ConnectorHardwareTyp.SBNC;
+                activeConnectorStub3.TestHardwareType = ConnectorHardwareTyp.B_HARDWARE;
                 activeConnectorStub3.Test_MyOwner = new LogicDecision.Test_LogicDecision_IsConnectionAllowed.ActivePortStub(4, new LogicDecision.Test_LogicDecision_IsConnectionAllowed.PassivePortStub(4, (iId_Item)new LogicDecision.Test_LogicDecision_IsConnectionAllowed.PassiveDeviceStub(0)));
                 mainProjectStub.Test_Get.Test_ActiveConnector.TestAll.Add(activeConnectorStub3);
                 mainProjectStub.Test_BaseObjectProvider.TestBaseList.Add(new LogicDecision.Test_LogicDecision_IsConnectionAllowed.BaseConnectorStub()
@@ -363,7 +363,7 @@ namespace Cyvofen.Fmsc
                 activeConnectorStub4.Data_Type = "testType";
                 activeConnectorStub4.TestIsSource = true;
                 activeConnectorStub4.Has_Source = true;
-                activeConnectorStub4.TestHardwareType = ConnectorHardwareTyp.KON;
+                activeConnectorStub4.TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE;
                 activeConnectorStub4.Test_MyOwner = new LogicDecision.Test_LogicDecision_IsConnectionAllowed.ActivePortStub(7, new LogicDecision.Test_LogicDecision_IsConnectionAllowed.PassivePortStub(7, (iId_Item)new LogicDecision.Test_LogicDecision_IsConnectionAllowed.IdItemStub()));
                 combinationProjectStub.Test_Get.Test_ActiveConnector.TestAll.Add(activeConnectorStub4);
                 combinationProjectStub.Test_BaseObjectProvider.TestBaseList.Add(new LogicDecision.Test_LogicDecision_IsConnectionAllowed.BaseConnectorStub()
@@ -381,7 +381,7 @@ namespace Cyvofen.Fmsc
                 activeConnectorStub5.Data_Type = "testType";
                 activeConnectorStub5.TestIsSource = false;
                 activeConnectorStub5.Has_Source = false;
-                activeConnectorStub5.TestHardwareType = ConnectorHardwareTyp.BNCC;
+                activeConnectorStub5.TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE;
                 // Owner port indexes 6 and 8 differ from the previous test's 8 and 10. Only
                 // BindIndex 2 and the pairing connect these connectors.
                 activeConnectorStub5.Test_MyOwner = new LogicDecision.Test_LogicDecision_IsConnectionAllowed.ActivePortStub(6, new LogicDecision.Test_LogicDecision_IsConnectionAllowed.PassivePortStub(6, (iId_Item)new LogicDecision.Test_LogicDecision_IsConnectionAllowed.IdItemStub()));
@@ -402,7 +402,7 @@ namespace Cyvofen.Fmsc
                 activeConnectorStub6.Data_Type = "testType";
                 activeConnectorStub6.TestIsSource = false;
                 activeConnectorStub6.Has_Source = true;
-                activeConnectorStub6.TestHardwareType = ConnectorHardwareTyp.BNCC;
+                activeConnectorStub6.TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE;
                 activeConnectorStub6.Test_MyOwner = new LogicDecision.Test_LogicDecision_IsConnectionAllowed.ActivePortStub(8, new LogicDecision.Test_LogicDecision_IsConnectionAllowed.PassivePortStub(8, (iId_Item)new LogicDecision.Test_LogicDecision_IsConnectionAllowed.IdItemStub()));
                 combinationProjectStub.Test_Get.Test_ActiveConnector.TestAll.Add(activeConnectorStub6);
                 combinationProjectStub.Test_BaseObjectProvider.TestBaseList.Add(new LogicDecision.Test_LogicDecision_IsConnectionAllowed.BaseConnectorStub()
@@ -423,7 +423,7 @@ namespace Cyvofen.Fmsc
                 activeConnectorStub7.Data_Type = "testType";
                 activeConnectorStub7.TestIsSource = true;
                 activeConnectorStub7.Has_Source = true;
-                activeConnectorStub7.TestHardwareType = ConnectorHardwareTyp.KON;
+                activeConnectorStub7.TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE;
                 activeConnectorStub7.Test_MyOwner = new LogicDecision.Test_LogicDecision_IsConnectionAllowed.ActivePortStub(9, new LogicDecision.Test_LogicDecision_IsConnectionAllowed.PassivePortStub(9, (iId_Item)new LogicDecision.Test_LogicDecision_IsConnectionAllowed.IdItemStub()));
                 combinationProjectStub.Test_Get.Test_ActiveConnector.TestAll.Add(activeConnectorStub7);
                 combinationProjectStub.Test_BaseObjectProvider.TestBaseList.Add(new LogicDecision.Test_LogicDecision_IsConnectionAllowed.BaseConnectorStub()

@@ -78,7 +78,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NONE,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
 
                 };
                 // The owner chain ends in a PassiveDeviceStub, unlike the IdItemStub owners of
@@ -106,7 +106,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NONE,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                                        
                 };
                 Apc2.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()));
@@ -133,7 +133,7 @@ namespace Cyvofen.Fmsc
                     Data_Type="testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NONE,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 Apc3.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new IdItemStub()));
                 pro.Test_Get.Test_ActiveConnector.TestAll.Add(Apc3);
@@ -160,7 +160,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.OUTPUT,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                 };
                 // Of the four outer connectors, only this source both owns real hardware (OUTPUT)
                 // and resolves to a passive device.
@@ -194,7 +194,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NONE,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub()
                     {
                         Test_Owner = new PassivePortStub(7),
@@ -223,7 +223,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.INPUT,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                 };
                 proCom.Test_Get.Test_ActiveConnector.TestAll.Add(Acp2);
                 // Acp2 and Acp3 name each other as pairing partners, so both halves of the pair
@@ -248,7 +248,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.INPUT,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                 };
                 proCom.Test_Get.Test_ActiveConnector.TestAll.Add(Acp3);
                 proCom.Test_BaseObjectProvider.TestBaseList.Add(new BaseConnectorStub()
@@ -271,7 +271,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NONE,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                     Test_MyOwner = new ActivePortStub()
                     {
                         Test_Owner = new PassivePortStub(9),
@@ -351,7 +351,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NONE,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 Asc1.Test_MyOwner =  new ActivePortStub(1, new PassivePortStub(1, new IdItemStub()));
                 pro.Test_Get.Test_ActiveConnector.TestAll.Add(Asc1);
@@ -375,7 +375,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NONE,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 Asc2.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()));
                 pro.Test_Get.Test_ActiveConnector.TestAll.Add(Asc2);
@@ -399,7 +399,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.OUTPUT,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                 };
                 Asc3.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new PassiveDeviceStub(0)));
                 pro.Test_Get.Test_ActiveConnector.TestAll.Add(Asc3);
@@ -426,7 +426,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NONE,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 Asc4.Test_MyOwner = new ActivePortStub(4, new PassivePortStub(4, new IdItemStub()));
                 pro.Test_Get.Test_ActiveConnector.TestAll.Add(Asc4);
@@ -454,7 +454,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NONE,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 // Passive port 7 ties Acc1 to the outer ConnectorLink 7 that both Asc2 and Asc4
                 // use.
@@ -479,7 +479,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.INPUT,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                 };
                 Acc2.Test_MyOwner = new ActivePortStub(8, new PassivePortStub(8, new IdItemStub()));
                 proCom.Test_Get.Test_ActiveConnector.TestAll.Add(Acc2);

@@ -397,13 +397,13 @@ namespace Cyvofen.Fmsc
                     }
                     switch (connector.HardwareType)
                     {
-                        case ConnectorHardwareTyp.A:
+                        case ConnectorHardwareTyp.A_HARDWARE:
                             ret[0].Source = SourceType.A_Hardware;
                             break;
-                        case ConnectorHardwareTyp.B:
+                        case ConnectorHardwareTyp.B_HARDWARE:
                             ret[0].Source = SourceType.B_Hardware;
                             break;
-                        case ConnectorHardwareTyp.NONE:
+                        case ConnectorHardwareTyp.NO_HARDWARE:
                             ret[0].Source = SourceType.Normal;
                             break;
                     }
@@ -434,9 +434,9 @@ namespace Cyvofen.Fmsc
                                 r.AllowA = true;
                                 r.AllowB = true;
 
-                                // A NORMALHARDWARE connector on such a net always requires
+                                // A NEED_HARDWARE connector on such a net always requires
                                 // hardware, whatever the outer source is.
-                                if (connector.HardwareType == ConnectorHardwareTyp.NORMALHARDWARE)
+                                if (connector.HardwareType == ConnectorHardwareTyp.NEED_HARDWARE)
                                 {
                                     r.HardwareNeed = true;
                                 }
@@ -512,13 +512,13 @@ namespace Cyvofen.Fmsc
                         }
                         switch (sourceCon.HardwareType)
                         {
-                            case ConnectorHardwareTyp.A:
+                            case ConnectorHardwareTyp.A_HARDWARE:
                                 ret[0].Source = SourceType.A_Hardware;
                                 break;
-                            case ConnectorHardwareTyp.B:
+                            case ConnectorHardwareTyp.B_HARDWARE:
                                 ret[0].Source = SourceType.B_Hardware;
                                 break;
-                            case ConnectorHardwareTyp.NONE:
+                            case ConnectorHardwareTyp.NO_HARDWARE:
                                 ret[0].Source = SourceType.Normal;
                                 break;
                         }
@@ -534,10 +534,10 @@ namespace Cyvofen.Fmsc
             {
                 l = ((iProject)connector.Project).Get.ActiveConnector.WithNet(connector.Net);
                 l.Remove(connector);
-                // A NORMALHARDWARE connector without a pairing id requires hardware outright. With
+                // A NEED_HARDWARE connector without a pairing id requires hardware outright. With
                 // a pairing id, its partner on the same binding is walked instead, and hardware is
                 // required only if that walk cannot proceed.
-                if (connector.HardwareType == ConnectorHardwareTyp.NORMALHARDWARE && !wasPaired)//Paarung wird immer überprüft. Bei Normalen Steckern nur wenn diese "NICHT" aus einem vorgeleberten Kürzel kommen.
+                if (connector.HardwareType == ConnectorHardwareTyp.NEED_HARDWARE && !wasPaired)//Paarung wird immer überprüft. Bei Normalen Steckern nur wenn diese "NICHT" aus einem vorgeleberten Kürzel kommen.
                 {
                     iBaseConnector bE = connector.Project.BaseObjectProvider.Find(connector.Id) as iBaseConnector;
                     if (bE != null && bE.Pairing != null && bE.Pairing != string.Empty)
@@ -573,7 +573,7 @@ namespace Cyvofen.Fmsc
             }
             foreach (iActiveConnector connectorFromList in l)
             {
-                if (connectorFromList.HardwareType == ConnectorHardwareTyp.NORMALHARDWARE)
+                if (connectorFromList.HardwareType == ConnectorHardwareTyp.NEED_HARDWARE)
                 {
                     iBaseConnector bE = connectorFromList.Project.BaseObjectProvider.Find(connectorFromList.Id) as iBaseConnector;
                     if (bE != null && bE.Pairing != null && bE.Pairing != string.Empty)

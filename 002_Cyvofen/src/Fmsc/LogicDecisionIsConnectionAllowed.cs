@@ -43,7 +43,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Intern
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 testCombProject.Test_Get.Test_ActiveConnector.TestAll.Add(
                     testCombConnector);
@@ -67,7 +67,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.Factory
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 testCombProject.Test_Get.Test_ActiveConnector.TestAll.Add(
                     testCombConnector2);
@@ -130,7 +130,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Intern
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 testCombProject.Test_Get.Test_ActiveConnector.TestAll.Add(
                     testCombConnector3);
@@ -222,7 +222,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Intern
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 // The owner port and passive port of AP1-C1 both use index 1, which is separate
                 // from the combination port 2.
@@ -251,7 +251,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Intern
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 // The owner port index 2 equals the port key under which the passive combination
                 // was registered, so AP2-C1 sits on the combination port.
@@ -294,7 +294,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Intern
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 // The owner index 7 here pairs with ConnectorLink 7 on AP2-C1 outside.
                 testCombConnector3.Test_MyOwner = new ActivePortStub(7,
@@ -320,7 +320,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.Factory
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 // AP4-C1 is a Factory sink with no source and is not connected. It is the
                 // connector that requires hardware inside the combination.
@@ -389,7 +389,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Extern
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE
                 };
                 // Its passive port owns a PassiveDeviceStub(0) here instead of an IdItemStub. This
                 // is the second of the two differences from the first half.
@@ -418,7 +418,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Intern
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 testCombConnector2.Test_MyOwner = new ActivePortStub(2,
                                 new PassivePortStub(2, new IdItemStub()));
@@ -457,7 +457,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Intern
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
                 testCombConnector3.Test_MyOwner = new ActivePortStub(7,
                                 new PassivePortStub(7, new IdItemStub()));
@@ -482,7 +482,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.Factory
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
                 testCombConnector4.Test_MyOwner = new ActivePortStub(6,
                                 new PassivePortStub(6, new IdItemStub()));

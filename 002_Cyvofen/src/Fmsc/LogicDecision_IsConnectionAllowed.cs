@@ -51,7 +51,7 @@ namespace Cyvofen.Fmsc
                 {
                     Index = 1, Project = mainProject, Id = "Cyvofen_Id_Test_AP1-C1",  Test_IsCombinationConnector = false, BindIndex = 1,
                     Connected = true, Net = 1, Data_Type = "testType", TestIsSource = true, Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.OutHardwareB
+                    TestHardwareType = ConnectorHardwareTyp.B_HARDWARE
 
                 };
                 // The owner chain is active port, then passive port, then device. Sources hang off
@@ -67,7 +67,7 @@ namespace Cyvofen.Fmsc
                 {
                     Index = 2, Project = mainProject, Id = "Cyvofen_Id_Test_AP2-C1", ConnectorLink = 7, Test_IsCombinationConnector = false, BindIndex = 2,
                     Connected = true, Net = 1, Data_Type = "testType", TestIsSource = false, Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.InHardwareSinkConsumer
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
 
                 };
                 aConA2.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()));
@@ -81,7 +81,7 @@ namespace Cyvofen.Fmsc
                 {
                     Index = 1, Project = mainProject, Id = "Cyvofen_Id_Test__Instanz1Source2", Test_IsCombinationConnector = false, BindIndex = 1,
                     Connected = true, Net = 2, Data_Type = "testType", TestIsSource = true, Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.OutHardwareB
+                    TestHardwareType = ConnectorHardwareTyp.B_HARDWARE
 
                 };
 
@@ -94,7 +94,7 @@ namespace Cyvofen.Fmsc
                     Index = 5, Project = mainProject, Id = "Cyvofen_Id_Test_Instanz1Connector2",
                     ConnectorLink = 9, Test_IsCombinationConnector = false, BindIndex = 2,
                     Connected =true , Net = 2, Data_Type = "testType", TestIsSource = false, Has_Source = true,
-                     TestHardwareType = ConnectorHardwareTyp.InHardwareSinkConsumer
+                     TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
                 };
 
                 aConA4.Test_MyOwner = new ActivePortStub(4, new PassivePortStub(4, new IdItemStub()));
@@ -108,7 +108,7 @@ namespace Cyvofen.Fmsc
                 {
                     Index = 3, Project = mainProject, Id = "Cyvofen_Id_Test_AP1-C1", Test_IsCombinationConnector = false, BindIndex = 1,
                     Connected = true, Net = 3, Data_Type = "testType", TestIsSource = true, Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.OutHardwareZ
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE
 
                 };
                 aConA5.Test_MyOwner = new ActivePortStub(5, new PassivePortStub(5, new PassiveDeviceStub()));
@@ -121,7 +121,7 @@ namespace Cyvofen.Fmsc
                     ConnectorLink = 7,
                     Test_IsCombinationConnector = false, BindIndex = 3,
                     Connected = true, Net = 3, Data_Type = "testType", TestIsSource = false, Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.InHardwareSinkConsumer
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
 
                 };
                 aConA6.Test_MyOwner = new ActivePortStub(6, new PassivePortStub(6, new IdItemStub()));
@@ -132,7 +132,7 @@ namespace Cyvofen.Fmsc
                 {
                     Index = 1, Project = mainProject, Id = "Cyvofen_Id_Test__Instanz2Source2", Test_IsCombinationConnector = false, BindIndex = 1,
                     Connected = true, Net = 4, Data_Type = "testType", TestIsSource = true, Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.OutHardwareB
+                    TestHardwareType = ConnectorHardwareTyp.B_HARDWARE
 
                 };
                 aConA7.Test_MyOwner = new ActivePortStub(7, new PassivePortStub(7, new PassiveDeviceStub()));
@@ -145,7 +145,7 @@ namespace Cyvofen.Fmsc
                     ConnectorLink = 9,
                     Test_IsCombinationConnector = false, BindIndex = 3,
                     Connected = true, Net = 4, Data_Type = "testType", TestIsSource = false, Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.InHardwareSinkConsumer
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
 
                 };
 
@@ -170,7 +170,7 @@ namespace Cyvofen.Fmsc
                 {
                     Index = 1, Project = combinationProject, Id = "Cyvofen_Id_Test_InCombination_CombinationConnector", Test_IsCombinationConnector = true, BindIndex = 1
                     , Connected = false, Data_Type = "testType", TestIsSource = true, Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.InHardwareSinkConsumer
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
 
                 };
 
@@ -186,7 +186,7 @@ namespace Cyvofen.Fmsc
                     Id = "Cyvofen_Id_Test_InCombination_NeedHardwareSink", Test_IsCombinationConnector = false, 
                     BindIndex = 2,  Connected = false, 
                     Data_Type = "testType", TestIsSource = false, Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.InHardwareSink
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
                 };
 
                 aConB2.Test_MyOwner = new ActivePortStub(8, new PassivePortStub(8, new IdItemStub()));
@@ -203,7 +203,7 @@ namespace Cyvofen.Fmsc
                 {
                     Index = 3, Project = combinationProject, Id = "Cyvofen_Id_Test_InCombination_NeedHardwareSinkPair", Test_IsCombinationConnector = false, BindIndex = 2,
                     Connected =true, Net = 5, Data_Type = "testType", TestIsSource = false, Has_Source =true,
-                    TestHardwareType = ConnectorHardwareTyp.InHardwareSink
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE
 
                 };
 
@@ -222,7 +222,7 @@ namespace Cyvofen.Fmsc
                     Index = 4, Project = combinationProject, Id = "Cyvofen_Id_Test_InCombination_CombinationConnectorToPair",
                     Test_IsCombinationConnector = true, BindIndex = 3,
                     Connected = true, Net = 5, Data_Type = "testType", TestIsSource = true, Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.InHardwareSinkConsumer
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE
 
                 };
                 aConB4.Test_MyOwner = new ActivePortStub(9, new PassivePortStub(9, new IdItemStub()));

@@ -60,7 +60,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.HardwareB,
+                    TestHardwareType = ConnectorHardwareTyp.B_HARDWARE,
                 };
                 AP1_C1.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new PassiveDeviceStub(0)));
                 Project.Test_Get.Test_ActiveConnector.TestAll.Add(AP1_C1);
@@ -87,7 +87,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.HardwareA,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 AP2_C1.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()));
                 Project.Test_Get.Test_ActiveConnector.TestAll.Add(AP2_C1);
@@ -114,7 +114,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.HardwareAB,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                 };
                 Instanz1Source2.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new PassiveDeviceStub(0)));
                 Project.Test_Get.Test_ActiveConnector.TestAll.Add(Instanz1Source2);
@@ -137,7 +137,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.HardwareA,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 Instanz1Connector2.Test_MyOwner = new ActivePortStub(4, new PassivePortStub(4, new IdItemStub()));
                 Project.Test_Get.Test_ActiveConnector.TestAll.Add(Instanz1Connector2);
@@ -167,7 +167,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.HardwareAB,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                 };
                 AP1_C1_2.Test_MyOwner = new ActivePortStub(5, new PassivePortStub(5, new PassiveDeviceStub(0)));
                 Project.Test_Get.Test_ActiveConnector.TestAll.Add(AP1_C1_2);
@@ -192,7 +192,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.HardwareA,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 Instanz2Connector1.Test_MyOwner = new ActivePortStub(6, new PassivePortStub(6, new IdItemStub()));
                 Project.Test_Get.Test_ActiveConnector.TestAll.Add(Instanz2Connector1);
@@ -219,7 +219,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.HardwareB,
+                    TestHardwareType = ConnectorHardwareTyp.B_HARDWARE,
                 };
                 Instanz2Source2.Test_MyOwner = new ActivePortStub(7, new PassivePortStub(7, new PassiveDeviceStub(0)));
                 Project.Test_Get.Test_ActiveConnector.TestAll.Add(Instanz2Source2);
@@ -242,7 +242,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.HardwareA,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 Instanz2Connector2.Test_MyOwner = new ActivePortStub(8, new PassivePortStub(8, new IdItemStub()));
                 Project.Test_Get.Test_ActiveConnector.TestAll.Add(Instanz2Connector2);
@@ -291,7 +291,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.HardwareA,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 CombinationAussenConnector1.Test_MyOwner = new ActivePortStub(7, new PassivePortStub(7, new IdItemStub()));
                 CombinationProject.Test_Get.Test_ActiveConnector.TestAll.Add(CombinationAussenConnector1);
@@ -319,7 +319,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.NeedsHardware,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                 };
                 NeedHardwareSink.Test_MyOwner = new ActivePortStub(6, new PassivePortStub(6, new IdItemStub()));
                 CombinationProject.Test_Get.Test_ActiveConnector.TestAll.Add(NeedHardwareSink);
@@ -345,7 +345,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.NeedsHardware,
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE,
                 };
                 NeedHardwareSinkPair.Test_MyOwner = new ActivePortStub(5, new PassivePortStub(5, new IdItemStub()));
                 CombinationProject.Test_Get.Test_ActiveConnector.TestAll.Add(NeedHardwareSinkPair);
@@ -373,7 +373,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.HardwareA,
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 CombinationAussenConnector1ToPair.Test_MyOwner = new ActivePortStub(9, new PassivePortStub(9, new IdItemStub()));
                 CombinationProject.Test_Get.Test_ActiveConnector.TestAll.Add(CombinationAussenConnector1ToPair);

@@ -41,7 +41,7 @@ namespace Cyvofen.Fmsc {
                                                             Data_Type = "testType",
                                                             TestIsSource = true,
                                                             Has_Source = true,
-                                                            TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A
+                                                            TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE
                                                         };
                 normalSourceA.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new PassiveDeviceStub(0)));
                 proj.Test_Get.Test_ActiveConnector.TestAll.Add(normalSourceA);
@@ -63,7 +63,7 @@ namespace Cyvofen.Fmsc {
                                                                 Data_Type = "testType",
                                                                 TestIsSource = false,
                                                                 Has_Source = true,
-                                                                TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.None
+                                                                TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE
                                                             };
                 // IdItemStub owners are used for combination-side connectors, while plain sources
                 // use a PassiveDeviceStub owner.
@@ -84,7 +84,7 @@ namespace Cyvofen.Fmsc {
                                                             Data_Type = "testType",
                                                             TestIsSource = true,
                                                             Has_Source = true,
-                                                            TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.B
+                                                            TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.B_HARDWARE
                                                         };
                 normalSourceB.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new PassiveDeviceStub(0)));
                 proj.Test_Get.Test_ActiveConnector.TestAll.Add(normalSourceB);
@@ -103,7 +103,7 @@ namespace Cyvofen.Fmsc {
                                                                 Data_Type = "testType",
                                                                 TestIsSource = false,
                                                                 Has_Source = true,
-                                                                TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.None
+                                                                TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE
                                                             };
                 combinationCon2I1.Test_MyOwner = new ActivePortStub(4, new PassivePortStub(4, new IdItemStub()));
                 proj.Test_Get.Test_ActiveConnector.TestAll.Add(combinationCon2I1);
@@ -122,7 +122,7 @@ namespace Cyvofen.Fmsc {
                                                                 Data_Type = "testType",
                                                                 TestIsSource = false,
                                                                 Has_Source = false,
-                                                                TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.None
+                                                                TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE
                                                             };
                 combinationCon1I2.Test_MyOwner = new ActivePortStub(5, new PassivePortStub(5, new IdItemStub()));
                 proj.Test_Get.Test_ActiveConnector.TestAll.Add(combinationCon1I2);
@@ -140,7 +140,7 @@ namespace Cyvofen.Fmsc {
                                                                 Data_Type = "testType",
                                                                 TestIsSource = false,
                                                                 Has_Source = false,
-                                                                TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.None
+                                                                TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE
                                                             };
                 combinationCon2I2.Test_MyOwner = new ActivePortStub(6, new PassivePortStub(6, new IdItemStub()));
                 proj.Test_Get.Test_ActiveConnector.TestAll.Add(combinationCon2I2);
@@ -168,7 +168,7 @@ namespace Cyvofen.Fmsc {
                                                                 Data_Type = "testType",
                                                                 TestIsSource = true,
                                                                 Has_Source = true,
-                                                                TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.None
+                                                                TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE
                                                             };
                 // Passive port 7 ties this inner connector to the outer connectors whose
                 // ConnectorLink is 7 (Index 2 and 5).
@@ -189,7 +189,7 @@ namespace Cyvofen.Fmsc {
                                                                 Data_Type = "testType",
                                                                 TestIsSource = false,
                                                                 Has_Source = false,
-                                                                TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.AS_A
+                                                                TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NEED_HARDWARE
                                                             };
                 combinationA.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()));
                 Combinationproj.Test_Get.Test_ActiveConnector.TestAll.Add(combinationA);
@@ -211,7 +211,7 @@ namespace Cyvofen.Fmsc {
                                                                 Data_Type = "testType",
                                                                 TestIsSource = false,
                                                                 Has_Source = true,
-                                                                TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.AS_A
+                                                                TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NEED_HARDWARE
                                                             };
                 combinationASPairA.Test_MyOwner = new ActivePortStub(3, new PassivePortStub(3, new IdItemStub()));
                 Combinationproj.Test_Get.Test_ActiveConnector.TestAll.Add(combinationASPairA);
@@ -232,7 +232,7 @@ namespace Cyvofen.Fmsc {
                                                                 Data_Type = "testType",
                                                                 TestIsSource = true,
                                                                 Has_Source = true,
-                                                                TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.None
+                                                                TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE
                                                             };
                 // Passive port 9 ties this inner connector to the outer connectors whose
                 // ConnectorLink is 9.

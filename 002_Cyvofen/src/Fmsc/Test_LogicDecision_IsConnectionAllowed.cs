@@ -54,7 +54,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.External, //extern
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE, //extern
                 };
                 // The External player connector sits on a PassiveDeviceStub, while every other
                 // connector in the allowed case sits on an IdItemStub. This is one of the things
@@ -83,7 +83,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.Automatic, // Automatik verbunden
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE, // Automatik verbunden
                 };
                 // Active port index 2 matches the key under which the passive combination is
                 // registered below, so this connector is the one tied to the sub-assembly.
@@ -117,7 +117,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Automatic, // Automatik verbunden
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE, // Automatik verbunden
                 };
                 // Passive port index 7 equals player_C2_Data.ConnectorLink. That match is what
                 // links the main-project connector to this inner automatic connector.
@@ -149,7 +149,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.NeedPass, //benötigt Extern als Passiv combination
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE, //benötigt Extern als Passiv combination
                 };
                 // In the allowed case the pair members sit on ports 2/2 and 1/1. The refused case
                 // moves them to 3/4 and 6/7.
@@ -174,7 +174,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.NeedPass, //benötigt Extern als Passiv combination
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE, //benötigt Extern als Passiv combination
                 };
                 CO_C2_Data.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new IdItemStub()));
                 combinationProject.Test_Get.Test_ActiveConnector.TestAll.Add(CO_C2_Data);
@@ -231,7 +231,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Automatic, // Automatik verbunden
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE, // Automatik verbunden
                 };
                 player_C1_Data.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new IdItemStub()));
                 mainProject.Test_Get.Test_ActiveConnector.TestAll.Add(player_C1_Data);
@@ -255,7 +255,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.Automatic, // Automatik verbunden
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE, // Automatik verbunden
                 };
                 player_C2_Data.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()));
                 mainProject.Test_Get.Test_ActiveConnector.TestAll.Add(player_C2_Data);
@@ -282,7 +282,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.Automatic, // Automatik verbunden
+                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE, // Automatik verbunden
                 };
                 // Passive port index 5 again equals player_C2_Data.ConnectorLink, which is now 5.
                 // So the link itself still resolves in the refused case.
@@ -308,7 +308,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.NeedPass, //benötigt Extern als Passiv combination
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE, //benötigt Extern als Passiv combination
                 };
                 // These port indices no longer match the allowed case, so the NeedPass pair is
                 // owned by different ports here.
@@ -331,7 +331,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = ConnectorHardwareTyp.NeedPass, //benötigt Extern als Passiv combination
+                    TestHardwareType = ConnectorHardwareTyp.NEED_HARDWARE, //benötigt Extern als Passiv combination
                 };
                 // The second pair member also moves to ports 6/7. Port 7 here is unrelated to the
                 // link index used in the allowed case.

@@ -9,17 +9,17 @@ namespace Cyvofen.Fmsc
     class routerData
     {
         /// <summary>
-        /// Name, thread and both points start null and stay null until a caller sets them.
+        /// Name and thread start null and both points at (0,0); they stay so until a caller sets them.
         /// </summary>
         private string _RouteName = null;
         private string _ThreadName = null;
-        private GridPoint _Startpoint = null;
+        private GridPoint _Startpoint = default(GridPoint);
 
         /// <summary>
         /// Net1 and Net2 both read as zero until set.
         /// </summary>
         private int _Net1;
-        private GridPoint _Endpoint = null;
+        private GridPoint _Endpoint = default(GridPoint);
 
         private int _Net2 = 0;
 
