@@ -4,14 +4,15 @@
 // the module call as failed (SimulatorModuleRuner turns the exception into its error 4).
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 namespace LibModExec
 {
     public class AppModExec
     {
-        private readonly byte[] _Binary;
+        private readonly Stream _Binary;
 
-        public AppModExec(byte[] simulationBinary)
+        public AppModExec(Stream simulationBinary)
         {
             _Binary = simulationBinary;
         }

@@ -141,7 +141,7 @@ namespace Cyvofen.Fmsc
                     ConnectorLink = -1;
                     Net = -1;
                     BindTableName = ActivePort.Table_Name;
-                    Data_Direction = BaseConnectorDataDirection.TX;
+                    Data_Direction = BaseConnectorDataDirection.Quelle;
                 }
                 public iActivePort Test_MyOwner;
                 public override iActivePort MyOwner { get { return Test_MyOwner; } }
@@ -215,6 +215,9 @@ namespace Cyvofen.Fmsc
             }
             class PassiveDeviceStub : PassiveDeviceStubTemplate
             {
+                public PassiveDeviceStub()
+                {
+                }
                 public PassiveDeviceStub(int devicenr)
                 {
                     DeviceNr = devicenr;

@@ -10,7 +10,6 @@ using Cyvofen.Core.Interfaces.ProjectInterfaces;
 
 
 
-using FCL = Cyvofen.Core.Source.Tools.Code_Helper.CyvofenCodeLog;
 
 using NUnit.Framework;
 

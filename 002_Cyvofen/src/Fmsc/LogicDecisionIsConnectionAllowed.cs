@@ -101,7 +101,7 @@ namespace Cyvofen.Fmsc
                                                   Has_Source = true,
                                                   TestHardwareType =
                                                       ConnectorHardwareTyp.
-                                                      Factory
+                                                      NEED_HARDWARE
                                               };
                 testCombProject.Test_Get.Test_ActiveConnector.TestAll.Add(
                     testCombConnectorP2);
