@@ -264,39 +264,6 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE,
-                };
-                //First passiv connector -> Combination connector
-                inserted = new ActiveConnectorStub()
-                {
-                    Id = "Cyvofen_Id_Test_AP1-C2",
-                    Test_IsCombinationConnector = false,
-                    Connected = false,
-                    Data_Type = "testType",
-                    TestIsSource = true,
-                    Has_Source = true,
-                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
-                };
-                // End Arrange
-                //
-                // Act
-                // hin
-                Assert.IsFalse(LogicDecision.IsConnectionAllowed(current, inserted, out message),
-                                "Connection darf nicht erlaubt werden, 2 Sourcen dürfen nicht verbunden werden");
-                // zurück
-                Assert.IsFalse(LogicDecision.IsConnectionAllowed(inserted, current, out message),
-                                "Connection darf nicht erlaubt werden, 2 Sourcen dürfen nicht verbunden werden");
-                //
-                // Arrange
-                //First activ connector -> Combination connector
-                current = new ActiveConnectorStub()
-                {
-                    Id = "Cyvofen_Id_Test_AP1-C1",
-                    Test_IsCombinationConnector = false,
-                    Connected = false,
-                    Data_Type = "testType",
-                    TestIsSource = true,
-                    Has_Source = true,
                     TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.B_HARDWARE,
                 };
                 //First passiv connector -> Combination connector
@@ -341,7 +308,40 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
+                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
+                };
+                // End Arrange
+                //
+                // Act
+                // hin
+                Assert.IsFalse(LogicDecision.IsConnectionAllowed(current, inserted, out message),
+                                "Connection darf nicht erlaubt werden, 2 Sourcen dürfen nicht verbunden werden");
+                // zurück
+                Assert.IsFalse(LogicDecision.IsConnectionAllowed(inserted, current, out message),
+                                "Connection darf nicht erlaubt werden, 2 Sourcen dürfen nicht verbunden werden");
+                //
+                // Arrange
+                //First activ connector -> Combination connector
+                current = new ActiveConnectorStub()
+                {
+                    Id = "Cyvofen_Id_Test_AP1-C1",
+                    Test_IsCombinationConnector = false,
+                    Connected = false,
+                    Data_Type = "testType",
+                    TestIsSource = true,
+                    Has_Source = true,
                     TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.B_HARDWARE,
+                };
+                //First passiv connector -> Combination connector
+                inserted = new ActiveConnectorStub()
+                {
+                    Id = "Cyvofen_Id_Test_AP1-C2",
+                    Test_IsCombinationConnector = false,
+                    Connected = false,
+                    Data_Type = "testType",
+                    TestIsSource = true,
+                    Has_Source = true,
+                    TestHardwareType = Cyvofen.Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE,
                 };
                 // End Arrange
                 //

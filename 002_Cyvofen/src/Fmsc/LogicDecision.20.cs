@@ -99,9 +99,9 @@ namespace Cyvofen.Fmsc
 
                 aPort = new ActivePortStub { TestOwner = new PassivePortStub { BindTableName = PassiveAppModule.Table_Name } };
                 aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE });
-                // A connector without hardware next to an A connector on an AppModule port is still expected
+                // An RS232 connector next to an A connector on an AppModule port is still expected
                 // to allow the combination.
-                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE });
+                aPort.Test_ActiveConnectorsOfActivePort.Add(new ActiveConnectorStub { TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.HARDWARE_OUT });
                 aProjekt.Test_Get.Test_ActivePortGet.Test_WithStatus.Add(aPort);
 
                 result = LogicDecision.IsCombinationOfSelectedElementsAllowed(aProjekt);
@@ -326,7 +326,7 @@ namespace Cyvofen.Fmsc
 
                 public ConnectorHardwareTyp TestHardwareType { get; set; }
                 /// <summary>
-                /// HardwareType is the only connector attribute the cases vary: A, B or no hardware.
+                /// HardwareType is the only connector attribute the cases vary: A, B or RS232.
                 /// </summary>
                 public override ConnectorHardwareTyp HardwareType
                 {

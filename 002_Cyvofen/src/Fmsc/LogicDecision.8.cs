@@ -48,7 +48,7 @@ namespace Cyvofen.Fmsc
                 activeConnectorStub.Data_Type = "testType";
                 activeConnectorStub.TestIsSource = true;
                 activeConnectorStub.Has_Source = true;
-                activeConnectorStub.TestHardwareType = ConnectorHardwareTyp.A_HARDWARE;
+                activeConnectorStub.TestHardwareType = ConnectorHardwareTyp.B_HARDWARE;
                 // A PassiveDeviceStub owner is used for the MOD source on port 1. The KON
                 // connectors on ports 2 and 3 use a plain IdItemStub instead.
                 activeConnectorStub.Test_MyOwner = new LogicDecision.Test_LogicDecision_IsConnectionAllowed.ActivePortStub(1, new LogicDecision.Test_LogicDecision_IsConnectionAllowed.PassivePortStub(1, (iId_Item)new LogicDecision.Test_LogicDecision_IsConnectionAllowed.PassiveDeviceStub(0)));
@@ -121,7 +121,7 @@ namespace Cyvofen.Fmsc
                 activeConnectorStub3.Data_Type = "testType";
                 activeConnectorStub3.TestIsSource = true;
                 activeConnectorStub3.Has_Source = true;
-                activeConnectorStub3.TestHardwareType = ConnectorHardwareTyp.A_HARDWARE;
+                activeConnectorStub3.TestHardwareType = ConnectorHardwareTyp.B_HARDWARE;
                 activeConnectorStub3.Test_MyOwner = new LogicDecision.Test_LogicDecision_IsConnectionAllowed.ActivePortStub(4, new LogicDecision.Test_LogicDecision_IsConnectionAllowed.PassivePortStub(4, (iId_Item)new LogicDecision.Test_LogicDecision_IsConnectionAllowed.PassiveDeviceStub(0)));
                 mainProjectStub.Test_Get.Test_ActiveConnector.TestAll.Add(activeConnectorStub3);
                 mainProjectStub.Test_BaseObjectProvider.TestBaseList.Add(new LogicDecision.Test_LogicDecision_IsConnectionAllowed.BaseConnectorStub()

@@ -87,7 +87,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                 };
                 AP2_C1.Test_MyOwner = new ActivePortStub(2, new PassivePortStub(2, new IdItemStub()));
                 Project.Test_Get.Test_ActiveConnector.TestAll.Add(AP2_C1);
@@ -137,7 +137,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                 };
                 Instanz1Connector2.Test_MyOwner = new ActivePortStub(4, new PassivePortStub(4, new IdItemStub()));
                 Project.Test_Get.Test_ActiveConnector.TestAll.Add(Instanz1Connector2);
@@ -192,7 +192,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                 };
                 Instanz2Connector1.Test_MyOwner = new ActivePortStub(6, new PassivePortStub(6, new IdItemStub()));
                 Project.Test_Get.Test_ActiveConnector.TestAll.Add(Instanz2Connector1);
@@ -242,7 +242,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                 };
                 Instanz2Connector2.Test_MyOwner = new ActivePortStub(8, new PassivePortStub(8, new IdItemStub()));
                 Project.Test_Get.Test_ActiveConnector.TestAll.Add(Instanz2Connector2);
@@ -291,7 +291,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                 };
                 CombinationAussenConnector1.Test_MyOwner = new ActivePortStub(7, new PassivePortStub(7, new IdItemStub()));
                 CombinationProject.Test_Get.Test_ActiveConnector.TestAll.Add(CombinationAussenConnector1);
@@ -373,7 +373,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE,
+                    TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                 };
                 CombinationAussenConnector1ToPair.Test_MyOwner = new ActivePortStub(9, new PassivePortStub(9, new IdItemStub()));
                 CombinationProject.Test_Get.Test_ActiveConnector.TestAll.Add(CombinationAussenConnector1ToPair);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Interfaces;
+using Cyvofen.Core.Binary;
 #if BUILDING_NUNIT_TESTS
 using Assert = NUnit.Framework.Assert;
 #endif

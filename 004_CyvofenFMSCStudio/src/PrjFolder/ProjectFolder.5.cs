@@ -6,21 +6,16 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.Core.Lib.ErrorHandling.Error;
-using Cyvofen.Core.Lib.MessageToUser;
 using Cyvofen.Core.Logging;
 using Cyvofen.Core.Message;
 using Cyvofen.Core.Wrappers;
 using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.BaseObjects;
-using Cyvofen.Fmsc.Builds;
 using Cyvofen.Fmsc.Modules;
 using Cyvofen.Fmsc.Modules.ProjectData;
 using Cyvofen.Fmsc.Modules.Security;
 using Cyvofen.Fmsc.Simulator;
 using Cyvofen.Fmsc.Projects;
-using Cyvofen.Fmsc.Verification.Modules;
-using Cyvofen.FMSCObservableData;
 using System.Collections.Generic;
 using Cyvofen.Core.Testing;
 using NUnit.Framework;
@@ -127,7 +122,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
             public void Test_ShowConnections()
             {
                 // Arrange
-                ProjectFolder testee = new ProjectFolder(_BopMain, _BopCombi, _BopSimu, null, new Log(LoggingLevel.Verbose), new Size(10, 10), false, _FdServiceStub, _FsServiceStub);
+                ProjectFolder testee = new ProjectFolder(_BopMain, _BopCombi, _BopSimu, null, new Log(LoggingLevel.ALL), new Size(10, 10), false, _FdServiceStub, _FsServiceStub);
 
                 // Act
                 testee.ShowConnections = false;
@@ -173,7 +168,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
             public void Test_ShowGridLines()
             {
                 // Arrange
-                ProjectFolder testee = new ProjectFolder(_BopMain, _BopCombi, _BopSimu, null, new Log(LoggingLevel.Verbose), new Size(10, 10), false, _FdServiceStub, _FsServiceStub);
+                ProjectFolder testee = new ProjectFolder(_BopMain, _BopCombi, _BopSimu, null, new Log(LoggingLevel.ALL), new Size(10, 10), false, _FdServiceStub, _FsServiceStub);
 
                 // Act
                 testee.ShowGridLines = false;
@@ -288,7 +283,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                 // Prepare stream operation
                 MemoryStream stream = new MemoryStream(setupBlocksData);
 
-                ProjectFolder testee = new ProjectFolder(_BopMain, _BopCombi, _BopSimu, null, new Log(LoggingLevel.Verbose), new Size(10, 10), false, _FdServiceStub, _FsServiceStub);
+                ProjectFolder testee = new ProjectFolder(_BopMain, _BopCombi, _BopSimu, null, new Log(LoggingLevel.ALL), new Size(10, 10), false, _FdServiceStub, _FsServiceStub);
                 try
                 {
                     List<IModul> module0;
@@ -360,7 +355,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                 // The module lists are created by StreamRead through its out parameters, so no
                 // list is preallocated here.
                 List<IModul> module1Result, module2Result;
-                ProjectFolder testee = new ProjectFolder(_BopMain, _BopCombi, _BopSimu, null, new Log(LoggingLevel.Verbose), new Size(10, 10), false, _FdServiceStub, _FsServiceStub);
+                ProjectFolder testee = new ProjectFolder(_BopMain, _BopCombi, _BopSimu, null, new Log(LoggingLevel.ALL), new Size(10, 10), false, _FdServiceStub, _FsServiceStub);
 
                 // Action
                 SimulatorDataModul[] efmSimuDataMod;

@@ -3,25 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvofen.Fmsc.Communication;
 using Cyvofen.Fmsc.Modules;
-using Cyvofen.Fmsc.Modules.CodeGeneration;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Fmsc.Modules.ProjectData;
 using WinForms = System.Windows.Forms;
-using Cyvofen.Fmsc.Modules.BuildModulNr;
 using Cyvofen.Fmsc.Projects.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Fmsc.Build.Errors;
 using Cyvofen.Core.Binary;
-using Cyvofen.Fmsc.Modules.Verification;
-using Cyvofen.Fmsc.Modules.ModuleUpload;
-using Cyvofen.Fmsc.Modules.Passwort;
-using Cyvofen.Fmsc.Modules.CodeGeneration.CodeMenu;
 using Cyvofen.Fmsc.BaseObjects;
-using Cyvofen.Fmsc.Modules.CodeGeneration.CodeQualityClass;
-using Cyvofen.Fmsc.Modules.CodeGeneration.SetAsterisk;
-using Cyvofen.FMSCVerification;
-using Cyvofen.Fmsc.Modules.CodeGeneration.SecurityGateway;
 using NUnit.Framework;
 using FakeItEasy;
 
@@ -261,15 +251,15 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                 // The project must hand out the same provider that holds the base apps, otherwise
                 // the ports cannot be resolved to their owning apps.
                 _ProjectStub.BaseObjectProvider = _BopMain;
-                BaseAppStub bapp1 = new BaseAppStub() { Test_ModuleNumber = 500, Test_Id = "Cyvofen_Test1", Test_GenerateModul_Return = new ModulStub() { ModulNumber = 500 }, Test_Availability = eBaseAvailability.used };
+                BaseAppStub bapp1 = new BaseAppStub() { Test_ModuleNumber = 500, Test_Id = "Cyvofen_Test1", Test_GenerateModul_Return = new ModulStub() { ModulNumber = 500 }, Test_Availability = eBaseAvailability.Outdated };
                 BasePortStub baPort1 = new BasePortStub() { Test_Id = "Cyvofen_Test1-Port", Test_Owner = bapp1 };
                 bapp1.Test_Ports.Add(baPort1);
                 _BopMain.Test_BaseObjects.Add(bapp1);
-                BaseAppStub bapp2 = new BaseAppStub() { Test_ModuleNumber = 501, Test_Id = "Cyvofen_Test2", Test_GenerateModul_Return = new ModulStub() { ModulNumber = 501 }, Test_Availability = eBaseAvailability.used };
+                BaseAppStub bapp2 = new BaseAppStub() { Test_ModuleNumber = 501, Test_Id = "Cyvofen_Test2", Test_GenerateModul_Return = new ModulStub() { ModulNumber = 501 }, Test_Availability = eBaseAvailability.Outdated };
                 BasePortStub baPort2 = new BasePortStub() { Test_Id = "Cyvofen_Test2-Port", Test_Owner = bapp2 };
                 bapp2.Test_Ports.Add(baPort2);
                 _BopMain.Test_BaseObjects.Add(bapp2);
-                BaseAppStub bapp3 = new BaseAppStub() { Test_ModuleNumber = 502, Test_Id = "Cyvofen_Test3", Test_GenerateModul_Return = new ModulStub() { ModulNumber = 502 }, Test_Availability = eBaseAvailability.used };
+                BaseAppStub bapp3 = new BaseAppStub() { Test_ModuleNumber = 502, Test_Id = "Cyvofen_Test3", Test_GenerateModul_Return = new ModulStub() { ModulNumber = 502 }, Test_Availability = eBaseAvailability.Outdated };
                 BasePortStub baPort3 = new BasePortStub() { Test_Id = "Cyvofen_Test3-Port", Test_Owner = bapp2 };
                 bapp3.Test_Ports.Add(baPort3);
                 _BopMain.Test_BaseObjects.Add(bapp3);
@@ -295,8 +285,8 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                 // the second call must evaluate the current state again and not reuse earlier
                 // results.
                 bapp1.Test_Availability = eBaseAvailability.disabled;
-                bapp2.Test_Availability = eBaseAvailability.failure;
-                bapp3.Test_Availability = eBaseAvailability.used;
+                bapp2.Test_Availability = eBaseAvailability.Blocked;
+                bapp3.Test_Availability = eBaseAvailability.Outdated;
 
                 errList = _testPrjFolder.CheckAppModules();
                 // With one app disabled and one in failure, the check is expected to report two

@@ -564,12 +564,12 @@ namespace Cyvofen.Fmsc.BaseObjects
 						// This is computed once, before the scan, because it decides whether a
 						// SimulationSink image is required. It applies only when the owner is an
 						// app module with exactly one connector, and that connector's direction is
-						// Senke (input). Reading DataDirection here means any connector type whose getter
+						// Input. Reading DataDirection here means any connector type whose getter
 						// throws would abort construction.
 						bool connectorDataDirectionIsInput =
 							_OwnerBaseObject is IBaseAppModule &&
 							_Connectors.Count == 1 &&
-							_Connectors[0].DataDirection == BaseConnectorDataDirection.Senke;
+							_Connectors[0].DataDirection == BaseConnectorDataDirection.Quelle;
 
 						foreach (DataRow rowImage in tableImage.Rows)
 						{

@@ -10,7 +10,6 @@ using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Logging;
-using Cyvofen.Core.Loop;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.BaseObjects.Resources;
 using Cyvofen.Fmsc.Modules.ProjectData;
@@ -677,7 +676,7 @@ namespace Cyvofen.Fmsc.Projects
                 bope.TEST_zuLieferndesBaseList.Add(baseMaster);
 
                 BaseLayoutStub layout = new BaseLayoutStub();
-                var EUT = new MainProject(bope, bope, layout, new System.Windows.Size(10, 10), new Log(LoggingLevel.All));
+                var EUT = new MainProject(bope, bope, layout, new System.Windows.Size(10, 10), new Log(LoggingLevel.ALL));
 
                 ProjectDataSet pds = new ProjectDataSet();
                 int devicenr = 0;

@@ -3,19 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.MVVM;
-using Cyvofen.Core.XML.Interfaces;
 using System.Windows;
 using System.Resources;
 using Cyvofen.Fmsc.Projects;
-using Thinktecture.Adapters;
 using Cyvofen.Core;
 using System.ComponentModel;
 using NUnit.Framework;
 using FakeItEasy;
 using FakeItEasy.Configuration;
-using Cyvofen.FMSCStudio.Dialog_Forms;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.FMSC.P2NXConnector.Data;
 
 namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
 {
@@ -137,9 +133,9 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
 
                     A.CallTo(() => BasePort.Id).Returns(inputPort.Id); //
                     iBaseConnector BaseConnector = A.Fake<iBaseConnector>();
-                    A.CallTo(() => BaseConnector.DataDirection).Returns(BaseConnectorDataDirection.In);
-                    A.CallTo(() => BaseConnector.DataType).Returns(BaseConnectorDataType.PositiveFlowCountingInteger);
-                    A.CallTo(() => BaseConnector.HardwareType).Returns(ConnectorHardwareTyp.Channel);
+                    A.CallTo(() => BaseConnector.DataDirection).Returns(BaseConnectorDataDirection.Quelle);
+                    A.CallTo(() => BaseConnector.DataType).Returns(BaseConnectorDataType.Boolean);
+                    A.CallTo(() => BaseConnector.HardwareType).Returns(ConnectorHardwareTyp.NO_HARDWARE);
                     A.CallTo(() => BaseConnector.Address).Returns((uint)i);
                     A.CallTo(() => BasePort.Connectors).Returns(new iBaseConnector[] { BaseConnector });
                     A.CallTo(() => Test_Project.BaseObjectProvider.Find(inputPort.Id)).Returns((IBaseIdObject)BasePort);

@@ -1,9 +1,7 @@
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Message;
-using Cyvofen.Core.Message.Localized;
 using Cyvofen.Core.MVVM;
 using Cyvofen.Fmsc.Projects;
-using Cyvofen.FMSCLib.DecodingEncoding;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -193,7 +191,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.ProjectContentView
                             {
                                 // Raised once per Delete press, before the project is updated.
                                 On_NewUserAction();
-                                _Project.Log.Add(this, "Delete all selected objects", Cyvofen.Core.Logging.LoggingLevel.Trace);
+                                _Project.Log.Add(this, "Delete all selected objects", Cyvofen.Core.Logging.LoggingLevel.USER_ACTIONS);
                                 _Project.Update(updateEventList.ToArray());
                                 _Project.SortCallPositions();
                             }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Xceed.Wpf.Toolkit.PropertyGrid.Commands;
-using Cyvofen.Fmsc.CrossProjectConstants;
 using Cyvofen.Fmsc.Projects;
 using System.Windows.Controls;
 using System.Collections.ObjectModel;
@@ -135,8 +133,8 @@ namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.CombinationContentVi
                             NewObjectSelectionWindow newObjSelView = new NewObjectSelectionWindow(new string[] { bBase.GetType().Name }, bop, false, false);
                             newObjSelView.Event_NewObjectsSelected += new NewObjectSelectionWindow.EventHandler_NewObjectsSelected(
                                 handler_NewObjectSelectionWindow_NewObjectsSelected);
-                            sourceCategory = new DataSourceCategory(combination, category: cat, imgSrc: bIcon.Icon,
-                                Window: newObjSelView, backColor: normalColor, selectedColor: selectedColor);
+                            sourceCategory = new DataSourceCategory(combination, category: cat, categoryIcon: bIcon.Icon,
+                                uiWindow: newObjSelView, bckgrnNormal: normalColor, bckgrnSelect: selectedColor);
                         }
                         catch (Exception e)
                         {
@@ -333,7 +331,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.CombinationContentVi
                                 // Raised before the project is changed, so listeners see the state
                                 // from before this input.
                                 OnEvent_NewUserAction();
-                                _Combination.Log.Add(this, "New Combination input added: " + newBaseObj.Id, Core.Logging.LoggingLevel.Debug);
+                                _Combination.Log.Add(this, "New Combination input added: " + newBaseObj.Id, Core.Logging.LoggingLevel.APP_FLOW);
                                 PassiveCombinationInput pInput = new PassiveCombinationInput(
                                     newBaseObj as Fmsc.BaseObjects.BaseCombinationInput);
                                 // The view is not changed here. The new port reaches the tree
@@ -396,7 +394,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.CombinationContentVi
                             {
                                 // Raised before Update, as in the input branch.
                                 OnEvent_NewUserAction();
-                                _Combination.Log.Add(this, "New Combination output added: " + newBaseObj.Id, Core.Logging.LoggingLevel.Debug);
+                                _Combination.Log.Add(this, "New Combination output added: " + newBaseObj.Id, Core.Logging.LoggingLevel.APP_FLOW);
                                 PassiveCombinationOutput pOutput = new PassiveCombinationOutput(newBaseObj);
                                 _Combination.Update(pOutput);
                             }
