@@ -5,8 +5,6 @@ using System.Reflection;
 
 using NUnit.Framework;
 
-using Cyvofen.Fmsc.Communication;
-using Cyvofen.Fmsc.Graphic.Layout;
 using Cyvofen.Core.Errorhandling;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
