@@ -4,6 +4,7 @@
 // reports that the module cannot run here, which the simulator turns into its own error.
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 namespace LibModExec
 {
@@ -11,12 +12,16 @@ namespace LibModExec
     {
         private readonly byte[] _Binary;
 
-        /// <summary>Takes the simulation binary of one app module.</summary>
-        public AppModExec(byte[] binary)
+        /// <summary>Takes the simulation binary of one app module, as the file container hands it out.</summary>
+        public AppModExec(Stream binary)
         {
             if (binary == null)
                 throw new ArgumentNullException("binary");
-            _Binary = binary;
+            using (MemoryStream ms = new MemoryStream())
+            {
+                binary.CopyTo(ms);
+                _Binary = ms.ToArray();
+            }
         }
 
         /// <summary>

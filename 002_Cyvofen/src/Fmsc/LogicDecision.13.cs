@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Interfaces.Basic;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using NUnit.Framework;
@@ -213,7 +212,7 @@ namespace Cyvofen.Fmsc
                 normaleSource2Instanz1_Connector.Data_Type = "testType";
                 normaleSource2Instanz1_Connector.TestIsSource = true;
                 normaleSource2Instanz1_Connector.Has_Source = true;
-                normaleSource2Instanz1_Connector.TestHardwareType = ConnectorHardwareTyp.A_HARDWARE;
+                normaleSource2Instanz1_Connector.TestHardwareType = ConnectorHardwareTyp.NO_HARDWARE;
 
                 normaleSource2Instanz1_Connector.Test_MyOwner = new ActivePortStub(6, new PassivePortStub(6, new PassiveDeviceStub(0)));
 

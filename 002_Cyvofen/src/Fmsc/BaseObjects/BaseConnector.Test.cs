@@ -3,6 +3,7 @@ using System.Data;
 using System.Linq;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Interfaces;
+using Enums = Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Message;
 using NUnit.Framework;
 
@@ -448,9 +449,9 @@ namespace Cyvofen.Fmsc.BaseObjects
 				                 		{"boolean", Enums.BaseConnectorDataType.Boolean},
 				                 		{"Boolean", Enums.BaseConnectorDataType.Boolean},
 				                 		{"BOOLEAN", Enums.BaseConnectorDataType.Boolean},
-				                 		{"decimal", Enums.BaseConnectorDataType.@decimal},
-				                 		{"Decimal", Enums.BaseConnectorDataType.@decimal},
-				                 		{"DECIMAL", Enums.BaseConnectorDataType.@decimal},
+				                 		{"decimal", Enums.BaseConnectorDataType.Decimal},
+				                 		{"Decimal", Enums.BaseConnectorDataType.Decimal},
+				                 		{"DECIMAL", Enums.BaseConnectorDataType.Decimal},
 				                 		{"signeddecimal", Enums.BaseConnectorDataType.SignedDecimal},
 				                 		{"SignedDecimal", Enums.BaseConnectorDataType.SignedDecimal},
 				                 		{"SIGNEDDECIMAL", Enums.BaseConnectorDataType.SignedDecimal},

@@ -52,7 +52,7 @@ namespace Cyvofen.Fmsc.BaseObjects
                 dtResource.Columns.Add("TYPE", typeof(string));
                 dtResource.Columns.Add("OBJECT_Id", typeof(int));
                 // Quantities are strings in the table, but the test expects the ints 201 and 60.
-                // Type "Memory" must map to ResourceType.MEMORY.
+                // Type "Memory" must map to ResourceType.Memory.
                 dtResource.Rows.Add(new object[] { "Cyvofen_Id_BaseDeviceMaster_Resources_Memory", "201", "Memory", 0 });
                 dtResource.Rows.Add(new object[] { "Cyvofen_Id_BaseDeviceMaster_Resources_Timer", "60", "Timer", 0 });
                 testDataSet.Tables.Add(dtResource);
