@@ -2,7 +2,6 @@ using Cyvofen.Core.Interfaces;
 using System;
 using System.Collections.Generic;
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Modules.ProjectData;
 using Cyvofen.Core.Binary;
 

@@ -6,7 +6,7 @@ using System.IO;
 using NUnit.Framework;
 using System.Reflection;
 
-namespace Cyvofen.Fmsc.Modules
+namespace Cyvofen.Fmsc.Modules.ProjectData
 {
 	/// <summary>
 	///		Datenmodul der Kommunikationsschnittstelle, 
