@@ -5,5 +5,9 @@ namespace Cyvofen.Fmsc.Simulator
     /// </summary>
     public partial class SimulatorPapInterpreterStubTemplate : ISimulatorPapInterpreter
     {
+        public virtual void ProcessPAP(ProjectType projType, byte[] pap)
+        {
+            throw new System.NotImplementedException();
+        }
     }
 }

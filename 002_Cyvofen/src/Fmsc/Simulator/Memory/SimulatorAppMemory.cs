@@ -171,7 +171,7 @@ namespace Cyvofen.Fmsc.Simulator.Memory
             if (MemTemp.Count == 1)
             {
                 uint iTextId = 1;
-                throw new FE_ErrorException(new Error(_EC, Error.ErrorLevel.FatalError, iTextId));
+                throw new FE_ErrorException(new Error(_EC, (uint)1, iTextId));
             }
 
             // Values are handed out first in, first out: the oldest value at index 1 is removed
