@@ -12,7 +12,6 @@ using NUnit.Framework;
 using System.Globalization;
 using Cyvofen.Fmsc.Projects.Data.Items;
 using ProjectInterfaces = Cyvofen.Core.Interfaces.ProjectInterfaces;
-using ProjectInterfaces = Cyvofen.Core.Interfaces.ProjectInterfaces;
 
 
 namespace Cyvofen.Fmsc.Devices.InitData.Generators
