@@ -43,6 +43,10 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
         {
             return new UpdateResult();
         }
+
+        public void GetHelper()
+        {
+        }
         #endregion
         
         #region Properties

@@ -6,7 +6,6 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
     using Projects.Data.Items;
     using Core.Message;
     using System.Collections.Generic;
-    using FastSwitchOffControl = FastSwitchOffControl.FastSwitchOffControl_VM;
     using Core.Interfaces.Enums;
     using DeviceType0;
     using NUnit.Framework;

@@ -84,6 +84,26 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.SafetyOutputs
 
         public virtual int Index{ get; set; }
 
+        public virtual Boolean AutoUpdate { get; set; }
+
+        public virtual System.Collections.ObjectModel.ObservableCollection<IDataItemElement> Items { get; set; }
+
+        public virtual Boolean ToDelete { get; set; }
+
+        public virtual bool Equals(iDataItem Item) { throw new NotImplementedException(); }
+
+        public virtual IUpdateResult UpdateHelperPre_All() { throw new NotImplementedException(); }
+
+        public virtual IUpdateResult UpdateHelperPre_This() { throw new NotImplementedException(); }
+
+        public virtual IUpdateResult UpdateHelperPost_This(IUpdateResult myResult, IUpdateResult mergedResult) { throw new NotImplementedException(); }
+
+        public virtual IUpdateResult UpdateHelperPost_All(IUpdateResult mergedResult) { throw new NotImplementedException(); }
+
+        public virtual void GetHelper() { throw new NotImplementedException(); }
+
+        public virtual void handler_ProjectDataItem_ValueChanged(object sender, string tablename, int index, string columname, object value) { throw new NotImplementedException(); }
+
         #endregion
 
         #region iBindItem

@@ -16,7 +16,6 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.SafetyOutputs {
   using DataItem_Tests = Cyvofen.Fmsc.Projects.Data.Items.iDataItem_Tests;
   using Errorhandling = Cyvofen.Core.Errorhandling;
   using ProjectInterfaces = Cyvofen.Core.Interfaces.ProjectInterfaces;
-using ProjectInterfaces = Cyvofen.Core.Interfaces.ProjectInterfaces;
 
   /// <summary>
   /// Implementatation des iOutputCouplingElement for the ViewModel
