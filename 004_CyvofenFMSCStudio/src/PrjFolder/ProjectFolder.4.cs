@@ -1,9 +1,6 @@
 using Cyvofen.Core;
-using Cyvofen.Core.AccessControl;
 using Cyvofen.Core.ApplicationConfiguration;
-using Cyvofen.Core.Dataclasses;
 using Cyvofen.Core.Errorhandling;
-using Cyvofen.Core.Generics;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
@@ -14,14 +11,12 @@ using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.Build;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Communication;
-using Cyvofen.Fmsc.Modules.Calendar.Types_Master;
 using Cyvofen.Fmsc.Modules.Security;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Interfaces;
 using Cyvofen.FMSCStudio.EingabeFenster.MessageBoxes;
 using Cyvofen.FMSCStudio.EingabeFenster.TextInput;
 using Cyvofen.FMSCStudio.EingabeFenster.TextInput.ViewModels;
-using Cyvofen.FMSCStudio.ErrorHandling;
 using Cyvofen.FMSCStudio.PrjFolder.HashConfirm;
 using Cyvofen.FMSCStudio.UsbTransfer_Gui;
 using Cyvofen.CyraBex.Modules;
@@ -134,7 +129,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
 
                 if (mainDevice != null)
                 {
-                    var programmblock = mainDevice.Resources.FirstOrDefault(res => res.Type == ResourceType.Programmblock);
+                    var programmblock = mainDevice.Resources.FirstOrDefault(res => res.Type == ResourceType.FlashMemory);
                     if (programmblock != null)
                     {
                         int flashTotal = programmblock.Quantity;
@@ -176,7 +171,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                         freigabeManduell = true;
                         // Both figures are passed in whole KiB and the integer division truncates,
                         // so 2047 bytes is shown as 1. Math.Abs keeps the values non-negative.
-                        OnEventProjectResourceChanged(this, ResourceType.Programmblock, Math.Abs(flashTotal/1024),
+                        OnEventProjectResourceChanged(this, ResourceType.FlashMemory, Math.Abs(flashTotal/1024),
                                                       Math.Abs(used/1024));
                     }
                 }
@@ -187,7 +182,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
             // errors, a missing provider, no master device or no program block resource.
             if (freigabeManduell == false)
             {
-                OnEventProjectResourceChanged(this, ResourceType.Programmblock, 0, 0);
+                OnEventProjectResourceChanged(this, ResourceType.FlashMemory, 0, 0);
             }
         }
 

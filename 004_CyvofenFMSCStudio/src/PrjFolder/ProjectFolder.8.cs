@@ -4,10 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using NUnit.Framework;
-using Cyvofen.Core.Behaviors;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Core.LanguageManagement;
 using Cyvofen.Core.Logging;
 using Cyvofen.Core.Wrappers;
 using Cyvofen.Fmsc;
@@ -48,7 +46,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                     _FdServiceStub,
                     _FsServiceStub);
 
-                var allAvailableDevices = UsbActions.Load;
+                var allAvailableDevices = UsbActions.ExecuteOpenProject;
                 var allModules = testProjectFolder.BaseObjectProviderMain.AllBaseObjects.OfType<IBaseDevice>().ToArray();
                 var connectedDevices = new ConnectedDeviceManagerStub();
                 // An empty device list is enough because the selection dialog is a stub that
@@ -95,7 +93,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                     _FdServiceStub,
                     _FsServiceStub);
 
-                var allAvailableDevices = UsbActions.Load;
+                var allAvailableDevices = UsbActions.ExecuteOpenProject;
                 var allModules = testProjectFolder.BaseObjectProviderMain.AllBaseObjects.OfType<IBaseDevice>().ToArray();
                 var connectedDevices = new ConnectedDeviceManagerStub();
                 connectedDevices.Test_ConnectedDevices = new List<IConnectedDevice>();
@@ -151,7 +149,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                     _FdServiceStub,
                     _FsServiceStub);
 
-                var allAvailableDevices = UsbActions.Load;
+                var allAvailableDevices = UsbActions.ExecuteOpenProject;
                 var allModules = testProjectFolder.BaseObjectProviderMain.AllBaseObjects.OfType<IBaseDevice>().ToArray();
                 var connectedDevices = new ConnectedDeviceManagerStub();
                 connectedDevices.Test_ConnectedDevices = new List<IConnectedDevice>();
@@ -252,7 +250,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                     _BopCombi,
                     _BopSimu,
                     null,
-                    new Log(LoggingLevel.All),
+                    new Log(LoggingLevel.ALL),
                     new Size(10, 10),
                     false,
                     _FdServiceStub,

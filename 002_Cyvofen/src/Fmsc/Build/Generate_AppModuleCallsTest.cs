@@ -146,7 +146,7 @@ namespace Cyvofen.Fmsc.Build
 				activeConnectorStub = new ActiveConnectorStub (
 					connectorOutputName,
 					-1,
-					ConnectorHardwareTyp.Conti,
+					ConnectorHardwareTyp.NO_HARDWARE,
 					1,
 					"ActiveConnectors"
 				);
@@ -163,7 +163,7 @@ namespace Cyvofen.Fmsc.Build
 				activeConnectorStub = new ActiveConnectorStub (
 					connectorInputName,
 					8,
-					ConnectorHardwareTyp.Conti,
+					ConnectorHardwareTyp.NO_HARDWARE,
 					3,
 					"ActiveConnectors"
 				);
@@ -174,7 +174,7 @@ namespace Cyvofen.Fmsc.Build
 				projectStub.GetStub.ActiveConnectorMock.NetSourceStubList.Add (new ActiveConnectorStub (
 					"Cyvofen_Id_Source2",
 					activeConnectorStub.Net,
-					ConnectorHardwareTyp.ProfiNet,
+					ConnectorHardwareTyp.A_HARDWARE,
 					4,
 					"ActiveConnectors"
 				));
@@ -193,7 +193,7 @@ namespace Cyvofen.Fmsc.Build
 				activeConnectorStub = new ActiveConnectorStub (
 					connectorOutputName,
 					-1,
-					ConnectorHardwareTyp.Conti,
+					ConnectorHardwareTyp.NO_HARDWARE,
 					13,
 					"ActiveConnectors"
 				);
@@ -208,7 +208,7 @@ namespace Cyvofen.Fmsc.Build
 				activeConnectorStub = new ActiveConnectorStub (
 					connectorInputName,
 					-1,
-					ConnectorHardwareTyp.Conti,
+					ConnectorHardwareTyp.NO_HARDWARE,
 					15,
 					"ActiveConnectors"
 				);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Find.BasicData;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
@@ -19,8 +18,6 @@ using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Undo;
 using Cyvofen.Fmsc.Projects.Get;
 using System.Configuration;
-using Cyvofen.Fmsc.Projects.Data.Combinations;
-using Cyvofen.Core.ValueTools;
 using Cyvofen.Core.Interfaces.Enums;
 
 namespace Cyvofen.Fmsc.Projects
@@ -740,9 +737,9 @@ namespace Cyvofen.Fmsc.Projects
                 // below the ones already placed.
                 foreach (iActiveConnector con in activeConnectors)
                 {
-                    if (con.Data_Direction == BaseConnectorDataDirection.Input)
+                    if (con.Data_Direction == BaseConnectorDataDirection.Quelle)
                         counterInput++;
-                    if (con.Data_Direction == BaseConnectorDataDirection.Output)
+                    if (con.Data_Direction == BaseConnectorDataDirection.Senke)
                         counterOutput++;                  
                 }
 
@@ -786,12 +783,12 @@ namespace Cyvofen.Fmsc.Projects
                                     // the first base connector of the opposite direction, offset
                                     // by the block's Y; for example the third source sits 6 grids
                                     // below the first.
-                                    point.Y = counterOutputPosition * 3 + commontPort.Connectors.First(bcon => bcon.DataDirection == BaseConnectorDataDirection.Input).Position.Value.Y + activeCombination.Y;
+                                    point.Y = counterOutputPosition * 3 + commontPort.Connectors.First(bcon => bcon.DataDirection == BaseConnectorDataDirection.Quelle).Position.Value.Y + activeCombination.Y;
                                     counterOutputPosition++;
                                 }
                                 else
                                 {
-                                    point.Y = counterInputPosition * 3 + commontPort.Connectors.First(bcon => bcon.DataDirection == BaseConnectorDataDirection.Output).Position.Value.Y + activeCombination.Y;
+                                    point.Y = counterInputPosition * 3 + commontPort.Connectors.First(bcon => bcon.DataDirection == BaseConnectorDataDirection.Senke).Position.Value.Y + activeCombination.Y;
                                     counterInputPosition++;
                                 }
                                 con.Position = point;

@@ -9,25 +9,23 @@ using Cyvofen.Core;
 using System.Data;
 using System.Windows;
 using System.IO;
-using Cyvofen.Melvoza.Sim;
 using Cyvofen.Core.Message;
-using Cyvofen.Melvoza.Projects.Data.Active;
+using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.Core.Graphic;
-using Cyvofen.Melvoza.Projects.Get;
+using Cyvofen.Fmsc.Projects.Get;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Melvoza.Projects.Data.Passive;
-using ModExec_Microtronic_Net;
-using Cyvofen.Melvoza.Projects.Data;
-using Cyvofen.Melvoza.Projects.Data.Items;
+using Cyvofen.Fmsc.Projects.Data.Passive;
+using Cyvofen.Fmsc.Projects.Data;
+using Cyvofen.Fmsc.Projects.Data.Items;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Melvoza.BaseObjects;
-using Cyvofen.Melvoza.Communication;
+using Cyvofen.Fmsc.BaseObjects;
+using Cyvofen.Fmsc.Communication;
 using System.Windows.Controls;
-using Cyvofen.Melvoza.Projects.Data.Items.IndependentItems;
+using Cyvofen.Fmsc.Projects.Data.Items.IndependentItems;
 using System.Collections.Concurrent;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 
-namespace Cyvofen.Melvoza.Projects
+namespace Cyvofen.Fmsc.Projects
 {
     /// <summary>
     /// Abstraktes MELVOZA-Projekt mit nach außen bereit gestellten Methoden für eine Anwendung
@@ -422,13 +420,13 @@ namespace Cyvofen.Melvoza.Projects
                     // Input connectors get left-aligned text starting at the connector. Output
                     // connectors get right-aligned text one unit further right. Both are placed
                     // two rows above. A connector with any other direction keeps position (0,0).
-                    if (ac.Data_Direction == BaseConnectorDataDirection.IsInput)
+                    if (ac.Data_Direction == BaseConnectorDataDirection.Quelle)
                     {
                         pos.X = ((SizeItem)clickedObjectItem).Position.X;
                         pos.Y = ((SizeItem)clickedObjectItem).Position.Y - 2 + offsetY;
                         textAlignment = TextAlignment.Left;
                     }
-                    else if (ac.Data_Direction == BaseConnectorDataDirection.IsOutput)
+                    else if (ac.Data_Direction == BaseConnectorDataDirection.Senke)
                     {
                         pos.X = ((SizeItem)clickedObjectItem).Position.X + 1;
                         pos.Y = ((SizeItem)clickedObjectItem).Position.Y - 2 + offsetY;
@@ -453,7 +451,7 @@ namespace Cyvofen.Melvoza.Projects
                         pos.Y = ap.Y + ap.Bounds_Y + 1 + offsetY;
                         foreach (var io in ap.ActiveConnectors)
                         {
-                            if (io.Data_Direction == BaseConnectorDataDirection.IsInput)
+                            if (io.Data_Direction == BaseConnectorDataDirection.Quelle)
                             {
                                 if (pos.Y < io.Position.Y)
                                     pos.Y = io.Position.Y + 2;

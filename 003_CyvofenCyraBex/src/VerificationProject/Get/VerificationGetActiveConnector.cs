@@ -187,7 +187,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get {
                 // Test_OfActivePortWithDataDirection the In connector is returned for true and the
                 // Out connector for false.
                 BaseConnectorDataDirection dir = (isSource) ?
-                    BaseConnectorDataDirection.In : BaseConnectorDataDirection.Out;
+                    BaseConnectorDataDirection.Quelle : BaseConnectorDataDirection.Senke;
 
                 // Removals are collected first and applied after the foreach. Removing from retval
                 // while enumerating it would make the enumerator throw InvalidOperationException.
@@ -587,7 +587,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get {
                 this.insertActiveConnector(conn, 1, "TestId", 2, 3, actPort.TableName, 1, true, true);
 
                 BasePortStub basePort = new BasePortStub() { Id = "TestIdActPort" };
-                BaseConStub conIn = new BaseConStub("TestId", BaseConnectorDataDirection.In);
+                BaseConStub conIn = new BaseConStub("TestId", BaseConnectorDataDirection.Quelle);
                 basePort._Connectors.Add(conIn);
                 getBaseObject._BaseObjectToReturn.Add(basePort);
 
@@ -611,10 +611,10 @@ namespace Cyvofen.CyraBex.VerificationProject.Get {
                 this.insertActiveConnector(conn, 2, "TestId1", 7, 5, actPort.TableName, 2, false, true);
                 // This stub has In direction, so at index 2 it is the connector returned for
                 // isSource true. The Out stub added next is returned for false.
-                BaseConStub conOut = new BaseConStub("TestId1",BaseConnectorDataDirection.In);
+                BaseConStub conOut = new BaseConStub("TestId1",BaseConnectorDataDirection.Quelle);
                 basePort._Connectors.Add(conOut);
                 this.insertActiveConnector(conn, 5, "TestId2", 9, 19, actPort.TableName, 2, true, true);
-                BaseConStub conIn2 = new BaseConStub("TestId2", BaseConnectorDataDirection.Out);
+                BaseConStub conIn2 = new BaseConStub("TestId2", BaseConnectorDataDirection.Senke);
                 basePort._Connectors.Add(conIn2);
 
                 actPort.Index = 2;
@@ -764,7 +764,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get {
                 Assert.IsNull(tester.NetSource(1), "Keine Daten, Null erwartet");
 
                 this.insertActiveConnector(conn, 1, "TestId", 2, 3, "TestTable", 1, false, true);
-                getBaseObject._BaseObjectToReturn.Add(new BaseConStub("TestId", BaseConnectorDataDirection.In));
+                getBaseObject._BaseObjectToReturn.Add(new BaseConStub("TestId", BaseConnectorDataDirection.Quelle));
                 // NetSource(1) looks at net 1, where there are no rows. The connector just added
                 // is on net 2.
                 Assert.IsNull(tester.NetSource(1), "Keine Daten, Null erwartet");
@@ -778,7 +778,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get {
                 // This connector has Out direction, so net 2 keeps exactly one source and
                 // NetSource still returns the first connector.
                 this.insertActiveConnector(conn, 2, "TestId1", 2, 4, "TestTable", 2, false, true);
-                getBaseObject._BaseObjectToReturn.Add(new BaseConStub("TestId1", BaseConnectorDataDirection.Out));
+                getBaseObject._BaseObjectToReturn.Add(new BaseConStub("TestId1", BaseConnectorDataDirection.Senke));
                 act = tester.NetSource(2);
                 Assert.IsNotNull(act, "Es wurde ein Connector erwartet");
                 Assert.AreEqual(1, act.Index, "Falscher Index");
@@ -786,7 +786,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get {
                 Assert.AreEqual(2, act.Net, "Falsches Netz");
 
                 this.insertActiveConnector(conn, 3, "TestId2", 3, 5, "TestTable", 3, false, true);
-                getBaseObject._BaseObjectToReturn.Add(new BaseConStub("TestId2", BaseConnectorDataDirection.In));
+                getBaseObject._BaseObjectToReturn.Add(new BaseConStub("TestId2", BaseConnectorDataDirection.Quelle));
                 act = tester.NetSource(3);
                 Assert.IsNotNull(act, "Es wurde ein Connector erwartet");
                 Assert.AreEqual(3, act.Index, "Falscher Index");
@@ -794,7 +794,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get {
                 Assert.AreEqual(3, act.Net, "Falsches Netz");
 
                 this.insertActiveConnector(conn, 4, "TestId3", 3, 6, "TestTable", 4, false, true);
-                getBaseObject._BaseObjectToReturn.Add(new BaseConStub("TestId3", BaseConnectorDataDirection.In));
+                getBaseObject._BaseObjectToReturn.Add(new BaseConStub("TestId3", BaseConnectorDataDirection.Quelle));
 
                 // test becomes false only when NetSource returns normally. The assertion after the
                 // catch then fails, showing that the expected exception was not thrown.
@@ -824,6 +824,26 @@ namespace Cyvofen.CyraBex.VerificationProject.Get {
             /// list can hold both ports and connectors.
             /// </summary>
             private class ProjectGetBaseObjectStub : iProjectGetBaseObject {
+                public iBaseObject FromProjectObject(iId_Item pObjectitem)
+                {
+                    throw new NotImplementedException();
+                }
+
+                public iBaseObject FromTable(string TableName, int Index)
+                {
+                    throw new NotImplementedException();
+                }
+
+                public iBaseObject FromActivePort(iActivePort aport)
+                {
+                    throw new NotImplementedException();
+                }
+
+                public iBaseObject FromActivePort_ByIndex(int index)
+                {
+                    throw new NotImplementedException();
+                }
+
                 public List<IBaseIdObject> _BaseObjectToReturn;
 
                 public IBaseIdObject ById(string id) {
@@ -852,6 +872,149 @@ namespace Cyvofen.CyraBex.VerificationProject.Get {
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The verification database keeps no geometry.
+        /// </summary>
+        public iActiveConnector AtGridPoint(GridPoint point)
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// Returns null when the table is missing or no row has this index.
+        /// </summary>
+        public iActiveConnector ByIndex(int index)
+        {
+            iActiveConnector item = null;
+            if (_DBConnection.CheckTableExists(VerificationActiveConnector.Table_Name))
+            {
+                using (SQLiteCommand cmd = _DBConnection.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT * FROM " + VerificationActiveConnector.Table_Name + " WHERE " + VerificationActiveConnector.Col_Name_Index + "=@index";
+                    cmd.Parameters.Add(new SQLiteParameter("@index", index));
+                    using (SQLiteDataReader rdr = cmd.ExecuteReader())
+                    {
+                        if (rdr.Read())
+                        {
+                            item = new VerificationActiveConnector(rdr, _GetCore);
+                        }
+                    }
+                }
+            }
+            return item;
+        }
+
+        /// <summary>
+        /// The connectors with the same id on every active port of the same passive port, the given one included.
+        /// </summary>
+        public List<iActiveConnector> WithSamePassivePort(iActiveConnector activeConnector)
+        {
+            List<iActiveConnector> items = new List<iActiveConnector>();
+            if (_DBConnection.CheckTableExists(VerificationActiveConnector.Table_Name))
+            {
+                using (SQLiteCommand cmd = _DBConnection.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT * FROM " + VerificationActiveConnector.Table_Name + " WHERE " + VerificationActiveConnector.Table_Name + ".ID=@id AND " + VerificationActiveConnector.Table_Name + "." + VerificationActiveConnector.Col_Name_BindTableName + "=@portTable AND " + VerificationActiveConnector.Table_Name + "." + VerificationActiveConnector.Col_Name_BindIndex + " IN (SELECT p.RowIndex FROM " + VerificationActivePort.Table_Name + " p, " + VerificationActivePort.Table_Name + " own WHERE own.RowIndex=@portIndex AND p.BIND_TABLE_NAME=own.BIND_TABLE_NAME AND p.BIND_INDEX=own.BIND_INDEX)";
+                    cmd.Parameters.Add(new SQLiteParameter("@id", activeConnector.Id));
+                    cmd.Parameters.Add(new SQLiteParameter("@portTable", VerificationActivePort.Table_Name));
+                    cmd.Parameters.Add(new SQLiteParameter("@portIndex", activeConnector.BindIndex));
+                    using (SQLiteDataReader rdr = cmd.ExecuteReader())
+                    {
+                        while (rdr.Read())
+                        {
+                            items.Add(new VerificationActiveConnector(rdr, _GetCore));
+                        }
+                    }
+                }
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// The verification database keeps no status of its items.
+        /// </summary>
+        public List<iActiveConnector> WithStatus(iStatus status)
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// Number of connectors on the net; 0 when the table is missing.
+        /// </summary>
+        public int CountWithNet(int net)
+        {
+            if (!_DBConnection.CheckTableExists(VerificationActiveConnector.Table_Name))
+                return 0;
+            using (SQLiteCommand cmd = _DBConnection.CreateCommand())
+            {
+                cmd.CommandText = "SELECT COUNT(*) FROM " + VerificationActiveConnector.Table_Name + " WHERE " + VerificationActiveConnector.Col_Name_Net + "=@net";
+                cmd.Parameters.Add(new SQLiteParameter("@net", net));
+                return Convert.ToInt32(cmd.ExecuteScalar());
+            }
+        }
+
+        /// <summary>
+        /// Sub nets of combinations are not kept in the verification database.
+        /// </summary>
+        public iActiveConnector SubNetSource(iActiveConnector actCon)
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// The connectors whose CONNECTED flag is not set.
+        /// </summary>
+        public List<iActiveConnector> AllNotConnected()
+        {
+            List<iActiveConnector> items = new List<iActiveConnector>();
+            if (_DBConnection.CheckTableExists(VerificationActiveConnector.Table_Name))
+            {
+                using (SQLiteCommand cmd = _DBConnection.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT * FROM " + VerificationActiveConnector.Table_Name + " WHERE " + VerificationActiveConnector.Col_Name_Connected + "=0";
+                    using (SQLiteDataReader rdr = cmd.ExecuteReader())
+                    {
+                        while (rdr.Read())
+                        {
+                            items.Add(new VerificationActiveConnector(rdr, _GetCore));
+                        }
+                    }
+                }
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// The verification database keeps no routing.
+        /// </summary>
+        public List<iActiveConnector> AllNeedRouting()
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// The connector with the highest row index; null when the table is empty or missing.
+        /// </summary>
+        public iActiveConnector LastInTable()
+        {
+            iActiveConnector item = null;
+            if (_DBConnection.CheckTableExists(VerificationActiveConnector.Table_Name))
+            {
+                using (SQLiteCommand cmd = _DBConnection.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT * FROM " + VerificationActiveConnector.Table_Name + " ORDER BY " + VerificationActiveConnector.Col_Name_Index + " DESC LIMIT 1";
+                    using (SQLiteDataReader rdr = cmd.ExecuteReader())
+                    {
+                        if (rdr.Read())
+                        {
+                            item = new VerificationActiveConnector(rdr, _GetCore);
+                        }
+                    }
+                }
+            }
+            return item;
         }
     }
     

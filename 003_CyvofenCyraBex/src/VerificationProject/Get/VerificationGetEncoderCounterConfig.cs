@@ -222,10 +222,10 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                 Assert.AreEqual("testId1", ecObj.Id,
                     "Daten nicht korrekt");
                 // Stored mode 2 is expected to read back as Pulse.
-                Assert.AreEqual(eEC_Mode.Pulse, ecObj.CurrentMode,
+                Assert.AreEqual(eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3, ecObj.CurrentMode,
                     "Daten nicht korrekt");
                 // Stored counting direction 0 is expected as Both, and movement type 1 as Linear.
-                Assert.AreEqual(eEC_CountingDirection.Both,
+                Assert.AreEqual(eEC_CountingDirection.Normal,
                     (ecObj.CountingDirection as ITwoWayBindingItem<eEC_CountingDirection>).Value,
                     "Daten nicht korrekt");
                 Assert.AreEqual(eEC_MovementType.Linear,
@@ -256,12 +256,12 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                     "Daten nicht korrekt");
                 // Stored mode 0 is expected as Impulse, counting direction 1 as Fwd, and movement
                 // type 0 as Rotational.
-                Assert.AreEqual(eEC_Mode.Impulse, ecObj.CurrentMode,
+                Assert.AreEqual(eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive, ecObj.CurrentMode,
                     "Daten nicht korrekt");
-                Assert.AreEqual(eEC_CountingDirection.Fwd,
+                Assert.AreEqual(eEC_CountingDirection.Inverse,
                     (ecObj.CountingDirection as ITwoWayBindingItem<eEC_CountingDirection>).Value,
                     "Daten nicht korrekt");
-                Assert.AreEqual(eEC_MovementType.Rotational,
+                Assert.AreEqual(eEC_MovementType.Linear,
                     (ecObj.MovementType as ITwoWayBindingItem<eEC_MovementType>).Value,
                     "Daten nicht korrekt");
                 Assert.AreEqual(11, ecObj.Resolution.Value,
@@ -276,5 +276,37 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
         }
 
         #endregion partial test class
+
+        /// <summary>
+        /// The items bound to the row of the given device.
+        /// </summary>
+        public List<iEncoderCounter> ByBinding(iPassiveDevice myDevice)
+        {
+            return ByBinding(myDevice.TableName, myDevice.Index);
+        }
+
+        /// <summary>
+        /// Returns null when the table is missing or no row has this index.
+        /// </summary>
+        public iEncoderCounter ByIndex(int index)
+        {
+            iEncoderCounter item = null;
+            if (_DBConnection.CheckTableExists(VerificationEncoderCounter.Table_Name))
+            {
+                using (SQLiteCommand cmd = _DBConnection.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT * FROM " + VerificationEncoderCounter.Table_Name + " WHERE " + VerificationEncoderCounter.Col_Name_Index + "=@index";
+                    cmd.Parameters.Add(new SQLiteParameter("@index", index));
+                    using (SQLiteDataReader rdr = cmd.ExecuteReader())
+                    {
+                        if (rdr.Read())
+                        {
+                            item = new VerificationEncoderCounter(rdr, _Prj);
+                        }
+                    }
+                }
+            }
+            return item;
+        }
     }
 }

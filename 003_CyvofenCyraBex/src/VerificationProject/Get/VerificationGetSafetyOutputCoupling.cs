@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.Core.CommunicationSerialExtensions;
 using Cyvofen.CyraBex.Data;
 using System.Data.SQLite;
 using Cyvofen.CyraBex;
@@ -184,7 +183,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                 NUnit.Framework.Assert.AreEqual(false, firstResult.SafetyOutput4.Value);
                 // With 2 mapping to OUT3 here and 3 to OUT4 and 0 to OUT1 below, the stored number
                 // is the zero-based position of the master output.
-                NUnit.Framework.Assert.AreEqual(eOC_MasterOutputs.OUT3, firstResult.MasterOutput.Value);
+                NUnit.Framework.Assert.AreEqual(eOC_MasterOutputs.Master_Safety_Output_3, firstResult.MasterOutput.Value);
 
                 // versuche auszulesen mit falscher table oder index
                 NUnit.Framework.Assert.AreEqual(0,getConfig.ByBinding(bindTName+"falsch", bindIndex).Count, "Ergebnis falsch");
@@ -207,7 +206,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                 NUnit.Framework.Assert.AreEqual(true, firstResult.SafetyOutput2.Value);
                 NUnit.Framework.Assert.AreEqual(false, firstResult.SafetyOutput3.Value);
                 NUnit.Framework.Assert.AreEqual(true, firstResult.SafetyOutput4.Value);
-                NUnit.Framework.Assert.AreEqual(eOC_MasterOutputs.OUT4, firstResult.MasterOutput.Value);
+                NUnit.Framework.Assert.AreEqual(eOC_MasterOutputs.Master_Safety_Output_4, firstResult.MasterOutput.Value);
 
                 // daten hinzufügen
                 insertDataRow(db, 3, bindTName, bindIndex, 1, 1, 1, 1, 0);
@@ -223,7 +222,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                 int checkCount = 0;
                 foreach (IOutputCouplingElement oce in result)
                 {
-                    if (oce.MasterOutput.Value == eOC_MasterOutputs.OUT1)
+                    if (oce.MasterOutput.Value == eOC_MasterOutputs.Master_Safety_Output_1)
                     {
                         NUnit.Framework.Assert.AreEqual(true, oce.SafetyOutput1.Value);
                         NUnit.Framework.Assert.AreEqual(true, oce.SafetyOutput2.Value);
@@ -231,7 +230,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                         NUnit.Framework.Assert.AreEqual(true, oce.SafetyOutput4.Value);
                         checkCount++;
                     }
-                    else if (oce.MasterOutput.Value == eOC_MasterOutputs.OUT4)
+                    else if (oce.MasterOutput.Value == eOC_MasterOutputs.Master_Safety_Output_4)
                     {
                         NUnit.Framework.Assert.AreEqual(false, oce.SafetyOutput1.Value);
                         NUnit.Framework.Assert.AreEqual(true, oce.SafetyOutput2.Value);
@@ -244,5 +243,29 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
             }
         }
         #endregion
+
+        /// <summary>
+        /// Returns null when the table is missing or no row has this index.
+        /// </summary>
+        public IOutputCouplingElement ByIndex(int index)
+        {
+            IOutputCouplingElement item = null;
+            if (_DBConnection.CheckTableExists(VerificationSafetyOutputCoupling.Table_Name))
+            {
+                using (SQLiteCommand cmd = _DBConnection.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT * FROM " + VerificationSafetyOutputCoupling.Table_Name + " WHERE " + VerificationSafetyOutputCoupling.Col_Name_Index + "=@index";
+                    cmd.Parameters.Add(new SQLiteParameter("@index", index));
+                    using (SQLiteDataReader rdr = cmd.ExecuteReader())
+                    {
+                        if (rdr.Read())
+                        {
+                            item = new VerificationSafetyOutputCoupling(rdr);
+                        }
+                    }
+                }
+            }
+            return item;
+        }
     }
 }

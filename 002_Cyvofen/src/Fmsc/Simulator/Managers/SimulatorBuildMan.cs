@@ -476,7 +476,7 @@ namespace Cyvofen.Fmsc.Simulator.Managers
                 SimulatorBuildMan testObj = new SimulatorBuildMan(mainPrj, simuPrj);
 
 
-                Log log = new Log(LoggingLevel.All);
+                Log log = new Log(LoggingLevel.ALL);
                 BuilderStub mainBuilder = new BuilderStub(mainPrj, log);
                 BuilderStub simuBuilder = new BuilderStub(simuPrj, log);
 
@@ -523,7 +523,7 @@ namespace Cyvofen.Fmsc.Simulator.Managers
                 ProjectStub simuPrj = new ProjectStub("Cyvofen_Id_Dev_0");
                 SimulatorBuildMan testObj = new SimulatorBuildMan(mainPrj, simuPrj);
 
-                Log log = new Log(LoggingLevel.All);
+                Log log = new Log(LoggingLevel.ALL);
                 BuilderStub simuBuilder = new BuilderStub(simuPrj, log);
 
                 copyRegisteredHandlers(testObj._SimuBuilder, simuBuilder);
