@@ -4,16 +4,13 @@ using Cyvofen.Core;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Core.Model;
 
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Interfaces;
 using Cyvofen.Fmsc.Projects.Data;
 using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.Fmsc.Projects.Data.Passive;
-using Cyvofen.Fmsc.LogicData;
 
-#if AllowUnitTests
 using NUnit.Framework;
 
 
@@ -144,7 +141,7 @@ namespace Cyvofen.Fmsc
                     ConnectorLink = -1;
                     Net = -1;
                     BindTableName = ActivePort.Table_Name;
-                    Data_Direction = BaseConnectorDataDirection.TX;
+                    Data_Direction = BaseConnectorDataDirection.Quelle;
                 }
                 public iActivePort Test_MyOwner;
                 public override iActivePort MyOwner { get { return Test_MyOwner; } }
@@ -218,6 +215,9 @@ namespace Cyvofen.Fmsc
             }
             class PassiveDeviceStub : PassiveDeviceStubTemplate
             {
+                public PassiveDeviceStub()
+                {
+                }
                 public PassiveDeviceStub(int devicenr)
                 {
                     DeviceNr = devicenr;
@@ -366,4 +366,3 @@ namespace Cyvofen.Fmsc
         }
     }
 }
-#endif

@@ -1,4 +1,3 @@
-using Cyvofen.Core.Items;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -6,7 +5,6 @@ using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.Core.Graphic;
 using System.Windows;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Interfaces.EditorInterfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Get;
@@ -14,11 +12,8 @@ using Cyvofen.Fmsc.Projects.Data.Items;
 using Cyvofen.Fmsc.Projects.Data;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core;
-using Cyvofen.Core.Interfaces.FieldbusConnectorDatabaseInterfaces;
 using Cyvofen.Fmsc.Projects.Data.Passive;
 using NUnit.Framework;
-using Cyvofen.Fmsc.Projects.Get.Data.Active;
-using Cyvofen.Fmsc.Verification.ts_Fmsc_Verification_Interfaces.Projects;
 
 namespace Cyvofen.Fmsc
 {
@@ -59,7 +54,7 @@ namespace Cyvofen.Fmsc
                     // Results that came from a nested decision are only taken over when hardware
                     // is needed; without HardwareNeed their AllowA/AllowB are ignored and both
                     // sides stay allowed.
-                    if (hardwareResult.Source == SourceType.LogicDecision)
+                    if (hardwareResult.Source == SourceType.NONE)
                     {
                         if (hardwareResult.HardwareNeed)
                         {
@@ -389,7 +384,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.Source,
+                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.A_HARDWARE,
                 };
                 // The source's port is owned by a device, which supplies the hardware the sink
                 // inside the combination asks for.
@@ -410,7 +405,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.Normal,
+                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 // ConnectorLink 8 matches the passive port index 8 of the combination connector
                 // below, which is how the instance connector is linked to the inside of the
@@ -445,7 +440,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.Normal,
+                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 acCombination1.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(8, new IdItemStub()));
                 combinationProject.Test_Get.Test_ActiveConnector.TestAll.Add(acCombination1);
@@ -466,7 +461,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.SinkNeedHardware,
+                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NEED_HARDWARE,
                 };
                 acCombinationNeedHardwareSink1.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new IdItemStub()));
                 combinationProject.Test_Get.Test_ActiveConnector.TestAll.Add(acCombinationNeedHardwareSink1);
@@ -523,7 +518,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.Normal,
+                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 ac1.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new IdItemStub()));
                 project.Test_Get.Test_ActiveConnector.TestAll.Add(ac1);
@@ -542,7 +537,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.Normal,
+                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 ac_AP2_C1.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new IdItemStub()));
                 project.Test_Get.Test_ActiveConnector.TestAll.Add(ac_AP2_C1);
@@ -572,7 +567,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = true,
                     Has_Source = true,
-                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.Normal,
+                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NO_HARDWARE,
                 };
                 // Passive port index 6 matches ConnectorLink 6 on ac_AP2_C1.
                 ac_AP3_C1.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(6, new IdItemStub()));
@@ -596,7 +591,7 @@ namespace Cyvofen.Fmsc
                     Data_Type = "testType",
                     TestIsSource = false,
                     Has_Source = false,
-                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.SinkNeedHardware,
+                    TestHardwareType = Core.Interfaces.Enums.ConnectorHardwareTyp.NEED_HARDWARE,
                 };
                 ac_AP4_C1.Test_MyOwner = new ActivePortStub(1, new PassivePortStub(1, new IdItemStub()));
                 combinationProject.Test_Get.Test_ActiveConnector.TestAll.Add(ac_AP4_C1);

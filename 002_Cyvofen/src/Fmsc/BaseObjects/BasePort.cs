@@ -4,8 +4,6 @@ using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Message;
-using Cyvofen.Fmsc.Interfaces;
-using Cyvofen.Fmsc.XmlFiles;
 using NUnit.Framework;
 using System.Collections.Generic;
 using System.Data;
@@ -571,7 +569,7 @@ namespace Cyvofen.Fmsc.BaseObjects
 						bool connectorDataDirectionIsInput =
 							_OwnerBaseObject is IBaseAppModule &&
 							_Connectors.Count == 1 &&
-							_Connectors[0].DataDirection == BaseConnectorDataDirection.Input;
+							_Connectors[0].DataDirection == BaseConnectorDataDirection.Quelle;
 
 						foreach (DataRow rowImage in tableImage.Rows)
 						{

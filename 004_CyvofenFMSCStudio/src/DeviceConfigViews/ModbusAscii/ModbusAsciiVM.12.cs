@@ -3,19 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.MVVM;
-using Cyvofen.Core.XML.Interfaces;
 using System.Windows;
 using System.Resources;
 using Cyvofen.Fmsc.Projects;
-using Thinktecture.Adapters;
 using Cyvofen.Core;
 using System.ComponentModel;
 using NUnit.Framework;
 using FakeItEasy;
 using FakeItEasy.Configuration;
-using Cyvofen.FMSCStudio.Dialog_Forms;
 using Cyvofen.Core.Interfaces.Enums;
-using Cyvofen.FMSC.P2NXConnector.Data;
 
 namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
 {
@@ -40,7 +36,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
                 // Having no device config bound to the device lets the view model start from an
                 // empty input set, so InputCount must be 0 before the first add.
                 A.CallTo(() => Test_PassiveDevice.Project.GetCore.DeviceConfigData.ByBinding(A<string>.Ignored, A<int>.Ignored)).Returns(configdata);
-                A.CallTo(() => Test_PassiveDevice.PassiveBaseContent.Ports).Returns(TestAllPorts);
+                A.CallTo(() => Test_PassiveDevice.Ports).Returns(TestAllPorts);
 
                 IDialogService dialogService = A.Fake<IDialogService>();
 
@@ -137,9 +133,9 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
 
                     A.CallTo(() => BasePort.Id).Returns(inputPort.Id); //
                     iBaseConnector BaseConnector = A.Fake<iBaseConnector>();
-                    A.CallTo(() => BaseConnector.DataDirection).Returns(BaseConnectorDataDirection.In);
-                    A.CallTo(() => BaseConnector.DataType).Returns(BaseConnectorDataType.PositiveFlowCountingInteger);
-                    A.CallTo(() => BaseConnector.HardwareType).Returns(ConnectorHardwareTyp.Channel);
+                    A.CallTo(() => BaseConnector.DataDirection).Returns(BaseConnectorDataDirection.Quelle);
+                    A.CallTo(() => BaseConnector.DataType).Returns(BaseConnectorDataType.Boolean);
+                    A.CallTo(() => BaseConnector.HardwareType).Returns(ConnectorHardwareTyp.NO_HARDWARE);
                     A.CallTo(() => BaseConnector.Address).Returns((uint)i);
                     A.CallTo(() => BasePort.Connectors).Returns(new iBaseConnector[] { BaseConnector });
                     A.CallTo(() => Test_Project.BaseObjectProvider.Find(inputPort.Id)).Returns((IBaseIdObject)BasePort);
@@ -161,7 +157,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
                 iBasePort b3 = Test_Project.BaseObjectProvider.Find(TestOut1.Id) as iBasePort;
                 Test_AllBasePorts.Add(b3);
 
-                A.CallTo(() => Test_PassiveDevice.PassiveBaseContent.Ports).Returns(TestAllPorts);
+                A.CallTo(() => Test_PassiveDevice.Ports).Returns(TestAllPorts);
                 List<iDataItem> updated = new List<iDataItem>();
                 List<IDeviceConfigData> updatedConfig = new List<IDeviceConfigData>();
                 allowMultipleUpdates(true, new Action<iDataItem[]>((iDataItem[] data) =>

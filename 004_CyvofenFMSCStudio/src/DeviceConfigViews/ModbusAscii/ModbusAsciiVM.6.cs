@@ -5,16 +5,14 @@ using System.Linq;
 using System.IO.Ports;
 using System.Text.RegularExpressions;
 
+using FakeItEasy;
 using NUnit.Framework;
 
 using Cyvofen.Core;
 using Cyvofen.Core.MVVM;
-using Cyvofen.Core.Utilities;
-using Cyvofen.Core.Modbus;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces.Get;
-using Cyvofen.Core.FmscProject.ProcessorLib.PowerInterlock.TransferItems;
 
 namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
 {
