@@ -203,7 +203,7 @@ namespace Cyvofen.Fmsc.Projects
                     if (analyseSegmentStart.Count == 1)
                     {
                         //aufsplitten
-                        IActiveNetSegment temp = analyseSegmentStart[0].SplitSegment(result[0], true);
+                        var temp = analyseSegmentStart[0].SplitSegment(result[0], true);
                         if (temp == null)
                             throw new NotImplementedException();
                     }
@@ -217,7 +217,7 @@ namespace Cyvofen.Fmsc.Projects
                     if (analyseSegmentEnd.Count == 1)
                     {
                         //aufsplitten
-                        IActiveNetSegment temp = analyseSegmentEnd[0].SplitSegment(result[result.Count - 1], true);
+                        var temp = analyseSegmentEnd[0].SplitSegment(result[result.Count - 1], true);
                         if (temp == null)
                         {
                             Debug.WriteLine("Teilen des ActiveNetSegments " + analyseSegmentEnd[0].Index + " nicht erfolgreich");

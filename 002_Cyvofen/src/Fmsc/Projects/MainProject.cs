@@ -21,7 +21,6 @@ using Cyvofen.CyraBex.VerificationProject;
 using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Binary;
 using Cyvofen.Core.Interfaces.VerificationProjectInterfaces;
-using MathHelper = Cyvofen.Core.Helper.MathHelper;
 using Cyvofen.Core.Errorhandling;
 using Assert = NUnit.Framework.Assert;
 
@@ -903,11 +902,6 @@ namespace Cyvofen.Fmsc.Projects
         {
             get;
             private set;
-        }
-        public Cyvofen.Fmsc.BaseObjects.Resources.iProjectResources Resources
-        {
-            get;
-            protected set;
         }
         public ObservableCollection<ICombinationCore> CombinationProjects
         {

@@ -6,15 +6,22 @@ namespace Cyvofen.Fmsc.Projects
 {
     /// <summary>
     /// Abstract, so it cannot be created directly; a test subclass overrides only what it needs,
-    /// and every other member throws. Events are declared and never raised.
+    /// and every other member throws, except the getters, which return _Get. Events are declared
+    /// and never raised.
     /// </summary>
     public abstract class MainProjectStubTemplateEmpty : IMainProject
     {
+        /// <summary>
+        /// Getters a test hands in; GetMain, Get and GetCore all return it (null until set), as in
+        /// CombinationProjectStubTemplateEmpty.
+        /// </summary>
+        public global::Cyvofen.Fmsc.Projects.Get.IProjectGetMain _Get;
+
         #region Cyvofen.Fmsc.Projects.IMainProject Members
         public virtual void RemoveCombinationProject(global::Cyvofen.Fmsc.Projects.ICombinationProject combinationProject) { throw new NotImplementedException(); }
         public virtual global::Cyvofen.Fmsc.Projects.CombinationProject NewCombination(string combinationName) { throw new NotImplementedException(); }
         public virtual void ImportCombination(global::Cyvofen.Fmsc.Projects.ICombinationProject combinationPrj) { throw new NotImplementedException(); }
-        public virtual global::Cyvofen.Fmsc.Projects.Get.IProjectGetMain GetMain { get { throw new NotImplementedException(); } }
+        public virtual global::Cyvofen.Fmsc.Projects.Get.IProjectGetMain GetMain { get { return _Get; } }
         public virtual global::Cyvofen.Fmsc.Modules.ProjectData.IProjectDataModul GetDataSetModul() { throw new NotImplementedException(); }
         public virtual bool ShowDemoOverlay { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
         #endregion
@@ -25,7 +32,7 @@ namespace Cyvofen.Fmsc.Projects
 
         #region Cyvofen.Fmsc.Projects.iProject Members
         public virtual global::Cyvofen.Core.Interfaces.iBaseObjectProvider BaseObjectProviderCombinations { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
-        public virtual global::Cyvofen.Fmsc.Projects.Get.iProjectGet Get { get { throw new NotImplementedException(); } }
+        public virtual global::Cyvofen.Fmsc.Projects.Get.iProjectGet Get { get { return _Get; } }
         public virtual global::System.Collections.ObjectModel.ObservableCollection<Cyvofen.Fmsc.Projects.DragDropContent> CombinationsToDrop { get { throw new NotImplementedException(); } }
         public virtual global::System.Collections.Generic.List<Cyvofen.Core.Graphic.GridPoint> CrossingPoints { get { throw new NotImplementedException(); } }
         public virtual global::System.Windows.Size FieldSize { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
@@ -112,7 +119,7 @@ namespace Cyvofen.Fmsc.Projects
 
         #region Cyvofen.Core.Interfaces.ProjectInterfaces.IProjectCore Members
         public virtual void EnableUndo(global::Cyvofen.Core.Interfaces.ProjectInterfaces.Undo.IUndoAddData undo) { throw new NotImplementedException(); }
-        public virtual global::Cyvofen.Core.Interfaces.ProjectInterfaces.Get.IProjectGetCore GetCore { get { throw new NotImplementedException(); } }
+        public virtual global::Cyvofen.Core.Interfaces.ProjectInterfaces.Get.IProjectGetCore GetCore { get { return _Get; } }
         public virtual string Name { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
         public virtual global::Cyvofen.Core.Interfaces.IUpdateResult Update(global::Cyvofen.Core.Interfaces.iDataItem itemToUpdate) { throw new NotImplementedException(); }
         public virtual string GetBindedBaseTableName(string bindTableName, int bindIndex) { throw new NotImplementedException(); }

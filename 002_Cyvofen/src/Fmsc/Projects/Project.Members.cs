@@ -12,7 +12,9 @@ namespace Cyvofen.Fmsc.Projects
     {
         #region Member
 
-        private bool _IsChanged;
+        private Cyvofen.Core.Errorhandling.ErrorConfig _EC = new Cyvofen.Core.Errorhandling.ErrorConfig(errStream, "CallaTia", 0);
+
+        protected bool _IsChanged;
 
         private bool _ShowConnections;
 

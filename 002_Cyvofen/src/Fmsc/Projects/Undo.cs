@@ -142,6 +142,77 @@ namespace Cyvofen.Fmsc.Projects
             }
         }
 
+        /// <summary>
+        /// Wiederholt den zuletzt rückgängig gemachten Undo Schritt (Gegenstück zu MakeUndo).
+        /// </summary>
+        public void MakeRedo()
+        {
+            // Nach MakeUndo zeigt der UndoIndex auf den vorherigen Schritt; wiederholt wird der folgende, solange es ihn gibt.
+            if (_CurrenUndoIndex >= _MaxUndoIndex)
+            {
+                return;
+            }
+            int redoIndex = _CurrenUndoIndex + 1;
+
+            // In der Reihenfolge der ursprünglichen Änderungen wiederholen.
+            for (int i = 0; i < UndoEntries.Count; i++)
+            {
+                if (UndoEntries[i].UndoIndex == redoIndex)
+                {
+                    UndoDataStorage _data = UndoEntries[i];
+                    DataTable _dataTable = _DataSetToMonitor.Tables[_data.AfterUpdate.TableName];
+
+                    System.Threading.Monitor.Enter(_dataTable);
+                    try
+                    {
+                        DataRow _dataRow = null;
+                        switch (_data.RowState)
+                        {
+                            case UndoRowStates.DataRowState_Added:
+                                _dataRow = _dataTable.NewRow();
+                                _dataTable.Rows.InsertAt(_dataRow, _data.AfterUpdate.RowIndex.Value);
+                                _dataRow["INDEX"] = _data.AfterUpdate.Index;
+                                foreach (IUndoDataElement element in _data.AfterUpdate.Elements)
+                                {
+                                    _dataRow[element.ColumnName] = element.ColumnData;
+                                }
+                                break;
+                            case UndoRowStates.DataRowState_Deleted:
+                                _dataRow = _dataTable.Rows.Find(_data.AfterUpdate.Index);
+                                if (_dataRow != null)
+                                {
+                                    _dataTable.Rows.Remove(_dataRow);
+                                }
+                                break;
+                            case UndoRowStates.DataRowState_Modified:
+                                _dataRow = _dataTable.Rows.Find(_data.AfterUpdate.Index);
+                                foreach (IUndoDataElement element in _data.AfterUpdate.Elements)
+                                {
+                                    _dataRow[element.ColumnName] = element.ColumnData;
+                                }
+                                break;
+                        }
+                    }
+                    finally
+                    {
+                        System.Threading.Monitor.Exit(_dataTable);
+                    }
+                }
+            }
+
+            _CurrenUndoIndex = redoIndex;
+        }
+
+        /// <summary>
+        /// Verwirft alle Undo Daten.
+        /// </summary>
+        public void ClearUndo()
+        {
+            UndoEntries.Clear();
+            _CurrenUndoIndex = default(int);
+            _MaxUndoIndex = default(int);
+        }
+
         public void NextUndoIndex()
         {
             // Alle Undo Schritte nach dem aktuellen UndoIndex löschen.

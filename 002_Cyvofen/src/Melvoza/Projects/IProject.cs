@@ -14,7 +14,6 @@ using Cyvofen.Fmsc.Projects.Get;
 using Cyvofen.Fmsc.Projects.InitData;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
-using index = Cyvofen.Core.Interfaces.Constants.index;
 using Cyvofen.Fmsc.Rules;
 using Cyvofen.Fmsc.Simulator;
 using Cyvofen.Fmsc.Simulator.Managers;

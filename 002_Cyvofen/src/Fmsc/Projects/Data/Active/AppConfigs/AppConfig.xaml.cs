@@ -923,12 +923,12 @@ namespace Cyvofen.Fmsc.Projects.Data.Active.AppConfigs
                     get { throw new NotImplementedException(); }
                 }
 
-                public iBaseIdObject Owner
+                public IBaseIdObject Owner
                 {
                     get { throw new NotImplementedException(); }
                 }
 
-                public iBaseIdObject Find(string Id)
+                public IBaseIdObject Find(string Id)
                 {
                     throw new NotImplementedException();
                 }
@@ -966,12 +966,12 @@ namespace Cyvofen.Fmsc.Projects.Data.Active.AppConfigs
                     get { throw new NotImplementedException(); }
                 }
 
-                public iBaseIdObject Owner
+                public IBaseIdObject Owner
                 {
                     get { throw new NotImplementedException(); }
                 }
 
-                public iBaseIdObject Find(string Id)
+                public IBaseIdObject Find(string Id)
                 {
                     throw new NotImplementedException();
                 }
