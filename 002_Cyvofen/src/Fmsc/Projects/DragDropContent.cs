@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Fmsc.Projects.Interfaces;
 using NUnit.Framework;
+using Logging = Cyvofen.Core.Logging;
+using ProjectInterfaces = Cyvofen.Core.Interfaces.ProjectInterfaces;
 
 namespace Cyvofen.Fmsc.Projects
 {
@@ -713,8 +715,8 @@ namespace Cyvofen.Fmsc.Projects
         Assert.IsFalse(stub.OnlyCombinationProject, "Is not a combination project.");
         Assert.IsFalse(stub.OnlySimulationProject, "Is not a simulation project.");
         // Passes for a main project because neither name field is assigned, so both stay null.
-        Assert.IsNullOrEmpty(stub.CombinationName, "Combination project name is not empty");
-        Assert.IsNullOrEmpty(stub.SimulationName, "Simulation project name is not empty");
+        Assert.That(stub.CombinationName, Is.Null.Or.Empty, "Combination project name is not empty");
+        Assert.That(stub.SimulationName, Is.Null.Or.Empty, "Simulation project name is not empty");
         Assert.AreEqual(stub.PassiveObject, passiveBaseStub, "Not a passive object.");
         Assert.AreEqual(stub.ActiveObject, activePortStub, "Not an active object.");
       }
@@ -740,7 +742,7 @@ namespace Cyvofen.Fmsc.Projects
         Assert.IsFalse(stub.OnlyMainProject, "Is not a main project.");
         Assert.IsFalse(stub.OnlySimulationProject, "Is not a simulation project.");
         Assert.AreEqual(stub.CombinationName, combinationProjectStub.Name, "Combination project name not correct.");
-        Assert.IsNullOrEmpty(stub.SimulationName, "Simulation project name is not empty");
+        Assert.That(stub.SimulationName, Is.Null.Or.Empty, "Simulation project name is not empty");
         Assert.AreEqual(stub.PassiveObject, passiveBaseStub, "Not a passive object.");
         Assert.AreEqual(stub.ActiveObject, activePortStub, "Not an active object.");
       }
@@ -765,7 +767,7 @@ namespace Cyvofen.Fmsc.Projects
         Assert.IsFalse(stub.OnlyCombinationProject, "Is not a combination project.");
         Assert.AreEqual(stub.SimulationName, simulationProjectStub.Name, "Simulation project name not correct.");
         // Expected null because only the simulation branch assigns a name for this target.
-        Assert.IsNullOrEmpty(stub.CombinationName, "Combination project name is not empty");
+        Assert.That(stub.CombinationName, Is.Null.Or.Empty, "Combination project name is not empty");
         Assert.AreEqual(stub.PassiveObject, passiveBaseStub, "Not a passive object.");
         Assert.AreEqual(stub.ActiveObject, activePortStub, "Not an active object.");
       }
