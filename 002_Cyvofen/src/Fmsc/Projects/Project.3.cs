@@ -620,7 +620,7 @@ namespace Cyvofen.Fmsc.Projects
 					{
 						activeText.TEXT = renderedText;
 					}
-					var currentStatus = new Cyvofen.Fmsc.Projects.Status(activeText);
+					var currentStatus = new Cyvofen.Fmsc.Status(activeText);
                     // The existing alignment is read before FORMATTED_TEXT is replaced, so the new
                     // formatting keeps it.
                     var textAlign = activeText.FORMATTED_TEXT.TextAlignment;

@@ -19,9 +19,7 @@ using System.Windows.Threading;
 using Cyvofen.Core.Logging;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Application = Cyvofen.Core.Helpers.ApplicationHelper;
 using NUnit.Framework;
-using CyraBex;
 
 #endregion
 

@@ -534,7 +534,7 @@ namespace Cyvofen.Fmsc.Projects
         /// Returns a free address in the given table column; maxValue, if set, is the upper limit,
         /// and null means no limit is given.
         /// </summary>
-        int GetNewAdress(string tableName, string columnName, int? maxValue);
+        int GetNewAdress(string tableName, string columnName, int? maxValue = null);
 
         /// <summary>
         /// Stellt die Objekte aus der Typedatensatztabelle auf Erreichbarkeit aller Objekte prüfen.

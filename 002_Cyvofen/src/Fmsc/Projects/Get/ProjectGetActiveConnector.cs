@@ -40,7 +40,7 @@ namespace Cyvofen.Fmsc.Projects.Get
             get
             {
                 int count = 0;
-                object[] dataSetsToGetLock = new[] { _ProjectDataSet.PassivePorts, _ProjectDataSet.ActivePorts, _ProjectDataSet.ActiveConnectors };
+                object[] dataSetsToGetLock = new object[] { _ProjectDataSet.PassivePorts, _ProjectDataSet.ActivePorts, _ProjectDataSet.ActiveConnectors };
                 if (ProjectGet.TryGetLocks(dataSetsToGetLock, 10000) == false)
                 {
                     throw new System.TimeoutException("CountDeviceActiveConnectors()");

@@ -1,4 +1,3 @@
-using Ut = Cyvofen.Core.Utils.Ext;
 
 using NUnit.Framework;
 using System;
