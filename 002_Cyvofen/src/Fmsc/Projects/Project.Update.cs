@@ -21,8 +21,8 @@ namespace Cyvofen.Fmsc.Projects
         #region Con/Destructor
 
         /// <summary>
-        /// Creates an empty project: a new data set with its one Settings row, the getters over it
-        /// and the resource manager.
+        /// Creates an empty project: a new data set with its one Settings row, the getters over it,
+        /// the resource manager and the debug view, whose mode changes repaint the project.
         /// </summary>
         protected Project(iBaseObjectProvider baseObjectProvider, iBaseLayout layout, Size fieldSize, ILog log)
         {
@@ -38,6 +38,11 @@ namespace Cyvofen.Fmsc.Projects
             _GetFunctions = new ProjectGet(_pProjectDataSet, this);
             _ProjectResources = new ProjectResources(this, 0, 0);
             _CallPosition = new CallPosition();
+            applyPageFormat(PageFormats.LandscapeSmall);
+
+            _ProjectDebug = new ProjectDebug(this);
+            _ProjectDebug.DebugModeChanged += handler_ProjectDebugModeChanged;
+            _ProjectDebug.NewDebugData += handler_ProjectDebugNewDebugData;
         }
 
         /// <summary>

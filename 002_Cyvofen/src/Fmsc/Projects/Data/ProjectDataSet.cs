@@ -336,7 +336,7 @@ namespace Cyvofen.Fmsc.Projects
                 this.Columns.Add("TEXT_ORIGINAL", typeof(string));
                 this.Columns.Add("FIX_POSITION", typeof(bool));
                 this.Columns.Add("SHOW_TRIGGER_ORIGINAL", typeof(string));
-                this.Columns.Add("SHOW_TRIGGER", typeof(bool));
+                this.Columns.Add("SHOW_TRIGGER", typeof(bool)).DefaultValue = true;
                 this.Columns.Add("READ_ONLY", typeof(bool));
                 this.Columns.Add("X", typeof(int));
                 this.Columns.Add("Y", typeof(int));
