@@ -6,7 +6,11 @@ using System.Linq;
 using System.Xml.Linq;
 using Cyvofen.Core.ApplicationConfiguration;
 using Cyvofen.Core.FileContainer;
+using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Message;
+using Cyvofen.Fmsc.BaseObjects;
+using Cyvofen.Fmsc.Rules;
+using FakeItEasy;
 using NUnit.Framework;
 
 namespace FMSCStudio.Tests.Data
@@ -43,36 +47,43 @@ namespace FMSCStudio.Tests.Data
         }
 
         /// <summary>
-        /// As BaseLoadFileContainer: DataFiles.xml lists the files merged into one DataSet.
+        /// The first step of every catalogue object's loader (BaseObject): DataFiles.xml lists the files
+        /// merged into one DataSet. The objects themselves hold a WPF image (BaseImage) and don't load under Mono.
         /// </summary>
+        private class LoadedContainer : BaseLoadFileContainer
+        {
+            public LoadedContainer(iFileContainer container) : base(container) { }
+            public DataSet Data { get { return _pDataSet; } }
+        }
+
         private static DataSet readObject(iFileContainer container)
         {
-            DataSet data = new DataSet();
-            data.ReadXml(container.GetContainerItem("DataFiles.xml").FileStream);
-            foreach (DataRow row in data.Tables["FILE_LOAD"].Rows.Cast<DataRow>().ToList())
-            {
-                DataSet part = new DataSet();
-                part.ReadXml(container.GetContainerItem((string)row["SRC"]).FileStream);
-                foreach (DataTable table in part.Tables)
-                    data.Merge(table);
-            }
-            return data;
+            return new LoadedContainer(container).Data;
+        }
+
+        private string appSetting(string key)
+        {
+            XElement settings = XDocument.Load(Path.Combine(_Program, "App.config")).Root.Element("appSettings");
+            return settings.Elements("add").Single(e => (string)e.Attribute("key") == key).Attribute("value").Value;
+        }
+
+        /// <summary>A path of App.config below data\ as shipped: files in Data/Files, containers packed.</summary>
+        private string shipped(string key)
+        {
+            string relative = appSetting(key).Replace('\\', '/').Substring("data/".Length).TrimEnd('/');
+            string file = Path.Combine(_Program, "Data", "Files", relative);
+            return File.Exists(file) || Directory.Exists(file) ? file : Path.Combine(_Packed, relative);
         }
 
         [Test]
         public void AppConfig_EveryPathNamesShippedData()
         {
-            XElement settings = XDocument.Load(Path.Combine(_Program, "App.config")).Root.Element("appSettings");
             foreach (string key in new[] { "editableConfig", "PathMessages", "pathRules", "pathRulesSimulator", "fileLayout1",
                 "pathAppModule", "fileCombination", "pathMasterDevice", "pathDevice", "pathSimulatorMasterDevice",
                 "pathSimulatorDevice", "fileFlag", "pathCombinationInput", "pathCombinationOutput", "PathHelp", "PathInstallationManual" })
             {
-                string value = settings.Elements("add").Single(e => (string)e.Attribute("key") == key).Attribute("value").Value;
-                string relative = value.Replace('\\', '/').Substring("data/".Length).TrimEnd('/');
-                string shipped = Path.Combine(_Program, "Data", "Files", relative);
-                string packed = Path.Combine(_Packed, relative);
-                Assert.IsTrue(File.Exists(shipped) || Directory.Exists(shipped) || File.Exists(packed) || Directory.Exists(packed),
-                    key + " = " + value);
+                string path = shipped(key);
+                Assert.IsTrue(File.Exists(path) || Directory.Exists(path), key + " = " + appSetting(key));
             }
         }
 
@@ -101,6 +112,61 @@ namespace FMSCStudio.Tests.Data
                     foreach (DataRow image in data.Tables["IMAGE"].Rows)
                         Assert.IsNotNull(container.GetContainerItem((string)image["SRC"]), file + ": " + image["SRC"]);
             }
+        }
+
+        /// <summary>
+        /// A catalogue object as the provider sees it, built from its packed container. BaseDevice and
+        /// BaseAppModule hold a WPF image and don't load under Mono, so what they read is taken the WPF-free
+        /// way: the merged DataSet, and for a device its USBACTIONS through BaseUsbActions as BaseDevice does.
+        /// </summary>
+        private static T catalogueObject<T>(string folder, params Type[] alsoImplements) where T : class, IBaseIdObject
+        {
+            iFileContainer container = FileContainer.Open(Directory.GetFiles(folder, "*.ffc").Single());
+            DataSet data = readObject(container);
+            T obj = A.Fake<T>(o => { foreach (Type t in alsoImplements) o.Implements(t); });
+            iBaseObject bo = (iBaseObject)obj;
+            A.CallTo(() => obj.Id).Returns((string)data.Tables["OBJECT"].Rows[0]["ID"]);
+            A.CallTo(() => bo.MessagesStream).Returns((Stream)null);
+            A.CallTo(() => bo.MessagesStreamCSV).Returns(container.GetContainerItem("Messages_en.csv").FileStream);
+            if (obj is IBaseDevice device)
+                A.CallTo(() => device.UsbActions).Returns(new BaseUsbActions(data.Tables["USBACTIONS"]));
+            if (obj is IBaseAppModule module)
+            {
+                DataRow row = data.Tables["MODULE"].Rows[0];
+                A.CallTo(() => module.ModuleNumber).Returns(int.Parse((string)row["MODULE_NUMBER"]));
+                A.CallTo(() => module.Availability).Returns((eBaseAvailability)Enum.Parse(typeof(eBaseAvailability), (string)row["AVAILABILITY"]));
+            }
+            return obj;
+        }
+
+        [Test]
+        public void Start_ProviderOnTheShippedRulesOffersWhatTheMasterAllows()
+        {
+            // SplashScreen.startApp: the simulator's rules and the rules, then a provider on the rules
+            RulesCollection rules = null;
+            foreach (string key in new[] { "pathRulesSimulator", "pathRules" })
+                using (FileStream fs = File.OpenRead(shipped(key)))
+                    rules = RulesCollection.ReadStream(fs);
+            Messages messages = new Messages();
+            BaseObjectProvider provider = new BaseObjectProvider(messages, rules);
+
+            // the app modules, the master devices and the devices, as the start adds them
+            IBaseAppModule module = catalogueObject<IBaseAppModule>(shipped("pathAppModule"), typeof(iBaseObject));
+            IBaseDevice master = catalogueObject<IBaseDevice>(shipped("pathMasterDevice"), typeof(iBaseDeviceMaster));
+            IBaseDevice slave = catalogueObject<IBaseDevice>(shipped("pathDevice"));
+            foreach (IBaseIdObject obj in new IBaseIdObject[] { module, master, slave })
+                provider.Add((iBaseObject)obj);
+            Assert.AreEqual("FMSC Master Eco", messages.Get("Cyvofen_Id_Dev_0_FMSC_Master_Eco-Name"));
+
+            // the start ends with no master chosen: the masters and the modules of the rules' categories
+            provider.NewMasterDeviceSet(-1);
+            CollectionAssert.AreEquivalent(new object[] { master, module }, provider.AllowedBaseObjects);
+
+            // the master chosen: the slave its rule allows and the modules it doesn't blacklist
+            provider.NewMasterDeviceSet((int)master.UsbActions.DeviceUniqueId);
+            CollectionAssert.AreEquivalent(new object[] { slave, module }, provider.AllowedBaseObjects);
+            Assert.AreSame(master, provider.CurrentMasterDevice);
+            Assert.IsFalse(provider.IsDeviceAllowed((int)slave.UsbActions.DeviceUniqueId, (int)master.UsbActions.DeviceUniqueId));
         }
 
         [Test]
