@@ -9,6 +9,7 @@ using Cyvofen.Core.FileContainer;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Message;
 using Cyvofen.Fmsc.BaseObjects;
+using Cyvofen.Fmsc.BaseObjects.Resources;
 using Cyvofen.Fmsc.Rules;
 using FakeItEasy;
 using NUnit.Framework;
@@ -167,6 +168,16 @@ namespace FMSCStudio.Tests.Data
             CollectionAssert.AreEquivalent(new object[] { slave, module }, provider.AllowedBaseObjects);
             Assert.AreSame(master, provider.CurrentMasterDevice);
             Assert.IsFalse(provider.IsDeviceAllowed((int)slave.UsbActions.DeviceUniqueId, (int)master.UsbActions.DeviceUniqueId));
+        }
+
+        [Test]
+        public void MasterDevice_ResourcesLoadAsBaseDeviceMasterReadsThem()
+        {
+            // BaseDeviceMaster (WPF-bound through its icon) makes a BaseResources of each RESOURCE row
+            DataSet data = readObject(FileContainer.Open(Directory.GetFiles(shipped("pathMasterDevice"), "*.ffc").Single()));
+            List<BaseResources> resources = data.Tables["RESOURCE"].Rows.Cast<DataRow>()
+                .Select(row => new BaseResources(A.Fake<iBaseDeviceMaster>(), row)).ToList();
+            Assert.AreEqual(new[] { "Memory:200", "Timer:60" }, resources.Select(r => r.Type + ":" + r.Quantity).ToArray());
         }
 
         [Test]
