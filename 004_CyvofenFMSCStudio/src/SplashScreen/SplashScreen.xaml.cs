@@ -153,7 +153,7 @@ namespace Cyvofen.FMSCStudio.SplashScreen
 
                 ProductKeyValidation pkg = new ProductKeyValidation();
                 _pKeyType = pkg.VerifyKey(key);
-                // A key of type FMSCStudio is accepted by VerifyKey but still opens the dialog,
+                // A DemoUse key (also the empty key) is accepted by VerifyKey but still opens the dialog,
                 // just like an unknown key. Only the other key types continue without asking.
                 if (_pKeyType == KeyType.Invalid || _pKeyType == KeyType.DemoUse)
                 {
@@ -189,7 +189,7 @@ namespace Cyvofen.FMSCStudio.SplashScreen
             else
             {
                 // A key passed as a parameter is verified but never stored in the configuration. A
-                // FMSCStudio key given this way continues without the dialog.
+                // DemoUse key given this way continues without the dialog.
                 ProductKeyValidation pkg = new ProductKeyValidation();
                 _pKeyType = pkg.VerifyKey(key);
                 if (_pKeyType == KeyType.Invalid)
@@ -383,7 +383,7 @@ namespace Cyvofen.FMSCStudio.SplashScreen
 
                 baseobjects = loaderDevice.LoadMaster(path, Messages.Global.CountryCode);
 
-                // For FMSCStudioInitial only the single eco master device is added, with no port
+                // For StarterKit only the single eco master device is added, with no port
                 // devices. Any key type not listed here adds no devices.
                 if (this._pKeyType == KeyType.Full ||
                     this._pKeyType == KeyType.Admin ||
