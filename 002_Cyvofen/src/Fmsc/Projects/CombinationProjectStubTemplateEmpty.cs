@@ -143,7 +143,7 @@ namespace Cyvofen.Fmsc.Projects
         public virtual string GetBindedBaseTableName(string bindTableName, int bindIndex) { throw new NotImplementedException(); }
         public virtual global::Cyvofen.Core.Interfaces.iBaseObjectProvider BaseObjectProvider { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
         public virtual void SetResourceMapping(int Index, int Mapping) { throw new NotImplementedException(); }
-        public virtual global::Cyvofen.Core.Interfaces.VerificationProjectInterfaces.IVerificationCombination VerificationProject { get { throw new NotImplementedException(); } }
+        public virtual global::Cyvofen.Core.Interfaces.VerificationProjectInterfaces.IVerificationCombination VerificationProject { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
         #endregion
     }
 }

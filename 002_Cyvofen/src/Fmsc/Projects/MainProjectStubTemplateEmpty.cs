@@ -17,6 +17,12 @@ namespace Cyvofen.Fmsc.Projects
         /// </summary>
         public global::Cyvofen.Fmsc.Projects.Get.IProjectGetMain _Get;
 
+        /// <summary>
+        /// Not part of IMainProject; test stubs of main projects override it like that of
+        /// ProjectStubTemplate.
+        /// </summary>
+        public virtual global::Cyvofen.Core.Interfaces.iBaseObject BaseCombination { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
+
         #region Cyvofen.Fmsc.Projects.IMainProject Members
         public virtual void RemoveCombinationProject(global::Cyvofen.Fmsc.Projects.ICombinationProject combinationProject) { throw new NotImplementedException(); }
         public virtual global::Cyvofen.Fmsc.Projects.CombinationProject NewCombination(string combinationName) { throw new NotImplementedException(); }

@@ -22,7 +22,7 @@ namespace Cyvofen.Fmsc.Projects
         public virtual global::Cyvofen.Core.Graphic.GridPoint MouseClickGridPosition { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
         public virtual global::System.Collections.Generic.List<Cyvofen.Fmsc.Projects.ConnectionWithoutRoute> NoRouteList { get { throw new NotImplementedException(); } }
         public virtual global::IProjectDebug ProjectDebug { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
-        public virtual bool ReadOnly { get { throw new NotImplementedException(); } }
+        public virtual bool ReadOnly { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
         public virtual global::Cyvofen.Fmsc.Projects.IProjectResources Resources { get { throw new NotImplementedException(); } }
         public virtual bool RouterRunning { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
         public virtual bool ShowConnections { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
