@@ -375,6 +375,12 @@ namespace Cyvofen.Fmsc.Projects
                     continue;
                 }
                 object newValue = element.Value ?? DBNull.Value;
+                Type columnType = table.Columns[element.Name].DataType;
+                if (newValue != DBNull.Value && columnType != typeof(object) && newValue.GetType() != columnType)
+                {
+                    // Compared as the column stores it, e.g. an enum in a text column as its name.
+                    newValue = Convert.ChangeType(newValue, columnType, System.Globalization.CultureInfo.InvariantCulture);
+                }
                 object oldValue = row[element.Name];
                 if (object.Equals(oldValue, newValue))
                 {
