@@ -39,11 +39,6 @@ namespace Cyvofen.Fmsc.Projects
             this.Tables.Add(new DeviceInitDataSafetyOutputDelayDataTable());
         }
 
-        protected ProjectDataSet(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context)
-            : base(info, context)
-        {
-        }
-
         public ActivePortsDataTable ActivePorts { get { return (ActivePortsDataTable)this.Tables["ActivePorts"]; } }
         public ActiveConnectorsDataTable ActiveConnectors { get { return (ActiveConnectorsDataTable)this.Tables["ActiveConnectors"]; } }
         public ActiveNetSegmentDataTable ActiveNetSegment { get { return (ActiveNetSegmentDataTable)this.Tables["ActiveNetSegment"]; } }

@@ -23,11 +23,6 @@ namespace Cyvofen.Fmsc.Projects
             this.Tables.Add(new TableTimerDataTable());
         }
 
-        protected ProjectDebugDataSet(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context)
-            : base(info, context)
-        {
-        }
-
         public TableTextMemoryDataTable TableTextMemory { get { return (TableTextMemoryDataTable)this.Tables["TableTextMemory"]; } }
         public TableBoolDataTable TableBool { get { return (TableBoolDataTable)this.Tables["TableBool"]; } }
         public TableTextTimerDataTable TableTextTimer { get { return (TableTextTimerDataTable)this.Tables["TableTextTimer"]; } }
