@@ -10,67 +10,71 @@ namespace Cyvofen.Fmsc
     /// Password prompt that AccessManagement opens (through Activator) before a protected project
     /// or device action. The full password gives FullAccess, the read-only password ReadOnly unless
     /// full access is required, and where DebugOnly is enough the user may go on without a
-    /// password. Cancel leaves AccessMode at None.
+    /// password. Cancel leaves AccessMode at None. The window is built only in ShowDialog.
     /// </summary>
-    public class PasswordInputGui : Window, IPasswordInputGui
+    public class PasswordInputGui : IPasswordInputGui
     {
+        private readonly string _MessageId;
         private readonly PasswortSchutzModul _Psm;
         private readonly PasswordAccessMode _MinAccess;
-        private readonly PasswordBox _PasswordBox = new PasswordBox { MaxLength = (int)PasswortSchutzModul.MaxPasswordLength, MinWidth = 250, Margin = new Thickness(0, 0, 0, 5) };
-        private readonly TextBlock _Error = new TextBlock { Margin = new Thickness(0, 0, 0, 5), Visibility = Visibility.Collapsed };
 
         public PasswordAccessMode AccessMode { get; private set; }
 
         public PasswordInputGui(string messageId, PasswortSchutzModul psm, PasswordAccessMode minAccess, bool isAdmin)
         {
+            _MessageId = messageId;
             _Psm = psm;
             _MinAccess = minAccess;
             AccessMode = PasswordAccessMode.None;
+        }
 
-            Title = text(messageId);
-            SizeToContent = SizeToContent.WidthAndHeight;
-            ResizeMode = ResizeMode.NoResize;
-            WindowStartupLocation = WindowStartupLocation.CenterOwner;
-            _Error.Text = text("Cyvofen_Id_Gui_UsbDeviceSelection_UserInfo_PasswordError");
+        public bool? ShowDialog()
+        {
+            Window window = new Window
+            {
+                Title = text(_MessageId),
+                SizeToContent = SizeToContent.WidthAndHeight,
+                ResizeMode = ResizeMode.NoResize,
+                WindowStartupLocation = WindowStartupLocation.CenterOwner
+            };
+            PasswordBox passwordBox = new PasswordBox { MaxLength = (int)PasswortSchutzModul.MaxPasswordLength, MinWidth = 250, Margin = new Thickness(0, 0, 0, 5) };
+            TextBlock error = new TextBlock { Text = text("Cyvofen_Id_Gui_UsbDeviceSelection_UserInfo_PasswordError"), Margin = new Thickness(0, 0, 0, 5), Visibility = Visibility.Collapsed };
 
+            Action<PasswordAccessMode> close = accessMode =>
+            {
+                AccessMode = accessMode;
+                window.DialogResult = accessMode != PasswordAccessMode.None;
+            };
             StackPanel buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right };
-            if (minAccess == PasswordAccessMode.DebugOnly)
-                buttons.Children.Add(button("Debug", (s, e) => close(PasswordAccessMode.DebugOnly), false, false));
-            buttons.Children.Add(button("OK", (s, e) => checkPassword(), true, false));
-            buttons.Children.Add(button("Cancel", (s, e) => close(PasswordAccessMode.None), false, true));
+            if (_MinAccess == PasswordAccessMode.DebugOnly)
+                buttons.Children.Add(button("Debug", () => close(PasswordAccessMode.DebugOnly), false, false));
+            buttons.Children.Add(button("OK", () =>
+            {
+                if (_Psm.VerifyPassword(passwordBox.Password))
+                    close(PasswordAccessMode.FullAccess);
+                else if (_MinAccess != PasswordAccessMode.FullAccess && _Psm.VerifyReadOnlyPassword(passwordBox.Password))
+                    close(PasswordAccessMode.ReadOnly);
+                else
+                {
+                    error.Visibility = Visibility.Visible;
+                    passwordBox.Clear();
+                }
+            }, true, false));
+            buttons.Children.Add(button("Cancel", () => close(PasswordAccessMode.None), false, true));
 
             StackPanel panel = new StackPanel { Margin = new Thickness(10) };
-            panel.Children.Add(_PasswordBox);
-            panel.Children.Add(_Error);
+            panel.Children.Add(passwordBox);
+            panel.Children.Add(error);
             panel.Children.Add(buttons);
-            Content = panel;
-            Loaded += (s, e) => _PasswordBox.Focus();
+            window.Content = panel;
+            window.Loaded += (s, e) => passwordBox.Focus();
+            return window.ShowDialog();
         }
 
-        private void checkPassword()
-        {
-            string password = _PasswordBox.Password;
-            if (_Psm.VerifyPassword(password))
-                close(PasswordAccessMode.FullAccess);
-            else if (_MinAccess != PasswordAccessMode.FullAccess && _Psm.VerifyReadOnlyPassword(password))
-                close(PasswordAccessMode.ReadOnly);
-            else
-            {
-                _Error.Visibility = Visibility.Visible;
-                _PasswordBox.Clear();
-            }
-        }
-
-        private void close(PasswordAccessMode accessMode)
-        {
-            AccessMode = accessMode;
-            DialogResult = accessMode != PasswordAccessMode.None;
-        }
-
-        private static Button button(string content, RoutedEventHandler click, bool isDefault, bool isCancel)
+        private static Button button(string content, Action click, bool isDefault, bool isCancel)
         {
             Button b = new Button { Content = content, MinWidth = 75, Margin = new Thickness(5, 0, 0, 0), IsDefault = isDefault, IsCancel = isCancel };
-            b.Click += click;
+            b.Click += (s, e) => click();
             return b;
         }
 

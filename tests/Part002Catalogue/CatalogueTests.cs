@@ -1,0 +1,131 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Cyvofen.Core.Interfaces;
+using Cyvofen.Core.Errorhandling;
+using Cyvofen.Core.Message;
+using Cyvofen.Fmsc;
+using Cyvofen.Fmsc.BaseObjects;
+using Cyvofen.Fmsc.Modules.Security;
+using Cyvofen.Fmsc.Rules;
+using NUnit.Framework;
+
+namespace FMSCStudio.Tests.Part002Catalogue
+{
+    /// <summary>
+    /// The catalogue provider under the shipped rules, fed with base objects that carry no images
+    /// (the container objects hold WPF bitmaps, which Mono lacks), and the access check of an
+    /// unprotected project.
+    /// </summary>
+    [TestFixture]
+    public class CatalogueTests
+    {
+        private static Stream csv(string id, string text)
+        {
+            return new MemoryStream(Encoding.UTF8.GetBytes("Message_Id;Message\n" + id + "-Name;" + text + "\n"));
+        }
+
+        private class AppModule : BaseAppModuleStubTemplate
+        {
+            public string TestId;
+            public int TestNumber;
+            public eBaseAvailability TestAvailability = eBaseAvailability.Useable;
+            public override string Id { get { return TestId; } }
+            public override int ModuleNumber { get { return TestNumber; } }
+            public override eBaseAvailability Availability { get { return TestAvailability; } }
+            public override Stream MessagesStream { get { return null; } }
+            public override Stream MessagesStreamCSV { get { return csv(TestId, "Module " + TestNumber); } }
+        }
+
+        private class UsbActions : BaseUsbActionsStubTemplateEmpty
+        {
+            public uint TestUid;
+            public override uint DeviceUniqueId { get { return TestUid; } }
+        }
+
+        private static T device<T>(string id, uint uid) where T : BaseDeviceStubTemplate, new()
+        {
+            return new T { Id = id, UsbActions = new UsbActions { TestUid = uid }, MessagesStreamCSV = csv(id, id) };
+        }
+
+        private static BaseObjectProvider provider(Messages messages)
+        {
+            DirectoryInfo dir = new DirectoryInfo(TestContext.CurrentContext.TestDirectory);
+            while (!Directory.Exists(Path.Combine(dir.FullName, "004_CyvofenFMSCStudio")))
+                dir = dir.Parent;
+            RulesCollection rules;
+            using (FileStream fs = File.OpenRead(Path.Combine(dir.FullName, "004_CyvofenFMSCStudio", "Data", "Files", "Rules", "Rules.xml")))
+                rules = RulesCollection.ReadStream(fs);
+            return new BaseObjectProvider(messages, rules);
+        }
+
+        [Test]
+        public void Provider_OffersWhatTheRulesAllowForTheMasterSet()
+        {
+            Messages messages = new Messages();
+            BaseObjectProvider provider = CatalogueTests.provider(messages);
+            provider.Add(device<BaseDeviceMasterStubTemplate>("Cyvofen_Id_Dev_Master", 1));
+            provider.Add(device<BaseDeviceStubTemplate>("Cyvofen_Id_Dev_Slave", 2));
+            provider.Add(device<BaseDeviceStubTemplate>("Cyvofen_Id_Dev_Other", 3));
+            provider.Add(new AppModule { TestId = "Cyvofen_Id_App_500", TestNumber = 500 });
+            provider.Add(new AppModule { TestId = "Cyvofen_Id_App_500_Old", TestNumber = 500, TestAvailability = eBaseAvailability.Outdated });
+            provider.Add(new AppModule { TestId = "Cyvofen_Id_App_501", TestNumber = 501 });
+
+            // no master yet: the masters and the usable modules of the rule categories
+            provider.NewMasterDeviceSet(-1);
+            CollectionAssert.AreEquivalent(new[] { "Cyvofen_Id_Dev_Master", "Cyvofen_Id_App_500" }, provider.AllowedBaseObjects.Select(o => o.Id));
+            Assert.IsNull(provider.CurrentMasterDevice);
+
+            // master 1 allows slave 2 and one slave at most
+            provider.NewMasterDeviceSet(1);
+            CollectionAssert.AreEquivalent(new[] { "Cyvofen_Id_Dev_Slave", "Cyvofen_Id_App_500" }, provider.AllowedBaseObjects.Select(o => o.Id));
+            Assert.AreSame(provider.AllBaseObjects[0], provider.CurrentMasterDevice);
+            Assert.AreEqual(1, provider.MaxSlaveCount);
+
+            Assert.AreEqual("Module 501", messages.Get("Cyvofen_Id_App_501-Name"));
+        }
+
+        [Test]
+        public void Provider_RefusesASecondObjectWithTheSameId()
+        {
+            BaseObjectProvider provider = CatalogueTests.provider(new Messages());
+            provider.Add(new AppModule { TestId = "Cyvofen_Id_App_Twice", TestNumber = 500 });
+
+            FE_ErrorException ex = Assert.Throws<FE_ErrorException>(() => provider.Add(new AppModule { TestId = "Cyvofen_Id_App_Twice", TestNumber = 501 }));
+            Assert.AreEqual(219u, ex.error.ClassID);
+            Assert.AreEqual(1, provider.AllBaseObjects.Length);
+        }
+
+        private class ProjectStub : IMainProjectReadOnlyAccess
+        {
+            public bool ReadOnly { get; set; }
+        }
+
+        [Test]
+        public void AccessManagement_ProjectWithoutPasswordOpensWithFullAccessOnce()
+        {
+            IAccessManagement am = AccessManagement.GetInstance();
+            PasswordAccessMode? raised = null;
+            AccessManagement.DelegateAccessModeChanged handler = (sender, mode) => raised = mode;
+            am.EventAccessModeChanged += handler;
+            try
+            {
+                PasswortSchutzModul psm = new PasswortSchutzModul();
+                ProjectStub project = new ProjectStub { ReadOnly = true };
+
+                Assert.IsTrue(am.CheckAccess(psm, false));
+                am.SetPreCheckedModeToProject(project, psm);
+
+                Assert.IsFalse(project.ReadOnly);
+                Assert.AreEqual(PasswordAccessMode.FullAccess, raised);
+                // the check is used up by applying it
+                Assert.Throws<InvalidOperationException>(() => am.SetPreCheckedModeToProject(project, psm));
+            }
+            finally
+            {
+                am.EventAccessModeChanged -= handler;
+            }
+        }
+    }
+}
