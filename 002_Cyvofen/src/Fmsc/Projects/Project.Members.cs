@@ -23,12 +23,22 @@ namespace Cyvofen.Fmsc.Projects
         /// </summary>
         private List<GridPoint> _CrossingPoints = new List<GridPoint>();
 
+        /// <summary>
+        /// Connections drawn without a route, e.g. while a line is being moved.
+        /// </summary>
+        private List<ConnectionWithoutRoute> _NoRouteList = new List<ConnectionWithoutRoute>();
+
         private ObservableCollection<DragDropContent> _CombinationsToDrop = new ObservableCollection<DragDropContent>();
 
         /// <summary>
         /// Times a complete routing run for the debug output.
         /// </summary>
         private System.Diagnostics.Stopwatch _Watch = new System.Diagnostics.Stopwatch();
+
+        /// <summary>
+        /// The columns the texts show through placeholders; rebuilt by RecoverData.
+        /// </summary>
+        private List<TextPlaceholderTarget> _TextRenderingSourceTriggers = new List<TextPlaceholderTarget>();
 
         #endregion
 
