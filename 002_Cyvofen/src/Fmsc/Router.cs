@@ -59,7 +59,7 @@ namespace Cyvofen.Fmsc
             var appConfig = ApplicationConfig.Instanz;
             if (!appConfig.Entrys.Exists(e => e.Key == "Router_MaxRecursions"))
             {
-                appConfig.Entrys.Add(new ApplicationConfiguration.Entry("Router_MaxRecursions", "400"));
+                appConfig.Entrys.Add(new Entry("Router_MaxRecursions", "400"));
                 appConfig.Save();
             }
             // The value must parse as an int, otherwise the constructor throws. A default of 400
