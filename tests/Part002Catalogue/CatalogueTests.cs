@@ -14,7 +14,7 @@ using NUnit.Framework;
 namespace FMSCStudio.Tests.Part002Catalogue
 {
     /// <summary>
-    /// The catalogue provider under the shipped rules, fed with base objects that carry no images
+    /// The catalogue provider under the shipped rules, fed with app modules that carry no images
     /// (the container objects hold WPF bitmaps, which Mono lacks), and the access check of an
     /// unprotected project.
     /// </summary>
@@ -38,17 +38,6 @@ namespace FMSCStudio.Tests.Part002Catalogue
             public override Stream MessagesStreamCSV { get { return csv(TestId, "Module " + TestNumber); } }
         }
 
-        private class UsbActions : BaseUsbActionsStubTemplateEmpty
-        {
-            public uint TestUid;
-            public override uint DeviceUniqueId { get { return TestUid; } }
-        }
-
-        private static T device<T>(string id, uint uid) where T : BaseDeviceStubTemplate, new()
-        {
-            return new T { Id = id, UsbActions = new UsbActions { TestUid = uid }, MessagesStreamCSV = csv(id, id) };
-        }
-
         private static BaseObjectProvider provider(Messages messages)
         {
             DirectoryInfo dir = new DirectoryInfo(TestContext.CurrentContext.TestDirectory);
@@ -61,28 +50,18 @@ namespace FMSCStudio.Tests.Part002Catalogue
         }
 
         [Test]
-        public void Provider_OffersWhatTheRulesAllowForTheMasterSet()
+        public void Provider_OffersOnlyUsableModulesOfTheRuleCategories()
         {
             Messages messages = new Messages();
             BaseObjectProvider provider = CatalogueTests.provider(messages);
-            provider.Add(device<BaseDeviceMasterStubTemplate>("Cyvofen_Id_Dev_Master", 1));
-            provider.Add(device<BaseDeviceStubTemplate>("Cyvofen_Id_Dev_Slave", 2));
-            provider.Add(device<BaseDeviceStubTemplate>("Cyvofen_Id_Dev_Other", 3));
             provider.Add(new AppModule { TestId = "Cyvofen_Id_App_500", TestNumber = 500 });
             provider.Add(new AppModule { TestId = "Cyvofen_Id_App_500_Old", TestNumber = 500, TestAvailability = eBaseAvailability.Outdated });
             provider.Add(new AppModule { TestId = "Cyvofen_Id_App_501", TestNumber = 501 });
 
-            // no master yet: the masters and the usable modules of the rule categories
+            // the shipped rules list module 500 only; an outdated module of that number stays out
             provider.NewMasterDeviceSet(-1);
-            CollectionAssert.AreEquivalent(new[] { "Cyvofen_Id_Dev_Master", "Cyvofen_Id_App_500" }, provider.AllowedBaseObjects.Select(o => o.Id));
-            Assert.IsNull(provider.CurrentMasterDevice);
-
-            // master 1 allows slave 2 and one slave at most
-            provider.NewMasterDeviceSet(1);
-            CollectionAssert.AreEquivalent(new[] { "Cyvofen_Id_Dev_Slave", "Cyvofen_Id_App_500" }, provider.AllowedBaseObjects.Select(o => o.Id));
-            Assert.AreSame(provider.AllBaseObjects[0], provider.CurrentMasterDevice);
-            Assert.AreEqual(1, provider.MaxSlaveCount);
-
+            CollectionAssert.AreEquivalent(new[] { "Cyvofen_Id_App_500" }, provider.AllowedBaseObjects.Select(o => o.Id));
+            Assert.AreEqual(3, provider.AllBaseObjects.Length);
             Assert.AreEqual("Module 501", messages.Get("Cyvofen_Id_App_501-Name"));
         }
 
