@@ -145,7 +145,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
 
             // The owner port is matched by the base port id of the input id itself; the other
             // three ports add their suffix to the id before it is converted.
-            String ownerId = id.CreateBasePortId();
+            String ownerId = Tools.CreateBasePortId(id);
 
             _MyOwner = null;
             foreach (iPassivePort item in passiveDevice.Ports)
@@ -154,15 +154,15 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
                 {
                     _MyOwner = item;
                 }
-                if (item.Id == (id + PortPosZero).CreateBasePortId())
+                if (item.Id == Tools.CreateBasePortId(id + PortPosZero))
                 {
                     _PortPosZero = item;
                 }
-                if (item.Id == (id + PortSpeed).CreateBasePortId())
+                if (item.Id == Tools.CreateBasePortId(id + PortSpeed))
                 {
                     _PortPosSpeed = item;
                 }
-                if (item.Id == (id + PortDir).CreateBasePortId())
+                if (item.Id == Tools.CreateBasePortId(id + PortDir))
                 {
                     _PortPosDir = item;
                 }
@@ -448,7 +448,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
                 throw new FE_NullPointerException(new Error(_EC, 3, 2));
             }
 
-            String ownerId = ((String)_Item_Id.Value).CreateBasePortId();
+            String ownerId = Tools.CreateBasePortId((String)_Item_Id.Value);
 
             // The parent device is found again through the stored bind index, so that index must
             // still point at the same device in the project.
@@ -461,15 +461,15 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
                 {
                     _MyOwner = item;
                 }
-                if (item.Id == (Id + PortPosZero).CreateBasePortId())
+                if (item.Id == Tools.CreateBasePortId(Id + PortPosZero))
                 {
                     _PortPosZero = item;
                 }
-                if (item.Id == (Id + PortSpeed).CreateBasePortId())
+                if (item.Id == Tools.CreateBasePortId(Id + PortSpeed))
                 {
                     _PortPosSpeed = item;
                 }
-                if (item.Id == (Id + PortDir).CreateBasePortId())
+                if (item.Id == Tools.CreateBasePortId(Id + PortDir))
                 {
                     _PortPosDir = item;
                 }
