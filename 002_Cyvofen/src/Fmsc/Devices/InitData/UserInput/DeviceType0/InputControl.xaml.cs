@@ -835,14 +835,14 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                             bDevObj.Test_InitValues.Add(new BaseInitValueStubTemplate
                             {
                                 Id = id + "-AEncoderCounter" + EncoderCounter_VM.Id_Extensions.Init_LinResolution,
-                                MinValue = (decimal)2.0,
-                                MaxValue = (decimal)9.0
+                                MinValue = (int)2.0,
+                                MaxValue = (int)9.0
                             });
                             bDevObj.Test_InitValues.Add(new BaseInitValueStubTemplate
                             {
                                 Id = id + "-AEncoderCounter" + EncoderCounter_VM.Id_Extensions.Init_RotResolution,
-                                MinValue = (decimal)12.0,
-                                MaxValue = (decimal)20.0
+                                MinValue = (int)12.0,
+                                MaxValue = (int)20.0
                             });
                             bDevObj.Test_InitValues.Add(new BaseInitValueStubTemplate
                             {
@@ -857,14 +857,14 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                             bDevObj.Test_InitValues.Add(new BaseInitValueStubTemplate
                             {
                                 Id = id + "-BEncoderCounter" + EncoderCounter_VM.Id_Extensions.Init_LinResolution,
-                                MinValue = (decimal)2.0,
-                                MaxValue = (decimal)9.0
+                                MinValue = (int)2.0,
+                                MaxValue = (int)9.0
                             });
                             bDevObj.Test_InitValues.Add(new BaseInitValueStubTemplate
                             {
                                 Id = id + "-BEncoderCounter" + EncoderCounter_VM.Id_Extensions.Init_RotResolution,
-                                MinValue = (decimal)12.0,
-                                MaxValue = (decimal)20.0
+                                MinValue = (int)12.0,
+                                MaxValue = (int)20.0
                             });
                             bDevObj.Test_InitValues.Add(new BaseInitValueStubTemplate
                             {

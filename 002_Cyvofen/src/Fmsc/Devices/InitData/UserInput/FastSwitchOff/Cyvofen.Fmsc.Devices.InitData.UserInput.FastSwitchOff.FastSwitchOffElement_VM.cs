@@ -6,6 +6,7 @@ using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.WPF_Binding;
+using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Items;
 using Enums = Cyvofen.Core.Interfaces.Enums;
 

@@ -432,7 +432,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                         {
                             // Find returns null when no port has this id, so the caller treats
                             // that like having no muting port.
-                            return passiveDevice.Ports.Find(c=>c.PortId == portId);
+                            return passiveDevice.Ports.Find(c=>c.Id == portId);
                         }
                     }
                 }
