@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Active;
-using Cyvofen.Fmsc.Output;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
-using Cyvofen.Databasis.BaseElements.DataBaseElements;
 using Cyvofen.Fmsc.Projects.Data.Passive;
 
 namespace Cyvofen.Fmsc
@@ -436,7 +434,7 @@ namespace Cyvofen.Fmsc
                                 r.AllowA = true;
                                 r.AllowB = true;
 
-                                // A NORMALHARDWARE connector on such a net always requires
+                                // A NEED_HARDWARE connector on such a net always requires
                                 // hardware, whatever the outer source is.
                                 if (connector.HardwareType == ConnectorHardwareTyp.NEED_HARDWARE)
                                 {
@@ -536,7 +534,7 @@ namespace Cyvofen.Fmsc
             {
                 l = ((iProject)connector.Project).Get.ActiveConnector.WithNet(connector.Net);
                 l.Remove(connector);
-                // A NORMALHARDWARE connector without a pairing id requires hardware outright. With
+                // A NEED_HARDWARE connector without a pairing id requires hardware outright. With
                 // a pairing id, its partner on the same binding is walked instead, and hardware is
                 // required only if that walk cannot proceed.
                 if (connector.HardwareType == ConnectorHardwareTyp.NEED_HARDWARE && !wasPaired)//Paarung wird immer überprüft. Bei Normalen Steckern nur wenn diese "NICHT" aus einem vorgeleberten Kürzel kommen.

@@ -46,7 +46,7 @@ namespace Cyvofen.FMSCStudio.MainWindow
         private readonly ProjectFolder _ProjectFolder;
         private readonly IDialogService _DialogService = new DialogService();
         private readonly IFileStreamWrap _FileStreamWrap = new FileStreamWrap();
-        private readonly IRecentFileManager _RecentFiles = new RecentFileManager();
+        private readonly IRecentFileManager _RecentFiles = new RecentFileManager(ApplicationConfig.Instanz);
         private readonly List<ProjectViewBase> _Views = new List<ProjectViewBase>();
         private readonly Dictionary<ResourceType, string> _Resources = new Dictionary<ResourceType, string>();
         private ProjectViewSeparator _Separator;
@@ -94,14 +94,19 @@ namespace Cyvofen.FMSCStudio.MainWindow
             _OverviewWindow.Closing += handler_HelperWindow_Closing;
 
             BuildStatus.SetBuildStatus(false);
-            if (keyType == KeyType.DemoUse)
-                DemoUseText.Text = Messages.Global.Get(kID.InfoMessages.Overlay_DemoUse);
             setRecentFileMenuItems();
             setLanguageMenuItems();
             setPageFormatMenuItems();
             Cyvofen_Id_Gui_MainWindow_Menu_Edit_ShowConnections.IsChecked = _ProjectFolder.ShowConnections;
             Cyvofen_Id_Gui_MainWindow_Menu_Edit_ShowGridLines.IsChecked = _ProjectFolder.ShowGridLines;
-            handler_NewMainProjectAttached();
+            try
+            {
+                handler_NewMainProjectAttached();
+            }
+            catch (Exception ex)
+            {
+                StartupException.Handling(ex, "FMSCStudioWindow:Grafics", 7, false);
+            }
 
             // Backup files of an earlier run are offered first; a restored file is opened like a
             // file given on the command line.
@@ -181,6 +186,8 @@ namespace Cyvofen.FMSCStudio.MainWindow
 
         private void handler_NewMainProjectAttached()
         {
+            // A demo key marks every workspace of the main project.
+            _ProjectFolder.MainProject.ShowDemoOverlay = _KeyType == KeyType.DemoUse;
             foreach (ProjectViewBase view in _Views.ToArray())
             {
                 removeView(view);
@@ -233,7 +240,8 @@ namespace Cyvofen.FMSCStudio.MainWindow
             // is closed.
             tab.MouseDoubleClick += (s, e) =>
             {
-                if (tab.Content == null || !(e.OriginalSource is TextBlock)) return;
+                var header = e.OriginalSource as TextBlock;
+                if (tab.Content == null || header == null || header.DataContext != view.ProjectName) return;
                 tab.Content = null;
                 var window = new ProjectViewWindow(view);
                 window.Closed += (ws, we) => { if (_Views.Contains(view)) { window.Content = null; tab.Content = view; } };
@@ -419,7 +427,9 @@ namespace Cyvofen.FMSCStudio.MainWindow
             runJob(() =>
             {
                 Overlay.ShowControl(ProjectTabs, Messages.Global.Get(kID.InfoMessages.Overlay_PrintProject));
-                new PrintProjectPreviewWindow(new PrintProjectPreviewVM(_ProjectFolder)).ShowDialog();
+                iProject project = _ProjectFolder.MainProject;
+                new PrintProjectPreviewWindow(new PrintProjectPreviewVM(
+                    Messages.Global.Get(kID.kGUI_TEXTE.TextInput.ViewModels.PrintPreview.Caption) + " " + project.Name, project.PrintAllPages())).ShowDialog();
             });
         }
 
@@ -557,7 +567,7 @@ namespace Cyvofen.FMSCStudio.MainWindow
         {
             runJob(() =>
             {
-                IConnectedDevice device = selectDevice(UsbActions.ReadHistoryLog);
+                IConnectedDevice device = selectDevice(UsbActions.ExecuteReadHistoryLog);
                 if (device != null)
                     new DeviceHistoryView(new DeviceHistoryVM(device, Messages.Global, _DialogService, _FileStreamWrap)).ShowDialog();
             });
@@ -575,7 +585,7 @@ namespace Cyvofen.FMSCStudio.MainWindow
                     new DeviceErrorWindow(new DeviceErrorModuleNoDeviceStopVM(_DebugDevice, Messages.Global, _DialogService, _FileStreamWrap)).ShowDialog();
                     return;
                 }
-                IConnectedDevice device = selectDevice(UsbActions.ReadErrorLog);
+                IConnectedDevice device = selectDevice(UsbActions.ExecuteReadErrorLog);
                 if (device != null)
                     new DeviceErrorWindow(new DeviceErrorModuleVM(device, Messages.Global, _DialogService, _FileStreamWrap)).ShowDialog();
             });
@@ -609,7 +619,7 @@ namespace Cyvofen.FMSCStudio.MainWindow
         {
             runJob(() =>
             {
-                IConnectedDevice device = selectDevice(UsbActions.EraseUserArea);
+                IConnectedDevice device = selectDevice(UsbActions.ExecuteEraseUserArea);
                 if (device != null)
                 {
                     var progress = new UsbTransferProgressGui(device);
@@ -623,7 +633,7 @@ namespace Cyvofen.FMSCStudio.MainWindow
         {
             runJob(() =>
             {
-                IConnectedDevice device = selectDevice(UsbActions.FirmwareUpdate);
+                IConnectedDevice device = selectDevice(UsbActions.ExecuteSystemUpload);
                 string fileName;
                 if (device != null && _DialogService.ShowOpenFileDialog("*.*|*.*", out fileName) == true)
                 {
