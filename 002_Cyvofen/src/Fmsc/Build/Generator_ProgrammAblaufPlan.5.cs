@@ -41,17 +41,17 @@ namespace Cyvofen.Fmsc.Build
                 // tests expect to be reported as not connected. Only those get an Index and a
                 // TableName, so the tests can check that an error carries them.
                 activeport0.ActiveConnectors_test.Add(new ActiveConnectorStub(5, "Cyvofen_Id_D0-P1-C1"));
-                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D0-P1-C1", new BaseConnectorStub("Cyvofen_Id_D0-P1-C1", 1, 4, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
+                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D0-P1-C1", 1, 4, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
 
                 ActivePortStub activeport1 = new ActivePortStub();
                 activeport1.ActiveConnectors_test.Add(new ActiveConnectorStub(-1, "Cyvofen_Id_D0-P2-C1"));
                 activeport1.ActiveConnectors_test[0].Index = 10;
                 activeport1.ActiveConnectors_test[0].TableName = "ActiveConnector";
-                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D0-P2-C1", new BaseConnectorStub("Cyvofen_Id_D0-P2-C1", 1, 2, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
+                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D0-P2-C1", 1, 2, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
 
                 ActivePortStub activeport2 = new ActivePortStub();
                 activeport2.ActiveConnectors_test.Add(new ActiveConnectorStub(4, "Cyvofen_Id_D0-P3-C1"));
-                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D0-P3-C1", new BaseConnectorStub("Cyvofen_Id_D0-P3-C1", 1, 1, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
+                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D0-P3-C1", 1, 1, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
 
                 ((ProjectGetActivePortStub)project.GetCore.ActivePort).ByDeviceNumber_Test.Add(0, new List<iActivePort>() { activeport0, activeport1, activeport2 });
 
@@ -62,29 +62,29 @@ namespace Cyvofen.Fmsc.Build
                 activeport3.ActiveConnectors_test.Add(new ActiveConnectorStub(-1, "Cyvofen_Id_D2-P1-C2"));
                 activeport3.ActiveConnectors_test[1].Index = 554;
                 activeport3.ActiveConnectors_test[1].TableName = "AnotherActiveConnectorTable";
-                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D2-P1-C1", new BaseConnectorStub("Cyvofen_Id_D2-P1-C1", 8, 1, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
-                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D2-P1-C2", new BaseConnectorStub("Cyvofen_Id_D2-P1-C2", 8, 2, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
+                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D2-P1-C1", 8, 1, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
+                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D2-P1-C2", 8, 2, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
 
                 ActivePortStub activeport4 = new ActivePortStub();
                 activeport4.ActiveConnectors_test.Add(new ActiveConnectorStub(-1, "Cyvofen_Id_D2-P2-C1"));
-                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D2-P2-C1", new BaseConnectorStub("Cyvofen_Id_D2-P2-C1", 7, 1, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
+                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D2-P2-C1", 7, 1, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
                 activeport4.ActiveConnectors_test[0].Index = 2;
                 activeport4.ActiveConnectors_test[0].TableName = "ActiveConnector";
 
                 ActivePortStub activeport5 = new ActivePortStub();
                 activeport5.ActiveConnectors_test.Add(new ActiveConnectorStub(2, "Cyvofen_Id_D2-P3-C1    "));
-                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D2-P3-C1", new BaseConnectorStub("Cyvofen_Id_D2-P3-C1", 7, 2, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
+                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D2-P3-C1", 7, 2, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
 
 
                 ((ProjectGetActivePortStub)project.GetCore.ActivePort).ByDeviceNumber_Test.Add(2, new List<iActivePort>() { activeport3, activeport4, activeport5 });
 
                 ActivePortStub activeport6 = new ActivePortStub();
                 activeport6.ActiveConnectors_test.Add(new ActiveConnectorStub(1, "Cyvofen_Id_D3-P1-C1"));
-                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D3-P1-C1", new BaseConnectorStub("Cyvofen_Id_D3-P1-C1", 5, 0, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
+                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D3-P1-C1", 5, 0, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
 
                 ActivePortStub activeport7 = new ActivePortStub();
                 activeport7.ActiveConnectors_test.Add(new ActiveConnectorStub(-1, "Cyvofen_Id_D3-P2-C1"));
-                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add("Cyvofen_Id_D3-P2-C1", new BaseConnectorStub("Cyvofen_Id_D3-P2-C1", 5, 0, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
+                ((ProjectGetBaseObjectStub)project.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D3-P2-C1", 5, 0, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
                 activeport7.ActiveConnectors_test[0].Index = 9;
                 activeport7.ActiveConnectors_test[0].TableName = "ActiveConnectorTable";
 
