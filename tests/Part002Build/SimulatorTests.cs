@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using Cyvofen.Fmsc.Simulator;
+using Cyvofen.Fmsc.Simulator.Memory;
+using NUnit.Framework;
+
+namespace FMSCStudio.Tests.Part002Build
+{
+    [TestFixture]
+    public class SimulatorTests
+    {
+        /// <summary>Resource memory of the test, 32 bits per handle.</summary>
+        private class ResourcesFake : ISimulatorResources
+        {
+            public readonly Dictionary<ushort, uint> Mem = new Dictionary<ushort, uint>();
+            private uint get(ushort a) { uint v; return Mem.TryGetValue(a, out v) ? v : 0; }
+            public void SetResourceMem(ProjectType p, ushort a, bool v) { Mem[a] = v ? 1u : 0u; }
+            public void SetResourceMem(ProjectType p, ushort a, byte v) { Mem[a] = v; }
+            public void SetResourceMem(ProjectType p, ushort a, ushort v) { Mem[a] = v; }
+            public void SetResourceMem(ProjectType p, ushort a, uint v) { Mem[a] = v; }
+            public bool GetResourceMemBool(ProjectType p, ushort a) { return get(a) != 0; }
+            public byte GetResourceMem8bit(ProjectType p, ushort a) { return (byte)get(a); }
+            public ushort GetResourceMem16bit(ProjectType p, ushort a) { return (ushort)get(a); }
+            public uint GetResourceMem32bit(ProjectType p, ushort a) { return get(a); }
+            public void CreateTimerResources(ProjectType p, ushort count, int step) { }
+            public void IncreaseTimerValue(ProjectType p, ushort t) { }
+            public uint GetTimerValue(ProjectType p, ushort t) { return 0; }
+            public void ResetTimerValue(ProjectType p, ushort t) { }
+            public void ClearSystemMemory(ProjectType p) { Mem.Clear(); }
+        }
+
+        /// <summary>An app module that adds its two inputs; like its results, its inputs come count first.</summary>
+        private class AdderModule : ISimulatorModuleRunner
+        {
+            public int Module;
+            public List<uint> Run(ProjectType projType, int moduleNumber, List<uint> inputParams)
+            {
+                Module = moduleNumber;
+                Assert.AreEqual(2u, inputParams[0]);
+                return new List<uint> { 1, inputParams[1] + inputParams[2] };
+            }
+        }
+
+        [Test]
+        public void ProcessPAP_ReadsDeviceInputsRunsTheModuleAndWritesItsResultToTheDevice()
+        {
+            ResourcesFake resources = new ResourcesFake();
+            SimulatorDeviceIo deviceIo = new SimulatorDeviceIo();
+            AdderModule module = new AdderModule();
+            SimulatorPapInterpreter pap = new SimulatorPapInterpreter(resources, new SimulatorAppMemory(), deviceIo, module);
+            deviceIo.SetDeviceIo(ProjectType.MainProject, DeviceIoType.Input, 0, 1, true, 0x04);
+            deviceIo.SetDeviceIo(ProjectType.MainProject, DeviceIoType.Input, 0, 2, (byte)41);
+
+            List<byte> program = new List<byte>();
+            program.AddRange(new byte[] { 0x1D, 0 });                       // device frame
+            program.AddRange(new byte[] { 0x01, 0, 1, 0x04, 0x10, 0x00 });  // input bit -> resource 0x10
+            program.AddRange(new byte[] { 0x03, 0, 2, 0x11, 0x00 });        // input byte -> resource 0x11
+            program.AddRange(new byte[] { 0x14, 0x10, 0x00, 0x14, 0x11, 0x00 }); // push both
+            program.Add(0x1C);                                              // run module 500
+            program.AddRange(BitConverter.GetBytes(0u));
+            program.AddRange(BitConverter.GetBytes(500));
+            program.AddRange(BitConverter.GetBytes(0u));
+            program.AddRange(new byte[] { 0x19, 0x12, 0x00 });              // pop -> resource 0x12
+            program.AddRange(new byte[] { 0x0D, 0, 3, 0x12, 0x00 });        // resource 0x12 -> output byte
+            program.Add(0x1F);
+
+            pap.ProcessPAP(ProjectType.MainProject, program.ToArray());
+
+            Assert.AreEqual(500, module.Module);
+            Assert.AreEqual(42u, resources.Mem[0x12]);
+            Assert.AreEqual(42, deviceIo.GetDeviceIo8bit(ProjectType.MainProject, DeviceIoType.Output, 0, 3));
+        }
+    }
+}
