@@ -49,7 +49,6 @@ namespace Cyvofen.Fmsc.Projects
             PenDebugDefault = _Layout.PenWithRatio(BaseLayout.PenWithRatioStatus.DebugStandard, baseSize);
             PenDebugOn = _Layout.PenWithRatio(BaseLayout.PenWithRatioStatus.DebugBoolTrue, baseSize);
             PenDebugOff = _Layout.PenWithRatio(BaseLayout.PenWithRatioStatus.DebugBoolFalse, baseSize);
-            _PenPageLimits = _Layout.Pen(BaseLayout.PenNoRatioStatus.Standard);
         }
 
         /// <summary>
