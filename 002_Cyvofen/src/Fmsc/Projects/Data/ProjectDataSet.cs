@@ -39,11 +39,6 @@ namespace Cyvofen.Fmsc.Projects
             this.Tables.Add(new DeviceInitDataSafetyOutputDelayDataTable());
         }
 
-        protected ProjectDataSet(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context)
-            : base(info, context)
-        {
-        }
-
         public ActivePortsDataTable ActivePorts { get { return (ActivePortsDataTable)this.Tables["ActivePorts"]; } }
         public ActiveConnectorsDataTable ActiveConnectors { get { return (ActiveConnectorsDataTable)this.Tables["ActiveConnectors"]; } }
         public ActiveNetSegmentDataTable ActiveNetSegment { get { return (ActiveNetSegmentDataTable)this.Tables["ActiveNetSegment"]; } }
@@ -336,7 +331,7 @@ namespace Cyvofen.Fmsc.Projects
                 this.Columns.Add("TEXT_ORIGINAL", typeof(string));
                 this.Columns.Add("FIX_POSITION", typeof(bool));
                 this.Columns.Add("SHOW_TRIGGER_ORIGINAL", typeof(string));
-                this.Columns.Add("SHOW_TRIGGER", typeof(bool));
+                this.Columns.Add("SHOW_TRIGGER", typeof(bool)).DefaultValue = true;
                 this.Columns.Add("READ_ONLY", typeof(bool));
                 this.Columns.Add("X", typeof(int));
                 this.Columns.Add("Y", typeof(int));
