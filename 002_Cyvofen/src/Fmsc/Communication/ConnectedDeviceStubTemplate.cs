@@ -13,7 +13,7 @@ namespace Cyvofen.Fmsc.Communication
         public event ConnectedDevice.DelegateUsbDeviceDisconnected EventUsbDeviceDisconnected;
         public event ConnectedDevice.DelegateStreamStateChanged EventStreamStateChanged;
         public event ConnectedDevice.DelegateMinMaxCycleTimeChanged EventMinMaxCycleTimeChanged;
-        public event Action EventNewErrorData;
+        public virtual event Action EventNewErrorData;
 
         /// <summary>
         /// These auto-properties only store what is set on them, so a test can assign whatever
@@ -138,7 +138,7 @@ namespace Cyvofen.Fmsc.Communication
         {
             throw new NotImplementedException();
         }
-        public void RefreshErrorData()
+        public virtual void RefreshErrorData()
         {
             throw new NotImplementedException();
         }
