@@ -37,7 +37,7 @@ namespace Cyvofen.Fmsc.Build
         /// </summary>
         public PasswortSchutzModul Test_Modul_PasswortSchutz;
         public ProjectDataModul Test_Modul_ProjectData;
-        public IProjectIdModule Test_Modul_ProjectID;
+        public ProjectIdModule Test_Modul_ProjectID;
         public ProjectVersionModul Test_Modul_ProjectVersion;
         public IInitDataModul Test_Modul_InitData;
         public IProjectNameModule Test_Modul_ProjectName;
