@@ -3,7 +3,7 @@ namespace Cyvofen.Core.Interfaces
     /// <summary>
     /// Master device and the resources it offers.
     /// </summary>
-    public interface iBaseDeviceMaster : IBaseDevice
+    public interface iBaseDeviceMaster
     {
         iBaseResources[] Resources { get;}
     }

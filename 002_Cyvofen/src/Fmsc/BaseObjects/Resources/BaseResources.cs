@@ -302,7 +302,7 @@ namespace Cyvofen.Fmsc.BaseObjects.Resources
             // ===============================================================
             // Stub.Test-Objekte
 
-            private class BaseDeviceMaster_Stub : BaseDeviceMasterStubTemplate, iBaseDeviceMaster
+            private class BaseDeviceMaster_Stub : iBaseDeviceMaster
             {
                 iBaseResources[] iBaseDeviceMaster.Resources
                 {
