@@ -39,7 +39,7 @@ namespace Cyvofen.Fmsc.Projects
         /// Returns the same instance as Get, typed as IProjectGetCore. Any assignment to _Get
         /// changes both properties at once.
         /// </summary>
-        public IProjectGetCore GetCore => _Get;
+        public virtual IProjectGetCore GetCore => _Get;
 
         public event DelegateNewItemAdded EventNewItemAdded;
 

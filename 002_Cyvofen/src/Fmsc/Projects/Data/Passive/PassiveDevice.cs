@@ -135,7 +135,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Passive
             foreach( var m in modules )
             {
               var appmodule = _GebundenesProject.BaseObjectProvider.Find( m.Id ) as IBaseAppModule;
-              if( !_GebundenesProject.BaseObjectProvider.IsAppModuleAllowed( base_item, appmodule ) )
+              if( !_GebundenesProject.BaseObjectProvider.IsAppModuleAllowed( (IBaseDevice)base_item, appmodule ) )
               {
                 m.ToDelete = true;
                 _GebundenesProject.Update( m );
@@ -147,7 +147,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Passive
               if( d.Id != this.Id )
               {
                 var device = _GebundenesProject.BaseObjectProvider.Find( d.Id ) as IBaseDevice;
-                if( !_GebundenesProject.BaseObjectProvider.IsDeviceAllowed( (int)base_item.UsbActions.DeviceUniqueId, (int)device.UsbActions.DeviceUniqueId ) )
+                if( !_GebundenesProject.BaseObjectProvider.IsDeviceAllowed( (int)((IBaseDevice)base_item).UsbActions.DeviceUniqueId, (int)device.UsbActions.DeviceUniqueId ) )
                 {
                   d.ToDelete = true;
                   _GebundenesProject.Update( d );
@@ -166,7 +166,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Passive
               foreach( var m in modules )
               {
                 var appmodule = comb.BaseObjectProvider.Find( m.Id ) as IBaseAppModule;
-                if( !comb.BaseObjectProvider.IsAppModuleAllowed( base_item, appmodule ) )
+                if( !comb.BaseObjectProvider.IsAppModuleAllowed( (IBaseDevice)base_item, appmodule ) )
                 {
                   m.ToDelete = true;
                   comb.Update( m );
@@ -178,7 +178,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Passive
           // The new master id is registered only after every app module and device has been
           // checked against base_item, so those checks run while the previous master setting is
           // still in place.
-          _GebundenesProject.BaseObjectProvider.NewMasterDeviceSet( (int)base_item.UsbActions.DeviceUniqueId );  //Erst setzen, wenn alle andern gecheckt sind
+          _GebundenesProject.BaseObjectProvider.NewMasterDeviceSet( (int)((IBaseDevice)base_item).UsbActions.DeviceUniqueId );  //Erst setzen, wenn alle andern gecheckt sind
         }//wenn neuer Eintrag hinzugefügt wurde
       }
 
