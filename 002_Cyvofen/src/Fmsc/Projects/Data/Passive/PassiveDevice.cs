@@ -200,9 +200,9 @@ namespace Cyvofen.Fmsc.Projects.Data.Passive
           new DataItemElement[]
           {
             new Data.Items.DataItemElement(iDataItem_statics.ColumnName_Index,0),
-            new Data.Items.DataItemElement(Items.Id_Item.ColumnName_Id,"Test"), 
+            new Data.Items.DataItemElement(Data.Items.Id_Item.ColumnName_Id,"Test"), 
             new DataItemElement(PassiveDevice.ColumnName_DeviceNr, 1 ),
-            new Data.Items.DataItemElement(Items.StatusItem.ColumnName_Status,StatusItem.Status.AsNew.ToString())
+            new Data.Items.DataItemElement(Data.Items.StatusItem.ColumnName_Status,StatusDefinition.Normal)
           },
           new ProjectStubTemplate()
         );
