@@ -28,7 +28,7 @@ namespace Cyvofen.Fmsc.BaseObjects
         /// Class id 75 is the one the tests expect in every error raised here. All Error objects in
         /// this class are built against this config.
         /// </summary>
-        private ErrorConfig _EC = new ErrorConfig(Assembly.GetExecutingAssembly().GetManifestResourceStream("Cyvofen.FMSC.ErrTxt_CallaTia.xml"), "CallaTia", 75);
+        private ErrorConfig _EC = new ErrorConfig(Assembly.GetExecutingAssembly().GetManifestResourceStream("Cyvofen.Fmsc.ErrTxt_CallaTia.xml"), "CallaTia", 75);
         private IAppSettingsReader _AppSettingsReaderX = new AppSettingsReaderWrap();
 
         public string _Category;

@@ -30,7 +30,7 @@ namespace Cyvofen.Fmsc.Projects
     {
 
         private ErrorConfig _EC = new ErrorConfig(System.Reflection.Assembly.GetExecutingAssembly()
-            .GetManifestResourceStream("Cyvofen.FMSC.ErrTxt_CallaTia.xml")
+            .GetManifestResourceStream("Cyvofen.Fmsc.ErrTxt_CallaTia.xml")
             , "CallaTia"
             , 218u);
 

@@ -122,7 +122,7 @@ namespace Cyvofen.Fmsc.Rules
         }
 
         [NonSerialized()]
-        private static Stream errStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(@"Cyvofen.Melvoza.ErrTxt_CallaTia.xml");
+        private static Stream errStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(@"Cyvofen.Fmsc.ErrTxt_CallaTia.xml");
         [NonSerialized()]
         private static ErrorConfig _EC = new ErrorConfig(errStream, "CallaTia", 0x000000DD);
     }

@@ -41,7 +41,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Items
         /// Error texts come from an embedded resource; error 1,1 from this table is raised when a
         /// loaded record lacks a column.
         /// </summary>
-        protected ErrorConfig _pEC = new ErrorConfig(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Cyvofen.FMSC.ErrTxt_CallaTia.xml"),
+        protected ErrorConfig _pEC = new ErrorConfig(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Cyvofen.Fmsc.ErrTxt_CallaTia.xml"),
             "CallaTia", 208);
         #endregion
 

@@ -232,7 +232,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Items {
         /// <param name="NameDataItemElement"></param>
         /// <param name="startvalue"></param>
         /// <param name="testvalues"></param>
-        public static void TestDataItemElementTwoWayBinding(iDataItem ClassUnderTest,string NameAccessor,string NameDataItemElement,object startvalue,object[] testvalues) {
+        public static void TestDataItemElementTwoWayBinding(iDataItem ClassUnderTest,string NameAccessor,string NameDataItemElement,object startvalue,params object[] testvalues) {
             // test verwendet eine x2x verteilung dataitemelement > objeekt > accessor
 
             IDataItemElement DataItemElementObject = FindDataItemElement(NameDataItemElement,ClassUnderTest);
@@ -325,7 +325,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Items {
         /// <param name="NameDataItemElement"></param>
         /// <param name="startvalue"></param>
         /// <param name="testvalues"></param>
-        public static void TestDataItemElementGetOnly(iDataItem ClassUnderTest,string NameAccessor,string NameDataItemElement,object startvalue,object[] testvalues) {
+        public static void TestDataItemElementGetOnly(iDataItem ClassUnderTest,string NameAccessor,string NameDataItemElement,object startvalue,params object[] testvalues) {
             // Only the element can be written here, so each test value is set on the element and
             // read back through the getter.
             IDataItemElement DataItemElementObject = FindDataItemElement(NameDataItemElement,ClassUnderTest);

@@ -678,6 +678,14 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
                 InitValues2,
             }
 
+            // Value sets of the init values the stub device offers; the numbers are those that
+            // ProjectGetPassiveDeviceStubTemplate gives the same init values.
+            private enum eIN_ExternTest { Off = 0, C3T_Inverted = 3 }
+            private enum eEC_LinResolution { Rate50mm = 2, Rate150m = 9 }
+            private enum eEC_RotResolution { Rate1 = 12, Rate64 = 20 }
+            private enum eEC_LinSpeedCalcBase { s1 = 3 }
+            private enum eEC_RotSpeedCalcBase { min1 = 5 }
+
             private class PassiveDeviceStub : PassiveDeviceStubTemplate, iPassiveDevice
             {
                 /// <summary>

@@ -19,7 +19,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Active.AppConfigs
         /// The error texts come from an embedded resource in this assembly. The number passed here
         /// is the module number that the tests expect in the raised error.
         /// </summary>
-        protected ErrorConfig _pEC = new ErrorConfig(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Cyvofen.FMSC.ErrTxt_CallaTia.xml"), "CallaTia", 213);
+        protected ErrorConfig _pEC = new ErrorConfig(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Cyvofen.Fmsc.ErrTxt_CallaTia.xml"), "CallaTia", 213);
         #region Variables
 
         protected iProject _Project;
