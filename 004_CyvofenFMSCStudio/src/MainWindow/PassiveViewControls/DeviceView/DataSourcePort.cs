@@ -17,6 +17,7 @@ using System.Windows.Media;
 using Cyvofen.Fmsc.Projects.Get;
 using System.Windows.Media.Imaging;
 using Cyvofen.Fmsc.BaseObjects;
+using Cyvofen.Fmsc.Graphic.Layout;
 using NUnit.Framework;
 using Cyvofen.Fmsc.Projects.Interfaces;
 using Cyvofen.Core;
