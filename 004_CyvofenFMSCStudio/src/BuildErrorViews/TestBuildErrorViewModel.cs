@@ -260,7 +260,7 @@ namespace Cyvofen.FMSCStudio.BuildErrorViews
             Assert.AreEqual(string.Empty, sut.ErrorDetail, "falsche Fehelrbeschreinung");
             Assert.AreEqual("no Project", sut.SourceProject, "falsche Fehelrbeschreinung");
             Assert.IsNull(sut.ErrorPosition,"Position darf nicht gesetzt sein");
-            Assert.IsNullOrEmpty(sut.ProjectName, "Name nicht gesichert");
+            Assert.That(sut.ProjectName, NUnit.Framework.Is.Null.Or.Empty, "Name nicht gesichert");
         }
         [Test]
         public void TestBuildErrorViewModel_ErrorDetail_ActiveConnector_Main()

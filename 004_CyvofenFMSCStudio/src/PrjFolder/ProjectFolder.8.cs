@@ -419,7 +419,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                 Assert.AreEqual(0, project.Test_streamWrite_CallCount, "Methode streamWrite soll nicht angerufen werden");
                 // After a cancelled folder choice, FileName and IsSaved must stay untouched, and
                 // no file may be opened.
-                Assert.IsNullOrEmpty(project.FileName, "Dateiname wurde gesichert");
+                Assert.That(project.FileName, NUnit.Framework.Is.Null.Or.Empty, "Dateiname wurde gesichert");
                 Assert.IsFalse(project.IsSaved, "Status: >>aktuellesFile auf Festplatte gesichert<< wurde gesetzt");
             }
 

@@ -156,7 +156,7 @@ public partial class ProjectFolder
                          Assert.IsFalse(_FsServiceStub.Test_FileOpenCalled, "No file should be created");
 
                          // Filenamenvariable wurde nicht gesetzt
-                         Assert.IsNullOrEmpty(_theObj.FileName, "Dateiname wurde gesichert");
+                         Assert.That(_theObj.FileName, NUnit.Framework.Is.Null.Or.Empty, "Dateiname wurde gesichert");
 
                          // Status: >>aktuellesFile auf Festplatte gepspeichert
                          Assert.IsFalse(_theObj.IsSaved, "Status: >>aktuellesFile auf Festplatte gesichert<< wurde gesetzt");
@@ -708,7 +708,7 @@ public partial class ProjectFolder
                          Assert.IsFalse(_mbResult, "wrong dialog result");
                          // SaveToFile is called without a file name because none is set, leaving
                          // the choice of path to it.
-                         Assert.IsNullOrEmpty(_theObj.Test_SaveToFile_Filename, "Es wurde ein Filename übergeben");
+                         Assert.That(_theObj.Test_SaveToFile_Filename, NUnit.Framework.Is.Null.Or.Empty, "Es wurde ein Filename übergeben");
                          Assert.IsTrue(_theObj.Test_SaveToFile_Called, "SaveToFile ist nicht aufgerufen worden");
                          Assert.IsFalse(_theObj.Test_createUsbDeviceSelectionGui_Called,
                               "Die Methode ProjectFolder.createUsbDeviceSelectionGui wurde nicht aufgerufen");
@@ -754,7 +754,7 @@ public partial class ProjectFolder
                          // SaveToFile has to be tried before the error surfaces, and the USB
                          // dialogs must never be created after it fails.
                          Assert.IsTrue(_theObj.Test_SaveToFile_Called, "SaveToFile soll aufgerufen werden");
-                         Assert.IsNullOrEmpty(_theObj.Test_SaveToFile_Filename, "SaveToFile wurde mit fascher Dateiname aufgerufen");
+                         Assert.That(_theObj.Test_SaveToFile_Filename, NUnit.Framework.Is.Null.Or.Empty, "SaveToFile wurde mit fascher Dateiname aufgerufen");
                          Assert.IsFalse(_theObj.Test_createUsbDeviceSelectionGui_Called, "Die Methode ProjectFolder.createUsbDeviceSelectionGui wurde nicht aufgerufen");
                          Assert.IsFalse(_theObj.Test_createUsbTransferProgressGui_Called, "Die Methode ProjectFolder.createTransferProgressGui wurde nicht aufgerufen");
                     #endregion

@@ -65,7 +65,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                 // The file name was empty before the call, so SaveToFile must receive an empty or
                 // null name and is expected to ask for a path itself instead of reusing an old
                 // one.
-                Assert.IsNullOrEmpty(testFolder.Test_SaveToFile_Filename, "SaveToFile wurde mit fascher Dateiname aufgerufen");
+                Assert.That(testFolder.Test_SaveToFile_Filename, NUnit.Framework.Is.Null.Or.Empty, "SaveToFile wurde mit fascher Dateiname aufgerufen");
                 // If CanUpload is false, SaveToDevice must stop before device selection. No device
                 // dialog and no transfer dialog may be created.
                 Assert.IsFalse(testFolder.Test_createUsbDeviceSelectionGui_Called, "Die Methode ProjectFolder.createUsbDeviceSelectionGui wurde nicht aufgerufen");
@@ -124,7 +124,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                 //ACT + ASSERT
                 Assert.IsFalse(testFolder.SaveToDevice(), "wrong result");
                 Assert.IsTrue(testFolder.Test_SaveToFile_Called, "SaveToFile soll aufgerufen werden");
-                Assert.IsNullOrEmpty(testFolder.Test_SaveToFile_Filename, "SaveToFile wurde mit fascher Dateiname aufgerufen");
+                Assert.That(testFolder.Test_SaveToFile_Filename, NUnit.Framework.Is.Null.Or.Empty, "SaveToFile wurde mit fascher Dateiname aufgerufen");
                 Assert.IsTrue(testFolder.Test_createUsbDeviceSelectionGui_Called, "Die Methode ProjectFolder.createUsbDeviceSelectionGui wurde nicht aufgerufen");
                 Assert.IsTrue(uDevGuiStub.Test_ShowDialog_Called, "Geräteauswahl Dialog wurde nicht angezeigt");
                 // After selection is cancelled, no transfer progress window may be created, even
@@ -207,7 +207,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                 //ACT + ASSERT
                 Assert.IsTrue(testFolder.SaveToDevice(), "wrong upload result");
                 Assert.IsTrue(testFolder.Test_SaveToFile_Called, "SaveToFile soll nicht aufgerufen werden");
-                Assert.IsNullOrEmpty(testFolder.Test_SaveToFile_Filename, "SaveToFile wurde mit fascher Dateiname aufgerufen");
+                Assert.That(testFolder.Test_SaveToFile_Filename, NUnit.Framework.Is.Null.Or.Empty, "SaveToFile wurde mit fascher Dateiname aufgerufen");
                 Assert.IsTrue(testFolder.Test_createUsbDeviceSelectionGui_Called, "Die Methode ProjectFolder.createUsbDeviceSelectionGui wurde nicht aufgerufen");
                 Assert.IsTrue(uDevGuiStub.Test_ShowDialog_Called, "Geräteauswahl Dialog wurde nicht angezeigt");
                 Assert.IsTrue(testFolder.Test_createUsbTransferProgressGui_Called, "Die Methode ProjectFolder.createTransferProgressGui wurde nicht aufgerufen");

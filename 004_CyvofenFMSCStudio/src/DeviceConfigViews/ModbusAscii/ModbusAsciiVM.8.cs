@@ -29,7 +29,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
 
                 ModbusAsciiVM sut = new ModbusAsciiVM(Test_PassiveDevice, FakeItEasy.A.Fake<IDialogService>(), () => { return; });
                 NUnit.Framework.Assert.AreEqual("1", sut.BusAddress, "Wrong initial value");                
-                NUnit.Framework.Assert.IsNullOrEmpty(sut["BusAddress"], "Valid value but Errortext set");
+                NUnit.Framework.Assert.That(sut["BusAddress"], NUnit.Framework.Is.Null.Or.Empty, "Valid value but Errortext set");
 
                 IDeviceConfigData data = null;
                 FakeItEasy.A.CallTo(() => Test_PassiveDevice.Project.Update(FakeItEasy.A<iDataItem>.Ignored)).Invokes((iDataItem update) => { data = update as IDeviceConfigData; return; });
@@ -51,7 +51,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
                 NUnit.Framework.Assert.AreEqual("247", sut.BusAddress, "Wrong value");
                 NUnit.Framework.Assert.AreEqual(1, data.DataIndex, "Wrong element in update");
                 NUnit.Framework.Assert.AreEqual(247, data.DataValue, "Wrong value in update");
-                NUnit.Framework.Assert.IsNullOrEmpty(sut["BusAddress"], "Valid value but Errortext set");
+                NUnit.Framework.Assert.That(sut["BusAddress"], NUnit.Framework.Is.Null.Or.Empty, "Valid value but Errortext set");
                 
                 data = null;
                 FakeItEasy.A.CallTo(() => Test_PassiveDevice.Project.Update(FakeItEasy.A<iDataItem>.Ignored)).Invokes((iDataItem update) => { data = update as IDeviceConfigData; return; });
@@ -94,7 +94,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
 
                 ModbusAsciiVM sut = new ModbusAsciiVM(Test_PassiveDevice, FakeItEasy.A.Fake<IDialogService>(), () => { return; });
                 NUnit.Framework.Assert.AreEqual("0", sut.InputAddress, "Wrong initial value");
-                NUnit.Framework.Assert.IsNullOrEmpty(sut["InputAddress"], "Valid value but Errortext set");
+                NUnit.Framework.Assert.That(sut["InputAddress"], NUnit.Framework.Is.Null.Or.Empty, "Valid value but Errortext set");
 
                 // The batched update can carry both config data and renamed ports. Any other item
                 // type fails the test in the callback.

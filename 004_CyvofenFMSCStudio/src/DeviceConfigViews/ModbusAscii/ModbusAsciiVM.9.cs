@@ -23,7 +23,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
                 var vm = new ModbusAsciiVM(Test_PassiveDevice, FakeItEasy.A.Fake<IDialogService>(), null);
 
                 NUnit.Framework.Assert.AreEqual("2", vm.OutputAddress, "Wrong initial value");
-                NUnit.Framework.Assert.IsNullOrEmpty(vm["OutputAddress"], "Valid value but Errortext set");
+                NUnit.Framework.Assert.That(vm["OutputAddress"], NUnit.Framework.Is.Null.Or.Empty, "Valid value but Errortext set");
 
                 var udpatedData = new List<IDeviceConfigData>();
                 var updatedPorts = new List<iPassivePort>();
@@ -150,7 +150,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
                 allowMultipleUpdates(false, null);
 
                 NUnit.Framework.Assert.AreEqual("800", vm.BLxT_ProgrammingTime, "Wrong initial value");
-                NUnit.Framework.Assert.IsNullOrEmpty(vm["BLxT_ProgrammingTime"], "Valid value but Errortext set");
+                NUnit.Framework.Assert.That(vm["BLxT_ProgrammingTime"], NUnit.Framework.Is.Null.Or.Empty, "Valid value but Errortext set");
 
                 IDeviceConfigData data = null;
 
@@ -176,7 +176,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
                 NUnit.Framework.Assert.AreEqual("2000", vm.BLxT_ProgrammingTime, "Wrong value");
                 NUnit.Framework.Assert.AreEqual(7, data.DataIndex, "Wrong element in update");
                 NUnit.Framework.Assert.AreEqual(2000, data.DataValue, "Wrong value in update");
-                NUnit.Framework.Assert.IsNullOrEmpty(vm["BLxT_ProgrammingTime"], "Valid value but Errortext set");
+                NUnit.Framework.Assert.That(vm["BLxT_ProgrammingTime"], NUnit.Framework.Is.Null.Or.Empty, "Valid value but Errortext set");
 
                 data = null;
 
@@ -194,7 +194,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
                 NUnit.Framework.Assert.AreEqual("600", vm.BLxT_ProgrammingTime, "Wrong value");
                 NUnit.Framework.Assert.AreEqual(7, data.DataIndex, "Wrong element in update");
                 NUnit.Framework.Assert.AreEqual(600, data.DataValue, "Wrong value in update");
-                NUnit.Framework.Assert.IsNullOrEmpty(vm["BLxT_ProgrammingTime"], "Valid value but Errortext set");
+                NUnit.Framework.Assert.That(vm["BLxT_ProgrammingTime"], NUnit.Framework.Is.Null.Or.Empty, "Valid value but Errortext set");
 
                 allowSingleUpdates(false, null);
 
@@ -210,7 +210,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
                 }
 
                 NUnit.Framework.Assert.AreEqual("600", vm.BLxT_ProgrammingTime, "Wrong value");
-                NUnit.Framework.Assert.IsNullOrEmpty(vm["BLxT_ProgrammingTime"], "value not changed but Errortext set");
+                NUnit.Framework.Assert.That(vm["BLxT_ProgrammingTime"], NUnit.Framework.Is.Null.Or.Empty, "value not changed but Errortext set");
             }
 
             [NUnit.Framework.Test]
