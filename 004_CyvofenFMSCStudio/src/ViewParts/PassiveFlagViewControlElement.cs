@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Media;
 using Cyvofen.Core.Interfaces;
@@ -18,11 +19,18 @@ namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.FlagView
         public event Action<iActivePort> EventActivePortDoubleClick;
 
         private readonly iPassivePort _MyPassivePort;
+        private readonly iProject _Project;
+        private readonly ObservableCollection<DataSourceFlagActivePort> _ActivePorts = new ObservableCollection<DataSourceFlagActivePort>();
         private readonly SolidColorBrush _BackgroundNormal;
         private readonly SolidColorBrush _BackgroundSelect;
         private bool _IsRegisteredToEvents = false;
 
         public iPassivePort MyPassivePort { get { return _MyPassivePort; } }
+
+        /// <summary>
+        /// The places in the workspace where the flag is used, shown as children of the flag.
+        /// </summary>
+        public ObservableCollection<DataSourceFlagActivePort> ActivePorts { get { return _ActivePorts; } }
 
         /// <summary>
         /// The number of the flag owning the port, as text.
@@ -42,6 +50,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.FlagView
             _MyPassivePort = passivePort;
             IsSelectable = true;
             iProject prj = passivePort.Project as iProject;
+            _Project = prj;
             _BackgroundNormal = new SolidColorBrush(prj.Layout.GetColor("Cyvofen_Id_Layout_PassiveView", "Flags"));
             _BackgroundNormal.Freeze();
             _BackgroundSelect = new SolidColorBrush(prj.Layout.GetColor("Cyvofen_Id_Layout_PassiveView", "Flags", "Select"));
@@ -51,6 +60,11 @@ namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.FlagView
             ItemEnabled.Value = true;
             SelectedStatus.Value = passivePort.Status.Status_Select;
             BackGroundColorBrush.Value = SelectedStatus.Value ? _BackgroundSelect : _BackgroundNormal;
+            if (passivePort.ActivePorts != null)
+            {
+                foreach (iActivePort activePort in passivePort.ActivePorts)
+                    _ActivePorts.Add(new DataSourceFlagActivePort(activePort));
+            }
             IsRegisteredToEvents = true;
         }
 
@@ -73,13 +87,19 @@ namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.FlagView
                     name.Event_ValueChanged += item_Event_ValueChanged;
                     status.Event_ValueChanged += item_Event_ValueChanged;
                     _MyPassivePort.AutoUpdate = true;
+                    _Project.EventNewItemAdded += handler_Project_ItemAddedOrDeleted;
+                    _Project.EventItemDeleted += handler_Project_ItemAddedOrDeleted;
                 }
                 else
                 {
                     name.Event_ValueChanged -= item_Event_ValueChanged;
                     status.Event_ValueChanged -= item_Event_ValueChanged;
                     _MyPassivePort.AutoUpdate = false;
+                    _Project.EventNewItemAdded -= handler_Project_ItemAddedOrDeleted;
+                    _Project.EventItemDeleted -= handler_Project_ItemAddedOrDeleted;
                 }
+                foreach (DataSourceFlagActivePort activePort in _ActivePorts)
+                    activePort.IsRegisteredToEvents = value;
             }
         }
 
@@ -92,6 +112,28 @@ namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.FlagView
             {
                 SelectedStatus.Value = new Status(item).Status_Select;
                 BackGroundColorBrush.Value = SelectedStatus.Value ? _BackgroundSelect : _BackgroundNormal;
+            }
+        }
+
+        /// <summary>
+        /// An active port bound to this flag is shown when it is placed and dropped when deleted.
+        /// </summary>
+        private void handler_Project_ItemAddedOrDeleted(object sender, iDataItem item)
+        {
+            iActivePort activePort = item as iActivePort;
+            if (activePort == null || activePort.BindIndex != _MyPassivePort.Index || activePort.BindTableName != _MyPassivePort.TableName)
+                return;
+            DataSourceFlagActivePort shown = _ActivePorts.FirstOrDefault(a => a.MyActivePort.Index == activePort.Index);
+            if (item.ToDelete && shown != null)
+            {
+                shown.IsRegisteredToEvents = false;
+                _ActivePorts.Remove(shown);
+            }
+            else if (!item.ToDelete && shown == null)
+            {
+                shown = new DataSourceFlagActivePort(activePort);
+                _ActivePorts.Add(shown);
+                shown.IsRegisteredToEvents = true;
             }
         }
     }
