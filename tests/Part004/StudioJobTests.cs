@@ -1,0 +1,99 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Cyvofen.Core.ApplicationConfiguration;
+using Cyvofen.Core.Interfaces;
+using Cyvofen.Core.Message;
+using Cyvofen.Fmsc.Build;
+using Cyvofen.Fmsc.Communication;
+using Cyvofen.Fmsc.Modules.ProjectData;
+using Cyvofen.FMSCStudio.MainWindow;
+using Cyvofen.FMSCStudio.MainWindow.ProductKey;
+using Cyvofen.FMSCStudio.PrjFolder.HashConfirm;
+using FakeItEasy;
+using NUnit.Framework;
+
+namespace FMSCStudio.Tests.Part004
+{
+    /// <summary>
+    /// The WPF-free logic behind the jobs of the main window and the start: the product key dialog,
+    /// the recent file list and the hash check before a transfer.
+    /// </summary>
+    [TestFixture]
+    public class StudioJobTests
+    {
+        private static Messages messages()
+        {
+            Messages m = new Messages();
+            m.AddCSV(new MemoryStream(Encoding.UTF8.GetBytes(
+                "Message_Id;Message\nCyvofen_Id_Gui_ProductKeyGui_MessageKeyHashIncorrect;Key is wrong\n")));
+            return m;
+        }
+
+        [Test]
+        public void ProductKeyDialog_OkStaysOffForAWrongHash_TrialGivesTheEmptyKey()
+        {
+            ProductKey_VM vm = new ProductKey_VM(null, messages());
+            vm.Seed.Value = "c9112ef8";
+            vm.Key1.Value = "00000000";
+            vm.Key2.Value = "00000000";
+            Assert.AreEqual(string.Empty, vm.Key, "an incomplete key is no key");
+
+            vm.KeyHash.Value = "00000000";
+
+            Assert.AreEqual("c9112ef8-00000000-00000000-00000000", vm.Key);
+            Assert.IsFalse(vm.IsHashValid.Value, "OK is enabled only for a hash-correct key");
+            Assert.IsTrue(vm.IsTrialAllowed.Value);
+            Assert.AreEqual("Key is wrong", vm.UserMessage.Value);
+
+            vm.TrialRequest();
+
+            Assert.AreEqual(string.Empty, vm.Key);
+            Assert.AreEqual(string.Empty, vm.UserMessage.Value);
+        }
+
+        [Test]
+        public void RecentFiles_NewestFirstWithoutRepeats_FiveKeptInTheConfiguration()
+        {
+            IApplicationConfig config = A.Fake<IApplicationConfig>();
+            List<Entry> entries = new List<Entry> { new Entry("RecentFile1", @"C:\p\Old.fsp"), new Entry("Language", "en") };
+            A.CallTo(() => config.Entrys).Returns(entries);
+
+            RecentFileManager recent = new RecentFileManager(config);
+            for (int i = 1; i <= 5; i++)
+                recent.AddEntry(@"C:\p\P" + i + ".fsp");
+            recent.AddAndSaveEntry(@"c:\P\p2.FSP");
+
+            CollectionAssert.AreEqual(new[] { @"c:\P\p2.FSP", @"C:\p\P5.fsp", @"C:\p\P4.fsp", @"C:\p\P3.fsp", @"C:\p\P1.fsp" }, recent.GetList());
+            Assert.AreEqual(@"C:\p\P1.fsp", entries.Single(e => e.Key == "RecentFile5").Value);
+            A.CallTo(() => config.Save()).MustHaveHappened();
+            CollectionAssert.AreEqual(recent.GetList(), new RecentFileManager(config).GetList(), "the list comes back from the configuration");
+        }
+
+        [Test]
+        public void HashConfirm_ProjectAndDeviceHashesAreCompared()
+        {
+            byte[] projectHash = Enumerable.Range(1, 20).Select(i => (byte)i).ToArray();
+            IBuildMain build = A.Fake<IBuildMain>();
+            A.CallTo(() => build.Modul_ProjectID).Returns(new ProjectIdModule(projectHash, ProjectIdModule.SourceType.ProjectHash));
+
+            Assert.IsTrue(new ShowAndConfirmHash(build, deviceHolding(projectHash)).AreHashesEqual());
+
+            byte[] otherHash = (byte[])projectHash.Clone();
+            otherHash[19] = 0;
+            Assert.IsFalse(new ShowAndConfirmHash(build, deviceHolding(otherHash)).AreHashesEqual());
+            Assert.IsFalse(new ShowAndConfirmHash(build, deviceHolding(null)).AreHashesEqual(), "a device without project has no hash");
+        }
+
+        /// <summary>A connected device whose module 106 holds the given project hash (none for null).</summary>
+        private static IConnectedDevice deviceHolding(byte[] hash)
+        {
+            IConnectedDevice device = A.Fake<IConnectedDevice>();
+            IModul module = hash == null ? null : new ProjectIdModule(hash, ProjectIdModule.SourceType.ProjectHash);
+            IModul ignored;
+            A.CallTo(() => device.GetModule(106u, out ignored)).Returns(null).AssignsOutAndRefParameters(module);
+            return device;
+        }
+    }
+}
