@@ -36,7 +36,9 @@ namespace Cyvofen.FMSCStudio.TransferTool
         public TransferToolVM(KeyType keyType, BaseObjectProvider provider)
         {
             // The provider holds only the devices, so there is no layout and one provider serves
-            // all three project kinds.
+            // all three project kinds. The start leaves the access management out for this key, but
+            // the project folder checks the project passwords through it.
+            AccessManagement.Create();
             _ProjectFolder = new ProjectFolder(provider, provider, provider, null, Log.Global, new Size(10, 10),
                 keyType == KeyType.Admin, _DialogService, _FileStreamWrap);
             _ProjectFolder.ConnectedDeviceManager.EventConnectedDevicesChanged += handler_ConnectedDevicesChanged;
