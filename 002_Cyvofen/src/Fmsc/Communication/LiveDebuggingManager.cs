@@ -420,14 +420,14 @@ namespace Cyvofen.Fmsc.Communication
                     }
                 }
 
-                public event System.Action<Cyvofen.Fmsc.Tasks.DebugDataValue[]> EventMerkerChanged;
+                public event System.Action<DebugDataValue[]> EventMerkerChanged;
 
                 public uint MerkerCount
                 {
                     get { throw new System.NotImplementedException(); }
                 }
 
-                public event System.Action<Cyvofen.Fmsc.Tasks.DebugDataValue[]> EventSoftTimerChanged;
+                public event System.Action<DebugDataValue[]> EventSoftTimerChanged;
 
              
                 public uint SoftTimerCount
