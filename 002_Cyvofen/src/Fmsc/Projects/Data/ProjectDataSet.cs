@@ -122,7 +122,6 @@ namespace Cyvofen.Fmsc.Projects
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new ActivePortsRow(builder); }
             public ActivePortsRow NewActivePortsRow() { return (ActivePortsRow)this.NewRow(); }
             public void AddActivePortsRow(ActivePortsRow row) { this.Rows.Add(row); }
-            public void RemoveActivePortsRow(ActivePortsRow row) { this.Rows.Remove(row); }
             public ActivePortsRow AddActivePortsRow(string ID, string BIND_TABLE_NAME, int BIND_INDEX, bool REQUIREMENTS_COMPLETED, string STATUS, int X, int Y, int WIDTH, int HEIGHT, object IMAGE_ROW, int BOUNDS_X, int BOUNDS_Y, int BOUNDS_WIDTH, int BOUNDS_HEIGHT, object APP_CONFIG_OVERLAY_IMAGE, bool APP_CONFIG_COMPLETED)
             {
                 ActivePortsRow row = this.NewActivePortsRow();
@@ -138,35 +137,20 @@ namespace Cyvofen.Fmsc.Projects
             public string ID { get { return Get<string>("ID"); } set { this["ID"] = (object)value ?? DBNull.Value; } }
             public bool IsIDNull() { return this.IsNull("ID"); }
             public string BIND_TABLE_NAME { get { return Get<string>("BIND_TABLE_NAME"); } set { this["BIND_TABLE_NAME"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_TABLE_NAMENull() { return this.IsNull("BIND_TABLE_NAME"); }
             public int BIND_INDEX { get { return Get<int>("BIND_INDEX"); } set { this["BIND_INDEX"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_INDEXNull() { return this.IsNull("BIND_INDEX"); }
             public bool REQUIREMENTS_COMPLETED { get { return Get<bool>("REQUIREMENTS_COMPLETED"); } set { this["REQUIREMENTS_COMPLETED"] = (object)value ?? DBNull.Value; } }
-            public bool IsREQUIREMENTS_COMPLETEDNull() { return this.IsNull("REQUIREMENTS_COMPLETED"); }
             public string STATUS { get { return Get<string>("STATUS"); } set { this["STATUS"] = (object)value ?? DBNull.Value; } }
-            public bool IsSTATUSNull() { return this.IsNull("STATUS"); }
             public int X { get { return Get<int>("X"); } set { this["X"] = (object)value ?? DBNull.Value; } }
-            public bool IsXNull() { return this.IsNull("X"); }
             public int Y { get { return Get<int>("Y"); } set { this["Y"] = (object)value ?? DBNull.Value; } }
-            public bool IsYNull() { return this.IsNull("Y"); }
             public int WIDTH { get { return Get<int>("WIDTH"); } set { this["WIDTH"] = (object)value ?? DBNull.Value; } }
-            public bool IsWIDTHNull() { return this.IsNull("WIDTH"); }
             public int HEIGHT { get { return Get<int>("HEIGHT"); } set { this["HEIGHT"] = (object)value ?? DBNull.Value; } }
-            public bool IsHEIGHTNull() { return this.IsNull("HEIGHT"); }
             public object IMAGE_ROW { get { return Get<object>("IMAGE_ROW"); } set { this["IMAGE_ROW"] = (object)value ?? DBNull.Value; } }
-            public bool IsIMAGE_ROWNull() { return this.IsNull("IMAGE_ROW"); }
             public int BOUNDS_X { get { return Get<int>("BOUNDS_X"); } set { this["BOUNDS_X"] = (object)value ?? DBNull.Value; } }
-            public bool IsBOUNDS_XNull() { return this.IsNull("BOUNDS_X"); }
             public int BOUNDS_Y { get { return Get<int>("BOUNDS_Y"); } set { this["BOUNDS_Y"] = (object)value ?? DBNull.Value; } }
-            public bool IsBOUNDS_YNull() { return this.IsNull("BOUNDS_Y"); }
             public int BOUNDS_WIDTH { get { return Get<int>("BOUNDS_WIDTH"); } set { this["BOUNDS_WIDTH"] = (object)value ?? DBNull.Value; } }
-            public bool IsBOUNDS_WIDTHNull() { return this.IsNull("BOUNDS_WIDTH"); }
             public int BOUNDS_HEIGHT { get { return Get<int>("BOUNDS_HEIGHT"); } set { this["BOUNDS_HEIGHT"] = (object)value ?? DBNull.Value; } }
-            public bool IsBOUNDS_HEIGHTNull() { return this.IsNull("BOUNDS_HEIGHT"); }
             public object APP_CONFIG_OVERLAY_IMAGE { get { return Get<object>("APP_CONFIG_OVERLAY_IMAGE"); } set { this["APP_CONFIG_OVERLAY_IMAGE"] = (object)value ?? DBNull.Value; } }
-            public bool IsAPP_CONFIG_OVERLAY_IMAGENull() { return this.IsNull("APP_CONFIG_OVERLAY_IMAGE"); }
             public bool APP_CONFIG_COMPLETED { get { return Get<bool>("APP_CONFIG_COMPLETED"); } set { this["APP_CONFIG_COMPLETED"] = (object)value ?? DBNull.Value; } }
-            public bool IsAPP_CONFIG_COMPLETEDNull() { return this.IsNull("APP_CONFIG_COMPLETED"); }
         }
 
         public class ActiveConnectorsDataTable : ProjectDataTable<ActiveConnectorsRow>
@@ -203,7 +187,6 @@ namespace Cyvofen.Fmsc.Projects
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new ActiveConnectorsRow(builder); }
             public ActiveConnectorsRow NewActiveConnectorsRow() { return (ActiveConnectorsRow)this.NewRow(); }
             public void AddActiveConnectorsRow(ActiveConnectorsRow row) { this.Rows.Add(row); }
-            public void RemoveActiveConnectorsRow(ActiveConnectorsRow row) { this.Rows.Remove(row); }
             public ActiveConnectorsRow AddActiveConnectorsRow(string BIND_TABLE_NAME, int BIND_INDEX, string ID, string STATUS, string DATA_TYPE, string DATA_DIRECTION, bool CONNECTED, bool IS_SOURCE, bool HAS_SOURCE, bool FORCE_CONNECT, bool SOURCE_FLAG, bool NEED_ROUTING, bool INVERTED, int X, int Y, string UNIT, string VALUE, int WIDTH, int HEIGHT, object IMAGE_ROW, string IO_LAY_ID, int ADDRESS, int NET, int CONNECTOR_LINK, string HARDWARE_TYP)
             {
                 ActiveConnectorsRow row = this.NewActiveConnectorsRow();
@@ -217,55 +200,32 @@ namespace Cyvofen.Fmsc.Projects
         {
             internal ActiveConnectorsRow(DataRowBuilder builder) : base(builder) { }
             public string BIND_TABLE_NAME { get { return Get<string>("BIND_TABLE_NAME"); } set { this["BIND_TABLE_NAME"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_TABLE_NAMENull() { return this.IsNull("BIND_TABLE_NAME"); }
             public int BIND_INDEX { get { return Get<int>("BIND_INDEX"); } set { this["BIND_INDEX"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_INDEXNull() { return this.IsNull("BIND_INDEX"); }
             public string ID { get { return Get<string>("ID"); } set { this["ID"] = (object)value ?? DBNull.Value; } }
             public bool IsIDNull() { return this.IsNull("ID"); }
             public string STATUS { get { return Get<string>("STATUS"); } set { this["STATUS"] = (object)value ?? DBNull.Value; } }
-            public bool IsSTATUSNull() { return this.IsNull("STATUS"); }
             public string DATA_TYPE { get { return Get<string>("DATA_TYPE"); } set { this["DATA_TYPE"] = (object)value ?? DBNull.Value; } }
-            public bool IsDATA_TYPENull() { return this.IsNull("DATA_TYPE"); }
             public string DATA_DIRECTION { get { return Get<string>("DATA_DIRECTION"); } set { this["DATA_DIRECTION"] = (object)value ?? DBNull.Value; } }
             public bool IsDATA_DIRECTIONNull() { return this.IsNull("DATA_DIRECTION"); }
             public bool CONNECTED { get { return Get<bool>("CONNECTED"); } set { this["CONNECTED"] = (object)value ?? DBNull.Value; } }
-            public bool IsCONNECTEDNull() { return this.IsNull("CONNECTED"); }
             public bool IS_SOURCE { get { return Get<bool>("IS_SOURCE"); } set { this["IS_SOURCE"] = (object)value ?? DBNull.Value; } }
-            public bool IsIS_SOURCENull() { return this.IsNull("IS_SOURCE"); }
             public bool HAS_SOURCE { get { return Get<bool>("HAS_SOURCE"); } set { this["HAS_SOURCE"] = (object)value ?? DBNull.Value; } }
-            public bool IsHAS_SOURCENull() { return this.IsNull("HAS_SOURCE"); }
             public bool FORCE_CONNECT { get { return Get<bool>("FORCE_CONNECT"); } set { this["FORCE_CONNECT"] = (object)value ?? DBNull.Value; } }
-            public bool IsFORCE_CONNECTNull() { return this.IsNull("FORCE_CONNECT"); }
             public bool SOURCE_FLAG { get { return Get<bool>("SOURCE_FLAG"); } set { this["SOURCE_FLAG"] = (object)value ?? DBNull.Value; } }
-            public bool IsSOURCE_FLAGNull() { return this.IsNull("SOURCE_FLAG"); }
             public bool NEED_ROUTING { get { return Get<bool>("NEED_ROUTING"); } set { this["NEED_ROUTING"] = (object)value ?? DBNull.Value; } }
-            public bool IsNEED_ROUTINGNull() { return this.IsNull("NEED_ROUTING"); }
             public bool INVERTED { get { return Get<bool>("INVERTED"); } set { this["INVERTED"] = (object)value ?? DBNull.Value; } }
-            public bool IsINVERTEDNull() { return this.IsNull("INVERTED"); }
             public int X { get { return Get<int>("X"); } set { this["X"] = (object)value ?? DBNull.Value; } }
-            public bool IsXNull() { return this.IsNull("X"); }
             public int Y { get { return Get<int>("Y"); } set { this["Y"] = (object)value ?? DBNull.Value; } }
-            public bool IsYNull() { return this.IsNull("Y"); }
             public string UNIT { get { return Get<string>("UNIT"); } set { this["UNIT"] = (object)value ?? DBNull.Value; } }
-            public bool IsUNITNull() { return this.IsNull("UNIT"); }
             public string VALUE { get { return Get<string>("VALUE"); } set { this["VALUE"] = (object)value ?? DBNull.Value; } }
-            public bool IsVALUENull() { return this.IsNull("VALUE"); }
             public int WIDTH { get { return Get<int>("WIDTH"); } set { this["WIDTH"] = (object)value ?? DBNull.Value; } }
-            public bool IsWIDTHNull() { return this.IsNull("WIDTH"); }
             public int HEIGHT { get { return Get<int>("HEIGHT"); } set { this["HEIGHT"] = (object)value ?? DBNull.Value; } }
-            public bool IsHEIGHTNull() { return this.IsNull("HEIGHT"); }
             public object IMAGE_ROW { get { return Get<object>("IMAGE_ROW"); } set { this["IMAGE_ROW"] = (object)value ?? DBNull.Value; } }
-            public bool IsIMAGE_ROWNull() { return this.IsNull("IMAGE_ROW"); }
             public string IO_LAY_ID { get { return Get<string>("IO_LAY_ID"); } set { this["IO_LAY_ID"] = (object)value ?? DBNull.Value; } }
-            public bool IsIO_LAY_IDNull() { return this.IsNull("IO_LAY_ID"); }
             public int ADDRESS { get { return Get<int>("ADDRESS"); } set { this["ADDRESS"] = (object)value ?? DBNull.Value; } }
-            public bool IsADDRESSNull() { return this.IsNull("ADDRESS"); }
             public int NET { get { return Get<int>("NET"); } set { this["NET"] = (object)value ?? DBNull.Value; } }
-            public bool IsNETNull() { return this.IsNull("NET"); }
             public int CONNECTOR_LINK { get { return Get<int>("CONNECTOR_LINK"); } set { this["CONNECTOR_LINK"] = (object)value ?? DBNull.Value; } }
-            public bool IsCONNECTOR_LINKNull() { return this.IsNull("CONNECTOR_LINK"); }
             public string HARDWARE_TYP { get { return Get<string>("HARDWARE_TYP"); } set { this["HARDWARE_TYP"] = (object)value ?? DBNull.Value; } }
-            public bool IsHARDWARE_TYPNull() { return this.IsNull("HARDWARE_TYP"); }
         }
 
         public class ActiveNetSegmentDataTable : ProjectDataTable<ActiveNetSegmentRow>
@@ -286,7 +246,6 @@ namespace Cyvofen.Fmsc.Projects
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new ActiveNetSegmentRow(builder); }
             public ActiveNetSegmentRow NewActiveNetSegmentRow() { return (ActiveNetSegmentRow)this.NewRow(); }
             public void AddActiveNetSegmentRow(ActiveNetSegmentRow row) { this.Rows.Add(row); }
-            public void RemoveActiveNetSegmentRow(ActiveNetSegmentRow row) { this.Rows.Remove(row); }
             public ActiveNetSegmentRow AddActiveNetSegmentRow(int NET, bool FIX, bool HAS_SOURCE, bool NEED_ROUTE, int X, int Y, int WIDTH, int HEIGHT, string STATUS)
             {
                 ActiveNetSegmentRow row = this.NewActiveNetSegmentRow();
@@ -300,23 +259,14 @@ namespace Cyvofen.Fmsc.Projects
         {
             internal ActiveNetSegmentRow(DataRowBuilder builder) : base(builder) { }
             public int NET { get { return Get<int>("NET"); } set { this["NET"] = (object)value ?? DBNull.Value; } }
-            public bool IsNETNull() { return this.IsNull("NET"); }
             public bool FIX { get { return Get<bool>("FIX"); } set { this["FIX"] = (object)value ?? DBNull.Value; } }
-            public bool IsFIXNull() { return this.IsNull("FIX"); }
             public bool HAS_SOURCE { get { return Get<bool>("HAS_SOURCE"); } set { this["HAS_SOURCE"] = (object)value ?? DBNull.Value; } }
-            public bool IsHAS_SOURCENull() { return this.IsNull("HAS_SOURCE"); }
             public bool NEED_ROUTE { get { return Get<bool>("NEED_ROUTE"); } set { this["NEED_ROUTE"] = (object)value ?? DBNull.Value; } }
-            public bool IsNEED_ROUTENull() { return this.IsNull("NEED_ROUTE"); }
             public int X { get { return Get<int>("X"); } set { this["X"] = (object)value ?? DBNull.Value; } }
-            public bool IsXNull() { return this.IsNull("X"); }
             public int Y { get { return Get<int>("Y"); } set { this["Y"] = (object)value ?? DBNull.Value; } }
-            public bool IsYNull() { return this.IsNull("Y"); }
             public int WIDTH { get { return Get<int>("WIDTH"); } set { this["WIDTH"] = (object)value ?? DBNull.Value; } }
-            public bool IsWIDTHNull() { return this.IsNull("WIDTH"); }
             public int HEIGHT { get { return Get<int>("HEIGHT"); } set { this["HEIGHT"] = (object)value ?? DBNull.Value; } }
-            public bool IsHEIGHTNull() { return this.IsNull("HEIGHT"); }
             public string STATUS { get { return Get<string>("STATUS"); } set { this["STATUS"] = (object)value ?? DBNull.Value; } }
-            public bool IsSTATUSNull() { return this.IsNull("STATUS"); }
         }
 
         public class ActiveTextsDataTable : ProjectDataTable<ActiveTextsRow>
@@ -343,7 +293,6 @@ namespace Cyvofen.Fmsc.Projects
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new ActiveTextsRow(builder); }
             public ActiveTextsRow NewActiveTextsRow() { return (ActiveTextsRow)this.NewRow(); }
             public void AddActiveTextsRow(ActiveTextsRow row) { this.Rows.Add(row); }
-            public void RemoveActiveTextsRow(ActiveTextsRow row) { this.Rows.Remove(row); }
             public ActiveTextsRow AddActiveTextsRow(string ID, int BIND_INDEX, string BIND_TABLE_NAME, string STATUS, string TEXT, string TEXT_ORIGINAL, bool FIX_POSITION, string SHOW_TRIGGER_ORIGINAL, bool SHOW_TRIGGER, bool READ_ONLY, int X, int Y, string LAYOUT, global::System.Windows.Media.FormattedText FORMATTED_TEXT, bool CONTAINS_PLACEHOLDER)
             {
                 ActiveTextsRow row = this.NewActiveTextsRow();
@@ -359,33 +308,20 @@ namespace Cyvofen.Fmsc.Projects
             public string ID { get { return Get<string>("ID"); } set { this["ID"] = (object)value ?? DBNull.Value; } }
             public bool IsIDNull() { return this.IsNull("ID"); }
             public int BIND_INDEX { get { return Get<int>("BIND_INDEX"); } set { this["BIND_INDEX"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_INDEXNull() { return this.IsNull("BIND_INDEX"); }
             public string BIND_TABLE_NAME { get { return Get<string>("BIND_TABLE_NAME"); } set { this["BIND_TABLE_NAME"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_TABLE_NAMENull() { return this.IsNull("BIND_TABLE_NAME"); }
             public string STATUS { get { return Get<string>("STATUS"); } set { this["STATUS"] = (object)value ?? DBNull.Value; } }
-            public bool IsSTATUSNull() { return this.IsNull("STATUS"); }
             public string TEXT { get { return Get<string>("TEXT"); } set { this["TEXT"] = (object)value ?? DBNull.Value; } }
-            public bool IsTEXTNull() { return this.IsNull("TEXT"); }
             public string TEXT_ORIGINAL { get { return Get<string>("TEXT_ORIGINAL"); } set { this["TEXT_ORIGINAL"] = (object)value ?? DBNull.Value; } }
-            public bool IsTEXT_ORIGINALNull() { return this.IsNull("TEXT_ORIGINAL"); }
             public bool FIX_POSITION { get { return Get<bool>("FIX_POSITION"); } set { this["FIX_POSITION"] = (object)value ?? DBNull.Value; } }
-            public bool IsFIX_POSITIONNull() { return this.IsNull("FIX_POSITION"); }
             public string SHOW_TRIGGER_ORIGINAL { get { return Get<string>("SHOW_TRIGGER_ORIGINAL"); } set { this["SHOW_TRIGGER_ORIGINAL"] = (object)value ?? DBNull.Value; } }
             public bool IsSHOW_TRIGGER_ORIGINALNull() { return this.IsNull("SHOW_TRIGGER_ORIGINAL"); }
             public bool SHOW_TRIGGER { get { return Get<bool>("SHOW_TRIGGER"); } set { this["SHOW_TRIGGER"] = (object)value ?? DBNull.Value; } }
-            public bool IsSHOW_TRIGGERNull() { return this.IsNull("SHOW_TRIGGER"); }
             public bool READ_ONLY { get { return Get<bool>("READ_ONLY"); } set { this["READ_ONLY"] = (object)value ?? DBNull.Value; } }
-            public bool IsREAD_ONLYNull() { return this.IsNull("READ_ONLY"); }
             public int X { get { return Get<int>("X"); } set { this["X"] = (object)value ?? DBNull.Value; } }
-            public bool IsXNull() { return this.IsNull("X"); }
             public int Y { get { return Get<int>("Y"); } set { this["Y"] = (object)value ?? DBNull.Value; } }
-            public bool IsYNull() { return this.IsNull("Y"); }
             public string LAYOUT { get { return Get<string>("LAYOUT"); } set { this["LAYOUT"] = (object)value ?? DBNull.Value; } }
-            public bool IsLAYOUTNull() { return this.IsNull("LAYOUT"); }
             public global::System.Windows.Media.FormattedText FORMATTED_TEXT { get { return Get<global::System.Windows.Media.FormattedText>("FORMATTED_TEXT"); } set { this["FORMATTED_TEXT"] = (object)value ?? DBNull.Value; } }
-            public bool IsFORMATTED_TEXTNull() { return this.IsNull("FORMATTED_TEXT"); }
             public bool CONTAINS_PLACEHOLDER { get { return Get<bool>("CONTAINS_PLACEHOLDER"); } set { this["CONTAINS_PLACEHOLDER"] = (object)value ?? DBNull.Value; } }
-            public bool IsCONTAINS_PLACEHOLDERNull() { return this.IsNull("CONTAINS_PLACEHOLDER"); }
         }
 
         public class ResourcesDataTable : ProjectDataTable<ResourcesRow>
@@ -418,19 +354,12 @@ namespace Cyvofen.Fmsc.Projects
         {
             internal ResourcesRow(DataRowBuilder builder) : base(builder) { }
             public object TYP { get { return Get<object>("TYP"); } set { this["TYP"] = (object)value ?? DBNull.Value; } }
-            public bool IsTYPNull() { return this.IsNull("TYP"); }
             public int MAPPING { get { return Get<int>("MAPPING"); } set { this["MAPPING"] = (object)value ?? DBNull.Value; } }
-            public bool IsMAPPINGNull() { return this.IsNull("MAPPING"); }
             public int ADDRESS { get { return Get<int>("ADDRESS"); } set { this["ADDRESS"] = (object)value ?? DBNull.Value; } }
-            public bool IsADDRESSNull() { return this.IsNull("ADDRESS"); }
             public int ADDRESS_OUT { get { return Get<int>("ADDRESS_OUT"); } set { this["ADDRESS_OUT"] = (object)value ?? DBNull.Value; } }
-            public bool IsADDRESS_OUTNull() { return this.IsNull("ADDRESS_OUT"); }
             public string BIND_TABLE_NAME { get { return Get<string>("BIND_TABLE_NAME"); } set { this["BIND_TABLE_NAME"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_TABLE_NAMENull() { return this.IsNull("BIND_TABLE_NAME"); }
             public int BIND_INDEX { get { return Get<int>("BIND_INDEX"); } set { this["BIND_INDEX"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_INDEXNull() { return this.IsNull("BIND_INDEX"); }
             public bool INTERNAL { get { return Get<bool>("INTERNAL"); } set { this["INTERNAL"] = (object)value ?? DBNull.Value; } }
-            public bool IsINTERNALNull() { return this.IsNull("INTERNAL"); }
         }
 
         public class PassivePortsDataTable : ProjectDataTable<PassivePortsRow>
@@ -452,7 +381,6 @@ namespace Cyvofen.Fmsc.Projects
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new PassivePortsRow(builder); }
             public PassivePortsRow NewPassivePortsRow() { return (PassivePortsRow)this.NewRow(); }
             public void AddPassivePortsRow(PassivePortsRow row) { this.Rows.Add(row); }
-            public void RemovePassivePortsRow(PassivePortsRow row) { this.Rows.Remove(row); }
             public PassivePortsRow AddPassivePortsRow(string ID, int BIND_INDEX, string BIND_TABLE_NAME, string STATUS, string Name, bool MultipleActive, string NAME_EXTENSION, bool ENABLE, string UNIT, double FACTOR)
             {
                 PassivePortsRow row = this.NewPassivePortsRow();
@@ -468,23 +396,14 @@ namespace Cyvofen.Fmsc.Projects
             public string ID { get { return Get<string>("ID"); } set { this["ID"] = (object)value ?? DBNull.Value; } }
             public bool IsIDNull() { return this.IsNull("ID"); }
             public int BIND_INDEX { get { return Get<int>("BIND_INDEX"); } set { this["BIND_INDEX"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_INDEXNull() { return this.IsNull("BIND_INDEX"); }
             public string BIND_TABLE_NAME { get { return Get<string>("BIND_TABLE_NAME"); } set { this["BIND_TABLE_NAME"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_TABLE_NAMENull() { return this.IsNull("BIND_TABLE_NAME"); }
             public string STATUS { get { return Get<string>("STATUS"); } set { this["STATUS"] = (object)value ?? DBNull.Value; } }
-            public bool IsSTATUSNull() { return this.IsNull("STATUS"); }
             public string Name { get { return Get<string>("Name"); } set { this["Name"] = (object)value ?? DBNull.Value; } }
-            public bool IsNameNull() { return this.IsNull("Name"); }
             public bool MultipleActive { get { return Get<bool>("MultipleActive"); } set { this["MultipleActive"] = (object)value ?? DBNull.Value; } }
-            public bool IsMultipleActiveNull() { return this.IsNull("MultipleActive"); }
             public string NAME_EXTENSION { get { return Get<string>("NAME_EXTENSION"); } set { this["NAME_EXTENSION"] = (object)value ?? DBNull.Value; } }
-            public bool IsNAME_EXTENSIONNull() { return this.IsNull("NAME_EXTENSION"); }
             public bool ENABLE { get { return Get<bool>("ENABLE"); } set { this["ENABLE"] = (object)value ?? DBNull.Value; } }
-            public bool IsENABLENull() { return this.IsNull("ENABLE"); }
             public string UNIT { get { return Get<string>("UNIT"); } set { this["UNIT"] = (object)value ?? DBNull.Value; } }
-            public bool IsUNITNull() { return this.IsNull("UNIT"); }
             public double FACTOR { get { return Get<double>("FACTOR"); } set { this["FACTOR"] = (object)value ?? DBNull.Value; } }
-            public bool IsFACTORNull() { return this.IsNull("FACTOR"); }
         }
 
         public class PassiveModulesDataTable : ProjectDataTable<PassiveModulesRow>
@@ -499,7 +418,6 @@ namespace Cyvofen.Fmsc.Projects
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new PassiveModulesRow(builder); }
             public PassiveModulesRow NewPassiveModulesRow() { return (PassiveModulesRow)this.NewRow(); }
             public void AddPassiveModulesRow(PassiveModulesRow row) { this.Rows.Add(row); }
-            public void RemovePassiveModulesRow(PassiveModulesRow row) { this.Rows.Remove(row); }
             /// <summary>
             /// Designer form with the row values in column order; the fourth value has no column in this table and is not stored.
             /// </summary>
@@ -518,9 +436,7 @@ namespace Cyvofen.Fmsc.Projects
             public string ID { get { return Get<string>("ID"); } set { this["ID"] = (object)value ?? DBNull.Value; } }
             public bool IsIDNull() { return this.IsNull("ID"); }
             public string STATUS { get { return Get<string>("STATUS"); } set { this["STATUS"] = (object)value ?? DBNull.Value; } }
-            public bool IsSTATUSNull() { return this.IsNull("STATUS"); }
             public int CallPosition { get { return Get<int>("CallPosition"); } set { this["CallPosition"] = (object)value ?? DBNull.Value; } }
-            public bool IsCallPositionNull() { return this.IsNull("CallPosition"); }
         }
 
         public class PassiveCombinationsDataTable : ProjectDataTable<PassiveCombinationsRow>
@@ -536,7 +452,6 @@ namespace Cyvofen.Fmsc.Projects
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new PassiveCombinationsRow(builder); }
             public PassiveCombinationsRow NewPassiveCombinationsRow() { return (PassiveCombinationsRow)this.NewRow(); }
             public void AddPassiveCombinationsRow(PassiveCombinationsRow row) { this.Rows.Add(row); }
-            public void RemovePassiveCombinationsRow(PassiveCombinationsRow row) { this.Rows.Remove(row); }
         }
 
         public class PassiveCombinationsRow : ProjectDataRow
@@ -545,11 +460,8 @@ namespace Cyvofen.Fmsc.Projects
             public string ID { get { return Get<string>("ID"); } set { this["ID"] = (object)value ?? DBNull.Value; } }
             public bool IsIDNull() { return this.IsNull("ID"); }
             public string STATUS { get { return Get<string>("STATUS"); } set { this["STATUS"] = (object)value ?? DBNull.Value; } }
-            public bool IsSTATUSNull() { return this.IsNull("STATUS"); }
             public int CallPosition { get { return Get<int>("CallPosition"); } set { this["CallPosition"] = (object)value ?? DBNull.Value; } }
-            public bool IsCallPositionNull() { return this.IsNull("CallPosition"); }
             public string NAME { get { return Get<string>("NAME"); } set { this["NAME"] = (object)value ?? DBNull.Value; } }
-            public bool IsNAMENull() { return this.IsNull("NAME"); }
         }
 
         public class PassiveCombinationInputsDataTable : ProjectDataTable<PassiveCombinationInputsRow>
@@ -564,7 +476,6 @@ namespace Cyvofen.Fmsc.Projects
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new PassiveCombinationInputsRow(builder); }
             public PassiveCombinationInputsRow NewPassiveCombinationInputsRow() { return (PassiveCombinationInputsRow)this.NewRow(); }
             public void AddPassiveCombinationInputsRow(PassiveCombinationInputsRow row) { this.Rows.Add(row); }
-            public void RemovePassiveCombinationInputsRow(PassiveCombinationInputsRow row) { this.Rows.Remove(row); }
         }
 
         public class PassiveCombinationInputsRow : ProjectDataRow
@@ -573,9 +484,7 @@ namespace Cyvofen.Fmsc.Projects
             public string ID { get { return Get<string>("ID"); } set { this["ID"] = (object)value ?? DBNull.Value; } }
             public bool IsIDNull() { return this.IsNull("ID"); }
             public string STATUS { get { return Get<string>("STATUS"); } set { this["STATUS"] = (object)value ?? DBNull.Value; } }
-            public bool IsSTATUSNull() { return this.IsNull("STATUS"); }
             public string DATA_TYPE { get { return Get<string>("DATA_TYPE"); } set { this["DATA_TYPE"] = (object)value ?? DBNull.Value; } }
-            public bool IsDATA_TYPENull() { return this.IsNull("DATA_TYPE"); }
         }
 
         public class PassiveCombinationOutputsDataTable : ProjectDataTable<PassiveCombinationOutputsRow>
@@ -590,7 +499,6 @@ namespace Cyvofen.Fmsc.Projects
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new PassiveCombinationOutputsRow(builder); }
             public PassiveCombinationOutputsRow NewPassiveCombinationOutputsRow() { return (PassiveCombinationOutputsRow)this.NewRow(); }
             public void AddPassiveCombinationOutputsRow(PassiveCombinationOutputsRow row) { this.Rows.Add(row); }
-            public void RemovePassiveCombinationOutputsRow(PassiveCombinationOutputsRow row) { this.Rows.Remove(row); }
         }
 
         public class PassiveCombinationOutputsRow : ProjectDataRow
@@ -599,9 +507,7 @@ namespace Cyvofen.Fmsc.Projects
             public string ID { get { return Get<string>("ID"); } set { this["ID"] = (object)value ?? DBNull.Value; } }
             public bool IsIDNull() { return this.IsNull("ID"); }
             public string STATUS { get { return Get<string>("STATUS"); } set { this["STATUS"] = (object)value ?? DBNull.Value; } }
-            public bool IsSTATUSNull() { return this.IsNull("STATUS"); }
             public string DATA_TYPE { get { return Get<string>("DATA_TYPE"); } set { this["DATA_TYPE"] = (object)value ?? DBNull.Value; } }
-            public bool IsDATA_TYPENull() { return this.IsNull("DATA_TYPE"); }
         }
 
         public class PassiveTextsDataTable : ProjectDataTable<PassiveTextsRow>
@@ -618,7 +524,6 @@ namespace Cyvofen.Fmsc.Projects
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new PassiveTextsRow(builder); }
             public PassiveTextsRow NewPassiveTextsRow() { return (PassiveTextsRow)this.NewRow(); }
             public void AddPassiveTextsRow(PassiveTextsRow row) { this.Rows.Add(row); }
-            public void RemovePassiveTextsRow(PassiveTextsRow row) { this.Rows.Remove(row); }
             public PassiveTextsRow AddPassiveTextsRow(int BIND_INDEX, string BIND_TABLE_NAME, string TEXT, string TEXT_ORIGINAL, string ID)
             {
                 PassiveTextsRow row = this.NewPassiveTextsRow();
@@ -632,13 +537,9 @@ namespace Cyvofen.Fmsc.Projects
         {
             internal PassiveTextsRow(DataRowBuilder builder) : base(builder) { }
             public int BIND_INDEX { get { return Get<int>("BIND_INDEX"); } set { this["BIND_INDEX"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_INDEXNull() { return this.IsNull("BIND_INDEX"); }
             public string BIND_TABLE_NAME { get { return Get<string>("BIND_TABLE_NAME"); } set { this["BIND_TABLE_NAME"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_TABLE_NAMENull() { return this.IsNull("BIND_TABLE_NAME"); }
             public string TEXT { get { return Get<string>("TEXT"); } set { this["TEXT"] = (object)value ?? DBNull.Value; } }
-            public bool IsTEXTNull() { return this.IsNull("TEXT"); }
             public string TEXT_ORIGINAL { get { return Get<string>("TEXT_ORIGINAL"); } set { this["TEXT_ORIGINAL"] = (object)value ?? DBNull.Value; } }
-            public bool IsTEXT_ORIGINALNull() { return this.IsNull("TEXT_ORIGINAL"); }
             public string ID { get { return Get<string>("ID"); } set { this["ID"] = (object)value ?? DBNull.Value; } }
             public bool IsIDNull() { return this.IsNull("ID"); }
         }
@@ -655,7 +556,6 @@ namespace Cyvofen.Fmsc.Projects
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new PassiveDevicesRow(builder); }
             public PassiveDevicesRow NewPassiveDevicesRow() { return (PassiveDevicesRow)this.NewRow(); }
             public void AddPassiveDevicesRow(PassiveDevicesRow row) { this.Rows.Add(row); }
-            public void RemovePassiveDevicesRow(PassiveDevicesRow row) { this.Rows.Remove(row); }
             public PassiveDevicesRow AddPassiveDevicesRow(string ID, int DEVICE_NR, string STATUS)
             {
                 PassiveDevicesRow row = this.NewPassiveDevicesRow();
@@ -671,9 +571,7 @@ namespace Cyvofen.Fmsc.Projects
             public string ID { get { return Get<string>("ID"); } set { this["ID"] = (object)value ?? DBNull.Value; } }
             public bool IsIDNull() { return this.IsNull("ID"); }
             public int DEVICE_NR { get { return Get<int>("DEVICE_NR"); } set { this["DEVICE_NR"] = (object)value ?? DBNull.Value; } }
-            public bool IsDEVICE_NRNull() { return this.IsNull("DEVICE_NR"); }
             public string STATUS { get { return Get<string>("STATUS"); } set { this["STATUS"] = (object)value ?? DBNull.Value; } }
-            public bool IsSTATUSNull() { return this.IsNull("STATUS"); }
         }
 
         public class PassiveFlagsDataTable : ProjectDataTable<PassiveFlagsRow>
@@ -686,9 +584,6 @@ namespace Cyvofen.Fmsc.Projects
             }
 
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new PassiveFlagsRow(builder); }
-            public PassiveFlagsRow NewPassiveFlagsRow() { return (PassiveFlagsRow)this.NewRow(); }
-            public void AddPassiveFlagsRow(PassiveFlagsRow row) { this.Rows.Add(row); }
-            public void RemovePassiveFlagsRow(PassiveFlagsRow row) { this.Rows.Remove(row); }
         }
 
         public class PassiveFlagsRow : ProjectDataRow
@@ -697,9 +592,7 @@ namespace Cyvofen.Fmsc.Projects
             public string ID { get { return Get<string>("ID"); } set { this["ID"] = (object)value ?? DBNull.Value; } }
             public bool IsIDNull() { return this.IsNull("ID"); }
             public string STATUS { get { return Get<string>("STATUS"); } set { this["STATUS"] = (object)value ?? DBNull.Value; } }
-            public bool IsSTATUSNull() { return this.IsNull("STATUS"); }
             public int MerkerNummer { get { return Get<int>("MerkerNummer"); } set { this["MerkerNummer"] = (object)value ?? DBNull.Value; } }
-            public bool IsMerkerNummerNull() { return this.IsNull("MerkerNummer"); }
         }
 
         public class SettingsDataTable : ProjectDataTable<SettingsRow>
@@ -712,7 +605,6 @@ namespace Cyvofen.Fmsc.Projects
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new SettingsRow(builder); }
             public SettingsRow NewSettingsRow() { return (SettingsRow)this.NewRow(); }
             public void AddSettingsRow(SettingsRow row) { this.Rows.Add(row); }
-            public void RemoveSettingsRow(SettingsRow row) { this.Rows.Remove(row); }
             public SettingsRow AddSettingsRow(string Name)
             {
                 SettingsRow row = this.NewSettingsRow();
@@ -726,7 +618,6 @@ namespace Cyvofen.Fmsc.Projects
         {
             internal SettingsRow(DataRowBuilder builder) : base(builder) { }
             public string Name { get { return Get<string>("Name"); } set { this["Name"] = (object)value ?? DBNull.Value; } }
-            public bool IsNameNull() { return this.IsNull("Name"); }
         }
 
         public class AppConfigItemDataTable : ProjectDataTable<AppConfigItemRow>
@@ -742,20 +633,15 @@ namespace Cyvofen.Fmsc.Projects
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new AppConfigItemRow(builder); }
             public AppConfigItemRow NewAppConfigItemRow() { return (AppConfigItemRow)this.NewRow(); }
             public void AddAppConfigItemRow(AppConfigItemRow row) { this.Rows.Add(row); }
-            public void RemoveAppConfigItemRow(AppConfigItemRow row) { this.Rows.Remove(row); }
         }
 
         public class AppConfigItemRow : ProjectDataRow
         {
             internal AppConfigItemRow(DataRowBuilder builder) : base(builder) { }
             public string BIND_TABLE_NAME { get { return Get<string>("BIND_TABLE_NAME"); } set { this["BIND_TABLE_NAME"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_TABLE_NAMENull() { return this.IsNull("BIND_TABLE_NAME"); }
             public int BIND_INDEX { get { return Get<int>("BIND_INDEX"); } set { this["BIND_INDEX"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_INDEXNull() { return this.IsNull("BIND_INDEX"); }
             public int ADDRESS { get { return Get<int>("ADDRESS"); } set { this["ADDRESS"] = (object)value ?? DBNull.Value; } }
-            public bool IsADDRESSNull() { return this.IsNull("ADDRESS"); }
             public uint VALUE { get { return Get<uint>("VALUE"); } set { this["VALUE"] = (object)value ?? DBNull.Value; } }
-            public bool IsVALUENull() { return this.IsNull("VALUE"); }
         }
 
         public class DeviceConfigDataDataTable : ProjectDataTable<DeviceConfigDataRow>
@@ -769,22 +655,15 @@ namespace Cyvofen.Fmsc.Projects
             }
 
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new DeviceConfigDataRow(builder); }
-            public DeviceConfigDataRow NewDeviceConfigDataRow() { return (DeviceConfigDataRow)this.NewRow(); }
-            public void AddDeviceConfigDataRow(DeviceConfigDataRow row) { this.Rows.Add(row); }
-            public void RemoveDeviceConfigDataRow(DeviceConfigDataRow row) { this.Rows.Remove(row); }
         }
 
         public class DeviceConfigDataRow : ProjectDataRow
         {
             internal DeviceConfigDataRow(DataRowBuilder builder) : base(builder) { }
             public string BIND_TABLE_NAME { get { return Get<string>("BIND_TABLE_NAME"); } set { this["BIND_TABLE_NAME"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_TABLE_NAMENull() { return this.IsNull("BIND_TABLE_NAME"); }
             public int BIND_INDEX { get { return Get<int>("BIND_INDEX"); } set { this["BIND_INDEX"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_INDEXNull() { return this.IsNull("BIND_INDEX"); }
             public uint DATA_INDEX { get { return Get<uint>("DATA_INDEX"); } set { this["DATA_INDEX"] = (object)value ?? DBNull.Value; } }
-            public bool IsDATA_INDEXNull() { return this.IsNull("DATA_INDEX"); }
             public uint DATA_VALUE { get { return Get<uint>("DATA_VALUE"); } set { this["DATA_VALUE"] = (object)value ?? DBNull.Value; } }
-            public bool IsDATA_VALUENull() { return this.IsNull("DATA_VALUE"); }
         }
 
         public class DeviceInitDataInputDataTable : ProjectDataTable<DeviceInitDataInputRow>
@@ -803,32 +682,21 @@ namespace Cyvofen.Fmsc.Projects
             }
 
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new DeviceInitDataInputRow(builder); }
-            public DeviceInitDataInputRow NewDeviceInitDataInputRow() { return (DeviceInitDataInputRow)this.NewRow(); }
-            public void AddDeviceInitDataInputRow(DeviceInitDataInputRow row) { this.Rows.Add(row); }
-            public void RemoveDeviceInitDataInputRow(DeviceInitDataInputRow row) { this.Rows.Remove(row); }
         }
 
         public class DeviceInitDataInputRow : ProjectDataRow
         {
             internal DeviceInitDataInputRow(DataRowBuilder builder) : base(builder) { }
             public string BIND_TABLE_NAME { get { return Get<string>("BIND_TABLE_NAME"); } set { this["BIND_TABLE_NAME"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_TABLE_NAMENull() { return this.IsNull("BIND_TABLE_NAME"); }
             public int BIND_INDEX { get { return Get<int>("BIND_INDEX"); } set { this["BIND_INDEX"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_INDEXNull() { return this.IsNull("BIND_INDEX"); }
             public string ID { get { return Get<string>("ID"); } set { this["ID"] = (object)value ?? DBNull.Value; } }
             public bool IsIDNull() { return this.IsNull("ID"); }
             public object MODE { get { return Get<object>("MODE"); } set { this["MODE"] = (object)value ?? DBNull.Value; } }
-            public bool IsMODENull() { return this.IsNull("MODE"); }
             public object INPUT_VOLTAGE { get { return Get<object>("INPUT_VOLTAGE"); } set { this["INPUT_VOLTAGE"] = (object)value ?? DBNull.Value; } }
-            public bool IsINPUT_VOLTAGENull() { return this.IsNull("INPUT_VOLTAGE"); }
             public int ON_FILTER { get { return Get<int>("ON_FILTER"); } set { this["ON_FILTER"] = (object)value ?? DBNull.Value; } }
-            public bool IsON_FILTERNull() { return this.IsNull("ON_FILTER"); }
             public int OFF_FILTER { get { return Get<int>("OFF_FILTER"); } set { this["OFF_FILTER"] = (object)value ?? DBNull.Value; } }
-            public bool IsOFF_FILTERNull() { return this.IsNull("OFF_FILTER"); }
             public object EXTERNAL_TEST_MODE { get { return Get<object>("EXTERNAL_TEST_MODE"); } set { this["EXTERNAL_TEST_MODE"] = (object)value ?? DBNull.Value; } }
-            public bool IsEXTERNAL_TEST_MODENull() { return this.IsNull("EXTERNAL_TEST_MODE"); }
             public object TRIGGER_MODE { get { return Get<object>("TRIGGER_MODE"); } set { this["TRIGGER_MODE"] = (object)value ?? DBNull.Value; } }
-            public bool IsTRIGGER_MODENull() { return this.IsNull("TRIGGER_MODE"); }
         }
 
         public class DeviceInitDataFastSwitchOffElementDataTable : ProjectDataTable<DeviceInitDataFastSwitchOffElementRow>
@@ -860,58 +728,34 @@ namespace Cyvofen.Fmsc.Projects
             }
 
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new DeviceInitDataFastSwitchOffElementRow(builder); }
-            public DeviceInitDataFastSwitchOffElementRow NewDeviceInitDataFastSwitchOffElementRow() { return (DeviceInitDataFastSwitchOffElementRow)this.NewRow(); }
-            public void AddDeviceInitDataFastSwitchOffElementRow(DeviceInitDataFastSwitchOffElementRow row) { this.Rows.Add(row); }
-            public void RemoveDeviceInitDataFastSwitchOffElementRow(DeviceInitDataFastSwitchOffElementRow row) { this.Rows.Remove(row); }
         }
 
         public class DeviceInitDataFastSwitchOffElementRow : ProjectDataRow
         {
             internal DeviceInitDataFastSwitchOffElementRow(DataRowBuilder builder) : base(builder) { }
             public string BIND_TABLE_NAME { get { return Get<string>("BIND_TABLE_NAME"); } set { this["BIND_TABLE_NAME"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_TABLE_NAMENull() { return this.IsNull("BIND_TABLE_NAME"); }
             public int BIND_INDEX { get { return Get<int>("BIND_INDEX"); } set { this["BIND_INDEX"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_INDEXNull() { return this.IsNull("BIND_INDEX"); }
             public string ID { get { return Get<string>("ID"); } set { this["ID"] = (object)value ?? DBNull.Value; } }
             public bool IsIDNull() { return this.IsNull("ID"); }
             public string TEXT_NAME { get { return Get<string>("TEXT_NAME"); } set { this["TEXT_NAME"] = (object)value ?? DBNull.Value; } }
-            public bool IsTEXT_NAMENull() { return this.IsNull("TEXT_NAME"); }
             public int VIEW_POSITION { get { return Get<int>("VIEW_POSITION"); } set { this["VIEW_POSITION"] = (object)value ?? DBNull.Value; } }
-            public bool IsVIEW_POSITIONNull() { return this.IsNull("VIEW_POSITION"); }
             public bool SAFETY_OUTPUT1 { get { return Get<bool>("SAFETY_OUTPUT1"); } set { this["SAFETY_OUTPUT1"] = (object)value ?? DBNull.Value; } }
-            public bool IsSAFETY_OUTPUT1Null() { return this.IsNull("SAFETY_OUTPUT1"); }
             public bool SAFETY_OUTPUT2 { get { return Get<bool>("SAFETY_OUTPUT2"); } set { this["SAFETY_OUTPUT2"] = (object)value ?? DBNull.Value; } }
-            public bool IsSAFETY_OUTPUT2Null() { return this.IsNull("SAFETY_OUTPUT2"); }
             public bool SAFETY_OUTPUT3 { get { return Get<bool>("SAFETY_OUTPUT3"); } set { this["SAFETY_OUTPUT3"] = (object)value ?? DBNull.Value; } }
-            public bool IsSAFETY_OUTPUT3Null() { return this.IsNull("SAFETY_OUTPUT3"); }
             public bool SAFETY_OUTPUT4 { get { return Get<bool>("SAFETY_OUTPUT4"); } set { this["SAFETY_OUTPUT4"] = (object)value ?? DBNull.Value; } }
-            public bool IsSAFETY_OUTPUT4Null() { return this.IsNull("SAFETY_OUTPUT4"); }
             public object INPUT1A { get { return Get<object>("INPUT1A"); } set { this["INPUT1A"] = (object)value ?? DBNull.Value; } }
-            public bool IsINPUT1ANull() { return this.IsNull("INPUT1A"); }
             public object INPUT1B { get { return Get<object>("INPUT1B"); } set { this["INPUT1B"] = (object)value ?? DBNull.Value; } }
-            public bool IsINPUT1BNull() { return this.IsNull("INPUT1B"); }
             public object INPUT2A { get { return Get<object>("INPUT2A"); } set { this["INPUT2A"] = (object)value ?? DBNull.Value; } }
-            public bool IsINPUT2ANull() { return this.IsNull("INPUT2A"); }
             public object INPUT2B { get { return Get<object>("INPUT2B"); } set { this["INPUT2B"] = (object)value ?? DBNull.Value; } }
-            public bool IsINPUT2BNull() { return this.IsNull("INPUT2B"); }
             public object INPUT3A { get { return Get<object>("INPUT3A"); } set { this["INPUT3A"] = (object)value ?? DBNull.Value; } }
-            public bool IsINPUT3ANull() { return this.IsNull("INPUT3A"); }
             public object INPUT3B { get { return Get<object>("INPUT3B"); } set { this["INPUT3B"] = (object)value ?? DBNull.Value; } }
-            public bool IsINPUT3BNull() { return this.IsNull("INPUT3B"); }
             public object INPUT4A { get { return Get<object>("INPUT4A"); } set { this["INPUT4A"] = (object)value ?? DBNull.Value; } }
-            public bool IsINPUT4ANull() { return this.IsNull("INPUT4A"); }
             public object INPUT4B { get { return Get<object>("INPUT4B"); } set { this["INPUT4B"] = (object)value ?? DBNull.Value; } }
-            public bool IsINPUT4BNull() { return this.IsNull("INPUT4B"); }
             public object INPUT5A { get { return Get<object>("INPUT5A"); } set { this["INPUT5A"] = (object)value ?? DBNull.Value; } }
-            public bool IsINPUT5ANull() { return this.IsNull("INPUT5A"); }
             public object INPUT5B { get { return Get<object>("INPUT5B"); } set { this["INPUT5B"] = (object)value ?? DBNull.Value; } }
-            public bool IsINPUT5BNull() { return this.IsNull("INPUT5B"); }
             public object INPUT6A { get { return Get<object>("INPUT6A"); } set { this["INPUT6A"] = (object)value ?? DBNull.Value; } }
-            public bool IsINPUT6ANull() { return this.IsNull("INPUT6A"); }
             public object INPUT6B { get { return Get<object>("INPUT6B"); } set { this["INPUT6B"] = (object)value ?? DBNull.Value; } }
-            public bool IsINPUT6BNull() { return this.IsNull("INPUT6B"); }
             public object DEACTIVATION { get { return Get<object>("DEACTIVATION"); } set { this["DEACTIVATION"] = (object)value ?? DBNull.Value; } }
-            public bool IsDEACTIVATIONNull() { return this.IsNull("DEACTIVATION"); }
         }
 
         public class DeviceInitDataEncoderCounterDataTable : ProjectDataTable<DeviceInitDataEncoderCounterRow>
@@ -930,32 +774,21 @@ namespace Cyvofen.Fmsc.Projects
             }
 
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new DeviceInitDataEncoderCounterRow(builder); }
-            public DeviceInitDataEncoderCounterRow NewDeviceInitDataEncoderCounterRow() { return (DeviceInitDataEncoderCounterRow)this.NewRow(); }
-            public void AddDeviceInitDataEncoderCounterRow(DeviceInitDataEncoderCounterRow row) { this.Rows.Add(row); }
-            public void RemoveDeviceInitDataEncoderCounterRow(DeviceInitDataEncoderCounterRow row) { this.Rows.Remove(row); }
         }
 
         public class DeviceInitDataEncoderCounterRow : ProjectDataRow
         {
             internal DeviceInitDataEncoderCounterRow(DataRowBuilder builder) : base(builder) { }
             public string BIND_TABLE_NAME { get { return Get<string>("BIND_TABLE_NAME"); } set { this["BIND_TABLE_NAME"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_TABLE_NAMENull() { return this.IsNull("BIND_TABLE_NAME"); }
             public int BIND_INDEX { get { return Get<int>("BIND_INDEX"); } set { this["BIND_INDEX"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_INDEXNull() { return this.IsNull("BIND_INDEX"); }
             public string ID { get { return Get<string>("ID"); } set { this["ID"] = (object)value ?? DBNull.Value; } }
             public bool IsIDNull() { return this.IsNull("ID"); }
             public object MODE { get { return Get<object>("MODE"); } set { this["MODE"] = (object)value ?? DBNull.Value; } }
-            public bool IsMODENull() { return this.IsNull("MODE"); }
             public object COUNTING_DIRECTION { get { return Get<object>("COUNTING_DIRECTION"); } set { this["COUNTING_DIRECTION"] = (object)value ?? DBNull.Value; } }
-            public bool IsCOUNTING_DIRECTIONNull() { return this.IsNull("COUNTING_DIRECTION"); }
             public object MOVEMENT_TYPE { get { return Get<object>("MOVEMENT_TYPE"); } set { this["MOVEMENT_TYPE"] = (object)value ?? DBNull.Value; } }
-            public bool IsMOVEMENT_TYPENull() { return this.IsNull("MOVEMENT_TYPE"); }
             public int RESOLUTION { get { return Get<int>("RESOLUTION"); } set { this["RESOLUTION"] = (object)value ?? DBNull.Value; } }
-            public bool IsRESOLUTIONNull() { return this.IsNull("RESOLUTION"); }
             public int STANDSTILL_SPEED { get { return Get<int>("STANDSTILL_SPEED"); } set { this["STANDSTILL_SPEED"] = (object)value ?? DBNull.Value; } }
-            public bool IsSTANDSTILL_SPEEDNull() { return this.IsNull("STANDSTILL_SPEED"); }
             public int MAXIMUM_SPEED { get { return Get<int>("MAXIMUM_SPEED"); } set { this["MAXIMUM_SPEED"] = (object)value ?? DBNull.Value; } }
-            public bool IsMAXIMUM_SPEEDNull() { return this.IsNull("MAXIMUM_SPEED"); }
         }
 
         public class DeviceInitDataOutputCouplingElementDataTable : ProjectDataTable<DeviceInitDataOutputCouplingElementRow>
@@ -975,34 +808,22 @@ namespace Cyvofen.Fmsc.Projects
             }
 
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new DeviceInitDataOutputCouplingElementRow(builder); }
-            public DeviceInitDataOutputCouplingElementRow NewDeviceInitDataOutputCouplingElementRow() { return (DeviceInitDataOutputCouplingElementRow)this.NewRow(); }
-            public void AddDeviceInitDataOutputCouplingElementRow(DeviceInitDataOutputCouplingElementRow row) { this.Rows.Add(row); }
-            public void RemoveDeviceInitDataOutputCouplingElementRow(DeviceInitDataOutputCouplingElementRow row) { this.Rows.Remove(row); }
         }
 
         public class DeviceInitDataOutputCouplingElementRow : ProjectDataRow
         {
             internal DeviceInitDataOutputCouplingElementRow(DataRowBuilder builder) : base(builder) { }
             public string BIND_TABLE_NAME { get { return Get<string>("BIND_TABLE_NAME"); } set { this["BIND_TABLE_NAME"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_TABLE_NAMENull() { return this.IsNull("BIND_TABLE_NAME"); }
             public int BIND_INDEX { get { return Get<int>("BIND_INDEX"); } set { this["BIND_INDEX"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_INDEXNull() { return this.IsNull("BIND_INDEX"); }
             public string ID { get { return Get<string>("ID"); } set { this["ID"] = (object)value ?? DBNull.Value; } }
             public bool IsIDNull() { return this.IsNull("ID"); }
             public string TEXT_NAME { get { return Get<string>("TEXT_NAME"); } set { this["TEXT_NAME"] = (object)value ?? DBNull.Value; } }
-            public bool IsTEXT_NAMENull() { return this.IsNull("TEXT_NAME"); }
             public int VIEW_POSITION { get { return Get<int>("VIEW_POSITION"); } set { this["VIEW_POSITION"] = (object)value ?? DBNull.Value; } }
-            public bool IsVIEW_POSITIONNull() { return this.IsNull("VIEW_POSITION"); }
             public bool SAFETY_OUTPUT1 { get { return Get<bool>("SAFETY_OUTPUT1"); } set { this["SAFETY_OUTPUT1"] = (object)value ?? DBNull.Value; } }
-            public bool IsSAFETY_OUTPUT1Null() { return this.IsNull("SAFETY_OUTPUT1"); }
             public bool SAFETY_OUTPUT2 { get { return Get<bool>("SAFETY_OUTPUT2"); } set { this["SAFETY_OUTPUT2"] = (object)value ?? DBNull.Value; } }
-            public bool IsSAFETY_OUTPUT2Null() { return this.IsNull("SAFETY_OUTPUT2"); }
             public bool SAFETY_OUTPUT3 { get { return Get<bool>("SAFETY_OUTPUT3"); } set { this["SAFETY_OUTPUT3"] = (object)value ?? DBNull.Value; } }
-            public bool IsSAFETY_OUTPUT3Null() { return this.IsNull("SAFETY_OUTPUT3"); }
             public bool SAFETY_OUTPUT4 { get { return Get<bool>("SAFETY_OUTPUT4"); } set { this["SAFETY_OUTPUT4"] = (object)value ?? DBNull.Value; } }
-            public bool IsSAFETY_OUTPUT4Null() { return this.IsNull("SAFETY_OUTPUT4"); }
             public object MASTER_OUTPUT { get { return Get<object>("MASTER_OUTPUT"); } set { this["MASTER_OUTPUT"] = (object)value ?? DBNull.Value; } }
-            public bool IsMASTER_OUTPUTNull() { return this.IsNull("MASTER_OUTPUT"); }
         }
 
         public class DeviceInitDataSafetyOutputDelayDataTable : ProjectDataTable<DeviceInitDataSafetyOutputDelayRow>
@@ -1019,28 +840,19 @@ namespace Cyvofen.Fmsc.Projects
             }
 
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new DeviceInitDataSafetyOutputDelayRow(builder); }
-            public DeviceInitDataSafetyOutputDelayRow NewDeviceInitDataSafetyOutputDelayRow() { return (DeviceInitDataSafetyOutputDelayRow)this.NewRow(); }
-            public void AddDeviceInitDataSafetyOutputDelayRow(DeviceInitDataSafetyOutputDelayRow row) { this.Rows.Add(row); }
-            public void RemoveDeviceInitDataSafetyOutputDelayRow(DeviceInitDataSafetyOutputDelayRow row) { this.Rows.Remove(row); }
         }
 
         public class DeviceInitDataSafetyOutputDelayRow : ProjectDataRow
         {
             internal DeviceInitDataSafetyOutputDelayRow(DataRowBuilder builder) : base(builder) { }
             public string BIND_TABLE_NAME { get { return Get<string>("BIND_TABLE_NAME"); } set { this["BIND_TABLE_NAME"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_TABLE_NAMENull() { return this.IsNull("BIND_TABLE_NAME"); }
             public int BIND_INDEX { get { return Get<int>("BIND_INDEX"); } set { this["BIND_INDEX"] = (object)value ?? DBNull.Value; } }
-            public bool IsBIND_INDEXNull() { return this.IsNull("BIND_INDEX"); }
             public string ID { get { return Get<string>("ID"); } set { this["ID"] = (object)value ?? DBNull.Value; } }
             public bool IsIDNull() { return this.IsNull("ID"); }
             public int SAFETY_OUTPUT1 { get { return Get<int>("SAFETY_OUTPUT1"); } set { this["SAFETY_OUTPUT1"] = (object)value ?? DBNull.Value; } }
-            public bool IsSAFETY_OUTPUT1Null() { return this.IsNull("SAFETY_OUTPUT1"); }
             public int SAFETY_OUTPUT2 { get { return Get<int>("SAFETY_OUTPUT2"); } set { this["SAFETY_OUTPUT2"] = (object)value ?? DBNull.Value; } }
-            public bool IsSAFETY_OUTPUT2Null() { return this.IsNull("SAFETY_OUTPUT2"); }
             public int SAFETY_OUTPUT3 { get { return Get<int>("SAFETY_OUTPUT3"); } set { this["SAFETY_OUTPUT3"] = (object)value ?? DBNull.Value; } }
-            public bool IsSAFETY_OUTPUT3Null() { return this.IsNull("SAFETY_OUTPUT3"); }
             public int SAFETY_OUTPUT4 { get { return Get<int>("SAFETY_OUTPUT4"); } set { this["SAFETY_OUTPUT4"] = (object)value ?? DBNull.Value; } }
-            public bool IsSAFETY_OUTPUT4Null() { return this.IsNull("SAFETY_OUTPUT4"); }
         }
 
     }

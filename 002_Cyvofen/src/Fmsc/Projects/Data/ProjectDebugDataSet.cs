@@ -43,24 +43,17 @@ namespace Cyvofen.Fmsc.Projects
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new TableTextMemoryRow(builder); }
             public TableTextMemoryRow NewTableTextMemoryRow() { return (TableTextMemoryRow)this.NewRow(); }
             public void AddTableTextMemoryRow(TableTextMemoryRow row) { this.Rows.Add(row); }
-            public void RemoveTableTextMemoryRow(TableTextMemoryRow row) { this.Rows.Remove(row); }
         }
 
         public class TableTextMemoryRow : ProjectDataSet.ProjectDataRow
         {
             internal TableTextMemoryRow(DataRowBuilder builder) : base(builder) { }
             public int MAPPING { get { return Get<int>("MAPPING"); } set { this["MAPPING"] = (object)value ?? DBNull.Value; } }
-            public bool IsMAPPINGNull() { return this.IsNull("MAPPING"); }
             public object POSITION { get { return Get<object>("POSITION"); } set { this["POSITION"] = (object)value ?? DBNull.Value; } }
-            public bool IsPOSITIONNull() { return this.IsNull("POSITION"); }
             public object TEXTCREATEDELEGATE { get { return Get<object>("TEXTCREATEDELEGATE"); } set { this["TEXTCREATEDELEGATE"] = (object)value ?? DBNull.Value; } }
-            public bool IsTEXTCREATEDELEGATENull() { return this.IsNull("TEXTCREATEDELEGATE"); }
             public object FORMATTEDTEXT { get { return Get<object>("FORMATTEDTEXT"); } set { this["FORMATTEDTEXT"] = (object)value ?? DBNull.Value; } }
-            public bool IsFORMATTEDTEXTNull() { return this.IsNull("FORMATTEDTEXT"); }
             public double FACTOR { get { return Get<double>("FACTOR"); } set { this["FACTOR"] = (object)value ?? DBNull.Value; } }
-            public bool IsFACTORNull() { return this.IsNull("FACTOR"); }
             public string UNIT { get { return Get<string>("UNIT"); } set { this["UNIT"] = (object)value ?? DBNull.Value; } }
-            public bool IsUNITNull() { return this.IsNull("UNIT"); }
         }
 
         public class TableBoolDataTable : ProjectDataSet.ProjectDataTable<TableBoolRow>
@@ -74,16 +67,13 @@ namespace Cyvofen.Fmsc.Projects
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new TableBoolRow(builder); }
             public TableBoolRow NewTableBoolRow() { return (TableBoolRow)this.NewRow(); }
             public void AddTableBoolRow(TableBoolRow row) { this.Rows.Add(row); }
-            public void RemoveTableBoolRow(TableBoolRow row) { this.Rows.Remove(row); }
         }
 
         public class TableBoolRow : ProjectDataSet.ProjectDataRow
         {
             internal TableBoolRow(DataRowBuilder builder) : base(builder) { }
             public int MAPPING { get { return Get<int>("MAPPING"); } set { this["MAPPING"] = (object)value ?? DBNull.Value; } }
-            public bool IsMAPPINGNull() { return this.IsNull("MAPPING"); }
             public bool VALUE { get { return Get<bool>("VALUE"); } set { this["VALUE"] = (object)value ?? DBNull.Value; } }
-            public bool IsVALUENull() { return this.IsNull("VALUE"); }
         }
 
         public class TableTextTimerDataTable : ProjectDataSet.ProjectDataTable<TableTextTimerRow>
@@ -101,24 +91,17 @@ namespace Cyvofen.Fmsc.Projects
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new TableTextTimerRow(builder); }
             public TableTextTimerRow NewTableTextTimerRow() { return (TableTextTimerRow)this.NewRow(); }
             public void AddTableTextTimerRow(TableTextTimerRow row) { this.Rows.Add(row); }
-            public void RemoveTableTextTimerRow(TableTextTimerRow row) { this.Rows.Remove(row); }
         }
 
         public class TableTextTimerRow : ProjectDataSet.ProjectDataRow
         {
             internal TableTextTimerRow(DataRowBuilder builder) : base(builder) { }
             public int MAPPING { get { return Get<int>("MAPPING"); } set { this["MAPPING"] = (object)value ?? DBNull.Value; } }
-            public bool IsMAPPINGNull() { return this.IsNull("MAPPING"); }
             public object POSITION { get { return Get<object>("POSITION"); } set { this["POSITION"] = (object)value ?? DBNull.Value; } }
-            public bool IsPOSITIONNull() { return this.IsNull("POSITION"); }
             public object TEXTCREATEDELEGATE { get { return Get<object>("TEXTCREATEDELEGATE"); } set { this["TEXTCREATEDELEGATE"] = (object)value ?? DBNull.Value; } }
-            public bool IsTEXTCREATEDELEGATENull() { return this.IsNull("TEXTCREATEDELEGATE"); }
             public object FORMATTEDTEXT { get { return Get<object>("FORMATTEDTEXT"); } set { this["FORMATTEDTEXT"] = (object)value ?? DBNull.Value; } }
-            public bool IsFORMATTEDTEXTNull() { return this.IsNull("FORMATTEDTEXT"); }
             public double FACTOR { get { return Get<double>("FACTOR"); } set { this["FACTOR"] = (object)value ?? DBNull.Value; } }
-            public bool IsFACTORNull() { return this.IsNull("FACTOR"); }
             public string UNIT { get { return Get<string>("UNIT"); } set { this["UNIT"] = (object)value ?? DBNull.Value; } }
-            public bool IsUNITNull() { return this.IsNull("UNIT"); }
         }
 
         public class TableMemoryDataTable : ProjectDataSet.ProjectDataTable<TableMemoryRow>
@@ -134,7 +117,6 @@ namespace Cyvofen.Fmsc.Projects
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new TableMemoryRow(builder); }
             public TableMemoryRow NewTableMemoryRow() { return (TableMemoryRow)this.NewRow(); }
             public void AddTableMemoryRow(TableMemoryRow row) { this.Rows.Add(row); }
-            public void RemoveTableMemoryRow(TableMemoryRow row) { this.Rows.Remove(row); }
             public TableMemoryRow AddTableMemoryRow(uint Number, uint Value, string HEXValue, string BitValue)
             {
                 TableMemoryRow row = this.NewTableMemoryRow();
@@ -148,13 +130,9 @@ namespace Cyvofen.Fmsc.Projects
         {
             internal TableMemoryRow(DataRowBuilder builder) : base(builder) { }
             public uint Number { get { return Get<uint>("Number"); } set { this["Number"] = (object)value ?? DBNull.Value; } }
-            public bool IsNumberNull() { return this.IsNull("Number"); }
             public uint Value { get { return Get<uint>("Value"); } set { this["Value"] = (object)value ?? DBNull.Value; } }
-            public bool IsValueNull() { return this.IsNull("Value"); }
             public string HEXValue { get { return Get<string>("HEXValue"); } set { this["HEXValue"] = (object)value ?? DBNull.Value; } }
-            public bool IsHEXValueNull() { return this.IsNull("HEXValue"); }
             public string BitValue { get { return Get<string>("BitValue"); } set { this["BitValue"] = (object)value ?? DBNull.Value; } }
-            public bool IsBitValueNull() { return this.IsNull("BitValue"); }
         }
 
         public class TableTimerDataTable : ProjectDataSet.ProjectDataTable<TableTimerRow>
@@ -168,7 +146,6 @@ namespace Cyvofen.Fmsc.Projects
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new TableTimerRow(builder); }
             public TableTimerRow NewTableTimerRow() { return (TableTimerRow)this.NewRow(); }
             public void AddTableTimerRow(TableTimerRow row) { this.Rows.Add(row); }
-            public void RemoveTableTimerRow(TableTimerRow row) { this.Rows.Remove(row); }
             public TableTimerRow AddTableTimerRow(uint Number, uint Value)
             {
                 TableTimerRow row = this.NewTableTimerRow();
@@ -182,9 +159,7 @@ namespace Cyvofen.Fmsc.Projects
         {
             internal TableTimerRow(DataRowBuilder builder) : base(builder) { }
             public uint Number { get { return Get<uint>("Number"); } set { this["Number"] = (object)value ?? DBNull.Value; } }
-            public bool IsNumberNull() { return this.IsNull("Number"); }
             public uint Value { get { return Get<uint>("Value"); } set { this["Value"] = (object)value ?? DBNull.Value; } }
-            public bool IsValueNull() { return this.IsNull("Value"); }
         }
 
     }
