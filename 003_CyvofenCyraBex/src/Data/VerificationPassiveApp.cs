@@ -10,7 +10,7 @@ namespace Cyvofen.CyraBex.Data
     /// Passive module entry whose Id and Index are set by the caller; the parameterless constructor
     /// leaves them null and 0.
     /// </summary>
-    public class VerificationPassiveApp : IPassiveAppModule
+    public class VerificationPassiveApp : VerificationDataItem, IPassiveAppModule
     {
         /// <summary>
         /// Not readonly, so the table name can be changed at runtime.
@@ -80,57 +80,11 @@ namespace Cyvofen.CyraBex.Data
 
         #endregion Interface Implementation
 
-        #region iDataItem Member
-
-        /// <summary>
-        /// The verification items are read from the database and never written back through the
-        /// update passes, so the update hooks have nothing to do.
-        /// </summary>
-        public IUpdateResult UpdateHelperPre_All()
-        {
-            return null;
-        }
-
-        public IUpdateResult UpdateHelperPre_This()
-        {
-            return null;
-        }
-
-        public IUpdateResult UpdateHelperPost_This(IUpdateResult myResult, IUpdateResult mergedResult)
-        {
-            return null;
-        }
-
-        public IUpdateResult UpdateHelperPost_All(IUpdateResult mergedResult)
-        {
-            return null;
-        }
-
-        public void GetHelper()
-        {
-        }
+        #region iDataItem Member (the shared members come from VerificationDataItem)
 
         public IProjectCore Project { get; set; }
 
-        public bool AutoUpdate { get; set; }
-
-        public ObservableCollection<IDataItemElement> Items { get; } = new ObservableCollection<IDataItemElement>();
-
         public string TableName { get; set; } = Table_Name;
-
-        public bool ToDelete { get; set; }
-
-        /// <summary>
-        /// Two items are the same when they stand for the same row of the same table.
-        /// </summary>
-        public bool Equals(iDataItem Item)
-        {
-            return Item != null && Item.TableName == TableName && Item.Index == Index;
-        }
-
-        public void handler_ProjectDataItem_ValueChanged(object sender, string tablename, int index, string columname, object value)
-        {
-        }
 
         #endregion iDataItem Member
     }

@@ -11,7 +11,7 @@ namespace Cyvofen.CyraBex.Data
     /// Verification copy of a passive device row, with a link back to the project used to resolve
     /// its base object.
     /// </summary>
-    public class VerificationPassiveDevice : iPassiveDevice
+    public class VerificationPassiveDevice : VerificationDataItem, iPassiveDevice
     {
         public static string Table_Name = "PassiveDevices";
 
@@ -120,55 +120,5 @@ namespace Cyvofen.CyraBex.Data
         #endregion Definition of Properties
 
         #endregion Interface Implementation
-
-        #region iDataItem Member
-
-        /// <summary>
-        /// The verification items are read from the database and never written back through the
-        /// update passes, so the update hooks have nothing to do.
-        /// </summary>
-        public IUpdateResult UpdateHelperPre_All()
-        {
-            return null;
-        }
-
-        public IUpdateResult UpdateHelperPre_This()
-        {
-            return null;
-        }
-
-        public IUpdateResult UpdateHelperPost_This(IUpdateResult myResult, IUpdateResult mergedResult)
-        {
-            return null;
-        }
-
-        public IUpdateResult UpdateHelperPost_All(IUpdateResult mergedResult)
-        {
-            return null;
-        }
-
-        public void GetHelper()
-        {
-        }
-
-        public bool AutoUpdate { get; set; }
-
-        public ObservableCollection<IDataItemElement> Items { get; } = new ObservableCollection<IDataItemElement>();
-
-        public bool ToDelete { get; set; }
-
-        /// <summary>
-        /// Two items are the same when they stand for the same row of the same table.
-        /// </summary>
-        public bool Equals(iDataItem Item)
-        {
-            return Item != null && Item.TableName == TableName && Item.Index == Index;
-        }
-
-        public void handler_ProjectDataItem_ValueChanged(object sender, string tablename, int index, string columname, object value)
-        {
-        }
-
-        #endregion iDataItem Member
     }
 }
