@@ -101,10 +101,10 @@ namespace Cyvofen.FMSCStudio.MainWindow
             {
                 _MinPosRequestDelay.Change((int)150, -1);
                 _IsRequesAllowed = false;
-                // With factor 4, image point (10, 20) becomes project point (40, 80) before it is
+                // With factor 0.25, image point (10, 20) becomes project point (40, 80) before it is
                 // snapped to the grid.
-                p.X *= _Factor;
-                p.Y *= _Factor;
+                p.X /= _Factor;
+                p.Y /= _Factor;
 
                 // Requires UpdateImage to have set a project first, otherwise _Project is null
                 // here.
