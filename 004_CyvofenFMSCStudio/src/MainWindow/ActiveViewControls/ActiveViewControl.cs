@@ -13,6 +13,8 @@ using Cyvofen.Core.Message;
 using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Active;
+using Cyvofen.Fmsc.Projects.Data.Active.AppConfigs;
+using Cyvofen.FMSCStudio.HelpView;
 using Cyvofen.FMSCStudio.EingabeFenster.TextInput;
 using Cyvofen.FMSCStudio.EingabeFenster.TextInput.ViewModels;
 
@@ -228,8 +230,8 @@ namespace Cyvofen.FMSCStudio.MainWindow.ActiveViewControls
         /// <summary>
         /// A click on a connector starts a connection line; a click on a port or text selects it and
         /// starts moving it (with Ctrl it joins the objects already selected); a click on free space
-        /// clears the selection. A double click on a combination port opens the combination, a
-        /// double click on a text edits it.
+        /// clears the selection. A double click on a combination port opens the combination, on an
+        /// app module port its configuration, a double click on a text edits it.
         /// </summary>
         protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
         {
@@ -247,6 +249,8 @@ namespace Cyvofen.FMSCStudio.MainWindow.ActiveViewControls
                     editText(text);
                 else if (port != null && port.IsCombination && _Project is IMainProject)
                     openCombination(port);
+                else if (port != null)
+                    openAppConfig(port);
                 return;
             }
 
@@ -393,6 +397,19 @@ namespace Cyvofen.FMSCStudio.MainWindow.ActiveViewControls
                 ((IMainProject)_Project).CombinationProjects.OfType<ICombinationProject>().FirstOrDefault(c => c.Name == passive.Name);
             if (combination != null && Event_Combination_MouseDoubleClick != null)
                 Event_Combination_MouseDoubleClick(this, combination, port);
+        }
+
+        /// <summary>
+        /// A switch configuration steps to its next state, any other configuration opens its
+        /// dialog; both write their values to the project.
+        /// </summary>
+        private void openAppConfig(iActivePort port)
+        {
+            IBaseAppModule module = _Project.Get.BaseObject.FromActivePort(port) as IBaseAppModule;
+            if (module == null || module.Configuration == null)
+                return;
+            OnEvent_NewUserAction();
+            new AppConfig(module.Configuration, typeof(HelpManager), module.Id, port, Messages.Global, _Project).GoGo(true);
         }
 
         #endregion
