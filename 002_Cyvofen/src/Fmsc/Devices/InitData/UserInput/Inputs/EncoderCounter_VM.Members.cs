@@ -231,6 +231,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
         {
             if (_HasChangesHandler != null)
                 _HasChangesHandler(this);
+            updateViewData();
         }
 
         private void handler_BindItem_BindIndexChanged(object sender)

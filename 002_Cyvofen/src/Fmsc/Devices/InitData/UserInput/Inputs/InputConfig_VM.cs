@@ -329,6 +329,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
             }
             _LastExternalTestMode = _ExternalTestMode.Value;
 
+            _GebundenesProject.Update(this);
             updateViewData();
             if (Event_HasChanges != null)
                 Event_HasChanges(this);
