@@ -20,6 +20,7 @@ using Cyvofen.Core.Wrappers;
 using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Communication;
+using Cyvofen.Fmsc.Modules.Security;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Interfaces;
 using Cyvofen.FMSCStudio.BuildErrorViews;
@@ -507,6 +508,15 @@ namespace Cyvofen.FMSCStudio.MainWindow
         {
             _OverviewWindow.Show();
             _OverviewWindow.Activate();
+        }
+
+        /// <summary>
+        /// The password settings change the project's protection module, which marks the project
+        /// as changed.
+        /// </summary>
+        private void Menu_Password_Click(object sender, RoutedEventArgs e)
+        {
+            runJob(() => new PasswordSettingGui(_ProjectFolder.PasswortSchutzModule, typeof(HelpManager)).ShowDialog());
         }
 
         private void handler_HelperWindow_Closing(object sender, CancelEventArgs e)
