@@ -53,7 +53,7 @@ namespace Cyvofen.FMSCStudio.MainWindow
         private ProjectViewSeparator _Separator;
         private ProjectOverviewWindow _OverviewWindow;
         private BuildErrorListWindow _BuildErrorWindow;
-        private IConnectedDevice _DebugDevice;
+        private LiveDebuggingManager _LiveDebug;
         private DispatcherTimer _AutoSaveTimer;
         private string _BaseTitle;
 
@@ -590,9 +590,9 @@ namespace Cyvofen.FMSCStudio.MainWindow
         {
             runJob(() =>
             {
-                if (_DebugDevice != null)
+                if (_LiveDebug != null && _LiveDebug.IsActive)
                 {
-                    new DeviceErrorWindow(new DeviceErrorModuleNoDeviceStopVM(_DebugDevice, Messages.Global, _DialogService, _FileStreamWrap)).ShowDialog();
+                    new DeviceErrorWindow(new DeviceErrorModuleNoDeviceStopVM(_LiveDebug.ActualDebugDevice, Messages.Global, _DialogService, _FileStreamWrap)).ShowDialog();
                     return;
                 }
                 IConnectedDevice device = selectDevice(UsbActions.ExecuteReadErrorLog);
@@ -601,27 +601,30 @@ namespace Cyvofen.FMSCStudio.MainWindow
             });
         }
 
+        /// <summary>
+        /// The LiveDebuggingManager locks the project while it runs and stops by itself when the
+        /// device is unplugged.
+        /// </summary>
         private void Menu_LiveDebug_Click(object sender, RoutedEventArgs e)
         {
             runJob(() =>
             {
-                IProjectDebug debug = _Views[0].ProjectDebug;
-                if (_DebugDevice != null)
+                if (_LiveDebug != null && _LiveDebug.IsActive)
                 {
-                    debug.Stop();
-                    _DebugDevice.StopStreaming();
-                    _DebugDevice = null;
+                    _LiveDebug.Stop();
+                    _LiveDebug.Dispose();
+                    _LiveDebug = null;
                 }
                 else
                 {
-                    _DebugDevice = selectDevice(UsbActions.ExecuteLiveDebugStream);
-                    if (_DebugDevice != null)
+                    IConnectedDevice device = selectDevice(UsbActions.ExecuteLiveDebugStream);
+                    if (device != null)
                     {
-                        _DebugDevice.StartLiveDebugStream();
-                        debug.Start(_DebugDevice.DebugDataUsb);
+                        _LiveDebug = new LiveDebuggingManager(device, _Views[0].ProjectDebug, AccessManagement.GetInstance());
+                        _LiveDebug.Start();
                     }
                 }
-                Cyvofen_Id_Gui_MainWindow_Menu_Device_LiveDebug.IsChecked = _DebugDevice != null;
+                Cyvofen_Id_Gui_MainWindow_Menu_Device_LiveDebug.IsChecked = _LiveDebug != null && _LiveDebug.IsActive;
             });
         }
 
@@ -730,8 +733,8 @@ namespace Cyvofen.FMSCStudio.MainWindow
                 return;
             }
             _AutoSaveTimer.Stop();
-            if (_DebugDevice != null)
-                _DebugDevice.StopStreaming();
+            if (_LiveDebug != null && _LiveDebug.IsActive)
+                _LiveDebug.Stop();
             foreach (ProjectViewBase view in _Views.ToArray())
             {
                 removeView(view);
