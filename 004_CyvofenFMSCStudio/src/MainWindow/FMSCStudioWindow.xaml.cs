@@ -519,6 +519,19 @@ namespace Cyvofen.FMSCStudio.MainWindow
             runJob(() => new PasswordSettingGui(_ProjectFolder.PasswortSchutzModule, typeof(HelpManager)).ShowDialog());
         }
 
+        /// <summary>
+        /// Shows the main project's tables, and during live debug the live data tables too.
+        /// </summary>
+        private void Menu_Tables_Click(object sender, RoutedEventArgs e)
+        {
+            runJob(() =>
+            {
+                _ProjectFolder.MainProject.ShowDebugTable(null);
+                if (_LiveDebug != null && _LiveDebug.IsActive)
+                    _Views[0].ProjectDebug.ShowLiveDataTable();
+            });
+        }
+
         private void handler_HelperWindow_Closing(object sender, CancelEventArgs e)
         {
             // Overview and error list are only hidden while the main window is open.
@@ -721,6 +734,11 @@ namespace Cyvofen.FMSCStudio.MainWindow
         private void Menu_Info_Click(object sender, RoutedEventArgs e)
         {
             new InfoDialog.InfoDialog(_KeyType).ShowDialog();
+        }
+
+        private void Menu_Log_Click(object sender, RoutedEventArgs e)
+        {
+            new LogViewerWindow(Log.Global).Show();
         }
 
         #endregion
