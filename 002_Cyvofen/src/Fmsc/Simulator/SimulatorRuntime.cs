@@ -54,6 +54,12 @@ namespace Cyvofen.Fmsc.Simulator
             /// follows this message.
             /// </summary>
             public const string SimuLogContentFromBuilder = "Cyvofen_Id_Simulator_Runtime_SimuLogFromBuilder";
+
+            /// <summary>
+            /// This message indicates that a PAP or an app module it runs failed and the
+            /// simulation therefor had to be stopped; the error text follows this message.
+            /// </summary>
+            public const string SimuStoppedWithError = "Cyvofen_Id_Simulator_Runtime_SimuStoppedWithError";
         }
 
         #endregion struct MessageIds
@@ -115,6 +121,11 @@ namespace Cyvofen.Fmsc.Simulator
         /// Background processing thread.
         /// </summary>
         private Thread _WorkerThread;
+
+        /// <summary>
+        /// Error text of the PAP or app module that stopped the current run, null if none did.
+        /// </summary>
+        private string _StopError;
 
         #endregion Fields
 
@@ -252,6 +263,8 @@ namespace Cyvofen.Fmsc.Simulator
                 // The message text is built only when someone listens; msgId is a message id
                 // resolved through the global message table, not display text.
                 string msg = Cyvofen.Core.Message.Messages.Global.Get(msgId);
+                if (_StopError != null)
+                    msg += Environment.NewLine + Environment.NewLine + _StopError;
 
                 // The build log of a project is appended only when its PAP is null at the time the
                 // event is raised, so a stop caused by Stop() while both PAPs exist carries no log
@@ -303,6 +316,7 @@ namespace Cyvofen.Fmsc.Simulator
                 // IsRunning is set before the thread is created so a second Start call sees true
                 // and does not spawn another worker.
                 IsRunning = true;
+                _StopError = null;
 
                 // spawn of a thread for background processing:
                 _WorkerThread = new Thread(DoWork);
@@ -389,7 +403,7 @@ namespace Cyvofen.Fmsc.Simulator
                     if (simuPap != null)
                     {
                         // interpret PAP of simulator project (sets the simulated environment):
-                        _PapInterpreter.ProcessPAP(ProjectType.SimulatorProject, simuPap);
+                        processPAP(ProjectType.SimulatorProject, simuPap);
 
                         // unlock simuBuild for use in other thread(s):
                         _BuildManager.SimuBuildLocked = false;
@@ -407,7 +421,8 @@ namespace Cyvofen.Fmsc.Simulator
                         if (mainPap != null)
                         {
                             // interpret PAP of main project (steps the control software):
-                            _PapInterpreter.ProcessPAP(ProjectType.MainProject, mainPap);
+                            if (IsRunning)
+                                processPAP(ProjectType.MainProject, mainPap);
 
                             // unlock main build for use in other thread(s):
                             _BuildManager.MainBuildLocked = false;
@@ -441,7 +456,7 @@ namespace Cyvofen.Fmsc.Simulator
                     // overwritten.
                     if (!IsRunning)
                     {
-                        OnEventSimulatorStoppedWithMessage(stopMessageId,
+                        OnEventSimulatorStoppedWithMessage(_StopError == null ? stopMessageId : MessageIds.SimuStoppedWithError,
                                                            _BuildManager.BuildErrorsMain,
                                                            _BuildManager.BuildErrorsSimu);
                     }
@@ -477,6 +492,23 @@ namespace Cyvofen.Fmsc.Simulator
                 OnEventSimulatorStoppedWithMessage(MessageIds.SimuStoppedBuildsAreInvalid,
                                                    _BuildManager.BuildErrorsMain,
                                                    _BuildManager.BuildErrorsSimu);
+            }
+        }
+
+        /// <summary>
+        /// Interprets one PAP. An error of the PAP or of an app module it runs stops the
+        /// simulation instead of ending the worker thread, and the stop message carries it.
+        /// </summary>
+        private void processPAP(ProjectType projType, byte[] pap)
+        {
+            try
+            {
+                _PapInterpreter.ProcessPAP(projType, pap);
+            }
+            catch (Exception ex)
+            {
+                _StopError = ex.Message;
+                IsRunning = false;
             }
         }
 

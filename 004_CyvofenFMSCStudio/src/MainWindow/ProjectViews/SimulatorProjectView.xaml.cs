@@ -9,6 +9,7 @@ using Cyvofen.Core.WPF_Binding;
 using Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.DeviceView;
 using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Message;
+using Cyvofen.Core.Interfaces;
 
 namespace Cyvofen.FMSCStudio.MainWindow.ProjectViews
 {
@@ -36,6 +37,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.ProjectViews
             _SimulatorIOview.Event_ActivePort_MouseDoubleClick -= new PassiveDeviceViewControl.EventHandler_ActivePort_MouseDoubleClick(Handler_ActivePort_MouseDoubleClick);
             _SimulatorIOview.Dispose();
             _SimuPrj.SimuController.EventIsRunningChanged -= new Action<bool>(SimuController_EventIsRunningChanged); 
+            _SimuPrj.Event_SimulatorStoppedWithError -= handler_SimulatorStoppedWithError;
         }
 
 
@@ -53,6 +55,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.ProjectViews
             _SimulatorIOview.Event_ActivePort_MouseDoubleClick += new PassiveDeviceViewControl.EventHandler_ActivePort_MouseDoubleClick(Handler_ActivePort_MouseDoubleClick);
 
             _SimuPrj.SimuController.EventIsRunningChanged += new Action<bool>(SimuController_EventIsRunningChanged); 
+            _SimuPrj.Event_SimulatorStoppedWithError += handler_SimulatorStoppedWithError;
 
             _StartCommand = new RelayCommand((c) => { startSimulator(); });
             _StopCommand = new RelayCommand((c) => { stopSimulator(); });
@@ -75,6 +78,14 @@ namespace Cyvofen.FMSCStudio.MainWindow.ProjectViews
             IsStartButtonEnable.Value = ! isrunning;
         }
 
+
+        /// <summary>
+        /// The stop message arrives on the simulator's worker thread and is shown on the view's.
+        /// </summary>
+        void handler_SimulatorStoppedWithError(string message, BuildErrorList mainErrors, BuildErrorList simuErrors)
+        {
+            Dispatcher.BeginInvoke(new Action(() => MessageBox.Show(message, Messages.Global.Get(kID.WarningMessages.GeneralCaption))));
+        }
 
         public void startSimulator()
         {
