@@ -507,7 +507,7 @@ namespace Cyvofen.Fmsc.Simulator
             }
             catch (Exception ex)
             {
-                _StopError = ex.Message;
+                _StopError = ex is FE_ErrorException ? ((FE_ErrorException)ex).error.Message : ex.Message;
                 IsRunning = false;
             }
         }
