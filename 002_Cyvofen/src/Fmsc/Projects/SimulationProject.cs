@@ -24,6 +24,7 @@ using Cyvofen.Core.Wrappers;
 using Cyvofen.Core.Errorhandling;
 #if DEBUG
 using Cyvofen.Core.Testing;
+using Cyvofen.Fmsc.BaseObjects;
 using System.Reflection;
 using Cyvofen.Core.Message;
 using NUnit.Framework;

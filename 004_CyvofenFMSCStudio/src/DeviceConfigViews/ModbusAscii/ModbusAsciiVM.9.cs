@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using FakeItEasy;
 
 namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
 {
@@ -16,7 +17,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
             public void Test_OutputAddress()
             {
                 FakeItEasy.A.CallTo(() => Test_PassiveDevice.Project.GetCore.DeviceConfigData.ByBinding("", 0)).WithAnyArguments().Returns(null);
-                FakeItEasy.A.CallTo(() => Test_PassiveDevice.Content.Ports).Returns(TestAllPorts);
+                FakeItEasy.A.CallTo(() => Test_PassiveDevice.Ports).Returns(TestAllPorts);
 
                 allowMultipleUpdates(true, (d) => { });
 
@@ -81,7 +82,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
                 TestOutputPorts[25].Enable = true;
                 TestOutputPorts[24].Enable = true;
 
-                FakeItEasy.A.CallTo(() => Test_PassiveDevice.Content.Ports).Returns(TestAllPorts);
+                FakeItEasy.A.CallTo(() => Test_PassiveDevice.Ports).Returns(TestAllPorts);
 
                 allowMultipleUpdates(true, (all) =>
                     {
@@ -141,7 +142,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
             public void Test_BLxT_ProgrammingTime()
             {
                 FakeItEasy.A.CallTo(() => Test_PassiveDevice.Project.GetCore.DeviceConfigData.ByBinding("", 0)).WithAnyArguments().Returns(null);
-                FakeItEasy.A.CallTo(() => Test_PassiveDevice.Content.Ports).Returns(TestAllPorts);
+                FakeItEasy.A.CallTo(() => Test_PassiveDevice.Ports).Returns(TestAllPorts);
 
                 allowMultipleUpdates(true, (d) => { });
 
@@ -217,7 +218,7 @@ namespace Cyvofen.FMSCStudio.DeviceConfigViews.ModbusAscii
             public void Test_BaudRate()
             {
                 FakeItEasy.A.CallTo(() => Test_PassiveDevice.Project.GetCore.DeviceConfigData.ByBinding("", 0)).WithAnyArguments().Returns(null);
-                FakeItEasy.A.CallTo(() => Test_PassiveDevice.Content.Ports).Returns(TestAllPorts);
+                FakeItEasy.A.CallTo(() => Test_PassiveDevice.Ports).Returns(TestAllPorts);
 
                 allowMultipleUpdates(true, (d) => { });
 
