@@ -7,14 +7,6 @@ using Cyvofen.Core.Interfaces.VerificationProjectInterfaces;
 namespace Cyvofen.CyraBex.Modules
 {
    /// <summary>
-   /// LBA and SBA are flags of separate bits, 1 and 2.
-   /// </summary>
-   static class HexAdressType
-   {
-      public const uint LBA = 0x00000001;
-      public const uint SBA = 0x00000002;
-   }
-   /// <summary>
    /// Interface zum erstellen Erzeugen der Dataset/ Projectdaten
    /// </summary>
    public interface IModulDatasetConverter
