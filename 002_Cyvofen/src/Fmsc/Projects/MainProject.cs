@@ -26,7 +26,7 @@ using Assert = NUnit.Framework.Assert;
 
 namespace Cyvofen.Fmsc.Projects
 {
-    public class MainProject : ProjectWithVerification, IMainProject
+    public class MainProject : ProjectWithVerification, IMainProject, IMainProjectReadOnlyAccess
     {
         private static Stream errStream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Cyvofen.Fmsc.ErrTxt_CallaTia.xml");
         private ErrorConfig _EC = new ErrorConfig(errStream, "CallaTia", 217);
