@@ -107,6 +107,10 @@ namespace Cyvofen.Fmsc.Projects
 
             foreach (iDataItem item in itemsToUpdate)
             {
+                if (item.Project == null)
+                {
+                    item.Project = this;
+                }
                 mergeResult(merged, item.UpdateHelperPre_All());
             }
 
