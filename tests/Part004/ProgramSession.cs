@@ -1,0 +1,100 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows;
+using System.Xml.Linq;
+using Cyvofen.Core.ApplicationConfiguration;
+using Cyvofen.Core.FileContainer;
+using Cyvofen.Core.Interfaces;
+using Cyvofen.Core.Logging;
+using Cyvofen.Core.Message;
+using Cyvofen.Core.Wrappers;
+using Cyvofen.Fmsc;
+using Cyvofen.Fmsc.BaseObjects;
+using Cyvofen.Fmsc.Devices;
+using Cyvofen.Fmsc.Rules;
+using Cyvofen.FMSCStudio.PrjFolder;
+using FakeItEasy;
+
+namespace FMSCStudio.Tests.Part004
+{
+    /// <summary>
+    /// The program as a full key starts it, for the tests that drive the project model: the catalogue is loaded
+    /// once from the built program (004's output folder: ZalraTix.exe.config and data\) the way SplashScreen
+    /// loads it, and each ProjectFolder is created as FMSCStudioWindow creates it, with a fake for the dialogs.
+    /// </summary>
+    internal static class ProgramSession
+    {
+        public static readonly string ProgramFolder;
+        public static readonly BaseObjectProvider Main, Combination, Simulator;
+        public static readonly BaseLayout Layout;
+
+        static ProgramSession()
+        {
+            // tests/bin/<configuration>/<framework> -> 004_CyvofenFMSCStudio/bin/<configuration>/<framework>
+            string testFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+            DirectoryInfo root = new DirectoryInfo(testFolder);
+            while (!Directory.Exists(Path.Combine(root.FullName, "004_CyvofenFMSCStudio")))
+                root = root.Parent;
+            ProgramFolder = Path.Combine(root.FullName, "004_CyvofenFMSCStudio", testFolder.Substring(Path.Combine(root.FullName, "tests").Length + 1));
+
+            // settings, the user configuration (a copy, as the start copies it) and the messages
+            Messages.Global = new Messages();
+            Log.Global = new Log(LoggingLevel.APP_FLOW);
+            string config = Path.GetTempFileName();
+            File.Copy(setting("editableConfig"), config, true);
+            ApplicationConfig.Load(config);
+            Messages.Global.CountryCode = "en";
+            using (FileStream fs = File.OpenRead(Path.Combine(setting("PathMessages"), "Messages_en.csv")))
+                Messages.Global.AddCSV(fs);
+
+            string cc = Messages.Global.CountryCode;
+            RulesCollection rulesMain = rules("pathRules");
+            Main = new BaseObjectProvider(Messages.Global, rulesMain);
+            Combination = new BaseObjectProvider(Messages.Global, rulesMain);
+            Simulator = new BaseObjectProvider(Messages.Global, rules("pathRulesSimulator"));
+            Layout = new BaseLayout(FileContainer.Open(setting("fileLayout1")), cc);
+            BaseCombination combination = new BaseCombination(FileContainer.Open(setting("fileCombination")), cc);
+            Main.Add(combination);
+            Combination.Add(combination);
+            DeviceLoader devices = new DeviceLoader();
+            foreach (BaseObjectProvider provider in new[] { Main, Simulator })
+            {
+                foreach (iBaseDeviceMaster master in devices.LoadMaster(setting(provider == Main ? "pathMasterDevice" : "pathSimulatorMasterDevice"), cc))
+                    provider.Add((iBaseObject)master);
+                foreach (IBaseDevice device in devices.Load(setting(provider == Main ? "pathDevice" : "pathSimulatorDevice"), cc))
+                    provider.Add((iBaseObject)device);
+            }
+            Main.Add(new BaseFlag(FileContainer.Open(setting("fileFlag")), cc));
+            AccessManagement.Create();
+            BaseObjectLoader<BaseCombinationInput> inputs = new BaseObjectLoader<BaseCombinationInput>();
+            inputs.Load(setting("pathCombinationInput"), setting("fileCombinationInput", false), cc);
+            BaseObjectLoader<BaseCombinationOutput> outputs = new BaseObjectLoader<BaseCombinationOutput>();
+            outputs.Load(setting("pathCombinationOutput"), setting("fileCombinationOutput", false), cc);
+            foreach (iBaseObject obj in inputs.BaseObjectList.Cast<iBaseObject>().Concat(outputs.BaseObjectList.Cast<iBaseObject>()))
+                Combination.Add(obj);
+            Main.NewMasterDeviceSet(-1);
+        }
+
+        /// <summary>An appSetting of ZalraTix.exe.config; a path is taken below the program folder.</summary>
+        private static string setting(string key, bool isPath = true)
+        {
+            string value = XDocument.Load(Path.Combine(ProgramFolder, "ZalraTix.exe.config")).Root.Element("appSettings")
+                .Elements("add").Single(e => (string)e.Attribute("key") == key).Attribute("value").Value;
+            return isPath ? Path.Combine(ProgramFolder, value.Replace('\\', '/')) : value;
+        }
+
+        private static RulesCollection rules(string key)
+        {
+            using (FileStream fs = File.OpenRead(setting(key)))
+                return RulesCollection.ReadStream(fs);
+        }
+
+        /// <summary>The ProjectFolder of FMSCStudioWindow for a full key, with the given dialogs or a fake.</summary>
+        public static ProjectFolder NewProjectFolder(IDialogService dialogs = null)
+        {
+            return new ProjectFolder(Main, Combination, Simulator, Layout, Log.Global, new Size(10, 10), false,
+                dialogs ?? A.Fake<IDialogService>(), new FileStreamWrap());
+        }
+    }
+}
