@@ -209,6 +209,7 @@ namespace Cyvofen.Fmsc.Projects
                 {
                     NewRoute(net);
                 }
+                StartRouter();
             }
 
             if (result.NewItemAdded || result.RowDeleted || result.StatusChanged || result.PositionChanged || result.SizeChanged
