@@ -327,6 +327,8 @@ namespace Cyvofen.Fmsc.Projects
         private void insertItem(DataTable table, iDataItem item, UpdateResult result)
         {
             DataRow row = table.NewRow();
+            // The highest index + 1, as the verification store numbers its rows, so both stores agree.
+            row[iDataItem_statics.ColumnName_Index] = table.Rows.Count == 0 ? 1 : (int)table.Compute("MAX([" + iDataItem_statics.ColumnName_Index + "])", null) + 1;
             foreach (IDataItemElement element in item.Items)
             {
                 if (element.Name != iDataItem_statics.ColumnName_Index && table.Columns.Contains(element.Name))
