@@ -14,14 +14,13 @@ using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Devices;
 using Cyvofen.Fmsc.Rules;
 using Cyvofen.FMSCStudio.PrjFolder;
-using FakeItEasy;
 
 namespace FMSCStudio.Tests.Part004
 {
     /// <summary>
     /// The program as a full key starts it, for the tests that drive the project model: the catalogue is loaded
     /// once from the built program (004's output folder: ZalraTix.exe.config and data\) the way SplashScreen
-    /// loads it, and each ProjectFolder is created as FMSCStudioWindow creates it, with a fake for the dialogs.
+    /// loads it, and each ProjectFolder is created as FMSCStudioWindow creates it, with a stand-in for the dialogs alone.
     /// </summary>
     internal static class ProgramSession
     {
@@ -90,11 +89,11 @@ namespace FMSCStudio.Tests.Part004
                 return RulesCollection.ReadStream(fs);
         }
 
-        /// <summary>The ProjectFolder of FMSCStudioWindow for a full key, with the given dialogs or a fake.</summary>
+        /// <summary>The ProjectFolder of FMSCStudioWindow for a full key, with the given dialogs or the program's own dialog stub.</summary>
         public static ProjectFolder NewProjectFolder(IDialogService dialogs = null)
         {
             return new ProjectFolder(Main, Combination, Simulator, Layout, Log.Global, new Size(10, 10), false,
-                dialogs ?? A.Fake<IDialogService>(), new FileStreamWrap());
+                dialogs ?? new DialogServiceStub(), new FileStreamWrap());
         }
     }
 }
