@@ -103,6 +103,11 @@ namespace Cyvofen.CyraBex.VerificationProject
       /// </summary>
       public void MakeUndo()
       {
+         // Nothing before the first undo point is undone.
+         if (_CurrenUndoIndex == 0)
+         {
+            return;
+         }
          // Entries are walked newest first, so changes within one step are reverted in the reverse
          // of the order they were made. Undone entries stay in the list.
          for (int i = UndoEntries.Count - 1; i >= 0 ; i--)
@@ -157,7 +162,6 @@ namespace Cyvofen.CyraBex.VerificationProject
                } // end switch
             }
          } // end for
-         // The index stops at 0, so a further MakeUndo at 0 runs the index-0 entries again.
          if (_CurrenUndoIndex > 0)
          {
             _CurrenUndoIndex--;

@@ -76,6 +76,11 @@ namespace Cyvofen.Fmsc.Projects
         /// </summary>
         public void MakeUndo()
         {
+            // Vor dem ersten Undo-Punkt gibt es nichts rückgängig zu machen
+            if (_CurrenUndoIndex == 0)
+            {
+                return;
+            }
             // ACHTUNG: Letzter Undo-Index muss jetzt berücksichtigt werden
             for (int i = UndoEntries.Count - 1; i >= 0 ; i--)
             {
