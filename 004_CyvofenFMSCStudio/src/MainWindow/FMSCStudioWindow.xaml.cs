@@ -168,7 +168,7 @@ namespace Cyvofen.FMSCStudio.MainWindow
             catch (FE_ErrorException ex)
             {
                 Log.Global.AddException(ex, false);
-                _DialogService.ShowMessageBox(ex.Message, Messages.Global.Get(kID.WarningMessages.GeneralCaption));
+                _DialogService.ShowMessageBox(ex.error.Message, Messages.Global.Get(kID.WarningMessages.GeneralCaption));
             }
             catch (Exception ex)
             {
