@@ -71,6 +71,7 @@ namespace Cyvofen.FMSCStudio
 
                 // Startet die Applikation
                 FMSCStudioApp app = new FMSCStudioApp();
+                app.InitializeComponent();
                 FMSCStudio.SplashScreen.SplashScreen splash = new FMSCStudio.SplashScreen.SplashScreen(dllpath, build_only, downloaderPath, app);
 
                 // Show splash screen first
