@@ -196,6 +196,13 @@ namespace Cyvofen.FMSCStudio.SplashScreen
                 {
                     Environment.Exit(22);
                 }
+                // The entry the product key menu changes is added empty when missing.
+                IApplicationConfig ac = ApplicationConfig.Instanz;
+                if (!ac.Entrys.Exists(e => e.Key == "ProductKey"))
+                {
+                    ac.Entrys.Add(new Entry("ProductKey", ""));
+                    ac.Save();
+                }
             }
             #endregion
 
