@@ -16,7 +16,9 @@ namespace FMSCStudio.Tests.WpfNoop
 {
     static class Program
     {
-        static readonly string[] Names = { "PresentationCore", "PresentationFramework" };
+        // ReachFramework and System.Printing too: the print preview's view model names their types, and FakeItEasy's
+        // first fake scans every type of the program.
+        static readonly string[] Names = { "PresentationCore", "PresentationFramework", "ReachFramework", "System.Printing" };
         static readonly Dictionary<string, AssemblyDefinition> Own = new Dictionary<string, AssemblyDefinition>();
         static readonly Dictionary<string, bool> Lacks = new Dictionary<string, bool>();
 
