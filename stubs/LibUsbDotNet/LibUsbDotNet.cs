@@ -1,7 +1,7 @@
 // Stand-in for the LibUsbDotNet library, which no package registry serves here. The USB device is
-// hardware: this stand-in watches no USB bus, so the device list is always empty and the device
-// notifier never reports an arrival. It holds only the types and members the project calls, written
-// from those calls; devices and endpoints are abstract, as nothing here can open a real one.
+// hardware: this stand-in watches no USB bus, so the device list holds only the plain stand-in
+// devices a test has plugged (PlainUsbDevice.Plug) and the device notifier never reports an arrival.
+// It holds only the types and members the project calls, written from those calls.
 using System;
 using System.Collections.Generic;
 using LibUsbDotNet.Main;
@@ -26,10 +26,10 @@ namespace LibUsbDotNet
     /// <summary>A USB device; <see cref="AllDevices"/> lists the attached ones.</summary>
     public abstract class UsbDevice : IUsbDevice
     {
-        /// <summary>The devices on the USB bus. This stand-in sees no bus, so the list is empty.</summary>
+        /// <summary>The devices on the USB bus. This stand-in sees no bus: the list holds the plugged stand-in devices.</summary>
         public static UsbRegDeviceList AllDevices
         {
-            get { return new UsbRegDeviceList(); }
+            get { return PlainUsbDevice.Plugged; }
         }
 
         public abstract UsbRegistry UsbRegistryInfo { get; }
