@@ -1,13 +1,26 @@
 using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using Cyvofen.Core.ApplicationConfiguration;
+using Cyvofen.Core.Binary;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Logging;
 using Cyvofen.Core.Message;
+using Cyvofen.Core.Wrappers;
+using Cyvofen.Fmsc.Build;
 using Cyvofen.Fmsc.Communication;
+using Cyvofen.Fmsc.Modules;
+using Cyvofen.Fmsc.Modules.ProjectData;
+using Cyvofen.Fmsc.Modules.Security;
+using Cyvofen.FMSCStudio.DeviceErrorViews;
+using Cyvofen.FMSCStudio.MainWindow.DeviceHistoryGui;
+using Cyvofen.FMSCStudio.PrjFolder;
+using Cyvofen.FMSCStudio.PrjFolder.HashConfirm;
+using FakeItEasy;
 using LibUsbDotNet;
 using NUnit.Framework;
 
@@ -30,7 +43,9 @@ namespace FMSCStudio.Tests.Part002Build
             string config = Path.Combine(Path.GetTempPath(), "UsbDeviceTests.ApplicationConfiguration.xml");
             File.Copy(Path.Combine(TestContext.CurrentContext.TestDirectory, "data", "Config", "ApplicationConfiguration.xml"), config, true);
             ApplicationConfig.Load(config);
-            if (Messages.Global == null) Messages.Global = new Messages();
+            Messages.Global = new Messages();
+            using (FileStream texts = File.OpenRead(Path.Combine(TestContext.CurrentContext.TestDirectory, "data", "Messages", "Messages_en.csv")))
+                Messages.Global.AddCSV(texts);
         }
 
         [TearDown]
@@ -60,6 +75,157 @@ namespace FMSCStudio.Tests.Part002Build
             Assert.AreEqual("1.23", device.DeviceVersion);
             Assert.AreEqual(0x1234u, device.DeviceUniqueId);
             Assert.AreEqual(ConnectedDeviceState.NoProject, device.DeviceState);
+        }
+
+        /// <summary>A project as the build makes it: program module, name, password protection, id and error module.</summary>
+        private static BuildMain project(string name)
+        {
+            BinaryData data = new BinaryData();
+            data.Add(new byte[] { 29, 0, 30, 0, 31 });
+            data.AddModuleNr(103);
+            data.AddCRC();
+            BuildMain build = new BuildMain();
+            build.AddModules(new List<IModul> { new Modul(data.ToByteArray()) { ModulNumber = 103 }, new ProjectNameModule(name), new PasswortSchutzModul() });
+            return build;
+        }
+
+        /// <summary>Starts one transfer job and waits for its end; the errors it was cancelled with, or null.</summary>
+        private static Error[] run(UsbTransfer transfer, Action<UsbTransfer> job)
+        {
+            Error[] cancelled = null;
+            ManualResetEvent done = new ManualResetEvent(false);
+            transfer.EventUploadFinished += () => done.Set();
+            transfer.EventEraseUserDataFinished += () => done.Set();
+            transfer.EventDownloadFinished += (cpu1, cpu2) => done.Set();
+            transfer.EventTransferCancelled += errors => { cancelled = errors; done.Set(); };
+            job(transfer);
+            Assert.IsTrue(done.WaitOne(60000), "the transfer neither finished nor was cancelled");
+            return cancelled;
+        }
+
+        private static void upload(IConnectedDevice device, params IModul[] modules)
+        {
+            Assert.IsNull(run(new UsbTransfer(device), t => t.UploadModulesAsync(new UsbTransferData.UploadData { Modules = modules })), "the upload was cancelled");
+        }
+
+        [Test]
+        public void SaveToDevice_TheProjectIsConfirmedByItsHashAndThenShownByTheDevice()
+        {
+            IConnectedDevice device = plug(0x0123);
+            BuildMain build = project("Line 4");
+            upload(device, build.GetModules());
+
+            Assert.IsTrue(new ShowAndConfirmHash(build, device).AreHashesEqual(), "the device's project id is not the build's");
+            Assert.IsFalse(new ShowAndConfirmHash(project("Line 5"), device).AreHashesEqual(), "another project's hash was confirmed");
+            Assert.IsNull(device.UnlockProject());
+            device.Refresh();
+            Assert.AreEqual(ConnectedDeviceState.Running, device.DeviceState);
+            Assert.AreEqual("Line 4", device.ProjectName.ProjectName);
+            CollectionAssert.AreEqual(build.Modul_ProjectID.ProjectHash, device.ProjectId.ProjectHash);
+        }
+
+        [Test]
+        public void OpenFromDevice_TheModulesComeBackInWriteOrder_TheProjectIdReadBackIsTheOneSent()
+        {
+            IConnectedDevice device = plug(0x0123);
+            BuildMain build = project("Line 4");
+            BinaryData data = new BinaryData(new byte[] { 1, 2, 3, 4 });
+            data.AddModuleNr(501);
+            data.AddCRC();
+            upload(device, build.GetModules().Concat(new[] { new Modul(data.ToByteArray()) { ModulNumber = 501, CPU1 = false, CPU2 = true } }).ToArray());
+
+            List<IModul> cpu1 = null, cpu2 = null;
+            UsbTransfer transfer = new UsbTransfer(device);
+            transfer.EventDownloadFinished += (modules1, modules2) => { cpu1 = modules1; cpu2 = modules2; };
+            Assert.IsNull(run(transfer, t => t.DownloadUserModulesAsync()));
+
+            Assert.IsTrue(cpu2.Any(m => m.ModulNumber == 501));
+            // as the project folder opens it: the build refuses (214) a project id that does not fit the modules
+            BuildMain read = new BuildMain();
+            read.AddModules(cpu1);
+            CollectionAssert.AreEqual(build.Modul_ProjectID.ProjectHash, read.Modul_ProjectID.ProjectHash);
+            Assert.AreEqual("Line 4", read.Modul_ProjectName.ProjectName);
+        }
+
+        [Test]
+        public void Clear_ErasesTheProjectButKeepsTheHistory()
+        {
+            IConnectedDevice device = plug(0x0123);
+            upload(device, project("Line 4").GetModules());
+
+            Assert.IsNull(run(new UsbTransfer(device), t => t.EraseUserDataAsync(false)));
+            device.Refresh();
+
+            Assert.AreEqual(ConnectedDeviceState.NoProject, device.DeviceState);
+            Assert.IsNull(device.ProjectName);
+            DeviceHistoryVM history = new DeviceHistoryVM(device, Messages.Global, A.Fake<IDialogService>(), new FileStreamWrap());
+            CollectionAssert.AreEqual(new[] { "Line 4" }, history.History_Entries.Select(e => e.ProjectName));
+        }
+
+        [Test]
+        public void History_EachSaveAddsAnEntry_NewestFirst()
+        {
+            IConnectedDevice device = plug(0x0123);
+            upload(device, project("Line 4").GetModules());
+            BuildMain second = project("Line 5");
+            upload(device, second.GetModules());
+
+            DeviceHistoryVM history = new DeviceHistoryVM(device, Messages.Global, A.Fake<IDialogService>(), new FileStreamWrap());
+
+            CollectionAssert.AreEqual(new[] { "Line 5", "Line 4" }, history.History_Entries.Select(e => e.ProjectName));
+            CollectionAssert.AreEqual(second.Modul_ProjectID.ProjectHash, history.History_Entries[0].Hash);
+            Assert.IsTrue(history.ExportHistory.CanExecute(null));
+        }
+
+        [Test]
+        public void Errors_TheDevicesErrorModuleAndBusErrorAreShown()
+        {
+            IConnectedDevice device = plug(0x0123);
+            _Plugged.SystemBusError = 7;
+            // an error module holding two entries (read pointer 0, write pointer 2), as the device keeps it
+            byte[] payload = new byte[1016];
+            payload[2] = 2;
+            new byte[] { 1, 10, 0, 11, 0, 12, 0, 2, 20, 0, 21, 0, 22, 0 }.CopyTo(payload, 4);
+            BinaryData data = new BinaryData(payload);
+            data.AddModuleNr(105);
+            data.AddCRC();
+            upload(device, new ProjectIdModule(new byte[20], ProjectIdModule.SourceType.ProjectHash), new ProjectNameModule("Line 4"), new ErrorModule(data.ToByteArray()));
+
+            DeviceErrorModuleVM errors = new DeviceErrorModuleVM(device, Messages.Global, A.Fake<IDialogService>(), new FileStreamWrap());
+            errors.RefreshErrorData.Execute(null);
+            Assert.AreEqual(2, errors.ErrorEntries.Count);
+            Assert.IsTrue(errors.ExportErrorData.CanExecute(null));
+
+            // the device's info stream with its error module
+            device.RefreshErrorData();
+            while (device.StreamState != ConnectedDevice.StreamStates.Idle) Thread.Sleep(5);
+            CollectionAssert.AreEqual(new ushort[] { 11, 21 }, device.ErrorData.ErrorEntries.Select(e => e.ErrorCodeCpu1));
+            Assert.AreEqual(7u, device.SystemBusError);
+        }
+
+        [Test]
+        public void LiveDebug_ValuesAndChangesArrive_StopReturnsToIdle()
+        {
+            IConnectedDevice device = plug(0x0123);
+            device.StartLiveDebugStream();
+            Assert.AreEqual(ConnectedDevice.StreamStates.LiveDebug, device.StreamState);
+            BlockingCollection<DebugDataValue[]> timers = new BlockingCollection<DebugDataValue[]>(), merkers = new BlockingCollection<DebugDataValue[]>();
+            device.DebugDataUsb.EventSoftTimerChanged += values => timers.Add(values);
+            device.DebugDataUsb.EventMerkerChanged += values => merkers.Add(values);
+            DebugDataValue[] values1, values2, merkerValues = null;
+
+            _Plugged.Merkers = new byte[] { 1, 0, 0, 1 };
+            _Plugged.Timers = new uint[] { 100, 200 };
+            Assert.IsTrue(timers.TryTake(out values1, 5000) && merkers.TryTake(out merkerValues, 5000), "no values arrived");
+            _Plugged.Timers = new uint[] { 100, 250 };
+            Assert.IsTrue(timers.TryTake(out values2, 5000), "no change arrived");
+
+            CollectionAssert.AreEqual(new uint[] { 100, 200 }, values1.OrderBy(v => v.Number).Select(v => v.Value));
+            CollectionAssert.AreEqual(new uint[] { 1, 0, 0, 1 }, merkerValues.OrderBy(v => v.Number).Select(v => v.Value));
+            Assert.AreEqual(1u, values2.Single().Number);
+            Assert.AreEqual(250u, values2.Single().Value);
+            device.StopStreaming();
+            Assert.AreEqual(ConnectedDevice.StreamStates.Idle, device.StreamState);
         }
     }
 }
