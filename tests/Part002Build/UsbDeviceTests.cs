@@ -3,10 +3,12 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using Cyvofen.Core.ApplicationConfiguration;
 using Cyvofen.Core.Binary;
 using Cyvofen.Core.Errorhandling;
+using Cyvofen.Core.FileContainer;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Logging;
 using Cyvofen.Core.Message;
@@ -226,6 +228,44 @@ namespace FMSCStudio.Tests.Part002Build
             Assert.AreEqual(250u, values2.Single().Value);
             device.StopStreaming();
             Assert.AreEqual(ConnectedDevice.StreamStates.Idle, device.StreamState);
+        }
+
+        /// <summary>A system package as SystemUpload reads it: system module 10 (the jump-in module of both CPUs) and user module 200.</summary>
+        private static FileContainer package(string version)
+        {
+            FileContainer container = new FileContainer();
+            Action<string, byte[]> add = (name, bytes) => container.Add(new FileContainerItem(new MemoryStream(bytes)) { Name = name });
+            add("DataFiles.xml", Encoding.UTF8.GetBytes("<DataFiles><FILE_LOAD SRC=\"System.xml\" /></DataFiles>"));
+            add("System.xml", Encoding.UTF8.GetBytes("<System><OBJECT VERSION=\"" + version + "\" JUMP_IN_MODULE_CPU1=\"10\" JUMP_IN_MODULE_CPU2=\"10\" />"
+                + "<MODULE BINARYFILE=\"10.bin\" UPLOAD_CPU1=\"True\" UPLOAD_CPU2=\"True\" PAGE_ALIGN=\"False\" MODULE_NUMBER=\"10\" SYSTEM_Id=\"1\" />"
+                + "<MODULE BINARYFILE=\"200.bin\" UPLOAD_CPU1=\"True\" UPLOAD_CPU2=\"False\" PAGE_ALIGN=\"False\" MODULE_NUMBER=\"200\" USER_Id=\"1\" /></System>"));
+            foreach (uint nr in new uint[] { 10, 200 })
+            {
+                BinaryData data = new BinaryData(new byte[] { 5, 6, 7, 8 });
+                data.AddModuleNr(nr);
+                data.AddCRC();
+                add(nr + ".bin", data.ToByteArray());
+            }
+            return container;
+        }
+
+        [Test]
+        public void SystemUpload_WritesThePackageToBothCpus_AVersionTheDeviceCannotTakeIsRefusedAndErased()
+        {
+            IConnectedDevice device = plug(0x0123);
+            IModul module;
+            Assert.IsNull(run(new UsbTransfer(device), t => t.UploadModulesAsync(new SystemUpload(package("1.24")).UploadDataSystem)));
+            device.StartCortexCommunication(CPU.Two);
+            Assert.IsNull(device.GetModule(10, out module), "the system module is not on the second CPU");
+            device.StartCortexCommunication(CPU.One);
+            Assert.IsNull(device.GetModule(200, out module), "the user module is not on the first CPU");
+
+            // SetVersion takes "x.yy" only; after a refused version both CPUs are erased
+            Error[] refused = run(new UsbTransfer(device), t => t.UploadModulesAsync(new SystemUpload(package("1.2")).UploadDataSystem));
+            Assert.AreEqual(new uint[] { 156, 2, 9 }, new[] { refused[0].ClassID, refused[0].MethodID, refused[0].ErrorID });
+            device.StartCortexCommunication(CPU.One);
+            Assert.IsNotNull(device.GetModule(10, out module), "the refused package stayed on the device");
+            device.StopCortexCommunication();
         }
     }
 }
