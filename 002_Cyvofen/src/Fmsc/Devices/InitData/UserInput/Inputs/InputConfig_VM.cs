@@ -44,19 +44,19 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
         /// </summary>
         public struct Id_Extensions
         {
-            public static readonly string Mode = "-Mode";
-            public static readonly string InputVoltage = "-InputVoltage";
-            public static readonly string OnFilter = "-OnFilter";
-            public static readonly string OffFilter = "-OffFilter";
-            public static readonly string ExternalTestMode = "-ExternalTestMode";
-            public static readonly string TriggerMode = "-TriggerMode";
+            public static readonly string Mode = "+Mode";
+            public static readonly string InputVoltage = "+InputVoltage";
+            public static readonly string OnFilter = "+OnFilter";
+            public static readonly string OffFilter = "+OffFilter";
+            public static readonly string ExternalTestMode = "+ExternalTestMode";
+            public static readonly string TriggerMode = "+TriggerMode";
             public static readonly string Header = "+Header";
             public static readonly string HeaderExtension = "+HeaderExtension";
 
-            public static readonly string Init_LinResolution = "-LinResolution";
-            public static readonly string Init_LinSpeedCalcBase = "-LinSpeedCalcBase";
-            public static readonly string Init_RotResolution = "-RotResolution";
-            public static readonly string Init_RotSpeedCalcBase = "-RotSpeedCalcBase";
+            public static readonly string Init_LinResolution = "+LinResolution";
+            public static readonly string Init_LinSpeedCalcBase = "+LinSpeedCalcBase";
+            public static readonly string Init_RotResolution = "+RotResolution";
+            public static readonly string Init_RotSpeedCalcBase = "+RotSpeedCalcBase";
         }
         #endregion
 
