@@ -40,7 +40,7 @@ namespace Cyvofen.Fmsc.BaseObjects.Resources
         /// Every error thrown here carries class id 150 and method id 1, the values the tests
         /// assert.
         /// </summary>
-        private ErrorConfig _EC = new ErrorConfig(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Cyvofen.Core.FCoreLib.xml"), "FCoreLib", 150u);
+        private ErrorConfig _EC = new ErrorConfig(typeof(ErrorConfig).Assembly.GetManifestResourceStream("Cyvofen.Core.FCoreLib.xml"), "FCoreLib", 150u);
 
 
 
