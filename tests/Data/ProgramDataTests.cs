@@ -97,7 +97,7 @@ namespace FMSCStudio.Tests.Data
                 { "Master", "BaseDeviceMaster" }, { "Slave", "BaseDevice" }, { "Flags", "BaseFlag" },
                 { "CombinationInputs", "BaseCombinationInput" }, { "CombinationOutputs", "BaseCombinationOutput" }
             };
-            Assert.AreEqual(typeByFolder.Count, containers().Length);
+            Assert.AreEqual(typeByFolder.Count + 1, containers().Length); // the slaves' folder also holds the Modbus ASCII device
             foreach (string file in containers())
             {
                 iFileContainer container = FileContainer.Open(file);
@@ -122,7 +122,7 @@ namespace FMSCStudio.Tests.Data
         /// </summary>
         private static T catalogueObject<T>(string folder, params Type[] alsoImplements) where T : class, IBaseIdObject
         {
-            iFileContainer container = FileContainer.Open(Directory.GetFiles(folder, "*.ffc").Single());
+            iFileContainer container = FileContainer.Open(folder.EndsWith(".ffc") ? folder : Directory.GetFiles(folder, "*.ffc").Single());
             DataSet data = readObject(container);
             T obj = A.Fake<T>(o => { foreach (Type t in alsoImplements) o.Implements(t); });
             iBaseObject bo = (iBaseObject)obj;
@@ -154,7 +154,7 @@ namespace FMSCStudio.Tests.Data
             // the app modules, the master devices and the devices, as the start adds them
             IBaseAppModule module = catalogueObject<IBaseAppModule>(shipped("pathAppModule"), typeof(iBaseObject));
             IBaseDevice master = catalogueObject<IBaseDevice>(shipped("pathMasterDevice"), typeof(iBaseDeviceMaster));
-            IBaseDevice slave = catalogueObject<IBaseDevice>(shipped("pathDevice"));
+            IBaseDevice slave = catalogueObject<IBaseDevice>(Path.Combine(shipped("pathDevice"), "FMSC_StandardSlave_Basic.ffc"));
             foreach (IBaseIdObject obj in new IBaseIdObject[] { module, master, slave })
                 provider.Add((iBaseObject)obj);
             Assert.AreEqual("FMSC Master Eco", messages.Get("Cyvofen_Id_Dev_0_FMSC_Master_Eco-Name"));
