@@ -13,6 +13,7 @@ using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Devices;
 using Cyvofen.Fmsc.Rules;
+using Cyvofen.FMSCStudio;
 using Cyvofen.FMSCStudio.PrjFolder;
 
 namespace FMSCStudio.Tests.Part004
@@ -53,6 +54,9 @@ namespace FMSCStudio.Tests.Part004
             Combination = new BaseObjectProvider(Messages.Global, rulesMain);
             Simulator = new BaseObjectProvider(Messages.Global, rules("pathRulesSimulator"));
             Layout = new BaseLayout(FileContainer.Open(setting("fileLayout1")), cc);
+            foreach (IBaseAppModule module in new AppModuleLoader().Load(setting("pathAppModule"), cc))
+                foreach (BaseObjectProvider provider in new[] { Main, Combination, Simulator })
+                    provider.Add((iBaseObject)module);
             BaseCombination combination = new BaseCombination(FileContainer.Open(setting("fileCombination")), cc);
             Main.Add(combination);
             Combination.Add(combination);
