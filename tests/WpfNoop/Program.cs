@@ -155,7 +155,17 @@ namespace FMSCStudio.Tests.WpfNoop
                 il.Emit(OpCodes.Call, new MethodReference(".ctor", m.Module.TypeSystem.Void, baseType) { HasThis = true });
             }
             var ret = m.ReturnType;
-            if (ret.MetadataType != MetadataType.Void)
+            // The program unboxes ColorConverter.ConvertFromString's result (the layout's colours): its default is
+            // a boxed default Color, not null.
+            if (m.DeclaringType.FullName == "System.Windows.Media.ColorConverter" && m.Name == "ConvertFromString")
+            {
+                var color = m.Module.GetType("System.Windows.Media.Color");
+                body.Variables.Add(new VariableDefinition(color));
+                body.InitLocals = true;
+                il.Emit(OpCodes.Ldloc_0);
+                il.Emit(OpCodes.Box, color);
+            }
+            else if (ret.MetadataType != MetadataType.Void)
             {
                 if (ret.IsByReference) il.Emit(OpCodes.Ldnull);
                 else
