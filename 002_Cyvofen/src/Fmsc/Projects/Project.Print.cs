@@ -7,6 +7,7 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using Cyvofen.Core.ApplicationConfiguration;
 using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Fmsc.BaseObjects;
@@ -72,8 +73,7 @@ namespace Cyvofen.Fmsc.Projects
         #region Page format
 
         /// <summary>
-        /// Sets the page size in grids: the small formats are A4 and the big ones A3, with the
-        /// page sides in the ratio 1 : 1.41 of the DIN formats (100 x 141 grids for A4 portrait).
+        /// Sets the page size in grids to the format's pair in the user configuration.
         /// </summary>
         public virtual void SetPageFormat(PageFormats format)
         {
@@ -87,22 +87,30 @@ namespace Cyvofen.Fmsc.Projects
             switch (format)
             {
                 case PageFormats.LandscapeSmall:
-                    CurrentPageWidthGrids = 141;
-                    CurrentPageHeightGrids = 100;
+                    CurrentPageWidthGrids = workspaceValue(kID.ApplicationConfigSettingsKeys.Workspace.LandscapeSmallWidth);
+                    CurrentPageHeightGrids = workspaceValue(kID.ApplicationConfigSettingsKeys.Workspace.LandscapeSmallHeight);
                     break;
                 case PageFormats.LandscapeBig:
-                    CurrentPageWidthGrids = 200;
-                    CurrentPageHeightGrids = 141;
+                    CurrentPageWidthGrids = workspaceValue(kID.ApplicationConfigSettingsKeys.Workspace.LandscapeBigWidth);
+                    CurrentPageHeightGrids = workspaceValue(kID.ApplicationConfigSettingsKeys.Workspace.LandscapeBigHeight);
                     break;
                 case PageFormats.PortraitSmall:
-                    CurrentPageWidthGrids = 100;
-                    CurrentPageHeightGrids = 141;
+                    CurrentPageWidthGrids = workspaceValue(kID.ApplicationConfigSettingsKeys.Workspace.PortraitSmallWidth);
+                    CurrentPageHeightGrids = workspaceValue(kID.ApplicationConfigSettingsKeys.Workspace.PortraitSmallHeight);
                     break;
                 case PageFormats.PortraitBig:
-                    CurrentPageWidthGrids = 141;
-                    CurrentPageHeightGrids = 200;
+                    CurrentPageWidthGrids = workspaceValue(kID.ApplicationConfigSettingsKeys.Workspace.PortraitBigWidth);
+                    CurrentPageHeightGrids = workspaceValue(kID.ApplicationConfigSettingsKeys.Workspace.PortraitBigHeight);
                     break;
             }
+        }
+
+        /// <summary>
+        /// A Workspace entry of the user configuration; it must exist and hold an integer.
+        /// </summary>
+        private static int workspaceValue(string key)
+        {
+            return int.Parse(ApplicationConfig.Instanz.Entrys.Find(e => e.Key == key).Value);
         }
 
         public virtual PageFormats GetCurrentPageFormatEnum()

@@ -22,7 +22,8 @@ namespace Cyvofen.Fmsc.Projects
 
         /// <summary>
         /// Creates an empty project: a new data set with its one Settings row, the getters over it,
-        /// the resource manager and the debug view, whose mode changes repaint the project.
+        /// the resource manager, the page size of the configuration's current pair and the debug
+        /// view, whose mode changes repaint the project.
         /// </summary>
         protected Project(iBaseObjectProvider baseObjectProvider, iBaseLayout layout, Size fieldSize, ILog log)
         {
@@ -38,7 +39,8 @@ namespace Cyvofen.Fmsc.Projects
             _GetFunctions = new ProjectGet(_pProjectDataSet, this);
             _ProjectResources = new ProjectResources(this, 0, 0);
             _CallPosition = new CallPosition();
-            applyPageFormat(PageFormats.LandscapeSmall);
+            CurrentPageWidthGrids = workspaceValue(kID.ApplicationConfigSettingsKeys.Workspace.PageWidthCurrent);
+            CurrentPageHeightGrids = workspaceValue(kID.ApplicationConfigSettingsKeys.Workspace.PageHeightCurrent);
 
             _ProjectDebug = new ProjectDebug(this);
             _ProjectDebug.DebugModeChanged += handler_ProjectDebugModeChanged;
