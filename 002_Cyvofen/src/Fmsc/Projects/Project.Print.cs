@@ -487,7 +487,7 @@ namespace Cyvofen.Fmsc.Projects
                     {
                         continue;
                     }
-                    GridPoint onPage = new GridPoint(row.X % CurrentPageWidthGrids, row.Y % CurrentPageHeightGrids);
+                    GridPoint onPage = new GridPoint(row.X - pagesColumn * CurrentPageWidthGrids, row.Y - pagesRow * CurrentPageHeightGrids);
                     print.DrawText(text, textOrigin(onPage, text, _FieldSize));
                 }
             }
