@@ -4,12 +4,14 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Security.Cryptography;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Cyvofen.Core.ApplicationConfiguration;
 using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Interfaces;
+using Cyvofen.Core.Message;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Projects.Get;
 
@@ -20,6 +22,11 @@ namespace Cyvofen.Fmsc.Projects
         #region Member
 
         private PageFormats _PageFormat;
+
+        /// <summary>
+        /// Time of the project's last change (IsChanged set), printed in the page header.
+        /// </summary>
+        private DateTime? _ModifyDate;
 
         /// <summary>
         /// Distance of the page markers of a printed page, in grids; with a field of 10 pixels a
@@ -278,7 +285,8 @@ namespace Cyvofen.Fmsc.Projects
         #region Print
 
         /// <summary>
-        /// One bitmap per page of the current page format, row by row.
+        /// One bitmap per page of the current page format, row by row, each under a header of the
+        /// configured height.
         /// </summary>
         public virtual RenderTargetBitmap[] PrintAllPages()
         {
@@ -287,8 +295,10 @@ namespace Cyvofen.Fmsc.Projects
             printCalculatePages(out pageRows, out pageColumns);
 
             List<RenderTargetBitmap> pages = new List<RenderTargetBitmap>();
+            double headerHeight = workspaceValue(kID.ApplicationConfigSettingsKeys.Workspace.PrintHeaderHeight) * _FieldSize.Height;
+            string hash = BitConverter.ToString(new SHA1Managed().ComputeHash(GetDataSetAsByteArray(false)));
             int pixelWidth = (int)Math.Ceiling(CurrentPageWidthGrids * _FieldSize.Width);
-            int pixelHeight = (int)Math.Ceiling(CurrentPageHeightGrids * _FieldSize.Height);
+            int pixelHeight = (int)Math.Ceiling(CurrentPageHeightGrids * _FieldSize.Height + headerHeight);
             for (int row = 0; row < pageRows; row++)
             {
                 for (int column = 0; column < pageColumns; column++)
@@ -298,12 +308,15 @@ namespace Cyvofen.Fmsc.Projects
                     {
                         PrintDrawingContext print = new PrintDrawingContext(drawingContext);
                         drawingContext.DrawRectangle(Brushes.White, null, new Rect(0, 0, pixelWidth, pixelHeight));
+                        printHeader(print, headerHeight, printHeaderTexts(hash, row * pageColumns + column + 1, pageRows * pageColumns));
+                        drawingContext.PushTransform(new TranslateTransform(0, headerHeight));
                         printBackground(print, row, column);
                         printActiveNetSegments(print, column, row);
                         printActiveNetSegmentCrossingPoints(print, row, column);
                         printActivePorts(print, row, column);
                         printActiveConnectors(print, row, column);
                         printActiveTexts(print, row, column);
+                        drawingContext.Pop();
                         print.DisposeCore();
                     }
                     RenderTargetBitmap page = new RenderTargetBitmap(pixelWidth, pixelHeight, 96, 96, PixelFormats.Pbgra32);
@@ -312,6 +325,35 @@ namespace Cyvofen.Fmsc.Projects
                 }
             }
             return pages.ToArray();
+        }
+
+        /// <summary>
+        /// The header lines that kID.PrintHeader keys: the project name, the hash of the project
+        /// data, the page's number among all pages, the print date and the time of the last change.
+        /// </summary>
+        private string[] printHeaderTexts(string hash, int page, int pages)
+        {
+            return new string[]
+            {
+                Messages.Global.Get(kID.PrintHeader.ProjectName) + ": " + Name,
+                Messages.Global.Get(kID.PrintHeader.ProjectHash) + ": " + hash,
+                Messages.Global.Get(kID.PrintHeader.PageNumbers) + ": " + page + " / " + pages,
+                Messages.Global.Get(kID.PrintHeader.PrintDate) + ": " + DateTime.Now,
+                Messages.Global.Get(kID.PrintHeader.ModifyDate) + ": " + _ModifyDate
+            };
+        }
+
+        /// <summary>
+        /// The header lines one below the other, each in an equal share of the header's height.
+        /// </summary>
+        private void printHeader(IPrintDrawingContext print, double height, string[] lines)
+        {
+            double lineHeight = height / lines.Length;
+            for (int i = 0; i < lines.Length; i++)
+            {
+                print.DrawText(new FormattedText(lines[i], CultureInfo.CurrentCulture, FlowDirection.LeftToRight, new Typeface("Arial"), lineHeight * 0.8, Brushes.Black),
+                    new Point(_FieldSize.Width / 4, i * lineHeight));
+            }
         }
 
         /// <summary>

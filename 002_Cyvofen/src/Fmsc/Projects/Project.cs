@@ -405,6 +405,7 @@ namespace Cyvofen.Fmsc.Projects
                 // raises nothing.
                 if (_IsChanged == true)
                 {
+                    _ModifyDate = DateTime.Now;
                     OnEventProjectIsChanged(this);
                 }
             }
