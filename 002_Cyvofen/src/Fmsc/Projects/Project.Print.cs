@@ -24,7 +24,7 @@ namespace Cyvofen.Fmsc.Projects
         private PageFormats _PageFormat;
 
         /// <summary>
-        /// Time of the project's last change (IsChanged set), printed in the page header.
+        /// Time of the project's last change (IsChanged set true), printed in the page header.
         /// </summary>
         private DateTime? _ModifyDate;
 

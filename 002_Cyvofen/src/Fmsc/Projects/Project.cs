@@ -133,6 +133,7 @@ namespace Cyvofen.Fmsc.Projects
         /// </summary>
         protected void OnEventProjectIsChanged(object sender)
         {
+            _ModifyDate = DateTime.Now;
             if (EventProjectIsChanged != null)
             {
                 EventProjectIsChanged(sender);
@@ -405,7 +406,6 @@ namespace Cyvofen.Fmsc.Projects
                 // raises nothing.
                 if (_IsChanged == true)
                 {
-                    _ModifyDate = DateTime.Now;
                     OnEventProjectIsChanged(this);
                 }
             }
