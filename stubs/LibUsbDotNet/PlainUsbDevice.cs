@@ -36,10 +36,8 @@ namespace LibUsbDotNet
             Close();
         }
 
-        public uint DeviceUid;
-        public uint[] CompatibleUids = new uint[0];
-        public uint SystemBusError;
-        public uint[] Timers = new uint[0];
+        public uint DeviceUid, SystemBusError;
+        public uint[] CompatibleUids = new uint[0], Timers = new uint[0];
         /// <summary>One byte a merker; the stream sends them in groups of 4.</summary>
         public byte[] Merkers = new byte[0];
 
@@ -47,11 +45,10 @@ namespace LibUsbDotNet
         private readonly UsbDeviceInfo _Info;
         private readonly List<KeyValuePair<uint, byte[]>>[] _Modules = { new List<KeyValuePair<uint, byte[]>>(), new List<KeyValuePair<uint, byte[]>>() };
         private bool _Open, _Bootloader;
-        private int _Cpu;
-        private Reader _Interrupt, _Bulk;
-        private List<byte> _Incoming;
+        private int _Cpu, _IncomingLength;
         private uint _IncomingNr;
-        private int _IncomingLength;
+        private List<byte> _Incoming;
+        private Reader _Interrupt, _Bulk;
         private volatile bool _Streaming;
         private Thread _Stream;
 
@@ -82,7 +79,12 @@ namespace LibUsbDotNet
             return new Writer(this, writeEndpointID == WriteEndpointID.Ep01);
         }
 
-        /// <summary>Ep01: every command is answered with Ack on Ep02.</summary>
+        private byte[] module(int cpu, uint nr)
+        {
+            lock (_Modules) return _Modules[cpu].Where(m => m.Key == nr).Select(m => m.Value).FirstOrDefault();
+        }
+
+        /// <summary>Ep01: every command is answered with Ack on Ep02; switching to a CPU's firmware also sends 1 on Ep04.</summary>
         private void interrupt(byte[] c)
         {
             _Interrupt.Reply = 121;
@@ -93,7 +95,7 @@ namespace LibUsbDotNet
             if (c[0] == 1 && (c[1] == 4 || c[1] == 6 || c[1] == 7)) startStream(c[1]);
         }
 
-        /// <summary>Ep03: commands of the selected CPU, or the data of the module being written.</summary>
+        /// <summary>Ep03: a command to the selected CPU, or the next chunk of the module being written.</summary>
         private void bulk(byte[] c)
         {
             List<KeyValuePair<uint, byte[]>> kept = _Modules[_Cpu];
@@ -104,30 +106,27 @@ namespace LibUsbDotNet
                 lock (_Modules) { kept.RemoveAll(m => m.Key == _IncomingNr); kept.Add(new KeyValuePair<uint, byte[]>(_IncomingNr, _Incoming.ToArray())); }
                 _Incoming = null;
                 _Bulk.Push(16, 3);
+                return;
             }
-            else if (_Bootloader || c.Length < 2) _Bulk.Push(121);
-            else if (c[0] == 6 || c[0] == 7) _Bulk.Push(3);
-            else if (c[0] == 9)
+            if (_Bootloader || c.Length < 2) { _Bulk.Push(121); return; }
+            if (c[0] == 6 || c[0] == 7) { _Bulk.Push(3); return; }
+            if (c[0] == 9)
             {
                 uint nr = BitConverter.ToUInt32(c, 2);
-                byte[] data = nr == 499 ? directory(kept) : kept.Where(m => m.Key == nr).Select(m => m.Value).FirstOrDefault();
-                if (data == null) { _Bulk.Push(4); return; }
-                _Bulk.Push(new byte[] { 121, 13 }.Concat(BitConverter.GetBytes(data.Length)).Concat(data).ToArray());
+                byte[] data = nr == 499 ? directory(kept) : module(_Cpu, nr);
+                _Bulk.Push(data == null ? new byte[] { 4 } : new byte[] { 121, 13 }.Concat(BitConverter.GetBytes(data.Length)).Concat(data).ToArray());
+                return;
             }
-            else
-            {
-                if (c[0] >= 12 && c[0] <= 17) { _IncomingNr = BitConverter.ToUInt32(c, 2); _IncomingLength = BitConverter.ToInt32(c, 6); _Incoming = new List<byte>(); }
-                if (c[0] == 18 || c[0] == 19) lock (_Modules) kept.Clear();
-                _Bulk.Push(121);
-            }
+            if (c[0] >= 12 && c[0] <= 17) { _IncomingNr = BitConverter.ToUInt32(c, 2); _IncomingLength = BitConverter.ToInt32(c, 6); _Incoming = new List<byte>(); }
+            if (c[0] == 18 || c[0] == 19) lock (_Modules) kept.Clear();
+            _Bulk.Push(121);
         }
 
         /// <summary>Module 499: number, length and a free word for each module in write order, 12 spare bytes, then number and CRC.</summary>
-        private static byte[] directory(List<KeyValuePair<uint, byte[]>> kept)
+        private byte[] directory(List<KeyValuePair<uint, byte[]>> kept)
         {
             List<byte> d = new List<byte>();
-            foreach (KeyValuePair<uint, byte[]> m in kept)
-                d.AddRange(BitConverter.GetBytes(m.Key).Concat(BitConverter.GetBytes(m.Value.Length)).Concat(new byte[4]));
+            lock (_Modules) foreach (KeyValuePair<uint, byte[]> m in kept) d.AddRange(BitConverter.GetBytes(m.Key).Concat(BitConverter.GetBytes(m.Value.Length)).Concat(new byte[4]));
             d.AddRange(new byte[12]);
             uint crc = 0xFFFFFFFF;
             for (int i = 0; i < d.Count; i += 4)
@@ -142,14 +141,7 @@ namespace LibUsbDotNet
         {
             stopStream();
             _Streaming = true;
-            _Stream = new Thread(() =>
-            {
-                while (_Streaming)
-                {
-                    _Bulk.Push(mode == 4 ? liveRound() : infoRound(mode == 7));
-                    Thread.Sleep(mode == 4 ? 20 : 5);
-                }
-            }) { IsBackground = true };
+            _Stream = new Thread(() => { while (_Streaming) { _Bulk.Push(mode == 4 ? liveRound() : infoRound(mode == 7)); Thread.Sleep(mode == 4 ? 20 : 5); } }) { IsBackground = true };
             _Stream.Start();
         }
 
@@ -163,17 +155,12 @@ namespace LibUsbDotNet
         /// <summary>One round of the info stream (AA, length 12): one data byte a packet, the first byte of an item tagged.</summary>
         private byte[] infoRound(bool withErrors)
         {
-            byte[] id, name, errors;
-            lock (_Modules)
-            {
-                Func<uint, byte[]> get = nr => _Modules[0].Where(m => m.Key == nr).Select(m => m.Value).FirstOrDefault();
-                id = get(106); name = get(107); errors = get(105);
-            }
+            byte[] id = module(0, 106);
             byte state = (byte)(id == null ? 5 : 149);
             byte[] uid = BitConverter.GetBytes(DeviceUid).Concat(CompatibleUids.SelectMany(BitConverter.GetBytes)).Concat(new byte[8]).ToArray();
             List<byte> round = new List<byte>();
-            foreach (var item in new[] { Tuple.Create((byte)0xC4, uid), Tuple.Create((byte)0xB6, id), Tuple.Create((byte)0xD3, name),
-                Tuple.Create((byte)0xE7, BitConverter.GetBytes(SystemBusError)), Tuple.Create((byte)0xA5, withErrors ? errors : null) })
+            foreach (var item in new[] { Tuple.Create((byte)0xC4, uid), Tuple.Create((byte)0xB6, id), Tuple.Create((byte)0xD3, module(0, 107)),
+                Tuple.Create((byte)0xE7, BitConverter.GetBytes(SystemBusError)), Tuple.Create((byte)0xA5, withErrors ? module(0, 105) : null) })
                 for (int i = 0; item.Item2 != null && i < item.Item2.Length; i++)
                     round.AddRange(new byte[] { 0xAA, 12, 0, state, 0, 0, 0, 0, 0, 0, 0, i == 0 ? item.Item1 : (byte)0, item.Item2[i], 0, 0 });
             return round.ToArray();
@@ -183,8 +170,7 @@ namespace LibUsbDotNet
         private byte[] liveRound()
         {
             byte[] timers = Timers.SelectMany(BitConverter.GetBytes).ToArray();
-            byte[] merkers = Merkers.ToArray();
-            byte[] body = BitConverter.GetBytes((ushort)timers.Length).Concat(timers).Concat(BitConverter.GetBytes((ushort)merkers.Length)).Concat(merkers).ToArray();
+            byte[] body = BitConverter.GetBytes((ushort)timers.Length).Concat(timers).Concat(BitConverter.GetBytes((ushort)Merkers.Length)).Concat(Merkers).ToArray();
             return new byte[] { 0x55 }.Concat(BitConverter.GetBytes((ushort)body.Length)).Concat(body).ToArray();
         }
 
@@ -219,12 +205,8 @@ namespace LibUsbDotNet
 
             public override ErrorCode Write(byte[] buffer, int offset, int count, int timeout, out int transferLength)
             {
-                byte[] data = new byte[count];
-                Array.Copy(buffer, offset, data, 0, count);
-                lock (_Device)
-                {
-                    if (_Interrupt) _Device.interrupt(data); else _Device.bulk(data);
-                }
+                byte[] data = buffer.Skip(offset).Take(count).ToArray();
+                lock (_Device) { if (_Interrupt) _Device.interrupt(data); else _Device.bulk(data); }
                 transferLength = count;
                 return ErrorCode.None;
             }
