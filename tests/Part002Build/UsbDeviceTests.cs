@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
-using Cyvofen.Core.ApplicationConfiguration;
 using Cyvofen.Core.Binary;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.FileContainer;
@@ -23,6 +22,7 @@ using Cyvofen.FMSCStudio.MainWindow.DeviceHistoryGui;
 using Cyvofen.FMSCStudio.PrjFolder;
 using Cyvofen.FMSCStudio.PrjFolder.HashConfirm;
 using FakeItEasy;
+using FMSCStudio.Tests.Part004;
 using LibUsbDotNet;
 using NUnit.Framework;
 
@@ -37,45 +37,49 @@ namespace FMSCStudio.Tests.Part002Build
     {
         private PlainUsbDevice _Plugged;
         private ConnectedDeviceManager _Manager;
+        private ProjectFolder _Folder;
 
-        [SetUp]
-        public void SetUp()
+        [OneTimeSetUp]
+        public void StartProgram()
         {
-            // the USB timeouts of the user configuration the program ships, as the start loads them
-            string config = Path.Combine(Path.GetTempPath(), "UsbDeviceTests.ApplicationConfiguration.xml");
-            File.Copy(Path.Combine(TestContext.CurrentContext.TestDirectory, "data", "Config", "ApplicationConfiguration.xml"), config, true);
-            ApplicationConfig.Load(config);
-            Messages.Global = new Messages();
-            using (FileStream texts = File.OpenRead(Path.Combine(TestContext.CurrentContext.TestDirectory, "data", "Messages", "Messages_en.csv")))
-                Messages.Global.AddCSV(texts);
+            // the settings (USB timeouts), messages and catalogue as the program's start loads them
+            Assert.IsNotNull(ProgramSession.Main);
         }
 
         [TearDown]
         public void TearDown()
         {
             if (_Manager != null) _Manager.Dispose();
+            if (_Folder != null) _Folder.Dispose();
             if (_Plugged != null) _Plugged.Unplug();
             _Manager = null;
+            _Folder = null;
             _Plugged = null;
         }
 
-        private IConnectedDevice plug(short bcdDevice)
+        private IConnectedDevice plug()
         {
-            _Plugged = PlainUsbDevice.Plug(bcdDevice);
+            _Plugged = PlainUsbDevice.Plug(0x0123);
             _Plugged.DeviceUid = 0x1234;
             _Manager = new ConnectedDeviceManager(new Log(LoggingLevel.ALL), new IBaseDevice[0]);
             return _Manager.ConnectedDevices.Single();
         }
 
         [Test]
-        public void Version_OnlyAPluggedDeviceIsFound_WithItsBcdVersion()
+        public void Version_OnlyAPluggedDeviceIsFound_TheProjectFolderShowsItsNameAndBcdVersion()
         {
             using (ConnectedDeviceManager none = new ConnectedDeviceManager(new Log(LoggingLevel.ALL), new IBaseDevice[0]))
                 Assert.AreEqual(0, none.Count, "a device was found that nobody plugged");
 
-            IConnectedDevice device = plug(0x0123);
+            // the device menu takes its devices from the project folder's manager, which knows the catalogue's devices
+            IBaseDevice master = ProgramSession.Main.AllBaseObjects.OfType<IBaseDevice>().First(d => d.Id == "Cyvofen_Id_Dev_0_FMSC_Master_Eco");
+            _Plugged = PlainUsbDevice.Plug(0x0123);
+            _Plugged.DeviceUid = master.UsbActions.DeviceUniqueId;
+            _Folder = ProgramSession.NewProjectFolder();
+            IConnectedDevice device = _Folder.ConnectedDeviceManager.ConnectedDevices.Single();
+
             Assert.AreEqual("1.23", device.DeviceVersion);
-            Assert.AreEqual(0x1234u, device.DeviceUniqueId);
+            Assert.AreEqual(Messages.Global.Get(master.Id + "-Name"), device.ProductName);
             Assert.AreEqual(ConnectedDeviceState.NoProject, device.DeviceState);
         }
 
@@ -113,7 +117,7 @@ namespace FMSCStudio.Tests.Part002Build
         [Test]
         public void SaveToDevice_TheProjectIsConfirmedByItsHashAndThenShownByTheDevice()
         {
-            IConnectedDevice device = plug(0x0123);
+            IConnectedDevice device = plug();
             BuildMain build = project("Line 4");
             upload(device, build.GetModules());
 
@@ -129,7 +133,7 @@ namespace FMSCStudio.Tests.Part002Build
         [Test]
         public void OpenFromDevice_TheModulesComeBackInWriteOrder_TheProjectIdReadBackIsTheOneSent()
         {
-            IConnectedDevice device = plug(0x0123);
+            IConnectedDevice device = plug();
             BuildMain build = project("Line 4");
             BinaryData data = new BinaryData(new byte[] { 1, 2, 3, 4 });
             data.AddModuleNr(501);
@@ -152,7 +156,7 @@ namespace FMSCStudio.Tests.Part002Build
         [Test]
         public void Clear_ErasesTheProjectButKeepsTheHistory()
         {
-            IConnectedDevice device = plug(0x0123);
+            IConnectedDevice device = plug();
             upload(device, project("Line 4").GetModules());
 
             Assert.IsNull(run(new UsbTransfer(device), t => t.EraseUserDataAsync(false)));
@@ -167,7 +171,7 @@ namespace FMSCStudio.Tests.Part002Build
         [Test]
         public void History_EachSaveAddsAnEntry_NewestFirst()
         {
-            IConnectedDevice device = plug(0x0123);
+            IConnectedDevice device = plug();
             upload(device, project("Line 4").GetModules());
             BuildMain second = project("Line 5");
             upload(device, second.GetModules());
@@ -182,7 +186,7 @@ namespace FMSCStudio.Tests.Part002Build
         [Test]
         public void Errors_TheDevicesErrorModuleAndBusErrorAreShown()
         {
-            IConnectedDevice device = plug(0x0123);
+            IConnectedDevice device = plug();
             _Plugged.SystemBusError = 7;
             // an error module holding two entries (read pointer 0, write pointer 2), as the device keeps it
             byte[] payload = new byte[1016];
@@ -208,7 +212,7 @@ namespace FMSCStudio.Tests.Part002Build
         [Test]
         public void LiveDebug_ValuesAndChangesArrive_StopReturnsToIdle()
         {
-            IConnectedDevice device = plug(0x0123);
+            IConnectedDevice device = plug();
             device.StartLiveDebugStream();
             Assert.AreEqual(ConnectedDevice.StreamStates.LiveDebug, device.StreamState);
             BlockingCollection<DebugDataValue[]> timers = new BlockingCollection<DebugDataValue[]>(), merkers = new BlockingCollection<DebugDataValue[]>();
@@ -252,7 +256,7 @@ namespace FMSCStudio.Tests.Part002Build
         [Test]
         public void SystemUpload_WritesThePackageToBothCpus_AVersionTheDeviceCannotTakeIsRefusedAndErased()
         {
-            IConnectedDevice device = plug(0x0123);
+            IConnectedDevice device = plug();
             IModul module;
             Assert.IsNull(run(new UsbTransfer(device), t => t.UploadModulesAsync(new SystemUpload(package("1.24")).UploadDataSystem)));
             device.StartCortexCommunication(CPU.Two);
