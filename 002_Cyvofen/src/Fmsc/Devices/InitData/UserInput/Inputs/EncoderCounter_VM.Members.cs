@@ -205,10 +205,13 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
 
         /// <summary>
         /// Movement type, resolution and maximum speed all move the limits; the movement type also
-        /// decides which settings are shown.
+        /// decides which settings are shown. Only a changed value counts: the limits set here
+        /// raise changes of their own, which must not start the calculation again.
         /// </summary>
         private void handler_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            if (e.PropertyName != "Value")
+                return;
             if (sender == _MovementType)
                 updateMovementModeData();
             calcMinMaxValues();
