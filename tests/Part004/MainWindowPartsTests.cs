@@ -9,7 +9,6 @@ using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Logging;
 using Cyvofen.Fmsc;
-using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Communication;
 using Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs;
 using Cyvofen.Fmsc.Modules.Security;
@@ -17,7 +16,6 @@ using Cyvofen.Fmsc.Projects.Data.Passive;
 using Cyvofen.Fmsc.Simulator;
 using Cyvofen.Fmsc.Simulator.Managers;
 using Cyvofen.Fmsc.Simulator.Memory;
-using Cyvofen.FMSCStudio;
 using Cyvofen.FMSCStudio.MainWindow;
 using Cyvofen.FMSCStudio.PrjFolder;
 using LibUsbDotNet;
@@ -34,6 +32,13 @@ namespace FMSCStudio.Tests.Part004
     {
         private const string Master = "Cyvofen_Id_Dev_0_FMSC_Master_Eco";
 
+        private static PassiveDevice master(ProjectFolder folder)
+        {
+            PassiveDevice device = new PassiveDevice(ProgramSession.Main.AllBaseObjects.First(o => ((IBaseIdObject)o).Id == Master));
+            folder.MainProject.Update(device);
+            return device;
+        }
+
         [Test]
         public void Overview_AClickIsTakenBackToTheProjectsScale()
         {
@@ -48,6 +53,20 @@ namespace FMSCStudio.Tests.Part004
                 .Invoke(overview, new object[] { new Point(49.5, 14.5) });
 
             Assert.AreEqual(new GridPoint(50, 15), zoomedTo);
+        }
+
+        [Test]
+        public void DeviceConfiguration_AChangedInputValueIsStoredInTheProject()
+        {
+            ProjectFolder folder = ProgramSession.NewProjectFolder();
+            PassiveDevice device = master(folder);
+            // as DeviceConfigGroup builds input 1 of group A for DeviceType0_Config
+            InputConfig_VM input = new InputConfig_VM(device.Id + "+Inputs+A+I1", device);
+
+            input.OnFilter.TextValue = "42";
+
+            iInput stored = folder.MainProject.Get.DeviceInitDataInput.ByBinding(device).Single(i => i.Id == input.Id);
+            Assert.AreEqual("42", stored.OnFilter.TextValue);
         }
 
         /// <summary>The password dialog the project asks with on open; it answers with the password the test knows.</summary>
@@ -92,6 +111,54 @@ namespace FMSCStudio.Tests.Part004
                 File.Delete(file);
             }
             CollectionAssert.AreEqual(new[] { PasswordAccessMode.FullAccess }, PasswordDialog.Asked);
+        }
+
+        /// <summary>The builds the simulator runs: the main project runs app module 500, the simulator project nothing.</summary>
+        private class Builds : ISimulatorBuildMan
+        {
+            public byte[] PAPMain
+            {
+                get
+                {
+                    List<byte> pap = new List<byte> { 0x1C };                  // run: mode, module number, version
+                    pap.AddRange(BitConverter.GetBytes(0u));
+                    pap.AddRange(BitConverter.GetBytes(500));
+                    pap.AddRange(BitConverter.GetBytes(0u));
+                    pap.Add(0x1F);                                             // end
+                    return pap.ToArray();
+                }
+            }
+            public byte[] PAPSimu { get { return new byte[] { 0x1F }; } }
+            public bool SimuBuildLocked { get; set; }
+            public bool MainBuildLocked { get; set; }
+            public bool FetchBuilds() { return true; }
+            public string BuildLogMain { get { return ""; } }
+            public string BuildLogSimu { get { return ""; } }
+            public BuildErrorList BuildErrorsMain { get { return new BuildErrorList(); } }
+            public BuildErrorList BuildErrorsSimu { get { return new BuildErrorList(); } }
+        }
+
+        [Test]
+        public void Simulator_AnAppModuleThatCannotRun_StopsTheRunWithItsError()
+        {
+            ProjectFolder folder = ProgramSession.NewProjectFolder();
+            // the runtime as SimulatorController puts it together
+            SimulatorDebugDataMan mainDebug = new SimulatorDebugDataMan(100), simuDebug = new SimulatorDebugDataMan(100);
+            SimulatorResources resources = new SimulatorResources(mainDebug, simuDebug);
+            SimulatorTimerMan timers = new SimulatorTimerMan(resources, 10);
+            SimulatorPapInterpreter pap = new SimulatorPapInterpreter(resources, new SimulatorAppMemory(), new SimulatorDeviceIo(),
+                new SimulatorModuleRuner(ProgramSession.Main, ProgramSession.Simulator));
+            SimulatorRuntime runtime = new SimulatorRuntime(timers, new Builds(), pap, folder.MainProject.ProjectDebug,
+                ProgramSession.NewProjectFolder().MainProject.ProjectDebug, mainDebug, simuDebug);
+            string stopMessage = null;
+            ManualResetEvent stopped = new ManualResetEvent(false);
+            runtime.EventSimulatorStoppedWithMessage += (message, mainErrors, simuErrors) => { stopMessage = message; stopped.Set(); };
+
+            runtime.Start();
+
+            Assert.IsTrue(stopped.WaitOne(30000), "the simulator did not stop");
+            Assert.IsFalse(runtime.IsRunning);
+            StringAssert.Contains("no module host is available", stopMessage);
         }
 
         [Test]
