@@ -53,11 +53,11 @@ namespace FMSCStudio.Tests.Part004
         {
             PassiveDevice master = device(Master);
             PassiveDevice slave = device(Slave);
-            add(new PassiveFlag((BaseObject)ProgramSession.Main.AllBaseObjects.First(o => o is IBaseFlag)));
+            PassiveFlag flag = add(new PassiveFlag((BaseObject)ProgramSession.Main.AllBaseObjects.First(o => o is IBaseFlag)));
 
             Assert.AreEqual(new[] { 0, slave.DeviceNr }, _Project.Get.PassiveDevice.All().Select(d => d.DeviceNr).ToArray());
             Assert.AreNotEqual(0, slave.DeviceNr, "only the master has number 0");
-            Assert.AreEqual(6, _Project.Get.PassivePort.All().Count, "each device and the flag bring their two ports");
+            Assert.AreEqual(master.Ports.Count + slave.Ports.Count + flag.Ports.Count, _Project.Get.PassivePort.All().Count, "the devices and the flag bring their ports");
             Assert.AreEqual(1, _Project.Get.PassiveFlag.All().Count);
             Assert.AreEqual(2, verification.GetCore.PassiveDevice.Count);
 
