@@ -48,9 +48,21 @@ namespace FMSCStudio.Tests.WpfNoop
             // Mono's own WindowsBase stays, but its members that Mono leaves unimplemented (Freezable.Freeze,
             // which every brush the program draws with calls) return their default instead of throwing.
             var windowsBase = resolver.Resolve(new AssemblyNameReference("WindowsBase", null));
+            // DependencyObject's Equals and GetHashCode, unimplemented too, keep object's identity.
             foreach (var m in windowsBase.MainModule.GetTypes().SelectMany(t => t.Methods))
-                if (m.HasBody && m.Body.Instructions.Count == 2 && m.Body.Instructions[1].OpCode == OpCodes.Throw
-                    && (m.Body.Instructions[0].Operand as MethodReference)?.DeclaringType.Name == "NotImplementedException") Noop(m);
+            {
+                var body = m.HasBody ? m.Body.Instructions : null;
+                if (body == null || body.Count > 3 || body.Last().OpCode != OpCodes.Throw
+                    || (body[body.Count - 2].Operand as MethodReference)?.DeclaringType.Name != "NotImplementedException") continue;
+                if (m.IsVirtual && (m.Name == "Equals" && m.Parameters.Count == 1 || m.Name == "GetHashCode" && !m.HasParameters))
+                {
+                    var il = (m.Body = new MethodBody(m)).GetILProcessor();
+                    for (int i = 0; i <= m.Parameters.Count; i++) il.Emit(OpCodes.Ldarg, i);
+                    il.Emit(OpCodes.Call, m.Module.ImportReference(typeof(object).GetMethod(m.Name, m.HasParameters ? new[] { typeof(object) } : Type.EmptyTypes)));
+                    il.Emit(OpCodes.Ret);
+                }
+                else Noop(m);
+            }
             windowsBase.MainModule.Attributes &= ~ModuleAttributes.StrongNameSigned;
             windowsBase.Write(Path.Combine(args[1], "WindowsBase.dll"));
             return 0;
@@ -148,13 +160,13 @@ namespace FMSCStudio.Tests.WpfNoop
             m.Body = body;
             var il = body.GetILProcessor();
             var baseType = m.DeclaringType.BaseType;
-            if (m.IsConstructor && !m.IsStatic && baseType != null && !m.DeclaringType.IsValueType
-                && baseType.Resolve()?.Methods.Any(c => c.IsConstructor && !c.IsStatic && !c.HasParameters && !c.IsPrivate) == true)
+            if (m.IsConstructor && !m.IsStatic && baseType != null && !m.DeclaringType.IsValueType && BaseCtor(baseType) != null)
             {
                 il.Emit(OpCodes.Ldarg_0);
                 il.Emit(OpCodes.Call, new MethodReference(".ctor", m.Module.TypeSystem.Void, baseType) { HasThis = true });
             }
             var ret = m.ReturnType;
+            var drawing = Drawing(ret);
             // The program unboxes ColorConverter.ConvertFromString's result (the layout's colours): its default is
             // a boxed default Color, not null.
             if (m.DeclaringType.FullName == "System.Windows.Media.ColorConverter" && m.Name == "ConvertFromString")
@@ -165,6 +177,10 @@ namespace FMSCStudio.Tests.WpfNoop
                 il.Emit(OpCodes.Ldloc_0);
                 il.Emit(OpCodes.Box, color);
             }
+            else if (drawing != null) il.Emit(OpCodes.Newobj, m.Module.ImportReference(drawing));
+            // A no-op bitmap is one pixel wide and none high: code that divides by its width runs, loops over its
+            // pixels do nothing.
+            else if (m.Name == "get_PixelWidth" && ret.MetadataType == MetadataType.Int32) il.Emit(OpCodes.Ldc_I4_1);
             else if (ret.MetadataType != MetadataType.Void)
             {
                 if (ret.IsByReference) il.Emit(OpCodes.Ldnull);
@@ -176,6 +192,63 @@ namespace FMSCStudio.Tests.WpfNoop
                 }
             }
             il.Emit(OpCodes.Ret);
+        }
+
+        // A drawing object (System.Windows.Media: a DrawingContext from RenderOpen, a brush, a bitmap ...) comes back
+        // as a fresh no-op instance rather than null, so that drawing code runs through and draws nothing. For an
+        // abstract type that is an added subclass whose overrides of the abstract members do nothing.
+        static readonly Dictionary<TypeDefinition, MethodDefinition> Instances = new Dictionary<TypeDefinition, MethodDefinition>();
+
+        static MethodDefinition Drawing(TypeReference ret)
+        {
+            if (ret is TypeSpecification || ret is GenericParameter || ret.Namespace == null || !ret.Namespace.StartsWith("System.Windows.Media")) return null;
+            var type = ret.Resolve();
+            if (type == null || !Own.ContainsKey(type.Module.Assembly.Name.Name) || !type.IsClass || type.IsInterface || type.HasGenericParameters
+                || type.IsAbstract && type.IsSealed || type.BaseType?.FullName == "System.MulticastDelegate") return null;
+            if (!Instances.TryGetValue(type, out var ctor))
+            {
+                if (type.IsAbstract) ctor = NoopSubclass(type);
+                else Instances[type] = ctor = Ctor(type);
+            }
+            return ctor;
+        }
+
+        static MethodDefinition NoopSubclass(TypeDefinition type)
+        {
+            var module = type.Module;
+            var sub = new TypeDefinition(type.Namespace, type.Name + "Noop", TypeAttributes.NotPublic | TypeAttributes.Sealed | TypeAttributes.BeforeFieldInit, type);
+            module.Types.Add(sub);
+            var ctor = Instances[type] = Ctor(sub);
+            for (TypeReference t = type; t != null; t = t.Resolve()?.BaseType)
+                foreach (var a in t.Resolve().Methods.Where(a => a.IsAbstract && !sub.Methods.Any(o => o.Name == a.Name && o.Parameters.Count == a.Parameters.Count)))
+                {
+                    var o = new MethodDefinition(a.Name, a.Attributes & ~MethodAttributes.Abstract & ~MethodAttributes.NewSlot, module.ImportReference(a.ReturnType));
+                    foreach (var p in a.Parameters) o.Parameters.Add(new ParameterDefinition(p.Name, p.Attributes, module.ImportReference(p.ParameterType)));
+                    sub.Methods.Add(o);
+                    Noop(o);
+                }
+            return ctor;
+        }
+
+        /// <summary>The type's parameterless instance constructor; one is added to a type of ours that has none.</summary>
+        static MethodDefinition Ctor(TypeDefinition type)
+        {
+            var ctor = type.Methods.FirstOrDefault(c => c.IsConstructor && !c.IsStatic && !c.HasParameters);
+            if (ctor == null && Own.ContainsKey(type.Module.Assembly.Name.Name))
+            {
+                ctor = new MethodDefinition(".ctor", MethodAttributes.Public | MethodAttributes.HideBySig | MethodAttributes.SpecialName
+                    | MethodAttributes.RTSpecialName, type.Module.TypeSystem.Void);
+                type.Methods.Add(ctor);
+                Noop(ctor);
+            }
+            return ctor;
+        }
+
+        static MethodDefinition BaseCtor(TypeReference baseType)
+        {
+            var type = baseType.Resolve();
+            var ctor = type == null ? null : Ctor(type);
+            return ctor != null && !ctor.IsPrivate ? ctor : null;
         }
     }
 }
