@@ -1,8 +1,11 @@
 using System.Linq;
+using System.Threading;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
+using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Projects;
+using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.Fmsc.Projects.Data.Passive;
 using Cyvofen.Fmsc.Projects.Interfaces;
 using Cyvofen.FMSCStudio.PrjFolder;
@@ -19,6 +22,12 @@ namespace FMSCStudio.Tests.Part004
     {
         private ProjectFolder _Folder;
         private IMainProject _Project;
+
+        [TearDown]
+        public void NoContext()
+        {
+            SynchronizationContext.SetSynchronizationContext(null);
+        }
 
         [SetUp]
         public void NewProject()
@@ -48,30 +57,69 @@ namespace FMSCStudio.Tests.Part004
             get { return ((IProjectWithVerification)_Project).VerificationCore; }
         }
 
-        [Test]
-        public void NewProject_DevicesAndFlagAreAdded_UndoAndRedoTakeThemBackAndAgain()
+        private void waitForRouter()
         {
+            for (int i = 0; i < 1000 && _Project.RouterRunning; i++)
+                Thread.Sleep(10);
+            Assert.IsFalse(_Project.RouterRunning, "the router has finished");
+        }
+
+        private string route()
+        {
+            return string.Join(";", _Project.Get.ActiveNetSegment.All().Select(s => s.Position + "/" + s.Width + "x" + s.Height).OrderBy(s => s));
+        }
+
+        /// <summary>A port of the device placed on the workspace as a drop of the device view places it.</summary>
+        private iActiveConnector place(PassiveDevice device, string port, int x, int y)
+        {
+            iPassivePort passive = device.Ports.First(p => p.Id.EndsWith(port));
+            ActivePort active = add(new ActivePort(passive, _Project.BaseObjectProvider.Find(passive.Id) as iBasePort, _Project) { X = x, Y = y });
+            return _Project.Get.ActivePort.ByIndex(active.Index).ActiveConnectors[0];
+        }
+
+        [Test]
+        public void NewProject_DevicesFlagTextAndAConnection_AMoveIsRoutedAgainAndUndoneAndRedone()
+        {
+            // the window's dispatcher context, to which the router hands its routes
+            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
             PassiveDevice master = device(Master);
             PassiveDevice slave = device(Slave);
             PassiveFlag flag = add(new PassiveFlag((BaseObject)ProgramSession.Main.AllBaseObjects.First(o => o is IBaseFlag)));
+            _Folder.SetUndoPoint();
+            _Project.CreateUserText("Pump", null, 0, false, false);
 
             Assert.AreEqual(new[] { 0, slave.DeviceNr }, _Project.Get.PassiveDevice.All().Select(d => d.DeviceNr).ToArray());
             Assert.AreNotEqual(0, slave.DeviceNr, "only the master has number 0");
             Assert.AreEqual(master.Ports.Count + slave.Ports.Count + flag.Ports.Count, _Project.Get.PassivePort.All().Count, "the devices and the flag bring their ports");
-            Assert.AreEqual(1, _Project.Get.PassiveFlag.All().Count);
             Assert.AreEqual(2, verification.GetCore.PassiveDevice.Count);
+            Assert.AreEqual("Pump", _Project.Get.ActiveText.All().Single().Text);
+
+            // ActiveViewControl.connect
+            iActiveConnector input = place(master, "-BI1", 10, 10), output = place(slave, "-Q1", 30, 10);
+            string message;
+            Assert.IsTrue(LogicDecision.IsConnectionAllowed(input, output, out message), message);
+            _Folder.SetUndoPoint();
+            _Project.NewRoute(input.Position, input.Net, output.Position, output.Net);
+            _Project.StartRouter();
+            waitForRouter();
+            string connected = route();
+            StringAssert.Contains(input.Position + "/", connected);
+
+            // a move of the output port: its net is routed anew
+            iActivePort moved = _Project.Get.ActivePort.ByIndex(((iDataItem)output.MyOwner).Index);
+            moved.Y = 20;
+            add(moved);
+            waitForRouter();
+            string rerouted = route();
+            StringAssert.Contains(_Project.Get.ActiveConnector.ByIndex(output.Index).Position + "/", rerouted);
+            Assert.AreNotEqual(connected, rerouted);
 
             _Folder.Undo();
-            Assert.AreEqual(0, _Project.Get.PassiveFlag.All().Count);
-            _Folder.Undo();
-            Assert.AreEqual(new[] { master.Index }, _Project.Get.PassiveDevice.All().Select(d => d.Index).ToArray());
-            Assert.AreEqual(1, verification.GetCore.PassiveDevice.Count);
-
+            Assert.AreEqual(10, _Project.Get.ActivePort.ByIndex(moved.Index).Y);
+            Assert.AreEqual(connected, route());
             _Folder.Redo();
-            Assert.AreEqual(Slave, _Project.Get.PassiveDevice.ByIndex(slave.Index).Id);
-            Assert.AreEqual(2, verification.GetCore.PassiveDevice.Count);
-            _Folder.Redo();
-            Assert.AreEqual(1, _Project.Get.PassiveFlag.All().Count);
+            Assert.AreEqual(20, _Project.Get.ActivePort.ByIndex(moved.Index).Y);
+            Assert.AreEqual(rerouted, route());
         }
 
         [Test]
