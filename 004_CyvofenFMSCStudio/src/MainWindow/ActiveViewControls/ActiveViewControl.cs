@@ -405,7 +405,8 @@ namespace Cyvofen.FMSCStudio.MainWindow.ActiveViewControls
         /// </summary>
         private void openAppConfig(iActivePort port)
         {
-            IBaseAppModule module = _Project.Get.BaseObject.FromActivePort(port) as IBaseAppModule;
+            iBasePort basePort = _Project.BaseObjectProvider.Find(port.Id) as iBasePort;
+            IBaseAppModule module = basePort == null ? null : basePort.Owner as IBaseAppModule;
             if (module == null || module.Configuration == null)
                 return;
             OnEvent_NewUserAction();
