@@ -8,14 +8,19 @@ using System.Windows;
 using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Logging;
+using Cyvofen.Core.Message;
 using Cyvofen.Fmsc;
+using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Communication;
 using Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs;
 using Cyvofen.Fmsc.Modules.Security;
+using Cyvofen.Fmsc.Projects.Data.Active;
+using Cyvofen.Fmsc.Projects.Data.Active.AppConfigs;
 using Cyvofen.Fmsc.Projects.Data.Passive;
 using Cyvofen.Fmsc.Simulator;
 using Cyvofen.Fmsc.Simulator.Managers;
 using Cyvofen.Fmsc.Simulator.Memory;
+using Cyvofen.FMSCStudio.BuildErrorViews;
 using Cyvofen.FMSCStudio.MainWindow;
 using Cyvofen.FMSCStudio.PrjFolder;
 using LibUsbDotNet;
@@ -182,6 +187,40 @@ namespace FMSCStudio.Tests.Part004
                 Assert.IsFalse(liveDebug.IsActive);
                 Assert.IsFalse(folder.MainProject.ReadOnly, "the project stays locked after the device is gone");
             }
+        }
+
+        [Test]
+        public void AppConfig_AValueSetForAnAppModulesPortIsStoredInTheProject()
+        {
+            ProjectFolder folder = ProgramSession.NewProjectFolder();
+            IBaseAppModule module = ProgramSession.Main.AllBaseObjects.OfType<IBaseAppModule>().Single();
+            // as the app module selection drags it and the workspace drops it
+            PassiveAppModule passive = new PassiveAppModule((iBaseObject)module);
+            ActivePort port = new ActivePort(passive.Ports[0], module.Ports[0], folder.MainProject);
+            folder.MainProject.Update(new iDataItem[] { passive, port });
+            // the editor the AppConfig dialog (a double click on the port) shows for the module's decimal value
+            IConfigDezimal value = (IConfigDezimal)module.Configuration.Elements.Single();
+            ConfigControlDecimal editor = new ConfigControlDecimal(folder.MainProject, port, value, Messages.Global);
+
+            editor.ValueToDatabase = "250";
+
+            Assert.AreEqual(250u, folder.MainProject.Get.AppConfigItem.OfActivePortWithAddress(port, value.Address).Value);
+        }
+
+        [Test]
+        public void Check_AFlagUsedOnce_ReachesTheWarningsOfTheErrorList()
+        {
+            ProjectFolder folder = ProgramSession.NewProjectFolder();
+            master(folder);
+            PassiveFlag flag = new PassiveFlag((BaseObject)ProgramSession.Main.AllBaseObjects.First(o => o is IBaseFlag));
+            folder.MainProject.Update(flag);
+            // one use of the flag, as the flag view drags it onto the workspace
+            iPassivePort flagPort = flag.Ports[0];
+            folder.MainProject.Update(new ActivePort(flagPort, (iBasePort)folder.MainProject.BaseObjectProvider.Find(flagPort.Id), folder.MainProject));
+
+            BuildErrorListViewModel list = new BuildErrorListViewModel(folder.CheckProject(), Messages.Global);
+
+            CollectionAssert.Contains(list.BuildWarnings.Select(w => w.ErrorDescription), Messages.Global.Get("Cyvofen_Id_BuildError_CheckFlags_OnlyUsedOnce"));
         }
     }
 }
