@@ -20,6 +20,7 @@ using Cyvofen.Core.Wrappers;
 using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Communication;
+using Cyvofen.Fmsc.Modules.Security;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Interfaces;
 using Cyvofen.FMSCStudio.BuildErrorViews;
@@ -52,7 +53,7 @@ namespace Cyvofen.FMSCStudio.MainWindow
         private ProjectViewSeparator _Separator;
         private ProjectOverviewWindow _OverviewWindow;
         private BuildErrorListWindow _BuildErrorWindow;
-        private IConnectedDevice _DebugDevice;
+        private LiveDebuggingManager _LiveDebug;
         private DispatcherTimer _AutoSaveTimer;
         private string _BaseTitle;
 
@@ -509,6 +510,28 @@ namespace Cyvofen.FMSCStudio.MainWindow
             _OverviewWindow.Activate();
         }
 
+        /// <summary>
+        /// The password settings change the project's protection module, which marks the project
+        /// as changed.
+        /// </summary>
+        private void Menu_Password_Click(object sender, RoutedEventArgs e)
+        {
+            runJob(() => new PasswordSettingGui(_ProjectFolder.PasswortSchutzModule, typeof(HelpManager)).ShowDialog());
+        }
+
+        /// <summary>
+        /// Shows the main project's tables, and during live debug the live data tables too.
+        /// </summary>
+        private void Menu_Tables_Click(object sender, RoutedEventArgs e)
+        {
+            runJob(() =>
+            {
+                _ProjectFolder.MainProject.ShowDebugTable(null);
+                if (_LiveDebug != null && _LiveDebug.IsActive)
+                    _Views[0].ProjectDebug.ShowLiveDataTable();
+            });
+        }
+
         private void handler_HelperWindow_Closing(object sender, CancelEventArgs e)
         {
             // Overview and error list are only hidden while the main window is open.
@@ -580,9 +603,9 @@ namespace Cyvofen.FMSCStudio.MainWindow
         {
             runJob(() =>
             {
-                if (_DebugDevice != null)
+                if (_LiveDebug != null && _LiveDebug.IsActive)
                 {
-                    new DeviceErrorWindow(new DeviceErrorModuleNoDeviceStopVM(_DebugDevice, Messages.Global, _DialogService, _FileStreamWrap)).ShowDialog();
+                    new DeviceErrorWindow(new DeviceErrorModuleNoDeviceStopVM(_LiveDebug.ActualDebugDevice, Messages.Global, _DialogService, _FileStreamWrap)).ShowDialog();
                     return;
                 }
                 IConnectedDevice device = selectDevice(UsbActions.ExecuteReadErrorLog);
@@ -591,27 +614,30 @@ namespace Cyvofen.FMSCStudio.MainWindow
             });
         }
 
+        /// <summary>
+        /// The LiveDebuggingManager locks the project while it runs and stops by itself when the
+        /// device is unplugged.
+        /// </summary>
         private void Menu_LiveDebug_Click(object sender, RoutedEventArgs e)
         {
             runJob(() =>
             {
-                IProjectDebug debug = _Views[0].ProjectDebug;
-                if (_DebugDevice != null)
+                if (_LiveDebug != null && _LiveDebug.IsActive)
                 {
-                    debug.Stop();
-                    _DebugDevice.StopStreaming();
-                    _DebugDevice = null;
+                    _LiveDebug.Stop();
+                    _LiveDebug.Dispose();
+                    _LiveDebug = null;
                 }
                 else
                 {
-                    _DebugDevice = selectDevice(UsbActions.ExecuteLiveDebugStream);
-                    if (_DebugDevice != null)
+                    IConnectedDevice device = selectDevice(UsbActions.ExecuteLiveDebugStream);
+                    if (device != null)
                     {
-                        _DebugDevice.StartLiveDebugStream();
-                        debug.Start(_DebugDevice.DebugDataUsb);
+                        _LiveDebug = new LiveDebuggingManager(device, _Views[0].ProjectDebug, AccessManagement.GetInstance());
+                        _LiveDebug.Start();
                     }
                 }
-                Cyvofen_Id_Gui_MainWindow_Menu_Device_LiveDebug.IsChecked = _DebugDevice != null;
+                Cyvofen_Id_Gui_MainWindow_Menu_Device_LiveDebug.IsChecked = _LiveDebug != null && _LiveDebug.IsActive;
             });
         }
 
@@ -710,6 +736,11 @@ namespace Cyvofen.FMSCStudio.MainWindow
             new InfoDialog.InfoDialog(_KeyType).ShowDialog();
         }
 
+        private void Menu_Log_Click(object sender, RoutedEventArgs e)
+        {
+            new LogViewerWindow(Log.Global).Show();
+        }
+
         #endregion
 
         private void FMSCStudioWindow_Closing(object sender, CancelEventArgs e)
@@ -720,8 +751,8 @@ namespace Cyvofen.FMSCStudio.MainWindow
                 return;
             }
             _AutoSaveTimer.Stop();
-            if (_DebugDevice != null)
-                _DebugDevice.StopStreaming();
+            if (_LiveDebug != null && _LiveDebug.IsActive)
+                _LiveDebug.Stop();
             foreach (ProjectViewBase view in _Views.ToArray())
             {
                 removeView(view);

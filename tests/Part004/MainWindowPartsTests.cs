@@ -1,0 +1,226 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows;
+using Cyvofen.Core.Graphic;
+using Cyvofen.Core.Interfaces;
+using Cyvofen.Core.Logging;
+using Cyvofen.Core.Message;
+using Cyvofen.Fmsc;
+using Cyvofen.Fmsc.BaseObjects;
+using Cyvofen.Fmsc.Communication;
+using Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs;
+using Cyvofen.Fmsc.Modules.Security;
+using Cyvofen.Fmsc.Projects.Data.Active;
+using Cyvofen.Fmsc.Projects.Data.Active.AppConfigs;
+using Cyvofen.Fmsc.Projects.Data.Passive;
+using Cyvofen.Fmsc.Simulator;
+using Cyvofen.Fmsc.Simulator.Managers;
+using Cyvofen.Fmsc.Simulator.Memory;
+using Cyvofen.FMSCStudio.BuildErrorViews;
+using Cyvofen.FMSCStudio.MainWindow;
+using Cyvofen.FMSCStudio.PrjFolder;
+using LibUsbDotNet;
+using NUnit.Framework;
+
+namespace FMSCStudio.Tests.Part004
+{
+    /// <summary>
+    /// The parts the main window opens or joins (issue 15), driven through the program's own classes on a
+    /// ProjectFolder as FMSCStudioWindow creates it; only the dialogs and the build of the simulator are stood in for.
+    /// </summary>
+    [TestFixture]
+    public class MainWindowPartsTests
+    {
+        private const string Master = "Cyvofen_Id_Dev_0_FMSC_Master_Eco";
+
+        private static PassiveDevice master(ProjectFolder folder)
+        {
+            PassiveDevice device = new PassiveDevice(ProgramSession.Main.AllBaseObjects.First(o => ((IBaseIdObject)o).Id == Master));
+            folder.MainProject.Update(device);
+            return device;
+        }
+
+        [Test]
+        public void Overview_AClickIsTakenBackToTheProjectsScale()
+        {
+            ProjectFolder folder = ProgramSession.NewProjectFolder();
+            ProjectOverviewWindow overview = new ProjectOverviewWindow { ActiveProjectOverviewImage = new System.Windows.Controls.Image() };
+            GridPoint zoomedTo = new GridPoint(-1, -1);
+            overview.Event_ZoomToPositionRequest += (name, point) => zoomedTo = point;
+            // the project drawn at a tenth of its size; a click at (49.5, 14.5) of the image is field (50;15) at 10x10
+            overview.UpdateImage(folder.MainProject, null, 0.1);
+
+            typeof(ProjectOverviewWindow).GetMethod("posRequest", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(overview, new object[] { new Point(49.5, 14.5) });
+
+            Assert.AreEqual(new GridPoint(50, 15), zoomedTo);
+        }
+
+        [Test]
+        public void DeviceConfiguration_AChangedInputValueIsStoredInTheProject()
+        {
+            ProjectFolder folder = ProgramSession.NewProjectFolder();
+            PassiveDevice device = master(folder);
+            // as DeviceConfigGroup builds input 1 of group A for DeviceType0_Config
+            InputConfig_VM input = new InputConfig_VM(device.Id + "+Inputs+A+I1", device);
+
+            input.OnFilter.TextValue = "42";
+
+            iInput stored = folder.MainProject.Get.DeviceInitDataInput.ByBinding(device).Single(i => i.Id == input.Id);
+            Assert.AreEqual("42", stored.OnFilter.TextValue);
+        }
+
+        /// <summary>The password dialog the project asks with on open; it answers with the password the test knows.</summary>
+        private class PasswordDialog : IPasswordInputGui
+        {
+            public static readonly List<PasswordAccessMode> Asked = new List<PasswordAccessMode>();
+            private readonly PasswortSchutzModul _Psm;
+            public PasswordDialog(string message, PasswortSchutzModul psm, PasswordAccessMode minAccessMode, bool isAdmin)
+            {
+                _Psm = psm;
+                Asked.Add(minAccessMode);
+            }
+            public PasswordAccessMode AccessMode
+            {
+                get { return _Psm.VerifyPassword("Secret12") ? PasswordAccessMode.FullAccess : PasswordAccessMode.None; }
+            }
+            public bool? ShowDialog() { return true; }
+        }
+
+        [Test]
+        public void ProjectPasswords_SetOnTheFoldersModule_AreAskedForWhenTheSavedProjectIsOpened()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "MainWindowPartsTests" + ProjectFolder.FileExtension());
+            ProjectFolder folder = ProgramSession.NewProjectFolder(new DialogServiceStub { Test_SfdReturn = true, Test_SfdFilename = file });
+            // what PasswordSettingGui's OK writes to the module the menu entry opens it on
+            folder.PasswortSchutzModule.SetPassword("Secret12");
+            folder.PasswortSchutzModule.ProtectionLevel = PasswortProtectionLevel.Level_1;
+            folder.PasswortSchutzModule.EnableDebug = false;
+            folder.SaveToFile(file);
+
+            FieldInfo dialogType = typeof(AccessManagement).GetField("_TypeForPasswordInputDialog", BindingFlags.NonPublic | BindingFlags.Instance);
+            object before = dialogType.GetValue(AccessManagement.GetInstance());
+            dialogType.SetValue(AccessManagement.GetInstance(), typeof(PasswordDialog));
+            PasswordDialog.Asked.Clear();
+            try
+            {
+                Assert.IsNotNull(ProgramSession.NewProjectFolder().LoadFromFile(file), "the project did not open with its password");
+            }
+            finally
+            {
+                dialogType.SetValue(AccessManagement.GetInstance(), before);
+                File.Delete(file);
+            }
+            CollectionAssert.AreEqual(new[] { PasswordAccessMode.FullAccess }, PasswordDialog.Asked);
+        }
+
+        /// <summary>The builds the simulator runs: the main project runs app module 500, the simulator project nothing.</summary>
+        private class Builds : ISimulatorBuildMan
+        {
+            public byte[] PAPMain
+            {
+                get
+                {
+                    List<byte> pap = new List<byte> { 0x1C };                  // run: mode, module number, version
+                    pap.AddRange(BitConverter.GetBytes(0u));
+                    pap.AddRange(BitConverter.GetBytes(500));
+                    pap.AddRange(BitConverter.GetBytes(0u));
+                    pap.Add(0x1F);                                             // end
+                    return pap.ToArray();
+                }
+            }
+            public byte[] PAPSimu { get { return new byte[] { 0x1F }; } }
+            public bool SimuBuildLocked { get; set; }
+            public bool MainBuildLocked { get; set; }
+            public bool FetchBuilds() { return true; }
+            public string BuildLogMain { get { return ""; } }
+            public string BuildLogSimu { get { return ""; } }
+            public BuildErrorList BuildErrorsMain { get { return new BuildErrorList(); } }
+            public BuildErrorList BuildErrorsSimu { get { return new BuildErrorList(); } }
+        }
+
+        [Test]
+        public void Simulator_AnAppModuleThatCannotRun_StopsTheRunWithItsError()
+        {
+            ProjectFolder folder = ProgramSession.NewProjectFolder();
+            // the runtime as SimulatorController puts it together
+            SimulatorDebugDataMan mainDebug = new SimulatorDebugDataMan(100), simuDebug = new SimulatorDebugDataMan(100);
+            SimulatorResources resources = new SimulatorResources(mainDebug, simuDebug);
+            SimulatorTimerMan timers = new SimulatorTimerMan(resources, 10);
+            SimulatorPapInterpreter pap = new SimulatorPapInterpreter(resources, new SimulatorAppMemory(), new SimulatorDeviceIo(),
+                new SimulatorModuleRuner(ProgramSession.Main, ProgramSession.Simulator));
+            SimulatorRuntime runtime = new SimulatorRuntime(timers, new Builds(), pap, folder.MainProject.ProjectDebug,
+                ProgramSession.NewProjectFolder().MainProject.ProjectDebug, mainDebug, simuDebug);
+            string stopMessage = null;
+            ManualResetEvent stopped = new ManualResetEvent(false);
+            runtime.EventSimulatorStoppedWithMessage += (message, mainErrors, simuErrors) => { stopMessage = message; stopped.Set(); };
+
+            runtime.Start();
+
+            Assert.IsTrue(stopped.WaitOne(30000), "the simulator did not stop");
+            Assert.IsFalse(runtime.IsRunning);
+            StringAssert.Contains("no module host is available", stopMessage);
+        }
+
+        [Test]
+        public void LiveDebug_TheManagerLocksTheProject_AndStopsWhenTheDeviceIsUnplugged()
+        {
+            ProjectFolder folder = ProgramSession.NewProjectFolder();
+            PlainUsbDevice plugged = PlainUsbDevice.Plug(0x0123);
+            using (ConnectedDeviceManager devices = new ConnectedDeviceManager(Log.Global, new IBaseDevice[0]))
+            {
+                IConnectedDevice device = devices.ConnectedDevices.Single();
+                // as Device > Live debug starts it
+                LiveDebuggingManager liveDebug = new LiveDebuggingManager(device, folder.MainProject.ProjectDebug, AccessManagement.GetInstance());
+                liveDebug.Start();
+                Assert.AreEqual(ConnectedDevice.StreamStates.LiveDebug, device.StreamState);
+                Assert.IsTrue(folder.MainProject.ReadOnly, "the project is not locked while it is debugged");
+
+                // unplugged: ConnectedDeviceManager drops the device and disposes it
+                plugged.Unplug();
+                device.Dispose();
+
+                Assert.IsFalse(liveDebug.IsActive);
+                Assert.IsFalse(folder.MainProject.ReadOnly, "the project stays locked after the device is gone");
+            }
+        }
+
+        [Test]
+        public void AppConfig_AValueSetForAnAppModulesPortIsStoredInTheProject()
+        {
+            ProjectFolder folder = ProgramSession.NewProjectFolder();
+            IBaseAppModule module = ProgramSession.Main.AllBaseObjects.OfType<IBaseAppModule>().Single();
+            // as the app module selection drags it and the workspace drops it
+            PassiveAppModule passive = new PassiveAppModule((iBaseObject)module);
+            ActivePort port = new ActivePort(passive.Ports[0], module.Ports[0], folder.MainProject);
+            folder.MainProject.Update(new iDataItem[] { passive, port });
+            // the editor the AppConfig dialog (a double click on the port) shows for the module's decimal value
+            IConfigDezimal value = (IConfigDezimal)module.Configuration.Elements.Single();
+            ConfigControlDecimal editor = new ConfigControlDecimal(folder.MainProject, port, value, Messages.Global);
+
+            editor.ValueToDatabase = "250";
+
+            Assert.AreEqual(250u, folder.MainProject.Get.AppConfigItem.OfActivePortWithAddress(port, value.Address).Value);
+        }
+
+        [Test]
+        public void Check_AFlagUsedOnce_ReachesTheWarningsOfTheErrorList()
+        {
+            ProjectFolder folder = ProgramSession.NewProjectFolder();
+            master(folder);
+            PassiveFlag flag = new PassiveFlag((BaseObject)ProgramSession.Main.AllBaseObjects.First(o => o is IBaseFlag));
+            folder.MainProject.Update(flag);
+            // one use of the flag, as the flag view drags it onto the workspace
+            iPassivePort flagPort = flag.Ports[0];
+            folder.MainProject.Update(new ActivePort(flagPort, (iBasePort)folder.MainProject.BaseObjectProvider.Find(flagPort.Id), folder.MainProject));
+
+            BuildErrorListViewModel list = new BuildErrorListViewModel(folder.CheckProject(), Messages.Global);
+
+            CollectionAssert.Contains(list.BuildWarnings.Select(w => w.ErrorDescription), Messages.Global.Get("Cyvofen_Id_BuildError_CheckFlags_OnlyUsedOnce"));
+        }
+    }
+}
