@@ -130,6 +130,7 @@ namespace FMSCStudio.Tests.WpfNoop
                 if (p.GetMethod != null && !type.Methods.Contains(p.GetMethod)) p.GetMethod = null;
                 if (p.SetMethod != null && !type.Methods.Contains(p.SetMethod)) p.SetMethod = null;
                 if (Missing(p.PropertyType) || p.GetMethod == null && p.SetMethod == null) Drop(type, p.GetMethod, p.SetMethod, () => type.Properties.Remove(p));
+                else if (p.GetMethod?.HasBody == true && p.SetMethod?.HasBody == true && !p.HasParameters && !p.GetMethod.IsStatic) Keep(p);
             }
             foreach (var e in type.Events.ToList())
             {
@@ -137,6 +138,40 @@ namespace FMSCStudio.Tests.WpfNoop
                 if (Missing(e.EventType) || !type.Methods.Contains(e.AddMethod) || !type.Methods.Contains(e.RemoveMethod))
                     Drop(type, e.AddMethod, e.RemoveMethod, () => type.Events.Remove(e));
             }
+        }
+
+        // An instance property with a getter and a setter keeps what was set (a control's Tag, Text, IsChecked ...);
+        // unset, it gives its default as before.
+        static void Keep(PropertyDefinition p)
+        {
+            var field = new FieldDefinition("<" + p.Name + ">k__Noop", FieldAttributes.Private, p.PropertyType);
+            p.DeclaringType.Fields.Add(field);
+            var set = p.SetMethod.Body.GetILProcessor();
+            set.Body.Instructions.Clear();
+            set.Emit(OpCodes.Ldarg_0);
+            set.Emit(OpCodes.Ldarg_1);
+            set.Emit(OpCodes.Stfld, field);
+            set.Emit(OpCodes.Ret);
+            var get = p.GetMethod.Body;
+            var il = get.GetILProcessor();
+            if (Drawing(p.PropertyType) == null)
+            {
+                get.Instructions.Clear();
+                get.Variables.Clear();
+                il.Emit(OpCodes.Ldarg_0);
+                il.Emit(OpCodes.Ldfld, field);
+                il.Emit(OpCodes.Ret);
+                return;
+            }
+            // a drawing object left unset stays a fresh no-op instance
+            var unset = get.Instructions.First();
+            var ret = il.Create(OpCodes.Ret);
+            il.InsertBefore(unset, il.Create(OpCodes.Ldarg_0));
+            il.InsertBefore(unset, il.Create(OpCodes.Ldfld, field));
+            il.InsertBefore(unset, il.Create(OpCodes.Dup));
+            il.InsertBefore(unset, il.Create(OpCodes.Brtrue, ret));
+            il.InsertBefore(unset, il.Create(OpCodes.Pop));
+            il.Append(ret);
         }
 
         static void Drop(TypeDefinition type, MethodDefinition a, MethodDefinition b, Action remove)
