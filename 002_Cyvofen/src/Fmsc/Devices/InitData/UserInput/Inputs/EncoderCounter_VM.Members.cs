@@ -137,8 +137,14 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
         /// </summary>
         private void updatePorts()
         {
-            if (!_IsAvailable || _GebundenesProject == null)
+            if (_GebundenesProject == null)
                 return;
+            // A counter without ports is stored all the same: the device's init data ask for both.
+            if (!_IsAvailable)
+            {
+                _GebundenesProject.Update(new iDataItem[] { this }, true);
+                return;
+            }
 
             eEC_Mode mode = CurrentMode;
             bool on = (mode != eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive);
