@@ -151,6 +151,8 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
 
             TextName.Text = (_MyOwner != null) ? _MyOwner.Name : "";
             registerChangeHandlers();
+            // A new input is stored at once, as the device configuration's other new rows are.
+            _GebundenesProject.Update(this);
         }
 
         /// <summary>
