@@ -46,8 +46,8 @@ namespace Cyvofen.CyraBex.Data
             _CountingDirection = new VerifyEnumItem<eEC_CountingDirection>(reader[Col_Name_COUNTING_DIRECTION]);
             _MovementType = new VerifyEnumItem<eEC_MovementType>(reader[Col_Name_MOVEMENT_TYPE]);
 
-            // Min and Max start at 1 and keep that value in counter mode, or for whatever the
-            // encoder branch below leaves unchanged.
+            // Min and Max start at 1 and keep that value while the counter is off, or for whatever
+            // the branch below leaves unchanged.
             _Resolution = new VerificationMinMax(Convert.ToInt32(reader[Col_Name_RESOLUTION]));
             _Resolution.Min = 1;
             _Resolution.Max = 1;
@@ -103,9 +103,9 @@ namespace Cyvofen.CyraBex.Data
                 }
             }
 
-            // Limits are derived only for the encoder modes. In counter mode all three ranges keep
-            // the 1..1 set above.
-            if (CurrentMode != eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3)
+            // Limits are derived for the counter and encoder modes, as the device configuration
+            // works them out. While the counter is off all three ranges keep the 1..1 set above.
+            if (CurrentMode != eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive)
             {
                 // A_B mode divides by 1; every other encoder mode divides by 4. For example, a
                 // speed base of 8000 gives a limit four times lower outside A_B.
