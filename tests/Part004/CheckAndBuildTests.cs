@@ -1,0 +1,89 @@
+using System.Linq;
+using System.Threading;
+using Cyvofen.Core.Interfaces;
+using Cyvofen.Core.Message;
+using Cyvofen.Fmsc;
+using Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs;
+using Cyvofen.Fmsc.Devices.InitData.UserInput.SafetyOutputs;
+using Cyvofen.Fmsc.Projects;
+using Cyvofen.Fmsc.Projects.Data.Active;
+using Cyvofen.Fmsc.Projects.Data.Active.AppConfigs;
+using Cyvofen.Fmsc.Projects.Data.Passive;
+using Cyvofen.FMSCStudio.PrjFolder;
+using NUnit.Framework;
+
+namespace FMSCStudio.Tests.Part004
+{
+    /// <summary>
+    /// Check and build of a project the user makes from the shipped catalogue (issue 14): master, slave and app
+    /// module 500 added as the views add them, their settings stored as the device configuration and AppConfig store them.
+    /// </summary>
+    [TestFixture]
+    public class CheckAndBuildTests
+    {
+        [Test]
+        public void MasterSlaveAndAppModule_PassTheCheck_TheBuildMakesTheModules()
+        {
+            // the router posts its results to the context of the thread that connects, the window's in the program
+            SynchronizationContext before = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+            try
+            {
+                ProjectFolder folder = ProgramSession.NewProjectFolder();
+                folder.New();
+                IMainProject project = folder.MainProject;
+                foreach (string id in new[] { "Cyvofen_Id_Dev_0_FMSC_Master_Eco", "Cyvofen_Id_Dev_0_FMSC_StandardSlave_Basic" })
+                {
+                    PassiveDevice device = new PassiveDevice(ProgramSession.Main.AllBaseObjects.First(o => ((IBaseIdObject)o).Id == id));
+                    project.Update(device);
+                    // the device configuration opened: DeviceType0_Config's off delays, DeviceConfigGroup's inputs and counters
+                    new OutputOffDelay_VM(device.Id + "+OutputOffDelayInternalError", device);
+                    foreach (string group in new[] { "+Inputs+A", "+Inputs+B" })
+                    {
+                        for (int i = 1; i <= 6; i++)
+                            new InputConfig_VM(device.Id + group + "+I" + i, device);
+                        new EncoderCounter_VM(device.Id + group + "+EncoderCounter", device, new Cyvofen.Core.MVVM.DialogService());
+                    }
+                }
+                // the app module dropped with its port between the master's AI1 and Q1, and joined to both
+                PassiveDevice master = (PassiveDevice)project.Get.PassiveDevice.All().Single(d => d.DeviceNr == 0);
+                IBaseAppModule module = ProgramSession.Main.AllowedBaseObjects.OfType<IBaseAppModule>().Single();
+                PassiveAppModule passive = new PassiveAppModule((iBaseObject)module);
+                ActivePort appPort = new ActivePort(passive.Ports[0], module.Ports[0], project) { X = 30, Y = 5 };
+                project.Update(new iDataItem[] { passive, appPort });
+                foreach (iPassivePort port in master.Ports.Where(p => p.Id.EndsWith("-AI1") || p.Id.EndsWith("-Q1")))
+                    project.Update(new ActivePort(port, (iBasePort)project.BaseObjectProvider.Find(port.Id), project) { X = port.Id.EndsWith("-Q1") ? 60 : 2, Y = 5 });
+                connect(project, "-AI1-C1", "-Port-IN");
+                connect(project, "-Port-OUT", "-Q1-C1");
+                // AppConfig: its editor for the decimal value, the completeness it sets on loading, the value typed
+                ConfigControlDecimal editor = new ConfigControlDecimal(project, appPort, (IConfigDezimal)module.Configuration.Elements.Single(), Messages.Global);
+                appPort.AppConfigCompleted = editor.IsConfigValid;
+                editor.ValueToDatabase = "250";
+
+                CollectionAssert.IsEmpty(folder.CheckProject().Where(e => !e.IsWarning).Select(e => e.MessageId));
+
+                // the verification part of the build throws on an error of its generators
+                folder.Build();
+                Assert.IsTrue(folder.BuildMain.CanUpload());
+                CollectionAssert.IsSubsetOf(new uint[] { 500, 103, 104 }, folder.BuildMain.GetModules().Select(m => m.ModulNumber).ToArray());
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(before);
+            }
+        }
+
+        /// <summary>ActiveViewControl.connect: joined if allowed one way or the other, then routed.</summary>
+        private static void connect(IMainProject project, string startEnd, string targetEnd)
+        {
+            iActiveConnector start = project.Get.ActiveConnector.All().Single(c => c.Id.EndsWith(startEnd));
+            iActiveConnector target = project.Get.ActiveConnector.All().Single(c => c.Id.EndsWith(targetEnd));
+            string message;
+            Assert.IsTrue(LogicDecision.IsConnectionAllowed(start, target, out message) || LogicDecision.IsConnectionAllowed(target, start, out message), message);
+            project.NewRoute(start.Position, start.Net, target.Position, target.Net);
+            project.StartRouter();
+            for (int i = 0; i < 200 && project.RouterRunning; i++)
+                Thread.Sleep(50);
+        }
+    }
+}
