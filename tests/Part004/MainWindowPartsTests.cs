@@ -61,17 +61,20 @@ namespace FMSCStudio.Tests.Part004
         }
 
         [Test]
-        public void DeviceConfiguration_AChangedInputValueIsStoredInTheProject()
+        public void DeviceConfiguration_AChangedInputOrCounterValueIsStoredInTheProject()
         {
             ProjectFolder folder = ProgramSession.NewProjectFolder();
             PassiveDevice device = master(folder);
-            // as DeviceConfigGroup builds input 1 of group A for DeviceType0_Config
+            // as DeviceConfigGroup builds input 1 and the encoder/counter of group A for DeviceType0_Config
             InputConfig_VM input = new InputConfig_VM(device.Id + "+Inputs+A+I1", device);
+            EncoderCounter_VM counter = new EncoderCounter_VM(device.Id + "+Inputs+A+EncoderCounter", device, new Cyvofen.Core.MVVM.DialogService());
 
             input.OnFilter.TextValue = "42";
+            counter.MaximumSpeed.TextValue = "100";
 
             iInput stored = folder.MainProject.Get.DeviceInitDataInput.ByBinding(device).Single(i => i.Id == input.Id);
             Assert.AreEqual("42", stored.OnFilter.TextValue);
+            Assert.AreEqual(100, folder.MainProject.Get.DeviceInitDataEncoderCounter.ByBinding(device).Single(c => c.Id == counter.Id).MaximumSpeed.Value);
         }
 
         /// <summary>The password dialog the project asks with on open; it answers with the password the test knows.</summary>
