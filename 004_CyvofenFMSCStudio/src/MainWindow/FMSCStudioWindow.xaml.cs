@@ -148,6 +148,10 @@ namespace Cyvofen.FMSCStudio.MainWindow
                 }
                 _ProjectFolder.SaveToFileWithoutBuild(_ProjectFolder.FileName);
                 Console.WriteLine("Build " + (_ProjectFolder.BuildMain.CanUpload() ? "succeeded: " : "failed: ") + _ProjectFolder.FileName);
+                if (!_ProjectFolder.BuildMain.CanUpload())
+                {
+                    StartupException.Handling(new ArgumentException(_ProjectFolder.FileName), "FMSCStudioWindow:BuildNotPossible", 13, true);
+                }
             }
             catch (Exception ex)
             {
