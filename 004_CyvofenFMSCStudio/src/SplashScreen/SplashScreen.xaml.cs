@@ -433,52 +433,47 @@ namespace Cyvofen.FMSCStudio.SplashScreen
             #region Simulator Devices
             if (this._pKeyType != KeyType.Transfer)
             {
-                // In build-only mode the simulator devices are not loaded.
-                // provider_toolDevices_Simulator then holds only the app modules.
-                if (!this._buildonly)
+                SplashScreenProgressCallback("Loading", 65);
+
+                try
                 {
-                    SplashScreenProgressCallback("Loading", 65);
+                    path = (String)cr.GetValue("pathSimulatorMasterDevice", typeof(String));
+                    path = appPath + path;
+                    DeviceLoader loaderDevice = new DeviceLoader();
 
-                    try
+                    iBaseDeviceMaster[] devMasters_Simolator;
+
+                    devMasters_Simolator = loaderDevice.LoadMaster(path, Messages.Global.CountryCode);
+
+                    foreach (iBaseDeviceMaster devMaster in devMasters_Simolator)
                     {
-                        path = (String)cr.GetValue("pathSimulatorMasterDevice", typeof(String));
-                        path = appPath + path;
-                        DeviceLoader loaderDevice = new DeviceLoader();
+                        BaseDevice dev = (BaseDevice)devMaster;
 
-                        iBaseDeviceMaster[] devMasters_Simolator;
-
-                        devMasters_Simolator = loaderDevice.LoadMaster(path, Messages.Global.CountryCode);
-
-                        foreach (iBaseDeviceMaster devMaster in devMasters_Simolator)
-                        {
-                            BaseDevice dev = (BaseDevice)devMaster;
-
-                            provider_toolDevices_Simulator.Add(dev);
-                        }
-
-                        path = (String)cr.GetValue("pathSimulatorDevice", typeof(String));
-                        path = appPath + path;
-
-                        IBaseDevice[] devs_Simulator = loaderDevice.Load(path, Messages.Global.CountryCode);
-                        foreach (IBaseDevice dev in devs_Simulator)
-                        {
-                            BaseDevice bd = (BaseDevice)dev;
-                            provider_toolDevices_Simulator.Add(bd);
-                        }
+                        provider_toolDevices_Simulator.Add(dev);
                     }
-                    #region catch
-                    catch (Exception ex)
+
+                    path = (String)cr.GetValue("pathSimulatorDevice", typeof(String));
+                    path = appPath + path;
+
+                    IBaseDevice[] devs_Simulator = loaderDevice.Load(path, Messages.Global.CountryCode);
+                    foreach (IBaseDevice dev in devs_Simulator)
                     {
-                        Error error = new Error(this._EC, 5, StartupErrorSeverity);
-                        FE_ErrorException ex_fe = ex as FE_ErrorException;
-                        if (ex_fe != null)
-                        {
-                            error.Inner = ex_fe.error;
-                        }
-                        StartupException.Handling(new FE_ErrorException(error), "startApp:initialize Devices Simu", 8, this._buildonly);
+                        BaseDevice bd = (BaseDevice)dev;
+                        provider_toolDevices_Simulator.Add(bd);
                     }
-                    #endregion
                 }
+                #region catch
+                catch (Exception ex)
+                {
+                    Error error = new Error(this._EC, 5, StartupErrorSeverity);
+                    FE_ErrorException ex_fe = ex as FE_ErrorException;
+                    if (ex_fe != null)
+                    {
+                        error.Inner = ex_fe.error;
+                    }
+                    StartupException.Handling(new FE_ErrorException(error), "startApp:initialize Devices Simu", 8, this._buildonly);
+                }
+                #endregion
             #endregion
 
                 SplashScreenProgressCallback("Loading", 70);
