@@ -275,10 +275,6 @@ namespace Cyvofen.FMSCStudio.SplashScreen
             SplashScreenProgressCallback("Loading", 10);
 
             BaseLayout belayout = null;
-            // For the transfer tool, the layout, app modules, combinations, simulator devices,
-            // flags and combination inputs and outputs are all skipped. In that case belayout
-            // stays null and provider only receives the master devices and devices.
-            if (this._pKeyType != KeyType.Transfer)
             {
                 #region BaseLayout
                 try
@@ -431,7 +427,6 @@ namespace Cyvofen.FMSCStudio.SplashScreen
             #endregion
 
             #region Simulator Devices
-            if (this._pKeyType != KeyType.Transfer)
             {
                 SplashScreenProgressCallback("Loading", 65);
 
@@ -550,8 +545,7 @@ namespace Cyvofen.FMSCStudio.SplashScreen
                 }
                 #endregion
 
-                // This runs only after all objects have been added, and it is not reached for the
-                // transfer tool.
+                // This runs only after all objects have been added.
                 provider.NewMasterDeviceSet(-1);
             }
 
@@ -582,7 +576,7 @@ namespace Cyvofen.FMSCStudio.SplashScreen
 
                     if (_pKeyType == KeyType.Transfer)
                     {
-                        TransferToolVM vm = new TransferToolVM(this._pKeyType, provider);
+                        TransferToolVM vm = new TransferToolVM(this._pKeyType, provider, provider_toolDevices, provider_toolDevices_Simulator, baseLayout);
                         TransferToolGui window = new TransferToolGui(vm);
                         window.Loaded += mainWindow_Loaded;
                         window.Closed += mainWindow_Closed;

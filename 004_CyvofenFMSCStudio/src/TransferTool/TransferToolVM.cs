@@ -33,13 +33,11 @@ namespace Cyvofen.FMSCStudio.TransferTool
         private readonly ProjectFolder _ProjectFolder;
         private readonly TwoWayBindingValue<string> _LogText = new TwoWayBindingValue<string> { Value = string.Empty };
 
-        public TransferToolVM(KeyType keyType, BaseObjectProvider provider)
+        public TransferToolVM(KeyType keyType, BaseObjectProvider main, BaseObjectProvider combination,
+            BaseObjectProvider simulator, BaseLayout layout)
         {
-            // The provider holds only the devices, so there is no layout and one provider serves
-            // all three project kinds. The start leaves the access management out for this key, but
-            // the project folder checks the project passwords through it.
-            AccessManagement.Create();
-            _ProjectFolder = new ProjectFolder(provider, provider, provider, null, Log.Global, new Size(10, 10),
+            // The same catalogue as the main window's, so every project it saves opens here.
+            _ProjectFolder = new ProjectFolder(main, combination, simulator, layout, Log.Global, new Size(10, 10),
                 keyType == KeyType.Admin, _DialogService, _FileStreamWrap);
             _ProjectFolder.ConnectedDeviceManager.EventConnectedDevicesChanged += handler_ConnectedDevicesChanged;
 
