@@ -190,7 +190,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
                         // Ist für dieses projekt nicht freigegeben\n
 
                         // Lösche Projekt bzw. setze Geber/Anzeige auf die Werkseinstellungen zurück
-                        _UsbTransfer.ConnectedDevice.EraseUserArea();
+                        eraseUserAreaOfEachCpu(_UsbTransfer.ConnectedDevice);
                         _DialogResult = false;
 
                     }
@@ -219,6 +219,20 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
                      new UsbTransfer.DelegateUploadFinished(
                          handler_UsbTransfer_UploadFinished));
             }
+        }
+
+        /// <summary>
+        /// The hash check stopped the communication, so each CPU is selected before its user area
+        /// is erased, as UsbTransfer.eraseUserArea does.
+        /// </summary>
+        internal static void eraseUserAreaOfEachCpu(IConnectedDevice device)
+        {
+            foreach (CPU cpu in new[] { CPU.One, CPU.Two })
+            {
+                if (device.StartCortexCommunication(cpu) == null)
+                    device.EraseUserArea();
+            }
+            device.StopCortexCommunication();
         }
 
         private void handler_UsbTransfer_Cancelled(Error[] errors)
