@@ -1,18 +1,27 @@
+using System;
 using System.CodeDom.Compiler;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows;
 using Cyvofen.Core;
 using Cyvofen.Core.ApplicationConfiguration;
 using Cyvofen.Core.Binary;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Logging;
+using Cyvofen.Core.Wrappers;
 using Cyvofen.Fmsc.Communication;
 using Cyvofen.Fmsc.Modules;
 using Cyvofen.Fmsc.Modules.ProjectData;
+using Cyvofen.Fmsc.Projects;
+using Cyvofen.Fmsc.Projects.Data.Passive;
+using Cyvofen.FMSCStudio.EingabeFenster.TextInput;
 using Cyvofen.FMSCStudio.MainWindow;
 using Cyvofen.FMSCStudio.PrjFolder;
 using Cyvofen.FMSCStudio.PrjFolder.HashConfirm;
+using Cyvofen.FMSCStudio.TransferTool;
 using Cyvofen.FMSCStudio.UsbTransfer_Gui;
 using LibUsbDotNet;
 using Microsoft.CSharp;
@@ -21,19 +30,41 @@ using NUnit.Framework;
 namespace FMSCStudio.Tests.Part004
 {
     /// <summary>
-    /// -b (the main window's constructor with buildOnly, run as its own process because the start ends it with
-    /// Environment.Exit), the transfer tool's project folder and the erase after a rejected hash.
+    /// -b (the main window's constructor with buildOnly, run as a process of its own since the start ends it with
+    /// Environment.Exit), the transfer tool's project folder, and the erase after a rejected hash.
     /// </summary>
     [TestFixture]
     public class BuildOnlyAndTransferTests
     {
-        /// <summary>What ZalraTix.exe -b does once the catalogue is loaded: the main window's constructor with buildOnly.</summary>
+        /// <summary>The main window's project folder; its simulator name dialog is answered with OK.</summary>
+        private class MainWindowFolder : ProjectFolder, ITextInputWindow
+        {
+            public MainWindowFolder(string file) : base(ProgramSession.Main, ProgramSession.Combination, ProgramSession.Simulator,
+                ProgramSession.Layout, Log.Global, new Size(10, 10), false, new DialogServiceStub { Test_SfdReturn = true, Test_SfdFilename = file }, new FileStreamWrap()) { }
+            protected override ITextInputWindow CreateSimuProjectNameInputWindow(iProject prj) { return this; }
+            public void InitializeComponent() { }
+            public bool? ShowDialog() { return true; }
+        }
+
+        /// <summary>A project with the master, the app module and a simulator, saved (without a build) as the main window saves it.</summary>
+        private static string savedProject(string name)
+        {
+            string file = Path.Combine(Path.GetTempPath(), name + ProjectFolder.FileExtension());
+            MainWindowFolder folder = new MainWindowFolder(file);
+            folder.MainProject.Update(new PassiveDevice(ProgramSession.Main.AllBaseObjects.First(o => ((IBaseIdObject)o).Id == "Cyvofen_Id_Dev_0_FMSC_Master_Eco")));
+            folder.MainProject.Update(new PassiveAppModule(ProgramSession.Main.AllowedBaseObjects.OfType<IBaseAppModule>().Cast<iBaseObject>().Single()));
+            folder.NewSimulator();
+            folder.SaveToFileWithoutBuild(null);
+            return file;
+        }
+
+        /// <summary>What ZalraTix.exe -b does once the start has loaded the catalogue.</summary>
         public static void BuildOnly(string file)
         {
             new FMSCStudioWindow(file, KeyType.Full, true, ProgramSession.Main, ProgramSession.Combination, ProgramSession.Simulator, ProgramSession.Layout);
         }
 
-        /// <summary>Runs BuildOnly in a process of its own (with the program's settings) and gives its exit code.</summary>
+        /// <summary>Runs BuildOnly in a process of its own with the program's settings; its exit code.</summary>
         private static int runBuildOnly(string file)
         {
             string exe = Path.Combine(TestContext.CurrentContext.TestDirectory, "BuildOnly.exe");
@@ -50,21 +81,31 @@ namespace FMSCStudio.Tests.Part004
             }
         }
 
-        /// <summary>The project of a new main window, saved without a build under the given file.</summary>
-        private static ProjectFolder saved(string file)
+        [Test]
+        public void BuildOnly_LoadsBuildsAndSavesAProjectWithASimulator_ItsFailedBuildEndsWithCode13()
         {
-            ProjectFolder folder = ProgramSession.NewProjectFolder(new DialogServiceStub { Test_SfdReturn = true, Test_SfdFilename = file });
-            folder.SaveToFileWithoutBuild(null);
-            return folder;
+            string file = savedProject("BuildOnly");
+            File.SetLastWriteTimeUtc(file, new DateTime(2020, 1, 1));
+
+            // no port can be placed on the workspace here (its image is WPF), so the build reports an empty project
+            Assert.AreEqual(13, runBuildOnly(file), "not the start error code of a failed build");
+            Assert.Greater(File.GetLastWriteTimeUtc(file).Year, 2020, "-b did not save the project");
+            ProjectFolder opened = ProgramSession.NewProjectFolder();
+            Assert.IsNotNull(opened.LoadFromFile(file));
+            Assert.AreEqual(1, opened.SimulatorProjects.Count);
         }
 
         [Test]
-        public void BuildOnly_AProjectThatDoesNotBuildEndsWithTheStartErrorCode13()
+        public void TransferTool_OpensAProjectOfTheMainWindowWithAnAppModuleAndASimulator()
         {
-            string file = Path.Combine(Path.GetTempPath(), "BuildOnlyEmpty" + ProjectFolder.FileExtension());
-            saved(file);
+            string file = savedProject("TransferTool");
+            TransferToolVM tool = new TransferToolVM(KeyType.Transfer, ProgramSession.Main, ProgramSession.Combination, ProgramSession.Simulator, ProgramSession.Layout);
+            ProjectFolder folder = (ProjectFolder)typeof(TransferToolVM).GetField("_ProjectFolder", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tool);
 
-            Assert.AreEqual(13, runBuildOnly(file), "the failed build ended with another code");
+            Assert.AreEqual(file, folder.LoadFromFile(file));
+            Assert.AreEqual(1, folder.MainProject.GetCore.PassiveAppModul.All().Count);
+            Assert.AreEqual(1, folder.SimulatorProjects.Count);
+            tool.closeTransferTool();
         }
 
         [Test]
@@ -74,35 +115,41 @@ namespace FMSCStudio.Tests.Part004
             File.Copy(Path.Combine(TestContext.CurrentContext.TestDirectory, "data", "Config", "ApplicationConfiguration.xml"), config, true);
             ApplicationConfig.Load(config);
             PlainUsbDevice plugged = PlainUsbDevice.Plug(0x0123);
-            using (ConnectedDeviceManager manager = new ConnectedDeviceManager(new Log(LoggingLevel.ALL), new IBaseDevice[0]))
+            try
             {
-                IConnectedDevice device = manager.ConnectedDevices.Single();
-                // a project uploaded as UploadProject sends it: its id and name to CPU1, a module to CPU2, the history to both
-                BinaryData data = new BinaryData(new byte[] { 1, 2, 3, 4 });
-                data.AddModuleNr(501);
-                data.AddCRC();
-                UsbTransfer transfer = new UsbTransfer(device);
-                System.Threading.ManualResetEvent uploaded = new System.Threading.ManualResetEvent(false);
-                transfer.EventUploadFinished += () => uploaded.Set();
-                transfer.UploadModulesAsync(new UsbTransferData.UploadData { Modules = new IModul[] {
-                    new ProjectIdModule(new byte[20], ProjectIdModule.SourceType.ProjectHash), new ProjectNameModule("Line 4"),
-                    new Modul(data.ToByteArray()) { ModulNumber = 501, CPU1 = false, CPU2 = true } } });
-                Assert.IsTrue(uploaded.WaitOne(60000), "the upload did not finish");
-
-                // the hash window reads the device's hash (and stops the communication); the user rejects it
-                Assert.IsNotNull(new ShowAndConfirmHash(null, device).GetHashDevice());
-                UsbTransferProgressGui.eraseUserAreaOfEachCpu(device);
-
-                IModul module;
-                foreach (var kept in new[] { new { Cpu = CPU.One, Nr = 106u }, new { Cpu = CPU.Two, Nr = 501u }, new { Cpu = CPU.Two, Nr = 113u } })
+                using (ConnectedDeviceManager manager = new ConnectedDeviceManager(new Log(LoggingLevel.ALL), new IBaseDevice[0]))
                 {
-                    device.StartCortexCommunication(kept.Cpu);
-                    device.GetModule(kept.Nr, out module);
-                    Assert.IsNull(module, "CPU " + kept.Cpu + " kept module " + kept.Nr);
+                    IConnectedDevice device = manager.ConnectedDevices.Single();
+                    // a project as UploadProject sends it: id and name to CPU1, a module to CPU2, the history to both
+                    BinaryData data = new BinaryData(new byte[] { 1, 2, 3, 4 });
+                    data.AddModuleNr(501);
+                    data.AddCRC();
+                    UsbTransfer transfer = new UsbTransfer(device);
+                    ManualResetEvent uploaded = new ManualResetEvent(false);
+                    transfer.EventUploadFinished += () => uploaded.Set();
+                    transfer.UploadModulesAsync(new UsbTransferData.UploadData { Modules = new IModul[] {
+                        new ProjectIdModule(new byte[20], ProjectIdModule.SourceType.ProjectHash), new ProjectNameModule("Line 4"),
+                        new Modul(data.ToByteArray()) { ModulNumber = 501, CPU1 = false, CPU2 = true } } });
+                    Assert.IsTrue(uploaded.WaitOne(60000), "the upload did not finish");
+
+                    // the hash window reads the device's hash, which stops the communication; the user rejects it
+                    Assert.IsNotNull(new ShowAndConfirmHash(null, device).GetHashDevice());
+                    UsbTransferProgressGui.eraseUserAreaOfEachCpu(device);
+
+                    IModul module;
+                    foreach (var kept in new[] { new { Cpu = CPU.One, Nr = 106u }, new { Cpu = CPU.Two, Nr = 501u }, new { Cpu = CPU.Two, Nr = 113u } })
+                    {
+                        device.StartCortexCommunication(kept.Cpu);
+                        device.GetModule(kept.Nr, out module);
+                        Assert.IsNull(module, "CPU " + kept.Cpu + " kept module " + kept.Nr);
+                    }
+                    device.StopCortexCommunication();
                 }
-                device.StopCortexCommunication();
             }
-            plugged.Unplug();
+            finally
+            {
+                plugged.Unplug();
+            }
         }
     }
 }
