@@ -38,7 +38,8 @@ namespace Cyvofen.FMSCStudio.MainWindow
     /// The main window: it owns the ProjectFolder, shows one tab per project (main, combinations,
     /// simulators) and joins the menu entries to the project folder and the dialogs. With buildOnly
     /// the constructor loads the given project, builds it, saves the build and returns without any
-    /// window content; SplashScreen ends the process afterwards.
+    /// window content; SplashScreen ends the process afterwards (a failed step ends it at once with
+    /// its start error code).
     /// </summary>
     public partial class FMSCStudioWindow : Window
     {
