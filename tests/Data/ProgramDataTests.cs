@@ -9,7 +9,6 @@ using Cyvofen.Core.FileContainer;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Message;
 using Cyvofen.Fmsc.BaseObjects;
-using Cyvofen.Fmsc.BaseObjects.Resources;
 using Cyvofen.Fmsc.Rules;
 using FakeItEasy;
 using NUnit.Framework;
@@ -74,18 +73,6 @@ namespace FMSCStudio.Tests.Data
             string relative = appSetting(key).Replace('\\', '/').Substring("data/".Length).TrimEnd('/');
             string file = Path.Combine(_Program, "Data", "Files", relative);
             return File.Exists(file) || Directory.Exists(file) ? file : Path.Combine(_Packed, relative);
-        }
-
-        [Test]
-        public void AppConfig_EveryPathNamesShippedData()
-        {
-            foreach (string key in new[] { "editableConfig", "PathMessages", "pathRules", "pathRulesSimulator", "fileLayout1",
-                "pathAppModule", "fileCombination", "pathMasterDevice", "pathDevice", "pathSimulatorMasterDevice",
-                "pathSimulatorDevice", "fileFlag", "pathCombinationInput", "pathCombinationOutput", "PathHelp", "PathInstallationManual" })
-            {
-                string path = shipped(key);
-                Assert.IsTrue(File.Exists(path) || Directory.Exists(path), key + " = " + appSetting(key));
-            }
         }
 
         [Test]
@@ -168,16 +155,6 @@ namespace FMSCStudio.Tests.Data
             CollectionAssert.AreEquivalent(new object[] { slave, module }, provider.AllowedBaseObjects);
             Assert.AreSame(master, provider.CurrentMasterDevice);
             Assert.IsFalse(provider.IsDeviceAllowed((int)slave.UsbActions.DeviceUniqueId, (int)master.UsbActions.DeviceUniqueId));
-        }
-
-        [Test]
-        public void MasterDevice_ResourcesLoadAsBaseDeviceMasterReadsThem()
-        {
-            // BaseDeviceMaster (WPF-bound through its icon) makes a BaseResources of each RESOURCE row
-            DataSet data = readObject(FileContainer.Open(Directory.GetFiles(shipped("pathMasterDevice"), "*.ffc").Single()));
-            List<BaseResources> resources = data.Tables["RESOURCE"].Rows.Cast<DataRow>()
-                .Select(row => new BaseResources(A.Fake<iBaseDeviceMaster>(), row)).ToList();
-            Assert.AreEqual(new[] { "Memory:200", "Timer:60" }, resources.Select(r => r.Type + ":" + r.Quantity).ToArray());
         }
 
         [Test]

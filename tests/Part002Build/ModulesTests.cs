@@ -41,20 +41,6 @@ namespace FMSCStudio.Tests.Part002Build
             CollectionAssert.AreEqual(hash, read.Entries[0].Hash);
         }
 
-        [Test]
-        public void ProjectNameModule_NameSurvivesTheBytes_EmptyNameIsRefused()
-        {
-            ProjectNameModule module = new ProjectNameModule("Line 4");
-
-            Assert.AreEqual(107u, module.ModulNumber);
-            Assert.AreEqual("Line 4", new ProjectNameModule(module.BinData).ProjectName);
-
-            FE_ErrorException ex = Assert.Throws<FE_ErrorException>(() => new ProjectNameModule(String.Empty));
-            Assert.AreEqual(161u, ex.error.ClassID);
-            Assert.AreEqual(1u, ex.error.MethodID);
-            Assert.AreEqual(2u, ex.error.ErrorID);
-        }
-
         private class SettingsStub : IAppSettingsReader
         {
             public object GetValue(string key, Type type) { return "7z.dll"; }

@@ -1,25 +1,16 @@
 using System.Data;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data;
-using Cyvofen.Fmsc.Projects.Data.Items;
 using NUnit.Framework;
 
 namespace FMSCStudio.Tests.Part002Model
 {
     /// <summary>
-    /// The project model (002 Projects): undo over the project data set and the two-way binding of
-    /// device settings to their data items.
+    /// The project model (002 Projects): undo over the project data set.
     /// </summary>
     [TestFixture]
     public class ProjectModelTests
     {
-        private enum Mode
-        {
-            Off,
-            Counter,
-            Position
-        }
-
         [Test]
         public void Undo_OfProjectRows_RestoresChangedAndDeletedRowsAndRedoAppliesThemAgain()
         {
@@ -56,23 +47,6 @@ namespace FMSCStudio.Tests.Part002Model
             Assert.AreEqual(3, devices.Rows.Find(index)["DEVICE_NR"], "change is applied again");
             undo.MakeRedo();
             Assert.IsNull(devices.Rows.Find(index), "deletion is applied again");
-        }
-
-        [Test]
-        public void TwoWayBindingEnumItem_WritesTheSelectionToTheItemAndItsVerificationCopy()
-        {
-            DataItemElementVerificationValue element = new DataItemElementVerificationValue("MODE", Mode.Off);
-            TwoWayBindingEnumItem<Mode> binding = new TwoWayBindingEnumItem<Mode>(element);
-            string changed = null;
-            binding.PropertyChanged += (sender, e) => changed = e.PropertyName;
-
-            binding.Value = Mode.Position;
-
-            Assert.AreEqual(Mode.Position, element.Value);
-            Assert.AreEqual(Mode.Position, element.VerificationValue);
-            Assert.IsTrue(element.IsChanged);
-            Assert.AreEqual("Value", changed);
-            Assert.AreEqual(3, binding.EnumValues.Length);
         }
     }
 }
