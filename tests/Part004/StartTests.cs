@@ -1,0 +1,143 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using Cyvofen.Core;
+using Cyvofen.Core.ApplicationConfiguration;
+using Cyvofen.Core.Errorhandling;
+using Cyvofen.Core.Logging;
+using Cyvofen.Core.Message;
+using NUnit.Framework;
+using Splash = Cyvofen.FMSCStudio.SplashScreen.SplashScreen;
+
+namespace FMSCStudio.Tests.Part004
+{
+    /// <summary>
+    /// The start's steps that need no window (SplashScreen, FMSCStudioApp.Main) and the log they set up.
+    /// </summary>
+    [TestFixture]
+    public class StartTests
+    {
+        private string _Temp;
+        private IApplicationConfig _Config;
+        private iMessages _Messages;
+        private ILog _Log;
+
+        [SetUp]
+        public void SaveGlobals()
+        {
+            _Temp = Path.Combine(Path.GetTempPath(), "fmsc-start-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(_Temp);
+            _Config = ApplicationConfig.Instanz;
+            _Messages = Messages.Global;
+            _Log = Log.Global;
+        }
+
+        [TearDown]
+        public void RestoreGlobals()
+        {
+            ApplicationConfig.Instanz = _Config;
+            Messages.Global = _Messages;
+            Log.Global = _Log;
+            Directory.Delete(_Temp, true);
+        }
+
+        private static string programData(string relative)
+        {
+            DirectoryInfo dir = new DirectoryInfo(TestContext.CurrentContext.TestDirectory);
+            while (!Directory.Exists(Path.Combine(dir.FullName, "004_CyvofenFMSCStudio")))
+                dir = dir.Parent;
+            return Path.Combine(dir.FullName, "004_CyvofenFMSCStudio", "Data", "Files", relative);
+        }
+
+        /// <summary>
+        /// SplashScreen's message step (initializeMessages) on a fresh Messages.Global, as the start runs it;
+        /// the window itself is not made (its constructor needs a running WPF application).
+        /// </summary>
+        private static void startMessages(string messagesFolder)
+        {
+            Messages.Global = new Messages();
+            object splash = FormatterServices.GetUninitializedObject(typeof(Splash));
+            typeof(Splash).GetMethod("initializeMessages", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(splash, new object[] { ApplicationConfig.Instanz, messagesFolder });
+        }
+
+        [Test]
+        public void FirstStart_UserConfigurationTakesTheLanguage_ASwitchedLanguageLoadsAtTheNextStart()
+        {
+            // first start: the shipped user configuration is copied to the user's folder and loaded from there
+            string userConfig = Path.Combine(_Temp, "ApplicationConfiguration.xml");
+            File.Copy(programData(Path.Combine("Config", "ApplicationConfiguration.xml")), userConfig);
+            ApplicationConfig.Load(userConfig);
+            string messages = Path.Combine(_Temp, "Messages");
+            Directory.CreateDirectory(messages);
+            File.Copy(programData(Path.Combine("Messages", "Messages_en.csv")), Path.Combine(messages, "Messages_en.csv"));
+            File.WriteAllText(Path.Combine(messages, "Messages_de.csv"), "Message_Id;Message\nCyvofen_Id_Gui_MainWindow_OverlayMsg_OpeningFile;Datei wird geöffnet\n");
+            ApplicationConfig.Instanz.Entrys.RemoveAll(e => e.Key == "Language");
+
+            startMessages(messages);
+
+            CollectionAssert.AreEquivalent(new[] { "de", "en" }, Messages.Global.LanguageNames.Keys);
+            ApplicationConfig.Load(userConfig);
+            Assert.IsTrue(ApplicationConfig.Instanz.Entrys.Exists(e => e.Key == "Language"), "the start stores the system language");
+            StringAssert.DoesNotStartWith("NO_MSG", Messages.Global.Get("Cyvofen_Id_Gui_MainWindow_OverlayMsg_OpeningFile"));
+
+            // the language menu stores the choice; the next start loads its messages
+            ApplicationConfig.Instanz.Entrys.Find(e => e.Key == "Language").Value = "de";
+            ApplicationConfig.Instanz.Save();
+            ApplicationConfig.Load(userConfig);
+            startMessages(messages);
+            Assert.AreEqual("de", Messages.Global.CountryCode);
+            Assert.AreEqual("Datei wird geöffnet", Messages.Global.Get("Cyvofen_Id_Gui_MainWindow_OverlayMsg_OpeningFile"));
+
+            // a stored language without messages runs in English and stays stored
+            ApplicationConfig.Instanz.Entrys.Find(e => e.Key == "Language").Value = "fr";
+            startMessages(messages);
+            Assert.AreEqual("en", Messages.Global.CountryCode);
+            Assert.AreEqual("Opening file", Messages.Global.Get("Cyvofen_Id_Gui_MainWindow_OverlayMsg_OpeningFile"));
+            Assert.AreEqual("fr", ApplicationConfig.Instanz.Entrys.Find(e => e.Key == "Language").Value);
+        }
+
+        [Test]
+        public void Uninstall_RemovesTheVersionFolderAndTheProgramFolderOnlyWhenNoOtherVersionIsLeft()
+        {
+            // FMSCStudioApp.Main -uninstall: the version folder goes, the program folder only if empty then
+            string program = Path.Combine(_Temp, "ZalraTix");
+            string version = Path.Combine(program, "1.0.0.0");
+            string other = Path.Combine(program, "0.9.0.0");
+            Directory.CreateDirectory(Path.Combine(version, "crashdump"));
+            File.WriteAllText(Path.Combine(version, "ApplicationConfiguration.xml"), "<ApplicationConfig/>");
+            Directory.CreateDirectory(other);
+
+            Directory.Delete(version, true);
+            Assert.IsFalse(Tools.IsDirectoryEmpty(program), "another version's data stays");
+
+            Directory.Delete(other);
+            Assert.IsTrue(Tools.IsDirectoryEmpty(program));
+        }
+
+        [Test]
+        public void Log_KeepsMessagesUpToItsLevelAndEveryExceptionWithItsErrorIds()
+        {
+            // the start's log; the crash report writes its exceptions (Messages(EXCEPTIONS))
+            Log log = new Log(LoggingLevel.APP_FLOW);
+            string raised = null;
+            int dumps = 0;
+            log.Event_NewLoggingMessage += (sender, message, level) => raised = message;
+            log.Event_CrashDumpRequest += () => dumps++;
+
+            log.Add(this, "project opened", LoggingLevel.USER_ACTIONS);
+            StringAssert.EndsWith("message: project opened", raised);
+            log.Add(this, "every detail", LoggingLevel.ALL);
+            Error error = new Error(new ErrorConfig(null, "FMSCStudio", 216), 3, 7);
+            log.AddException(new InvalidOperationException("wrapped", new FE_ErrorException(error)), false);
+
+            Assert.AreEqual(2, log.Messages(LoggingLevel.ALL).Length, "a message above the level is not kept");
+            string exception = log.Messages(LoggingLevel.EXCEPTIONS).Single();
+            StringAssert.EndsWith("216-7-3", exception);
+            Assert.AreEqual(1, dumps);
+            Assert.IsFalse(log.IsProgramTerminationPending);
+        }
+    }
+}
