@@ -107,6 +107,10 @@ namespace Cyvofen.Fmsc.Projects
 
             foreach (iDataItem item in itemsToUpdate)
             {
+                if (item.Project == null)
+                {
+                    item.Project = this;
+                }
                 mergeResult(merged, item.UpdateHelperPre_All());
             }
 
@@ -205,6 +209,7 @@ namespace Cyvofen.Fmsc.Projects
                 {
                     NewRoute(net);
                 }
+                StartRouter();
             }
 
             if (result.NewItemAdded || result.RowDeleted || result.StatusChanged || result.PositionChanged || result.SizeChanged
@@ -322,6 +327,8 @@ namespace Cyvofen.Fmsc.Projects
         private void insertItem(DataTable table, iDataItem item, UpdateResult result)
         {
             DataRow row = table.NewRow();
+            // The highest index + 1, as the verification store numbers its rows, so both stores agree.
+            row[iDataItem_statics.ColumnName_Index] = table.Rows.Count == 0 ? 1 : (int)table.Compute("MAX([" + iDataItem_statics.ColumnName_Index + "])", null) + 1;
             foreach (IDataItemElement element in item.Items)
             {
                 if (element.Name != iDataItem_statics.ColumnName_Index && table.Columns.Contains(element.Name))
