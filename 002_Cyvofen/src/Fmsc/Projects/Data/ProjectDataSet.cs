@@ -37,6 +37,11 @@ namespace Cyvofen.Fmsc.Projects
             this.Tables.Add(new DeviceInitDataEncoderCounterDataTable());
             this.Tables.Add(new DeviceInitDataOutputCouplingElementDataTable());
             this.Tables.Add(new DeviceInitDataSafetyOutputDelayDataTable());
+            // A text column defaults to the empty text: the project file stores "" as no bytes, which
+            // Modul_DataSet_Converter reads back as the column's default, and the items cast it to string.
+            foreach (DataTable table in this.Tables)
+                foreach (DataColumn column in table.Columns)
+                    if (column.DataType == typeof(string)) column.DefaultValue = "";
         }
 
         public ActivePortsDataTable ActivePorts { get { return (ActivePortsDataTable)this.Tables["ActivePorts"]; } }
@@ -105,7 +110,7 @@ namespace Cyvofen.Fmsc.Projects
                 this.Columns.Add("BIND_TABLE_NAME", typeof(string));
                 this.Columns.Add("BIND_INDEX", typeof(int));
                 this.Columns.Add("REQUIREMENTS_COMPLETED", typeof(bool));
-                this.Columns.Add("STATUS", typeof(string)).DefaultValue = "";
+                this.Columns.Add("STATUS", typeof(string));
                 this.Columns.Add("X", typeof(int));
                 this.Columns.Add("Y", typeof(int));
                 this.Columns.Add("WIDTH", typeof(int));
@@ -160,7 +165,7 @@ namespace Cyvofen.Fmsc.Projects
                 this.Columns.Add("BIND_TABLE_NAME", typeof(string));
                 this.Columns.Add("BIND_INDEX", typeof(int));
                 this.Columns.Add("ID", typeof(string));
-                this.Columns.Add("STATUS", typeof(string)).DefaultValue = "";
+                this.Columns.Add("STATUS", typeof(string));
                 this.Columns.Add("DATA_TYPE", typeof(string));
                 this.Columns.Add("DATA_DIRECTION", typeof(string));
                 this.Columns.Add("CONNECTED", typeof(bool));
@@ -240,7 +245,7 @@ namespace Cyvofen.Fmsc.Projects
                 this.Columns.Add("Y", typeof(int));
                 this.Columns.Add("WIDTH", typeof(int));
                 this.Columns.Add("HEIGHT", typeof(int));
-                this.Columns.Add("STATUS", typeof(string)).DefaultValue = "";
+                this.Columns.Add("STATUS", typeof(string));
             }
 
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new ActiveNetSegmentRow(builder); }
@@ -276,7 +281,7 @@ namespace Cyvofen.Fmsc.Projects
                 this.Columns.Add("ID", typeof(string));
                 this.Columns.Add("BIND_INDEX", typeof(int));
                 this.Columns.Add("BIND_TABLE_NAME", typeof(string));
-                this.Columns.Add("STATUS", typeof(string)).DefaultValue = "";
+                this.Columns.Add("STATUS", typeof(string));
                 this.Columns.Add("TEXT", typeof(string));
                 this.Columns.Add("TEXT_ORIGINAL", typeof(string));
                 this.Columns.Add("FIX_POSITION", typeof(bool));
@@ -369,7 +374,7 @@ namespace Cyvofen.Fmsc.Projects
                 this.Columns.Add("ID", typeof(string));
                 this.Columns.Add("BIND_INDEX", typeof(int));
                 this.Columns.Add("BIND_TABLE_NAME", typeof(string));
-                this.Columns.Add("STATUS", typeof(string)).DefaultValue = "";
+                this.Columns.Add("STATUS", typeof(string));
                 this.Columns.Add("Name", typeof(string));
                 this.Columns.Add("MultipleActive", typeof(bool));
                 this.Columns.Add("NAME_EXTENSION", typeof(string));
@@ -411,7 +416,7 @@ namespace Cyvofen.Fmsc.Projects
             public PassiveModulesDataTable() : base("PassiveModules")
             {
                 this.Columns.Add("ID", typeof(string));
-                this.Columns.Add("STATUS", typeof(string)).DefaultValue = "";
+                this.Columns.Add("STATUS", typeof(string));
                 this.Columns.Add("CallPosition", typeof(int));
             }
 
@@ -444,7 +449,7 @@ namespace Cyvofen.Fmsc.Projects
             public PassiveCombinationsDataTable() : base("PassiveCombinations")
             {
                 this.Columns.Add("ID", typeof(string));
-                this.Columns.Add("STATUS", typeof(string)).DefaultValue = "";
+                this.Columns.Add("STATUS", typeof(string));
                 this.Columns.Add("CallPosition", typeof(int));
                 this.Columns.Add("NAME", typeof(string));
             }
@@ -469,7 +474,7 @@ namespace Cyvofen.Fmsc.Projects
             public PassiveCombinationInputsDataTable() : base("PassiveCombinationInputs")
             {
                 this.Columns.Add("ID", typeof(string));
-                this.Columns.Add("STATUS", typeof(string)).DefaultValue = "";
+                this.Columns.Add("STATUS", typeof(string));
                 this.Columns.Add("DATA_TYPE", typeof(string));
             }
 
@@ -492,7 +497,7 @@ namespace Cyvofen.Fmsc.Projects
             public PassiveCombinationOutputsDataTable() : base("PassiveCombinationOutputs")
             {
                 this.Columns.Add("ID", typeof(string));
-                this.Columns.Add("STATUS", typeof(string)).DefaultValue = "";
+                this.Columns.Add("STATUS", typeof(string));
                 this.Columns.Add("DATA_TYPE", typeof(string));
             }
 
@@ -550,7 +555,7 @@ namespace Cyvofen.Fmsc.Projects
             {
                 this.Columns.Add("ID", typeof(string));
                 this.Columns.Add("DEVICE_NR", typeof(int));
-                this.Columns.Add("STATUS", typeof(string)).DefaultValue = "";
+                this.Columns.Add("STATUS", typeof(string));
             }
 
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new PassiveDevicesRow(builder); }
@@ -579,7 +584,7 @@ namespace Cyvofen.Fmsc.Projects
             public PassiveFlagsDataTable() : base("PassiveFlags")
             {
                 this.Columns.Add("ID", typeof(string));
-                this.Columns.Add("STATUS", typeof(string)).DefaultValue = "";
+                this.Columns.Add("STATUS", typeof(string));
                 this.Columns.Add("MerkerNummer", typeof(int));
             }
 
