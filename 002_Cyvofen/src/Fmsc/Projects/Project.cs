@@ -133,6 +133,7 @@ namespace Cyvofen.Fmsc.Projects
         /// </summary>
         protected void OnEventProjectIsChanged(object sender)
         {
+            _ModifyDate = DateTime.Now;
             if (EventProjectIsChanged != null)
             {
                 EventProjectIsChanged(sender);
