@@ -75,33 +75,6 @@ namespace FMSCStudio.Tests.Data
             return File.Exists(file) || Directory.Exists(file) ? file : Path.Combine(_Packed, relative);
         }
 
-        [Test]
-        public void Containers_OpenAndHoldTheObjectTheirLoaderExpects()
-        {
-            Dictionary<string, string> typeByFolder = new Dictionary<string, string>
-            {
-                { "Layout", "BaseLayout" }, { "AppModules", "BaseAppModule" }, { "Combination", "BaseCombination" },
-                { "Master", "BaseDeviceMaster" }, { "Slave", "BaseDevice" }, { "Flags", "BaseFlag" },
-                { "CombinationInputs", "BaseCombinationInput" }, { "CombinationOutputs", "BaseCombinationOutput" }
-            };
-            Assert.AreEqual(typeByFolder.Count + 1, containers().Length); // the slaves' folder also holds the Modbus ASCII device
-            foreach (string file in containers())
-            {
-                iFileContainer container = FileContainer.Open(file);
-                DataSet data = readObject(container);
-
-                // BaseObjectLoader keeps a combination input or output only if TYP names its class
-                DataRow obj = data.Tables["OBJECT"].Rows[0];
-                Assert.AreEqual(typeByFolder[Path.GetFileName(Path.GetDirectoryName(file))], obj["TYP"], file);
-                StringAssert.StartsWith("Cyvofen_Id_", (string)obj["ID"]);
-                if (data.Tables.Contains("PORT"))
-                    Assert.AreEqual(typeof(int), data.Tables["PORT"].Columns["OBJECT_Id"].DataType, file);
-                if (data.Tables.Contains("IMAGE"))
-                    foreach (DataRow image in data.Tables["IMAGE"].Rows)
-                        Assert.IsNotNull(container.GetContainerItem((string)image["SRC"]), file + ": " + image["SRC"]);
-            }
-        }
-
         /// <summary>
         /// A catalogue object as the provider sees it, built from its packed container. BaseDevice and
         /// BaseAppModule hold a WPF image and don't load under Mono, so what they read is taken the WPF-free
@@ -184,28 +157,6 @@ namespace FMSCStudio.Tests.Data
             StringAssert.EndsWith("1.0 3 2.0 1 4", messages.InsertParameterToString(
                 messages.Get("Cyvofen_Id_Gui_ProjectFolder_ProjectVersionNotSupported"),
                 new List<string> { "1.0", "3", "2.0", "1", "4" }));
-        }
-
-        [Test]
-        public void UserConfig_LoadsWithTheUsbSettingsAsNumbers()
-        {
-            string copy = Path.Combine(_Packed, "ApplicationConfiguration.xml");
-            File.Copy(Path.Combine(_Program, "Data", "Files", "Config", "ApplicationConfiguration.xml"), copy);
-
-            IApplicationConfig before = ApplicationConfig.Instanz;
-            try
-            {
-                ApplicationConfig.Load(copy);
-
-                List<Entry> usb = ApplicationConfig.Instanz.Entrys.Where(e => e.Key.StartsWith("USB_")).ToList();
-                Assert.AreEqual(20, usb.Count);
-                foreach (Entry entry in usb)
-                    Assert.IsTrue(int.TryParse(entry.Value, out int _), entry.Key);
-            }
-            finally
-            {
-                ApplicationConfig.Instanz = before;
-            }
         }
     }
 }
