@@ -79,6 +79,32 @@ namespace FMSCStudio.Tests.Part004
         }
 
         [Test]
+        public void Open_AFileOfANewerProjectVersionIsRefusedWithTheVersionMessage()
+        {
+            ProjectFolder folder = ProgramSession.NewProjectFolder(new DialogServiceStub { Test_SfdReturn = true, Test_SfdFilename = windowsPath("Line 4.fsp") });
+            folder.New();
+            add<iBaseDeviceMaster>(folder);
+
+            // the file as a later program writes it: one project version higher
+            int version = ProjectFolder.ProjectVersion;
+            try
+            {
+                ProjectFolder.ProjectVersion = version + 1;
+                folder.SaveToFile(null);
+            }
+            finally
+            {
+                ProjectFolder.ProjectVersion = version;
+            }
+
+            DialogServiceStub dialogs = new DialogServiceStub();
+            ProjectFolder opened = ProgramSession.NewProjectFolder(dialogs);
+            Assert.IsNull(opened.LoadFromFile(windowsPath("Line 4.fsp")));
+            StringAssert.StartsWith("Project version not supported", dialogs.Test_MsgboxText);
+            Assert.AreEqual(0, opened.MainProject.Get.PassiveDevice.All().Count, "the open project stays");
+        }
+
+        [Test]
         public void AutoSave_IsOfferedAtTheNextStartAndTheRestoredFileOpens()
         {
             ProjectFolder folder = ProgramSession.NewProjectFolder();
