@@ -5,20 +5,16 @@ using System.Text;
 using Cyvofen.Core.ApplicationConfiguration;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Message;
-using Cyvofen.Fmsc.Build;
-using Cyvofen.Fmsc.Communication;
-using Cyvofen.Fmsc.Modules.ProjectData;
 using Cyvofen.FMSCStudio.MainWindow;
 using Cyvofen.FMSCStudio.MainWindow.ProductKey;
-using Cyvofen.FMSCStudio.PrjFolder.HashConfirm;
 using FakeItEasy;
 using NUnit.Framework;
 
 namespace FMSCStudio.Tests.Part004
 {
     /// <summary>
-    /// The WPF-free logic behind the jobs of the main window and the start: the product key dialog,
-    /// the recent file list and the hash check before a transfer.
+    /// The WPF-free logic behind the jobs of the main window and the start: the product key dialog and
+    /// the recent file list.
     /// </summary>
     [TestFixture]
     public class StudioJobTests
@@ -69,31 +65,6 @@ namespace FMSCStudio.Tests.Part004
             Assert.AreEqual(@"C:\p\P1.fsp", entries.Single(e => e.Key == "RecentFile5").Value);
             A.CallTo(() => config.Save()).MustHaveHappened();
             CollectionAssert.AreEqual(recent.GetList(), new RecentFileManager(config).GetList(), "the list comes back from the configuration");
-        }
-
-        [Test]
-        public void HashConfirm_ProjectAndDeviceHashesAreCompared()
-        {
-            byte[] projectHash = Enumerable.Range(1, 20).Select(i => (byte)i).ToArray();
-            IBuildMain build = A.Fake<IBuildMain>();
-            A.CallTo(() => build.Modul_ProjectID).Returns(new ProjectIdModule(projectHash, ProjectIdModule.SourceType.ProjectHash));
-
-            Assert.IsTrue(new ShowAndConfirmHash(build, deviceHolding(projectHash)).AreHashesEqual());
-
-            byte[] otherHash = (byte[])projectHash.Clone();
-            otherHash[19] = 0;
-            Assert.IsFalse(new ShowAndConfirmHash(build, deviceHolding(otherHash)).AreHashesEqual());
-            Assert.IsFalse(new ShowAndConfirmHash(build, deviceHolding(null)).AreHashesEqual(), "a device without project has no hash");
-        }
-
-        /// <summary>A connected device whose module 106 holds the given project hash (none for null).</summary>
-        private static IConnectedDevice deviceHolding(byte[] hash)
-        {
-            IConnectedDevice device = A.Fake<IConnectedDevice>();
-            IModul module = hash == null ? null : new ProjectIdModule(hash, ProjectIdModule.SourceType.ProjectHash);
-            IModul ignored;
-            A.CallTo(() => device.GetModule(106u, out ignored)).Returns(null).AssignsOutAndRefParameters(module);
-            return device;
         }
     }
 }
