@@ -10,14 +10,14 @@ using NUnit.Framework;
 namespace FMSCStudio.Tests.Part004
 {
     /// <summary>
-    /// Port names as their text dialog sets them (the dialog's view model takes the typed text and OK), kept in
-    /// the project file.
+    /// Port names and free texts as their text dialogs set them (the dialog's view model takes the typed text
+    /// and OK), kept in the project file.
     /// </summary>
     [TestFixture]
     public class TextTests
     {
         [Test]
-        public void PortName_IsSetThroughItsDialog_ATakenNameIsRefused_TheNameIsSaved()
+        public void PortNameAndFreeText_AreSetThroughTheirDialogs_ATakenPortNameIsRefused_BothAreSaved()
         {
             string folderPath = Path.Combine(Path.GetTempPath(), "fmsc-text-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folderPath);
@@ -33,12 +33,17 @@ namespace FMSCStudio.Tests.Part004
             name.Click_OK(null, null);
             Assert.IsFalse(new ViewModel_PortName(ports[1]) { TextInput = "Door 1" }.Enable, "the name is taken");
 
+            ViewModel_FreeText text = new ViewModel_FreeText(folder.MainProject, null) { TextInput = "Press line 4" };
+            Assert.IsTrue(text.Enable);
+            text.Click_OK(null, null);
+
             try
             {
                 folder.SaveToFile(null);
                 ProjectFolder opened = ProgramSession.NewProjectFolder(new DialogServiceStub());
                 Assert.IsNotNull(opened.LoadFromFile(file));
                 Assert.AreEqual("Door 1", opened.MainProject.Get.PassivePort.ByIndex(ports[0].Index).Name);
+                CollectionAssert.Contains(opened.MainProject.Get.ActiveText.All().Select(t => t.Text_Original).ToArray(), "Press line 4");
             }
             finally
             {
