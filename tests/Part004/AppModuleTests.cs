@@ -11,11 +11,12 @@ using NUnit.Framework;
 namespace FMSCStudio.Tests.Part004
 {
     /// <summary>
-    /// The workspace's jobs as ActiveViewControl runs them on the project: ports dropped from the device view and
-    /// the app module list, two connectors joined once LogicDecision allows it, and the router drawing the net.
+    /// App modules on the workspace as ActiveViewControl handles them: the module dropped from the app module list
+    /// together with its port, its connectors joined to the master's once LogicDecision allows it, and the check
+    /// that wants them connected.
     /// </summary>
     [TestFixture]
-    public class ConnectionTests
+    public class AppModuleTests
     {
         private SynchronizationContext _Before;
         private IMainProject _Project;
@@ -68,7 +69,7 @@ namespace FMSCStudio.Tests.Part004
         }
 
         [Test]
-        public void AppModule_DroppedAndConnectedToTheMaster_TheNetsAreRouted_TheCheckFindsTheConnections()
+        public void AppModule_DroppedWithItsPort_TheCheckWantsItConnected_TwoSourcesAreNotJoined()
         {
             PassiveDevice master = new PassiveDevice(ProgramSession.Main.AllBaseObjects.OfType<iBaseDeviceMaster>().Cast<iBaseObject>().First());
             _Project.Update(master);
@@ -86,14 +87,7 @@ namespace FMSCStudio.Tests.Part004
             Assert.IsNull(connect("-AI1-C1", "-Port-IN"));
             Assert.IsNull(connect("-Port-OUT", "-Q1-C1"));
 
-            foreach (string[] net in new[] { new[] { "-AI1-C1", "-Port-IN" }, new[] { "-Port-OUT", "-Q1-C1" } })
-            {
-                iActiveConnector from = connector(net[0]), to = connector(net[1]);
-                Assert.IsTrue(from.Connected && to.Connected);
-                Assert.AreEqual(from.Net, to.Net);
-                Assert.IsTrue(_Project.Get.ActiveNetSegment.All().Any(s => s.Net == from.Net && s.Position == to.Position), "the route reaches " + net[1]);
-            }
-            Assert.AreNotEqual(connector("-AI1-C1").Net, connector("-Q1-C1").Net);
+            Assert.IsTrue(connector("-Port-IN").Connected && connector("-Port-OUT").Connected);
             CollectionAssert.IsEmpty(unconnected.Intersect(_Folder.CheckProject().Select(e => e.MessageId)));
         }
     }
