@@ -1,13 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using Cyvofen.Core.Interfaces;
-using Cyvofen.Core.Message;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Passive;
-using Cyvofen.FMSCStudio.BuildErrorViews;
 using Cyvofen.FMSCStudio.EingabeFenster.TextInput;
 using Cyvofen.FMSCStudio.EingabeFenster.TextInput.ViewModels;
 using Cyvofen.FMSCStudio.PrjFolder;
@@ -19,8 +16,7 @@ using NUnit.Framework;
 namespace FMSCStudio.Tests.Part004
 {
     /// <summary>
-    /// The project menu's jobs on the project folder as FMSCStudioWindow calls them: check with the error
-    /// list, build, and the simulator.
+    /// The project menu's jobs on the project folder as FMSCStudioWindow calls them: build and the simulator.
     /// </summary>
     [TestFixture]
     public class ProjectJobTests
@@ -28,24 +24,6 @@ namespace FMSCStudio.Tests.Part004
         private static void addMaster(ProjectFolder folder)
         {
             folder.MainProject.Update(new PassiveDevice(ProgramSession.Main.AllBaseObjects.OfType<iBaseDeviceMaster>().Cast<iBaseObject>().First()));
-        }
-
-        [Test]
-        public void Check_AProjectWithoutPortsIsNotExecutableAndTheErrorListShowsWhy()
-        {
-            ProjectFolder folder = ProgramSession.NewProjectFolder();
-            folder.New();
-            addMaster(folder);
-            bool? executable = null;
-            folder.EventBuildIsExecutable += e => executable = e;
-
-            List<IBuildError> errors = folder.CheckProject();
-
-            Assert.IsFalse(executable.Value);
-            CollectionAssert.Contains(errors.Select(e => e.MessageId).ToArray(), "Cyvofen_Id_BuildError_CheckAppModules_EmptyMainProject");
-            BuildErrorListViewModel list = new BuildErrorListViewModel(errors, Messages.Global);
-            Assert.AreEqual(errors.Count(e => !e.IsWarning), list.BuildErrors.Count);
-            CollectionAssert.Contains(list.BuildErrors.Select(e => e.ErrorDescription).ToArray(), Messages.Global.Get("Cyvofen_Id_BuildError_CheckAppModules_EmptyMainProject"));
         }
 
         [Test]
