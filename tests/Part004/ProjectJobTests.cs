@@ -78,7 +78,6 @@ namespace FMSCStudio.Tests.Part004
         public void Simulator_NewStartStop_ARepeatedNameIsRefused_TheSimulatorIsSavedWithTheProject()
         {
             string folderPath = Path.Combine(Path.GetTempPath(), "fmsc-simulator-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folderPath);
             string file = folderPath + "\\Line 4.fsp";
             SimulatorFolder folder = new SimulatorFolder(new DialogServiceStub { Test_SfdReturn = true, Test_SfdFilename = file });
             folder.New();
@@ -99,6 +98,7 @@ namespace FMSCStudio.Tests.Part004
             simulator.SimuController.Stop();
             Assert.IsFalse(simulator.SimuController.IsRunning);
 
+            Directory.CreateDirectory(folderPath);
             try
             {
                 folder.SaveToFile(null);

@@ -20,7 +20,6 @@ namespace FMSCStudio.Tests.Part004
         public void PortNameAndFreeText_AreSetThroughTheirDialogs_ATakenPortNameIsRefused_BothAreSaved()
         {
             string folderPath = Path.Combine(Path.GetTempPath(), "fmsc-text-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folderPath);
             string file = folderPath + "\\Line 4.fsp";
             ProjectFolder folder = ProgramSession.NewProjectFolder(new DialogServiceStub { Test_SfdReturn = true, Test_SfdFilename = file });
             folder.New();
@@ -37,6 +36,7 @@ namespace FMSCStudio.Tests.Part004
             Assert.IsTrue(text.Enable);
             text.Click_OK(null, null);
 
+            Directory.CreateDirectory(folderPath);
             try
             {
                 folder.SaveToFile(null);
