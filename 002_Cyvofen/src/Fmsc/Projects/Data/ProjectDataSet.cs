@@ -37,6 +37,11 @@ namespace Cyvofen.Fmsc.Projects
             this.Tables.Add(new DeviceInitDataEncoderCounterDataTable());
             this.Tables.Add(new DeviceInitDataOutputCouplingElementDataTable());
             this.Tables.Add(new DeviceInitDataSafetyOutputDelayDataTable());
+            // A text column defaults to the empty text: the project file stores "" as no bytes, which
+            // Modul_DataSet_Converter reads back as the column's default, and the items cast it to string.
+            foreach (DataTable table in this.Tables)
+                foreach (DataColumn column in table.Columns)
+                    if (column.DataType == typeof(string)) column.DefaultValue = "";
         }
 
         public ActivePortsDataTable ActivePorts { get { return (ActivePortsDataTable)this.Tables["ActivePorts"]; } }
