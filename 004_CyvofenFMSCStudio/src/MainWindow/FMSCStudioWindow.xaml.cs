@@ -39,7 +39,8 @@ namespace Cyvofen.FMSCStudio.MainWindow
     /// The main window: it owns the ProjectFolder, shows one tab per project (main, combinations,
     /// simulators) and joins the menu entries to the project folder and the dialogs. With buildOnly
     /// the constructor loads the given project, builds it, saves the build and returns without any
-    /// window content; SplashScreen ends the process afterwards.
+    /// window content; SplashScreen ends the process afterwards (a failed step ends it at once with
+    /// its start error code).
     /// </summary>
     public partial class FMSCStudioWindow : Window
     {
@@ -149,6 +150,10 @@ namespace Cyvofen.FMSCStudio.MainWindow
                 }
                 _ProjectFolder.SaveToFileWithoutBuild(_ProjectFolder.FileName);
                 Console.WriteLine("Build " + (_ProjectFolder.BuildMain.CanUpload() ? "succeeded: " : "failed: ") + _ProjectFolder.FileName);
+                if (!_ProjectFolder.BuildMain.CanUpload())
+                {
+                    StartupException.Handling(new ArgumentException(_ProjectFolder.FileName), "FMSCStudioWindow:BuildNotPossible", 13, true);
+                }
             }
             catch (Exception ex)
             {
