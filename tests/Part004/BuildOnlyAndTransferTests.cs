@@ -1,0 +1,155 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows;
+using Cyvofen.Core;
+using Cyvofen.Core.ApplicationConfiguration;
+using Cyvofen.Core.Binary;
+using Cyvofen.Core.Interfaces;
+using Cyvofen.Core.Logging;
+using Cyvofen.Core.Wrappers;
+using Cyvofen.Fmsc.Communication;
+using Cyvofen.Fmsc.Modules;
+using Cyvofen.Fmsc.Modules.ProjectData;
+using Cyvofen.Fmsc.Projects;
+using Cyvofen.Fmsc.Projects.Data.Passive;
+using Cyvofen.FMSCStudio.EingabeFenster.TextInput;
+using Cyvofen.FMSCStudio.MainWindow;
+using Cyvofen.FMSCStudio.PrjFolder;
+using Cyvofen.FMSCStudio.PrjFolder.HashConfirm;
+using Cyvofen.FMSCStudio.TransferTool;
+using Cyvofen.FMSCStudio.UsbTransfer_Gui;
+using LibUsbDotNet;
+using Microsoft.CSharp;
+using NUnit.Framework;
+
+namespace FMSCStudio.Tests.Part004
+{
+    /// <summary>
+    /// -b (the main window's constructor with buildOnly, run as a process of its own since the start ends it with
+    /// Environment.Exit), the transfer tool's project folder, and the erase after a rejected hash.
+    /// </summary>
+    [TestFixture]
+    public class BuildOnlyAndTransferTests
+    {
+        /// <summary>The main window's project folder; its simulator name dialog is answered with OK.</summary>
+        private class MainWindowFolder : ProjectFolder, ITextInputWindow
+        {
+            public MainWindowFolder(string file) : base(ProgramSession.Main, ProgramSession.Combination, ProgramSession.Simulator,
+                ProgramSession.Layout, Log.Global, new Size(10, 10), false, new DialogServiceStub { Test_SfdReturn = true, Test_SfdFilename = file }, new FileStreamWrap()) { }
+            protected override ITextInputWindow CreateSimuProjectNameInputWindow(iProject prj) { return this; }
+            public void InitializeComponent() { }
+            public bool? ShowDialog() { return true; }
+        }
+
+        /// <summary>A project with the master, the app module and a simulator, saved (without a build) as the main window saves it.</summary>
+        private static string savedProject(string name)
+        {
+            string file = Path.Combine(Path.GetTempPath(), name + ProjectFolder.FileExtension());
+            MainWindowFolder folder = new MainWindowFolder(file);
+            folder.MainProject.Update(new PassiveDevice(ProgramSession.Main.AllBaseObjects.First(o => ((IBaseIdObject)o).Id == "Cyvofen_Id_Dev_0_FMSC_Master_Eco")));
+            folder.MainProject.Update(new PassiveAppModule(ProgramSession.Main.AllowedBaseObjects.OfType<IBaseAppModule>().Cast<iBaseObject>().Single()));
+            folder.NewSimulator();
+            folder.SaveToFileWithoutBuild(null);
+            return file;
+        }
+
+        /// <summary>What ZalraTix.exe -b does once the start has loaded the catalogue.</summary>
+        public static void BuildOnly(string file)
+        {
+            new FMSCStudioWindow(file, KeyType.Full, true, ProgramSession.Main, ProgramSession.Combination, ProgramSession.Simulator, ProgramSession.Layout);
+        }
+
+        /// <summary>Runs BuildOnly in a process of its own with the program's settings; its exit code.</summary>
+        private static int runBuildOnly(string file)
+        {
+            string exe = Path.Combine(TestContext.CurrentContext.TestDirectory, "BuildOnly.exe");
+            CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(
+                new CompilerParameters(new[] { typeof(BuildOnlyAndTransferTests).Assembly.Location }, exe) { GenerateExecutable = true },
+                "class P { static void Main(string[] a) { " + typeof(BuildOnlyAndTransferTests).FullName + ".BuildOnly(a[0]); } }");
+            Assert.IsFalse(built.Errors.HasErrors, string.Join("\n", built.Errors.Cast<CompilerError>()));
+            File.Copy(Path.Combine(ProgramSession.ProgramFolder, "ZalraTix.exe.config"), exe + ".config", true);
+            using (Process run = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" \"" + file + "\"") { UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                TestContext.WriteLine(run.StandardOutput.ReadToEnd());
+                run.WaitForExit();
+                return run.ExitCode;
+            }
+        }
+
+        [Test]
+        public void BuildOnly_LoadsBuildsAndSavesAProjectWithASimulator_ItsFailedBuildEndsWithCode13()
+        {
+            string file = savedProject("BuildOnly");
+            File.SetLastWriteTimeUtc(file, new DateTime(2020, 1, 1));
+
+            // no port can be placed on the workspace here (its image is WPF), so the build reports an empty project
+            Assert.AreEqual(13, runBuildOnly(file), "not the start error code of a failed build");
+            Assert.Greater(File.GetLastWriteTimeUtc(file).Year, 2020, "-b did not save the project");
+            ProjectFolder opened = ProgramSession.NewProjectFolder();
+            Assert.IsNotNull(opened.LoadFromFile(file));
+            Assert.AreEqual(1, opened.SimulatorProjects.Count);
+        }
+
+        [Test]
+        public void TransferTool_OpensAProjectOfTheMainWindowWithAnAppModuleAndASimulator()
+        {
+            string file = savedProject("TransferTool");
+            TransferToolVM tool = new TransferToolVM(KeyType.Transfer, ProgramSession.Main, ProgramSession.Combination, ProgramSession.Simulator, ProgramSession.Layout);
+            ProjectFolder folder = (ProjectFolder)typeof(TransferToolVM).GetField("_ProjectFolder", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tool);
+
+            Assert.AreEqual(file, folder.LoadFromFile(file));
+            Assert.AreEqual(1, folder.MainProject.GetCore.PassiveAppModul.All().Count);
+            Assert.AreEqual(1, folder.SimulatorProjects.Count);
+            tool.closeTransferTool();
+        }
+
+        [Test]
+        public void RejectedHash_TheProjectIsErasedFromBothCpus()
+        {
+            string config = Path.Combine(Path.GetTempPath(), "RejectedHash.ApplicationConfiguration.xml");
+            File.Copy(Path.Combine(TestContext.CurrentContext.TestDirectory, "data", "Config", "ApplicationConfiguration.xml"), config, true);
+            ApplicationConfig.Load(config);
+            PlainUsbDevice plugged = PlainUsbDevice.Plug(0x0123);
+            try
+            {
+                using (ConnectedDeviceManager manager = new ConnectedDeviceManager(new Log(LoggingLevel.ALL), new IBaseDevice[0]))
+                {
+                    IConnectedDevice device = manager.ConnectedDevices.Single();
+                    // a project as UploadProject sends it: id and name to CPU1, a module to CPU2, the history to both
+                    BinaryData data = new BinaryData(new byte[] { 1, 2, 3, 4 });
+                    data.AddModuleNr(501);
+                    data.AddCRC();
+                    UsbTransfer transfer = new UsbTransfer(device);
+                    ManualResetEvent uploaded = new ManualResetEvent(false);
+                    transfer.EventUploadFinished += () => uploaded.Set();
+                    transfer.UploadModulesAsync(new UsbTransferData.UploadData { Modules = new IModul[] {
+                        new ProjectIdModule(new byte[20], ProjectIdModule.SourceType.ProjectHash), new ProjectNameModule("Line 4"),
+                        new Modul(data.ToByteArray()) { ModulNumber = 501, CPU1 = false, CPU2 = true } } });
+                    Assert.IsTrue(uploaded.WaitOne(60000), "the upload did not finish");
+
+                    // the hash window reads the device's hash, which stops the communication; the user rejects it
+                    Assert.IsNotNull(new ShowAndConfirmHash(null, device).GetHashDevice());
+                    UsbTransferProgressGui.eraseUserAreaOfEachCpu(device);
+
+                    IModul module;
+                    foreach (var kept in new[] { new { Cpu = CPU.One, Nr = 106u }, new { Cpu = CPU.Two, Nr = 501u }, new { Cpu = CPU.Two, Nr = 113u } })
+                    {
+                        device.StartCortexCommunication(kept.Cpu);
+                        device.GetModule(kept.Nr, out module);
+                        Assert.IsNull(module, "CPU " + kept.Cpu + " kept module " + kept.Nr);
+                    }
+                    device.StopCortexCommunication();
+                }
+            }
+            finally
+            {
+                plugged.Unplug();
+            }
+        }
+    }
+}
