@@ -1,9 +1,10 @@
-// Test-only build step: turns the net48 reference assemblies PresentationCore and PresentationFramework into
-// no-op runtime assemblies for Mono, which has no WPF. Same names and public key; every method body returns its
-// default (constructors call their base's parameterless constructor, so Mono's WindowsBase objects stay valid);
-// members, interfaces and base types that Mono's assemblies lack are dropped; attributes are dropped. No WPF
-// behaviour is written: drawing, windows and controls do nothing. Mono's WindowsBase is copied beside them with
-// its not-implemented members returning their default.
+// Test-only build step: turns the net48 reference assemblies PresentationCore and PresentationFramework (and
+// ReachFramework and System.Printing) into no-op runtime assemblies for Mono, which has no WPF. Same names and
+// public key; every method body returns its default (constructors call their base's parameterless constructor, so
+// Mono's WindowsBase objects stay valid; a drawing object comes back as a fresh no-op instance; a property keeps
+// what was set); members, interfaces and base types that Mono's assemblies lack are dropped; attributes are
+// dropped. No WPF behaviour is written: drawing, windows and controls do nothing. Mono's WindowsBase is copied
+// beside them with its not-implemented members returning their default.
 // Usage (under Mono): WpfNoop.exe <reference assembly folder> <output folder>
 using System;
 using System.Collections.Generic;
