@@ -46,13 +46,21 @@ namespace FMSCStudio.Tests.Part004
             public bool? ShowDialog() { return true; }
         }
 
-        /// <summary>A project with the master, the app module and a simulator, saved (without a build) as the main window saves it.</summary>
-        private static string savedProject(string name)
+        /// <summary>
+        /// A project with a simulator, saved (without a build) as the main window saves it: the one that builds, or
+        /// the master with an app module joined to nothing.
+        /// </summary>
+        private static string savedProject(string name, bool builds = false)
         {
             string file = Path.Combine(Path.GetTempPath(), name + ProjectFolder.FileExtension());
             MainWindowFolder folder = new MainWindowFolder(file);
-            folder.MainProject.Update(new PassiveDevice(ProgramSession.Main.AllBaseObjects.First(o => ((IBaseIdObject)o).Id == "Cyvofen_Id_Dev_0_FMSC_Master_Eco")));
-            folder.MainProject.Update(new PassiveAppModule(ProgramSession.Main.AllowedBaseObjects.OfType<IBaseAppModule>().Cast<iBaseObject>().Single()));
+            if (builds)
+                CheckAndBuildTests.AddMasterSlaveAndAppModule(folder.MainProject);
+            else
+            {
+                folder.MainProject.Update(new PassiveDevice(ProgramSession.Main.AllBaseObjects.First(o => ((IBaseIdObject)o).Id == "Cyvofen_Id_Dev_0_FMSC_Master_Eco")));
+                folder.MainProject.Update(new PassiveAppModule(ProgramSession.Main.AllowedBaseObjects.OfType<IBaseAppModule>().Cast<iBaseObject>().Single()));
+            }
             folder.NewSimulator();
             folder.SaveToFileWithoutBuild(null);
             return file;
@@ -82,17 +90,20 @@ namespace FMSCStudio.Tests.Part004
         }
 
         [Test]
-        public void BuildOnly_LoadsBuildsAndSavesAProjectWithASimulator_ItsFailedBuildEndsWithCode13()
+        public void BuildOnly_BuildsAndSavesAProjectWithASimulator_AFailedBuildEndsWithCode13()
         {
-            string file = savedProject("BuildOnly");
+            string file = savedProject("BuildOnly", true);
             File.SetLastWriteTimeUtc(file, new DateTime(2020, 1, 1));
 
-            // no port can be placed on the workspace here (its image is WPF), so the build reports an empty project
-            Assert.AreEqual(13, runBuildOnly(file), "not the start error code of a failed build");
+            Assert.AreEqual(0, runBuildOnly(file), "-b did not end as a build that succeeded");
             Assert.Greater(File.GetLastWriteTimeUtc(file).Year, 2020, "-b did not save the project");
             ProjectFolder opened = ProgramSession.NewProjectFolder();
             Assert.IsNotNull(opened.LoadFromFile(file));
             Assert.AreEqual(1, opened.SimulatorProjects.Count);
+            Assert.IsTrue(opened.BuildMain.CanUpload(), "the saved build is not the one -b made");
+            CollectionAssert.Contains(opened.BuildMain.GetModules().Select(m => m.ModulNumber).ToArray(), 500u);
+
+            Assert.AreEqual(13, runBuildOnly(savedProject("BuildOnlyFails")), "not the start error code of a failed build");
         }
 
         [Test]

@@ -24,14 +24,26 @@ namespace FMSCStudio.Tests.Part004
         [Test]
         public void MasterSlaveAndAppModule_PassTheCheck_TheBuildMakesTheModules()
         {
+            ProjectFolder folder = ProgramSession.NewProjectFolder();
+            folder.New();
+            AddMasterSlaveAndAppModule(folder.MainProject);
+
+            CollectionAssert.IsEmpty(folder.CheckProject().Where(e => !e.IsWarning).Select(e => e.MessageId));
+
+            // the verification part of the build throws on an error of its generators
+            folder.Build();
+            Assert.IsTrue(folder.BuildMain.CanUpload());
+            CollectionAssert.IsSubsetOf(new uint[] { 500, 103, 104 }, folder.BuildMain.GetModules().Select(m => m.ModulNumber).ToArray());
+        }
+
+        /// <summary>The project that builds: master and slave configured, app module 500 joined to the master and configured.</summary>
+        internal static void AddMasterSlaveAndAppModule(IMainProject project)
+        {
             // the router posts its results to the context of the thread that connects, the window's in the program
             SynchronizationContext before = SynchronizationContext.Current;
             SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
             try
             {
-                ProjectFolder folder = ProgramSession.NewProjectFolder();
-                folder.New();
-                IMainProject project = folder.MainProject;
                 foreach (string id in new[] { "Cyvofen_Id_Dev_0_FMSC_Master_Eco", "Cyvofen_Id_Dev_0_FMSC_StandardSlave_Basic" })
                 {
                     PassiveDevice device = new PassiveDevice(ProgramSession.Main.AllBaseObjects.First(o => ((IBaseIdObject)o).Id == id));
@@ -59,13 +71,6 @@ namespace FMSCStudio.Tests.Part004
                 ConfigControlDecimal editor = new ConfigControlDecimal(project, appPort, (IConfigDezimal)module.Configuration.Elements.Single(), Messages.Global);
                 appPort.AppConfigCompleted = editor.IsConfigValid;
                 editor.ValueToDatabase = "250";
-
-                CollectionAssert.IsEmpty(folder.CheckProject().Where(e => !e.IsWarning).Select(e => e.MessageId));
-
-                // the verification part of the build throws on an error of its generators
-                folder.Build();
-                Assert.IsTrue(folder.BuildMain.CanUpload());
-                CollectionAssert.IsSubsetOf(new uint[] { 500, 103, 104 }, folder.BuildMain.GetModules().Select(m => m.ModulNumber).ToArray());
             }
             finally
             {
