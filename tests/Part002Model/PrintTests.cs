@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.Data;
-using System.Globalization;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows;
@@ -67,15 +65,9 @@ namespace FMSCStudio.Tests.Part002Model
             // pages of 85 x 60 grids (the shipped current pair); grid (170, 60) is the last cell of page row 0, column 1
             IMainProject project = ProgramSession.NewProjectFolder().MainProject;
             project.Name = "Press";
-            // A text placed by CreateUserText: its update takes a colour of the layout, which the no-op WPF
-            // step can't convert (ColorConverter), so the row it would write is put in the data set.
-            DataTable texts = ((DataSet)typeof(Project).GetField("_pProjectDataSet", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(project)).Tables["ActiveTexts"];
-            DataRow text = texts.NewRow();
-            text["X"] = 170;
-            text["Y"] = 60;
-            text["SHOW_TRIGGER"] = true;
-            text["FORMATTED_TEXT"] = new FormattedText("edge", CultureInfo.InvariantCulture, FlowDirection.LeftToRight, new Typeface("Arial"), 10, Brushes.Black);
-            texts.Rows.Add(text);
+            // a free text placed where the workspace was clicked
+            project.MouseClickGridPosition = new GridPoint(170, 60);
+            project.CreateUserText("edge", null, 0, false, false);
             IPrintDrawingContext context = A.Fake<IPrintDrawingContext>();
 
             print(project, "printActiveTexts", context, 0, 1);
