@@ -4,7 +4,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
-using Cyvofen.Core.ApplicationConfiguration;
 using Cyvofen.Core.FileContainer;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Message;

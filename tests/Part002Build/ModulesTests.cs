@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Wrappers;
 using Cyvofen.Fmsc.Modules.History;
 using Cyvofen.Fmsc.Modules.ProjectData;

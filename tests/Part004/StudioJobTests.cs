@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Cyvofen.Core.ApplicationConfiguration;
-using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Message;
 using Cyvofen.FMSCStudio.MainWindow;
 using Cyvofen.FMSCStudio.MainWindow.ProductKey;
