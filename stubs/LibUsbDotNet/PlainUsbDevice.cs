@@ -37,7 +37,7 @@ namespace LibUsbDotNet
         }
 
         public uint DeviceUid, SystemBusError;
-        public uint[] CompatibleUids = new uint[0], Timers = new uint[0];
+        public uint[] Timers = new uint[0];
         /// <summary>One byte a merker; the stream sends them in groups of 4.</summary>
         public byte[] Merkers = new byte[0];
 
@@ -157,7 +157,7 @@ namespace LibUsbDotNet
         {
             byte[] id = module(0, 106);
             byte state = (byte)(id == null ? 5 : 149);
-            byte[] uid = BitConverter.GetBytes(DeviceUid).Concat(CompatibleUids.SelectMany(BitConverter.GetBytes)).Concat(new byte[8]).ToArray();
+            byte[] uid = BitConverter.GetBytes(DeviceUid).Concat(new byte[8]).ToArray();
             List<byte> round = new List<byte>();
             foreach (var item in new[] { Tuple.Create((byte)0xC4, uid), Tuple.Create((byte)0xB6, id), Tuple.Create((byte)0xD3, module(0, 107)),
                 Tuple.Create((byte)0xE7, BitConverter.GetBytes(SystemBusError)), Tuple.Create((byte)0xA5, withErrors ? module(0, 105) : null) })
