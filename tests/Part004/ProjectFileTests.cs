@@ -1,10 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
-using Cyvofen.Core.ApplicationConfiguration;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Fmsc.Projects.Data.Passive;
-using Cyvofen.FMSCStudio.MainWindow;
 using Cyvofen.FMSCStudio.PrjFolder;
 using NUnit.Framework;
 
@@ -12,7 +10,8 @@ namespace FMSCStudio.Tests.Part004
 {
     /// <summary>
     /// The file menu's jobs on the project folder as FMSCStudioWindow calls them: new, save as, save, save
-    /// without build and open with the recent-file list, and the auto-save the window offers back at the next start.
+    /// without build and open (the recent-file list has its own test, StudioJobTests), and the auto-save the window
+    /// offers back at the next start.
     /// </summary>
     [TestFixture]
     public class ProjectFileTests
@@ -47,7 +46,7 @@ namespace FMSCStudio.Tests.Part004
         }
 
         [Test]
-        public void SaveAs_SaveWithoutBuild_Open_TheProjectComesBackUnderItsFileNameAndHeadsTheRecentFiles()
+        public void SaveAs_SaveWithoutBuild_Open_TheProjectComesBackUnderItsFileName()
         {
             DialogServiceStub dialogs = new DialogServiceStub { Test_SfdReturn = true, Test_SfdFilename = windowsPath("Line 4.fsp") };
             ProjectFolder folder = ProgramSession.NewProjectFolder(dialogs);
@@ -68,14 +67,12 @@ namespace FMSCStudio.Tests.Part004
             folder.SaveToFileWithoutBuild(folder.FileName);
             Assert.IsTrue(folder.IsSaved);
 
-            // open, as the window does, and the file heads the recent files
+            // open, as the window does
             ProjectFolder opened = ProgramSession.NewProjectFolder(new DialogServiceStub());
             Assert.AreEqual(windowsPath("Line 4.fsp"), opened.LoadFromFile(windowsPath("Line 4.fsp")));
-            new RecentFileManager(ApplicationConfig.Instanz).AddAndSaveEntry(opened.FileName);
             Assert.AreEqual(2, opened.MainProject.Get.PassiveDevice.All().Count);
             Assert.AreEqual("Line 4", opened.MainProject.Name);
             Assert.IsTrue(opened.IsSaved);
-            Assert.AreEqual(windowsPath("Line 4.fsp"), new RecentFileManager(ApplicationConfig.Instanz).GetList().First());
         }
 
         [Test]
