@@ -386,9 +386,9 @@ namespace Cyvofen.Fmsc.Simulator
                 // at the next check, after the current pass finishes.
                 while (IsRunning)
                 {
-                    // Starts as the invalid-simulator-build id each pass; the main-build branch
-                    // overwrites it, so whichever build is missing decides the stop message.
-                    string stopMessageId = MessageIds.SimuStoppedInvalidSimuBuild;
+                    // Set by the branch whose build is missing, so that build decides the stop
+                    // message; a stop asked for by Stop() leaves it null.
+                    string stopMessageId = null;
 
                     // lock the build so it does not gets changed while we need
                     // its valuse (we have to fetch all PAPs at once):
@@ -445,20 +445,21 @@ namespace Cyvofen.Fmsc.Simulator
                         // without a simulator project we cannot do simulation anymore
                         // so we have to stop the simulation (simu build is null).
                         IsRunning = false;
+                        stopMessageId = MessageIds.SimuStoppedInvalidSimuBuild;
 
                         // unlock simu build for use in other thread(s):
                         _BuildManager.SimuBuildLocked = false;
                     }
 
-                    // Reached both when a build vanished in this pass and when Stop() cleared
-                    // IsRunning from another thread; in the second case the stop event is also
-                    // raised, with the invalid-simulator-build id, because stopMessageId was never
-                    // overwritten.
+                    // Reached both when a build vanished or a PAP failed in this pass and when Stop()
+                    // cleared IsRunning from another thread; Stop() reports its own message, so
+                    // only the first raises the stop event.
                     if (!IsRunning)
                     {
-                        OnEventSimulatorStoppedWithMessage(_StopError == null ? stopMessageId : MessageIds.SimuStoppedWithError,
-                                                           _BuildManager.BuildErrorsMain,
-                                                           _BuildManager.BuildErrorsSimu);
+                        if (stopMessageId != null || _StopError != null)
+                            OnEventSimulatorStoppedWithMessage(_StopError == null ? stopMessageId : MessageIds.SimuStoppedWithError,
+                                                               _BuildManager.BuildErrorsMain,
+                                                               _BuildManager.BuildErrorsSimu);
                     }
                     else
                     {
