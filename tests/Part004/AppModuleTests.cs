@@ -53,21 +53,6 @@ namespace FMSCStudio.Tests.Part004
             return _Project.Get.ActiveConnector.All().Single(c => c.Id.EndsWith(idEnd));
         }
 
-        /// <summary>ActiveViewControl.connect: joined if allowed one way or the other, then routed.</summary>
-        private string connect(string startEnd, string targetEnd)
-        {
-            iActiveConnector start = connector(startEnd), target = connector(targetEnd);
-            string message;
-            if (!LogicDecision.IsConnectionAllowed(start, target, out message) && !LogicDecision.IsConnectionAllowed(target, start, out message))
-                return message;
-            _Project.NewRoute(start.Position, start.Net, target.Position, target.Net);
-            _Project.StartRouter();
-            for (int i = 0; i < 200 && _Project.RouterRunning; i++)
-                Thread.Sleep(50);
-            Assert.IsFalse(_Project.RouterRunning, "the router did not finish");
-            return null;
-        }
-
         [Test]
         public void AppModule_DroppedWithItsPort_TheCheckWantsItConnected_TwoSourcesAreNotJoined()
         {
@@ -83,9 +68,9 @@ namespace FMSCStudio.Tests.Part004
                 "Cyvofen_Id_Build_Error_Generate_AppModuleCalls_checkMinimalConnectionPresent_OutputsNotConnected", "Cyvofen_Id_BuildError_DevicePort_NotConnected" };
             CollectionAssert.IsSubsetOf(unconnected, _Folder.CheckProject().Select(e => e.MessageId).ToArray());
 
-            Assert.IsNotEmpty(connect("-AI1-C1", "-Port-OUT"), "two sources are not joined");
-            Assert.IsNull(connect("-AI1-C1", "-Port-IN"));
-            Assert.IsNull(connect("-Port-OUT", "-Q1-C1"));
+            Assert.IsNotEmpty(ProgramSession.Connect(_Project, "-AI1-C1", "-Port-OUT"), "two sources are not joined");
+            Assert.IsNull(ProgramSession.Connect(_Project, "-AI1-C1", "-Port-IN"));
+            Assert.IsNull(ProgramSession.Connect(_Project, "-Port-OUT", "-Q1-C1"));
 
             Assert.IsTrue(connector("-Port-IN").Connected && connector("-Port-OUT").Connected);
             CollectionAssert.IsEmpty(unconnected.Intersect(_Folder.CheckProject().Select(e => e.MessageId)));

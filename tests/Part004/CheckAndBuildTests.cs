@@ -65,8 +65,8 @@ namespace FMSCStudio.Tests.Part004
                 project.Update(new iDataItem[] { passive, appPort });
                 foreach (iPassivePort port in master.Ports.Where(p => p.Id.EndsWith("-AI1") || p.Id.EndsWith("-Q1")))
                     project.Update(new ActivePort(port, (iBasePort)project.BaseObjectProvider.Find(port.Id), project) { X = port.Id.EndsWith("-Q1") ? 60 : 2, Y = 5 });
-                connect(project, "-AI1-C1", "-Port-IN");
-                connect(project, "-Port-OUT", "-Q1-C1");
+                Assert.IsNull(ProgramSession.Connect(project, "-AI1-C1", "-Port-IN"));
+                Assert.IsNull(ProgramSession.Connect(project, "-Port-OUT", "-Q1-C1"));
                 // AppConfig: its editor for the decimal value, the completeness it sets on loading, the value typed
                 ConfigControlDecimal editor = new ConfigControlDecimal(project, appPort, (IConfigDezimal)module.Configuration.Elements.Single(), Messages.Global);
                 appPort.AppConfigCompleted = editor.IsConfigValid;
@@ -76,19 +76,6 @@ namespace FMSCStudio.Tests.Part004
             {
                 SynchronizationContext.SetSynchronizationContext(before);
             }
-        }
-
-        /// <summary>ActiveViewControl.connect: joined if allowed one way or the other, then routed.</summary>
-        private static void connect(IMainProject project, string startEnd, string targetEnd)
-        {
-            iActiveConnector start = project.Get.ActiveConnector.All().Single(c => c.Id.EndsWith(startEnd));
-            iActiveConnector target = project.Get.ActiveConnector.All().Single(c => c.Id.EndsWith(targetEnd));
-            string message;
-            Assert.IsTrue(LogicDecision.IsConnectionAllowed(start, target, out message) || LogicDecision.IsConnectionAllowed(target, start, out message), message);
-            project.NewRoute(start.Position, start.Net, target.Position, target.Net);
-            project.StartRouter();
-            for (int i = 0; i < 200 && project.RouterRunning; i++)
-                Thread.Sleep(50);
         }
     }
 }

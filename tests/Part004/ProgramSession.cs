@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows;
 using System.Xml.Linq;
 using Cyvofen.Core.ApplicationConfiguration;
@@ -12,9 +13,11 @@ using Cyvofen.Core.Wrappers;
 using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Devices;
+using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Rules;
 using Cyvofen.FMSCStudio;
 using Cyvofen.FMSCStudio.PrjFolder;
+using NUnit.Framework;
 
 namespace FMSCStudio.Tests.Part004
 {
@@ -98,6 +101,31 @@ namespace FMSCStudio.Tests.Part004
         {
             return new ProjectFolder(Main, Combination, Simulator, Layout, Log.Global, new Size(10, 10), false,
                 dialogs ?? new DialogServiceStub(), new FileStreamWrap());
+        }
+
+        /// <summary>
+        /// ActiveViewControl.connect: the connectors whose ids end so are joined if allowed one way or the other,
+        /// then routed; the refusal's message, or null.
+        /// </summary>
+        public static string Connect(IMainProject project, string startEnd, string targetEnd)
+        {
+            iActiveConnector start = project.Get.ActiveConnector.All().Single(c => c.Id.EndsWith(startEnd));
+            iActiveConnector target = project.Get.ActiveConnector.All().Single(c => c.Id.EndsWith(targetEnd));
+            string message;
+            if (!LogicDecision.IsConnectionAllowed(start, target, out message) && !LogicDecision.IsConnectionAllowed(target, start, out message))
+                return message;
+            project.NewRoute(start.Position, start.Net, target.Position, target.Net);
+            project.StartRouter();
+            WaitForRouter(project);
+            return null;
+        }
+
+        /// <summary>Waits until the router has handed back its routes (through the thread's SynchronizationContext).</summary>
+        public static void WaitForRouter(IMainProject project)
+        {
+            for (int i = 0; i < 1000 && project.RouterRunning; i++)
+                Thread.Sleep(10);
+            Assert.IsFalse(project.RouterRunning, "the router did not finish");
         }
     }
 }

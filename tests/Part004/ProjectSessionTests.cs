@@ -57,13 +57,6 @@ namespace FMSCStudio.Tests.Part004
             get { return ((IProjectWithVerification)_Project).VerificationCore; }
         }
 
-        private void waitForRouter()
-        {
-            for (int i = 0; i < 1000 && _Project.RouterRunning; i++)
-                Thread.Sleep(10);
-            Assert.IsFalse(_Project.RouterRunning, "the router has finished");
-        }
-
         private string route()
         {
             return string.Join(";", _Project.Get.ActiveNetSegment.All().Select(s => s.Position + "/" + s.Width + "x" + s.Height).OrderBy(s => s));
@@ -101,7 +94,7 @@ namespace FMSCStudio.Tests.Part004
             _Folder.SetUndoPoint();
             _Project.NewRoute(input.Position, input.Net, output.Position, output.Net);
             _Project.StartRouter();
-            waitForRouter();
+            ProgramSession.WaitForRouter(_Project);
             string connected = route();
             StringAssert.Contains(input.Position + "/", connected);
 
@@ -109,7 +102,7 @@ namespace FMSCStudio.Tests.Part004
             iActivePort moved = _Project.Get.ActivePort.ByIndex(((iDataItem)output.MyOwner).Index);
             moved.Y = 20;
             add(moved);
-            waitForRouter();
+            ProgramSession.WaitForRouter(_Project);
             string rerouted = route();
             StringAssert.Contains(_Project.Get.ActiveConnector.ByIndex(output.Index).Position + "/", rerouted);
             Assert.AreNotEqual(connected, rerouted);
