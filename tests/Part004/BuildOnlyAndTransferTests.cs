@@ -5,19 +5,16 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
-using System.Windows;
 using Cyvofen.Core;
 using Cyvofen.Core.ApplicationConfiguration;
 using Cyvofen.Core.Binary;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Logging;
-using Cyvofen.Core.Wrappers;
 using Cyvofen.Fmsc.Communication;
 using Cyvofen.Fmsc.Modules;
 using Cyvofen.Fmsc.Modules.ProjectData;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Passive;
-using Cyvofen.FMSCStudio.EingabeFenster.TextInput;
 using Cyvofen.FMSCStudio.MainWindow;
 using Cyvofen.FMSCStudio.PrjFolder;
 using Cyvofen.FMSCStudio.PrjFolder.HashConfirm;
@@ -36,16 +33,6 @@ namespace FMSCStudio.Tests.Part004
     [TestFixture]
     public class BuildOnlyAndTransferTests
     {
-        /// <summary>The main window's project folder; its simulator name dialog is answered with OK.</summary>
-        private class MainWindowFolder : ProjectFolder, ITextInputWindow
-        {
-            public MainWindowFolder(string file) : base(ProgramSession.Main, ProgramSession.Combination, ProgramSession.Simulator,
-                ProgramSession.Layout, Log.Global, new Size(10, 10), false, new DialogServiceStub { Test_SfdReturn = true, Test_SfdFilename = file }, new FileStreamWrap()) { }
-            protected override ITextInputWindow CreateSimuProjectNameInputWindow(iProject prj) { return this; }
-            public void InitializeComponent() { }
-            public bool? ShowDialog() { return true; }
-        }
-
         /// <summary>
         /// A project with a simulator, saved (without a build) as the main window saves it: the one that builds, or
         /// the master with an app module joined to nothing.
@@ -53,7 +40,7 @@ namespace FMSCStudio.Tests.Part004
         private static string savedProject(string name, bool builds = false)
         {
             string file = Path.Combine(Path.GetTempPath(), name + ProjectFolder.FileExtension());
-            MainWindowFolder folder = new MainWindowFolder(file);
+            ProjectJobTests.SimulatorFolder folder = new ProjectJobTests.SimulatorFolder(new DialogServiceStub { Test_SfdReturn = true, Test_SfdFilename = file }) { NextName = "Sim 1" };
             if (builds)
                 CheckAndBuildTests.AddMasterSlaveAndAppModule(folder.MainProject);
             else

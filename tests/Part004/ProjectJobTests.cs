@@ -63,7 +63,7 @@ namespace FMSCStudio.Tests.Part004
         }
 
         /// <summary>The project folder of the window, with the simulator name typed into its name dialog.</summary>
-        private class SimulatorFolder : ProjectFolder
+        internal class SimulatorFolder : ProjectFolder
         {
             public string NextName;
             public SimulatorFolder(IDialogService dialogs) : base(ProgramSession.Main, ProgramSession.Combination, ProgramSession.Simulator,
