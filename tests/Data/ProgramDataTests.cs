@@ -26,10 +26,7 @@ namespace FMSCStudio.Tests.Data
         [OneTimeSetUp]
         public void PackContainers()
         {
-            DirectoryInfo dir = new DirectoryInfo(TestContext.CurrentContext.TestDirectory);
-            while (!Directory.Exists(Path.Combine(dir.FullName, "004_CyvofenFMSCStudio")))
-                dir = dir.Parent;
-            _Program = Path.Combine(dir.FullName, "004_CyvofenFMSCStudio");
+            _Program = Path.Combine(SourceTree.Root, "004_CyvofenFMSCStudio");
             _Packed = Path.Combine(Path.GetTempPath(), "fmsc-data-" + Guid.NewGuid().ToString("N"));
             Cyvofen.DataPack.Program.Pack(Path.Combine(_Program, "Data", "Containers"), _Packed);
         }

@@ -40,11 +40,8 @@ namespace FMSCStudio.Tests.Part002Catalogue
 
         private static BaseObjectProvider provider(Messages messages)
         {
-            DirectoryInfo dir = new DirectoryInfo(TestContext.CurrentContext.TestDirectory);
-            while (!Directory.Exists(Path.Combine(dir.FullName, "004_CyvofenFMSCStudio")))
-                dir = dir.Parent;
             RulesCollection rules;
-            using (FileStream fs = File.OpenRead(Path.Combine(dir.FullName, "004_CyvofenFMSCStudio", "Data", "Files", "Rules", "Rules.xml")))
+            using (FileStream fs = File.OpenRead(Path.Combine(SourceTree.Root, "004_CyvofenFMSCStudio", "Data", "Files", "Rules", "Rules.xml")))
                 rules = RulesCollection.ReadStream(fs);
             return new BaseObjectProvider(messages, rules);
         }

@@ -36,10 +36,7 @@ namespace FMSCStudio.Tests.Part004
         {
             // tests/bin/<configuration>/<framework> -> 004_CyvofenFMSCStudio/bin/<configuration>/<framework>
             string testFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-            DirectoryInfo root = new DirectoryInfo(testFolder);
-            while (!Directory.Exists(Path.Combine(root.FullName, "004_CyvofenFMSCStudio")))
-                root = root.Parent;
-            ProgramFolder = Path.Combine(root.FullName, "004_CyvofenFMSCStudio", testFolder.Substring(Path.Combine(root.FullName, "tests").Length + 1));
+            ProgramFolder = Path.Combine(SourceTree.Root, "004_CyvofenFMSCStudio", testFolder.Substring(Path.Combine(SourceTree.Root, "tests").Length + 1));
 
             // settings, the user configuration (a copy, as the start copies it) and the messages
             Messages.Global = new Messages();

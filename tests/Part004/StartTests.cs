@@ -45,10 +45,7 @@ namespace FMSCStudio.Tests.Part004
 
         private static string programData(string relative)
         {
-            DirectoryInfo dir = new DirectoryInfo(TestContext.CurrentContext.TestDirectory);
-            while (!Directory.Exists(Path.Combine(dir.FullName, "004_CyvofenFMSCStudio")))
-                dir = dir.Parent;
-            return Path.Combine(dir.FullName, "004_CyvofenFMSCStudio", "Data", "Files", relative);
+            return Path.Combine(SourceTree.Root, "004_CyvofenFMSCStudio", "Data", "Files", relative);
         }
 
         /// <summary>
