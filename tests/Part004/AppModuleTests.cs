@@ -2,6 +2,7 @@ using System.Linq;
 using System.Threading;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Fmsc;
+using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.Fmsc.Projects.Data.Passive;
@@ -54,7 +55,7 @@ namespace FMSCStudio.Tests.Part004
         }
 
         [Test]
-        public void AppModule_DroppedWithItsPort_TheCheckWantsItConnected_TwoSourcesAreNotJoined()
+        public void AppModule_DroppedWithItsPort_TheCheckWantsItConnected_TwoSourcesAreNotJoined_ASecondSinkJoinsTheLine()
         {
             PassiveDevice master = new PassiveDevice(ProgramSession.Main.AllBaseObjects.OfType<iBaseDeviceMaster>().Cast<iBaseObject>().First());
             _Project.Update(master);
@@ -71,6 +72,12 @@ namespace FMSCStudio.Tests.Part004
             Assert.IsNotEmpty(ProgramSession.Connect(_Project, "-AI1-C1", "-Port-OUT"), "two sources are not joined");
             Assert.IsNull(ProgramSession.Connect(_Project, "-AI1-C1", "-Port-IN"));
             Assert.IsNull(ProgramSession.Connect(_Project, "-Port-OUT", "-Q1-C1"));
+            // a second sink on AI1's line: a flag's Set port, routed onto the line's net
+            PassiveFlag flag = new PassiveFlag((BaseObject)ProgramSession.Main.AllBaseObjects.First(o => o is IBaseFlag));
+            iPassivePort set = flag.Ports.Single(p => p.Id.EndsWith("-Set"));
+            drop(new ActivePort(set, (iBasePort)_Project.BaseObjectProvider.Find(set.Id), _Project), 30, 15, flag);
+            Assert.IsNull(ProgramSession.Connect(_Project, "-AI1-C1", "-Set-C1"));
+            Assert.AreEqual(connector("-AI1-C1").Net, connector("-Set-C1").Net);
 
             Assert.IsTrue(connector("-Port-IN").Connected && connector("-Port-OUT").Connected);
             CollectionAssert.IsEmpty(unconnected.Intersect(_Folder.CheckProject().Select(e => e.MessageId)));

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -12,6 +13,7 @@ using Cyvofen.Core.Message;
 using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Communication;
+using Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0;
 using Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs;
 using Cyvofen.Fmsc.Modules.Security;
 using Cyvofen.Fmsc.Projects.Data.Active;
@@ -21,6 +23,7 @@ using Cyvofen.Fmsc.Simulator;
 using Cyvofen.Fmsc.Simulator.Managers;
 using Cyvofen.Fmsc.Simulator.Memory;
 using Cyvofen.FMSCStudio.BuildErrorViews;
+using Cyvofen.FMSCStudio.DeviceConfigViews;
 using Cyvofen.FMSCStudio.MainWindow;
 using Cyvofen.FMSCStudio.PrjFolder;
 using LibUsbDotNet;
@@ -61,7 +64,7 @@ namespace FMSCStudio.Tests.Part004
         }
 
         [Test]
-        public void DeviceConfiguration_AChangedInputOrCounterValueIsStoredInTheProject()
+        public void DeviceConfiguration_AChangedInputOrCounterValueIsStoredInTheProject_ItOpensOnTheMasterAndTheSlave()
         {
             ProjectFolder folder = ProgramSession.NewProjectFolder();
             PassiveDevice device = master(folder);
@@ -75,6 +78,16 @@ namespace FMSCStudio.Tests.Part004
             iInput stored = folder.MainProject.Get.DeviceInitDataInput.ByBinding(device).Single(i => i.Id == input.Id);
             Assert.AreEqual("42", stored.OnFilter.TextValue);
             Assert.AreEqual(100, folder.MainProject.Get.DeviceInitDataEncoderCounter.ByBinding(device).Single(c => c.Id == counter.Id).MaximumSpeed.Value);
+
+            // a double click on the master or the slave (DeviceInitDataController.StartConfigGUI): the inputs' control takes
+            // the device's pulse outputs -O1..-O5 and goes on to fill its first row, which the no-op WPF step leaves null
+            PassiveDevice slave = new PassiveDevice(ProgramSession.Main.AllBaseObjects.First(o => ((IBaseIdObject)o).Id == "Cyvofen_Id_Dev_0_FMSC_StandardSlave_Basic"));
+            folder.MainProject.Update(slave);
+            foreach (PassiveDevice opened in new[] { device, slave })
+            {
+                Exception wpfOnly = Assert.Throws<NullReferenceException>(() => new DeviceInitDataController().StartConfigGUI(opened));
+                Assert.AreEqual(typeof(InputControl), new StackTrace(wpfOnly).GetFrame(0).GetMethod().DeclaringType);
+            }
         }
 
         /// <summary>The password dialog the project asks with on open; it answers with the password the test knows.</summary>
