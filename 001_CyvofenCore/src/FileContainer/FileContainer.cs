@@ -194,6 +194,7 @@ namespace Cyvofen.Core.FileContainer
 						item.FileStream.Position = 0;
 						ret = new MemoryStream();
                         item.FileStream.CopyTo(ret);
+                        ret.Position = 0;
 						break;
 					}
 

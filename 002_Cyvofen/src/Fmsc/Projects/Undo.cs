@@ -123,7 +123,7 @@ namespace Cyvofen.Fmsc.Projects
                                 }
                                 for (int k = 0; k < _dataTable.Columns.Count;k++ )
                                 {
-                                    if (_dataTable.Columns[k].DataType.Equals(typeof (object)))
+                                    if (_dataTable.Columns[k].DataType.Equals(typeof (object)) && !(_dataRow[k] is Enum))
                                     {
                                             _dataRow[k]= null;
                                         

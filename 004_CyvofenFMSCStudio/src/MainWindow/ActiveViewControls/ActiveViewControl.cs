@@ -353,6 +353,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.ActiveViewControls
                 {
                     OnEvent_NewUserAction();
                     _Project.Update(_Moving.SaveNewPositions().ToArray());
+                    _Project.SortCallPositions();
                 }
                 _Moving = null;
             }
@@ -572,6 +573,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.ActiveViewControls
                 _Project.Update(new iDataItem[] { content.PassiveObject, port });
             else
                 _Project.Update(port);
+            _Project.SortCallPositions();
             e.Handled = true;
         }
 

@@ -24,9 +24,9 @@ namespace Cyvofen.Fmsc.Projects.Data
 
          for (int i = 0; i < countColumns; i++)
          {
-            // Columns typed as object are skipped, so they are never part of the snapshot and undo
-            // does not restore them.
-            if (dataRow.Table.Columns[i].DataType.Equals(typeof(object)))
+            // Columns typed as object are skipped unless they hold an enum (as Modul_DataSet_Converter
+            // stores enums, e.g. Resources.TYP); skipped ones are not part of the snapshot, undo does not restore them.
+            if (dataRow.Table.Columns[i].DataType.Equals(typeof(object)) && !(dataRow[i] is System.Enum))
             {
                continue;
             }
