@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using Cyvofen.Core.FileContainer;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs;
 using Cyvofen.Fmsc.Projects.Data.Passive;
@@ -22,6 +24,10 @@ namespace FMSCStudio.Tests.Data
             IBaseAppModule module = ProgramSession.Main.AllowedBaseObjects.OfType<IBaseAppModule>().Single();
             Assert.AreEqual(1, module.Ports.Length);
             Assert.IsNotNull(module.Configuration);
+            // its simulation binary as its container hands it to the simulator host (BaseAppModule): all 8 bytes, from the start
+            string container = Directory.GetFiles(Path.Combine(ProgramSession.ProgramFolder, "data", "AppModules"), "*.ffc").Single();
+            using (Stream simulation = FileContainer.Open(container).GetItemData(module.BinaryFileSimulation))
+                Assert.AreEqual(8, simulation.Read(new byte[16], 0, 16));
 
             // the master in a project; its device configuration's inputs (DeviceConfigGroup: id + "+Inputs+A+I1" ...)
             ProjectFolder folder = ProgramSession.NewProjectFolder();

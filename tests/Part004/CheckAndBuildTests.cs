@@ -1,8 +1,11 @@
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Message;
 using Cyvofen.Fmsc;
+using Cyvofen.Fmsc.Modules;
 using Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs;
 using Cyvofen.Fmsc.Devices.InitData.UserInput.SafetyOutputs;
 using Cyvofen.Fmsc.Projects;
@@ -34,6 +37,19 @@ namespace FMSCStudio.Tests.Part004
             folder.Build();
             Assert.IsTrue(folder.BuildMain.CanUpload());
             CollectionAssert.IsSubsetOf(new uint[] { 500, 103, 104 }, folder.BuildMain.GetModules().Select(m => m.ModulNumber).ToArray());
+
+            // CPU2's program flow module 118 (003's generator) hands over and calls the app module as CPU1's 103 does;
+            // read back from the project as the window saves it. Both end in their module number and CRC.
+            string file = Path.GetTempFileName();
+            folder.SaveToFile(file);
+            List<Modul> saved = new List<Modul>();
+            using (FileStream fs = File.OpenRead(file))
+                while (fs.Position < fs.Length)
+                    saved.Add(new Modul(fs));
+            File.Delete(file);
+            byte[] cpu1 = folder.BuildMain.GetModules().Single(m => m.ModulNumber == 103).BinData;
+            byte[] cpu2 = saved.Single(m => m.CPU2 && !m.CPU1 && m.ModulNumber == 118).BinData;
+            CollectionAssert.AreEqual(cpu1.Take(cpu1.Length - 8), cpu2.Take(cpu2.Length - 8), "CPU2's program lacks the app module's call");
         }
 
         /// <summary>The project that builds: master and slave configured, app module 500 joined to the master and configured.</summary>
@@ -57,12 +73,13 @@ namespace FMSCStudio.Tests.Part004
                         new EncoderCounter_VM(device.Id + group + "+EncoderCounter", device, new Cyvofen.Core.MVVM.DialogService());
                     }
                 }
-                // the app module dropped with its port between the master's AI1 and Q1, and joined to both
+                // the app module dropped with its port between the master's AI1 and Q1 (OnDrop sorts the call positions), and joined to both
                 PassiveDevice master = (PassiveDevice)project.Get.PassiveDevice.All().Single(d => d.DeviceNr == 0);
                 IBaseAppModule module = ProgramSession.Main.AllowedBaseObjects.OfType<IBaseAppModule>().Single();
                 PassiveAppModule passive = new PassiveAppModule((iBaseObject)module);
                 ActivePort appPort = new ActivePort(passive.Ports[0], module.Ports[0], project) { X = 30, Y = 5 };
                 project.Update(new iDataItem[] { passive, appPort });
+                project.SortCallPositions();
                 foreach (iPassivePort port in master.Ports.Where(p => p.Id.EndsWith("-AI1") || p.Id.EndsWith("-Q1")))
                     project.Update(new ActivePort(port, (iBasePort)project.BaseObjectProvider.Find(port.Id), project) { X = port.Id.EndsWith("-Q1") ? 60 : 2, Y = 5 });
                 Assert.IsNull(ProgramSession.Connect(project, "-AI1-C1", "-Port-IN"));

@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Threading;
 using Cyvofen.Core.Interfaces;
+using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.BaseObjects;
@@ -113,6 +114,26 @@ namespace FMSCStudio.Tests.Part004
             _Folder.Redo();
             Assert.AreEqual(20, _Project.Get.ActivePort.ByIndex(moved.Index).Y);
             Assert.AreEqual(rerouted, route());
+
+            // Delete on the output's entry of the project folder (ProjectFolderViewControl's key handler), then Undo:
+            // the port, its line and its net's resource (whose type undo keeps) come back
+            int net = _Project.Get.ActiveConnector.ByIndex(output.Index).Net;
+            iPassivePort deleted = _Project.Get.PassivePort.All().Single(p => p.ActivePorts.Any(a => a.Index == moved.Index));
+            _Folder.SetUndoPoint();
+            deleted.ToDelete = true;
+            _Project.Update(new iDataItem[] { deleted });
+            _Project.SortCallPositions();
+            Assert.IsNull(_Project.Get.ActivePort.ByIndex(moved.Index));
+            Assert.IsNull(_Project.Get.Resources.ByIndex(net));
+            _Folder.Undo();
+            Assert.AreEqual(20, _Project.Get.ActivePort.ByIndex(moved.Index).Y);
+            Assert.AreEqual(rerouted, route());
+            Assert.AreEqual(ResourceType.Memory, _Project.Get.Resources.ByIndex(net).Type);
+            // the build maps the net's resource (SetResourceMapping) within the step; Undo takes that back and keeps the type
+            _Folder.Build();
+            _Folder.Undo();
+            Assert.AreEqual(-1, _Project.Get.Resources.ByIndex(net).Mapping);
+            Assert.AreEqual(ResourceType.Memory, _Project.Get.Resources.ByIndex(net).Type);
         }
 
         [Test]
