@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Cyvofen.Fmsc.Simulator;
+using Cyvofen.Fmsc.Simulator.Managers;
 using Cyvofen.Fmsc.Simulator.Memory;
 using NUnit.Framework;
 
@@ -9,26 +10,6 @@ namespace FMSCStudio.Tests.Part002Build
     [TestFixture]
     public class SimulatorTests
     {
-        /// <summary>Resource memory of the test, 32 bits per handle.</summary>
-        private class ResourcesFake : ISimulatorResources
-        {
-            public readonly Dictionary<ushort, uint> Mem = new Dictionary<ushort, uint>();
-            private uint get(ushort a) { uint v; return Mem.TryGetValue(a, out v) ? v : 0; }
-            public void SetResourceMem(ProjectType p, ushort a, bool v) { Mem[a] = v ? 1u : 0u; }
-            public void SetResourceMem(ProjectType p, ushort a, byte v) { Mem[a] = v; }
-            public void SetResourceMem(ProjectType p, ushort a, ushort v) { Mem[a] = v; }
-            public void SetResourceMem(ProjectType p, ushort a, uint v) { Mem[a] = v; }
-            public bool GetResourceMemBool(ProjectType p, ushort a) { return get(a) != 0; }
-            public byte GetResourceMem8bit(ProjectType p, ushort a) { return (byte)get(a); }
-            public ushort GetResourceMem16bit(ProjectType p, ushort a) { return (ushort)get(a); }
-            public uint GetResourceMem32bit(ProjectType p, ushort a) { return get(a); }
-            public void CreateTimerResources(ProjectType p, ushort count, int step) { }
-            public void IncreaseTimerValue(ProjectType p, ushort t) { }
-            public uint GetTimerValue(ProjectType p, ushort t) { return 0; }
-            public void ResetTimerValue(ProjectType p, ushort t) { }
-            public void ClearSystemMemory(ProjectType p) { Mem.Clear(); }
-        }
-
         /// <summary>An app module that adds its two inputs; like its results, its inputs come count first.</summary>
         private class AdderModule : ISimulatorModuleRunner
         {
@@ -44,7 +25,7 @@ namespace FMSCStudio.Tests.Part002Build
         [Test]
         public void ProcessPAP_ReadsDeviceInputsRunsTheModuleAndWritesItsResultToTheDevice()
         {
-            ResourcesFake resources = new ResourcesFake();
+            SimulatorResources resources = new SimulatorResources(new SimulatorDebugDataMan(100), new SimulatorDebugDataMan(100));
             SimulatorDeviceIo deviceIo = new SimulatorDeviceIo();
             AdderModule module = new AdderModule();
             SimulatorPapInterpreter pap = new SimulatorPapInterpreter(resources, new SimulatorAppMemory(), deviceIo, module);
@@ -66,9 +47,10 @@ namespace FMSCStudio.Tests.Part002Build
 
             pap.ProcessPAP(ProjectType.MainProject, program.ToArray());
 
+            // a set bit is held as all ones, so the sum of the two inputs wraps round to 40
             Assert.AreEqual(500, module.Module);
-            Assert.AreEqual(42u, resources.Mem[0x12]);
-            Assert.AreEqual(42, deviceIo.GetDeviceIo8bit(ProjectType.MainProject, DeviceIoType.Output, 0, 3));
+            Assert.AreEqual(40u, resources.GetResourceMem32bit(ProjectType.MainProject, 0x12));
+            Assert.AreEqual(40, deviceIo.GetDeviceIo8bit(ProjectType.MainProject, DeviceIoType.Output, 0, 3));
         }
     }
 }

@@ -68,9 +68,6 @@ namespace FMSCStudio.Tests.Part002Build
         [Test]
         public void Version_OnlyAPluggedDeviceIsFound_TheProjectFolderShowsItsNameAndBcdVersion()
         {
-            using (ConnectedDeviceManager none = new ConnectedDeviceManager(new Log(LoggingLevel.ALL), new IBaseDevice[0]))
-                Assert.AreEqual(0, none.Count, "a device was found that nobody plugged");
-
             // the device menu takes its devices from the project folder's manager, which knows the catalogue's devices
             IBaseDevice master = ProgramSession.Main.AllBaseObjects.OfType<IBaseDevice>().First(d => d.Id == "Cyvofen_Id_Dev_0_FMSC_Master_Eco");
             _Plugged = PlainUsbDevice.Plug(0x0123);

@@ -9,14 +9,14 @@ using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Modules.Security;
 using Cyvofen.Fmsc.Rules;
+using FMSCStudio.Tests.Part004;
 using NUnit.Framework;
 
 namespace FMSCStudio.Tests.Part002Catalogue
 {
     /// <summary>
-    /// The catalogue provider under the shipped rules, fed with app modules that carry no images
-    /// (the container objects hold WPF bitmaps, which Mono lacks), and the access check of an
-    /// unprotected project.
+    /// The catalogue provider under the shipped rules, fed with app modules the shipped catalogue lacks (an
+    /// outdated one, one the rules don't list, a repeated id), and the access check of an unprotected main project.
     /// </summary>
     [TestFixture]
     public class CatalogueTests
@@ -73,14 +73,11 @@ namespace FMSCStudio.Tests.Part002Catalogue
             Assert.AreEqual(1, provider.AllBaseObjects.Length);
         }
 
-        private class ProjectStub : IMainProjectReadOnlyAccess
-        {
-            public bool ReadOnly { get; set; }
-        }
-
         [Test]
         public void AccessManagement_ProjectWithoutPasswordOpensWithFullAccessOnce()
         {
+            // the main project as the project folder makes it
+            IMainProjectReadOnlyAccess project = (IMainProjectReadOnlyAccess)ProgramSession.NewProjectFolder().MainProject;
             IAccessManagement am = AccessManagement.GetInstance();
             PasswordAccessMode? raised = null;
             AccessManagement.DelegateAccessModeChanged handler = (sender, mode) => raised = mode;
@@ -88,7 +85,7 @@ namespace FMSCStudio.Tests.Part002Catalogue
             try
             {
                 PasswortSchutzModul psm = new PasswortSchutzModul();
-                ProjectStub project = new ProjectStub { ReadOnly = true };
+                project.ReadOnly = true;
 
                 Assert.IsTrue(am.CheckAccess(psm, false));
                 am.SetPreCheckedModeToProject(project, psm);

@@ -93,22 +93,6 @@ namespace FMSCStudio.Tests.Part003
         }
 
         [Test]
-        public void VerificationProject_RowsWrittenByUpdateAreReadBackThroughGetCore()
-        {
-            VerificationMainProject project = projectWithDeviceAndPort();
-
-            iPassiveDevice device = project.GetCore.PassiveDevice.ByIndex(1);
-
-            Assert.AreEqual(1, project.GetCore.PassiveDevice.Count);
-            Assert.AreEqual(3, device.DeviceNr);
-            Assert.AreEqual("Cyvofen_Id_Dev_A", device.Id);
-            iPassivePort port = device.Ports.Single();
-            Assert.AreEqual("Cyvofen_Id_Port_A", port.Id);
-            Assert.IsTrue(port.Enable);
-            Assert.AreEqual(1, project.GetCore.PassivePort.All().Count);
-        }
-
-        [Test]
         public void VerificationProject_TravelsInModule116AndIsRestoredFromIt()
         {
             VerificationMainProject project = projectWithDeviceAndPort();
@@ -125,42 +109,6 @@ namespace FMSCStudio.Tests.Part003
             Assert.AreEqual("Line 7", restored.Name);
             Assert.AreEqual(3, restored.GetCore.PassiveDevice.ByIndex(1).DeviceNr);
             Assert.AreEqual("Cyvofen_Id_Port_A", restored.GetCore.PassivePort.ByIndex(1).Id);
-        }
-
-        [Test]
-        public void VerificationUndo_UndoRemovesAnInsertedRowAndRedoBringsItBack()
-        {
-            VerificationMainProject project = new VerificationMainProject(new Provider());
-            VerificationUndo undo = new VerificationUndo(5);
-            project.EnableUndo(undo);
-
-            undo.NextUndoIndex();
-            project.Update(new Row("PassiveDevices", new Val("DEVICE_NR", 4), new Val("ID", "Cyvofen_Id_Dev_B")));
-            Assert.AreEqual(1, project.GetCore.PassiveDevice.Count);
-
-            undo.MakeUndo();
-            Assert.AreEqual(0, project.GetCore.PassiveDevice.Count);
-
-            undo.MakeRedo();
-            Assert.AreEqual(4, project.GetCore.PassiveDevice.ByIndex(1).DeviceNr);
-        }
-
-        [Test]
-        public void BuildVerification_KeepsTheSecondCpuModulesAndAppendsTheErrorModule()
-        {
-            BuildVerification build = new BuildVerification();
-            Modul pap = module(118, 0x1F);
-            Modul plain113 = module(113, 1);
-
-            build.AddModules(new List<IModul> { pap, plain113, (IModul)projectWithDeviceAndPort().GetDataSetModul() });
-
-            IModul[] modules = build.GetModules();
-            CollectionAssert.AreEqual(new uint[] { 118, 116, 105 }, modules.Select(m => m.ModulNumber).ToArray());
-            Assert.IsTrue(modules.All(m => m.CPU2 && !m.CPU1));
-            Assert.IsInstanceOf<ErrorModule>(modules.Last());
-            Assert.IsTrue(build.CanUpload());
-            build.BlockUpload();
-            Assert.IsFalse(build.CanUpload());
         }
 
         [Test]

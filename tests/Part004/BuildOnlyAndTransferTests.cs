@@ -111,6 +111,7 @@ namespace FMSCStudio.Tests.Part004
         {
             string config = Path.Combine(Path.GetTempPath(), "RejectedHash.ApplicationConfiguration.xml");
             File.Copy(Path.Combine(TestContext.CurrentContext.TestDirectory, "data", "Config", "ApplicationConfiguration.xml"), config, true);
+            IApplicationConfig before = ApplicationConfig.Instanz;
             ApplicationConfig.Load(config);
             PlainUsbDevice plugged = PlainUsbDevice.Plug(0x0123);
             try
@@ -147,6 +148,7 @@ namespace FMSCStudio.Tests.Part004
             finally
             {
                 plugged.Unplug();
+                ApplicationConfig.Instanz = before;
             }
         }
     }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -6,7 +5,6 @@ using Cyvofen.Core.ApplicationConfiguration;
 using Cyvofen.Core.Message;
 using Cyvofen.FMSCStudio.MainWindow;
 using Cyvofen.FMSCStudio.MainWindow.ProductKey;
-using FakeItEasy;
 using NUnit.Framework;
 
 namespace FMSCStudio.Tests.Part004
@@ -51,19 +49,30 @@ namespace FMSCStudio.Tests.Part004
         [Test]
         public void RecentFiles_NewestFirstWithoutRepeats_FiveKeptInTheConfiguration()
         {
-            IApplicationConfig config = A.Fake<IApplicationConfig>();
-            List<Entry> entries = new List<Entry> { new Entry("RecentFile1", @"C:\p\Old.fsp"), new Entry("Language", "en") };
-            A.CallTo(() => config.Entrys).Returns(entries);
+            // the window's list on the user configuration (a temporary copy of the shipped one), restored afterwards
+            IApplicationConfig before = ApplicationConfig.Instanz;
+            string config = Path.GetTempFileName();
+            File.Copy(Path.Combine(TestContext.CurrentContext.TestDirectory, "data", "Config", "ApplicationConfiguration.xml"), config, true);
+            try
+            {
+                ApplicationConfig.Load(config);
+                ApplicationConfig.Instanz.Entrys.Find(e => e.Key == "RecentFile1").Value = @"C:\p\Old.fsp";
 
-            RecentFileManager recent = new RecentFileManager(config);
-            for (int i = 1; i <= 5; i++)
-                recent.AddEntry(@"C:\p\P" + i + ".fsp");
-            recent.AddAndSaveEntry(@"c:\P\p2.FSP");
+                RecentFileManager recent = new RecentFileManager(ApplicationConfig.Instanz);
+                for (int i = 1; i <= 5; i++)
+                    recent.AddEntry(@"C:\p\P" + i + ".fsp");
+                recent.AddAndSaveEntry(@"c:\P\p2.FSP");
 
-            CollectionAssert.AreEqual(new[] { @"c:\P\p2.FSP", @"C:\p\P5.fsp", @"C:\p\P4.fsp", @"C:\p\P3.fsp", @"C:\p\P1.fsp" }, recent.GetList());
-            Assert.AreEqual(@"C:\p\P1.fsp", entries.Single(e => e.Key == "RecentFile5").Value);
-            A.CallTo(() => config.Save()).MustHaveHappened();
-            CollectionAssert.AreEqual(recent.GetList(), new RecentFileManager(config).GetList(), "the list comes back from the configuration");
+                CollectionAssert.AreEqual(new[] { @"c:\P\p2.FSP", @"C:\p\P5.fsp", @"C:\p\P4.fsp", @"C:\p\P3.fsp", @"C:\p\P1.fsp" }, recent.GetList());
+                ApplicationConfig.Load(config);
+                Assert.AreEqual(@"C:\p\P1.fsp", ApplicationConfig.Instanz.Entrys.Single(e => e.Key == "RecentFile5").Value);
+                CollectionAssert.AreEqual(recent.GetList(), new RecentFileManager(ApplicationConfig.Instanz).GetList(), "the list comes back from the saved configuration");
+            }
+            finally
+            {
+                ApplicationConfig.Instanz = before;
+                File.Delete(config);
+            }
         }
     }
 }
