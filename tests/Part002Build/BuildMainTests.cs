@@ -1,10 +1,13 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Security.Cryptography;
 using Cyvofen.Core.Binary;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Fmsc.Build;
 using Cyvofen.Fmsc.Modules;
 using Cyvofen.Fmsc.Modules.ProjectData;
+using Cyvofen.Fmsc.Modules.Security;
 using NUnit.Framework;
 
 namespace FMSCStudio.Tests.Part002Build
@@ -19,6 +22,24 @@ namespace FMSCStudio.Tests.Part002Build
             data.AddModuleNr(103);
             data.AddCRC();
             return new Modul(data.ToByteArray()) { ModulNumber = 103 };
+        }
+
+        [Test]
+        public void AddModules_FingerprintsTheProjectModulesAndAllowsTheUpload()
+        {
+            Modul pap = papModule();
+            ProjectNameModule name = new ProjectNameModule("Line 4");
+            PasswortSchutzModul password = new PasswortSchutzModul();
+            BuildMain build = new BuildMain();
+
+            build.AddModules(new List<IModul> { pap, name, password });
+
+            byte[] expected = new SHA1Managed().ComputeHash(pap.BinData.Concat(name.BinData).Concat(password.BinData).ToArray());
+            CollectionAssert.AreEqual(expected, build.Modul_ProjectID.ProjectHash);
+            Assert.IsTrue(build.GetModules().Any(m => m.ModulNumber == 105), "the error module is missing");
+            Assert.IsTrue(build.CanUpload());
+            build.BlockUpload();
+            Assert.IsFalse(build.CanUpload());
         }
 
         [Test]

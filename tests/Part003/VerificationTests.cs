@@ -112,6 +112,24 @@ namespace FMSCStudio.Tests.Part003
         }
 
         [Test]
+        public void BuildVerification_KeepsTheSecondCpuModulesAndAppendsTheErrorModule()
+        {
+            BuildVerification build = new BuildVerification();
+            Modul pap = module(118, 0x1F);
+            Modul plain113 = module(113, 1);
+
+            build.AddModules(new List<IModul> { pap, plain113, (IModul)projectWithDeviceAndPort().GetDataSetModul() });
+
+            IModul[] modules = build.GetModules();
+            CollectionAssert.AreEqual(new uint[] { 118, 116, 105 }, modules.Select(m => m.ModulNumber).ToArray());
+            Assert.IsTrue(modules.All(m => m.CPU2 && !m.CPU1));
+            Assert.IsInstanceOf<ErrorModule>(modules.Last());
+            Assert.IsTrue(build.CanUpload());
+            build.BlockUpload();
+            Assert.IsFalse(build.CanUpload());
+        }
+
+        [Test]
         public void BuildVerification_ARepeatedModuleNumberIsRefusedWithTheEmbeddedErrorText()
         {
             BuildVerification build = new BuildVerification();
