@@ -435,47 +435,49 @@ namespace Cyvofen.FMSCStudio.SplashScreen
 
             #region Simulator Devices
             {
-                SplashScreenProgressCallback("Loading", 65);
-
-                try
                 {
-                    path = (String)cr.GetValue("pathSimulatorMasterDevice", typeof(String));
-                    path = appPath + path;
-                    DeviceLoader loaderDevice = new DeviceLoader();
+                    SplashScreenProgressCallback("Loading", 65);
 
-                    iBaseDeviceMaster[] devMasters_Simolator;
-
-                    devMasters_Simolator = loaderDevice.LoadMaster(path, Messages.Global.CountryCode);
-
-                    foreach (iBaseDeviceMaster devMaster in devMasters_Simolator)
+                    try
                     {
-                        BaseDevice dev = (BaseDevice)devMaster;
+                        path = (String)cr.GetValue("pathSimulatorMasterDevice", typeof(String));
+                        path = appPath + path;
+                        DeviceLoader loaderDevice = new DeviceLoader();
 
-                        provider_toolDevices_Simulator.Add(dev);
+                        iBaseDeviceMaster[] devMasters_Simolator;
+
+                        devMasters_Simolator = loaderDevice.LoadMaster(path, Messages.Global.CountryCode);
+
+                        foreach (iBaseDeviceMaster devMaster in devMasters_Simolator)
+                        {
+                            BaseDevice dev = (BaseDevice)devMaster;
+
+                            provider_toolDevices_Simulator.Add(dev);
+                        }
+
+                        path = (String)cr.GetValue("pathSimulatorDevice", typeof(String));
+                        path = appPath + path;
+
+                        IBaseDevice[] devs_Simulator = loaderDevice.Load(path, Messages.Global.CountryCode);
+                        foreach (IBaseDevice dev in devs_Simulator)
+                        {
+                            BaseDevice bd = (BaseDevice)dev;
+                            provider_toolDevices_Simulator.Add(bd);
+                        }
                     }
-
-                    path = (String)cr.GetValue("pathSimulatorDevice", typeof(String));
-                    path = appPath + path;
-
-                    IBaseDevice[] devs_Simulator = loaderDevice.Load(path, Messages.Global.CountryCode);
-                    foreach (IBaseDevice dev in devs_Simulator)
+                    #region catch
+                    catch (Exception ex)
                     {
-                        BaseDevice bd = (BaseDevice)dev;
-                        provider_toolDevices_Simulator.Add(bd);
+                        Error error = new Error(this._EC, 5, StartupErrorSeverity);
+                        FE_ErrorException ex_fe = ex as FE_ErrorException;
+                        if (ex_fe != null)
+                        {
+                            error.Inner = ex_fe.error;
+                        }
+                        StartupException.Handling(new FE_ErrorException(error), "startApp:initialize Devices Simu", 8, this._buildonly);
                     }
+                    #endregion
                 }
-                #region catch
-                catch (Exception ex)
-                {
-                    Error error = new Error(this._EC, 5, StartupErrorSeverity);
-                    FE_ErrorException ex_fe = ex as FE_ErrorException;
-                    if (ex_fe != null)
-                    {
-                        error.Inner = ex_fe.error;
-                    }
-                    StartupException.Handling(new FE_ErrorException(error), "startApp:initialize Devices Simu", 8, this._buildonly);
-                }
-                #endregion
             #endregion
 
                 SplashScreenProgressCallback("Loading", 70);
