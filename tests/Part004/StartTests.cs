@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -8,6 +9,7 @@ using Cyvofen.Core.ApplicationConfiguration;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Logging;
 using Cyvofen.Core.Message;
+using Cyvofen.FMSCStudio;
 using NUnit.Framework;
 using Splash = Cyvofen.FMSCStudio.SplashScreen.SplashScreen;
 
@@ -99,19 +101,47 @@ namespace FMSCStudio.Tests.Part004
         [Test]
         public void Uninstall_RemovesTheVersionFolderAndTheProgramFolderOnlyWhenNoOtherVersionIsLeft()
         {
-            // FMSCStudioApp.Main -uninstall: the version folder goes, the program folder only if empty then
-            string program = Path.Combine(_Temp, "ZalraTix");
-            string version = Path.Combine(program, "1.0.0.0");
-            string other = Path.Combine(program, "0.9.0.0");
-            Directory.CreateDirectory(Path.Combine(version, "crashdump"));
+            // ZalraTix.exe -uninstall on the folders the program names (Tools.UserDataFolderByVersion, UserDataFolder;
+            // made here if missing): the version folder goes, the program folder only if empty then
+            Assembly program = typeof(FMSCStudioApp).Assembly;
+            string version = Tools.UserDataFolderByVersion(program);
+            string folder = Tools.UserDataFolder(program);
+            string other = Path.Combine(folder, "0.9.0.0");
+            Assume.That(Tools.IsDirectoryEmpty(version) && Directory.GetFileSystemEntries(folder).All(e => Path.GetFileName(e) == program.GetName().Version.ToString()),
+                "the user data folder holds data of a real start: " + folder);
             File.WriteAllText(Path.Combine(version, "ApplicationConfiguration.xml"), "<ApplicationConfig/>");
             Directory.CreateDirectory(other);
+            try
+            {
+                uninstall();
+                Assert.IsFalse(Directory.Exists(version), "the version folder is left");
+                Assert.IsTrue(Directory.Exists(other), "another version's data is removed");
 
-            Directory.Delete(version, true);
-            Assert.IsFalse(Tools.IsDirectoryEmpty(program), "another version's data stays");
+                Directory.Delete(other);
+                uninstall();
+                Assert.IsFalse(Directory.Exists(folder), "the empty program folder is left");
+            }
+            finally
+            {
+                if (Directory.Exists(version))
+                    Directory.Delete(version, true);
+                if (Directory.Exists(other))
+                    Directory.Delete(other);
+                if (Directory.Exists(folder) && Tools.IsDirectoryEmpty(folder))
+                    Directory.Delete(folder);
+            }
+        }
 
-            Directory.Delete(other);
-            Assert.IsTrue(Tools.IsDirectoryEmpty(program));
+        /// <summary>Runs ZalraTix.exe -uninstall (of the test output, beside the no-op WPF) in a process of its own.</summary>
+        private static void uninstall()
+        {
+            using (Process run = Process.Start(new ProcessStartInfo("mono", "\"" + typeof(FMSCStudioApp).Assembly.Location + "\" -uninstall") { UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                string output = run.StandardOutput.ReadToEnd();
+                run.WaitForExit();
+                Assert.AreEqual(0, run.ExitCode, output);
+                StringAssert.Contains("[SUCCESS]", output);
+            }
         }
 
         [Test]
