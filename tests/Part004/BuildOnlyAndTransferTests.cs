@@ -4,18 +4,23 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Threading;
 using Cyvofen.Core;
 using Cyvofen.Core.ApplicationConfiguration;
 using Cyvofen.Core.Binary;
+using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Logging;
+using Cyvofen.Core.Message;
+using Cyvofen.Core.Wrappers;
 using Cyvofen.Fmsc.Communication;
 using Cyvofen.Fmsc.Modules;
 using Cyvofen.Fmsc.Modules.ProjectData;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Passive;
 using Cyvofen.FMSCStudio.MainWindow;
+using Cyvofen.FMSCStudio.MainWindow.ProductKey;
 using Cyvofen.FMSCStudio.PrjFolder;
 using Cyvofen.FMSCStudio.PrjFolder.HashConfirm;
 using Cyvofen.FMSCStudio.TransferTool;
@@ -23,12 +28,13 @@ using Cyvofen.FMSCStudio.UsbTransfer_Gui;
 using LibUsbDotNet;
 using Microsoft.CSharp;
 using NUnit.Framework;
+using Splash = Cyvofen.FMSCStudio.SplashScreen.SplashScreen;
 
 namespace FMSCStudio.Tests.Part004
 {
     /// <summary>
-    /// -b (the main window's constructor with buildOnly, run as a process of its own since the start ends it with
-    /// Environment.Exit), the transfer tool's project folder, and the erase after a rejected hash.
+    /// -b (the start's loader and the main window's constructor with buildOnly, run as a process of its own since the
+    /// start ends it with Environment.Exit), the transfer tool's project folder, and the erase after a rejected hash.
     /// </summary>
     [TestFixture]
     public class BuildOnlyAndTransferTests
@@ -53,13 +59,39 @@ namespace FMSCStudio.Tests.Part004
             return file;
         }
 
-        /// <summary>What ZalraTix.exe -b does once the start has loaded the catalogue.</summary>
+        /// <summary>
+        /// What ZalraTix.exe -b does (FMSCStudioApp.Main -> SplashScreen): the constructor's steps up to its loader
+        /// (its window is not made; the user configuration is a temporary copy, whose empty key the key dialog's
+        /// Trial answers), then SplashScreen's own startApp, which loads the catalogue and runs the main window's
+        /// build-only constructor on a thread of its own; that ends the process.
+        /// </summary>
         public static void BuildOnly(string file)
         {
-            new FMSCStudioWindow(file, KeyType.Full, true, ProgramSession.Main, ProgramSession.Combination, ProgramSession.Simulator, ProgramSession.Layout);
+            string appPath = AppDomain.CurrentDomain.BaseDirectory;
+            AppSettingsReaderWrap settings = new AppSettingsReaderWrap();
+            Messages.Global = new Messages();
+            Log.Global = new Log(LoggingLevel.APP_FLOW);
+            string config = Path.GetTempFileName();
+            File.Copy(appPath + (string)settings.GetValue("editableConfig", typeof(string)), config, true);
+            ApplicationConfig.Load(config);
+
+            Splash splash = (Splash)FormatterServices.GetUninitializedObject(typeof(Splash));
+            Action<string, object> set = (name, value) => typeof(Splash).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(splash, value);
+            Func<string, object[], object> call = (name, arguments) => typeof(Splash).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(splash, arguments);
+            set("_EC", new ErrorConfig(typeof(Splash).Assembly.GetManifestResourceStream("Cyvofen.FMSCStudio.ErrTxt_FMSCStudio.xml"), "FMSCStudio", 146));
+            set("_filename", file);
+            set("_buildonly", true);
+            call("initializeMessages", new object[] { ApplicationConfig.Instanz, appPath + (string)settings.GetValue("PathMessages", typeof(string)) });
+            ProductKey_VM trial = new ProductKey_VM(null, Messages.Global);
+            trial.TrialRequest();
+            set("_pKeyType", new ProductKeyValidation().VerifyKey(trial.Key));
+            call("startApp", null);
         }
 
-        /// <summary>Runs BuildOnly in a process of its own with the program's settings; its exit code.</summary>
+        /// <summary>
+        /// Runs BuildOnly in a process of its own in the test output (the program's data and settings beside it;
+        /// Mono maps the settings' Windows paths); its exit code.
+        /// </summary>
         private static int runBuildOnly(string file)
         {
             string exe = Path.Combine(TestContext.CurrentContext.TestDirectory, "BuildOnly.exe");
@@ -67,8 +99,10 @@ namespace FMSCStudio.Tests.Part004
                 new CompilerParameters(new[] { typeof(BuildOnlyAndTransferTests).Assembly.Location }, exe) { GenerateExecutable = true },
                 "class P { static void Main(string[] a) { " + typeof(BuildOnlyAndTransferTests).FullName + ".BuildOnly(a[0]); } }");
             Assert.IsFalse(built.Errors.HasErrors, string.Join("\n", built.Errors.Cast<CompilerError>()));
-            File.Copy(Path.Combine(ProgramSession.ProgramFolder, "ZalraTix.exe.config"), exe + ".config", true);
-            using (Process run = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" \"" + file + "\"") { UseShellExecute = false, RedirectStandardOutput = true }))
+            File.Copy(Path.Combine(TestContext.CurrentContext.TestDirectory, "ZalraTix.exe.config"), exe + ".config", true);
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + exe + "\" \"" + file + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (Process run = Process.Start(start))
             {
                 TestContext.WriteLine(run.StandardOutput.ReadToEnd());
                 run.WaitForExit();
