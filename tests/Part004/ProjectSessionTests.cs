@@ -129,6 +129,10 @@ namespace FMSCStudio.Tests.Part004
             Assert.AreEqual(20, _Project.Get.ActivePort.ByIndex(moved.Index).Y);
             Assert.AreEqual(rerouted, route());
             Assert.AreEqual(ResourceType.Memory, _Project.Get.Resources.ByIndex(net).Type);
+            // Redo deletes the port again, in the verification store too (the move above changes nothing there)
+            _Folder.Redo();
+            Assert.IsNull(verification.GetCore.ActivePort.ByIndex(moved.Index));
+            _Folder.Undo();
             // the build maps the net's resource (SetResourceMapping) within the step; Undo takes that back and keeps the type
             _Folder.Build();
             _Folder.Undo();
