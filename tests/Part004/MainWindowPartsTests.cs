@@ -19,9 +19,7 @@ using Cyvofen.Fmsc.Modules.Security;
 using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.Fmsc.Projects.Data.Active.AppConfigs;
 using Cyvofen.Fmsc.Projects.Data.Passive;
-using Cyvofen.Fmsc.Simulator;
-using Cyvofen.Fmsc.Simulator.Managers;
-using Cyvofen.Fmsc.Simulator.Memory;
+using Cyvofen.Fmsc.Projects.Interfaces;
 using Cyvofen.FMSCStudio.BuildErrorViews;
 using Cyvofen.FMSCStudio.DeviceConfigViews;
 using Cyvofen.FMSCStudio.MainWindow;
@@ -33,7 +31,7 @@ namespace FMSCStudio.Tests.Part004
 {
     /// <summary>
     /// The parts the main window opens or joins (issue 15), driven through the program's own classes on a
-    /// ProjectFolder as FMSCStudioWindow creates it; only the dialogs and the build of the simulator are stood in for.
+    /// ProjectFolder as FMSCStudioWindow creates it; only the dialogs are stood in for.
     /// </summary>
     [TestFixture]
     public class MainWindowPartsTests
@@ -134,51 +132,30 @@ namespace FMSCStudio.Tests.Part004
             CollectionAssert.AreEqual(new[] { PasswordAccessMode.FullAccess }, PasswordDialog.Asked);
         }
 
-        /// <summary>The builds the simulator runs: the main project runs app module 500, the simulator project nothing.</summary>
-        private class Builds : ISimulatorBuildMan
-        {
-            public byte[] PAPMain
-            {
-                get
-                {
-                    List<byte> pap = new List<byte> { 0x1C };                  // run: mode, module number, version
-                    pap.AddRange(BitConverter.GetBytes(0u));
-                    pap.AddRange(BitConverter.GetBytes(500));
-                    pap.AddRange(BitConverter.GetBytes(0u));
-                    pap.Add(0x1F);                                             // end
-                    return pap.ToArray();
-                }
-            }
-            public byte[] PAPSimu { get { return new byte[] { 0x1F }; } }
-            public bool SimuBuildLocked { get; set; }
-            public bool MainBuildLocked { get; set; }
-            public bool FetchBuilds() { return true; }
-            public string BuildLogMain { get { return ""; } }
-            public string BuildLogSimu { get { return ""; } }
-            public BuildErrorList BuildErrorsMain { get { return new BuildErrorList(); } }
-            public BuildErrorList BuildErrorsSimu { get { return new BuildErrorList(); } }
-        }
-
         [Test]
         public void Simulator_AnAppModuleThatCannotRun_StopsTheRunWithItsError()
         {
-            ProjectFolder folder = ProgramSession.NewProjectFolder();
-            // the runtime as SimulatorController puts it together
-            SimulatorDebugDataMan mainDebug = new SimulatorDebugDataMan(100), simuDebug = new SimulatorDebugDataMan(100);
-            SimulatorResources resources = new SimulatorResources(mainDebug, simuDebug);
-            SimulatorTimerMan timers = new SimulatorTimerMan(resources, 10);
-            SimulatorPapInterpreter pap = new SimulatorPapInterpreter(resources, new SimulatorAppMemory(), new SimulatorDeviceIo(),
-                new SimulatorModuleRuner(ProgramSession.Main, ProgramSession.Simulator));
-            SimulatorRuntime runtime = new SimulatorRuntime(timers, new Builds(), pap, folder.MainProject.ProjectDebug,
-                ProgramSession.NewProjectFolder().MainProject.ProjectDebug, mainDebug, simuDebug);
+            // the project that builds, and a simulator named in its dialog whose master joins its AI1 to its Q1
+            ProjectJobTests.SimulatorFolder folder = new ProjectJobTests.SimulatorFolder(new DialogServiceStub()) { NextName = "Sim 1" };
+            folder.New();
+            CheckAndBuildTests.AddMasterSlaveAndAppModule(folder.MainProject);
+            folder.NewSimulator();
+            ISimulatorProject simulator = folder.SimulatorProjects.Single();
+            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+            foreach (iPassivePort port in simulator.Get.PassivePort.All().Where(p => p.Id == Master + "-AI1" || p.Id == Master + "-Q1"))
+                simulator.Update(new ActivePort(port, (iBasePort)simulator.BaseObjectProvider.Find(port.Id), simulator) { X = port.Id.EndsWith("-Q1") ? 60 : 2, Y = 5 });
+            string refused = ProgramSession.Connect(simulator, "-AI1-C1", "-Q1-C1");
+            SynchronizationContext.SetSynchronizationContext(null);
+            Assert.IsNull(refused);
             string stopMessage = null;
             ManualResetEvent stopped = new ManualResetEvent(false);
-            runtime.EventSimulatorStoppedWithMessage += (message, mainErrors, simuErrors) => { stopMessage = message; stopped.Set(); };
+            simulator.SimuController.EventSimulatorStoppedWithMessage += (message, mainErrors, simuErrors) => { stopMessage = message; stopped.Set(); };
 
-            runtime.Start();
+            // the simulator view's start: both projects are built (SimulatorBuildMan), then run until the app module fails
+            simulator.SimuController.Start();
 
             Assert.IsTrue(stopped.WaitOne(30000), "the simulator did not stop");
-            Assert.IsFalse(runtime.IsRunning);
+            Assert.IsFalse(simulator.SimuController.IsRunning);
             StringAssert.Contains("no module host is available", stopMessage);
         }
 

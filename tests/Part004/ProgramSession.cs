@@ -104,7 +104,7 @@ namespace FMSCStudio.Tests.Part004
         /// ActiveViewControl.connect: the connectors whose ids end so are joined if allowed one way or the other,
         /// then routed; the refusal's message, or null.
         /// </summary>
-        public static string Connect(IMainProject project, string startEnd, string targetEnd)
+        public static string Connect(iProject project, string startEnd, string targetEnd)
         {
             iActiveConnector start = project.Get.ActiveConnector.All().Single(c => c.Id.EndsWith(startEnd));
             iActiveConnector target = project.Get.ActiveConnector.All().Single(c => c.Id.EndsWith(targetEnd));
@@ -118,7 +118,7 @@ namespace FMSCStudio.Tests.Part004
         }
 
         /// <summary>Waits until the router has handed back its routes (through the thread's SynchronizationContext).</summary>
-        public static void WaitForRouter(IMainProject project)
+        public static void WaitForRouter(iProject project)
         {
             for (int i = 0; i < 1000 && project.RouterRunning; i++)
                 Thread.Sleep(10);
