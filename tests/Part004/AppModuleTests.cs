@@ -1,12 +1,16 @@
+using System;
 using System.Linq;
 using System.Threading;
+using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Interfaces;
+using Cyvofen.Core.Logging;
 using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.Fmsc.Projects.Data.Passive;
 using Cyvofen.FMSCStudio.PrjFolder;
+using FakeItEasy;
 using NUnit.Framework;
 
 namespace FMSCStudio.Tests.Part004
@@ -14,7 +18,8 @@ namespace FMSCStudio.Tests.Part004
     /// <summary>
     /// App modules on the workspace as ActiveViewControl handles them: the module dropped from the app module list
     /// together with its port, its connectors joined to the master's once LogicDecision allows it, and the check
-    /// that wants them connected.
+    /// that wants them connected. Likewise a combination block, and ports dropped or moved onto another net's line.
+    /// The log is a stand-in, since a fatal entry (as the router makes of its errors) ends the program.
     /// </summary>
     [TestFixture]
     public class AppModuleTests
@@ -22,10 +27,13 @@ namespace FMSCStudio.Tests.Part004
         private SynchronizationContext _Before;
         private IMainProject _Project;
         private ProjectFolder _Folder;
+        private ILog _Log;
 
         [SetUp]
         public void NewProject()
         {
+            _Log = Log.Global;
+            Log.Global = A.Fake<ILog>();
             // the router posts its results to the context of the thread that connects, the window's in the program
             _Before = SynchronizationContext.Current;
             SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
@@ -38,6 +46,7 @@ namespace FMSCStudio.Tests.Part004
         public void RestoreContext()
         {
             SynchronizationContext.SetSynchronizationContext(_Before);
+            Log.Global = _Log;
         }
 
         /// <summary>OnDrop: the port at its field, stored together with the new item it belongs to.</summary>
@@ -52,6 +61,89 @@ namespace FMSCStudio.Tests.Part004
         private iActiveConnector connector(string idEnd)
         {
             return _Project.Get.ActiveConnector.All().Single(c => c.Id.EndsWith(idEnd));
+        }
+
+        private PassiveDevice master()
+        {
+            PassiveDevice master = new PassiveDevice(ProgramSession.Main.AllBaseObjects.OfType<iBaseDeviceMaster>().Cast<iBaseObject>().First());
+            _Project.Update(master);
+            return master;
+        }
+
+        private ActivePort place(PassiveDevice device, string port, int x, int y)
+        {
+            iPassivePort passive = device.Ports.Single(p => p.Id.EndsWith(port));
+            return drop(new ActivePort(passive, (iBasePort)_Project.BaseObjectProvider.Find(passive.Id), _Project), x, y);
+        }
+
+        /// <summary>No fatal log entry, and every net's line is one piece through each of its connectors.</summary>
+        private void assertRunningWithWholeNets()
+        {
+            A.CallTo(() => Log.Global.AddException(A<Exception>._, true)).MustNotHaveHappened();
+            foreach (IGrouping<int, iActiveConnector> net in _Project.Get.ActiveConnector.All().Where(c => c.Connected).GroupBy(c => c.Net))
+            {
+                var segments = _Project.Get.ActiveNetSegment.OfNet(net.Key);
+                Assert.AreEqual(segments.Count, _Project.Get.ActiveNetSegment.OfSubnet(segments[0]).Count, "net " + net.Key);
+                foreach (iActiveConnector c in net)
+                    Assert.IsTrue(_Project.Get.ActiveNetSegment.AtGridPoint(c.Position).Any(s => s.Net == net.Key), c.Id);
+            }
+        }
+
+        /// <summary>BI1 wired to O1 at the given field; O1's connector lies one field left of it.</summary>
+        private PassiveDevice line(int x, int y)
+        {
+            PassiveDevice device = master();
+            place(device, "-BI1", 2, 10);
+            place(device, "-O1", x, y);
+            Assert.IsNull(ProgramSession.Connect(_Project, "-BI1-C1", "-O1-C1"));
+            return device;
+        }
+
+        [Test]
+        public void CombinationBlock_DroppedAsItsDragBuildsIt_GetsItsConnectors_APortIsWiredToIt()
+        {
+            CombinationProject combination = _Project.NewCombination("Press");
+            combination.Update(new PassiveCombinationInput(ProgramSession.Combination.AllBaseObjects.OfType<BaseCombinationInput>().First()));
+            // CombinationProjectViewControl's drag: the block with its port, bound to the main project it goes to
+            PassiveCombination block = new PassiveCombination(combination.BaseCombination, combination.Name);
+            drop(new ActivePort(block.Ports[0], combination.BaseCombination.Ports[0], _Project), 20, 10, block);
+            _Project.SortCallPositions();
+            place(master(), "-BI4", 2, 10);
+
+            Assert.IsNull(ProgramSession.Connect(_Project, "-BI4-C1", "Combination-Port-C1"));
+            Assert.AreEqual(connector("-BI4-C1").Net, connector("Combination-Port-C1").Net);
+            assertRunningWithWholeNets();
+        }
+
+        [Test]
+        public void APortDroppedAcrossALine_TheLineGoesAround_ItsConnectorIsWired()
+        {
+            PassiveDevice device = line(30, 10);
+            // BI2's body across the line, its connector on it
+            Assert.IsNotEmpty(_Project.Get.ActiveNetSegment.AtGridPoint(new GridPoint(17, 11)));
+            place(device, "-BI2", 13, 10);
+            ProgramSession.WaitForRouter(_Project);
+            place(device, "-O2", 40, 20);
+
+            Assert.IsNull(ProgramSession.Connect(_Project, "-BI2-C1", "-O2-C1"));
+            assertRunningWithWholeNets();
+        }
+
+        [Test]
+        public void AWiredPortMovedWithItsConnectorOntoAnotherNetsLine_BothNetsAreRoutedAgain()
+        {
+            PassiveDevice device = line(30, 30);
+            iActivePort moved = _Project.Get.ActivePort.ByIndex(place(device, "-BI2", 2, 40).Index);
+            place(device, "-O2", 40, 40);
+            Assert.IsNull(ProgramSession.Connect(_Project, "-BI2-C1", "-O2-C1"));
+            // the line jogs down at column 17; BI2's body stays left of it, its connector lands on it
+            Assert.IsNotEmpty(_Project.Get.ActiveNetSegment.AtGridPoint(new GridPoint(17, 21)));
+            moved.X = 13;
+            moved.Y = 20;
+            _Project.Update(moved);
+            ProgramSession.WaitForRouter(_Project);
+
+            assertRunningWithWholeNets();
         }
 
         [Test]

@@ -347,6 +347,8 @@ namespace Cyvofen.Fmsc.Projects
 
             result.NewItemAdded = true;
             result.NewDataItems = new List<iDataItem>() { item };
+            // A new item is placed at its position, so its update takes the position steps a move takes.
+            result.PositionChanged = table.Columns.Contains(PositionItem.ColumnName_X);
             if (isTextPlaceholderTriggerAdded(row, _TextRenderingSourceTriggers))
             {
                 result.TexRenderingRequired = true;

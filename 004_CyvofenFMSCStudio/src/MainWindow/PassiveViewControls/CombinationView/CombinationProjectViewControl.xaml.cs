@@ -277,7 +277,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.CombinationView
                     {
                         // A port is only prebuilt when the combination has exactly one. Otherwise
                         // the drag carries a null port.
-                        combiPort = new ActivePort(tempObj.Ports[0], _DragDropCombination.BaseCombination.Ports[0], _DragDropCombination);
+                        combiPort = new ActivePort(tempObj.Ports[0], _DragDropCombination.BaseCombination.Ports[0], this._MainProject);
 
                         int maxInputSize = _DragDropCombination.Get.PassiveCombinationInput.Count;
                         int maxOutputSize = _DragDropCombination.Get.PassiveCombinationOutput.Count;
