@@ -4,7 +4,7 @@
 // Mono's WindowsBase objects stay valid; a drawing object comes back as a fresh no-op instance; a property keeps
 // what was set); members, interfaces and base types that Mono's assemblies lack are dropped; attributes are
 // dropped. No WPF behaviour is written: drawing, windows and controls do nothing. Mono's WindowsBase is copied
-// beside them with its not-implemented members returning their default.
+// beside them with its not-implemented members returning their default, and Rect.IntersectsWith with WPF's rule.
 // Usage (under Mono): WpfNoop.exe <reference assembly folder> <output folder>
 using System;
 using System.Collections.Generic;
@@ -64,6 +64,16 @@ namespace FMSCStudio.Tests.WpfNoop
                 }
                 else Noop(m);
             }
+            // Rect.IntersectsWith takes WPF's rule, under which rectangles that only touch intersect (the router's
+            // simple-route test relies on it): Mono's "apart" tests Left >= r.Right, Right <= r.Left, Top >= r.Bottom
+            // and Bottom <= r.Top become strict.
+            var intersects = windowsBase.MainModule.GetType("System.Windows.Rect").Methods.Single(m => m.Name == "IntersectsWith").Body.Instructions;
+            foreach (var ins in intersects)
+                ins.OpCode = ins.OpCode == OpCodes.Bge ? OpCodes.Bgt : ins.OpCode == OpCodes.Ble ? OpCodes.Blt : ins.OpCode;
+            var bottom = intersects.Single(ins => ins.OpCode == OpCodes.Cgt_Un);  // Bottom > r.Top becomes !(Bottom < r.Top)
+            bottom.OpCode = OpCodes.Clt;
+            intersects.Insert(intersects.IndexOf(bottom) + 1, Instruction.Create(OpCodes.Ldc_I4_0));
+            intersects.Insert(intersects.IndexOf(bottom) + 2, Instruction.Create(OpCodes.Ceq));
             windowsBase.MainModule.Attributes &= ~ModuleAttributes.StrongNameSigned;
             windowsBase.Write(Path.Combine(args[1], "WindowsBase.dll"));
             return 0;
