@@ -19,6 +19,7 @@ using Cyvofen.Fmsc.Modules;
 using Cyvofen.Fmsc.Modules.ProjectData;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Passive;
+using Cyvofen.FMSCStudio;
 using Cyvofen.FMSCStudio.MainWindow;
 using Cyvofen.FMSCStudio.MainWindow.ProductKey;
 using Cyvofen.FMSCStudio.PrjFolder;
@@ -92,12 +93,12 @@ namespace FMSCStudio.Tests.Part004
         /// Runs BuildOnly in a process of its own in the test output (the program's data and settings beside it;
         /// Mono maps the settings' Windows paths); its exit code.
         /// </summary>
-        private static int runBuildOnly(string file)
+        private static int runBuildOnly(string file, string call = "BuildOnly")
         {
             string exe = Path.Combine(TestContext.CurrentContext.TestDirectory, "BuildOnly.exe");
             CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(
                 new CompilerParameters(new[] { typeof(BuildOnlyAndTransferTests).Assembly.Location }, exe) { GenerateExecutable = true },
-                "class P { static void Main(string[] a) { " + typeof(BuildOnlyAndTransferTests).FullName + ".BuildOnly(a[0]); } }");
+                "class P { static void Main(string[] a) { " + typeof(BuildOnlyAndTransferTests).FullName + "." + call + "(a[0]); } }");
             Assert.IsFalse(built.Errors.HasErrors, string.Join("\n", built.Errors.Cast<CompilerError>()));
             File.Copy(Path.Combine(TestContext.CurrentContext.TestDirectory, "ZalraTix.exe.config"), exe + ".config", true);
             ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + exe + "\" \"" + file + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
@@ -125,6 +126,19 @@ namespace FMSCStudio.Tests.Part004
             CollectionAssert.Contains(opened.BuildMain.GetModules().Select(m => m.ModulNumber).ToArray(), 500u);
 
             Assert.AreEqual(13, runBuildOnly(savedProject("BuildOnlyFails")), "not the start error code of a failed build");
+        }
+
+        /// <summary>The start's report of a device container it cannot load (SplashScreen, error 8) under -b.</summary>
+        public static void StartError(string place)
+        {
+            StartupException.Handling(new FE_ErrorException(new Error(new ErrorConfig(null, "FMSCStudio", 146), 8, 1)), place, 8, true);
+        }
+
+        [Test]
+        public void BuildOnly_AStartErrorIsPrintedWithItsDebugString_AndEndsWithItsCode()
+        {
+            // Error.ToDebugString lists the process's modules; under Mono some have no version
+            Assert.AreEqual(8, runBuildOnly("startApp:initialize Devices", "StartError"));
         }
 
         [Test]

@@ -8,13 +8,13 @@ using System.Threading;
 using System.Windows;
 using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Interfaces;
+using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Logging;
 using Cyvofen.Core.Message;
 using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Communication;
 using Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0;
-using Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs;
 using Cyvofen.Fmsc.Modules.Security;
 using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.Fmsc.Projects.Data.Active.AppConfigs;
@@ -62,20 +62,32 @@ namespace FMSCStudio.Tests.Part004
         }
 
         [Test]
-        public void DeviceConfiguration_AChangedInputOrCounterValueIsStoredInTheProject_ItOpensOnTheMasterAndTheSlave()
+        public void DeviceConfiguration_AChangedInputOrCounterValueIsStoredInTheProject_DefaultsRestoresTheInput_ItOpensOnTheMasterAndTheSlave()
         {
             ProjectFolder folder = ProgramSession.NewProjectFolder();
             PassiveDevice device = master(folder);
-            // as DeviceConfigGroup builds input 1 and the encoder/counter of group A for DeviceType0_Config
-            InputConfig_VM input = new InputConfig_VM(device.Id + "+Inputs+A+I1", device);
-            EncoderCounter_VM counter = new EncoderCounter_VM(device.Id + "+Inputs+A+EncoderCounter", device, new Cyvofen.Core.MVVM.DialogService());
+            // group A as the inputs' control (InputControl) builds it for DeviceType0_Config: new inputs and encoder/counter
+            Func<IInputGroup> groupA = () => (IInputGroup)Activator.CreateInstance(typeof(InputControl).Assembly.GetType(typeof(InputControl).Namespace + ".DeviceConfigGroup"),
+                device.Id + "+Inputs+A", device, new Cyvofen.Core.MVVM.DialogService());
+            IInputGroup group = groupA();
+            iInput input = group.I1;
+            iEncoderCounter counter = group.EncoderCounter;
 
             input.OnFilter.TextValue = "42";
+            input.ExternalTestMode.Value = eIN_ExternalTestMode.TestWithOutput1;
             counter.MaximumSpeed.TextValue = "100";
 
-            iInput stored = folder.MainProject.Get.DeviceInitDataInput.ByBinding(device).Single(i => i.Id == input.Id);
-            Assert.AreEqual("42", stored.OnFilter.TextValue);
+            Func<iInput> stored = () => folder.MainProject.Get.DeviceInitDataInput.ByBinding(device).Single(i => i.Id == input.Id);
+            Assert.AreEqual("42", stored().OnFilter.TextValue);
             Assert.AreEqual(100, folder.MainProject.Get.DeviceInitDataEncoderCounter.ByBinding(device).Single(c => c.Id == counter.Id).MaximumSpeed.Value);
+
+            // opened again on the stored rows, Defaults (handler_Button_Defaults_Click): the group's counter, then its inputs
+            group = groupA();
+            group.EncoderCounter.Restore();
+            for (int i = 1; i <= 6; i++)
+                group[i].Restore();
+            Assert.AreEqual("10", stored().OnFilter.TextValue, "not the master's default on-filter");
+            Assert.AreEqual(eIN_ExternalTestMode.ExternalTestNotActive, stored().ExternalTestMode.Value);
 
             // a double click on the master or the slave (DeviceInitDataController.StartConfigGUI): the inputs' control takes
             // the device's pulse outputs -O1..-O5 and goes on to fill its first row, which the no-op WPF step leaves null

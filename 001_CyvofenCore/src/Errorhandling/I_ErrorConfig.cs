@@ -1142,9 +1142,9 @@ namespace Cyvofen.Core.Errorhandling
 
             foreach (ProcessModule _Item in _E.Process.Modules)
             {
-                // ProductVersion and FileVersion are joined with no separator between them, and
-                // either one can be null for modules that have no version resource.
-                _Res1 = _Res1 + _Item.FileVersionInfo.FileName + " " + _Item.FileVersionInfo.ProductVersion.ToString() + _Item.FileVersionInfo.FileVersion.ToString() + "\r\n";
+                // ProductVersion and FileVersion are joined with no separator between them; either
+                // one is null for a module that has no version resource and then joins as nothing.
+                _Res1 = _Res1 + _Item.FileVersionInfo.FileName + " " + _Item.FileVersionInfo.ProductVersion + _Item.FileVersionInfo.FileVersion + "\r\n";
             }
 
             return _Res1;

@@ -20,7 +20,8 @@ namespace Cyvofen.Core.Interfaces
         /// </summary>
         bool IsEventHasChangesHandlerRegistered(Delegate prospectiveHandler);
         /// <summary>
-        /// Puts the shown values back to the values stored in the project.
+        /// Gives the resolution the default of its base device init value and stores it, as an edit
+        /// is stored; the stored mode is selected again.
         /// </summary>
         void Restore();
 

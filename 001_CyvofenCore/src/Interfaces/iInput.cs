@@ -30,7 +30,8 @@ namespace Cyvofen.Core.Interfaces
         bool IsEventHasChangesHandlerRegistered(Delegate prospectiveHandler);
         bool IsDisableAllowed();
         /// <summary>
-        /// Puts the shown values back to the values stored in the project.
+        /// Gives every setting the default of its base device init value and stores it, as an edit
+        /// is stored.
         /// </summary>
         void Restore();
         /// <summary>

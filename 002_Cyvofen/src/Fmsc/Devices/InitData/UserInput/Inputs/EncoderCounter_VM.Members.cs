@@ -274,17 +274,17 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
         }
 
         /// <summary>
-        /// Puts every edited value back to the value stored in the project and selects the stored
-        /// mode again.
+        /// Gives the resolution the default of its base device init value for the movement type,
+        /// looked up as the constructors look up the init values, through its binding item, so the
+        /// change is stored as an edit is; the other settings have no init value. Selects the
+        /// stored mode again.
         /// </summary>
         public new void Restore()
         {
-            foreach (IDataItemElement item in _pItemsList)
-            {
-                IVerificationValue stored = item as IVerificationValue;
-                if (stored != null && !Object.Equals(item.Value, stored.VerificationValue))
-                    item.Value = stored.VerificationValue;
-            }
+            String ownerId = Cyvofen.Core.Tools.CreateBasePortId(Id);
+            IBaseDevice baseDevice = _GebundenesProject.Get.PassiveDevice.ByIndex(BindIndex).GetBase() as IBaseDevice;
+            String extension = (_MovementType.Value == eEC_MovementType.Linear) ? Id_Extensions.Init_LinResolution : Id_Extensions.Init_RotResolution;
+            _Resolution.TextValue = Convert.ToString(baseDevice.InitValues.First(v => v.Id == ownerId + extension).Default);
             _SelectedMode.Value = modeItem(CurrentMode);
         }
         #endregion

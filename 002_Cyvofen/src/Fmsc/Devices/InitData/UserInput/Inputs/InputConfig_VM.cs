@@ -388,16 +388,20 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
         }
 
         /// <summary>
-        /// Puts every edited value back to the value stored in the project.
+        /// Gives every setting the default of its base device init value, looked up as a new input
+        /// looks it up, through its binding item, so each change is stored as an edit is. The mode
+        /// stays: the encoder counter sets it.
         /// </summary>
         public void Restore()
         {
-            foreach (IDataItemElement item in _pItemsList)
-            {
-                IVerificationValue stored = item as IVerificationValue;
-                if (stored != null && !Object.Equals(item.Value, stored.VerificationValue))
-                    item.Value = stored.VerificationValue;
-            }
+            String ownerId = Tools.CreateBasePortId(Id);
+            IBaseDevice baseDevice = _GebundenesProject.Get.PassiveDevice.ByIndex(BindIndex).GetBase() as IBaseDevice;
+            Func<String, int> initDefault = extension => baseDevice.InitValues.First(v => v.Id == ownerId + extension).Default;
+            _InputVoltage.Value = (eIN_Voltage)initDefault(Id_Extensions.InputVoltage);
+            _OnFilter.TextValue = Convert.ToString(initDefault(Id_Extensions.OnFilter));
+            _OffFilter.TextValue = Convert.ToString(initDefault(Id_Extensions.OffFilter));
+            _ExternalTestMode.Value = (eIN_ExternalTestMode)initDefault(Id_Extensions.ExternalTestMode);
+            _TriggerMode.Value = (eIN_TriggerMode)initDefault(Id_Extensions.TriggerMode);
         }
         #endregion
 
