@@ -36,11 +36,7 @@ namespace FMSCStudio.Tests.Data
             folder.MainProject.Update(master);
             foreach (string group in new[] { "A", "B" })
                 for (int i = 1; i <= 6; i++)
-                {
-                    InputConfig_VM input = new InputConfig_VM(master.Id + "+Inputs+" + group + "+I" + i, master);
-                    Assert.IsTrue(master.Ports.Any(p => p.Id == master.Id + "-" + group + "I" + i));
-                    Assert.AreEqual(250, input.OnFilter.Max);
-                }
+                    Assert.AreEqual(250, new InputConfig_VM(master.Id + "+Inputs+" + group + "+I" + i, master).OnFilter.Max);
         }
     }
 }

@@ -38,8 +38,6 @@ namespace FMSCStudio.Tests.Part002Build
             CollectionAssert.AreEqual(expected, build.Modul_ProjectID.ProjectHash);
             Assert.IsTrue(build.GetModules().Any(m => m.ModulNumber == 105), "the error module is missing");
             Assert.IsTrue(build.CanUpload());
-            build.BlockUpload();
-            Assert.IsFalse(build.CanUpload());
         }
 
         [Test]

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using System.Windows;
 using Cyvofen.Core.Binary;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.FileContainer;
@@ -12,6 +13,7 @@ using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Logging;
 using Cyvofen.Core.Message;
 using Cyvofen.Core.Wrappers;
+using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Build;
 using Cyvofen.Fmsc.Communication;
 using Cyvofen.Fmsc.Modules;
@@ -21,6 +23,7 @@ using Cyvofen.FMSCStudio.DeviceErrorViews;
 using Cyvofen.FMSCStudio.MainWindow.DeviceHistoryGui;
 using Cyvofen.FMSCStudio.PrjFolder;
 using Cyvofen.FMSCStudio.PrjFolder.HashConfirm;
+using Cyvofen.FMSCStudio.UsbTransfer_Gui;
 using FakeItEasy;
 using FMSCStudio.Tests.Part004;
 using LibUsbDotNet;
@@ -127,27 +130,60 @@ namespace FMSCStudio.Tests.Part002Build
             CollectionAssert.AreEqual(build.Modul_ProjectID.ProjectHash, device.ProjectId.ProjectHash);
         }
 
-        [Test]
-        public void OpenFromDevice_TheModulesComeBackInWriteOrder_TheProjectIdReadBackIsTheOneSent()
+        /// <summary>
+        /// The window's project folder with the Device menu's dialogs: the selection picks the plugged device, the
+        /// progress window runs UsbTransfer's upload or download and hands on the downloaded modules as the window's
+        /// handler does; the hash window is not shown.
+        /// </summary>
+        private class DeviceFolder : ProjectFolder
         {
-            IConnectedDevice device = plug();
-            BuildMain build = project("Line 4");
-            BinaryData data = new BinaryData(new byte[] { 1, 2, 3, 4 });
-            data.AddModuleNr(501);
-            data.AddCRC();
-            upload(device, build.GetModules().Concat(new[] { new Modul(data.ToByteArray()) { ModulNumber = 501, CPU1 = false, CPU2 = true } }).ToArray());
+            public DeviceFolder() : base(ProgramSession.Main, ProgramSession.Combination, ProgramSession.Simulator, ProgramSession.Layout, Log.Global,
+                new Size(10, 10), false, new DialogServiceStub { Test_MsgboxReturn = MessageBoxResult.Yes }, new FileStreamWrap()) { }
 
-            List<IModul> cpu1 = null, cpu2 = null;
-            UsbTransfer transfer = new UsbTransfer(device);
-            transfer.EventDownloadFinished += (modules1, modules2) => { cpu1 = modules1; cpu2 = modules2; };
-            Assert.IsNull(run(transfer, t => t.DownloadUserModulesAsync()));
+            protected override IUsbDeviceSelectionGui CreateUsbDeviceSelectionGui(UsbActions usbAction, IBaseDevice[] baseDevices, IConnectedDeviceManager deviceManager, IProjectFolder projectFolder)
+            {
+                IUsbDeviceSelectionGui selection = A.Fake<IUsbDeviceSelectionGui>();
+                A.CallTo(() => selection.SelectedUsbDevice).Returns(deviceManager.ConnectedDevices.Single());
+                return selection;
+            }
 
-            Assert.IsTrue(cpu2.Any(m => m.ModulNumber == 501));
-            // as the project folder opens it: the build refuses (214) a project id that does not fit the modules
-            BuildMain read = new BuildMain();
-            read.AddModules(cpu1);
-            CollectionAssert.AreEqual(build.Modul_ProjectID.ProjectHash, read.Modul_ProjectID.ProjectHash);
-            Assert.AreEqual("Line 4", read.Modul_ProjectName.ProjectName);
+            protected override IHashAnzeige CreateShowAndConfirmHashView(IShowAndConfirmHash viewModel)
+            {
+                return A.Fake<IHashAnzeige>();
+            }
+
+            protected override IUsbTransferProgressGui CreateUsbTransferProgressGui(IConnectedDevice device)
+            {
+                IUsbTransferProgressGui progress = A.Fake<IUsbTransferProgressGui>();
+                UsbTransfer transfer = new UsbTransfer(device);
+                List<IModul> cpu1 = null, cpu2 = null;
+                transfer.EventDownloadFinished += (modules1, modules2) => { cpu1 = modules1; cpu2 = modules2; };
+                A.CallTo(() => progress.UploadProject(A<List<IModul>>._, A<IHashAnzeige>._)).Invokes((List<IModul> modules, IHashAnzeige hash) => upload(device, modules.ToArray()));
+                A.CallTo(() => progress.DownloadProject()).Invokes(() => Assert.IsNull(run(transfer, t => t.DownloadUserModulesAsync())));
+                A.CallTo(() => progress.ShowDialog()).Invokes(() => progress.EventDownloadFinished += Raise.With<UsbTransferProgressGui.DelegateDownloadFinished>(cpu1, cpu2));
+                return progress;
+            }
+        }
+
+        [Test]
+        public void OpenFromDevice_TheProjectSavedToTheDeviceOpensWithItsItems()
+        {
+            _Plugged = PlainUsbDevice.Plug(0x0123);
+            _Plugged.DeviceUid = ProgramSession.Main.AllBaseObjects.OfType<IBaseDevice>().First(d => d.Id == "Cyvofen_Id_Dev_0_FMSC_Master_Eco").UsbActions.DeviceUniqueId;
+            // Save to device (a project not yet saved is saved first, here to a file), a new project, then Open from device
+            _Folder = new DeviceFolder();
+            _Folder.New();
+            CheckAndBuildTests.AddMasterSlaveAndAppModule(_Folder.MainProject);
+            string file = Path.GetTempFileName();
+            _Folder.SaveToFile(file);
+            File.Delete(file);
+            _Folder.SaveToDevice();
+            _Folder.New();
+
+            _Folder.LoadFromDevice();
+
+            CollectionAssert.AreEquivalent(new[] { "Cyvofen_Id_Dev_0_FMSC_Master_Eco", "Cyvofen_Id_Dev_0_FMSC_StandardSlave_Basic" }, _Folder.MainProject.Get.PassiveDevice.All().Select(d => d.Id));
+            Assert.AreEqual(1, _Folder.MainProject.GetCore.PassiveAppModul.All().Count);
         }
 
         [Test]

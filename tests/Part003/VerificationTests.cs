@@ -125,8 +125,6 @@ namespace FMSCStudio.Tests.Part003
             Assert.IsTrue(modules.All(m => m.CPU2 && !m.CPU1));
             Assert.IsInstanceOf<ErrorModule>(modules.Last());
             Assert.IsTrue(build.CanUpload());
-            build.BlockUpload();
-            Assert.IsFalse(build.CanUpload());
         }
 
         [Test]

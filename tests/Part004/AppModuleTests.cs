@@ -49,12 +49,13 @@ namespace FMSCStudio.Tests.Part004
             Log.Global = _Log;
         }
 
-        /// <summary>OnDrop: the port at its field, stored together with the new item it belongs to.</summary>
+        /// <summary>OnDrop: the port at its field, stored together with the new item it belongs to; the call positions sorted.</summary>
         private ActivePort drop(ActivePort port, int x, int y, iDataItem newItem = null)
         {
             port.X = x;
             port.Y = y;
             _Project.Update(newItem == null ? new iDataItem[] { port } : new iDataItem[] { newItem, port });
+            _Project.SortCallPositions();
             return port;
         }
 
@@ -107,7 +108,6 @@ namespace FMSCStudio.Tests.Part004
             // CombinationProjectViewControl's drag: the block with its port, bound to the main project it goes to
             PassiveCombination block = new PassiveCombination(combination.BaseCombination, combination.Name);
             drop(new ActivePort(block.Ports[0], combination.BaseCombination.Ports[0], _Project), 20, 10, block);
-            _Project.SortCallPositions();
             place(master(), "-BI4", 2, 10);
 
             Assert.IsNull(ProgramSession.Connect(_Project, "-BI4-C1", "Combination-Port-C1"));
@@ -141,6 +141,7 @@ namespace FMSCStudio.Tests.Part004
             moved.X = 13;
             moved.Y = 20;
             _Project.Update(moved);
+            _Project.SortCallPositions();
             ProgramSession.WaitForRouter(_Project);
 
             assertRunningWithWholeNets();
@@ -156,7 +157,7 @@ namespace FMSCStudio.Tests.Part004
             IBaseAppModule module = ProgramSession.Main.AllowedBaseObjects.OfType<IBaseAppModule>().First();
             PassiveAppModule passive = new PassiveAppModule((iBaseObject)module);
             drop(new ActivePort(passive.Ports[0], module.Ports[0], _Project), 30, 5, passive);
-            Assert.AreEqual(1, _Project.GetCore.PassiveAppModul.All().Count);
+            Assert.AreEqual(0, _Project.GetCore.PassiveAppModul.All().Single().CallPosition, "the dropped module has no call position");
             string[] unconnected = { "Cyvofen_Id_Build_Error_Generate_AppModuleCalls_checkMinimalConnectionPresent_InputsNotConnected",
                 "Cyvofen_Id_Build_Error_Generate_AppModuleCalls_checkMinimalConnectionPresent_OutputsNotConnected", "Cyvofen_Id_BuildError_DevicePort_NotConnected" };
             CollectionAssert.IsSubsetOf(unconnected, _Folder.CheckProject().Select(e => e.MessageId).ToArray());

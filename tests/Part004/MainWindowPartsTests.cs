@@ -132,9 +132,10 @@ namespace FMSCStudio.Tests.Part004
             object before = dialogType.GetValue(AccessManagement.GetInstance());
             dialogType.SetValue(AccessManagement.GetInstance(), typeof(PasswordDialog));
             PasswordDialog.Asked.Clear();
+            ProjectFolder opened = ProgramSession.NewProjectFolder();
             try
             {
-                Assert.IsNotNull(ProgramSession.NewProjectFolder().LoadFromFile(file), "the project did not open with its password");
+                Assert.IsNotNull(opened.LoadFromFile(file), "the project did not open with its password");
             }
             finally
             {
@@ -142,6 +143,7 @@ namespace FMSCStudio.Tests.Part004
                 File.Delete(file);
             }
             CollectionAssert.AreEqual(new[] { PasswordAccessMode.FullAccess }, PasswordDialog.Asked);
+            Assert.IsFalse(opened.PasswortSchutzModule.VerifyPassword("Secret13"), "a wrong password is taken");
         }
 
         [Test]

@@ -3,12 +3,14 @@ using System.Threading;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
+using Cyvofen.Core.Message;
 using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Active;
 using Cyvofen.Fmsc.Projects.Data.Passive;
 using Cyvofen.Fmsc.Projects.Interfaces;
+using Cyvofen.FMSCStudio.MainWindow.PassiveViewControls.ChangeDeviceNbr;
 using Cyvofen.FMSCStudio.PrjFolder;
 using NUnit.Framework;
 
@@ -103,6 +105,7 @@ namespace FMSCStudio.Tests.Part004
             iActivePort moved = _Project.Get.ActivePort.ByIndex(((iDataItem)output.MyOwner).Index);
             moved.Y = 20;
             add(moved);
+            _Project.SortCallPositions();
             ProgramSession.WaitForRouter(_Project);
             string rerouted = route();
             StringAssert.Contains(_Project.Get.ActiveConnector.ByIndex(output.Index).Position + "/", rerouted);
@@ -141,15 +144,22 @@ namespace FMSCStudio.Tests.Part004
         }
 
         [Test]
-        public void AddUndoAdd_TheNewItemHasTheSameIndexInBothStores_ItsLaterChangeReachesTheVerification()
+        public void AddUndoAdd_TheNewItemHasTheSameIndexInBothStores_ItsRenumberingReachesTheVerification_17IsRefused()
         {
             device(Master);
             device(Slave);
             _Folder.Undo();
             PassiveDevice again = device(Slave);
+            int number = again.DeviceNr;
 
             Assert.AreEqual(Slave, verification.GetCore.PassiveDevice.ByIndex(again.Index).Id);
-            again.DeviceNr = 7;
+            // the device's context menu: its number dialog on the project's numbers, then the project stores the device
+            DeviceNumber dialog = new DeviceNumber(again, _Project.Get.PassiveDevice.All().Select(d => d.DeviceNr).ToArray(), Messages.Global);
+            dialog.SelectedDeviceNbr.Value = 17;
+            dialog.SaveNewDeviceNbr();
+            Assert.AreEqual(number, again.DeviceNr, "17 is no slave's number");
+            dialog.SelectedDeviceNbr.Value = 7;
+            dialog.SaveNewDeviceNbr();
             _Project.Update(again);
             Assert.AreEqual(7, verification.GetCore.PassiveDevice.ByIndex(again.Index).DeviceNr);
         }
