@@ -64,13 +64,6 @@ namespace FMSCStudio.Tests.Part004
             return _Project.Get.ActiveConnector.All().Single(c => c.Id.EndsWith(idEnd));
         }
 
-        private PassiveDevice master()
-        {
-            PassiveDevice master = new PassiveDevice(ProgramSession.Main.AllBaseObjects.OfType<iBaseDeviceMaster>().Cast<iBaseObject>().First());
-            _Project.Update(master);
-            return master;
-        }
-
         private ActivePort place(PassiveDevice device, string port, int x, int y)
         {
             iPassivePort passive = device.Ports.Single(p => p.Id.EndsWith(port));
@@ -93,7 +86,7 @@ namespace FMSCStudio.Tests.Part004
         /// <summary>BI1 wired to O1 at the given field; O1's connector lies one field left of it.</summary>
         private PassiveDevice line(int x, int y)
         {
-            PassiveDevice device = master();
+            PassiveDevice device = ProgramSession.AddMaster(_Project);
             place(device, "-BI1", 2, 10);
             place(device, "-O1", x, y);
             Assert.IsNull(ProgramSession.Connect(_Project, "-BI1-C1", "-O1-C1"));
@@ -108,7 +101,7 @@ namespace FMSCStudio.Tests.Part004
             // CombinationProjectViewControl's drag: the block with its port, bound to the main project it goes to
             PassiveCombination block = new PassiveCombination(combination.BaseCombination, combination.Name);
             drop(new ActivePort(block.Ports[0], combination.BaseCombination.Ports[0], _Project), 20, 10, block);
-            place(master(), "-BI4", 2, 10);
+            place(ProgramSession.AddMaster(_Project), "-BI4", 2, 10);
 
             Assert.IsNull(ProgramSession.Connect(_Project, "-BI4-C1", "Combination-Port-C1"));
             Assert.AreEqual(connector("-BI4-C1").Net, connector("Combination-Port-C1").Net);

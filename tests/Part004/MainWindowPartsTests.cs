@@ -38,13 +38,6 @@ namespace FMSCStudio.Tests.Part004
     {
         private const string Master = "Cyvofen_Id_Dev_0_FMSC_Master_Eco";
 
-        private static PassiveDevice master(ProjectFolder folder)
-        {
-            PassiveDevice device = new PassiveDevice(ProgramSession.Main.AllBaseObjects.First(o => ((IBaseIdObject)o).Id == Master));
-            folder.MainProject.Update(device);
-            return device;
-        }
-
         [Test]
         public void Overview_AClickIsTakenBackToTheProjectsScale()
         {
@@ -65,7 +58,7 @@ namespace FMSCStudio.Tests.Part004
         public void DeviceConfiguration_AChangedInputOrCounterValueIsStoredInTheProject_DefaultsRestoresTheInput_ItOpensOnTheMasterAndTheSlave()
         {
             ProjectFolder folder = ProgramSession.NewProjectFolder();
-            PassiveDevice device = master(folder);
+            PassiveDevice device = ProgramSession.AddMaster(folder.MainProject);
             // group A as the inputs' control (InputControl) builds it for DeviceType0_Config: new inputs and encoder/counter
             Func<IInputGroup> groupA = () => (IInputGroup)Activator.CreateInstance(typeof(InputControl).Assembly.GetType(typeof(InputControl).Namespace + ".DeviceConfigGroup"),
                 device.Id + "+Inputs+A", device, new Cyvofen.Core.MVVM.DialogService());
@@ -218,7 +211,7 @@ namespace FMSCStudio.Tests.Part004
         public void Check_AFlagUsedOnce_ReachesTheWarningsOfTheErrorList()
         {
             ProjectFolder folder = ProgramSession.NewProjectFolder();
-            master(folder);
+            ProgramSession.AddMaster(folder.MainProject);
             PassiveFlag flag = new PassiveFlag((BaseObject)ProgramSession.Main.AllBaseObjects.First(o => o is IBaseFlag));
             folder.MainProject.Update(flag);
             // one use of the flag, as the flag view drags it onto the workspace

@@ -14,6 +14,7 @@ using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Devices;
 using Cyvofen.Fmsc.Projects;
+using Cyvofen.Fmsc.Projects.Data.Passive;
 using Cyvofen.Fmsc.Rules;
 using Cyvofen.FMSCStudio;
 using Cyvofen.FMSCStudio.PrjFolder;
@@ -98,6 +99,14 @@ namespace FMSCStudio.Tests.Part004
         {
             return new ProjectFolder(Main, Combination, Simulator, Layout, Log.Global, new Size(10, 10), false,
                 dialogs ?? new DialogServiceStub(), new FileStreamWrap());
+        }
+
+        /// <summary>The shipped master added to the project, as a drop of the device list adds it.</summary>
+        public static PassiveDevice AddMaster(IMainProject project)
+        {
+            PassiveDevice master = new PassiveDevice(Main.AllBaseObjects.OfType<iBaseDeviceMaster>().Cast<iBaseObject>().First());
+            project.Update(master);
+            return master;
         }
 
         /// <summary>

@@ -21,17 +21,12 @@ namespace FMSCStudio.Tests.Part004
     [TestFixture]
     public class ProjectJobTests
     {
-        private static void addMaster(ProjectFolder folder)
-        {
-            folder.MainProject.Update(new PassiveDevice(ProgramSession.Main.AllBaseObjects.OfType<iBaseDeviceMaster>().Cast<iBaseObject>().First()));
-        }
-
         [Test]
         public void Build_WithErrors_KeepsThemOnTheBuild_NoUpload_TheProjectIsStillStored()
         {
             ProjectFolder folder = ProgramSession.NewProjectFolder();
             folder.New();
-            addMaster(folder);
+            ProgramSession.AddMaster(folder.MainProject);
             folder.MainProject.Name = "Line 4";
             bool? executable = null;
             folder.EventBuildIsExecutable += e => executable = e;
@@ -81,7 +76,7 @@ namespace FMSCStudio.Tests.Part004
             string file = folderPath + "\\Line 4.fsp";
             SimulatorFolder folder = new SimulatorFolder(new DialogServiceStub { Test_SfdReturn = true, Test_SfdFilename = file });
             folder.New();
-            addMaster(folder);
+            ProgramSession.AddMaster(folder.MainProject);
             folder.NextName = "Sim 1";
             folder.NewSimulator();
             folder.NewSimulator();
