@@ -65,9 +65,15 @@ namespace FMSCStudio.Tests.Part004
             IInputGroup group = groupA();
             iInput input = group.I1;
             iEncoderCounter counter = group.EncoderCounter;
+            // a new counter is off and I3 a normal input; Defaults keeps the off counter's resolution in its range
+            Assert.AreEqual(eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive, counter.CurrentMode);
+            Assert.AreEqual(eIN_Mode.Normal, group.I3.Mode);
+            counter.Restore();
+            Assert.IsTrue(counter.Resolution.IsValueValid, "resolution " + counter.Resolution.TextValue + " off its range");
 
             input.OnFilter.TextValue = "42";
             input.ExternalTestMode.Value = eIN_ExternalTestMode.TestWithOutput1;
+            counter.SelectedMode.Value = counter.AllModes.Single(m => (string)m.Tag == eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3.ToString());
             counter.MaximumSpeed.TextValue = "100";
 
             Func<iInput> stored = () => folder.MainProject.Get.DeviceInitDataInput.ByBinding(device).Single(i => i.Id == input.Id);

@@ -275,16 +275,18 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
 
         /// <summary>
         /// Gives the resolution the default of its base device init value for the movement type,
-        /// looked up as the constructors look up the init values, through its binding item, so the
-        /// change is stored as an edit is; the other settings have no init value. Selects the
-        /// stored mode again.
+        /// looked up as the constructors look up the init values, or while the counter is off its
+        /// off limit (1, as calcMinMaxValues sets it), through its binding item, so the change is
+        /// stored as an edit is; the other settings have no init value. Selects the stored mode
+        /// again.
         /// </summary>
         public new void Restore()
         {
             String ownerId = Cyvofen.Core.Tools.CreateBasePortId(Id);
             IBaseDevice baseDevice = _GebundenesProject.Get.PassiveDevice.ByIndex(BindIndex).GetBase() as IBaseDevice;
             String extension = (_MovementType.Value == eEC_MovementType.Linear) ? Id_Extensions.Init_LinResolution : Id_Extensions.Init_RotResolution;
-            _Resolution.TextValue = Convert.ToString(baseDevice.InitValues.First(v => v.Id == ownerId + extension).Default);
+            _Resolution.TextValue = (CurrentMode == eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive) ? Convert.ToString(_Resolution.Min)
+                : Convert.ToString(baseDevice.InitValues.First(v => v.Id == ownerId + extension).Default);
             _SelectedMode.Value = modeItem(CurrentMode);
         }
         #endregion

@@ -220,7 +220,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
 
             // Mode has no binding wrapper of its own; the view reaches it through SelectedMode and
             // AllModes, which createBindItems sets up.
-            _Mode = new DataItemElementVerificationValue(ColumnName_Mode, eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3);
+            _Mode = new DataItemElementVerificationValue(ColumnName_Mode, eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive);
             _pItemsList.Add(_Mode);
 
             DataItemElementVerificationValue item_movementtype = new DataItemElementVerificationValue(ColumnName_MovementType, eEC_MovementType.Linear);
