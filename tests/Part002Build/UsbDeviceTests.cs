@@ -114,31 +114,17 @@ namespace FMSCStudio.Tests.Part002Build
             Assert.IsNull(run(new UsbTransfer(device), t => t.UploadModulesAsync(new UsbTransferData.UploadData { Modules = modules })), "the upload was cancelled");
         }
 
-        [Test]
-        public void SaveToDevice_TheProjectIsConfirmedByItsHashAndThenShownByTheDevice()
-        {
-            IConnectedDevice device = plug();
-            BuildMain build = project("Line 4");
-            upload(device, build.GetModules());
-
-            Assert.IsTrue(new ShowAndConfirmHash(build, device).AreHashesEqual(), "the device's project id is not the build's");
-            Assert.IsFalse(new ShowAndConfirmHash(project("Line 5"), device).AreHashesEqual(), "another project's hash was confirmed");
-            Assert.IsNull(device.UnlockProject());
-            device.Refresh();
-            Assert.AreEqual(ConnectedDeviceState.Running, device.DeviceState);
-            Assert.AreEqual("Line 4", device.ProjectName.ProjectName);
-            CollectionAssert.AreEqual(build.Modul_ProjectID.ProjectHash, device.ProjectId.ProjectHash);
-        }
-
         /// <summary>
         /// The window's project folder with the Device menu's dialogs: the selection picks the plugged device, the
         /// progress window runs UsbTransfer's upload or download and hands on the downloaded modules as the window's
-        /// handler does; the hash window is not shown.
+        /// handler does; the hash window is not shown, its view model is kept.
         /// </summary>
         private class DeviceFolder : ProjectFolder
         {
             public DeviceFolder() : base(ProgramSession.Main, ProgramSession.Combination, ProgramSession.Simulator, ProgramSession.Layout, Log.Global,
                 new Size(10, 10), false, new DialogServiceStub { Test_MsgboxReturn = MessageBoxResult.Yes }, new FileStreamWrap()) { }
+
+            public IShowAndConfirmHash Hash;
 
             protected override IUsbDeviceSelectionGui CreateUsbDeviceSelectionGui(UsbActions usbAction, IBaseDevice[] baseDevices, IConnectedDeviceManager deviceManager, IProjectFolder projectFolder)
             {
@@ -149,6 +135,7 @@ namespace FMSCStudio.Tests.Part002Build
 
             protected override IHashAnzeige CreateShowAndConfirmHashView(IShowAndConfirmHash viewModel)
             {
+                Hash = viewModel;
                 return A.Fake<IHashAnzeige>();
             }
 
@@ -165,19 +152,44 @@ namespace FMSCStudio.Tests.Part002Build
             }
         }
 
-        [Test]
-        public void OpenFromDevice_TheProjectSavedToTheDeviceOpensWithItsItems()
+        /// <summary>Save to device of the project "Line 4" of master, slave and app module (a project not yet saved is saved first, here to a file).</summary>
+        private DeviceFolder saveToDevice()
         {
             _Plugged = PlainUsbDevice.Plug(0x0123);
             _Plugged.DeviceUid = ProgramSession.Main.AllBaseObjects.OfType<IBaseDevice>().First(d => d.Id == "Cyvofen_Id_Dev_0_FMSC_Master_Eco").UsbActions.DeviceUniqueId;
-            // Save to device (a project not yet saved is saved first, here to a file), a new project, then Open from device
-            _Folder = new DeviceFolder();
-            _Folder.New();
-            CheckAndBuildTests.AddMasterSlaveAndAppModule(_Folder.MainProject);
+            DeviceFolder folder = new DeviceFolder();
+            _Folder = folder;
+            folder.New();
+            CheckAndBuildTests.AddMasterSlaveAndAppModule(folder.MainProject);
+            folder.MainProject.Name = "Line 4"; // Save as names it after its file, SaveToFile(file) does not
             string file = Path.GetTempFileName();
-            _Folder.SaveToFile(file);
+            folder.SaveToFile(file);
             File.Delete(file);
-            _Folder.SaveToDevice();
+            folder.SaveToDevice();
+            return folder;
+        }
+
+        [Test]
+        public void SaveToDevice_TheProjectIsConfirmedByItsHashAndThenShownByTheDevice()
+        {
+            DeviceFolder folder = saveToDevice();
+            IConnectedDevice device = folder.ConnectedDeviceManager.ConnectedDevices.Single();
+
+            Assert.IsTrue(folder.Hash.AreHashesEqual(), "the device's project id is not the build's");
+            Assert.IsFalse(new ShowAndConfirmHash(project("Line 5"), device).AreHashesEqual(), "another project's hash was confirmed");
+            // as the progress window does once the hash is confirmed
+            Assert.IsNull(device.UnlockProject());
+            device.Refresh();
+            Assert.AreEqual(ConnectedDeviceState.Running, device.DeviceState);
+            Assert.AreEqual("Line 4", device.ProjectName.ProjectName);
+            CollectionAssert.AreEqual(folder.BuildMain.Modul_ProjectID.ProjectHash, device.ProjectId.ProjectHash);
+        }
+
+        [Test]
+        public void OpenFromDevice_TheProjectSavedToTheDeviceOpensWithItsItems()
+        {
+            // Save to device, a new project, then Open from device
+            saveToDevice();
             _Folder.New();
 
             _Folder.LoadFromDevice();

@@ -98,7 +98,8 @@ namespace FMSCStudio.Tests.Part004
         {
             CombinationProject combination = _Project.NewCombination("Press");
             combination.Update(new PassiveCombinationInput(ProgramSession.Combination.AllBaseObjects.OfType<BaseCombinationInput>().First()));
-            // CombinationProjectViewControl's drag: the block with its port, bound to the main project it goes to
+            // the block and its port bound to the main project, built here as CombinationProjectViewControl's
+            // handler_OnMouseMove builds them for the drag (that handler needs WPF's drag: its line is checked by reading)
             PassiveCombination block = new PassiveCombination(combination.BaseCombination, combination.Name);
             drop(new ActivePort(block.Ports[0], combination.BaseCombination.Ports[0], _Project), 20, 10, block);
             place(ProgramSession.AddMaster(_Project), "-BI4", 2, 10);

@@ -198,6 +198,7 @@ namespace FMSCStudio.Tests.Part004
             PassiveAppModule passive = new PassiveAppModule((iBaseObject)module);
             ActivePort port = new ActivePort(passive.Ports[0], module.Ports[0], folder.MainProject);
             folder.MainProject.Update(new iDataItem[] { passive, port });
+            folder.MainProject.SortCallPositions();
             // the editor the AppConfig dialog (a double click on the port) shows for the module's decimal value
             IConfigDezimal value = (IConfigDezimal)module.Configuration.Elements.Single();
             ConfigControlDecimal editor = new ConfigControlDecimal(folder.MainProject, port, value, Messages.Global);
