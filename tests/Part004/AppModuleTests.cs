@@ -83,13 +83,14 @@ namespace FMSCStudio.Tests.Part004
             }
         }
 
-        /// <summary>BI1 wired to O1 at the given field; O1's connector lies one field left of it.</summary>
-        private PassiveDevice line(int x, int y)
+        /// <summary>BI1 at (5;5) wired to O1 at (30;20): the simple route jogs down at column 19, from row 6 to row 21.</summary>
+        private PassiveDevice line()
         {
             PassiveDevice device = ProgramSession.AddMaster(_Project);
-            place(device, "-BI1", 2, 10);
-            place(device, "-O1", x, y);
+            place(device, "-BI1", 5, 5);
+            place(device, "-O1", 30, 20);
             Assert.IsNull(ProgramSession.Connect(_Project, "-BI1-C1", "-O1-C1"));
+            Assert.IsNotEmpty(_Project.Get.ActiveNetSegment.AtGridPoint(new GridPoint(19, 13)));
             return device;
         }
 
@@ -109,12 +110,11 @@ namespace FMSCStudio.Tests.Part004
         }
 
         [Test]
-        public void APortDroppedAcrossALine_TheLineGoesAround_ItsConnectorIsWired()
+        public void APortDroppedWithItsConnectorOnALine_TheLineGoesAround_ItsConnectorIsWired()
         {
-            PassiveDevice device = line(30, 10);
-            // BI2's body across the line, its connector on it
-            Assert.IsNotEmpty(_Project.Get.ActiveNetSegment.AtGridPoint(new GridPoint(17, 11)));
-            place(device, "-BI2", 13, 10);
+            PassiveDevice device = line();
+            // BI2's connector (19;13) on the jog
+            place(device, "-BI2", 15, 12);
             ProgramSession.WaitForRouter(_Project);
             place(device, "-O2", 40, 20);
 
@@ -125,14 +125,13 @@ namespace FMSCStudio.Tests.Part004
         [Test]
         public void AWiredPortMovedWithItsConnectorOntoAnotherNetsLine_BothNetsAreRoutedAgain()
         {
-            PassiveDevice device = line(30, 30);
+            PassiveDevice device = line();
             iActivePort moved = _Project.Get.ActivePort.ByIndex(place(device, "-BI2", 2, 40).Index);
             place(device, "-O2", 40, 40);
             Assert.IsNull(ProgramSession.Connect(_Project, "-BI2-C1", "-O2-C1"));
-            // the line jogs down at column 17; BI2's body stays left of it, its connector lands on it
-            Assert.IsNotEmpty(_Project.Get.ActiveNetSegment.AtGridPoint(new GridPoint(17, 21)));
-            moved.X = 13;
-            moved.Y = 20;
+            // BI2's body stays left of the jog, its connector (19;13) lands on it
+            moved.X = 15;
+            moved.Y = 12;
             _Project.Update(moved);
             _Project.SortCallPositions();
             ProgramSession.WaitForRouter(_Project);

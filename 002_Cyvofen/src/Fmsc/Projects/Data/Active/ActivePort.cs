@@ -2267,9 +2267,8 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
                 GridPoint EndePoint = new GridPoint(netSeg.X + netSeg.Width + dirX, netSeg.Y + netSeg.Height + dirY);
                 while (actPoint.X != EndePoint.X || actPoint.Y != EndePoint.Y)
                 {
-                    // überprüfen ob der Punkt innerhalb des Colition Rec liegt oder ein Connector eines anderen Netzes darauf liegt, wenn ja dann müssen Netze gelöscht werden
-                    if (actPoint.X >= xColRec.X && actPoint.X < xColRec.Right && actPoint.Y >= xColRec.Y && actPoint.Y < xColRec.Bottom
-                        || this.ActiveConnectors.Exists(c => c.Net != netSeg.Net && c.Position == actPoint))
+                    // überprüfen ob der Punkt innerhalb des Colition Rec liegt, wenn ja dann müssen Netze gelöscht werden
+                    if (actPoint.X >= xColRec.X && actPoint.X < xColRec.Right && actPoint.Y >= xColRec.Y && actPoint.Y < xColRec.Bottom)
                     {
                         List<IActiveNetSegment> allSegmentsInNetToDelete = this._GebundenesProject.Get.ActiveNetSegment.RelatedActiveNetSegments(netSeg);
                         // The hit segment is added to its related segments so that the whole net
