@@ -117,7 +117,7 @@ namespace FMSCStudio.Tests.Part002Build
         /// <summary>
         /// The window's project folder with the Device menu's dialogs: the selection picks the plugged device, the
         /// progress window runs UsbTransfer's upload or download and hands on the downloaded modules as the window's
-        /// handler does; the hash window is not shown, its view model is kept.
+        /// handler does, answering true as after a transfer without errors; the hash window is not shown, its view model is kept.
         /// </summary>
         private class DeviceFolder : ProjectFolder
         {
@@ -147,7 +147,7 @@ namespace FMSCStudio.Tests.Part002Build
                 transfer.EventDownloadFinished += (modules1, modules2) => { cpu1 = modules1; cpu2 = modules2; };
                 A.CallTo(() => progress.UploadProject(A<List<IModul>>._, A<IHashAnzeige>._)).Invokes((List<IModul> modules, IHashAnzeige hash) => upload(device, modules.ToArray()));
                 A.CallTo(() => progress.DownloadProject()).Invokes(() => Assert.IsNull(run(transfer, t => t.DownloadUserModulesAsync())));
-                A.CallTo(() => progress.ShowDialog()).Invokes(() => progress.EventDownloadFinished += Raise.With<UsbTransferProgressGui.DelegateDownloadFinished>(cpu1, cpu2));
+                A.CallTo(() => progress.ShowDialog()).Invokes(() => progress.EventDownloadFinished += Raise.With<UsbTransferProgressGui.DelegateDownloadFinished>(cpu1, cpu2)).Returns(true);
                 return progress;
             }
         }
@@ -165,7 +165,7 @@ namespace FMSCStudio.Tests.Part002Build
             string file = Path.GetTempFileName();
             folder.SaveToFile(file);
             File.Delete(file);
-            folder.SaveToDevice();
+            Assert.IsTrue(folder.SaveToDevice(), "Save to device failed");
             return folder;
         }
 

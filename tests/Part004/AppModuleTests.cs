@@ -32,6 +32,7 @@ namespace FMSCStudio.Tests.Part004
         [SetUp]
         public void NewProject()
         {
+            Assert.IsNotNull(ProgramSession.Main); // its start sets a real log, so it comes before the stand-in
             _Log = Log.Global;
             Log.Global = A.Fake<ILog>();
             // the router posts its results to the context of the thread that connects, the window's in the program

@@ -550,7 +550,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.ActiveViewControls
         }
 
         /// <summary>
-        /// The dropped port is placed with its top left field under the cursor; a drop onto another
+        /// The dropped port is placed with its bounds' top left field under the cursor; a drop onto another
         /// port is refused. A new app module or combination is stored together with its port.
         /// </summary>
         protected override void OnDrop(DragEventArgs e)
