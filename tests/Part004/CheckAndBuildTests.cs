@@ -1,11 +1,14 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using Cyvofen.Core.Interfaces;
+using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Message;
 using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.Modules;
+using Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0;
 using Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs;
 using Cyvofen.Fmsc.Devices.InitData.UserInput.SafetyOutputs;
 using Cyvofen.Fmsc.Projects;
@@ -50,6 +53,32 @@ namespace FMSCStudio.Tests.Part004
             byte[] cpu1 = folder.BuildMain.GetModules().Single(m => m.ModulNumber == 103).BinData;
             byte[] cpu2 = saved.Single(m => m.CPU2 && !m.CPU1 && m.ModulNumber == 118).BinData;
             CollectionAssert.AreEqual(cpu1.Take(cpu1.Length - 8), cpu2.Take(cpu2.Length - 8), "CPU2's program lacks the app module's call");
+        }
+
+        [Test]
+        public void ARotaryCounterOnInput3_PassesTheCheck_TheBuildWritesItsValues_SwitchedOffItIsBuiltOff()
+        {
+            ProjectFolder folder = ProgramSession.NewProjectFolder();
+            folder.New();
+            AddMasterSlaveAndAppModule(folder.MainProject);
+            // the master's group A opened as InputControl opens it (DeviceConfigGroup), its counter set as the device configuration test sets it
+            PassiveDevice master = (PassiveDevice)folder.MainProject.Get.PassiveDevice.All().Single(d => d.DeviceNr == 0);
+            iEncoderCounter counter = ((IInputGroup)Activator.CreateInstance(typeof(InputControl).Assembly.GetType(typeof(InputControl).Namespace + ".DeviceConfigGroup"),
+                master.Id + "+Inputs+A", master, new Cyvofen.Core.MVVM.DialogService())).EncoderCounter;
+            counter.SelectedMode.Value = counter.AllModes.Single(m => (string)m.Tag == eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3.ToString());
+            counter.MovementType.Value = eEC_MovementType.Rotary;
+            counter.Resolution.TextValue = "15";
+            counter.MaximumSpeed.TextValue = "300";
+
+            // module 104's block of the master's counter A (data id 9): mode, direction, resolution, standstill and maximum speed, movement type
+            foreach (byte[] block in new[] { new byte[] { 9, 2, 0, 15, 0, 1, 0, 44, 1, 1 }, new byte[] { 9, 0, 0, 1, 0, 1, 0, 1, 0, 1 } })
+            {
+                CollectionAssert.IsEmpty(folder.CheckProject().Where(e => !e.IsWarning).Select(e => e.MessageId));
+                folder.Build();
+                StringAssert.Contains(BitConverter.ToString(block), BitConverter.ToString(folder.BuildMain.GetModules().Single(m => m.ModulNumber == 104).BinData));
+                // switched off again: the check's load puts the hidden values back to the off range 1..1
+                counter.SelectedMode.Value = counter.AllModes.Single(m => (string)m.Tag == eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive.ToString());
+            }
         }
 
         /// <summary>The project that builds: master and slave configured, app module 500 joined to the master and configured.</summary>

@@ -107,9 +107,9 @@ namespace Cyvofen.CyraBex.Data
             // works them out. While the counter is off all three ranges keep the 1..1 set above.
             if (CurrentMode != eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive)
             {
-                // A_B mode divides by 1; the counter and the other encoder mode divide by 4. For
-                // example, a speed base of 8000 gives a limit four times lower outside A_B.
-                int usage = CurrentMode == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB_In1_In2 ? 1 : 4;
+                // A_B mode and the counter divide by 1; the other encoder mode divides by 4. For
+                // example, a speed base of 8000 gives a limit four times lower in A_B_0.
+                int usage = CurrentMode == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3 ? 4 : 1;
 
                 if (_MovementType.Value == eEC_MovementType.Linear)
                 {

@@ -46,9 +46,10 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
         /// <summary>
         /// Works out the limits. While the counter is off every range is 1 to 1. Otherwise the
         /// resolution range comes from the base device for the movement type, the maximum speed
-        /// reaches from 1 to the speed calculation base times 1000 divided by the resolution, and
-        /// the standstill speed from 1 to the maximum speed. For example, base 3 and resolution 2
-        /// give a maximum speed of at most 1500.
+        /// reaches from 1 to the speed calculation base (linear: times 1000) divided by the
+        /// resolution and by 4 in the A_B_0 encoder mode (1 in A_B and counter mode), as 003's
+        /// check works it out, and the standstill speed from 1 to the maximum speed. For example,
+        /// a linear counter with base 3 and resolution 2 gives a maximum speed of at most 1500.
         /// </summary>
         private void calcMinMaxValues()
         {
@@ -65,8 +66,9 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
             _Resolution.Max = linear ? LinMaxRes : RotMaxRes;
 
             int resolution = Math.Max(1, _Resolution.Value);
+            int usage = CurrentMode == eEC_Mode.Cyvofen_Id_EncoderCounter_EncoderAB0_In1_In2_In3 ? 4 : 1;
             _MaximumSpeed.Min = 1;
-            _MaximumSpeed.Max = Math.Max(1, (linear ? LinMaxSpeedCalc : RotMaxSpeedCalc) * 1000 / resolution);
+            _MaximumSpeed.Max = Math.Max(1, (linear ? LinMaxSpeedCalc * 1000 : RotMaxSpeedCalc) / resolution / usage);
 
             _StandstillSpeed.Min = 1;
             _StandstillSpeed.Max = Math.Max(1, _MaximumSpeed.Value);

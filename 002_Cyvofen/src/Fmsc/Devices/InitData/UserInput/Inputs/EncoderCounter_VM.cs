@@ -572,8 +572,8 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs
             createBindItems();
 
             // Loaded values can fall outside limits that were worked out again from the current
-            // device defaults; in counter mode each value that fails is reset to its lower limit.
-            if (CurrentMode == eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3)
+            // device defaults; while the counter is off each value that fails is reset to 1.
+            if (CurrentMode == eEC_Mode.Cyvofen_Id_EncoderCounter_NotActive)
             {
                 if (!_Resolution.IsValueValid)
                 {
