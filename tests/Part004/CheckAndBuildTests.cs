@@ -8,7 +8,6 @@ using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Message;
 using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.Modules;
-using Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0;
 using Cyvofen.Fmsc.Devices.InitData.UserInput.Inputs;
 using Cyvofen.Fmsc.Devices.InitData.UserInput.SafetyOutputs;
 using Cyvofen.Fmsc.Projects;
@@ -63,8 +62,7 @@ namespace FMSCStudio.Tests.Part004
             AddMasterSlaveAndAppModule(folder.MainProject);
             // the master's group A opened as InputControl opens it (DeviceConfigGroup), its counter set as the device configuration test sets it
             PassiveDevice master = (PassiveDevice)folder.MainProject.Get.PassiveDevice.All().Single(d => d.DeviceNr == 0);
-            iEncoderCounter counter = ((IInputGroup)Activator.CreateInstance(typeof(InputControl).Assembly.GetType(typeof(InputControl).Namespace + ".DeviceConfigGroup"),
-                master.Id + "+Inputs+A", master, new Cyvofen.Core.MVVM.DialogService())).EncoderCounter;
+            iEncoderCounter counter = ProgramSession.OpenInputGroup(master, "A").EncoderCounter;
             counter.SelectedMode.Value = counter.AllModes.Single(m => (string)m.Tag == eEC_Mode.Cyvofen_Id_EncoderCounter_CounterInput3.ToString());
             counter.MovementType.Value = eEC_MovementType.Rotary;
             counter.Resolution.TextValue = "15";

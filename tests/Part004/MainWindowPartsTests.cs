@@ -60,8 +60,7 @@ namespace FMSCStudio.Tests.Part004
             ProjectFolder folder = ProgramSession.NewProjectFolder();
             PassiveDevice device = ProgramSession.AddMaster(folder.MainProject);
             // group A as the inputs' control (InputControl) builds it for DeviceType0_Config: new inputs and encoder/counter
-            Func<IInputGroup> groupA = () => (IInputGroup)Activator.CreateInstance(typeof(InputControl).Assembly.GetType(typeof(InputControl).Namespace + ".DeviceConfigGroup"),
-                device.Id + "+Inputs+A", device, new Cyvofen.Core.MVVM.DialogService());
+            Func<IInputGroup> groupA = () => ProgramSession.OpenInputGroup(device, "A");
             IInputGroup group = groupA();
             iInput input = group.I1;
             iEncoderCounter counter = group.EncoderCounter;

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -13,6 +14,7 @@ using Cyvofen.Core.Wrappers;
 using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Devices;
+using Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0;
 using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Projects.Data.Passive;
 using Cyvofen.Fmsc.Rules;
@@ -107,6 +109,13 @@ namespace FMSCStudio.Tests.Part004
             PassiveDevice master = new PassiveDevice(Main.AllBaseObjects.OfType<iBaseDeviceMaster>().Cast<iBaseObject>().First());
             project.Update(master);
             return master;
+        }
+
+        /// <summary>A group of the device configuration ("A" or "B"), as InputControl opens it: new inputs and encoder/counter.</summary>
+        public static IInputGroup OpenInputGroup(PassiveDevice device, string group)
+        {
+            return (IInputGroup)Activator.CreateInstance(typeof(InputControl).Assembly.GetType(typeof(InputControl).Namespace + ".DeviceConfigGroup"),
+                device.Id + "+Inputs+" + group, device, new Cyvofen.Core.MVVM.DialogService());
         }
 
         /// <summary>
