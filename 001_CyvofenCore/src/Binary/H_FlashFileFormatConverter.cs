@@ -129,11 +129,14 @@ namespace Cyvofen.Core.Binary
                             // to 0xFFFF are accepted.
                             if (binAdress < (pFlashEnd - pFlashStart)) // #1.8.b
                             {
-                                // Insert shifts every later byte up by one rather than
-                                // overwriting, and List.Insert throws if the index is greater than
-                                // Count. Records therefore have to arrive in ascending, gap-free
-                                // address order for the image to come out as laid out in the file.
-                                binData.Insert((int)(binAdress), rd.DATA[(int)idx]); // #1.7 UInt32 to int cast
+                                // Gaps up to the address are padded with 0xFF (erased flash) and
+                                // bytes already present are overwritten, so records may arrive in
+                                // any address order and the image comes out as laid out in the file.
+                                while (binData.Count <= (int)(binAdress)) // #1.7 UInt32 to int cast
+                                {
+                                    binData.Add(0xFF);
+                                }
+                                binData[(int)(binAdress)] = rd.DATA[(int)idx];
                             }
                             else
                             {
@@ -161,13 +164,13 @@ namespace Cyvofen.Core.Binary
                         {
                             UInt32 baseadress = 0;
 
-                            // The two data bytes form a big-endian 16-bit value that is shifted
-                            // into the upper half of the address. For example, data 0x08 0x01
-                            // gives 0x08010000.
+                            // The two data bytes form a big-endian 16-bit segment value that is
+                            // multiplied by 16. For example, data 0x08 0x01
+                            // gives 0x00008010.
                             baseadress = rd.DATA[0];
                             baseadress = baseadress << 8;
                             baseadress = baseadress | rd.DATA[1];
-                            baseadress = baseadress << 16;
+                            baseadress = baseadress << 4;
 
                             // The base must lie inside the flash window, end included, before it
                             // is stored. It is kept as an offset from FlashStart so the
@@ -201,9 +204,9 @@ namespace Cyvofen.Core.Binary
                         {
                             UInt32 baseadress = 0;
                                                       
-                            // This builds the address the same way as the type 2 record, from a
-                            // big-endian 16-bit value shifted into the upper half. Only the
-                            // address mode differs afterwards.
+                            // This builds the address from a big-endian 16-bit value like the
+                            // type 2 record, but shifted into the upper half. The address mode
+                            // also differs afterwards.
                             baseadress = rd.DATA[0];
                             baseadress = baseadress << 8;
                             baseadress = baseadress | rd.DATA[1];
