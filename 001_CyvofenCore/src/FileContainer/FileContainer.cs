@@ -161,7 +161,7 @@ namespace Cyvofen.Core.FileContainer
 		public IFileContainerItem GetContainerItem(string fileName)
 		{
 			IFileContainerItem ret;
-			foreach (FileContainerItem item in _ItemsList)
+			foreach (IFileContainerItem item in _ItemsList)
 			{
 				if (string.Equals(fileName, item.Name))
 				{
@@ -185,7 +185,7 @@ namespace Cyvofen.Core.FileContainer
 		{
             MemoryStream ret = null;
 
-			foreach(FileContainerItem item in _ItemsList)
+			foreach(IFileContainerItem item in _ItemsList)
 			{
 				if (string.Equals(fileName, item.Name)) 
 				{
@@ -275,7 +275,12 @@ namespace Cyvofen.Core.FileContainer
                 {
                     try
                     {
-                        fs = File.OpenWrite (destinationPath + "\\" + file);
+                        string target = Path.GetFullPath(destinationPath + "\\" + file);
+                        if (!target.StartsWith(Path.GetFullPath(destinationPath).TrimEnd('\\') + "\\", StringComparison.OrdinalIgnoreCase))
+                        {
+                            throw new FE_ErrorException(new Error(_EC, 5, 2 ));
+                        }
+                        fs = File.Create (target);
                         fi.FileStream.Position = 0;
                         fi.FileStream.CopyTo(fs);
                         fs.Close();
