@@ -219,6 +219,11 @@ namespace Cyvofen.Core.FileContainer
 		{
 			info.AddValue("FileContainerItem.Name", _Name, typeof(string));
 			info.AddValue("FileContainerItem.Datum", _Datum, typeof(DateTime));
+			SHA512 hs = new SHA512Managed();
+			long pos = _FileInMemoryStream.Position;
+			_FileInMemoryStream.Position = 0;
+			_Hash = hs.ComputeHash(_FileInMemoryStream);
+			_FileInMemoryStream.Position = pos;
 			info.AddValue("FileContainerItem.Hash", _Hash, typeof(byte[]));
 			info.AddValue("FileContainerItem.OptionaleInfo", _OptionaleInfo, typeof(string[]));
 			info.AddValue("FileContainerItem.Stream", _FileInMemoryStream, typeof(MemoryStream));
