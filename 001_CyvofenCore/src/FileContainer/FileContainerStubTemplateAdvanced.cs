@@ -213,9 +213,8 @@ namespace Cyvofen.Core.FileContainer
 
             // Messages_de.xml
             stream = new MemoryStream();
-            // Messages_de.xml is filled from TestDataSet, while Messages_en.xml below uses
-            // MessagesDataSet.
-            TestDataSet.WriteXml(stream, XmlWriteMode.WriteSchema);
+            // Messages_de.xml and Messages_en.xml below are both filled from MessagesDataSet.
+            MessagesDataSet.WriteXml(stream, XmlWriteMode.WriteSchema);
             stream.Position = 0;
             newItem = new FileContainerItemStubTemplateAdvanced(stream);
             newItem.Name = TestFileNames.MsgGermanXml;
