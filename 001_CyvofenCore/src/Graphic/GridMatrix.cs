@@ -415,19 +415,19 @@ namespace Cyvofen.Core.Graphic
 
         /// <summary>
         /// Initializes a new instance of the <see cref="GridRect"/> with the specified <see cref="GridSize"/>.<br/>
-        /// Position is set to (0,0) .
+        /// Position is set to (1,1) .
         /// </summary>
         /// <param name="size">Size of <see cref="GridRect"/>.</param>
         public GridRect(GridSize size)
         {
-            this._X = 0;
-            this._Y = 0;
+            this._X = 1;
+            this._Y = 1;
             this._Width = size.Width;
             this._Height = size.Height;
-            // Unlike the setters, these two constructors leave out the -1, so Right and Bottom end
-            // up one field larger here; for example, Width 3 gives Right 3 at X = 0.
-            this._Bottom = this._Y + this._Height;
-            this._Right = this._X + this._Width;
+            // Unlike the setters, the point constructor below leaves out the -1, so its Right and
+            // Bottom equal its position.
+            this._Bottom = this._Y + this._Height - 1;
+            this._Right = this._X + this._Width - 1;
         }
 
         /// <summary>
