@@ -31,12 +31,17 @@ namespace Cyvofen.Core.Logging
 
 
             // The subscription is never removed, so the log keeps this window reachable after it
-            // closes. The handler also runs on whichever thread calls Add.
+            // closes. The handler is called on the thread that calls Add and passes to the window's.
             log.Event_NewLoggingMessage +=new EventHandler_NewLoggingMessage(handler_log_NewLoggingMessage);
         }
 
         void handler_log_NewLoggingMessage(object sender, string message, LoggingLevel level)
         {
+            if (!Dispatcher.CheckAccess())
+            {
+                Dispatcher.BeginInvoke(new Action(() => handler_log_NewLoggingMessage(sender, message, level)));
+                return;
+            }
             this.theTextBox.Text += message +Environment.NewLine;
             // The caret is moved to the end before scrolling so the newest message stays in view.
             theTextBox.SelectionStart = theTextBox.Text.Length;
