@@ -169,9 +169,6 @@ namespace Cyvofen.Core.Message
                                     if (child is HeaderedItemsControl)
                                     {
                                         ((HeaderedItemsControl)child).Header = msgname;
-                                        //rekursiv behandeln
-                                        if (((ItemsControl)child).HasItems)
-                                            SetText((ItemsControl)child, msg);
                                     }
                                 }
                                 //UID
@@ -182,11 +179,11 @@ namespace Cyvofen.Core.Message
                                     if (child is HeaderedItemsControl)
                                     {
                                         ((HeaderedItemsControl)child).Header = msgname;
-                                        //rekursiv behandeln
-                                        if (((ItemsControl)child).HasItems)
-                                            SetText((ItemsControl)child, msg);
                                     }
                                 }
+                                //rekursiv behandeln
+                                if (((ItemsControl)child).HasItems)
+                                    SetText((ItemsControl)child, msg);
                             }
                             else if (child is ContentControl)
                             {
