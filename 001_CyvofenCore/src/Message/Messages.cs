@@ -137,10 +137,10 @@ namespace Cyvofen.Core.Message
                 // The delimiter is picked by the first pattern found, in this order. A text that
                 // mixes line-break styles is split on one style only, and the other breaks stay
                 // inside the fields.
-                if (text.Contains("\n\r")) 
-                    delimiter = "\n\r";
-                else if (text.Contains("\r\n")) 
+                if (text.Contains("\r\n")) 
                     delimiter = "\r\n";
+                else if (text.Contains("\n\r")) 
+                    delimiter = "\n\r";
                 else if (text.Contains("\n")) 
                     delimiter = "\n";
                 else 
@@ -165,10 +165,9 @@ namespace Cyvofen.Core.Message
                     var dictMessages = new Dictionary<string, string>();
                     for (var row = 1; row < lines.Count(); row++)
                     {
-                        // A trailing line break leaves an empty last element after the split,
-                        // which is skipped here. An empty line anywhere else still reaches the
-                        // split below and fails on the column index.
-                        if (row + 1 == lines.Count() && String.IsNullOrEmpty(lines[row])) break;
+                        // Empty lines, such as a blank line or the empty element that a trailing
+                        // line break leaves after the split, are skipped here.
+                        if (String.IsNullOrEmpty(lines[row])) continue;
 
                         var line = Regex.Split(lines[row], ";");
 
@@ -672,7 +671,7 @@ namespace Cyvofen.Core.Message
             }
 
             // Wenn nach den ersetzungen noch variable Werttwünsche da sind
-            if (Regex.IsMatch(sourceString,"%"))  // bestehen nach Inster Noch welche,....
+            if (Regex.IsMatch(sourceString,"%[0-9]"))  // bestehen nach Inster Noch welche,....
             {
                 // exception noch mehr Message als auch einsetzung vorhanden....
                 throw new FE_ErrorException(new Error(_EC, 2, 10)); 
