@@ -379,9 +379,9 @@ namespace Cyvofen.Core
             StringBuilder strbuilder = new StringBuilder();
             foreach(Byte b in ByteArray)
             {
-                // Format "x" drops leading zeros, so 0x0A gives "a" and {0x01,0x23} gives "123";
-                // the output is not fixed width and cannot be split back into bytes.
-                strbuilder.Append(b.ToString("x"));
+                // Format "x2" keeps leading zeros, so 0x0A gives "0a" and {0x01,0x23} gives "0123";
+                // every byte takes two characters and the output can be split back into bytes.
+                strbuilder.Append(b.ToString("x2"));
             }
             return strbuilder.ToString();
         }
