@@ -141,7 +141,7 @@ namespace Cyvofen.Fmsc.BaseObjects.AppConfig
 
 		private static EnumerableRowCollection<string> getColumnForConfigAppId(int configAppId, DataTable dataTable, string columnName)
 		{
-			EnumerableRowCollection<string> rowcollection = from row in dataTable.AsEnumerable() select row.Field<string>(columnName);
+			EnumerableRowCollection<string> rowcollection = from row in dataTable.AsEnumerable() where dataTable.Columns.Contains("APPCONFIG_Id") && row["APPCONFIG_Id"] != DBNull.Value && (int)row["APPCONFIG_Id"] == configAppId select row.Field<string>(columnName);
 			return rowcollection;
 		}
 
