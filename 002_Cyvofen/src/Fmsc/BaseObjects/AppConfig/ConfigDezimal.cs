@@ -174,6 +174,13 @@ namespace Cyvofen.Fmsc.BaseObjects.AppConfig
                     int _row = 0;
                     foreach (DataRow Row in dataSet.Tables["SWITCHSTATE"].Rows)
                     {
+                        // Rows of other objects are skipped, but still count for the row position
+                        // that links the images.
+                        if (Row["CONFIGDECIMAL_Id"].ToString() != dataRow.Table.Rows.IndexOf(dataRow).ToString())
+                        {
+                            _row++;
+                            continue;
+                        }
                         uint Value = 0;
                         iBaseImage _BaseImage = null;
 
