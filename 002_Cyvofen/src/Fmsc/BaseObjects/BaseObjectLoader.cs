@@ -64,7 +64,7 @@ namespace Cyvofen.Fmsc.BaseObjects
                         found = true;
                     }
                 }
-                else if (typeof(T) == typeof(IBaseFlag))
+                else if (typeof(T) == typeof(BaseFlag))
                 {
                     tmp = new BaseFlag(FileContainer.Open(file), countryCode);
                     if (tmp.Typ == tmp.GetType().Name)
