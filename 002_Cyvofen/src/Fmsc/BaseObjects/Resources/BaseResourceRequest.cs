@@ -288,9 +288,8 @@ namespace Cyvofen.Fmsc.BaseObjects.Resources
         {
             get
             {
-                // Only the presence of the column is checked, not the cell value. A row whose X
-                // cell is DBNull therefore does not take the -1 default.
-                if (_BaseResourceRequestRow.Table.Columns.Contains("X"))
+                // A missing X column or a DBNull X cell both take the -1 default.
+                if (_BaseResourceRequestRow.Table.Columns.Contains("X") && !(_BaseResourceRequestRow["X"] is DBNull))
                 {
                     return int.Parse((string)_BaseResourceRequestRow["X"]);
                 }
@@ -304,8 +303,8 @@ namespace Cyvofen.Fmsc.BaseObjects.Resources
         {
             get
             {
-                // Same as X: the -1 default applies only when the Y column does not exist.
-                if (_BaseResourceRequestRow.Table.Columns.Contains("Y"))
+                // Same as X: the -1 default applies when the Y column does not exist or is DBNull.
+                if (_BaseResourceRequestRow.Table.Columns.Contains("Y") && !(_BaseResourceRequestRow["Y"] is DBNull))
                 {
                     return int.Parse((string)_BaseResourceRequestRow["Y"]);
                 }
@@ -319,9 +318,9 @@ namespace Cyvofen.Fmsc.BaseObjects.Resources
         {
             get
             {
-               // When the column exists, the cell is cast to string. When it does not exist, null
+               // When the column exists and is not DBNull, the cell is cast to string. Otherwise null
                // is returned, as the no-text test expects.
-               if (_BaseResourceRequestRow.Table.Columns.Contains("UNIT_ID"))
+               if (_BaseResourceRequestRow.Table.Columns.Contains("UNIT_ID") && !(_BaseResourceRequestRow["UNIT_ID"] is DBNull))
                 {
                     return (string)_BaseResourceRequestRow["UNIT_ID"];
                 }
@@ -335,7 +334,7 @@ namespace Cyvofen.Fmsc.BaseObjects.Resources
         {
             get
             {
-                if (_BaseResourceRequestRow.Table.Columns.Contains("FACTOR"))
+                if (_BaseResourceRequestRow.Table.Columns.Contains("FACTOR") && !(_BaseResourceRequestRow["FACTOR"] is DBNull))
                 {
                     // This uses the same culture-independent conversion as the constructor check,
                     // so "1.5" yields 1.5 on every locale.
