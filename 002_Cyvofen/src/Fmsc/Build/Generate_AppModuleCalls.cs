@@ -322,10 +322,9 @@ namespace Cyvofen.Fmsc.Build
             {
                 foreach (iActiveConnector connector in port.ActiveConnectors)
                 {
-                    // This is true when a forced connector is unconnected, or when an unforced one
-                    // is connected. Only forced-and-connected and unforced-and-unconnected
+                    // This is true only when a forced connector is unconnected. All other
                     // connectors go on to the inner checks.
-                    if (connector.ForceConnect == (!connector.Connected))
+                    if (connector.ForceConnect && !connector.Connected)
                     {
                         buildErrorListe.Add(new BuildError(connector.Id, Build_Error_determineConnections_ConnectorNotConnected, connector.TableName, connector.Index, mPrj));
                     }
