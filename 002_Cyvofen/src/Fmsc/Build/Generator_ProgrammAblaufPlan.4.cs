@@ -72,7 +72,7 @@ namespace Cyvofen.Fmsc.Build {
 
 				// Port 3
 				var ap2_3 = new ActivePortStub();
-				ap2_1.ActiveConnectors_test.Add(
+				ap2_3.ActiveConnectors_test.Add(
 					new ActiveConnectorStub(6, "Cyvofen_Id_D2-P3-C1"));
 				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add(
 					new BaseConnectorStub("Cyvofen_Id_D2-P3-C1", 8, 0, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
@@ -90,7 +90,7 @@ namespace Cyvofen.Fmsc.Build {
 
 				// Port 2
 				var ap3_2 = new ActivePortStub();
-				ap3_1.ActiveConnectors_test.Add(
+				ap3_2.ActiveConnectors_test.Add(
 					new ActiveConnectorStub(9, "Cyvofen_Id_D3-P2-C1"));
 				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add(
 					new BaseConnectorStub("Cyvofen_Id_D3-P2-C1", 5, 0, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
@@ -129,7 +129,7 @@ namespace Cyvofen.Fmsc.Build {
 
 				// DEV0 - P1 = O
 				// DEV0 - P2 = I 
-				var dev0Port1 = new ActivePortStub { ActiveConnectors_test = {new ActiveConnectorStub(5, "Cyvofen_Id_Dev0-Po1-C1")}};
+				var dev0Port1 = new ActivePortStub { ActiveConnectors_test = {new ActiveConnectorStub(5, "Cyvofen_Id_Dev0-Po1-Ko1")}};
 				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add( new BaseConnectorStub("Cyvofen_Id_Dev0-Po1-Ko1", 6, 0, BaseConnectorDataDirection.Senke, BaseConnectorProcessType.Normal));
 				var dev0Port2 = new ActivePortStub { ActiveConnectors_test = {new ActiveConnectorStub(4, "Cyvofen_Id_Dev0-Po2-Ko1")} };
 				((ProjectGetBaseObjectStub) proj.GetCore.BaseObject).ByIdTest.Add( new BaseConnectorStub("Cyvofen_Id_Dev0-Po2-Ko1", 2, 0, BaseConnectorDataDirection.Quelle, BaseConnectorProcessType.Normal));
