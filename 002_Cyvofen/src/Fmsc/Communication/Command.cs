@@ -51,12 +51,12 @@ namespace Cyvofen.Fmsc.Communication
         /// </summary>
         public static bool operator ==(Command cmd1, object cmd2)
         {
-            return cmd1.Equals(cmd2);
+            return object.Equals(cmd1, cmd2);
         }
 
         public static bool operator !=(Command cmd1, object cmd2)
         {
-            return !cmd1.Equals(cmd2);
+            return !object.Equals(cmd1, cmd2);
         }
 
         /// <summary>
@@ -83,12 +83,27 @@ namespace Cyvofen.Fmsc.Communication
         }
 
         /// <summary>
-        /// This keeps the reference-based hash from object, so hashed collections do not group
-        /// equal sequences together.
+        /// The hash is built from the bytes of Value, so hashed collections group equal sequences
+        /// together.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            byte[] value = this.Value;
+            if (value == null)
+            {
+                return 0;
+            }
+
+            int hash = 17;
+            unchecked
+            {
+                foreach (byte b in value)
+                {
+                    hash = hash * 31 + b;
+                }
+            }
+
+            return hash;
         }
         #endregion
     }
