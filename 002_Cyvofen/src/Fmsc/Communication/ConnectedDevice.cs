@@ -573,7 +573,6 @@ namespace Cyvofen.Fmsc.Communication
             _USB_Timeout_Commands_ReadCortexUniqueId = int.Parse(cfg.Entrys.Find(e => e.Key == "USB_Timeout_Commands_ReadCortexUniqueId").Value);
             _USB_Timeout_BootloaderCommunication = int.Parse(cfg.Entrys.Find(e => e.Key == "USB_Timeout_BootloaderCommunication").Value);
             _USB_TimeOut_FirmwareCommunication = getAppConfigValue("USB_Timeout_FirmwareCommunication", 1000);
-            _USB_Timeout_BootloaderCommunication = int.Parse(cfg.Entrys.Find(e => e.Key == "USB_Timeout_FirmwareCommunication").Value);
             _USB_Timeout_DisplayCommand = int.Parse(cfg.Entrys.Find(e => e.Key == "USB_Timeout_DisplayCommand").Value);
             _USB_Timeout_Commands_Cortex_SetJumpInPoint = int.Parse(cfg.Entrys.Find(e => e.Key == "USB_Timeout_Commands_Cortex_SetJumpInPoint").Value);
             _USB_Timeout_Commands_Cortex_EraseAll = int.Parse(cfg.Entrys.Find(e => e.Key == "USB_Timeout_Commands_Cortex_EraseAll").Value);
@@ -1776,8 +1775,6 @@ namespace Cyvofen.Fmsc.Communication
             var nextDataPacket = PacketIdent.WaitNextPacket;
             UInt16 packetSize = 0;
 
-            _ProcessStream = true;
-
             if (mode != StreamMode.DeviceLiveDebugStream)
             {
                 resetInfoStreamData();
@@ -1785,6 +1782,7 @@ namespace Cyvofen.Fmsc.Communication
 
             bool timeout = false;
             bool noDataTimeout = false;
+            bool noDataTimerArmed = false;
 
             // Armed only while a body is incomplete and disarmed once the body has been read. When
             // it fires, the stream is restarted through RetryCommunication and the retry count
@@ -1837,6 +1835,7 @@ namespace Cyvofen.Fmsc.Communication
                                 System.Diagnostics.Debug.WriteLine("\n processDeviceData (WaitNextPacket) -> RetryCommunication(), Pos 2");
                                 RetryCommunication(mode, ++communicationRetries);
                                 noDataTimeout = false;
+                                noDataTimerArmed = false;
                             }
                         }
                         else if (nextDataPacket == PacketIdent.DeviceInfoStream)
@@ -1856,10 +1855,15 @@ namespace Cyvofen.Fmsc.Communication
                                     communicationRetries = 0;
 
                                     noDataTimeoutTimer.Change(Timeout.Infinite, Timeout.Infinite);
+                                    noDataTimerArmed = false;
                                 }
                                 else
                                 {
-                                    noDataTimeoutTimer.Change(_USB_Timeout_DeviceInfoStreamCompleted, Timeout.Infinite);
+                                    if (!noDataTimerArmed)
+                                    {
+                                        noDataTimeoutTimer.Change(_USB_Timeout_DeviceInfoStreamCompleted, Timeout.Infinite);
+                                        noDataTimerArmed = true;
+                                    }
                                     System.Threading.Thread.Sleep(1);
                                 }
                             }
@@ -1867,7 +1871,9 @@ namespace Cyvofen.Fmsc.Communication
                             {
                                 System.Diagnostics.Debug.WriteLine("\n processDeviceData (DeviceInfoStream) -> RetryCommunication()");
                                 RetryCommunication(mode, ++communicationRetries);
+                                nextDataPacket = PacketIdent.WaitNextPacket;
                                 noDataTimeout = false;
+                                noDataTimerArmed = false;
                             }
                         }
                         else if (nextDataPacket == PacketIdent.LiveDebugStream)
@@ -1886,10 +1892,15 @@ namespace Cyvofen.Fmsc.Communication
                                     nextDataPacket = PacketIdent.WaitNextPacket;
                                     communicationRetries = 0;
                                     noDataTimeoutTimer.Change(Timeout.Infinite, Timeout.Infinite);
+                                    noDataTimerArmed = false;
                                 }
                                 else
                                 {
-                                    noDataTimeoutTimer.Change(_USB_Timeout_LiveDebugStreamCompleted, Timeout.Infinite);
+                                    if (!noDataTimerArmed)
+                                    {
+                                        noDataTimeoutTimer.Change(_USB_Timeout_LiveDebugStreamCompleted, Timeout.Infinite);
+                                        noDataTimerArmed = true;
+                                    }
                                     System.Threading.Thread.Sleep(1);
                                 }
                             }
@@ -1897,7 +1908,9 @@ namespace Cyvofen.Fmsc.Communication
                             {
                                 System.Diagnostics.Debug.WriteLine("\n processDeviceData (DeviceInfoStream) -> RetryCommunication)");
                                 RetryCommunication(mode, ++communicationRetries);
+                                nextDataPacket = PacketIdent.WaitNextPacket;
                                 noDataTimeout = false;
+                                noDataTimerArmed = false;
                             }
                         }
                     }
@@ -2365,6 +2378,8 @@ namespace Cyvofen.Fmsc.Communication
         {
             if (StreamState == StreamStates.Idle)
             {
+                _ProcessStream = true;
+
                 switch (mode)
                 {
                     case StreamMode.DeviceInfoStream:
