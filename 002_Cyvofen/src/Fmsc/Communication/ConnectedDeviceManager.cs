@@ -58,6 +58,11 @@ namespace Cyvofen.Fmsc.Communication
                             connectedDevice.Dispose();
                         }
                     }
+                    if (_DeviceNotifier != null)
+                    {
+                        _DeviceNotifier.Enabled = false;
+                        _DeviceNotifier.OnDeviceNotify -= handler_DeviceNotifier_OnDeviceNotify;
+                    }
                 }
 
                 disposed = true;
@@ -137,7 +142,7 @@ namespace Cyvofen.Fmsc.Communication
 
         private void deviceRemove()
         {
-            for (ushort i = 0; i < _ConnectedDevices.Count; i++)
+            for (int i = 0; i < _ConnectedDevices.Count; i++)
             {
                 // A device is dropped when its name is gone from the USB list or it is no longer
                 // open.
@@ -147,6 +152,7 @@ namespace Cyvofen.Fmsc.Communication
                     // Taken out of the list before Dispose, and listeners get the list after each
                     // removal.
                     _ConnectedDevices.Remove(cDev);
+                    i--;
                     cDev.Dispose();
                     OnEventConnectedDevicesChanged(this, _ConnectedDevices.ToArray());
                 }
