@@ -55,9 +55,9 @@ namespace Cyvofen.Fmsc.Devices
                                   }
                               });
                     #region Exception handling
-                    // Only the first queued exception is examined, and only an FE_ErrorException
-                    // is rethrown from here. The outer catch then wraps it as error 1 with the
-                    // inner error kept.
+                    // Only the first queued exception is examined and rethrown from here. The
+                    // outer catch then wraps it as error 1, keeping any FE error as the inner
+                    // error.
                     if (exceptions.IsEmpty == false)
                     {
                         Exception inException;
@@ -65,6 +65,7 @@ namespace Cyvofen.Fmsc.Devices
                         {
                             if (inException is FE_ErrorException)
                                 throw new FE_ErrorException(((FE_ErrorException)inException).error);
+                            throw inException;
                         }
                     }
                     #endregion
@@ -142,6 +143,7 @@ namespace Cyvofen.Fmsc.Devices
                         {
                             if (inException is FE_ErrorException)
                                 throw new FE_ErrorException(((FE_ErrorException)inException).error);
+                            throw inException;
                         }
                     }
                     #endregion
