@@ -808,11 +808,10 @@ namespace Cyvofen.Fmsc.Devices.InitData.Generators
                     // based on prior checks in generate we know that there is only one slot register address config present
                     uint item = kV.Value.Single(c => c.DataIndex == 0x0a).DataValue;
 
-                    // Inputs are checked for overlap only against their own starting addresses,
-                    // which still counts both registers because each address added reserves n and
-                    // n+1. Inputs and outputs are kept in separate lists, so they never collide
-                    // with each other.
-                    if (inputPortAddresses.Contains(item))
+                    // An input overlaps if either of its two registers is already taken, because
+                    // each address added reserves n and n+1. Inputs and outputs are kept in
+                    // separate lists, so they never collide with each other.
+                    if (inputPortAddresses.Contains(item) || inputPortAddresses.Contains(item + 1))
                     {
                         if (!buildErrorList.Contains(inputAddressInvalid))
                         {
