@@ -117,12 +117,11 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.DeviceType0
             }
             else if (mode == eIN_ExternalTestMode.TestWithOutput5)
             {
-                // For the fifth output the result is decided here directly, with no confirmation
-                // dialog.
+                // Same rule as for pulse 1, applied to the fifth output.
                 if (_OutputPorts[4].Enable == true &&
                     (_OutputPorts[4].ActivePorts == null ||
-                    _OutputPorts[4].ActivePorts.Count > 0)) return false;
-                else return true;
+                    _OutputPorts[4].ActivePorts.Count > 0)) i = 0;
+                else i = 1;
             }
             else throw new NotImplementedException();
 
