@@ -165,7 +165,7 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
 			// This second pass needs _Item_Id from the first pass, because each input's id is
 			// built from the element id. Merging the two loops would break whenever an input
 			// column comes before the Id column.
-			foreach (DataItemElement answerItem_InitItems in initElements)
+			foreach (IDataItemElement answerItem_InitItems in initElements)
 			{
 				tmpTmpItem = new DataItemElementVerificationValue(
 					answerItem_InitItems.Name,
