@@ -117,21 +117,21 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
             get { return _GebundenesProject; }
 
             set {
-                // The cast yields null when the value is not an iProject, and the later subscribe
-                // calls would then throw; value itself must be non-null, since Equals is called on
-                // it first.
+                // null, or a value that is not an iProject, unbinds the current project.
                 iProject TempProject = value as iProject;
                 // Wenn das projekt nicht dem Gebundenen Projekt entspricht
-                if (!(value.Equals(_GebundenesProject))) {
+                if (!Object.Equals(value, _GebundenesProject)) {
                     //Prüfung ob das aktuell gebundene Projekt Null ist oder nicht 
                     if (this._AutoUpdate && !Object.Equals(this._GebundenesProject, null)) {
                         _GebundenesProject.EventValueChanged -= handler_ProjectDataItem_ValueChanged;
                         _GebundenesProject = TempProject;
-                        _GebundenesProject.EventValueChanged += handler_ProjectDataItem_ValueChanged;
+                        if (_GebundenesProject != null)
+                            _GebundenesProject.EventValueChanged += handler_ProjectDataItem_ValueChanged;
                     }
                     else if (this._AutoUpdate && Object.Equals(_GebundenesProject, null)) {
                         _GebundenesProject = TempProject;
-                        _GebundenesProject.EventValueChanged += handler_ProjectDataItem_ValueChanged;
+                        if (_GebundenesProject != null)
+                            _GebundenesProject.EventValueChanged += handler_ProjectDataItem_ValueChanged;
                     }
                     else if (!this._AutoUpdate) {
                         _GebundenesProject = TempProject;
