@@ -68,6 +68,8 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 BindItemTest.TestBindTableName(element);
                 BindItemTest.TestBindTableNameChangedEvent(element);
 
+                iVer = element.Items.FirstOrDefault(item => item.Name == "BIND_TABLE_NAME") as IVerificationValue;
+
                 // Appending "t1" always produces a value different from the current one, so the
                 // setter cannot treat it as a no-op.
                 element.BindTableName = element.BindTableName + "t1";
@@ -116,6 +118,8 @@ namespace Cyvofen.Fmsc.Devices.InitData.UserInput.FastSwitchOff
                 // from a device, so this checks that path on its own.
                 BindItemTest.TestBindIndex(element);
                 BindItemTest.TestBindIndexChangedEvent(element);
+
+                iVer = element.Items.FirstOrDefault(item => item.Name == "BIND_INDEX") as IVerificationValue;
 
                 // Adding 1 always differs from the current index, for example 10 becomes 11, so
                 // the change flag has something to react to.
