@@ -464,8 +464,8 @@ namespace Cyvofen.Fmsc
                     Has_Source = true,
                     TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                     };
-                // B4's owner is set here and then set again further down with
-                // PassiveDeviceStub(1). The second value is the one in force when the rule runs.
+                // B4's owner is set here with PassiveDeviceStub(0). B5 gets its own owner further
+                // down with PassiveDeviceStub(1), so the two sources sit on different devices.
                 cActiveB4.Test_MyOwner = new ActivePortStub( 2, new PassivePortStub( 2, new PassiveDeviceStub( 0 ) ) );
                 project.Test_Get.Test_ActiveConnector.TestAll.Add( cActiveB4 );
                 ActiveConnectorStub cActiveA2 = new ActiveConnectorStub
@@ -504,7 +504,7 @@ namespace Cyvofen.Fmsc
                     Has_Source = true,
                     TestHardwareType = ConnectorHardwareTyp.A_HARDWARE,
                     };
-                cActiveB4.Test_MyOwner = new ActivePortStub( 2, new PassivePortStub( 2, new PassiveDeviceStub( 1 ) ) );
+                cActiveB5.Test_MyOwner = new ActivePortStub( 2, new PassivePortStub( 2, new PassiveDeviceStub( 1 ) ) );
                 project.Test_Get.Test_ActiveConnector.TestAll.Add( cActiveB5 );
 
 
