@@ -244,7 +244,7 @@ namespace Cyvofen.Fmsc
                             iActiveConnector acFlag = mainProject.Get.ActiveConnector.AtGridPoint(ans.Position);
                             if (acFlag == null)
                                 acFlag = mainProject.Get.ActiveConnector.AtGridPoint(new GridPoint(ans.X + ans.Width, ans.Y + ans.Height));
-                            if (acFlag.IsFlag)
+                            if (acFlag != null && acFlag.IsFlag)
                             {
                                 // The same flag found again through another port is accepted; a
                                 // different flag connector on the same net makes the combination
