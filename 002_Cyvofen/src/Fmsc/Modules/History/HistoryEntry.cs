@@ -92,12 +92,21 @@ namespace Cyvofen.Fmsc.Modules.History
         }
 
         /// <summary>
-        /// Uses the base reference hash, so two entries that are equal under Equals can still have
-        /// different hash codes.
+        /// Built from the project name and the time to the minute, so entries that are equal under
+        /// Equals have the same hash code.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = ProjectName == null ? 0 : ProjectName.GetHashCode();
+                hash = hash * 31 + DateTime.Year;
+                hash = hash * 31 + DateTime.Month;
+                hash = hash * 31 + DateTime.Day;
+                hash = hash * 31 + DateTime.Hour;
+                hash = hash * 31 + DateTime.Minute;
+                return hash;
+            }
         }
 
         [TestFixture]
