@@ -72,7 +72,7 @@ namespace Cyvofen.Fmsc.Modules.History
 
         /// <summary>
         /// Takes a block as stored on the device. If it is shorter than 1024 bytes it is not
-        /// parsed, the binary data is reset and the entry list stays null.
+        /// parsed, the binary data is reset to an empty block and the entry list stays null.
         /// </summary>
         public HistoryModul(byte[] binData)
         {
@@ -86,7 +86,12 @@ namespace Cyvofen.Fmsc.Modules.History
             if (readEntries != null)
                 _Entries = readEntries;
             else
+            {
                 _BinData.ResetBinData();
+                _BinData.Add(new byte[1016]);
+                _BinData.AddModuleNr(113u);
+                _BinData.AddCRC();
+            }
 
             PageAlign = true;
             CPU1 = true;
