@@ -570,12 +570,20 @@ namespace Cyvofen.Fmsc.Modules
 
 
         /// <summary>
-        /// Überschriebene Gethashcodemethode, ruft die Base Methode auf.
+        /// Überschriebene Gethashcodemethode, bildet den Hash aus Modulnummer und Flags passend zu Equals.
         /// </summary>
         /// <returns></returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = (int)this.ModulNumber;
+                hash = hash * 31 + (this.CPU1 ? 1 : 0);
+                hash = hash * 31 + (this.CPU2 ? 1 : 0);
+                hash = hash * 31 + (this.PageAlign ? 1 : 0);
+                hash = hash * 31 + (this.EncryptedBinaryData ? 1 : 0);
+                return hash;
+            }
         }
 
 
