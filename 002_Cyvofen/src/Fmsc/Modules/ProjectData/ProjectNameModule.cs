@@ -77,8 +77,7 @@ namespace Cyvofen.Fmsc.Modules.ProjectData
             throw new FE_ErrorException(new Error(_ErrorConfig,(uint)ErrorCon_ProjectNameMod.LengthTooSmall_ProjectName,(uint)MethodeIds_ProjectNameMod.Con_String));
          }
          // The limit counts UTF-16 chars, not encoded bytes. A 255-char name with non-ASCII
-         // characters encodes to more than 255 bytes, and the cast to a byte below then stores the
-         // length modulo 256.
+         // characters encodes to more than 255 bytes, which the byte count check below rejects.
          if (projectName.Length > ProjectNameMaxLength)
          {
             throw new FE_ErrorException(new Error(_ErrorConfig,(uint)ErrorCon_ProjectNameMod.LengthTooBig_ProjectName,(uint)MethodeIds_ProjectNameMod.Con_String));
@@ -88,6 +87,10 @@ namespace Cyvofen.Fmsc.Modules.ProjectData
          // UTF-8 is used on both sides. A string read back from bytes that are not valid UTF-8
          // decodes with replacement characters, not with an error.
          Byte[] projectNameBytes = System.Text.Encoding.UTF8.GetBytes(projectName);
+         if (projectNameBytes.Length > ProjectNameMaxLength)
+         {
+            throw new FE_ErrorException(new Error(_ErrorConfig,(uint)ErrorCon_ProjectNameMod.LengthTooBig_ProjectName,(uint)MethodeIds_ProjectNameMod.Con_String));
+         }
          // The single length byte is what limits the payload to 255 bytes. BinaryDataMaxLength 267
          // is 1 length byte, 255 name bytes and 11 bytes of trailer.
          data.Add((byte)projectNameBytes.Length);
