@@ -49,13 +49,13 @@ namespace Cyvofen.Fmsc.Modules.ProjectData
 	   public Version ProgramVersion
 	   {
 		   get { return this._ProgramVersion;}
-		   // The setters do not regenerate _BinData, so a change is not reflected in BinData.
-		   set { this._ProgramVersion=value; }
+		   // The setters regenerate _BinData, so a change is reflected in BinData.
+		   set { this._ProgramVersion=value; generateBinData(); }
 	   }
 	   public Int32 ProjectVersion
 	   {
 		   get { return this._ProjectVersion;}
-		   set { this._ProjectVersion=value; }
+		   set { this._ProjectVersion=value; generateBinData(); }
 	   }
 
 	   #endregion Get/Set
@@ -80,7 +80,7 @@ namespace Cyvofen.Fmsc.Modules.ProjectData
 			   this._BinData.Add(value);
 		   }
 		   // Revision is -1 for a Version built with fewer than four parts. It is stored as is,
-		   // and new Version rejects -1 on read.
+		   // and read back as a Version with fewer parts.
 		   foreach(Byte value in BitConverter.GetBytes(_ProgramVersion.Revision))
 		   {
 			   this._BinData.Add(value);
@@ -97,7 +97,12 @@ namespace Cyvofen.Fmsc.Modules.ProjectData
 		   Int32 Revision = BitConverter.ToInt32(_BinData.GetBytes(16u,4u),0);
 
 		   // new Version throws ArgumentOutOfRangeException when any part is negative.
-		   _ProgramVersion=new Version(major,minor,Build,Revision);
+		   if(Build<0)
+			   _ProgramVersion=new Version(major,minor);
+		   else if(Revision<0)
+			   _ProgramVersion=new Version(major,minor,Build);
+		   else
+			   _ProgramVersion=new Version(major,minor,Build,Revision);
 	   }
    }
 
