@@ -197,7 +197,7 @@ namespace Cyvofen.Fmsc.Modules.ProjectData
 		///		binäre Datendarstellung eines ProjectIdModule Objekt
 		/// </param>
 		public ProjectIdModule(byte[] binData)
-			: base(binData){ }
+			: this(binData, SourceType.BinaryData){ }
 		#endregion
 
 		#region Constant
@@ -237,8 +237,8 @@ namespace Cyvofen.Fmsc.Modules.ProjectData
 		#endregion
 
 		/// <summary>
-		/// The hash is set only by the two checked constructors. After the plain byte-array
-		/// constructor it stays null.
+		/// The hash is set by every constructor once its input has been checked. Only a sourceType
+		/// outside the enum leaves it null.
 		/// </summary>
 		private byte[] _ProjectHash;
 
