@@ -44,19 +44,22 @@ namespace Cyvofen.Fmsc.Projects
 
             // einlesen der PassiveApmodul
             List<IPassiveAppModule> passiveAppModuleList = project.Get.PassiveAppModul.All();
+            // Elemente ohne aktiven Port, deren CallPosition noch nicht -1 ist, müssen ebenfalls geschrieben werden
+            List<iDataItem> clearedList = new List<iDataItem>(passiveAppModuleList.Where(p => p.CallPosition != -1 && (p.Ports.Count == 0 || p.Ports[0].ActivePorts.Count == 0)));
             // Passive app modules are read first and combinations second. The order does not
             // matter for the result, because both kinds are merged and sorted together.
             readObjectsToList<IPassiveAppModule>(SortObjectType.PassiveAppModul, passiveAppModuleList, sortingList);
 
             // einlesen der PassiveKombinationen
             List<IPassiveCombination> passiveCombinationList = project.Get.PassiveCombination.All();
+            clearedList.AddRange(passiveCombinationList.Where(c => c.CallPosition != -1 && (c.Ports.Count == 0 || c.Ports[0].ActivePorts.Count == 0)));
             readObjectsToList<IPassiveCombination>(SortObjectType.PassiveCombination, passiveCombinationList, sortingList);
 
             // sortieren der Liste nach Port X und Y Koordinaten
             sortingList.Sort();
 
             // updateliste erstellen
-            List<iDataItem> updateList = new List<iDataItem>();
+            List<iDataItem> updateList = new List<iDataItem>(clearedList);
 
             // The loop index is the new call position, so positions run without gaps from 0 to
             // sortingList.Count - 1 across both kinds together. Items without active ports never
@@ -111,8 +114,8 @@ namespace Cyvofen.Fmsc.Projects
                 // wenn keine Ports vorhanden sind, werden die den CallPositions -1
                 if (passiveObjectInstance.Ports.Count == 0 || passiveObjectInstance.Ports[0].ActivePorts.Count == 0)
                 {
-                    // -1 marks "no call position". It is set here on the instance only; the item
-                    // is not added to the update list built in Sort.
+                    // -1 marks "no call position". It is set here on the instance only; Sort puts
+                    // the item on its update list beforehand if the stored position was not -1.
                     passiveObjectInstance.CallPosition = -1;
                 }
                 else
