@@ -750,7 +750,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Active
                 bmp.Lock();
                 unsafe
                 {
-                    int backBuffer = (int)bmp.BackBuffer;
+                    byte* backBuffer = (byte*)bmp.BackBuffer;
                     int lenght = bmp.BackBufferStride / bmp.PixelWidth;
                     for (int w = 0; w < bmp.PixelHeight; w++)
                     {
