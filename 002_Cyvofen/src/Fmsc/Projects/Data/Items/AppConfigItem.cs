@@ -29,8 +29,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Items
         {
             _pTableName = Table_Name;
             _ItemAddress = new DataItemElementVerificationValue(ColumnName_Address, 0);
-            // The default is 0u, an unsigned zero, so the Value getter's cast to uint succeeds on
-            // a new item; a plain 0 would box an int and that cast would throw.
+            // The default is 0u, an unsigned zero, matching the uint type of the Value property.
             _ItemValue = new DataItemElementVerificationValue(ColumnName_Value, 0u);
             _ItemBindIndex = new DataItemElementVerificationValue(BindItem.ColumnName_BindIndex, 0);
             _ItemBindTableName = new DataItemElementVerificationValue(BindItem.ColumnName_BindTableName, string.Empty);
@@ -144,9 +143,9 @@ namespace Cyvofen.Fmsc.Projects.Data.Items
         {
             get
             {
-                // The cast to uint requires a boxed uint; the test data loads 1245 as an int,
-                // which this getter cannot unbox.
-                return (uint)_ItemValue.Value;
+                // The stored value is converted rather than unboxed, so a loaded int such as the
+                // test data's 1245 is read as well.
+                return Convert.ToUInt32(_ItemValue.Value);
             }
             set
             {
@@ -161,7 +160,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Items
         {
             get
             {
-                return (uint)(_ItemValue.VerificationValue);
+                return Convert.ToUInt32(_ItemValue.VerificationValue);
             }
             set
             {
