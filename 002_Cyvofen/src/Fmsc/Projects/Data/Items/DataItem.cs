@@ -119,12 +119,10 @@ namespace Cyvofen.Fmsc.Projects.Data.Items
             }
             set
             {
-                // value must not be null, since Equals is called on it; assigning the current
-                // project does nothing.
-                if (!value.Equals(_GebundenesProject))
+                // Assigning the current project does nothing; null unbinds it.
+                if (!Object.Equals(value, _GebundenesProject))
                 {
-                    // A project that is not an iProject becomes null here, and with AutoUpdate on
-                    // the next line then throws on the event subscription.
+                    // A project that is not an iProject becomes null here, which unbinds as well.
                     iProject gebundenesProject = value as iProject;
                     if (_AutoUpdate && _GebundenesProject != null)
                     {
@@ -132,12 +130,14 @@ namespace Cyvofen.Fmsc.Projects.Data.Items
                         // project no longer reach this item.
                         _GebundenesProject.EventValueChanged -= new DelegateValueChanged(handler_ProjectDataItem_ValueChanged);
                         _GebundenesProject = gebundenesProject;
-                        _GebundenesProject.EventValueChanged += new DelegateValueChanged(handler_ProjectDataItem_ValueChanged);
+                        if (_GebundenesProject != null)
+                            _GebundenesProject.EventValueChanged += new DelegateValueChanged(handler_ProjectDataItem_ValueChanged);
                     }
                     else if (_AutoUpdate && _GebundenesProject == null)
                     {
                         _GebundenesProject = gebundenesProject;
-                        _GebundenesProject.EventValueChanged += new DelegateValueChanged(handler_ProjectDataItem_ValueChanged);
+                        if (_GebundenesProject != null)
+                            _GebundenesProject.EventValueChanged += new DelegateValueChanged(handler_ProjectDataItem_ValueChanged);
                     }
                     else if (!_AutoUpdate)
                     {
@@ -376,7 +376,8 @@ namespace Cyvofen.Fmsc.Projects.Data.Items
         #region Konstruktoren
         ~StatusItem()
         {
-            _ItemStatus.Event_ValueChanged -= handler_StatusItem_StatusChanged;
+            if (_ItemStatus != null)
+                _ItemStatus.Event_ValueChanged -= handler_StatusItem_StatusChanged;
         }
 
         public StatusItem()
