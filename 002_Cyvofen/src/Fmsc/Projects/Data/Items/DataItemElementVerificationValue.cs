@@ -27,7 +27,7 @@ namespace Cyvofen.Fmsc.Projects.Data.Items
             set
             {
                 // übegben Wert im Vergleich zum gespeicherten prüfen.
-                if (! value.Equals(_Value))
+                if (! object.Equals(value, _Value))
                 {
                     _Value = value;
                     // The flag is only ever set here, never cleared; clearing it is up to the
