@@ -144,9 +144,9 @@ namespace Cyvofen.Fmsc.Projects.Data.Passive
             // Only the row with Index 0 re-reads the data type from the base object's first
             // connector. This runs on every pass, including one that has just marked the input for
             // deletion. It needs _BaseObject, which only the new-instance constructor sets. An
-            // input loaded from the database with Index 0 would therefore hit a null _BaseObject
-            // here.
-            if (Index == 0) DataType = _BaseObject.Ports[0].Connectors[0].DataType.ToString();
+            // input loaded from the database with Index 0 has no _BaseObject and keeps its stored
+            // data type.
+            if (Index == 0 && _BaseObject != null) DataType = _BaseObject.Ports[0].Connectors[0].DataType.ToString();
             return myResult;
         }                
         #endregion
