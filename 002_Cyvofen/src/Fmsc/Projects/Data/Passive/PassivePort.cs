@@ -1795,9 +1795,9 @@ namespace Cyvofen.Fmsc.Projects.Data.Passive
             iPassivePort passivePort = combinationProject.GetCore.PassivePort.ByIndex(activeConnector.ConnectorLink);
 
             // Only the first connector of the first active port decides which net is followed; a
-            // net of -1 ends the walk without changes. An active port without connectors makes the
-            // indexer throw.
-            if (passivePort.ActivePorts != null && passivePort.ActivePorts.Count > 0 && passivePort.ActivePorts[0].ActiveConnectors[0].Net != -1)
+            // net of -1 ends the walk without changes. An active port without connectors also ends
+            // the walk without changes.
+            if (passivePort.ActivePorts != null && passivePort.ActivePorts.Count > 0 && passivePort.ActivePorts[0].ActiveConnectors.Count > 0 && passivePort.ActivePorts[0].ActiveConnectors[0].Net != -1)
             {
                 List<iActiveConnector> connectorList = combinationProject.GetCore.ActiveConnector.WithNet(passivePort.ActivePorts[0].ActiveConnectors[0].Net);
 
