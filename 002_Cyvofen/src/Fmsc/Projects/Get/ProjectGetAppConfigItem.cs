@@ -49,10 +49,11 @@ namespace Cyvofen.Fmsc.Projects.Get
             IAppConfigItem appConfigItem = null;
 
             List<IAppConfigItem> collection = new List<IAppConfigItem>();
-            // Rows are matched on BIND_INDEX only; the port's TableName is not compared. Any row
-            // with the same bind index is included, whatever table it is bound to.
+            // Rows are matched on BIND_INDEX and on the port's TableName, so only rows bound to
+            // this port's table are included.
             IEnumerable<ProjectDataSet.AppConfigItemRow> rows = from r in _ProjectDataSet.AppConfigItem
                                                                 where r.BIND_INDEX == activePort.Index
+                                                                    && r.BIND_TABLE_NAME == activePort.TableName
                                                                 select r;
 
             // Results keep the table's row order, and rows whose elements come back null are
