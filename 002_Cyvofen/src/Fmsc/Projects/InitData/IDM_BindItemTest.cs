@@ -178,7 +178,7 @@ namespace Cyvofen.Fmsc.Projects.InitData
 			{
 				DataItemElement[] input = new DataItemElement[]{
 					new DataItemElement(IDM_BindItem.ColumnName_Index, 0),
-					new DataItemElement(IDM_BindItem.ColumnName_BindTableName, 0)
+					new DataItemElement(IDM_BindItem.ColumnName_BindIndex, 0)
 				};
 
 				IDM_BindItemInstance cut = new IDM_BindItemInstance(input, null);
