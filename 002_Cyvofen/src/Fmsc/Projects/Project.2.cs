@@ -554,7 +554,7 @@ namespace Cyvofen.Fmsc.Projects
                         // Only texts that are both fixed in position and read-only take their
                         // original text again from the base object; other texts keep the stored
                         // one.
-                        if ((row.FIX_POSITION && row.READ_ONLY))
+                        if ((row.FIX_POSITION && row.READ_ONLY) && baseText != null)
                         {
                             row.TEXT_ORIGINAL = baseText.Text;                            
                         }
