@@ -248,6 +248,10 @@ namespace Cyvofen.Fmsc.Projects
                                 {
                                     ac_2 = this.Get.ActiveConnector.AtGridPoint(new Cyvofen.Core.Graphic.GridPoint(seg.X + seg.Width, seg.Y + seg.Height));
                                 }
+                                if (ac_2 == null)
+                                {
+                                    continue;
+                                }
                                 tempSubNet.Add(ac_2);
                                 if (ac_2.IsFlag == true)
                                 {
@@ -285,6 +289,10 @@ namespace Cyvofen.Fmsc.Projects
                                 targetAC = ac_net;
                             }
                         }
+                    }
+                    if (sourceAC == null)
+                    {
+                        continue;
                     }
                     foundConnectors.Add(new Cyvofen.Core.Interfaces.iActiveConnector[] { sourceAC, targetAC });
                     // Each flag is used for at most one route, so later subnets and connectors
@@ -553,13 +561,14 @@ namespace Cyvofen.Fmsc.Projects
                         var foundRows = _pProjectDataSet.Resources.Where(resource => listPassivePort[0].TableName == resource.BIND_TABLE_NAME && listPassivePort[0].Index == resource.BIND_INDEX);
                         foreach (var row in foundRows)
                         {
-                            // All remap rows are checked without a break, so an address can be
+                            // Only the first matching remap row is applied, so an address is not
                             // remapped twice when a NEW_INDEX equals a later OLD_INDEX.
                             foreach (System.Data.DataRow resourceRow in results.Tables[Data.Items.ResourceItem.Table_Name].Rows)
                             {
                                 if (row.ADDRESS == (int)resourceRow["OLD_INDEX"])
                                 {
                                     row.ADDRESS = (int)resourceRow["NEW_INDEX"];
+                                    break;
                                 }
                             }
                         }
