@@ -167,6 +167,13 @@ namespace Cyvofen.Fmsc.Projects
 
                             iu.AddUpdate(tb.ParentTableName, oldIndex, nextNewIndex.ToString());
                         }
+                        else
+                        {
+                            // already copied (e.g. as a child row); rebind its copy to the copied child
+                            DataRow[] copiedRows = destinationDataSet.Tables[tb.ParentTableName].Select("INDEX=" + iu.GetNewIndex(tb.ParentTableName, currentDSRow2["INDEX"].ToString()));
+                            foreach (DataRow copiedRow in copiedRows)
+                                copiedRow[BindItem.ColumnName_BindIndex] = iu.GetNewIndex(tb.ChildTableName, tb.ChildIndex);
+                        }
                     }
                 } // foreach TableBinding
             }
