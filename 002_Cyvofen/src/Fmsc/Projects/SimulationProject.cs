@@ -150,6 +150,8 @@ namespace Cyvofen.Fmsc.Projects
                     iPassiveDevice mainPasDev = (iPassiveDevice)ap.Owner.Owner;
                     iPassivePort mainPasPort = ap.Owner;
                     ISimulationMappingItem mapping = Get.Mapping.ByTableAndMainIndex(Data.Passive.PassiveDevice.Table_Name, mainPasDev.Index).FirstOrDefault();
+                    if (mapping == null)
+                        return;
                     iPassiveDevice pasDev = Get.PassiveDevice.ByIndex(mapping.SimulationIndex);
                     string pPortId = mainPasPort.Id;
                     iPassivePort pasPort = pasDev.Ports.FirstOrDefault(pP => pP.Id == pPortId);
@@ -260,6 +262,8 @@ namespace Cyvofen.Fmsc.Projects
         private void handler_MainProject_EventDeviceNumberChanged(object sender, int oldNr, int newNr)
         {
             iPassiveDevice pd = Get.PassiveDevice.All().FirstOrDefault(dev => dev.DeviceNr == oldNr);
+            if (pd == null)
+                return;
             pd.DeviceNr = newNr;
             Update(pd);
         }
@@ -309,7 +313,7 @@ namespace Cyvofen.Fmsc.Projects
                     if (start_Connector_Net.Count == 1)
                         // Start anbinden and t-connected net
                     {
-                        if (start_Connector_Net[0].SplitSegment(result[0], true) == null) throw new NotImplementedException();
+                        if (start_Connector_Net[0].SplitSegment(result[0], true) == null) Debug.WriteLine("Teilen des ActiveNetSegments " + start_Connector_Net[0].Index + " nicht erfolgreich");
                     }
                     else if (start_Connector_Net.Count == 2)
                     {
@@ -360,17 +364,17 @@ namespace Cyvofen.Fmsc.Projects
                             }
                         }
                         netConnectors.AddRange(Get.ActiveConnector.WithNet(toReturn));
-                        if (netConnectors[0].Has_Source) { anyConnectorHasSource = true; }
+                        if (netConnectors.Count != 0 && netConnectors[0].Has_Source) { anyConnectorHasSource = true; }
 
                         netItems.AddRange(((iProjectGet)Get).ActiveNetSegment.OfNet(toReturn));
-                        if (netItems[0].HasSource) { anyConnectorHasSource = true; }
+                        if (netItems.Count != 0 && netItems[0].HasSource) { anyConnectorHasSource = true; }
 
                         List<iActiveConnector> connector2Net = Get.ActiveConnector.WithNet(resultNet);
-                        if (connector2Net[0].Has_Source) { anyConnectorHasSource = true; }
+                        if (connector2Net.Count != 0 && connector2Net[0].Has_Source) { anyConnectorHasSource = true; }
 
                         netConnectors.AddRange(connector2Net);
                         List<IActiveNetSegment> segments2Net = ((iProjectGet)Get).ActiveNetSegment.OfNet(resultNet);
-                        if (segments2Net[0].HasSource) { anyConnectorHasSource = true; }
+                        if (segments2Net.Count != 0 && segments2Net[0].HasSource) { anyConnectorHasSource = true; }
                         netItems.AddRange(segments2Net);
 
                         _ProjectResources.Return(toReturn);
