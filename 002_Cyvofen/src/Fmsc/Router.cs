@@ -436,15 +436,16 @@ namespace Cyvofen.Fmsc
 
         private void routerThread(object data)
         {
+            routerData routerDataOriginal = data as routerData;
+            routerData routerDataMod = null;
             try
             {
                 bool firstSearchRouting = true;
-                routerData routerDataOriginal = data as routerData;
                 if (routerDataOriginal == null)
                 {
                     throw new ArgumentException("data");
                 }
-                routerData routerDataMod = prepareRoutingNets(routerDataOriginal);
+                routerDataMod = prepareRoutingNets(routerDataOriginal);
                 bool resultAchieved = false;
                 bool secondSearchRouting = true;
                 int minimumOversearch = 10;
@@ -589,10 +590,10 @@ namespace Cyvofen.Fmsc
                             routingFinished = true;
                             if (routerResult.Count > 0)
                             {
-                                // The reverse-direction route wins only with fewer bends, or with
-                                // equal bends and a lower perimeter sum. It is stored reversed so
-                                // that it still runs from the original start to the original end.
-                                if (dirChanges < minDirChanges || (dirChanges == minDirChanges && perimValueSum < minPerimCountRsult))
+                                // The reverse-direction route wins if the first flood found none, with
+                                // fewer bends, or with equal bends and a lower perimeter sum. It is stored
+                                // reversed so that it still runs from the original start to the original end.
+                                if (bestResult.Count == 0 || dirChanges < minDirChanges || (dirChanges == minDirChanges && perimValueSum < minPerimCountRsult))
                                 {
                                     bestResult.Clear();
                                     for (var tmppp = routerResult.Count - 1; tmppp > -1; tmppp--)
@@ -610,6 +611,7 @@ namespace Cyvofen.Fmsc
                 }
 
                 finalizeRoutingNets(routerDataMod, routerDataOriginal);
+                routerDataMod = null;
                 _classThreadCounter--;
                 
                 if (EventFinished != null)
@@ -624,6 +626,20 @@ namespace Cyvofen.Fmsc
             }catch(Exception ex)
             {
                 Log.Global.AddException(ex, true);
+                if (routerDataMod != null)
+                {
+                    try
+                    {
+                        finalizeRoutingNets(routerDataMod, routerDataOriginal);
+                    }catch(Exception ex2)
+                    {
+                        Log.Global.AddException(ex2, true);
+                    }
+                }
+                if (routerDataOriginal != null && EventFinished != null)
+                {
+                    _Context.Post(o => EventFinished(this, routerDataOriginal.RouteName, new List<GridPoint>(), routerDataOriginal.Startpoint, routerDataOriginal.Net1, routerDataOriginal.Endpoint, routerDataOriginal.Net2), this);
+                }
             }
             }
 
