@@ -241,7 +241,7 @@ namespace Cyvofen.Fmsc.Simulator.Memory
                 return 0;
             }
             // Wert holen
-            return Convert.ToByte(resourceData[address]);
+            return unchecked((byte)resourceData[address]);
         }
 
         /// <summary>
@@ -264,7 +264,7 @@ namespace Cyvofen.Fmsc.Simulator.Memory
                 return 0;
             }
             // Wert holen
-            return Convert.ToUInt16(resourceData[address]);
+            return unchecked((ushort)resourceData[address]);
         }
 
         /// <summary>
