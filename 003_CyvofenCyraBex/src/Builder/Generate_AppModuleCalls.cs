@@ -300,10 +300,9 @@ namespace Cyvofen.CyraBex.Builder
                 {
                     iBaseConnector acBase = mPrj.BaseObjectProvider.Find(activeConnector.Id) as iBaseConnector;
 
-                    // True when a forced connector is unconnected, or an unforced one is
-                    // connected. Either case is reported, and the rest of the checks are skipped
-                    // for it.
-                    if (activeConnector.ForceConnect == !activeConnector.Connected)
+                    // True when a forced connector is unconnected. That case is reported, and the
+                    // rest of the checks are skipped for it.
+                    if (activeConnector.ForceConnect && !activeConnector.Connected)
                     {
                         // unverbundene Connectoren
                         buildErrorListe.Add(new BuildError(activeConnector.Id, Build_Error_determineConnections_ConnectorNotConnected, activeConnector.TableName, activeConnector.Index, mPrj));
