@@ -76,7 +76,7 @@ namespace Cyvofen.CyraBex.Builder
                 ActivePortStub aTmpActPortStub6 = new ActivePortStub();
                 // The id "Cyvofen_Id_D2-P3-C1" is registered as a base connector just below. This
                 // keeps the number of base connectors equal to the nine active connectors.
-                aTmpActPortStub2.ActiveConnectors_test.Add(new ActiveConnectorStub(6, "Cyvofen_Id_D2-P3-C1"));
+                aTmpActPortStub6.ActiveConnectors_test.Add(new ActiveConnectorStub(6, "Cyvofen_Id_D2-P3-C1"));
                 ((ProjectGetBaseObjectStub)aProjectStub1.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D2-P3-C1", 8, 0, BaseConnectorDataDirection.Senke));
 
                 ((ProjectGetActivePortStub)aProjectStub1.GetCore.ActivePort).ByDeviceNumber_Test.Add(2, new List<iActivePort>() { aTmpActPortStub2, aTmpActPortStub1, aTmpActPortStub6 });
@@ -92,7 +92,7 @@ namespace Cyvofen.CyraBex.Builder
                 //Device D3-P2
                 ActivePortStub aTmpActPortStub9 = new ActivePortStub();
                 // Connector 9 is paired with resource item (9, 7), and connector 8 with (8, 6).
-                aTmpActPortStub8.ActiveConnectors_test.Add(new ActiveConnectorStub(9, "Cyvofen_Id_D3-P2-C1"));
+                aTmpActPortStub9.ActiveConnectors_test.Add(new ActiveConnectorStub(9, "Cyvofen_Id_D3-P2-C1"));
                 ((ProjectGetBaseObjectStub)aProjectStub1.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_D3-P2-C1", 5, 0, BaseConnectorDataDirection.Quelle));
 
                 ((ProjectGetActivePortStub)aProjectStub1.GetCore.ActivePort).ByDeviceNumber_Test.Add(4, new List<iActivePort>() { aTmpActPortStub8, aTmpActPortStub9 });
@@ -134,7 +134,7 @@ namespace Cyvofen.CyraBex.Builder
                 // The used device numbers { 0, 1, 16, 3 } are not in order and include 16. Port
                 // lists are registered under exactly these four keys, so lookups by device number
                 // must not rely on a dense or sorted range.
-                aTmpActPortStub5.ActiveConnectors_test.Add(new ActiveConnectorStub(5, "Cyvofen_Id_Dev0-Po1-C1"));
+                aTmpActPortStub5.ActiveConnectors_test.Add(new ActiveConnectorStub(5, "Cyvofen_Id_Dev0-Po1-Ko1"));
                 ((ProjectGetBaseObjectStub)aProjectStub2.GetCore.BaseObject).ByIdTest.Add(new BaseConnectorStub("Cyvofen_Id_Dev0-Po1-Ko1", 6, 0, BaseConnectorDataDirection.Senke));
 
                 //Device D0-P2
