@@ -411,6 +411,8 @@ namespace Cyvofen.Core.Binary
 
 				br.Close();
 				hexFile.Close();
+
+				this.OnEventBinaryDataChanged();
 			}
 			catch (Exception eEXCP)
 			{
