@@ -115,8 +115,12 @@ namespace Cyvofen.CyraBex.Modules
                             // large value.
                             if (temp < (pFlashEnd - pFlashStart))
                             {
-                                // einfügen im binData
-                                binData.Insert((int)temp, rd.DATA[(int)u]);
+                                // einfügen im binData; gaps up to the address are padded with 0xFF (erased flash)
+                                while (binData.Count <= (int)temp)
+                                {
+                                    binData.Add(0xFF);
+                                }
+                                binData[(int)temp] = rd.DATA[(int)u];
                             }
                             else
                             {
@@ -140,14 +144,13 @@ namespace Cyvofen.CyraBex.Modules
                         // An address record must carry exactly two data bytes, high byte first.
                         if (rd.DATA.Count == 2)
                         {
-                            // Builds (DATA[0] << 8 | DATA[1]) << 16, which places the two bytes in
-                            // the upper half of the address. Example: 0x08 0x00 gives 0x08000000.
-                            // Segment records are shifted the same way.
+                            // Builds (DATA[0] << 8 | DATA[1]) << 4, which multiplies the segment
+                            // by 16. Example: 0x08 0x00 gives 0x00008000.
                             UInt32 temp = 0;
                             temp = rd.DATA[0];
                             temp = temp << 8;
                             temp |= (UInt32)rd.DATA[1];
-                            temp = temp << 16;
+                            temp = temp << 4;
 
                             // The base itself may equal FlashEnd, but every data byte after it
                             // would then fail the range check.
