@@ -382,7 +382,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
             List<iActivePort> apBindedAppmodules = new List<iActivePort>();
 
             //sortiert die AppRoutinen anhand des Callings
-            SortedDictionary<int, iActivePort> portsWithCallPositions = new SortedDictionary<int, iActivePort>();
+            SortedDictionary<int, List<iActivePort>> portsWithCallPositions = new SortedDictionary<int, List<iActivePort>>();
 
             if (SqliteExtensions.CheckTableExists(_DBConnection, VerificationActivePort.Table_Name) == true)
             {
@@ -408,16 +408,18 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                         {
                             VerificationActivePort port = new VerificationActivePort(portReader, _Prj);
 
-                            // SortedDictionary.Add throws ArgumentException if two ports resolve
-                            // to the same call position. So call positions must be unique among
-                            // the ports found.
-                            portsWithCallPositions.Add(callPosition, port);
+                            // Ports that resolve to the same call position are kept together
+                            // in the order they were read.
+                            if (!portsWithCallPositions.ContainsKey(callPosition))
+                                portsWithCallPositions.Add(callPosition, new List<iActivePort>());
+                            portsWithCallPositions[callPosition].Add(port);
                         }
                     }
 
                 //alle gefundenen Ports in die Liste einfügen, damit diese sortiert sind
                 if (portsWithCallPositions.Count > 0)
-                    apBindedAppmodules.AddRange(portsWithCallPositions.Values);
+                    foreach (List<iActivePort> ports in portsWithCallPositions.Values)
+                        apBindedAppmodules.AddRange(ports);
 
             }
 
