@@ -38,9 +38,13 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
             //die Items bezogen auf den activePort aus der DB abrufen
             using (var cmd = this._DBConnection.CreateCommand())
             {
-                // Filters on BIND_INDEX only, not on the bind table name, so rows of any bound
-                // table with the same index are returned together.
-                cmd.CommandText = "SELECT * FROM " + VerificationAppConfigItem.Table_Name + " WHERE BIND_INDEX=" + activePort.Index;
+                // Filters on BIND_INDEX and the bind table name, so only rows bound to this
+                // port's table are returned.
+                cmd.CommandText = "SELECT * FROM " + VerificationAppConfigItem.Table_Name
+                                  + " WHERE " + VerificationAppConfigItem.Column_BindIndex + " = @BindIndex"
+                                  + " AND " + VerificationAppConfigItem.Column_BindTableName + " = @BindTableName";
+                cmd.Parameters.Add(new SQLiteParameter("@BindIndex", activePort.Index));
+                cmd.Parameters.Add(new SQLiteParameter("@BindTableName", activePort.TableName ?? ""));
 
                 var dbReader = cmd.ExecuteReader();
                 while (dbReader.Read() == true)
@@ -74,7 +78,7 @@ namespace Cyvofen.CyraBex.VerificationProject.Get
                 //den Eintrag zu ActivePort und Adresse suchen
                 using (var cmd = this._DBConnection.CreateCommand())
                 {
-                    // Unlike OfActivePort, this query also requires the bind table name to match,
+                    // Like OfActivePort, this query also requires the bind table name to match,
                     // so an item bound to another table with the same index is not found here.
                     cmd.CommandText = "SELECT * FROM " + VerificationAppConfigItem.Table_Name
                                       + " WHERE " + VerificationAppConfigItem.Column_BindIndex + " = @BindIndex"
