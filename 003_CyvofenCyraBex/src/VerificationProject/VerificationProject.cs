@@ -223,11 +223,11 @@ namespace Cyvofen.CyraBex.VerificationProject
 					}
 				}
 
-				// This break ends the whole loop, not just the current item, so every later item
-				// in the array is skipped once one item has no verification values.
+				// An item without verification values is skipped; later items are still
+				// processed.
 				if (!isVerificationValue)
 				{
-					break;
+					continue;
 				}
 
 				createTable += " )";
