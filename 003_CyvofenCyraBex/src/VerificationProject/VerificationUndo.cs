@@ -246,9 +246,10 @@ namespace Cyvofen.CyraBex.VerificationProject
          {
             for (int i = 0; i < values.Count; i++)
             {
-               // Every value is passed as a string, so SQLite applies column affinity. A null
-               // value becomes an empty string, not NULL.
-               command.Parameters.AddWithValue("@p" + i, Convert.ToString(values[i]));
+               // Every value except null is passed as a string, so SQLite applies column affinity. A null
+               // value is passed as NULL.
+               object value = values[i] == null ? (object)DBNull.Value : Convert.ToString(values[i]);
+               command.Parameters.AddWithValue("@p" + i, value);
             }
             command.ExecuteNonQuery();
          }
@@ -268,7 +269,7 @@ namespace Cyvofen.CyraBex.VerificationProject
             {
                UndoEntries.RemoveAll(u => u.UndoIndex == toDelete);
                toDelete++;
-            } while (toDelete < _MaxUndoIndex);
+            } while (toDelete <= _MaxUndoIndex);
          }
          _CurrenUndoIndex++;
          _MaxUndoIndex = _CurrenUndoIndex;
@@ -318,11 +319,13 @@ namespace Cyvofen.CyraBex.VerificationProject
          _TableName = tableName;
 
          // Each column becomes one element, in reader order. Undo relies on element 0 being the
-         // key column.
+         // key column. GetValues gives NULL as an empty string, so a NULL column is kept as null;
+         // Read stays on the row the reader has already fetched.
+         bool hasRow = reader.Read();
          NameValueCollection dataValues = reader.GetValues();
          for (int i = 0; i < dataValues.Count; i++)
          {
-            VerificationUndoDataElement el = new VerificationUndoDataElement(dataValues.GetKey(i), dataValues.Get(i));
+            VerificationUndoDataElement el = new VerificationUndoDataElement(dataValues.GetKey(i), hasRow && reader.IsDBNull(i) ? null : dataValues.Get(i));
             _Elements.Add(el);
          }
       } // end construktor UndoData
