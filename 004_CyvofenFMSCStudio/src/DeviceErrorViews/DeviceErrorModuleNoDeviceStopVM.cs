@@ -71,9 +71,9 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
                     break;
 
                 case ConnectedDevice.StreamStates.LiveDebug:
-                    // Passing null here leaves the list without entries. Any message the base
+                    // The cached error data of the device fills the list. Any message the base
                     // class shows for a null module is decided in fillEntries.
-                    fillEntries(null);
+                    fillEntries(Device.ErrorData);
 	                break;
 	        }
 	    }
@@ -89,14 +89,14 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
             // again.
             Device.EventStreamStateChanged -= Device_EventStreamStateChanged;
             // Any state other than NotConnected, including Busy again, falls through to
-            // fillEntries(null) and does not wait a second time.
+            // fillEntries with the cached error data and does not wait a second time.
             if (Device.StreamState == ConnectedDevice.StreamStates.Idle)
             {
                 Device.RefreshErrorData();    
             }
             else
             {
-                fillEntries(null);
+                fillEntries(Device.ErrorData);
             }
         }
 
