@@ -74,7 +74,7 @@ namespace Cyvofen.FMSCStudio.HelpView
             }
             // Second attempt in the fallback language; the user is told first that the chapter
             // opens in that language.
-            pathToSpecificHelpDocument = Directory.GetFiles(_helpRootPath + _fallbackTwoLetterISORegionName, helpDocumentName + ".htm", SearchOption.AllDirectories);
+            pathToSpecificHelpDocument = Directory.Exists(_helpRootPath + _fallbackTwoLetterISORegionName) ? Directory.GetFiles(_helpRootPath + _fallbackTwoLetterISORegionName, helpDocumentName + ".htm", SearchOption.AllDirectories) : new String[0];
             if (pathToSpecificHelpDocument != null && pathToSpecificHelpDocument.Count() != 0)
             {
                 MessageBox.Show(Messages.Global.Get("Cyvofen_Id_Gui_HelpManager_OpenChapterInFallback"), Messages.Global.Get("Cyvofen_Id_Gui_HelpManager_HelpMessageTitle"));
