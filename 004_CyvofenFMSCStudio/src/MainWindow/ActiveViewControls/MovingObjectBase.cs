@@ -101,11 +101,11 @@ namespace Cyvofen.FMSCStudio.MainWindow.ActiveViewControls
                         YOffset = ((iActivePort)_DataItem).Bounds_Y;
                     }
 
-                    // Right-aligned text is anchored at its right edge: with a text width of 45 px
+                    // Text that is not left-aligned is anchored at its right edge: with a text width of 45 px
                     // and a field width of 10, XOffset is -5, so the item X lands five cells right
                     // of the bounds X.
                     if (_DataItem is iActiveText &&
-                        ((iActiveText)_DataItem).FormattedText.TextAlignment == TextAlignment.Right)
+                        ((iActiveText)_DataItem).FormattedText.TextAlignment != TextAlignment.Left)
                     {
                         double twidth = ((iActiveText)_DataItem).FormattedText.WidthIncludingTrailingWhitespace;
                         XOffset = Convert.ToInt32(Math.Ceiling(twidth / _Project.FieldSize.Width))* -1;
