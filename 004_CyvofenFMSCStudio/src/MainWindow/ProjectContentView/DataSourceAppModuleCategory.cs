@@ -93,6 +93,12 @@ namespace Cyvofen.FMSCStudio.MainWindow.ProjectContentView
 
             this.SubItems.Remove(toRemove);
 
+            this.updateStatus();
+
+            bool contains = this.existsSearchResult();
+            if (contains != this.ContainsSearchResult.Value)
+                this.ContainsSearchResult.Value = contains;
+
             // Recomputed rather than set to false, since other elements or visible sub-categories
             // may still keep this node shown.
             this.updateVisibility();
