@@ -158,10 +158,10 @@ namespace Cyvofen.FMSCStudio.MainWindow.ProjectContentView
                             {
                                 bool delete = true;
 
-                                // Only the first active port decides whether to ask, so each
-                                // selected entry needs at least one active port.
-                                iActivePort activePort = item.ActivePorts[0];
-                                bool used = activePort.ActiveConnectors.Any(ac => (ac.Connected));
+                                // Only the first active port decides whether to ask; an entry
+                                // without active ports is deleted without asking.
+                                iActivePort activePort = item.ActivePorts.FirstOrDefault();
+                                bool used = activePort != null && activePort.ActiveConnectors.Any(ac => (ac.Connected));
 
                                 // One confirmation box per connected entry; answering No keeps
                                 // that entry and the loop goes on with the rest.
