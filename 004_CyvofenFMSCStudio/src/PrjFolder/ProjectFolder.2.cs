@@ -361,7 +361,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                 // LastIndexOf return -1.
                 var newProjectName = fileName.Split('\\').Last();
                 var lastIndexOfDot = newProjectName.LastIndexOf(".", StringComparison.Ordinal);
-                newProjectName = newProjectName.Remove(lastIndexOfDot);
+                newProjectName = lastIndexOfDot >= 0 ? newProjectName.Remove(lastIndexOfDot) : newProjectName;
                 MainProject.Name = newProjectName;
             }
             else
