@@ -28,10 +28,9 @@ public partial class ProjectFolder
                public void Test_SaveToFile_NonEmptyFileName_FileCannotBeSaved()
                {
                     #region arrange
-                         // Open is set to succeed here, so the only thing kept from writing is the
-                         // branch the arranged state leads into; streamWrite is expected never to
-                         // run.
-                         _FsServiceStub.Test_FileOpenSuccess = true;
+                         // Open is set to fail here, so writing cannot start; streamWrite is
+                         // expected never to run.
+                         _FsServiceStub.Test_FileOpenSuccess = false;
 
                          testProjectFolder _theObj =
                               new testProjectFolder(_BopMain, _BopCombi, _BopSimu, null, null, new Size(10, 10), false, _FdServiceStub, _FsServiceStub);
@@ -61,7 +60,8 @@ public partial class ProjectFolder
                     #endregion
 
                     #region act
-                         _theObj.SaveToFile(_theFilepath);
+                         // The failed open is turned into a save error.
+                         Assert.Throws<FE_ErrorException>(() => _theObj.SaveToFile(_theFilepath));
                     #endregion
 
                     #region assert
