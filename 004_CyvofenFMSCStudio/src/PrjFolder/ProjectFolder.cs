@@ -367,6 +367,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
         public Boolean RestoreAutoSave(out String prjName)
         {
             String fileName = null;
+            Boolean discardBackup = false;
             prjName = null;
             String tmpPath = System.IO.Path.GetTempPath() + "fs" + programVersion;
             if (Directory.Exists(tmpPath))
@@ -379,7 +380,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                         return false;
 
                     MessageBoxResult dialogResult = _dialogService.ShowMessageBox(Messages.Global.Get("Cyvofen_Id_Gui_Message_ProjectBackupFilesFound_Message"), Messages.Global.Get("Cyvofen_Id_Gui_Message_ProjectBackupFilesFound_Header"), MessageBoxButton.OKCancel, MessageBoxImage.Question);
-                    if (dialogResult != MessageBoxResult.OK) return false;
+                    if (dialogResult != MessageBoxResult.OK) { discardBackup = true; return false; }
 
                     bool? dialogResult2 = _dialogService.ShowSaveFileDialog("fsp Projektdateien (*" + ProjectFolder.FileExtension() + ")|*" + ProjectFolder.FileExtension(), "restore", out fileName);
 
@@ -436,6 +437,7 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                     }
                     
                     tmpFileStream.Close();
+                    discardBackup = true;
                     return true;
                 }
                 catch (Exception ex)
@@ -445,11 +447,11 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                 }
                 finally {
 
-                    // Runs on every exit from the try, including cancel and errors, so the backup
-                    // files are deleted even when the user declines the restore or it fails;
-                    // prjName stays null if no file name was chosen.
+                    // Runs on every exit from the try; the backup files are deleted only after a
+                    // successful restore or when the user declines the restore, so a failed or
+                    // cancelled restore can be retried; prjName stays null if no file name was chosen.
                     prjName = fileName;
-                    deleteAutoSaveFiles();
+                    if (discardBackup) deleteAutoSaveFiles();
                 }
             }
             return false;
@@ -519,6 +521,10 @@ namespace Cyvofen.FMSCStudio.PrjFolder
                 fileStream = System.IO.File.Create(tmpPath + "\\simu_tmp_" + (i++) + ".bkp");
                 fileStream.Write(simByte, 0, simByte.Length);
                 fileStream.Close();
+            }
+            while (File.Exists(tmpPath + "\\simu_tmp_" + i + ".bkp"))
+            {
+                File.Delete(tmpPath + "\\simu_tmp_" + (i++) + ".bkp");
             }
         }
 
