@@ -162,8 +162,9 @@ namespace Cyvofen.FMSCStudio.PrjFolder
             {
                 IProjectCore vCore = ((IProjectWithVerification)prj).VerificationCore;
                 // Dictionary.Remove throws on a null key, so a verification project whose core is
-                // null reaches an exception here.
-                _AllVerificationUndo.Remove(vCore);
+                // null is skipped here.
+                if (vCore != null)
+                    _AllVerificationUndo.Remove(vCore);
             }
         }
 
