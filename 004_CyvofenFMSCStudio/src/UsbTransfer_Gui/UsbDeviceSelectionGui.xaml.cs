@@ -79,6 +79,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 		private Type _UsbTransferType = typeof(UsbTransfer);
 		private UsbActions _UsbAction;
 		private bool _isAdmin;
+		private IConnectedDevice _PsmDevice;
 
 		public IConnectedDevice SelectedUsbDevice => _SelectedUsbDevice;
 
@@ -341,6 +342,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 			{
 				if (state == ConnectedDevice.StreamStates.Idle || state == ConnectedDevice.StreamStates.LiveDebug)
 				{
+					sender.EventStreamStateChanged -= handler_ConnectedDevice_EventStreamStateChanged;
 					createUsbDeviceSelectionItem(sender);
 					_PendingDevices--;
 					busyIndicator.IsBusy = _PendingDevices != 0;
@@ -388,6 +390,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 				MessageBoxResult result = dialogService.ShowMessageBox(messageText, Messages.Global.Get("Cyvofen_Id_Gui_MainWindow_Device_Is_Stopped_PSM_Header"), MessageBoxButton.OKCancel, MessageBoxImage.Exclamation);
 				if (result == MessageBoxResult.OK)
 				{
+					_PsmDevice = connectedDevice;
 					usbTransfer.DownloadUserModuleAsync(100u);
 				}
 				else
@@ -403,7 +406,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 		/// <summary>
 		/// Exactly one error with ClassID 156, MethodID 4 and ErrorID 3 selects the device as if
 		/// the check had passed. Any other list, an empty one included, shows the password error.
-		/// The device is read from the selection at callback time, not at click time.
+		/// The device is the one clicked, not the selection at callback time.
 		/// </summary>
 		private void handler_GetPsmError(Error[] errors)
 		{
@@ -414,7 +417,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 			}
 			if (errors.Count() == 1 && errors[0].ClassID == 156 && errors[0].MethodID == 4 && errors[0].ErrorID == 3)
 			{
-				_SelectedUsbDevice = ((UsbDeviceSelectionItem)ListBoxAvailableDevices.SelectedItem).ConnectedDevice;
+				_SelectedUsbDevice = _PsmDevice;
 				Close();
 			}
 			else
@@ -453,7 +456,7 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
 				}
 				if (AccessManagement.GetInstance().CheckAccessDevice(accessRight, passwortSchutzModul, _isAdmin))
 				{
-					_SelectedUsbDevice = ((UsbDeviceSelectionItem)ListBoxAvailableDevices.SelectedItem).ConnectedDevice;
+					_SelectedUsbDevice = _PsmDevice;
 					Close();
 				}
 			}
