@@ -116,7 +116,10 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
                 OnEventDownloadFinished(moduleListCPU1, moduleListCPU2);
 
                 if (_closeOnSuccess)
+                {
+                    DialogResult = _DialogResult;
                     Close();
+                }
             }
             else
             {
@@ -301,9 +304,10 @@ namespace Cyvofen.FMSCStudio.UsbTransfer_Gui
             // The long-running sequence runs on a worker task so the UI stays responsive; progress
             // is sent back to the dispatcher through handler_Make_ProgressChanged.
             Task thread = new Task(() => makeAsync(new makeData { file = fileName, dev = devMgr }));
-            // The continuation runs only when the task faults, and it rethrows the task's
-            // AggregateException.
-            thread.ContinueWith(exceptionHandling, TaskContinuationOptions.OnlyOnFaulted);
+            // The continuation runs only when the task faults; it hands the task to the dispatcher,
+            // which rethrows the task's AggregateException on the UI thread.
+            thread.ContinueWith(t => Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal,
+                new Action<object>(exceptionHandling), t), TaskContinuationOptions.OnlyOnFaulted);
             thread.Start();
         }
 
