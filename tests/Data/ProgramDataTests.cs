@@ -110,5 +110,15 @@ namespace FMSCStudio.Tests.Data
                 messages.Get("Cyvofen_Id_Gui_ProjectFolder_ProjectVersionNotSupported"),
                 new List<string> { "1.0", "3", "2.0", "1", "4" }));
         }
+
+        [Test]
+        public void Messages_TheProgramTextsSavedWithCrLfAndABlankLineLoad()
+        {
+            // the shipped file as an editor on Windows saves it, with a blank line left at its end
+            string text = File.ReadAllText(Path.Combine(_Program, "Data", "Files", "Messages", "Messages_en.csv")).Replace("\n", "\r\n") + "\r\n";
+            Messages messages = new Messages();
+            messages.AddCSV(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(text)));
+            Assert.AreEqual("Opening file", messages.Get("Cyvofen_Id_Gui_MainWindow_OverlayMsg_OpeningFile"));
+        }
     }
 }
