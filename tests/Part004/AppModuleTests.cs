@@ -109,6 +109,9 @@ namespace FMSCStudio.Tests.Part004
             Assert.IsNull(ProgramSession.Connect(_Project, "-BI4-C1", "Combination-Port-C1"));
             Assert.AreEqual(connector("-BI4-C1").Net, connector("Combination-Port-C1").Net);
             assertRunningWithWholeNets();
+            // the block's wired optional connector is not reported as unconnected by the check
+            CollectionAssert.DoesNotContain(_Folder.CheckProject().Where(e => e.Id.EndsWith("Combination-Port-C1")).Select(e => e.MessageId).ToArray(),
+                "Cyvofen_Id_Build_Error_Generate_AppModuleCalls_determineConnections_ConnectorNotConnected");
         }
 
         [Test]
