@@ -7,6 +7,7 @@ using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Message;
 using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.BaseObjects;
+using Cyvofen.Fmsc.Devices;
 using Cyvofen.Fmsc.Modules.Security;
 using Cyvofen.Fmsc.Rules;
 using FMSCStudio.Tests.Part004;
@@ -16,7 +17,8 @@ namespace FMSCStudio.Tests.Part002Catalogue
 {
     /// <summary>
     /// The catalogue provider under the shipped rules, fed with app modules the shipped catalogue lacks (an
-    /// outdated one, one the rules don't list, a repeated id), and the access check of an unprotected main project.
+    /// outdated one, one the rules don't list, a repeated id), a device folder with a broken container, and the access
+    /// check of an unprotected main project.
     /// </summary>
     [TestFixture]
     public class CatalogueTests
@@ -71,6 +73,24 @@ namespace FMSCStudio.Tests.Part002Catalogue
             FE_ErrorException ex = Assert.Throws<FE_ErrorException>(() => provider.Add(new AppModule { TestId = "Cyvofen_Id_App_Twice", TestNumber = 501 }));
             Assert.AreEqual(219u, ex.error.ClassID);
             Assert.AreEqual(1, provider.AllBaseObjects.Length);
+        }
+
+        [Test]
+        public void DeviceLoader_AFileThatIsNoContainerFailsTheLoad()
+        {
+            // on several cores as on one: the start reports the error rather than leaving the device out
+            string folder = Path.Combine(Path.GetTempPath(), "fmsc-devices-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                File.WriteAllText(Path.Combine(folder, "Broken.ffc"), "no container");
+                Assert.Throws<FE_ErrorException>(() => new DeviceLoader().Load(folder, "en"));
+                Assert.Throws<FE_ErrorException>(() => new DeviceLoader().LoadMaster(folder, "en"));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
         }
 
         [Test]
