@@ -52,5 +52,25 @@ namespace FMSCStudio.Tests.Part002Build
             Assert.AreEqual(40u, resources.GetResourceMem32bit(ProjectType.MainProject, 0x12));
             Assert.AreEqual(40, deviceIo.GetDeviceIo8bit(ProjectType.MainProject, DeviceIoType.Output, 0, 3));
         }
+
+        [Test]
+        public void ProcessPAP_AResourceHoldingASetBitGoesOutAsAByteOfOnes()
+        {
+            SimulatorResources resources = new SimulatorResources(new SimulatorDebugDataMan(100), new SimulatorDebugDataMan(100));
+            SimulatorDeviceIo deviceIo = new SimulatorDeviceIo();
+            SimulatorPapInterpreter pap = new SimulatorPapInterpreter(resources, new SimulatorAppMemory(), deviceIo, new AdderModule());
+            deviceIo.SetDeviceIo(ProjectType.MainProject, DeviceIoType.Input, 0, 1, true, 0x04);
+
+            List<byte> program = new List<byte>();
+            program.AddRange(new byte[] { 0x1D, 0 });                       // device frame
+            program.AddRange(new byte[] { 0x01, 0, 1, 0x04, 0x10, 0x00 });  // input bit -> resource 0x10
+            program.AddRange(new byte[] { 0x0D, 0, 3, 0x10, 0x00 });        // resource 0x10 -> output byte
+            program.Add(0x1F);
+
+            pap.ProcessPAP(ProjectType.MainProject, program.ToArray());
+
+            // the byte read keeps the low 8 of the bit's 32 ones
+            Assert.AreEqual(0xFF, deviceIo.GetDeviceIo8bit(ProjectType.MainProject, DeviceIoType.Output, 0, 3));
+        }
     }
 }
