@@ -229,6 +229,22 @@ namespace FMSCStudio.Tests.Part002Build
         }
 
         [Test]
+        public void History_AHistoryBlockTooShortToReadIsStartedAfreshBySave()
+        {
+            IConnectedDevice device = plug();
+            BinaryData shortBlock = new BinaryData(new byte[] { 0 });
+            shortBlock.AddModuleNr(113);
+            shortBlock.AddCRC();
+            device.StartCortexCommunication(CPU.One);
+            Assert.IsNull(device.WriteModule(new Modul(shortBlock.ToByteArray()) { ModulNumber = 113 }, false));
+
+            upload(device, project("Line 4").GetModules());
+
+            DeviceHistoryVM history = new DeviceHistoryVM(device, Messages.Global, A.Fake<IDialogService>(), new FileStreamWrap());
+            CollectionAssert.AreEqual(new[] { "Line 4" }, history.History_Entries.Select(e => e.ProjectName));
+        }
+
+        [Test]
         public void Errors_TheDevicesErrorModuleAndBusErrorAreShown()
         {
             IConnectedDevice device = plug();
