@@ -165,6 +165,24 @@ namespace FMSCStudio.Tests.Part004
         }
 
         [Test]
+        public void TwoStepsUndone_ANewStepUndone_TheVerificationKeepsTheEarlierStepsDevices()
+        {
+            device(Master);
+            device(Slave);
+            _Folder.Undo();
+            _Folder.Undo();
+            // the devices again in one step, then a flag as the next step, which undo takes back alone
+            _Folder.SetUndoPoint();
+            foreach (string id in new[] { Master, Slave })
+                _Project.Update(new PassiveDevice(ProgramSession.Main.AllBaseObjects.First(o => ((IBaseIdObject)o).Id == id)));
+            add(new PassiveFlag((BaseObject)ProgramSession.Main.AllBaseObjects.First(o => o is IBaseFlag)));
+            _Folder.Undo();
+
+            Assert.AreEqual(2, _Project.Get.PassiveDevice.All().Count);
+            Assert.AreEqual(2, verification.GetCore.PassiveDevice.Count);
+        }
+
+        [Test]
         public void Undo_AtTheFirstUndoPoint_ChangesNothing()
         {
             _Project.Update(new PassiveDevice(ProgramSession.Main.AllBaseObjects.First(o => ((IBaseIdObject)o).Id == Master)));
