@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Fmsc.Projects.Data.Passive;
+using Cyvofen.Fmsc.Projects.Interfaces;
 using Cyvofen.FMSCStudio.PrjFolder;
 using NUnit.Framework;
 
@@ -127,6 +128,42 @@ namespace FMSCStudio.Tests.Part004
             finally
             {
                 foreach (string file in new[] { "tmp", "main_tmp", "veri_tmp" })
+                    File.Delete(backup + "\\" + file + ".bkp");
+            }
+        }
+
+        [Test]
+        public void AutoSave_AfterASimulatorIsDeleted_TheRestoredProjectLacksIt()
+        {
+            ProjectJobTests.SimulatorFolder folder = new ProjectJobTests.SimulatorFolder(new DialogServiceStub());
+            folder.New();
+            ProgramSession.AddMaster(folder.MainProject);
+            folder.MainProject.Name = "Restored";
+            folder.NextName = "Sim 1";
+            folder.NewSimulator();
+            folder.NextName = "Sim 2";
+            folder.NewSimulator();
+            string backup = Path.GetTempPath() + "fs" + folder.GetProgramVersion();
+            try
+            {
+                folder.AutoSave();
+
+                // the delete job's project steps (its selection window needs WPF), then the next auto-save
+                ISimulatorProject deleted = folder.SimulatorProjects.Last();
+                deleted.DeleteSimulation();
+                folder.SimulatorProjects.Remove(deleted);
+                folder.AutoSave();
+
+                DialogServiceStub dialogs = new DialogServiceStub { Test_MsgboxReturn = System.Windows.MessageBoxResult.OK, Test_SfdReturn = true, Test_SfdFilename = windowsPath("Restored.fsp") };
+                ProjectFolder next = ProgramSession.NewProjectFolder(dialogs);
+                string restored;
+                Assert.IsTrue(next.RestoreAutoSave(out restored));
+                Assert.AreEqual(restored, next.LoadFromFile(restored));
+                Assert.AreEqual("Sim 1", next.SimulatorProjects.Single().Name);
+            }
+            finally
+            {
+                foreach (string file in new[] { "tmp", "main_tmp", "veri_tmp", "simu_tmp_1", "simu_tmp_2" })
                     File.Delete(backup + "\\" + file + ".bkp");
             }
         }
