@@ -93,6 +93,10 @@ namespace Cyvofen.FMSCStudio.MainWindow.ProjectContentView
             toRemove.IsUserNameSearchResult.PropertyChanged -= this.handler_IsSearchResult_PropertyChanged;
 
             this.SubItems.Remove(toRemove);
+            this.updateStatus();
+            bool contains = this.SubItems.Any(item => ((ProjectFolderUsedContentCombinationElementVM)item).IsNameSearchResult.Value || ((ProjectFolderUsedContentCombinationElementVM)item).IsUserNameSearchResult.Value);
+            if (this.ContainsSearchResult.Value != contains)
+                this.ContainsSearchResult.Value = contains;
             // Visibility is simply "has any element", because combinations have no nested
             // categories.
             this.IsVisible.Value = (this.SubItems.Count != 0);
