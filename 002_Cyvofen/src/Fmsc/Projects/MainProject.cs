@@ -1372,7 +1372,7 @@ namespace Cyvofen.Fmsc.Projects
                         // segments at the point mark a crossing instead.
                         if (startPointSegments[0].SplitSegment(result[0], true) == null)
                         {
-                            throw new NotImplementedException();
+                            System.Diagnostics.Debug.WriteLine("Teilen des ActiveNetSegments " + startPointSegments[0].Index + " nicht erfolgreich");
                         } // else das Segment ist gerouted
                     }
                     else if (startPointSegments.Count == 2)
@@ -1381,7 +1381,7 @@ namespace Cyvofen.Fmsc.Projects
                     }
                     if (endPointSegments.Count == 1)
                     {
-                        // Unlike the start point, a failed split at the end point is only written
+                        // As at the start point, a failed split at the end point is only written
                         // to debug output and routing goes on.
                         if (endPointSegments[0].SplitSegment(result[result.Count - 1], true) == null)
                         {
@@ -1437,25 +1437,24 @@ namespace Cyvofen.Fmsc.Projects
 
                         }
 
-                        // This assumes both nets still own at least one connector and one segment,
-                        // because element [0] is read without a count check. If any net part
-                        // carries a source, the merged net is marked as sourced.
+                        // Element [0] of each non-empty list stands for its net part. If any net
+                        // part carries a source, the merged net is marked as sourced.
                         connectoren.AddRange(Get.ActiveConnector.WithNet(useNetOld));
-                        if (connectoren[0].Has_Source)
+                        if (connectoren.Count != 0 && connectoren[0].Has_Source)
                             sourceFixed = true;
 
                         segmente.AddRange(Get.ActiveNetSegment.OfNet(useNetOld));
-                        if (segmente[0].HasSource)
+                        if (segmente.Count != 0 && segmente[0].HasSource)
                             sourceFixed = true;
 
                         var connSections = Get.ActiveConnector.WithNet(useNet);
-                        if (connSections[0].Has_Source)
+                        if (connSections.Count != 0 && connSections[0].Has_Source)
                             sourceFixed = true;
 
                         connectoren.AddRange(connSections);
 
                         var segSections = Get.ActiveNetSegment.OfNet(useNet);
-                        if (segSections[0].HasSource)
+                        if (segSections.Count != 0 && segSections[0].HasSource)
                             sourceFixed = true;
 
                         segmente.AddRange(segSections);
