@@ -267,24 +267,23 @@ namespace Cyvofen.Fmsc.Projects
                         }
 
                         alotedActiveConnector.AddRange(this.Get.ActiveConnector.WithNet(oldNet));
-                        // The first element of each list stands for the whole net's source state;
-                        // these indexings assume both nets still have at least one connector and
-                        // one segment.
-                        if (alotedActiveConnector[0].Has_Source)
+                        // The first element of each non-empty list stands for the whole net's
+                        // source state.
+                        if (alotedActiveConnector.Count != 0 && alotedActiveConnector[0].Has_Source)
                             setNeedSource = true;
 
                         allotedActiveNets.AddRange(this.Get.ActiveNetSegment.OfNet(oldNet));
-                        if (allotedActiveNets[0].HasSource)
+                        if (allotedActiveNets.Count != 0 && allotedActiveNets[0].HasSource)
                             setNeedSource = true;
 
                         //bereits vorhandene zum neuen Net hinzufügen
                         List<iActiveConnector> oldAcs = this.Get.ActiveConnector.WithNet(newNet);
-                        if (oldAcs[0].Has_Source)
+                        if (oldAcs.Count != 0 && oldAcs[0].Has_Source)
                             setNeedSource = true;
 
                         alotedActiveConnector.AddRange(oldAcs);
                         List<IActiveNetSegment> oldANets = this.Get.ActiveNetSegment.OfNet(newNet);
-                        if (oldANets[0].HasSource)
+                        if (oldANets.Count != 0 && oldANets[0].HasSource)
                             setNeedSource = true;
 
                         allotedActiveNets.AddRange(oldANets);
