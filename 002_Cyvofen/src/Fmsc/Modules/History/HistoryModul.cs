@@ -59,7 +59,7 @@ namespace Cyvofen.Fmsc.Modules.History
             // An empty block: the count byte is zero, so a fresh module reads back as having no
             // entries.
             _BinData.Add(new byte[1016]);
-            _BinData.AddModuleNr(113u);
+            _BinData.AddModuleNr(ModuleNumbers.HistoryModule);
             _BinData.AddCRC();
             _Entries = new List<iHistoryEntry>();
 
@@ -67,7 +67,7 @@ namespace Cyvofen.Fmsc.Modules.History
             CPU1 = true;
             CPU2 = true;
             
-            this.ModulNumber = 113u;
+            this.ModulNumber = ModuleNumbers.HistoryModule;
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace Cyvofen.Fmsc.Modules.History
             {
                 _BinData.ResetBinData();
                 _BinData.Add(new byte[1016]);
-                _BinData.AddModuleNr(113u);
+                _BinData.AddModuleNr(ModuleNumbers.HistoryModule);
                 _BinData.AddCRC();
             }
 
@@ -97,7 +97,7 @@ namespace Cyvofen.Fmsc.Modules.History
             CPU1 = true;
             CPU2 = true;
             
-            this.ModulNumber = 113u;
+            this.ModulNumber = ModuleNumbers.HistoryModule;
         }
 
         /// <summary>
@@ -185,7 +185,7 @@ namespace Cyvofen.Fmsc.Modules.History
             _newEntryBytes.Insert(0, newAnzahl);
 
             BinaryData newBinDataPiece = new BinaryData(_newEntryBytes.ToArray());
-            newBinDataPiece.AddModuleNr(113u);
+            newBinDataPiece.AddModuleNr(ModuleNumbers.HistoryModule);
             newBinDataPiece.AddCRC();
 
             // The old block is replaced completely rather than edited in place.
@@ -300,7 +300,7 @@ namespace Cyvofen.Fmsc.Modules.History
 
                 BinaryData resultData = new BinaryData();
                 resultData.Add(new byte[1016]);
-                resultData.AddModuleNr(113u);
+                resultData.AddModuleNr(ModuleNumbers.HistoryModule);
                 resultData.AddCRC();
 
                 Assert.AreEqual(historyModule.BinData, resultData.ToByteArray(), "Das HistoryModul enthält falsche Bindaten nach der Instanzierung");
@@ -349,7 +349,7 @@ namespace Cyvofen.Fmsc.Modules.History
 
                 // prüfen ob die Modulnummer in den Bindaten angepasst wurde
                 uint resultModNr = BitConverter.ToUInt32(historyModule.BinData, historyModule.BinData.Length - 8);
-                Assert.AreEqual(113u, resultModNr, "ModulNr wurde nicht den Bindaten hinzugefügt");
+                Assert.AreEqual(ModuleNumbers.HistoryModule, resultModNr, "ModulNr wurde nicht den Bindaten hinzugefügt");
 	
 	            #endregion
             }
@@ -406,7 +406,7 @@ namespace Cyvofen.Fmsc.Modules.History
                 exp_1_anzEntries.Add(getBinaryDataFromHistoryEntry(he1));
                 
                 exp_1_anzEntries.Add(new byte[1016-exp_1_anzEntries.Size]);
-                exp_1_anzEntries.AddModuleNr(113u);
+                exp_1_anzEntries.AddModuleNr(ModuleNumbers.HistoryModule);
                 exp_1_anzEntries.AddCRC();
 
                 Assert.AreEqual(exp_1_anzEntries.ToByteArray(), hModule.BinData, "Die Binärdaten nach dem Add sind falsch");
@@ -433,7 +433,7 @@ namespace Cyvofen.Fmsc.Modules.History
                 exp_1_anzEntries.Add(getBinaryDataFromHistoryEntry(he1));
                 exp_1_anzEntries.Add(new byte[1016 - exp_1_anzEntries.Size]);
 
-                exp_1_anzEntries.AddModuleNr(113u);
+                exp_1_anzEntries.AddModuleNr(ModuleNumbers.HistoryModule);
                 exp_1_anzEntries.AddCRC();
 
                 Assert.AreEqual(exp_1_anzEntries.ToByteArray(), hModule.BinData, "Die Binärdaten nach dem Add sind falsch");
@@ -556,7 +556,7 @@ namespace Cyvofen.Fmsc.Modules.History
                     returnData.Add(new byte[1016 - returnData.Size]);
                 }
 
-                returnData.AddModuleNr(113u);
+                returnData.AddModuleNr(ModuleNumbers.HistoryModule);
                 returnData.AddCRC();
 
                 if (returnData.Size > 1024)
