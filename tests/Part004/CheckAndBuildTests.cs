@@ -20,7 +20,7 @@ using NUnit.Framework;
 namespace FMSCStudio.Tests.Part004
 {
     /// <summary>
-    /// Check and build of a project the user makes from the shipped catalogue (issue 14): master, slave and app
+    /// Check and build of a project the user makes from the shipped catalogue: master, slave and app
     /// module 500 added as the views add them, their settings stored as the device configuration and AppConfig store them.
     /// </summary>
     [TestFixture]

@@ -30,7 +30,7 @@ using NUnit.Framework;
 namespace FMSCStudio.Tests.Part004
 {
     /// <summary>
-    /// The parts the main window opens or joins (issue 15), driven through the program's own classes on a
+    /// The parts the main window opens or joins, driven through the program's own classes on a
     /// ProjectFolder as FMSCStudioWindow creates it; only the dialogs are stood in for.
     /// </summary>
     [TestFixture]

@@ -127,12 +127,12 @@ namespace Cyvofen.Core.Binary
                             // FlashEnd - FlashStart, with the end excluded. For example, with
                             // FlashStart 0x08000000 and FlashEnd 0x08010000, only addresses 0x0000
                             // to 0xFFFF are accepted.
-                            if (binAdress < (pFlashEnd - pFlashStart)) // #1.8.b
+                            if (binAdress < (pFlashEnd - pFlashStart))
                             {
                                 // Gaps up to the address are padded with 0xFF (erased flash) and
                                 // bytes already present are overwritten, so records may arrive in
                                 // any address order and the image comes out as laid out in the file.
-                                while (binData.Count <= (int)(binAdress)) // #1.7 UInt32 to int cast
+                                while (binData.Count <= (int)(binAdress)) // UInt32 to int cast
                                 {
                                     binData.Add(0xFF);
                                 }
@@ -177,7 +177,7 @@ namespace Cyvofen.Core.Binary
                             // data-record check can compare against the window size.
                             if (baseadress >= pFlashStart && baseadress <= pFlashEnd)
                             {
-                                pBaseAdress = baseadress - pFlashStart; // #1.8
+                                pBaseAdress = baseadress - pFlashStart;
                                 pAdressType = AdressTypeSegment;
                             }
                             else
@@ -214,7 +214,7 @@ namespace Cyvofen.Core.Binary
 
                             if (baseadress >= pFlashStart && baseadress <= pFlashEnd)
                             {
-                                pBaseAdress = baseadress - pFlashStart; // #1.8
+                                pBaseAdress = baseadress - pFlashStart;
 
                                 pAdressType = AdressTypeLinear;
                             }
