@@ -45,21 +45,17 @@ namespace Cyvofen.Fmsc.Projects
             // einlesen der PassiveApmodul
             List<IPassiveAppModule> passiveAppModuleList = project.Get.PassiveAppModul.All();
             // Elemente ohne aktiven Port, deren CallPosition noch nicht -1 ist, müssen ebenfalls geschrieben werden
-            List<iDataItem> clearedList = new List<iDataItem>(passiveAppModuleList.Where(p => p.CallPosition != -1 && (p.Ports.Count == 0 || p.Ports[0].ActivePorts.Count == 0)));
+            List<iDataItem> updateList = new List<iDataItem>();
             // Passive app modules are read first and combinations second. The order does not
             // matter for the result, because both kinds are merged and sorted together.
-            readObjectsToList<IPassiveAppModule>(SortObjectType.PassiveAppModul, passiveAppModuleList, sortingList);
+            readObjectsToList<IPassiveAppModule>(SortObjectType.PassiveAppModul, passiveAppModuleList, sortingList, updateList);
 
             // einlesen der PassiveKombinationen
             List<IPassiveCombination> passiveCombinationList = project.Get.PassiveCombination.All();
-            clearedList.AddRange(passiveCombinationList.Where(c => c.CallPosition != -1 && (c.Ports.Count == 0 || c.Ports[0].ActivePorts.Count == 0)));
-            readObjectsToList<IPassiveCombination>(SortObjectType.PassiveCombination, passiveCombinationList, sortingList);
+            readObjectsToList<IPassiveCombination>(SortObjectType.PassiveCombination, passiveCombinationList, sortingList, updateList);
 
             // sortieren der Liste nach Port X und Y Koordinaten
             sortingList.Sort();
-
-            // updateliste erstellen
-            List<iDataItem> updateList = new List<iDataItem>(clearedList);
 
             // The loop index is the new call position, so positions run without gaps from 0 to
             // sortingList.Count - 1 across both kinds together. Items without active ports never
@@ -99,9 +95,9 @@ namespace Cyvofen.Fmsc.Projects
 
         /// <summary>
         /// Appends one sort entry per item of passiveObjectList that has an active port, and sets
-        /// CallPosition to -1 on the others.
+        /// CallPosition to -1 on the others; those whose position was not -1 yet go on updateList.
         /// </summary>
-        private static void readObjectsToList<T>(SortObjectType type, List<T> passiveObjectList, List<CallPositionSortObject> sortingList)
+        private static void readObjectsToList<T>(SortObjectType type, List<T> passiveObjectList, List<CallPositionSortObject> sortingList, List<iDataItem> updateList)
         {
             int ListIndex = 0;
             foreach (T passiveObject in passiveObjectList)
@@ -114,8 +110,10 @@ namespace Cyvofen.Fmsc.Projects
                 // wenn keine Ports vorhanden sind, werden die den CallPositions -1
                 if (passiveObjectInstance.Ports.Count == 0 || passiveObjectInstance.Ports[0].ActivePorts.Count == 0)
                 {
-                    // -1 marks "no call position". It is set here on the instance only; Sort puts
-                    // the item on its update list beforehand if the stored position was not -1.
+                    // -1 marks "no call position". The item goes on the update list if its stored
+                    // position was not -1 yet.
+                    if (passiveObjectInstance.CallPosition != -1)
+                        updateList.Add(passiveObjectInstance);
                     passiveObjectInstance.CallPosition = -1;
                 }
                 else
