@@ -76,9 +76,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.ProjectContentView
             }
             else
             {
-                // The rescan casts every sub-item to ProjectFolderUsedContentCombinationElementVM,
-                // so only that type may be added to SubItems.
-                bool contains = this.SubItems.Any(item => ((ProjectFolderUsedContentCombinationElementVM)item).IsNameSearchResult.Value || ((ProjectFolderUsedContentCombinationElementVM)item).IsUserNameSearchResult.Value);
+                bool contains = this.existsSearchResult();
 
                 if (this.ContainsSearchResult.Value != contains)
                     this.ContainsSearchResult.Value = contains;
@@ -94,7 +92,7 @@ namespace Cyvofen.FMSCStudio.MainWindow.ProjectContentView
 
             this.SubItems.Remove(toRemove);
             this.updateStatus();
-            bool contains = this.SubItems.Any(item => ((ProjectFolderUsedContentCombinationElementVM)item).IsNameSearchResult.Value || ((ProjectFolderUsedContentCombinationElementVM)item).IsUserNameSearchResult.Value);
+            bool contains = this.existsSearchResult();
             if (this.ContainsSearchResult.Value != contains)
                 this.ContainsSearchResult.Value = contains;
             // Visibility is simply "has any element", because combinations have no nested
@@ -129,6 +127,15 @@ namespace Cyvofen.FMSCStudio.MainWindow.ProjectContentView
         #endregion
 
         #region Methods
+        /// <summary>
+        /// The rescan casts every sub-item to ProjectFolderUsedContentCombinationElementVM, so only
+        /// that type may be added to SubItems.
+        /// </summary>
+        private bool existsSearchResult()
+        {
+            return this.SubItems.Any(item => ((ProjectFolderUsedContentCombinationElementVM)item).IsNameSearchResult.Value || ((ProjectFolderUsedContentCombinationElementVM)item).IsUserNameSearchResult.Value);
+        }
+
         /// <summary>
         /// Clears the group's selection only when no element is selected anymore. The value is
         /// written only on change, which avoids redundant notifications.
