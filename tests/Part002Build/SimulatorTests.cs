@@ -1,8 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+using Cyvofen.Core.Interfaces;
+using Cyvofen.Fmsc.Projects;
 using Cyvofen.Fmsc.Simulator;
 using Cyvofen.Fmsc.Simulator.Managers;
 using Cyvofen.Fmsc.Simulator.Memory;
+using FakeItEasy;
 using NUnit.Framework;
 
 namespace FMSCStudio.Tests.Part002Build
@@ -71,6 +76,41 @@ namespace FMSCStudio.Tests.Part002Build
 
             // the byte read keeps the low 8 of the bit's 32 ones
             Assert.AreEqual(0xFF, deviceIo.GetDeviceIo8bit(ProjectType.MainProject, DeviceIoType.Output, 0, 3));
+        }
+
+        /// <summary>A builder whose first build gives no module and each later one the given module, 100 ms after Start.</summary>
+        private class NullFirstBuilder : IBuilder
+        {
+            public IModul Module;
+            private int _Starts;
+            public event EventHandler_BuildProgressChanged Event_BuildProgressChanged { add { } remove { } }
+            public event EventHandler_BuildFinished Event_BuildFinished;
+            public event EventHandler_BuildHasMessage Event_HasMessage { add { } remove { } }
+            public void Start()
+            {
+                IModul pap = _Starts++ == 0 ? null : Module;
+                new Thread(() => { Thread.Sleep(100); Event_BuildFinished(pap, null); }).Start();
+            }
+            public void Stop() { }
+        }
+
+        [Test]
+        public void FetchBuilds_WaitsForTheRetryOfABuildThatGaveNoModule()
+        {
+            SimulatorBuildMan builds = new SimulatorBuildMan(A.Fake<iProject>(), A.Fake<iProject>());
+            IModul module = A.Fake<IModul>();
+            A.CallTo(() => module.BinData).Returns(new byte[] { 7 });
+            foreach (string side in new[] { "_Main", "_Simu" })
+            {
+                NullFirstBuilder builder = new NullFirstBuilder { Module = module };
+                typeof(SimulatorBuildMan).GetField(side + "Builder", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(builds, builder);
+                builder.Event_BuildFinished += (EventHandler_BuildFinished)Delegate.CreateDelegate(typeof(EventHandler_BuildFinished), builds, side + "Builder_Event_BuildFinished");
+            }
+
+            // the first builds give no module and are tried once more: the fetch counts the retries' modules
+            Assert.IsTrue(builds.FetchBuilds());
+            Assert.AreEqual(new byte[] { 7 }, builds.PAPMain);
+            Assert.AreEqual(new byte[] { 7 }, builds.PAPSimu);
         }
     }
 }

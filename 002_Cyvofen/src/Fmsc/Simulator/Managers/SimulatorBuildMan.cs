@@ -324,12 +324,11 @@ namespace Cyvofen.Fmsc.Simulator.Managers
                     // ansonten null setzen
                     else
                         _PapSimu = null;
-                    }
 
-                // BuildError is set even when a retry was just started, so FetchBuilds can return
-                // before the retry finishes; the retry's own callback later overwrites this
-                // result.
-                _SimuBuildResult = BuildResult.BuildError;
+                    // BuildError only once the retry has given null too; while the retry runs the
+                    // result stays WaitingForFinish, so FetchBuilds waits for it.
+                    _SimuBuildResult = BuildResult.BuildError;
+                    }
                 }
             }
 
@@ -381,12 +380,11 @@ namespace Cyvofen.Fmsc.Simulator.Managers
                     // ansonten null setzen
                     else
                         _PapMain = null;
-                    }
 
-                // BuildError is set even when a retry was just started, so FetchBuilds can return
-                // before the retry finishes; the retry's own callback later overwrites this
-                // result.
-                _MainBuildResult = BuildResult.BuildError;
+                    // BuildError only once the retry has given null too; while the retry runs the
+                    // result stays WaitingForFinish, so FetchBuilds waits for it.
+                    _MainBuildResult = BuildResult.BuildError;
+                    }
                 }
             }
 
