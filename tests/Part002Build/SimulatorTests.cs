@@ -112,5 +112,33 @@ namespace FMSCStudio.Tests.Part002Build
             Assert.AreEqual(new byte[] { 7 }, builds.PAPMain);
             Assert.AreEqual(new byte[] { 7 }, builds.PAPSimu);
         }
+
+        [Test]
+        public void Runtime_StartRightAfterStop_RunsOneWorkerAtATime()
+        {
+            ISimulatorTimerMan timers = A.Fake<ISimulatorTimerMan>();
+            ISimulatorBuildMan builds = A.Fake<ISimulatorBuildMan>();
+            A.CallTo(() => builds.FetchBuilds()).Returns(true);
+            A.CallTo(() => builds.PAPSimu).Returns(new byte[1]);
+            A.CallTo(() => builds.PAPMain).Returns(new byte[1]);
+            int running = 0, most = 0;
+            A.CallTo(() => timers.Update(ProjectType.MainProject)).Invokes(() =>
+            {
+                lock (timers) most = Math.Max(most, ++running);
+                Thread.Sleep(20);
+                lock (timers) running--;
+            });
+            SimulatorRuntime runtime = new SimulatorRuntime(timers, builds, A.Fake<ISimulatorPapInterpreter>(), A.Fake<IProjectDebug>(),
+                A.Fake<IProjectDebug>(), A.Fake<ISimulatorDebugDataMan>(), A.Fake<ISimulatorDebugDataMan>());
+
+            // the simulator view's Stop and then at once its Start again
+            runtime.Start();
+            Thread.Sleep(100);
+            runtime.Stop();
+            runtime.Start();
+            Thread.Sleep(300);
+            runtime.Stop();
+            Assert.AreEqual(1, most, "two workers stepped the timers at once");
+        }
     }
 }

@@ -313,6 +313,11 @@ namespace Cyvofen.Fmsc.Simulator
         {
             if (!IsRunning)
             {
+                // A worker that Stop has ended may still be in its last pass; it is waited for
+                // here, before IsRunning is set again, so it leaves its loop and no two run.
+                if (_WorkerThread != null)
+                    _WorkerThread.Join();
+
                 // IsRunning is set before the thread is created so a second Start call sees true
                 // and does not spawn another worker.
                 IsRunning = true;
