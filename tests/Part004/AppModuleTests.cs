@@ -1,8 +1,10 @@
 using System;
+using System.Data;
 using System.Linq;
 using System.Threading;
 using Cyvofen.Core.Graphic;
 using Cyvofen.Core.Interfaces;
+using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Logging;
 using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.BaseObjects;
@@ -93,6 +95,14 @@ namespace FMSCStudio.Tests.Part004
             Assert.IsNull(ProgramSession.Connect(_Project, "-BI1-C1", "-O1-C1"));
             Assert.IsNotEmpty(_Project.Get.ActiveNetSegment.AtGridPoint(new GridPoint(19, 13)));
             return device;
+        }
+
+        [Test]
+        public void AConnectorRowWithoutProcessType_IsProcessedNormally()
+        {
+            DataRow row = BaseObject.BaseObjectTest.GenerateTestDataSet().Tables["CONNECTOR"].Rows[0];
+            row["PROCESS_TYPE"] = DBNull.Value;
+            Assert.AreEqual(BaseConnectorProcessType.Normal, new BaseConnector(A.Fake<iBasePort>(), row).ProcessType);
         }
 
         [Test]

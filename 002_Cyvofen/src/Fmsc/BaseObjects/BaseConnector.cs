@@ -458,7 +458,7 @@ namespace Cyvofen.Fmsc.BaseObjects
 			if (_ConnectorRow.Table.Columns.Contains("PROCESS_TYPE"))
 			{
 				// "as string" turns DBNull or any non-string into null. Such values skip the enum
-				// check here.
+				// check here; ProcessType reads DBNull as Normal.
 				string processType = _ConnectorRow["PROCESS_TYPE"] as string;
 				if (processType != null)
 				{
@@ -574,6 +574,10 @@ namespace Cyvofen.Fmsc.BaseObjects
 		{
 			get
 			{
+				if (_ConnectorRow["PROCESS_TYPE"] == System.DBNull.Value)
+				{
+					return Enums.BaseConnectorProcessType.Normal;
+				}
 				return (Enums.BaseConnectorProcessType) System.Enum.
 				                                        	Parse(typeof (Enums.BaseConnectorProcessType), (string) _ConnectorRow["PROCESS_TYPE"], true);
 			}
