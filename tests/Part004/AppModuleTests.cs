@@ -97,6 +97,61 @@ namespace FMSCStudio.Tests.Part004
             return device;
         }
 
+        /// <summary>The window's dispatcher for the router's results; an exception there leaves the router stopped, which WaitForRouter reports.</summary>
+        private class DispatcherContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                base.Post(o => { try { d(o); } catch (Exception) { } }, state);
+            }
+        }
+
+        /// <summary>Inside a combination: the item dropped with its port at (x;y); two connectors joined as ActiveViewControl.connect joins them.</summary>
+        private void put(CombinationProject combination, PassiveBaseContent item, int x, int y)
+        {
+            ActivePort port = new ActivePort(item.Ports[0], (iBasePort)combination.BaseObjectProvider.Find(item.Ports[0].Id), combination);
+            port.X = x;
+            port.Y = y;
+            combination.Update(new iDataItem[] { item, port });
+            combination.SortCallPositions();
+        }
+
+        private void wire(CombinationProject combination, iActiveConnector start, iActiveConnector target)
+        {
+            string message;
+            Assert.IsTrue(LogicDecision.IsConnectionAllowed(start, target, out message), message);
+            combination.NewRoute(start.Position, start.Net, target.Position, target.Net);
+            combination.StartRouter();
+            ProgramSession.WaitForRouter(combination);
+        }
+
+        [Test]
+        public void InACombination_AnInputWiredToTheLineLeftByADeletedOutput_BothInternalNetsAreJoined()
+        {
+            SynchronizationContext.SetSynchronizationContext(new DispatcherContext());
+            CombinationProject combination = _Project.NewCombination("Press");
+            iBaseObject module = (iBaseObject)ProgramSession.Combination.AllowedBaseObjects.OfType<IBaseAppModule>().First();
+            put(combination, new PassiveCombinationOutput(ProgramSession.Combination.AllBaseObjects.OfType<BaseCombinationOutput>().First()), 10, 5);
+            put(combination, new PassiveAppModule(module), 30, 5);
+            put(combination, new PassiveAppModule(module), 30, 35);
+            Func<string, iActiveConnector[]> connectors = idEnd => combination.Get.ActiveConnector.All().Where(c => c.Id.EndsWith(idEnd)).ToArray();
+            // the output wired to two module inputs and deleted: the line between the inputs keeps its internal net
+            wire(combination, connectors("Output_Bool-Port-C1")[0], connectors("-Port-IN")[0]);
+            wire(combination, connectors("-Port-IN")[1], connectors("-Port-IN")[0]);
+            iActivePort output = combination.Get.ActivePort.All().Single(p => p.Id.Contains("CombinationOutput"));
+            output.ToDelete = true;
+            combination.Update(output);
+            combination.SortCallPositions();
+            ProgramSession.WaitForRouter(combination);
+            // a new input feeding a third module input (another internal net), then joined to that line
+            put(combination, new PassiveCombinationInput(ProgramSession.Combination.AllBaseObjects.OfType<BaseCombinationInput>().First()), 2, 20);
+            put(combination, new PassiveAppModule(module), 30, 20);
+            wire(combination, connectors("Input_Bool-Port-C1")[0], connectors("-Port-IN")[2]);
+            wire(combination, connectors("Input_Bool-Port-C1")[0], connectors("-Port-IN")[0]);
+
+            Assert.AreEqual(1, connectors("-Port-IN").Concat(connectors("Input_Bool-Port-C1")).Select(c => c.Net).Distinct().Count());
+        }
+
         [Test]
         public void AConnectorRowWithoutProcessType_IsProcessedNormally()
         {

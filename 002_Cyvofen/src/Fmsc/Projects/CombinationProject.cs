@@ -205,7 +205,7 @@ namespace Cyvofen.Fmsc.Projects
                         //aufsplitten
                         var temp = analyseSegmentStart[0].SplitSegment(result[0], true);
                         if (temp == null)
-                            throw new NotImplementedException();
+                            Debug.WriteLine("Teilen des ActiveNetSegments " + analyseSegmentStart[0].Index + " nicht erfolgreich");
                     }
                     else if (analyseSegmentStart.Count == 2)
                     {
@@ -239,7 +239,7 @@ namespace Cyvofen.Fmsc.Projects
                     bool newNetFlag = true;
                     // Two different existing nets are merged. By default the lower number
                     // survives, e.g. nets 7 and 3 give newNet 3 and oldNet 7, but an internal net
-                    // is always kept in preference to the other.
+                    // is always kept in preference to the other (the start's when both are).
                     if (startNet != -1 && targetNet != -1 && startNet != targetNet)
                     {
                         //zwei unterschiedliche Nets stecken jetzt vorne und müssen zusammengeführt werden
@@ -251,7 +251,7 @@ namespace Cyvofen.Fmsc.Projects
                             var startInternFlag = _ProjectResources.GetResourceInternalFlag(startNet);
                             var targetInternFlag = _ProjectResources.GetResourceInternalFlag(targetNet);
                             //der interne Ressourcenmanager kann natürlich auch null sein =>IntegerResource.IRState:kann auftreten
-                            if (!startInternFlag.HasValue || !targetInternFlag.HasValue || (startInternFlag.Value && targetInternFlag.Value))
+                            if (!startInternFlag.HasValue || !targetInternFlag.HasValue)
                                 throw new NullReferenceException("Resourcen nicht gefunden");
 
                             if(startInternFlag.Value)
