@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Cyvofen.Core.Binary;
 using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.ProjectInterfaces;
 using Cyvofen.Core.Interfaces.VerificationProjectInterfaces;
 using Cyvofen.CyraBex.Builder;
+using Cyvofen.CyraBex.Builder.DeviceInitData;
 using Cyvofen.CyraBex.Modules;
 using Cyvofen.CyraBex.VerificationProject;
 using NUnit.Framework;
@@ -170,6 +172,20 @@ namespace FMSCStudio.Tests.Part003
             Assert.IsNull(initData);
             Assert.IsNull(additional);
             Assert.AreEqual("Cyvofen_Id_Dev_A", errors.Single().Id);
+        }
+
+        [Test]
+        public void MasterSlaveList_TheCountByteCountsTheListedPairsOnly()
+        {
+            // beside the device without a generator (number 3), a standard slave at number 2
+            VerificationMainProject project = projectWithDeviceAndPort();
+            project.Update(new Row("PassiveDevices", new Val("DEVICE_NR", 2), new Val("ID", "Cyvofen_Id_Dev_0_FMSC_StandardSlave_Basic")));
+            List<IInitDataBlock> blocks = new List<IInitDataBlock>();
+
+            typeof(InitDataGeneratorDeviceType0Master).GetMethod("createSlaveList", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(new InitDataGeneratorDeviceType0Master(), new object[] { project.GetCore.PassiveDevice.ByIndex(1), blocks, 0 });
+
+            CollectionAssert.AreEqual(new byte[] { 1, 2, 0 }, blocks.Single().Data);
         }
     }
 }

@@ -67,19 +67,19 @@ namespace Cyvofen.CyraBex.Builder.DeviceInitData
                 // slave.
                 if (p.Id != null && p.DeviceNr != 0)
                 {
-                    slaveCount++;
                     int busAddr = p.DeviceNr;
 
                     IInitDataGenerator gen = InitDataGeneratorManager.GetGenerator(p.Id);
 
                     if (gen != null)
                     {
+                        slaveCount++;
                         deviceList.Add(new KeyValuePair<int, int>(busAddr, (int)gen.DeviceType));
                     }
                 }
             }
-            // The count covers every device with an Id and a nonzero DeviceNr, including those
-            // with no generator, so it can exceed the number of address/type pairs that follow.
+            // The count covers the devices with a generator, one for each address/type pair
+            // that follows.
             data.Add(slaveCount);
 
             if (deviceList.Count > 0)

@@ -119,18 +119,15 @@ namespace Cyvofen.Fmsc.Devices.InitData.Generators
                 // 0 marks a device that is not a slave, so the master with 0 is left out.
                 if (device.Id != null && device.DeviceNr != 0)
                 {
-                    // The count includes every qualifying device, even one for which no generator
-                    // is found. The header byte can therefore be larger than the number of pairs
-                    // that follow.
-                    deviceCount++;
                     deviceAddress = device.DeviceNr;
-                    // A null generator means an unknown id prefix. Such a device is counted but
-                    // gets no address/type pair.
+                    // A null generator means an unknown id prefix. Such a device is neither
+                    // counted nor given an address/type pair.
                     initGenerator = InitDataGeneratorManager.GetGenerator(device.Id);
                     if (initGenerator != null)
                     {
-                        // Each pair is the address (Key) and the device type reported by the
-                        // generator (Value).
+                        // The count byte counts the pairs that follow. Each pair is the address
+                        // (Key) and the device type reported by the generator (Value).
+                        deviceCount++;
                         deviceList.Add(new KeyValuePair<int, int>(deviceAddress, initGenerator.DeviceType));
                     }
                 }
