@@ -4,9 +4,11 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using Cyvofen.Core.FileContainer;
+using Cyvofen.Core.Errorhandling;
 using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Message;
 using Cyvofen.Fmsc.BaseObjects;
+using Cyvofen.FMSCStudio;
 using FMSCStudio.Tests.Part004;
 using NUnit.Framework;
 
@@ -119,6 +121,24 @@ namespace FMSCStudio.Tests.Data
             Messages messages = new Messages();
             messages.AddCSV(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(text)));
             Assert.AreEqual("Opening file", messages.Get("Cyvofen_Id_Gui_MainWindow_OverlayMsg_OpeningFile"));
+        }
+
+        [Test]
+        public void AppModules_ADamagedFileNamedWithAPercentSignIsReportedWithItsReason()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "fmsc-modules-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                File.WriteAllText(Path.Combine(folder, "Press 50%.ffc"), "not a container");
+                FE_ErrorException ex = Assert.Throws<FE_ErrorException>(() => new AppModuleLoader().Load(folder, "en"));
+                StringAssert.StartsWith("The app module file " + Path.Combine(folder, "Press 50%.ffc") + " could not be loaded: ", ex.error.Message);
+                StringAssert.DoesNotEndWith("%2", ex.error.Message);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
         }
     }
 }

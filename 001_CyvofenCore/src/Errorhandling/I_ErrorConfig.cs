@@ -998,9 +998,8 @@ namespace Cyvofen.Core.Errorhandling
                         // as an internal error.
                         if (_Param > 0 && _Param <= InsertList.Count)
                         {
-                            // _Ziel is not advanced after an insert, so the next search starts at
-                            // the inserted text. If an inserted value itself contains a % tag,
-                            // that tag gets substituted too.
+                            // _Ziel is advanced past the inserted text, so a % in an inserted
+                            // value is kept as it is and not read as a tag.
                             _Source = _Source.Remove(_Ziel, 2);
 
                             if (InsertList[_Param - 1] == null)
@@ -1011,6 +1010,7 @@ namespace Cyvofen.Core.Errorhandling
                             {
                                 _Source = _Source.Insert(_Ziel, InsertList[_Param - 1]);
                             }
+                            _Ziel += (InsertList[_Param - 1] ?? " NULL ").Length;
                         }
                         else
                         {
