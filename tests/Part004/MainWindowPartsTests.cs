@@ -11,6 +11,7 @@ using Cyvofen.Core.Interfaces;
 using Cyvofen.Core.Interfaces.Enums;
 using Cyvofen.Core.Logging;
 using Cyvofen.Core.Message;
+using Cyvofen.Core.Wrappers;
 using Cyvofen.Fmsc;
 using Cyvofen.Fmsc.BaseObjects;
 using Cyvofen.Fmsc.Communication;
@@ -22,6 +23,7 @@ using Cyvofen.Fmsc.Projects.Data.Passive;
 using Cyvofen.Fmsc.Projects.Interfaces;
 using Cyvofen.FMSCStudio.BuildErrorViews;
 using Cyvofen.FMSCStudio.DeviceConfigViews;
+using Cyvofen.FMSCStudio.DeviceErrorViews;
 using Cyvofen.FMSCStudio.MainWindow;
 using Cyvofen.FMSCStudio.PrjFolder;
 using LibUsbDotNet;
@@ -227,6 +229,21 @@ namespace FMSCStudio.Tests.Part004
             BuildErrorListViewModel list = new BuildErrorListViewModel(folder.CheckProject(), Messages.Global);
 
             CollectionAssert.Contains(list.BuildWarnings.Select(w => w.ErrorDescription), Messages.Global.Get("Cyvofen_Id_BuildError_CheckFlags_OnlyUsedOnce"));
+        }
+
+        [Test]
+        public void DeviceErrors_ClosingTheWindowDuringLiveDebug_LeavesNoHandlerOnTheDevice()
+        {
+            // Device > Device errors during live debug; the device outlives the window, which its user closes
+            ConnectedDeviceStubTemplate device = new ConnectedDeviceStubTemplate();
+            // the window as its constructor leaves it (its texts need WPF): holding the view model it is shown on
+            DeviceErrorWindow window = (DeviceErrorWindow)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(DeviceErrorWindow));
+            typeof(DeviceErrorWindow).GetField("ViewModel", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(window, new DeviceErrorModuleNoDeviceStopVM(device, new Messages(), new DialogServiceStub(), new FileStreamWrapStub()));
+            typeof(Window).GetMethod("OnClosed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { EventArgs.Empty });
+
+            foreach (string handlers in new[] { "EventNewErrorData", "EventUsbDeviceDisconnected" })
+                Assert.IsNull(typeof(ConnectedDeviceStubTemplate).GetField(handlers, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(device), handlers + " keeps the closed window's view model");
         }
     }
 }

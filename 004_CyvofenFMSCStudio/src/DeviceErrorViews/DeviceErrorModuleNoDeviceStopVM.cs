@@ -38,9 +38,7 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
 	        // thread.
 	        _Dispatcher = Dispatcher.CurrentDispatcher;
 
-	        // This subscription is only removed in the finalizer. While the device holds this
-	        // handler, the device keeps the instance alive, so the finalizer cannot run while the
-	        // device is reachable.
+	        // Removed by Dispose, which the window calls when it is closed.
 	        Device.EventNewErrorData += handler_Device_EventNewErrorData;
 		}
 
@@ -108,6 +106,12 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
 	        {
 	            Device.EventNewErrorData -= handler_Device_EventNewErrorData;
 	        }
+	    }
+
+	    public override void Dispose()
+	    {
+	        base.Dispose();
+	        Device.EventNewErrorData -= handler_Device_EventNewErrorData;
 	    }
 
 	    private void handler_Device_EventNewErrorData()

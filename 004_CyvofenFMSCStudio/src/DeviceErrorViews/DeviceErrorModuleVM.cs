@@ -25,7 +25,7 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
     using kID = Cyvofen.Fmsc.kID;
 
     //DeviceErrorModuleVM
-    public class DeviceErrorModuleVM : IDeviceErrorModuleVM
+    public class DeviceErrorModuleVM : IDeviceErrorModuleVM, IDisposable
     {
         #region private und protected attribute
         /// <summary>
@@ -97,8 +97,8 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
             //anonyme Funktion um die Arbeitsfunktionen aufzurufen 
             _RefreshErrorData = new RelayCommand(p => getErrorData(), p => canRefresh());
 
-            // This handler keeps the device holding a reference to this view model, so the view
-            // model lives as long as the device.
+            // This handler keeps the device holding a reference to this view model until Dispose,
+            // which the window calls when it is closed.
             Device.EventUsbDeviceDisconnected += new ConnectedDevice.DelegateUsbDeviceDisconnected(device_EventUsbDeviceDisconnected);
         }
         
@@ -111,6 +111,14 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
             {
                 Device.EventUsbDeviceDisconnected -= device_EventUsbDeviceDisconnected;
             }
+        }
+
+        /// <summary>
+        /// Releases the device's handlers, so the device no longer keeps this view model alive.
+        /// </summary>
+        public virtual void Dispose()
+        {
+            Device.EventUsbDeviceDisconnected -= device_EventUsbDeviceDisconnected;
         }
         #endregion
 

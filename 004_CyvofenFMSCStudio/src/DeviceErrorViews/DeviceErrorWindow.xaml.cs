@@ -35,5 +35,11 @@ namespace Cyvofen.FMSCStudio.DeviceErrorViews
 	        }
 	    }
 
+	    // The view model is shown in this window only, so its device handlers are released here.
+	    protected override void OnClosed(EventArgs e)
+	    {
+	        (ViewModel as IDisposable)?.Dispose();
+	        base.OnClosed(e);
+	    }
 	}
 }
