@@ -53,12 +53,13 @@ namespace FMSCStudio.Tests.Part004
         }
 
         /// <summary>OnDrop: the port at its field, stored together with the new item it belongs to; the call positions sorted.</summary>
-        private ActivePort drop(ActivePort port, int x, int y, iDataItem newItem = null)
+        private ActivePort drop(ActivePort port, int x, int y, iDataItem newItem = null, iProject project = null)
         {
+            project = project ?? _Project;
             port.X = x;
             port.Y = y;
-            _Project.Update(newItem == null ? new iDataItem[] { port } : new iDataItem[] { newItem, port });
-            _Project.SortCallPositions();
+            project.Update(newItem == null ? new iDataItem[] { port } : new iDataItem[] { newItem, port });
+            project.SortCallPositions();
             return port;
         }
 
@@ -106,23 +107,10 @@ namespace FMSCStudio.Tests.Part004
             }
         }
 
-        /// <summary>Inside a combination: the item dropped with its port at (x;y); two connectors joined as ActiveViewControl.connect joins them.</summary>
+        /// <summary>Inside a combination: the item dropped with its port at (x;y).</summary>
         private void put(CombinationProject combination, PassiveBaseContent item, int x, int y)
         {
-            ActivePort port = new ActivePort(item.Ports[0], (iBasePort)combination.BaseObjectProvider.Find(item.Ports[0].Id), combination);
-            port.X = x;
-            port.Y = y;
-            combination.Update(new iDataItem[] { item, port });
-            combination.SortCallPositions();
-        }
-
-        private void wire(CombinationProject combination, iActiveConnector start, iActiveConnector target)
-        {
-            string message;
-            Assert.IsTrue(LogicDecision.IsConnectionAllowed(start, target, out message), message);
-            combination.NewRoute(start.Position, start.Net, target.Position, target.Net);
-            combination.StartRouter();
-            ProgramSession.WaitForRouter(combination);
+            drop(new ActivePort(item.Ports[0], (iBasePort)combination.BaseObjectProvider.Find(item.Ports[0].Id), combination), x, y, item, combination);
         }
 
         [Test]
@@ -136,8 +124,8 @@ namespace FMSCStudio.Tests.Part004
             put(combination, new PassiveAppModule(module), 30, 35);
             Func<string, iActiveConnector[]> connectors = idEnd => combination.Get.ActiveConnector.All().Where(c => c.Id.EndsWith(idEnd)).ToArray();
             // the output wired to two module inputs and deleted: the line between the inputs keeps its internal net
-            wire(combination, connectors("Output_Bool-Port-C1")[0], connectors("-Port-IN")[0]);
-            wire(combination, connectors("-Port-IN")[1], connectors("-Port-IN")[0]);
+            Assert.IsNull(ProgramSession.Connect(combination, connectors("Output_Bool-Port-C1")[0], connectors("-Port-IN")[0]));
+            Assert.IsNull(ProgramSession.Connect(combination, connectors("-Port-IN")[1], connectors("-Port-IN")[0]));
             iActivePort output = combination.Get.ActivePort.All().Single(p => p.Id.Contains("CombinationOutput"));
             output.ToDelete = true;
             combination.Update(output);
@@ -146,8 +134,8 @@ namespace FMSCStudio.Tests.Part004
             // a new input feeding a third module input (another internal net), then joined to that line
             put(combination, new PassiveCombinationInput(ProgramSession.Combination.AllBaseObjects.OfType<BaseCombinationInput>().First()), 2, 20);
             put(combination, new PassiveAppModule(module), 30, 20);
-            wire(combination, connectors("Input_Bool-Port-C1")[0], connectors("-Port-IN")[2]);
-            wire(combination, connectors("Input_Bool-Port-C1")[0], connectors("-Port-IN")[0]);
+            Assert.IsNull(ProgramSession.Connect(combination, connectors("Input_Bool-Port-C1")[0], connectors("-Port-IN")[2]));
+            Assert.IsNull(ProgramSession.Connect(combination, connectors("Input_Bool-Port-C1")[0], connectors("-Port-IN")[0]));
 
             Assert.AreEqual(1, connectors("-Port-IN").Concat(connectors("Input_Bool-Port-C1")).Select(c => c.Net).Distinct().Count());
         }

@@ -124,8 +124,13 @@ namespace FMSCStudio.Tests.Part004
         /// </summary>
         public static string Connect(iProject project, string startEnd, string targetEnd)
         {
-            iActiveConnector start = project.Get.ActiveConnector.All().Single(c => c.Id.EndsWith(startEnd));
-            iActiveConnector target = project.Get.ActiveConnector.All().Single(c => c.Id.EndsWith(targetEnd));
+            return Connect(project, project.Get.ActiveConnector.All().Single(c => c.Id.EndsWith(startEnd)),
+                project.Get.ActiveConnector.All().Single(c => c.Id.EndsWith(targetEnd)));
+        }
+
+        /// <summary>ActiveViewControl.connect on the two connectors given.</summary>
+        public static string Connect(iProject project, iActiveConnector start, iActiveConnector target)
+        {
             string message;
             if (!LogicDecision.IsConnectionAllowed(start, target, out message) && !LogicDecision.IsConnectionAllowed(target, start, out message))
                 return message;
